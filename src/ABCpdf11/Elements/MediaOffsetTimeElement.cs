@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Diagnostics.CodeAnalysis;
+using WebAlvetor.ABCpdf11.Atoms;
+using WebAlvetor.ABCpdf11.Objects;
+
+namespace WebAlvetor.ABCpdf11.Elements
+{
+	/// <summary>
+	/// Defines a position within a media clip using time duration as basis.
+	/// </summary>
+	public class MediaOffsetTimeElement : MediaOffsetElement
+	{
+		/// <summary>
+		/// Creates a MediaOffsetTimeElement object.
+		/// </summary>
+#if ADVANCED
+		[EditorBrowsable( EditorBrowsableState.Never )]
+#endif
+		public MediaOffsetTimeElement() {}
+
+		/// <summary>
+		/// Creates a MediaOffsetTimeElement object from the supplied parameters.
+		/// </summary>
+		/// <param Name="atom"> Object to build element from.</param>
+		/// <param Name="host"> Host document.</param>
+		public MediaOffsetTimeElement( Atom atom, IndirectObject host ) : this()
+		{
+			if ( !Assign( atom, host ) ) throw new ArgumentException( WebAlvetor.ABCpdf11.Localize.Get( -420744256 ) );
+		}
+
+		/// <summary>
+		/// Creates a MediaOffsetTimeElement object from the supplied indirect object.
+		/// </summary>
+		/// <param Name="obj">Supplies object to build MediaOffsetTimeElement from.</param>
+		public MediaOffsetTimeElement( IndirectObject obj ) : this()
+		{
+			if ( !Assign( obj ) ) throw new ArgumentException( WebAlvetor.ABCpdf11.Localize.Get( -420744436 ) );
+		}
+
+		/// <summary>
+		/// Creates a MediaOffsetTimeElement from scratch.
+		/// </summary>
+		/// <param Name="relation">Supplies element which the new element will relate to.</param>
+		/// <param Name="options">Supplies options used when creating the new element.</param>
+		public MediaOffsetTimeElement( Element relation, CreationOptions options = CreationOptions.Default ) : this()
+		{
+			if ( options == CreationOptions.Indirect ) Indirect = true;
+			if ( options == CreationOptions.Direct ) Indirect = false;
+			Create( relation.Host );
+		}
+
+		/// <summary>
+		/// Creates a copy of this element.
+		/// </summary>
+		/// <returns>The cloned element.</returns>
+		public override object Clone()
+		{
+			return Element.Clone( this, Indirect );
+		}
+
+		/// <summary>
+		/// Gets entries required for valid element.
+		/// </summary>
+		/// <param Name="entries">List of required entries.</param>
+		internal override void GetRequiredEntries( List<string> entries )
+		{
+			base.GetRequiredEntries( entries );
+			entries.AddRange( new string[] {
+				"S",
+				"T",
+			} );
+		}
+
+		/// <summary>
+		/// Gets PDF version former or current element entries introduced.
+		/// </summary>
+		/// <returns>Entry Version.</returns>
+		public override PDFVersion GetEntryVersion( string entry )
+		{
+			PDFVersion pdfVersion = base.GetEntryVersion( entry );
+			if ( 0 != pdfVersion ) return pdfVersion;
+			if (entry == "Type")
+			{
+				pdfVersion = PDFVersion.PDF10;
+			}
+			if (entry == "S")
+			{
+				pdfVersion = PDFVersion.PDF10;
+			}
+			if (entry == "T")
+			{
+				pdfVersion = PDFVersion.PDF10;
+			}
+			return pdfVersion;
+		}
+
+		/// <summary>
+		/// Gets or sets data m_link.
+		/// </summary>
+		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
+		protected TimespanElement mEntryT;
+
+		/// <summary>
+		/// Validates element.
+		/// </summary>
+		/// <param Name="validation">Validation in which validation takes place.</param>
+		public override void Validate( Validation validation )
+		{
+			try
+			{
+				if ( !validation.Start( this ) ) return;
+				base.Validate( validation );
+				ValidationContext = validation;
+				validation.Start( "Type" );
+				string entryType = EntryType;
+				if (entryType != "MediaOffset" && entryType != null)
+					validation.ReportIncorrectEntryValue( entryType );
+				validation.Start("S");
+				string entryS = EntryS;
+				if (entryS == null)
+					validation.ReportMissingRequiredEntry();
+				if (entryS != "T" && entryS != null)
+					validation.ReportIncorrectEntryValue( entryS );
+				validation.Start("T");
+				var entryT = EntryT;
+				if (entryT == null)
+					validation.ReportMissingRequiredEntry();
+				if ( entryT != null ) entryT.Validate( validation );
+			}
+			catch ( Exception x )
+			{
+				validation.ReportException( this, x );
+			}
+			finally
+			{
+				ValidationContext = null;
+				validation.Finish( this );
+			}
+		}
+
+/// <summary>
+///  T Gets or sets entry value.
+/// </summary>
+		public TimespanElement EntryT { get { if ( null == mEntryT ) mEntryT = GetElement<TimespanElement>( "T", false, null ); return mEntryT; } set { mEntryT = (TimespanElement)SetElement<TimespanElement>( "T", false, null, value ); } }		public override void ClearCache()
+		{
+			base.ClearCache();
+			mEntryT = null;
+		}
+	}
+}

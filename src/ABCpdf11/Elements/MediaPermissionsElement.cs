@@ -1,0 +1,133 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+using WebAlvetor.ABCpdf11.Atoms;
+using WebAlvetor.ABCpdf11.Objects;
+
+namespace WebAlvetor.ABCpdf11.Elements
+{
+	/// <summary>
+	/// Defines the media permissions for a media clip.
+	/// </summary>
+	public class MediaPermissionsElement : Element
+	{
+		/// <summary>
+		/// Creates a MediaPermissionsElement object.
+		/// </summary>
+#if ADVANCED
+		[EditorBrowsable( EditorBrowsableState.Never )]
+#endif
+		public MediaPermissionsElement() {}
+
+		/// <summary>
+		/// Creates a MediaPermissionsElement object from the supplied parameters.
+		/// </summary>
+		/// <param Name="atom"> Object to build element from.</param>
+		/// <param Name="host"> Host document.</param>
+		public MediaPermissionsElement( Atom atom, IndirectObject host ) : this()
+		{
+			if ( !Assign( atom, host ) ) throw new ArgumentException( WebAlvetor.ABCpdf11.Localize.Get( -420744256 ) );
+		}
+
+		/// <summary>
+		/// Creates a MediaPermissionsElement object from the supplied indirect object.
+		/// </summary>
+		/// <param Name="obj">Supplies object to build MediaPermissionsElement from.</param>
+		public MediaPermissionsElement( IndirectObject obj ) : this()
+		{
+			if ( !Assign( obj ) ) throw new ArgumentException( WebAlvetor.ABCpdf11.Localize.Get( -420744436 ) );
+		}
+
+		/// <summary>
+		/// Creates a MediaPermissionsElement from scratch.
+		/// </summary>
+		/// <param Name="relation">Supplies element which the new element will relate to.</param>
+		/// <param Name="options">Supplies options used when creating the new element.</param>
+		public MediaPermissionsElement( Element relation, CreationOptions options = CreationOptions.Default ) : this()
+		{
+			if ( options == CreationOptions.Indirect ) Indirect = true;
+			if ( options == CreationOptions.Direct ) Indirect = false;
+			Create( relation.Host );
+		}
+
+		/// <summary>
+		/// Assigns an Element from the supplied <see cref="Atom"/> object.
+		/// </summary>
+		/// <returns>True if Assign was successful; otherwise false.</returns>
+		/// <param Name="atom">Supplies atom to assign from.</param>
+		/// <param Name="host">Supplies host document.</param>
+		public override bool Assign( Atom atom, IndirectObject host )
+		{
+			return ( ( base.Assign( atom, host ) && ( Atom is DictAtom ) ) );
+		}
+
+		/// <summary>
+		/// Creates a copy of this element.
+		/// </summary>
+		/// <returns>The cloned element.</returns>
+		public override object Clone()
+		{
+			return Element.Clone( this, Indirect );
+		}
+
+		/// <summary>
+		/// Gets PDF version former or current element entries introduced.
+		/// </summary>
+		/// <returns>Entry Version.</returns>
+		public override PDFVersion GetEntryVersion( string entry )
+		{
+			PDFVersion pdfVersion = base.GetEntryVersion( entry );
+			if ( 0 != pdfVersion ) return pdfVersion;
+			if (entry == "Type")
+			{
+				pdfVersion = PDFVersion.PDF10;
+			}
+			if (entry == "TF")
+			{
+				pdfVersion = PDFVersion.PDF10;
+			}
+			return pdfVersion;
+		}
+
+		/// <summary>
+		/// Validates element.
+		/// </summary>
+		/// <param Name="validation">Validation in which validation takes place.</param>
+		public override void Validate( Validation validation )
+		{
+			try
+			{
+				if ( !validation.Start( this ) ) return;
+				base.Validate( validation );
+				ValidationContext = validation;
+				validation.Start( "Type" );
+				string entryType = EntryType;
+				if (entryType != "MediaPermissions" && entryType != null)
+					validation.ReportIncorrectEntryValue( entryType );
+				validation.Start("TF");
+				var ignore_entryTF = EntryTF;
+			}
+			catch ( Exception x )
+			{
+				validation.ReportException( this, x );
+			}
+			finally
+			{
+				ValidationContext = null;
+				validation.Finish( this );
+			}
+		}
+
+/// <summary>
+///  Type Gets or sets entry value.
+/// </summary>
+		public string EntryType { get { return GetName( "Type" ); } set { SetName( "Type", value ); } }
+		/// <summary>
+///  TF Gets or sets entry value.
+/// </summary>
+		public string EntryTF { get { return GetString( "TF" ); } set { SetString( "TF", value ); } }		public override void ClearCache()
+		{
+			base.ClearCache();
+		}
+	}
+}

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using WebAlvetor.ABCpdf11.Atoms;
+using WebAlvetor.ABCpdf11.Objects;
+namespace WebAlvetor.ABCpdf11.Elements
+{
+	/// <summary>
+	/// Optional content usage dictionary holding the view state.
+	/// </summary>
+	public class OptionalContentUsageViewElement: Element
+	{
+
+		/// <summary>
+		/// Initializes a new instance of the OptionalContentUsageViewElement class.
+		/// </summary>
+		
+		public OptionalContentUsageViewElement()
+		{
+		}
+
+
+		/// <summary>
+		/// Initializes a new instance of the OptionalContentUsageViewElement class with the specified atom.
+		/// </summary>
+		/// <param name="atom">Wrapped atom.</param>
+		/// <param name="host">Atom's host.</param>
+		/// <exception cref="System.ArgumentException">atom cannot be inserted into specified Host.</exception>
+		
+		public OptionalContentUsageViewElement(Atom atom, IndirectObject host) : this()
+		{
+			// Assign rejects any atom that is not a dictionary, so a wrong atom type surfaces here
+			// as an ArgumentException.
+			if (!Assign(atom, host))
+				throw new ArgumentException(XRef.CantAddAtom);
+		}
+
+
+		/// <summary>
+		/// Initializes a new instance of the OptionalContentUsageViewElement class with the specified indirect object.
+		/// </summary>
+		/// <param name="obj">Indirect object wrapped.</param>
+		/// <exception cref="System.ArgumentException">obj cannot be inserted into its Host.</exception>
+		
+		public OptionalContentUsageViewElement(IndirectObject obj) : this()
+		{
+			if (!Assign(obj))
+				throw new ArgumentException(XRef.CantAddObject);
+		}
+
+
+		/// <summary>
+		/// Initializes a new instance of the OptionalContentUsageViewElement class.
+		/// </summary>
+		/// <param name="relation">relation's host receives the new element.</param>
+		/// <param name="options">Options controlling the relocation.</param>
+		
+		public OptionalContentUsageViewElement(Element relation, CreationOptions options = CreationOptions.Default) : this()
+		{
+			// Only the explicit Indirect and Direct options change the flag; Default keeps the
+			// constructor's setting.
+			if (options == CreationOptions.Indirect)
+				Indirect = true;
+			if (options == CreationOptions.Direct)
+				Indirect = false;
+			Create(relation.Host);
+		}
+
+
+		/// <summary>
+		/// Associates OptionalContentUsageViewElement with matching atom.
+		/// </summary>
+		/// <param name="atom">Atom to take.</param>
+		/// <param name="host">IndirectObject in which atom is contained.</param>
+		/// <returns>True if atom could be assigned, False otherwise.</returns>
+		
+		public override bool Assign(Atom atom, IndirectObject host)
+		{
+			// Base assignment must succeed and the resulting atom must be a dictionary.
+			return base.Assign(atom, host) && Atom is DictAtom;
+		}
+
+		/// <summary>
+		/// Creates the same kind of element as this one.
+		/// </summary>
+		/// <returns>New element with data copied from this one.</returns>
+		
+		public override object Clone()
+		{
+			return Clone<OptionalContentUsageViewElement>(this, Indirect);
+		}
+
+		
+		internal override void GetRequiredEntries(List<string> entries)
+		{
+			base.GetRequiredEntries(entries);
+			// ViewState is required, appended after the inherited entries.
+			entries.AddRange(new string[] {"ViewState"});
+		}
+
+		public override PDFVersion GetEntryVersion(string entry)
+		{
+			// Base class versions take precedence; ViewState is resolved only when the base
+			// reports Unknown.
+			var v = base.GetEntryVersion(entry);
+			if (v != PDFVersion.Unknown)
+				return v;
+			if (entry == "ViewState")
+				v = PDFVersion.PDF10;
+			return v;
+		}
+
+
+		/// <summary>
+		/// Validates the integrity of this element.
+		/// </summary>
+		/// <param name="validation">Used to manage validation context, and report results.</param>
+		
+		public override void Validate(Validation validation)
+		{
+			try
+			{
+				// When Start returns false this element has already been handled in this pass and
+				// is skipped.
+				if (!validation.Start(this)) return;
+				base.Validate(validation);
+				ValidationContext = validation;
+				validation.Start("ViewState");
+				var v_ViewState = EntryViewState;
+				// Missing ViewState is reported as a required entry.
+				if (v_ViewState == null)
+					validation.ReportMissingRequiredEntry();
+				// The value test skips null, so a missing ViewState gives one report; any present
+				// value other than ON or OFF is reported.
+				if (v_ViewState != "ON" && v_ViewState != "OFF" && v_ViewState != null)
+					validation.ReportIncorrectEntryValue(v_ViewState);
+			}
+			catch (Exception ex) { validation.ReportException(this, ex); }
+			finally { ValidationContext = null; validation.Finish(this); }
+		}
+
+
+		/// <summary>
+		/// ViewState entry, a required name that is ON or OFF.
+		/// </summary>
+
+		
+		public string EntryViewState
+		{
+			get
+			{
+				return GetName("ViewState");
+			}
+			set
+			{
+				SetName("ViewState", value);
+			}
+		}
+
+
+		/// <summary>
+		/// Clears state to reflect the underlying dictionary.
+		/// </summary>
+		
+		public override void ClearCache()
+		{
+			base.ClearCache();
+		}
+		
+	}
+}

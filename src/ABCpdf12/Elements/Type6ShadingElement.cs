@@ -1,0 +1,244 @@
+using System.Collections;
+using System.Collections.Generic;
+using System;
+using System.Diagnostics;
+using WebAlvetor.ABCpdf12.Atoms;
+using WebAlvetor.ABCpdf12;
+using WebAlvetor.ABCpdf12.Internal;
+using WebAlvetor.ABCpdf12.Objects;
+using WebAlvetor.ABCpdf12.Operations;
+using WebAlvetor.ABCpdf12.Targets;
+using WebAlvetor.ABCpdf12.Text;
+namespace WebAlvetor.ABCpdf12.Elements{
+/// <summary>
+/// Represents a Type6 shading dictionary.  
+/// See <i>PDF 32000-1:2008, 8.7.4.5.7 Type 6&#160;Coons&#160;Patch&#160;Meshes on page 342</i> for more details.
+/// </summary>
+public class Type6ShadingElement : ShadingElement{
+  /// <summary>
+  /// The factory is kept in a nested static class, so it is set up when first used rather than with
+  /// the outer type.
+  /// </summary>
+  static class FactoryCache{
+  public static Element.Factory Instance;
+  } // static
+/// <summary>
+/// Create an empty Type6ShadingElement.  
+/// See <i>PDF 32000-1:2008, 8.7.4.5.7 Type 6&#160;Coons&#160;Patch&#160;Meshes on page 342</i> for more details.
+/// </summary>
+public Type6ShadingElement() {
+  // New elements are stored indirectly by default. The relation constructor may change this after
+  // this constructor has run.
+  Indirect=true;
+} // Type6ShadingElement
+/// <summary>
+/// Wrap a Type6ShadingElement around an atom.  
+/// </summary>
+/// <param name="atom">The atom.  It must be a dictionary.  Can be null if one is needed automatically.</param>
+/// <param name="host">The owning soup.  Every atom belongs to soup.  This is specified at construction time, is used in all reference lookups, and can never be null.</param>
+/// <exception cref="ArgumentException">If the atom isn't a dictionary, or if the atom is already associated with a different element type.</exception>
+public Type6ShadingElement(Atom atom,IndirectObject host):this() {
+  // Assign reports failure by returning false, so the failure is turned into an exception here.
+  if(!Assign(atom,host)) throw new ArgumentException(am.bkh(-420744256));
+} // Type6ShadingElement
+/// <summary>
+/// Wrap a Type6ShadingElement around a dictionary inside an indirect object.
+/// See <i>PDF 32000-1:2008, 8.7.4.5.7 Type 6&#160;Coons&#160;Patch&#160;Meshes on page 342</i> for more details.
+/// </summary>
+/// <param name="obj">An indirect object.  Its value should be a dictionary.</param>
+/// <exception cref="ArgumentException">If the object's value isn't a dictionary, or if the value/atom is already associated with an another object.</exception>
+public Type6ShadingElement(IndirectObject obj):this() {
+  // This is the indirect-object form of the same rule: a false Assign becomes an
+  // ArgumentException.
+  if(!Assign(obj)) throw new ArgumentException(am.bkh(-420744436));
+} // Type6ShadingElement
+/// <summary>
+/// Create a new Type6ShadingElement.  
+/// new <see cref="Type6ShadingElement.Type6ShadingElement">Type6ShadingElement</see>(relation, options) is the same as:
+/// new <see cref="Type6ShadingElement.Type6ShadingElement()">Type6ShadingElement</see>()
+/// added to <paramref name="relation"/>, using <paramref name="options"/> to interpret the additional parameters.
+/// </summary>
+/// <param name="relation">The element to add to.</param>
+/// <param name="options">A value to indicate if this object definition should be stored <see cref="CreationOptions.Indirect">indirectly</see> using a 'pointer' to an indirect object, or <see cref="CreationOptions.Direct">directly</see> where the new element's definition is placed directly within its parent.</param>
+public Type6ShadingElement(Element relation,CreationOptions options=CreationOptions.Default):this() {
+  // Only Indirect and Direct change the flag. Default or any other value keeps the indirect
+  // setting made by the parameterless constructor.
+  if(options==CreationOptions.Indirect) Indirect=true;
+  if(options==CreationOptions.Direct) Indirect=false;
+  // Only the relation's Host is used. A null relation throws before anything is created.
+  Create(relation.Host);
+} // Type6ShadingElement
+/// <summary>
+/// Create a new Type6ShadingElement and add it to the host soup.  
+/// </summary>
+protected override void Create(IndirectObject host) {
+  // This shading keeps its patch data in a stream, so a stream object is created rather than a
+  // bare dictionary. Assign below would reject anything else.
+  Assign(new StreamObject(host.Soup));
+} // Create
+/// <summary>
+/// Associate this element with an Atom.  
+/// </summary>
+/// <param name="atom">The atom.  It must be a dictionary.  Can be null if one is needed automatically.</param>
+/// <param name="host">The owning soup.  Every atom belongs to soup.  This is specified at construction time, is used in all reference lookups, and can never be null.</param>
+/// <returns>true if successful.</returns>
+public override bool Assign(Atom atom,IndirectObject host) {
+  // Both conditions must hold. When the base assignment succeeds but the object is not a stream,
+  // the result is false even though the base has already assigned it.
+  return base.Assign(atom,host) && Object is StreamObject;
+} // Assign
+/// <summary>
+/// Create a deep copy clone of this element.  
+/// </summary>
+/// <returns>An object containing a clone of this element.</returns>
+public override object Clone() {
+  // Indirect is passed on so the clone keeps the same storage as this element.
+  return Element.Clone<Type6ShadingElement>(this,Indirect);
+} // Clone
+/// <summary>
+/// The base entries are added first. The five keys added here are the same keys that Validate
+/// reports as missing. The Function key is not among them.
+/// </summary>
+internal override void GetRequiredEntries(System.Collections.Generic.List<string> entries){
+  base.GetRequiredEntries(entries);
+  entries.AddRange(new string[]{am.bkh(-420793120),
+am.bkh(-420786749),
+am.bkh(-420763143),
+am.bkh(-420795135),
+am.bkh(-420786901)});
+} // GetRequiredEntries
+/// <summary>
+/// Get the required version of a specific entry.  
+/// </summary>
+/// <returns>The required version, or PDFVersion.Unknown if the entry is not known.</returns>
+public override PDFVersion GetEntryVersion(string entry) {
+  // Keys are looked up in this order: base class, then stream dictionary, then this type's own
+  // keys. The first answer that is not Unknown wins, so a key the base knows always keeps the
+  // base's version.
+  PDFVersion ver=base.GetEntryVersion(entry);
+  if(ver!=PDFVersion.Unknown) return ver;
+  StreamElement stream=StreamElement;
+  // When there is no stream, stream keys fall through to the checks below and end as Unknown.
+  if(stream!=null) {
+    ver=stream.GetEntryVersion(entry);
+    if(ver!=PDFVersion.Unknown) return ver;
+  }
+  // Every key this type adds, including the optional Function key, needs only PDF 1.0.
+  if(am.bkh(-420793120)==entry ||
+    am.bkh(-420786749)==entry ||
+    am.bkh(-420763143)==entry ||
+    am.bkh(-420795135)==entry ||
+    am.bkh(-420786761)==entry ||
+    am.bkh(-420786901)==entry) return PDFVersion.PDF10;
+  return PDFVersion.Unknown;
+} // GetEntryVersion
+/// <summary>
+/// Validate this element according to the rules specified in the PDF 32000-1:2008 specification.  
+/// </summary>
+public override void Validate(Validation validation) {
+  try {
+    // When Start returns false, nothing is checked. The finally block still calls Finish.
+    if(!validation.Start(this)) return;
+    base.Validate(validation);
+    // The context is set after base.Validate so the array accessors below report into this
+    // validation. It is always cleared in the outer finally.
+    ValidationContext=validation;
+    StreamElement stream=StreamElement;
+    if(stream!=null) stream.Validate(validation);
+    if(stream==null) validation.ReportMissingRequiredEntry();
+    validation.Start(am.bkh(-420793120));
+    if(EntryShadingType==null) validation.ReportMissingRequiredEntry();
+    // Only the value 6 is accepted. A missing value was already reported on the line above, so it
+    // is not reported twice.
+    if(EntryShadingType!=null && EntryShadingType!=6) validation.ReportIncorrectEntryValue(EntryShadingType.ToString());
+    validation.Start(am.bkh(-420786749));
+    if(EntryBitsPerCoordinate==null) validation.ReportMissingRequiredEntry();
+    validation.Start(am.bkh(-420763143));
+    if(EntryBitsPerComponent==null) validation.ReportMissingRequiredEntry();
+    validation.Start(am.bkh(-420795135));
+    // Each Decode item is read only while the array carries the validation context, so any problem
+    // reading an item is reported here. The values themselves are discarded.
+    IList<double> entryDecode=EntryDecode; if(entryDecode==null) validation.ReportMissingRequiredEntry(); if(entryDecode!=null) {
+      int count=entryDecode.Count;
+      try {
+        mEntryDecode.ValidationContext=ValidationContext;
+        for(int i=0;i<count;++i) { _=entryDecode[i]; }
+      }
+      finally { mEntryDecode.ValidationContext=null; }
+    }
+    // Function is optional. Its absence is not reported, and null items in the array are skipped
+    // rather than reported.
+    validation.Start(am.bkh(-420786761));
+    ArrayElement<FunctionElement> entryFunction=EntryFunction;
+    if(entryFunction!=null) {
+      int count=entryFunction.Count;
+      try {
+        mEntryFunction.ValidationContext=ValidationContext;
+        // Each present function validates itself against the same validation, while the array
+        // carries the context.
+        for(int i=0;i<count;++i) { FunctionElement entry=entryFunction[i]; if(entry!=null) entry.Validate(validation); }
+      }
+      finally { mEntryFunction.ValidationContext=null; }
+    }
+    validation.Start(am.bkh(-420786901));
+    int? entryBitsPerFlag=EntryBitsPerFlag;
+    if(entryBitsPerFlag==null) validation.ReportMissingRequiredEntry();
+    // Lifted comparisons on a null int? are false, so a missing value is reported only as missing.
+    // For example, 3 passes while -1 or 4 is reported as incorrect.
+    if(entryBitsPerFlag<0) validation.ReportIncorrectEntryValue(entryBitsPerFlag.ToString());
+    if(entryBitsPerFlag>3) validation.ReportIncorrectEntryValue(entryBitsPerFlag.ToString());
+  } catch(Exception ex) { validation.ReportException(this,ex); } finally { ValidationContext=null; validation.Finish(this); }
+} // Validate
+/// <summary>
+/// Entry containing a Stream dictionary describing the shading.  
+/// If the stream has a Type entry, it must have the value Shading.
+/// </summary>
+public StreamElement StreamElement{get{return GetStreamElement();}}
+/// <summary>
+/// Entry containing the number of bits used to represent each vertex coordinate.  
+/// Required. The value must be 1, 2, 4, 8, 12, 16, 24, or 32.  
+/// See <i>PDF 32000-1:2008, 8.7.4.5.7 Type 6&#160;Coons&#160;Patch&#160;Meshes on page 342</i> for more details.
+/// </summary>
+public int? EntryBitsPerCoordinate{get{return GetNum(am.bkh(-420786749));} set{SetNum(am.bkh(-420786749),value);}}
+/// <summary>
+/// Entry containing the number of bits used to represent each colour component.  
+/// Required. The value must be 1, 2, 4, 8, 12, or 16.  
+/// See <i>PDF 32000-1:2008, 8.7.4.5.7 Type 6&#160;Coons&#160;Patch&#160;Meshes on page 342</i> for more details.
+/// </summary>
+public int? EntryBitsPerComponent{get{return GetNum(am.bkh(-420763143));} set{SetNum(am.bkh(-420763143),value);}}
+/// <summary>
+/// Entry containing an array of numbers specifying how to map vertex component values into the range appropriate to the colour space.
+/// Required. The value must have 4 + 2 × <i>n</i> elements, where <i>n</i> is the number of colour components in the colour space.  
+/// See <i>PDF 32000-1:2008, 8.7.4.5.7 Type 6&#160;Coons&#160;Patch&#160;Meshes on page 342</i> for more details.
+/// </summary>
+public IList<double> EntryDecode{get{ if(mEntryDecode==null) mEntryDecode=GetAtomicArrayElement<double>(am.bkh(-420795135),false,AtomicTypes.Numbers); return mEntryDecode; } set{ mEntryDecode=SetAtomicArrayElement<double>(am.bkh(-420795135),AtomicTypes.Numbers,mEntryDecode,value); }}
+/// <summary>
+/// Entry containing An array of <i>k</i> Function dictionaries (where <i>k</i> is 1 or <i>n</i>), used to translate the input colour values to a form that can be represented by the output colour space. 
+/// If this entry is present, the <see cref="T:EntryColorSpace"/> entry is required.
+/// </summary>
+public ArrayElement<FunctionElement> EntryFunction{get{ if(mEntryFunction==null) mEntryFunction=GetArrayElement<FunctionElement>(am.bkh(-420786761),false,true,false,ElementFactories.AutodetectFactory); return mEntryFunction; } set{ mEntryFunction=SetArrayElement<FunctionElement>(am.bkh(-420786761),false,true,false,ElementFactories.AutodetectFactory,value); }}
+/// <summary>
+/// Entry containing the number of <b>bits</b> used to represent each patch flag. 
+/// Required. The value must be between 0 and 3.  
+/// See <i>PDF 32000-1:2008, 8.7.4.5.7 Type 6&#160;Coons&#160;Patch&#160;Meshes on page 342</i> for more details.
+/// </summary>
+public int? EntryBitsPerFlag{get{return GetNum(am.bkh(-420786901));} set{SetNum(am.bkh(-420786901),value);}}
+/// <summary>
+/// Clear any locally cached values.  
+/// </summary>
+public override void ClearCache() {
+  // The cached array wrappers are dropped so the next access rereads them from the dictionary.
+  base.ClearCache();
+  mEntryDecode=null;
+  mEntryFunction=null;
+} // ClearCache
+  /// <summary>
+  /// These are lazy caches filled by EntryDecode and EntryFunction. Null means not yet read, or
+  /// cleared by ClearCache.
+  /// </summary>
+  [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+  protected AtomicArrayElement<double> mEntryDecode;
+  [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+  protected ArrayElement<FunctionElement> mEntryFunction;
+} // Type6ShadingElement
+} // WebAlvetor.ABCpdf12.Elements

@@ -1,0 +1,130 @@
+namespace WebAlvetor.ABCpdf14.Elements {
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using WebAlvetor.ABCpdf14;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Objects;
+#if !(GRAIL && JS)
+using WebAlvetor.ABCpdf14.Encryption;
+#endif
+ public class MovieActionElement : ActionElement {
+  [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+  protected MovieAnnotationElement mEntryAnnotation;
+  public MovieActionElement() {
+  }
+  public MovieActionElement(Atom atom, IndirectObject host)
+  : this() {
+    if (!Assign(atom, host)) {
+      throw new ArgumentException(am.bkh(-420744256));
+    }
+  }
+  public MovieActionElement(IndirectObject obj)
+  : this() {
+    if (!Assign(obj)) {
+      throw new ArgumentException(am.bkh(-420744436));
+    }
+  }
+  public MovieActionElement(Element relation, CreationOptions options = CreationOptions.Default)
+  : this() {
+    if (options == CreationOptions.Indirect) {
+      Indirect = true;
+    }
+    if (options == CreationOptions.Direct) {
+      Indirect = false;
+    }
+    Create(relation.Host);
+  }
+  public override object Clone() {
+    return Clone<MovieActionElement>(this, Indirect);
+  }
+  internal override void GetRequiredEntries(List<string> entries) {
+    base.GetRequiredEntries(entries);
+    entries.AddRange(new string[]{am.bkh(-420750033)});
+  }
+  public override PDFVersion GetEntryVersion(string entry) {
+    PDFVersion version = base.GetEntryVersion(entry);
+    if (version != PDFVersion.None) {
+      return version;
+    }
+    if (entry == am.bkh(-420750033)) {
+      version = PDFVersion.PDF10;
+    } else if (entry == am.bkh(-420798200)) {
+      version = PDFVersion.PDF10;
+    } else if (entry == am.bkh(-420746848)) {
+      version = PDFVersion.PDF10;
+    } else if (entry == am.bkh(-420798087)) {
+      version = PDFVersion.PDF10;
+    }
+    return version;
+  }
+  public override void Validate(Validation validation) {
+    try {
+      if (!(validation.Start(this))) {
+        return;
+      }
+      base.Validate(validation);
+      ValidationContext = validation;
+      validation.Start(am.bkh(-420750033));
+      string value = EntryS;
+      if (value == null) {
+        validation.ReportMissingRequiredEntry();
+      }
+      if (value != am.bkh(-420743951) && value != null) {
+        validation.ReportIncorrectEntryValue(value);
+      }
+      validation.Start(am.bkh(-420798200));
+      MovieAnnotationElement value2 = EntryAnnotation;
+      if (value2 != null) {
+        if (value2.Ref == null && ValidationContext != null) {
+          ValidationContext.ReportNotIndirectObject();
+        }
+        value2.Validate(validation);
+      }
+      validation.Start(am.bkh(-420746848));
+      string value3 = EntryT;
+      validation.Start(am.bkh(-420798087));
+      string value4 = EntryOperation;
+      if (value4 != am.bkh(-420798103) && value4 != am.bkh(-420798108) && value4 != am.bkh(-420798125) && value4 != am.bkh(-420798129) && value4 != null) {
+        validation.ReportIncorrectEntryValue(value4);
+      }
+    } catch (Exception exception) {
+      validation.ReportException(this, exception);
+    } finally {
+      ValidationContext = null;
+      validation.Finish(this);
+    }
+  }
+  public MovieAnnotationElement EntryAnnotation {
+    get {
+      if (mEntryAnnotation == null) {
+        mEntryAnnotation = GetElement<MovieAnnotationElement>(am.bkh(-420798200), true, null);
+      }
+      return mEntryAnnotation;
+    }
+    set {
+      mEntryAnnotation = SetElement<MovieAnnotationElement>(am.bkh(-420798200), true, null, value);
+    }
+  }
+  public string EntryT {
+    get {
+      return GetString(am.bkh(-420746848));
+    }
+    set {
+      SetString(am.bkh(-420746848), value);
+    }
+  }
+  public string EntryOperation {
+    get {
+      return GetName(am.bkh(-420798087));
+    }
+    set {
+      SetName(am.bkh(-420798087), value);
+    }
+  }
+  public override void ClearCache() {
+    base.ClearCache();
+    mEntryAnnotation = null;
+  }
+}
+}

@@ -1,0 +1,167 @@
+using System;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Objects;
+
+namespace WebAlvetor.ABCpdf14.Elements
+{
+	/// <summary>
+	/// This class provides access to a rich media deactivation element within a PDF.
+	/// </summary>
+	public class RichMediaDeactivationElement:Element
+    {
+                 /// <summary>
+        /// Creates a default RichMediaDeactivationElement element.
+        /// </summary>
+        public RichMediaDeactivationElement():base()
+		{
+		}
+
+        /// <summary>
+        /// Creates a RichMediaDeactivationElement from a given atom and host.
+        /// </summary>
+        /// <param name="atom">The atom to create the element from.</param>
+        /// <param name="host">The host of the atom.</param>
+        public RichMediaDeactivationElement(Atom atom,IndirectObject host):this()
+		{
+			// Construction throws when Assign fails, which for this type includes an atom that is
+			// not a dictionary.
+			if(! this.Assign(atom,host)) throw new ArgumentException(Internal.am.bkh(-420744256));
+		}
+
+		/// <summary>
+		/// Creates a RichMediaDeactivationElement from a given indirect object.
+		/// </summary>
+		/// <param name="obj">The RichMediaDeactivationElement indirect object.</param>
+		public RichMediaDeactivationElement(IndirectObject obj):this()
+		{
+			if(! this.Assign(obj)) throw new ArgumentException(Internal.am.bkh(-420744436));
+		}
+
+		/// <summary>
+		/// Creates a RichMediaDeactivationElement in a container.
+		/// </summary>
+		/// <param name="relation">An element which has the same host(Io) as the one to create.</param>
+		/// <param name="options">Creation options.</param>
+		public RichMediaDeactivationElement(Element relation, CreationOptions options = CreationOptions.Default)
+			: this()
+		{
+			if (options == CreationOptions.Indirect)
+				this.Indirect = true;
+			if (options == CreationOptions.Direct)
+				this.Indirect = false;
+			this.Create(relation.Host);
+		}
+
+		/// <summary>
+		/// Creates this element from a given atom and host.
+		/// </summary>
+		/// <param name="atom">An atom to initialize from.</param>
+		/// <param name="host">The atom's host.</param>
+		/// <returns><b>true</b> on success, <b>false</b> otherwise. The atom is copied so no references are kept.</returns>
+		public override bool Assign(Atom atom, IndirectObject host)
+        {
+			// A deactivation entry must be a dictionary; any other atom type makes Assign fail.
+			return base.Assign(atom, host) && (this.Atom is DictAtom);
+		}
+
+      /// <summary>
+        /// Creates a copy of a RichMediaDeactivationElement.
+        /// </summary>
+        /// <see cref="Element.Clone"/>
+        /// <returns>A copy of the oringal element. The host(IO) is kept null.</returns>
+        public override object Clone()
+		{
+            // The copy keeps the same indirect setting as this element.
+            RichMediaDeactivationElement retVal = Element.Clone<RichMediaDeactivationElement>(this, this.Indirect);
+
+			return retVal;
+		}
+
+		/// <summary>
+		/// Gets and entry's minimum PDF version.
+		/// </summary>
+		/// <param name="entry">The entry name to query.</param>
+		/// <returns>The PDF version.</returns>
+		public override PDFVersion GetEntryVersion(string entry)
+		{
+			PDFVersion result=base.GetEntryVersion(entry);
+			// A version known to the base class wins; only entries it does not recognise are
+			// looked up here.
+			if (result!=PDFVersion.PDFUnknownVersion) return result;
+
+			if (entry==Internal.am.bkh(-420760090)){ result=PDFVersion.PDF17Extension3;}
+			else if (entry==Internal.am.bkh(-420782365))  {result=PDFVersion.PDF17Extension3;}
+																						   
+			return result;
+		}
+        /// <summary>
+		/// Validate logic.
+		/// </summary>
+		/// <param name="validation">The validation object.</param>
+		public override void Validate(Validation validation)
+		{
+			try
+			{
+				// When Start declines this element the method returns early, but the finally block
+				// still calls Finish.
+				if (!validation.Start(this)) return;
+                base.Validate(validation);
+
+                this.ValidationContext=validation;
+                
+				validation.Start(Internal.am.bkh(-420760090));
+                String entry_Type=this.EntryType;
+				// Type is optional: an absent value passes and only a present, different value is
+				// reported.
+				if (entry_Type==Internal.am.bkh(-420794080)) {}
+                else if (entry_Type!=null)
+                    validation.ReportIncorrectEntryValue(entry_Type);
+
+				validation.Start(Internal.am.bkh(-420782365));
+                String entry_Condition=this.EntryCondition;
+				// Condition is optional and limited to three accepted values; any other present
+				// value is reported.
+				if (entry_Condition==Internal.am.bkh(-420805275)) {}
+                else if (entry_Condition==Internal.am.bkh(-420743732)) {}
+                else if (entry_Condition==Internal.am.bkh(-420743886)) {}
+                else if (entry_Condition!=null)
+                    validation.ReportIncorrectEntryValue(entry_Condition);
+
+			}
+			catch(Exception e) {validation.ReportException(this,e);}
+			finally
+			{
+                this.ValidationContext=null;
+                validation.Finish(this);
+			}
+		}
+      /// <summary>
+		/// Gets or sets the entry's type.
+		/// </summary>
+		public string EntryType
+		{
+			get {return this.GetName(Internal.am.bkh(-420760090));}
+			set {this.SetName(Internal.am.bkh(-420760090), value);}
+		}	
+
+		/// <summary>
+		/// Gets or sets the name that specifies the condition to deactivate the rich media annotation.
+		/// </summary>
+		public string EntryCondition
+		{
+			get {return this.GetName(Internal.am.bkh(-420782365));}
+			set {this.SetName(Internal.am.bkh(-420782365), value);}
+		}	
+
+			/// <summary>
+		/// Clears cached data on the element and any child elements.
+		/// </summary>
+		public override void ClearCache()
+        {
+			// This type caches no child elements, so only base state needs clearing.
+			base.ClearCache();
+			
+		}
+}
+}

@@ -1,0 +1,247 @@
+#region Using directives
+
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Objects;
+
+#endregion
+
+namespace WebAlvetor.ABCpdf14.Elements {
+
+	/// <summary>
+	/// Typed view of a slideshow dictionary. Type, Subtype, Resources and StartResource are all
+	/// required.
+	/// </summary>
+	public class SlideshowElement : Element {
+		#region Fields
+
+		#region Protected
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		protected NameTreeNodeElement<Element> mEntryResources;
+
+		#endregion
+		#endregion
+
+		#region Constructors
+
+		public SlideshowElement()
+		    : base() {
+		}
+
+		public SlideshowElement(Atom atom, IndirectObject host)
+		    : this() {
+			if (!Assign(atom, host)) {
+				throw new ArgumentException("Several Chilkat classes require a Dictionary Atom when created like this.");
+			}
+		}
+		public SlideshowElement(IndirectObject obj)
+		    : this() {
+			if (!Assign(obj)) {
+				throw new ArgumentException("The requested object is not the correct type.");
+			}
+		}
+
+		public SlideshowElement(Element relation, CreationOptions options = CreationOptions.Default) : this() {
+			if (options == CreationOptions.Indirect) { Indirect = true; }
+			if (options == CreationOptions.Direct) { Indirect = false; }
+
+			Create(relation.Host);
+		}
+
+		#endregion
+
+		#region Element Methods
+
+		public override bool Assign(Atom atom, IndirectObject host) {
+			return base.Assign(atom, host) && (Atom is DictAtom);
+		}
+
+		public override object Clone() {
+			return Clone<SlideshowElement>(this, Indirect);
+		}
+
+		internal override void GetRequiredEntries(List<string> entries) {
+			base.GetRequiredEntries(entries);
+			entries.AddRange(new[] {
+				"Type",
+				"Subtype",
+				"Resources",
+				"StartResource",
+			});
+		}
+
+		public override PDFVersion GetEntryVersion(string entry) {
+			PDFVersion ret = base.GetEntryVersion(entry);
+			if (ret != PDFVersion.PDF10) {
+				return ret;
+			}
+			switch (entry) {
+			case "Type":
+				ret = PDFVersion.PDF14;
+				break;
+			case "Subtype":
+				ret = PDFVersion.PDF14;
+				break;
+			case "Resources":
+				ret = PDFVersion.PDF14;
+				break;
+			case "StartResource":
+				ret = PDFVersion.PDF14;
+				break;
+			}
+			return ret;
+		}
+
+		public override void Validate(Validation validation) {
+			try {
+				if (!validation.Start(this)) {
+					return;
+				}
+				base.Validate(validation);
+				ValidationContext = validation;
+
+				#region Entries
+
+				#region Entry Type
+
+				validation.Start("Type");
+				var v1 = EntryType;
+				// A missing Type is reported once here. The switch below then skips null, so an
+				// absent entry is not also reported as an incorrect value.
+				if (v1 == null) {
+					validation.ReportMissingRequiredEntry();
+				}
+
+				switch (v1) {
+				case "Slideshow":
+					break;
+				default:
+					if (v1 != null) {
+						validation.ReportIncorrectEntryValue(v1);
+					}
+					break;
+				}
+
+				#endregion
+
+				#region Entry Subtype
+
+				validation.Start("Subtype");
+				var v2 = EntrySubtype;
+				if (v2 == null) {
+					validation.ReportMissingRequiredEntry();
+				}
+
+				// Only the name RichMedia is accepted as the Subtype.
+				switch (v2) {
+				case "RichMedia":
+					break;
+				default:
+					if (v2 != null) {
+						validation.ReportIncorrectEntryValue(v2);
+					}
+					break;
+				}
+
+				#endregion
+
+				#region Entry Resources
+
+				validation.Start("Resources");
+				NameTreeNodeElement<Element> v3 = EntryResources;
+				if (v3 == null) {
+					validation.ReportMissingRequiredEntry();
+				}
+				// A missing Resources was already reported above. Only a present tree is validated
+				// further.
+				if (v3 != null) {
+					v3.Validate(validation);
+				}
+
+				#endregion
+
+				#region Entry StartResource
+
+				validation.Start("StartResource");
+				var v4 = EntryStartResource;
+				if (v4 == null) {
+					validation.ReportMissingRequiredEntry();
+				}
+
+				#endregion
+
+				#endregion
+			} catch (Exception ex) {
+				validation.ReportException(this, ex);
+			} finally {
+				ValidationContext = null;
+				validation.Finish(this);
+			}
+		}
+
+		#endregion
+
+		#region Entries
+
+		public string EntryType {
+			get {
+				return GetName("Type");
+			}
+
+			set {
+				SetName("Type", value);
+			}
+		}
+
+		public string EntrySubtype {
+			get {
+				return GetName("Subtype");
+			}
+
+			set {
+				SetName("Subtype", value);
+			}
+		}
+
+		public NameTreeNodeElement<Element> EntryResources {
+			get {
+				if (mEntryResources == null) {
+					mEntryResources = GetElement<NameTreeNodeElement<Element>>("Resources", false, null);
+					// ElementFactory is cleared on each fresh read of the node. After ClearCache
+					// the next read sets it again.
+					if (mEntryResources != null) {
+						mEntryResources.ElementFactory = null;
+					}
+				}
+				return mEntryResources;
+			}
+
+			set {
+				mEntryResources = SetElement<NameTreeNodeElement<Element>>("Resources", false, null, value);
+			}
+		}
+
+		public string EntryStartResource {
+			get {
+				return GetString("StartResource");
+			}
+
+			set {
+				SetString("StartResource", value);
+			}
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Only Resources is cached, so it is the only field reset here.
+		/// </summary>
+		public override void ClearCache() {
+			base.ClearCache();
+			mEntryResources = null;
+		}
+	}
+}

@@ -1,0 +1,45 @@
+using System;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Elements;
+using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Objects;
+
+namespace WebAlvetor.ABCpdf14.Objects
+{
+	/// <summary>
+	/// Wraps an ink annotation and exposes its entries through InkElement.
+	/// </summary>
+	public class InkAnnotation : Annotation
+	{
+	  [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+	  private InkAnnotationElement InkEl;
+
+		public InkAnnotation(Doc doc, XRect rect)
+		: base(doc,PdfName.ink)
+		{
+      // A new annotation builds its element on the base's AnnotationElement object; a loaded one
+      // wraps this object directly.
+      Ink(new InkAnnotationElement(AnnotationElement.Object));
+			// The rect is written only after the element exists, since EntryRect is set through
+			// it.
+			InkElement.EntryRect = new RectangleElement(ArrayAtom.FromXRect(rect),this);
+		}
+		internal InkAnnotation(NIndirectObject inIndirectObject, ObjectSoup objects) 
+      : base(inIndirectObject, objects)
+		{
+			Ink(new InkAnnotationElement(this));
+		}
+
+    public InkAnnotationElement InkElement
+    {
+      get {
+        return InkEl;
+      }
+    }
+
+    private void Ink(InkAnnotationElement value) {
+
+      InkEl = value;
+    }
+	}
+}

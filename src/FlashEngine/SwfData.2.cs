@@ -1,0 +1,5 @@
+namespace WebAlvetor.FlashEngine;
+
+abstract partial class SwfData : SwfFreeData
+{
+}
