@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using WebAlvetor.ABCpdf13;
-using WebAlvetor.ABCpdf13.Atoms;
-using WebAlvetor.ABCpdf13.Objects;
+using WebAlvetor.ABCpdf14;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Objects;
 
-namespace WebAlvetor.ABCpdf13 {
+namespace WebAlvetor.ABCpdf14 {
 	// CLASS:Resorcerer
 
 	public class Resorcerer {

@@ -1,8 +1,8 @@
-namespace WebAlvetor.ABCpdf10.Operations;
+namespace WebAlvetor.ABCpdf14.Operations;
 
 using System;
-using WebAlvetor.ABCpdf10.Atoms;
-using WebAlvetor.ABCpdf10.Objects;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.MIRINOR.Drawing;
 using WebAlvetor.ABCpdf14.Internal.Drawing;

@@ -1,4 +1,4 @@
-namespace WebAlvetor.ABCpdf10.Operations;
+namespace WebAlvetor.ABCpdf14.Operations;
 
 using WebAlvetor.ABCpdf14.Internal.MIRINOR.Drawing;
 using WebAlvetor.ABCpdf14.Internal.Drawing;

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
-using WebAlvetor.ABCpdf10;
-using WebAlvetor.ABCpdf10.Atoms;
-using WebAlvetor.ABCpdf10.Objects;
+using WebAlvetor.ABCpdf14;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Internal;
 
-namespace WebAlvetor.ABCpdf10.Operations
+namespace WebAlvetor.ABCpdf14.Operations
 {
 	#region internal sealed class SemanticAnalysisOperation
 

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 
-using am = WebAlvetor.ABCpdf10.Operations.azmi;
-using WebAlvetor.ABCpdf10.Objects;
+using am = WebAlvetor.ABCpdf14.Operations.azmi;
+using WebAlvetor.ABCpdf14.Objects;
 using System;
 
 #nullable enable
 
-namespace WebAlvetor.ABCpdf10.Operations
+namespace WebAlvetor.ABCpdf14.Operations
 {
     /// <summary>
     /// Holds one extracted line of text. It is built from a bitmap, from an annotation or from a

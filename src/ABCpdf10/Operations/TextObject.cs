@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 
-using am = WebAlvetor.ABCpdf10.Operations.azmi;
+using am = WebAlvetor.ABCpdf14.Operations.azmi;
 
 #nullable enable
 
-namespace WebAlvetor.ABCpdf10.Operations
+namespace WebAlvetor.ABCpdf14.Operations
 {
     /// <summary>
     /// Records where a text object begins and ends in the content stream, and which draw-text

@@ -1,4 +1,4 @@
-namespace WebAlvetor.ABCpdf12.Internal
+namespace WebAlvetor.ABCpdf14.Internal
 {
     using System;
     using System.Diagnostics;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 
-namespace WebAlvetor.ABCpdf12.Internal {
+namespace WebAlvetor.ABCpdf14.Internal {
     /// <summary>
     /// Thin value wrapper over a native document handle. All settings live on the native side, so
     /// copies of this struct share the same settings, and setting a property through one copy is

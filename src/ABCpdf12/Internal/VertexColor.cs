@@ -1,6 +1,6 @@
 using WebAlvetor.FlashEngine;
 
-namespace WebAlvetor.ABCpdf12.Internal {
+namespace WebAlvetor.ABCpdf14.Internal {
 	internal sealed class VertexColor {
 		// constructors
 		public VertexColor() {

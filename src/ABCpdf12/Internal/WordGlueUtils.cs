@@ -1,4 +1,4 @@
-namespace WebAlvetor.ABCpdf12.Internal
+namespace WebAlvetor.ABCpdf14.Internal
 {
 	using System;
 	using System.IO;
@@ -31,12 +31,12 @@ namespace WebAlvetor.ABCpdf12.Internal
 			if (a != null)
 			{
 				this.Assembly = a;
-				this.Namespace = "WebAlvetor.ABCpdf12.Internal.";
+				this.Namespace = "WebAlvetor.ABCpdf14.Internal.";
 			}
 			else if ((a = LoadWordGlueAssembly(FindWordGlueAssembly("WordGlue7.0.0.0.dll"), Path.GetFileName("WordGlue7.0.0.0.dll"), "WordGlue7.0.0.0.dll")) != null)
 			{
 				this.Assembly = a;
-				this.Namespace = "WebAlvetor.ABCpdf8.Internal.";
+				this.Namespace = "WebAlvetor.ABCpdf14.Internal.";
 			}
 		}
 

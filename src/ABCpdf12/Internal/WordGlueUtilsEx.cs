@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 
-namespace WebAlvetor.ABCpdf12.Internal
+namespace WebAlvetor.ABCpdf14.Internal
 {
 	public sealed partial class WordGlueUtils
 	{

@@ -1,4 +1,4 @@
-using WebAlvetor.ABCpdf12.Atoms;
+using WebAlvetor.ABCpdf14.Atoms;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 using System.Diagnostics.CodeAnalysis;
 using WebAlvetor.ABCpdf14;
 using System.Linq;
-namespace WebAlvetor.ABCpdf12.Objects
+namespace WebAlvetor.ABCpdf14.Objects
 {
 	/// <summary>
 	/// Enumerates the bookmark's children by index, snapshotting Count at creation so that any

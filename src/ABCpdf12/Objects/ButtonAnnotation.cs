@@ -1,11 +1,11 @@
-using WebAlvetor.ABCpdf12.Atoms;
+using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Internal;
 using System.Xml.Serialization;
 using System.Diagnostics.CodeAnalysis;
 using WebAlvetor.ABCpdf14.Subset;
 using WebAlvetor.ABCpdf14;
-using WebAlvetor.ABCpdf12.Elements;
-namespace WebAlvetor.ABCpdf12.Objects
+using WebAlvetor.ABCpdf14.Elements;
+namespace WebAlvetor.ABCpdf14.Objects
 {
 	/// <summary>
 	/// A pushbutton widget annotation. Create a <see cref="ButtonAnnotation"/>

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using WebAlvetor.ABCpdf14.Internal;
 
-namespace WebAlvetor.ABCpdf13.Atoms {
+namespace WebAlvetor.ABCpdf14.Atoms {
 	/// <summary>
 	/// An atom which references an IndirectObject.
 	/// </summary>

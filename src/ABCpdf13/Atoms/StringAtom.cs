@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Text;
 using WebAlvetor.ABCpdf14.Internal;
 
-namespace WebAlvetor.ABCpdf13.Atoms {
+namespace WebAlvetor.ABCpdf14.Atoms {
 	/// <summary>
 	/// An atom representing a textual value.
 	/// </summary>

@@ -1,9 +1,9 @@
-namespace WebAlvetor.ABCpdf13.Elements
+namespace WebAlvetor.ABCpdf14.Elements
 {
 	using System;
 	using System.Collections.Generic;
-	using WebAlvetor.ABCpdf13.Atoms;
-	using WebAlvetor.ABCpdf13.Objects;
+	using WebAlvetor.ABCpdf14.Atoms;
+	using WebAlvetor.ABCpdf14.Objects;
 
 	/// <summary>
 	/// Element holding an Angular Measurement Dictionary.
@@ -139,7 +139,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 		/// dictionary.
 		/// </summary>
 		/// <param name="validation">An object that implements the
-		/// <see cref="WebAlvetor.ABCpdf13.Objects.IValidation"/> interface.</param>
+		/// <see cref="WebAlvetor.ABCpdf14.Objects.IValidation"/> interface.</param>
 		public override void Validate(Validation validation)
 		{
 			try

@@ -2,12 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Collections.Generic;
-using WebAlvetor.ABCpdf13.Atoms;
-using WebAlvetor.ABCpdf13.Objects;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf13.Operations;
+using WebAlvetor.ABCpdf14.Operations;
 
-namespace WebAlvetor.ABCpdf13.Objects
+namespace WebAlvetor.ABCpdf14.Objects
 {
     /// <summary>
     /// A PDF Indirect Object.

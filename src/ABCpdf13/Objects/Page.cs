@@ -4,14 +4,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
-using WebAlvetor.ABCpdf13;
-using WebAlvetor.ABCpdf13.Atoms;
+using WebAlvetor.ABCpdf14;
+using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Exceptions;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Operations;
 
-namespace WebAlvetor.ABCpdf13.Objects
+namespace WebAlvetor.ABCpdf14.Objects
 {
 /// <summary>
 /// <para>Page.</para>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using WebAlvetor.ABCpdf14.Internal;
 
-namespace WebAlvetor.ABCpdf13.Objects
+namespace WebAlvetor.ABCpdf14.Objects
 {
 	/// <summary>
 	/// Represents a Pages node within the document.

@@ -4,11 +4,11 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 
-using WebAlvetor.ABCpdf13.Atoms;
+using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Internal;
 
-namespace WebAlvetor.ABCpdf13.Objects {
+namespace WebAlvetor.ABCpdf14.Objects {
 	/// <summary>
 	/// Represents a bitmap based image.
 	/// </summary>

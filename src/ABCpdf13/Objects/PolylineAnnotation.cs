@@ -1,10 +1,10 @@
 using System.Diagnostics;
-using WebAlvetor.ABCpdf13.Atoms;
-using WebAlvetor.ABCpdf13.Elements;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Elements;
 
 using WebAlvetor.ABCpdf14.Internal;
 
-namespace WebAlvetor.ABCpdf13.Objects
+namespace WebAlvetor.ABCpdf14.Objects
 {
 	/// <summary>
 	/// Represents a polyline annotation.

@@ -4,11 +4,11 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.ComponentModel;
 using System.Diagnostics;
-using WebAlvetor.ABCpdf13;
-using WebAlvetor.ABCpdf13.Objects;
+using WebAlvetor.ABCpdf14;
+using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14;
 
-namespace WebAlvetor.ABCpdf13.Operations
+namespace WebAlvetor.ABCpdf14.Operations
 {
 	/// <summary>
 	/// An operation for reducing the size of a document.
@@ -44,19 +44,19 @@ namespace WebAlvetor.ABCpdf13.Operations
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
 		private double mColorImageDpi = 72d;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
-		private CompressionType mColorImageCompression = WebAlvetor.ABCpdf13.Objects.CompressionType.Jpeg;
+		private CompressionType mColorImageCompression = WebAlvetor.ABCpdf14.Objects.CompressionType.Jpeg;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
 		private int mColorImageQuality = 50;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
 		private double mGrayImageDpi = 150d;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
-		private CompressionType mGrayImageCompression = WebAlvetor.ABCpdf13.Objects.CompressionType.Jpeg;
+		private CompressionType mGrayImageCompression = WebAlvetor.ABCpdf14.Objects.CompressionType.Jpeg;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
 		private int mGrayImageQuality = 50;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
 		private double mMonochromeImageDpi = 150d;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
-		private CompressionType mMonochromeImageCompression = WebAlvetor.ABCpdf13.Objects.CompressionType.Ccitt;
+		private CompressionType mMonochromeImageCompression = WebAlvetor.ABCpdf14.Objects.CompressionType.Ccitt;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
 		private int mMonochromeImageQuality = 50;
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]

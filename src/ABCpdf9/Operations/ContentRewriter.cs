@@ -6,7 +6,7 @@ using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.Filters;
 
-namespace WebAlvetor.ABCpdf9.Operations
+namespace WebAlvetor.ABCpdf14.Operations
 {
 	// ContentRewriter is a base class used to insert new nodes into the PageContents of a Document
 	internal abstract class ContentRewriter

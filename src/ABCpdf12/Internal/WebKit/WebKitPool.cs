@@ -7,12 +7,12 @@ using System.Security.Permissions;
 using System.Security.Policy;
 using System.Text;
 using System.Threading;
-using WebAlvetor.ABCpdf12.Atoms;
-using WebAlvetor.ABCpdf12.Internal.FireShield;
-using WebAlvetor.ABCpdf12.Internal.WebKit;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Internal.FireShield;
+using WebAlvetor.ABCpdf14.Internal.WebKit;
 using Microsoft.Win32;
 
-namespace WebAlvetor.ABCpdf12.Internal.WebKit
+namespace WebAlvetor.ABCpdf14.Internal.WebKit
 {
     /// <summary>
     /// Process-wide pool limiting how many converter workers exist at once; all state is guarded by
