@@ -105,8 +105,10 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal("SyntaxError", syntax.Type.Name);
 				global::Python.Runtime.PythonException missing = Assert.Throws<global::Python.Runtime.PythonException>(() => scope.EvalInt32("undefined_name + 1"));
 				Assert.Equal("NameError", missing.Type.Name);
-				// A result of the wrong Python type is a cast error; the scope stays usable.
+				// A result of the wrong Python type, or out of range, is a cast error; the Python error
+				// behind it is taken, so the scope stays usable.
 				Assert.Throws<InvalidCastException>(() => scope.EvalString("1 + 1"));
+				Assert.IsType<global::Python.Runtime.PythonException>(Assert.Throws<InvalidCastException>(() => scope.EvalInt64("2 ** 70")).InnerException);
 				Assert.Equal(2, scope.EvalInt32("1 + 1"));
 				// Names are checked before Python sees them.
 				Assert.Throws<ArgumentException>(() => scope.SetValue("1x", 1));
