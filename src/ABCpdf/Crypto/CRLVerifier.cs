@@ -3,11 +3,11 @@ namespace WebAlvetor.ABCpdf.Crypto
 	using System;
 	using System.Collections.Generic;
     using WebAlvetor.ABCpdf14.Internal.CMS;
-	using WebAlvetor.Org.BouncyCastle.Asn1;
-    using WebAlvetor.Org.BouncyCastle.Asn1.X509;
-	using WebAlvetor.Org.BouncyCastle.Math;
-	using WebAlvetor.Org.BouncyCastle.X509;
-	using WebAlvetor.Org.BouncyCastle.X509.Extension;
+	using Org.BouncyCastle.Asn1;
+    using Org.BouncyCastle.Asn1.X509;
+	using Org.BouncyCastle.Math;
+	using Org.BouncyCastle.X509;
+	using Org.BouncyCastle.X509.Extension;
 
 	//
 	// CRLVerifier

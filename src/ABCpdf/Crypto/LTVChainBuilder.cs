@@ -1,10 +1,10 @@
 using System;
-using WebAlvetor.Org.BouncyCastle.Cms;
-using WebAlvetor.Org.BouncyCastle.X509;
-using WebAlvetor.Org.BouncyCastle.Pkix;
-using WebAlvetor.Org.BouncyCastle.X509.Store;
-using WebAlvetor.Org.BouncyCastle.Utilities.Date;
-using WebAlvetor.Org.BouncyCastle.Utilities.Collections;
+using Org.BouncyCastle.Cms;
+using Org.BouncyCastle.X509;
+using Org.BouncyCastle.Pkix;
+using Org.BouncyCastle.X509.Store;
+using Org.BouncyCastle.Utilities.Date;
+using Org.BouncyCastle.Utilities.Collections;
 using WebAlvetor.ABCpdf14.Internal.CMS;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,13 +7,13 @@ namespace WebAlvetor.ABCpdf.Crypto
 	using System.Collections.Generic;
 	using System.Security.Cryptography;
 	using System.Runtime.ExceptionServices;
-	using WebAlvetor.Org.BouncyCastle.Ocsp;
-	using WebAlvetor.Org.BouncyCastle.Math;
-	using WebAlvetor.Org.BouncyCastle.X509;
-	using WebAlvetor.Org.BouncyCastle.Asn1;
-	using WebAlvetor.Org.BouncyCastle.Asn1.X509;
-	using WebAlvetor.Org.BouncyCastle.Pkcs;
-	using WebAlvetor.Org.BouncyCastle.X509.Extension;
+	using Org.BouncyCastle.Ocsp;
+	using Org.BouncyCastle.Math;
+	using Org.BouncyCastle.X509;
+	using Org.BouncyCastle.Asn1;
+	using Org.BouncyCastle.Asn1.X509;
+	using Org.BouncyCastle.Pkcs;
+	using Org.BouncyCastle.X509.Extension;
 
 	//
 	// OCSPVerifier
@@ -270,7 +270,7 @@ namespace WebAlvetor.ABCpdf.Crypto
 			//nonce generation
 			Guid guid = Guid.NewGuid();
 			var dest = new Hashtable();
-			dest[WebAlvetor.Org.BouncyCastle.Asn1.Ocsp.OcspObjectIdentifiers.PkixOcspNonce] = new X509Extension(false, new DerOctetString(
+			dest[Org.BouncyCastle.Asn1.Ocsp.OcspObjectIdentifiers.PkixOcspNonce] = new X509Extension(false, new DerOctetString(
 				new DerOctetString(guid.ToByteArray()).GetEncoded()));
 			X509Extensions req = new X509Extensions(dest);
 			omm.SetRequestExtensions(req);

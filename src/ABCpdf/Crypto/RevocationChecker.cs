@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
-using WebAlvetor.Org.BouncyCastle.X509;
+using Org.BouncyCastle.X509;
 
 namespace WebAlvetor.ABCpdf.Crypto
 {
@@ -33,14 +33,14 @@ namespace WebAlvetor.ABCpdf.Crypto
 
         static readonly string[] _reasons =
         {
-            "Unknown"
-            , "Unspecified"
+            "Unspecified"
             , "Key compromise"
             , "CA compromise"
             , "Affiliation changed"
             , "Superseded"
             , "Cessation of operation"
             , "Certificate hold"
+            , "Unknown"
             , "Remove from CRL"
             , "Privilege withdrawn"
             , "AA compromise"

@@ -1,6 +1,6 @@
 using System;
-using WebAlvetor.Org.BouncyCastle;
-using WebAlvetor.Org.BouncyCastle.X509;
+using Org.BouncyCastle;
+using Org.BouncyCastle.X509;
 using WebAlvetor.ABCpdf.Crypto;
 using WebAlvetor.ABCpdf14.Signatures;
 using WebAlvetor.ABCpdf14.Atoms;
@@ -14,7 +14,7 @@ using System.Security.Cryptography.Pkcs;
 using System.Linq;
 using System.Text;
 using System.Collections;
-using X509Certificate = WebAlvetor.Org.BouncyCastle.X509.X509Certificate;
+using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 
 namespace WebAlvetor.ABCpdf14.Internal {
 	/// <summary>
@@ -578,7 +578,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
 				Log.AppendLine("\t\tAttempt timestamp signature decoding.");
 				byte[] decodedSignature = null;
 				try {
-					var csd = new WebAlvetor.Org.BouncyCastle.Cms.CmsSignedData(timestamp);
+					var csd = new Org.BouncyCastle.Cms.CmsSignedData(timestamp);
 					var signers = csd.GetSignerInfos();
 					// Exactly one signer is required; anything else returns null so the caller
 					// records a time of update instead.
@@ -586,7 +586,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
 						Log.AppendLine($"\t\tCould not find one and only one timestamp signature. (Found: {signers.Count}.)");
 						return null; // proceed without timestampVRI info
 					}
-					foreach (WebAlvetor.Org.BouncyCastle.Cms.SignerInformation si in signers.GetSigners()) {
+					foreach (Org.BouncyCastle.Cms.SignerInformation si in signers.GetSigners()) {
 						decodedSignature = si.GetSignature();
 					}
 
