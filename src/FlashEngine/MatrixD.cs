@@ -7,7 +7,7 @@ namespace WebAlvetor.FlashEngine
 	/// Matrix20 Matrix21]: a point (x, y) maps to (a x + c y + e, b x + d y + f). Post* calls
 	/// apply their transform after this one; Scale and Translate apply theirs before it.
 	/// </summary>
-	internal sealed class MatrixD
+	internal sealed class MatrixD : ISwfMatrix
 	{
 		public double Matrix00;
 		public double Matrix01;
@@ -26,6 +26,14 @@ namespace WebAlvetor.FlashEngine
 			Matrix00 = a; Matrix01 = b;
 			Matrix10 = c; Matrix11 = d;
 			Matrix20 = e; Matrix21 = f;
+		}
+
+		/// <summary>
+		/// The matrix itself (it is already in double precision).
+		/// </summary>
+		public MatrixD ToMatrixD()
+		{
+			return this;
 		}
 
 		public MatrixD Clone()
