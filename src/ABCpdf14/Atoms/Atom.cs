@@ -1,0 +1,241 @@
+using System;
+using System.ComponentModel;
+using WebAlvetor.ABCpdf14.Internal;
+
+namespace WebAlvetor.ABCpdf14.Atoms {
+	/// <summary>
+	/// A PDF object: the base class of every atom type.
+	/// </summary>
+	[Category("Component")]
+	[Description("A PDF object: the base class of every atom type.")]
+	[System.Diagnostics.DebuggerDisplayAttribute("{ToString()}")]
+	public abstract class Atom : IDisposable, IEquatable<Atom>, IComparable<Atom>, INPtrCapsule<NAtom> {
+		/// <summary>
+		/// Names of members that are looked up by name.
+		/// </summary>
+		internal static class Names {
+			/// <summary>The name of the non-public property giving the address of the native atom.</summary>
+			public const string Unwrapped = nameof(Atom.Unwrapped);
+		}
+
+		/// <summary>
+		/// The native atom.
+		/// </summary>
+		internal NAtom mAtom;
+
+		/// <summary>
+		/// Create an atom; the derived class sets the native atom.
+		/// </summary>
+		protected Atom() { }
+
+		/// <summary>
+		/// Wraps an existing native atom.
+		/// </summary>
+		internal Atom(NAtom inAtom) {
+			mAtom = inAtom;
+		}
+
+		NAtom INPtrCapsule<NAtom>.NPtr { get { return mAtom; } }
+
+		/// <summary>
+		/// The address of the native atom.
+		/// </summary>
+		internal IntPtr Unwrapped {
+			get { return XUtils.KeepAlive(this, mAtom.P); }
+		}
+
+		/// <summary>
+		/// The type of the PDF object.
+		/// </summary>
+		internal AtomType Type {
+			get { return XUtils.KeepAlive(this, mAtom.Type); }
+		}
+
+		/// <summary>
+		/// Creates the atom of the right class for a native atom. In a content stream an operator
+		/// becomes an OpAtom; so does it anywhere else.
+		/// </summary>
+		internal static Atom CreateFromIntPtr(NAtom atom, bool isContentStream, bool opsAsOps) {
+			if (atom.IsNull) return null;
+			switch (atom.Type) {
+				case AtomType.Bool: return new BoolAtom(atom);
+				case AtomType.Num: return new NumAtom(atom);
+				case AtomType.String: return CreateJoined(StringAtomClass, atom);
+				case AtomType.Name: return new NameAtom(atom);
+				case AtomType.Array: return new ArrayAtom(atom);
+				case AtomType.Dict: return new DictAtom(atom);
+				case AtomType.Ref: return CreateJoined(RefAtomClass, atom);
+				case AtomType.Op: return new OpAtom(atom);
+				default: return new NullAtom(atom);
+			}
+		}
+
+		private const string StringAtomClass = "WebAlvetor.ABCpdf14.Atoms.StringAtom";
+		private const string RefAtomClass = "WebAlvetor.ABCpdf14.Atoms.RefAtom";
+
+		/// <summary>
+		/// StringAtom and RefAtom are joined classes that need the object store to build; they are
+		/// made by name so that the other atoms build without them.
+		/// </summary>
+		private static Atom CreateJoined(string className, NAtom atom) {
+			Type type = typeof(Atom).Assembly.GetType(className);
+			if (type == null) throw new NotSupportedException(className);
+			return (Atom)Activator.CreateInstance(type, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new object[] { atom }, null);
+		}
+
+		/// <summary>
+		/// Create an atom from a string in PDF syntax. Returns null if the string is empty or is not
+		/// valid PDF syntax.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Create an atom from a string in PDF syntax.")]
+		public static Atom FromString(string value) {
+			if (string.IsNullOrEmpty(value)) return null;
+			return CreateFromIntPtr(NAtom.NewFromString(value), false, false);
+		}
+
+		/// <summary>
+		/// The atom to put into a container: this atom when it stands alone, otherwise a copy.
+		/// </summary>
+		internal Atom GetInsertable() {
+			if (mAtom.PropInt32(AtomMethod.Detached) != 0) return this;
+			return Clone();
+		}
+
+		/// <summary>
+		/// Get an entry from a dictionary atom. Returns null if the atom is not a dictionary or has no such entry.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Get an entry from a dictionary atom.")]
+		public static Atom GetItem(Atom atom, string key) {
+			DictAtom dict = atom as DictAtom;
+			return dict != null ? dict[key] : null;
+		}
+
+		/// <summary>
+		/// Set an entry in a dictionary atom. Does nothing if the atom is not a dictionary.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Set an entry in a dictionary atom.")]
+		public static void SetItem(Atom atom, string key, Atom value) {
+			DictAtom dict = atom as DictAtom;
+			if (dict != null) dict[key] = value;
+		}
+
+		/// <summary>
+		/// Remove an entry from a dictionary atom. Does nothing if the atom is not a dictionary.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Remove an entry from a dictionary atom.")]
+		public static void RemoveItem(Atom atom, string key) {
+			DictAtom dict = atom as DictAtom;
+			if (dict != null) dict.Remove(key);
+		}
+
+		/// <summary>
+		/// The text of a name atom, or null if the atom is not a name.
+		/// </summary>
+		[Category("Settings")]
+		[Description("The text of a name atom, or null if the atom is not a name.")]
+		public static string GetName(Atom atom) {
+			NameAtom name = atom as NameAtom;
+			return name != null ? name.Text : null;
+		}
+
+		/// <summary>
+		/// The integer value of a number atom, or zero if the atom is not a number.
+		/// </summary>
+		[Category("Settings")]
+		[Description("The integer value of a number atom, or zero if the atom is not a number.")]
+		public static int GetInt(Atom atom) {
+			NumAtom num = atom as NumAtom;
+			return num != null ? num.Num : 0;
+		}
+
+		/// <summary>
+		/// The value of a number atom, or zero if the atom is not a number.
+		/// </summary>
+		[Category("Settings")]
+		[Description("The value of a number atom, or zero if the atom is not a number.")]
+		public static double GetDouble(Atom atom) {
+			NumAtom num = atom as NumAtom;
+			return num != null ? num.Real : 0;
+		}
+
+		/// <summary>
+		/// A deep copy of the atom, standing alone.
+		/// </summary>
+		[Category("Settings")]
+		[Description("A deep copy of the atom, standing alone.")]
+		public Atom Clone() {
+			NAtom copy = mAtom.PropAtom(AtomMethod.Copy, 0);
+			GC.KeepAlive(this);
+			return CreateFromIntPtr(copy, false, false);
+		}
+
+		/// <summary>
+		/// The string representation of the Atom as it would appear in a PDF.
+		/// </summary>
+		[Category("Settings")]
+		[Description("The string representation of the Atom as it would appear in a PDF.")]
+		public override string ToString() {
+			return ToString(null);
+		}
+
+		/// <summary>
+		/// The string representation of the Atom as it would appear in a PDF.
+		/// </summary>
+		[Category("Settings")]
+		[Description("The string representation of the Atom as it would appear in a PDF.")]
+		public virtual string ToString(string format) {
+			return XUtils.KeepAlive(this, mAtom.get_PropString(AtomMethod._ToString, 0));
+		}
+
+		/// <summary>
+		/// Test whether the two atoms hold the same PDF object.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Test whether the two atoms hold the same PDF object.")]
+		public bool Equals(Atom other) {
+			if (ReferenceEquals(other, null)) return false;
+			if (ReferenceEquals(other, this)) return true;
+			bool same = NAtom.ValueEquals(mAtom, other.mAtom);
+			GC.KeepAlive(this);
+			GC.KeepAlive(other);
+			return same;
+		}
+
+		public override bool Equals(object obj) {
+			return Equals(obj as Atom);
+		}
+
+		public override int GetHashCode() {
+			return XUtils.KeepAlive(this, mAtom.PropInt32(AtomMethod.ValueHash));
+		}
+
+		/// <summary>
+		/// Compare two atoms: by type first, then by value.
+		/// </summary>
+		public int CompareTo(Atom other) {
+			if (ReferenceEquals(other, null)) return 1;
+			int result = NAtom.Compare(mAtom, other.mAtom);
+			GC.KeepAlive(this);
+			GC.KeepAlive(other);
+			return result;
+		}
+
+		/// <summary>
+		/// Release the atom.
+		/// </summary>
+		public void Dispose() {
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		protected virtual void Dispose(bool disposing) {
+			if (!mAtom.IsNull && mAtom.PropInt32(AtomMethod.Detached) != 0) {
+				mAtom.Delete();
+			}
+		}
+	}
+}

@@ -1,0 +1,119 @@
+using System.Linq;
+using WebAlvetor.ABCpdf14.Atoms;
+using Xunit;
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	public class AtomTests
+	{
+		private const string EveryType =
+			"<</Nul null /T true /F false /I -12 /R 3.25 /S (a\\(b\\)c\\n) /P (x(y)z) /H <48656c6C6f> " +
+			"/Nm /A#20B /Arr [1 /x [2.5]] /D <</K 1>> /Ref 12 3 R>>";
+
+		[Fact]
+		public void FromStringReadsEveryObjectTypeAndWritesItBack()
+		{
+			DictAtom dict = Atom.FromString(EveryType) as DictAtom;
+
+			Assert.NotNull(dict);
+			Assert.Equal(new[] { "Nul", "T", "F", "I", "R", "S", "P", "H", "Nm", "Arr", "D", "Ref" }, dict.Keys.ToArray());
+			Assert.IsType<NullAtom>(dict["Nul"]);
+			Assert.True(((BoolAtom)dict["T"]).Truth);
+			Assert.False(((BoolAtom)dict["F"]).Truth);
+			Assert.Equal(-12, ((NumAtom)dict["I"]).Num);
+			Assert.Equal(3.25, Atom.GetDouble(dict["R"]));
+			Assert.Equal("A B", Atom.GetName(dict["Nm"]));
+			ArrayAtom arr = (ArrayAtom)dict["Arr"];
+			Assert.Equal(3, arr.Count);
+			Assert.Equal(2.5, Atom.GetDouble(((ArrayAtom)arr[2])[0]));
+			Assert.Equal(1, Atom.GetInt(Atom.GetItem(dict["D"], "K")));
+			Assert.Null(dict["Missing"]);
+
+			string written = dict.ToString();
+			Assert.Equal(
+				"<</Nul null /T true /F false /I -12 /R 3.25 /S (a\\(b\\)c\\n) /P (x\\(y\\)z) /H <48656C6C6F> " +
+				"/Nm /A#20B /Arr [1 /x [2.5]] /D <</K 1>> /Ref 12 3 R>>", written);
+			Assert.True(dict.Equals(Atom.FromString(written)));
+		}
+
+		[Fact]
+		public void ContentStreamGivesOperandsAndOperatorsThatFindLocates()
+		{
+			ArrayAtom content = ArrayAtom.FromContentStream("q 1 0 0 1 10 20 cm /Im0 Do Q");
+
+			Assert.Equal(11, content.Count);
+			var found = OpAtom.Find(content, new[] { "cm", "Do" });
+			Assert.Equal(new[] { System.Tuple.Create("cm", 7), System.Tuple.Create("Do", 9) }, found.ToArray());
+			Assert.Equal(new[] { 1, 0, 0, 1, 10, 20 }, OpAtom.GetParameters(content, 7).Select(Atom.GetInt).ToArray());
+			Assert.Equal("Im0", ((NameAtom)OpAtom.GetParameter(content, 9)).Text);
+			Assert.Equal(4, OpAtom.Find(content, null).Count);
+			Assert.Equal("q\n1 0 0 1 10 20 cm\n/Im0 Do\nQ\n", System.Text.Encoding.ASCII.GetString(content.GetData()));
+		}
+
+		[Fact]
+		public void InlineImageDataIsOneOperandBetweenIdAndEi()
+		{
+			string stream = "q BI /W 2 /H 1 /BPC 8 /CS /G ID \u0001EI)\u00ff EI Q";
+			ArrayAtom content = ArrayAtom.FromContentStream(stream);
+
+			var ops = OpAtom.Find(content, null).Select(t => t.Item1).ToArray();
+			Assert.Equal(new[] { "q", "BI", "ID", "EI", "Q" }, ops);
+			int ei = OpAtom.Find(content, new[] { "EI" })[0].Item2;
+			Assert.Equal(ei - 2, OpAtom.Find(content, new[] { "ID" })[0].Item2);
+			string written = new string(content.GetData().Select(b => (char)b).ToArray());
+			Assert.Contains("ID \u0001EI)\u00ff\nEI\n", written);
+			Assert.True(content.Equals(ArrayAtom.FromContentStream(written)));
+		}
+
+		[Fact]
+		public void DictBuiltInCodeRoundTripsThroughItsTextInsideAnArray()
+		{
+			DictAtom dict = new DictAtom();
+			dict["Type"] = new NameAtom("Annot");
+			dict["Border"] = new ArrayAtom { new NumAtom(0), new NumAtom(0.5), new NumAtom(1) };
+			dict.Add("Open", new BoolAtom(true));
+			ArrayAtom array = new ArrayAtom();
+			array.Add(dict);
+			array.Add(new NullAtom());
+
+			Assert.Equal("[<</Type /Annot /Border [0 0.5 1] /Open true>> null]", array.ToString());
+			ArrayAtom back = (ArrayAtom)Atom.FromString(array.ToString());
+			Assert.True(array.Equals(back));
+			Assert.Equal("Annot", Atom.GetName(Atom.GetItem(back[0], "Type")));
+		}
+
+		[Fact]
+		public void StandingAloneAtomIsPutInAndAnAtomThatBelongsElsewhereIsCopied()
+		{
+			DictAtom dict = new DictAtom();
+			ArrayAtom first = new ArrayAtom();
+			first.Add(dict);
+			dict["K"] = new NumAtom(1);
+			Assert.Equal("[<</K 1>>]", first.ToString());
+
+			ArrayAtom second = new ArrayAtom();
+			second.Add(dict);
+			dict["K"] = new NumAtom(2);
+			Assert.Equal("[<</K 2>>]", first.ToString());
+			Assert.Equal("[<</K 1>>]", second.ToString());
+
+			first.RemoveAt(0);
+			second.Insert(0, dict);
+			Assert.Same(dict, second[0]);
+		}
+
+		[Theory]
+		[InlineData("")]
+		[InlineData("[1 2")]
+		[InlineData("<</A 1")]
+		[InlineData("<</A (open>>")]
+		[InlineData("<4G>")]
+		[InlineData("/A /B")]
+		[InlineData("<<1 2>>")]
+		[InlineData("cm")]
+		public void MalformedSyntaxGivesNoAtom(string text)
+		{
+			Assert.Null(Atom.FromString(text));
+		}
+	}
+}
