@@ -45,6 +45,35 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 			return new ArrayAtom(NAtom.NewFromContentStream(content, 0, content == null ? 0 : content.Length));
 		}
 		/// <summary>
+		/// Create an array atom of four numbers from a rectangle: left, bottom, right, top.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Create an array atom of four numbers from a rectangle: left, bottom, right, top.")]
+		public static ArrayAtom FromXRect(XRect rect) {
+			return FromNumbers(rect.Left, rect.Bottom, rect.Right, rect.Top);
+		}
+		/// <summary>
+		/// Create an array atom of six numbers from a transform: a b c d e f.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Create an array atom of six numbers from a transform: a b c d e f.")]
+		public static ArrayAtom FromXTransform(XTransform transform) {
+			return FromNumbers(transform.mTrans.Matrix00, transform.mTrans.Matrix01, transform.mTrans.Matrix10,
+				transform.mTrans.Matrix11, transform.mTrans.Matrix20, transform.mTrans.Matrix21);
+		}
+		private static ArrayAtom FromNumbers(params double[] values) {
+			ArrayAtom array = new ArrayAtom();
+			foreach (double value in values) {
+				NAtom item = NAtom.NewFromType(AtomType.Num);
+				if (value == Math.Floor(value) && Math.Abs(value) < int.MaxValue)
+					item.set_PropInt32(AtomMethod.IntValue, 0, (int)value);
+				else
+					item.set_PropDouble(AtomMethod.DblValue, 0, value);
+				array.mAtom.PropAtom(AtomMethod.Append, 0, item);
+			}
+			return array;
+		}
+		/// <summary>
 		/// Create an array atom of string atoms.
 		/// </summary>
 		[Category("Settings")]
