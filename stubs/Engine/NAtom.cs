@@ -392,6 +392,43 @@ namespace WebAlvetor.ABCpdf14.Internal
 			for (int i = 0; i < count; i++) n.InsertItem(index + i, copies[i]);
 		}
 
+		/// <summary>
+		/// Writes count items of the array from start as PDF syntax into unmanaged memory (released
+		/// by FreeData). Options: 2 = as content stream, 4 = inside brackets; itemsPerLine breaks
+		/// the line after so many items (0: one line). On entry result holds the address of an item
+		/// whose offset in the text is wanted; index is set to it (-1 when not written, and for
+		/// content streams).
+		/// </summary>
+		public void GetArrayData(int options, int start, int count, int itemsPerLine, ref IntPtr result, ref int length, ref int index)
+		{
+			NAtomNode n = N;
+			long wanted = result.ToInt64();
+			index = -1;
+			var sb = new StringBuilder();
+			bool brackets = (options & 4) != 0;
+			if (brackets) sb.Append('[');
+			if ((options & 2) != 0) {
+				var part = new NAtomNode(AtomType.Array);
+				part.ContentStream = true;
+				for (int i = start; i < start + count && i < n.Items.Count; i++) {
+					part.Items.Add(n.Items[i]);
+				}
+				NAtomWriter.WriteContent(sb, part, 0);
+			} else {
+				for (int i = start, k = 0; i < start + count && i < n.Items.Count; i++, k++) {
+					if (k > 0) sb.Append(itemsPerLine > 0 && k % itemsPerLine == 0 ? '\n' : ' ');
+					if (n.Items[i].Id == wanted) index = sb.Length;
+					sb.Append(NAtomWriter.ToText(n.Items[i], 0));
+				}
+			}
+			if (brackets) sb.Append(']');
+			byte[] data = new byte[sb.Length];
+			for (int i = 0; i < data.Length; i++) data[i] = (byte)sb[i];
+			length = data.Length;
+			result = Marshal.AllocHGlobal(Math.Max(1, data.Length));
+			Marshal.Copy(data, 0, result, data.Length);
+		}
+
 		/// <summary>Inserts count null items at the index; gives the index after them.</summary>
 		public int AllocateRange(int index, int count)
 		{
