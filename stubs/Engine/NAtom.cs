@@ -14,7 +14,7 @@ using System.Text;
 namespace WebAlvetor.ABCpdf14.Internal
 {
 	/// <summary>Handle to an engine value node; the default handle is null.</summary>
-	internal struct NAtom
+	internal partial struct NAtom
 	{
 		internal readonly NAtomNode Node;
 
