@@ -157,7 +157,7 @@ namespace WebAlvetor.FlashEngine
             double min_x, min_y, max_x, max_y;
             RefRectD.GetLineBounds(m_current_x, m_current_y, x, y, out min_x, out min_y, out max_x, out max_y);
 
-            expand(min_x, min_y, max_x, max_y);
+            expand(min_x, min_y, max_x - min_x, max_y - min_y);
 
             m_current_x = x;
             m_current_y = y;
@@ -197,7 +197,7 @@ namespace WebAlvetor.FlashEngine
             RefRectD.GetBezierBounds(m_current_x, controlX0, controlX1, endX, out x_min, out x_max);
             RefRectD.GetBezierBounds(m_current_y, controlY0, controlY1, endY, out y_min, out y_max);
 
-            expand(x_min, y_min, x_max, y_max);
+            expand(x_min, y_min, x_max - x_min, y_max - y_min);
 
             // Updated last because the bounds above need the previous current point as the curve's
             // start.

@@ -188,5 +188,60 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal("new", list[2].Key);
 			Assert.Equal(1, list.KeysEx.IndexOf("b"));
 		}
+	
+		[Fact]
+		public void GraphicsPathWritesContentAndTracksBounds()
+		{
+			PdfGraphicsPath path = new PdfGraphicsPath(new PdfGraphicsCache(), new PdfGraphicsOptions(false));
+			string m = global::am.bkh(-420754923), l = global::am.bkh(-420754931), c = global::am.bkh(-420754939), h = global::am.bkh(-420754835);
+
+			path.Move(10, 20);
+			Assert.Null(path.Bounds);
+			path.AddLine(30.5, 5);
+			path.AddBezier(40, 0, 50, 40, 60, 20);
+			path.ClosePath();
+
+			Assert.Equal("10 20 " + m + "\n30.5 5 " + l + "\n40 0 50 40 60 20 " + c + "\n" + h + "\n", path.ContentStream.ToString());
+			RefRectD bounds = path.Bounds;
+			Assert.Equal(10, bounds.X, 6);
+			Assert.Equal(60, bounds.X + bounds.Width, 6);
+			// the curve leaves the line between its end points: below y 5 (towards its first control
+			// point) and above y 20 (towards its second), but stays inside its control polygon
+			Assert.InRange(bounds.Y, 0.0, 4.9);
+			Assert.InRange(bounds.Y + bounds.Height, 20.1, 40.0);
+
+			path.Clear();
+			Assert.Null(path.Bounds);
+			Assert.Equal("", path.ContentStream.ToString());
+		}
+
+		[Fact]
+		public void PdfNumbersAndValuesWriteAsContentText()
+		{
+			Assert.Equal("3", PdfNumber.ToString(3.0000004));
+			Assert.Equal("0.123457", PdfNumber.ToString(0.1234567));
+			Assert.Equal("-1.25", PdfNumber.ToString(-1.25));
+			Assert.Equal(global::am.bkh(-420764545), PdfNumber.ToString(double.NaN));
+
+			PdfArray array = new PdfArray(new System.Collections.Generic.List<PdfData> { new PdfNumber(1), new PdfName("/A"), PdfBoolean.NewTrue() });
+			Assert.Equal("[1 /A true]", array.ToString());
+			WebAlvetor.ABCpdf14.Atoms.ArrayAtom atom = (WebAlvetor.ABCpdf14.Atoms.ArrayAtom)array.ToAtom();
+			Assert.Equal(3, atom.Count);
+			Assert.Equal("A", ((WebAlvetor.ABCpdf14.Atoms.NameAtom)atom[1]).Text);
+		}
+
+		[Fact]
+		public void PdfColorsCompareByKindAndValue()
+		{
+			Assert.True(new PdfGrayColor(0.5).Equals(new PdfGrayColor(0.5 + 1e-12)));
+			Assert.False(new PdfGrayColor(0.5).Equals(new PdfGrayColor(0.51)));
+			Assert.False(new PdfGrayColor(0).Equals(new PdfRgbColor(Argb.Black)));
+			Assert.True(new PdfRgbColor(Argb.Black).Equals(new PdfRgbColor(Argb.FromArgb(255, 0, 0, 0))));
+
+			PdfPen pen = new PdfPen(Argb.Black, 2);
+			Assert.Equal(MediaLineJoin.Miter, pen.LineJoin);
+			Assert.Equal(MediaLineCap.Flat, pen.LineCap);
+			Assert.Equal(10, pen.MiterLimit);
+		}
 	}
 }
