@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Security.Cryptography.X509Certificates;
 
 namespace WebAlvetor.ABCpdf14.Internal
@@ -122,6 +123,80 @@ namespace WebAlvetor.ABCpdf14.Internal
 					error = new ArgumentNullException(nullItemName);
 					break;
 				}
+				if (Insert(index + added, cert))
+					added++;
+			}
+			return added;
+		}
+
+		/// <summary>Adds the certificates of a file (DER, PEM or PKCS#12 without password); returns how many were new.</summary>
+		public int Import(string path)
+		{
+			return ImportAt(CertificateCount, path);
+		}
+
+		/// <summary>Adds the certificates held in the bytes; returns how many were new.</summary>
+		public int Import(byte[] data)
+		{
+			X509Certificate2Collection certs = new X509Certificate2Collection();
+			certs.Import(data);
+			return InsertCollection(CertificateCount, certs);
+		}
+
+		/// <summary>Inserts the certificates of a file at the index; returns how many were new.</summary>
+		public int ImportAt(int index, string path)
+		{
+			X509Certificate2Collection certs = new X509Certificate2Collection();
+			certs.Import(path);
+			return InsertCollection(index, certs);
+		}
+
+		/// <summary>Adds the certificates of each file.</summary>
+		public int ImportRange(string[] paths)
+		{
+			int added = 0;
+			foreach (string path in paths)
+				added += Import(path);
+			return added;
+		}
+
+		/// <summary>
+		/// Adds each item: an X509Certificate2 as it is, bytes or a path by import. The first item
+		/// that fails stops the work and is reported through error.
+		/// </summary>
+		public int AddOrImportRange(IEnumerable items, out Exception error)
+		{
+			error = null;
+			int added = 0;
+			try
+			{
+				foreach (object item in items)
+				{
+					X509Certificate2 cert = item as X509Certificate2;
+					byte[] data = item as byte[];
+					string path = item as string;
+					if (cert != null)
+						added += Add(cert) ? 1 : 0;
+					else if (data != null)
+						added += Import(data);
+					else if (path != null)
+						added += Import(path);
+					else
+						throw new ArgumentException("The item is neither a certificate, certificate data nor a path.");
+				}
+			}
+			catch (Exception e)
+			{
+				error = e;
+			}
+			return added;
+		}
+
+		private int InsertCollection(int index, X509Certificate2Collection certs)
+		{
+			int added = 0;
+			foreach (X509Certificate2 cert in certs)
+			{
 				if (Insert(index + added, cert))
 					added++;
 			}

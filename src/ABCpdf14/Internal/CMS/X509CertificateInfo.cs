@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.X509.Extension;
+using Org.BouncyCastle.X509;
 using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 
 namespace WebAlvetor.ABCpdf14.Internal.CMS
@@ -25,6 +27,42 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 		public bool IsSelfSigned()
 		{
 			return IsIssuer(mCert, mCert);
+		}
+
+		/// <summary>True if the certificate names itself as issuer and its own key verifies it.</summary>
+		public static bool IsSelfSigned(X509Certificate2 cert)
+		{
+			return new X509CertificateInfo(new X509CertificateParser().ReadCertificate(cert.RawData)).IsSelfSigned();
+		}
+
+		/// <summary>
+		/// The timestamp server URL that the certificate's issuer names for its signers (the
+		/// timestamp extension 1.2.840.113583.1.1.9.1: version, location, requires-auth), or null.
+		/// </summary>
+		public static Uri GetTSAUri(X509Certificate cert)
+		{
+			Asn1OctetString value = cert.GetExtensionValue(new DerObjectIdentifier(TimestampExtensionOid));
+			if (value == null)
+				return null;
+			Asn1Sequence seq = Asn1Sequence.GetInstance(X509ExtensionUtilities.FromExtensionValue(value));
+			if (seq.Count < 2)
+				return null;
+			GeneralName location = GeneralName.GetInstance(seq[1]);
+			if (location.TagNo != GeneralName.UniformResourceIdentifier)
+				return null;
+			return new Uri(DerIA5String.GetInstance(location.Name).GetString());
+		}
+
+		private const string TimestampExtensionOid = "1.2.840.113583.1.1.9.1";
+
+		/// <summary>Downloads the CRL at the URL; null if the server sends nothing.</summary>
+		public byte[] GetOnlineCRLData(string url)
+		{
+			using (WebClient client = new WebClient())
+			{
+				byte[] data = client.DownloadData(url);
+				return data == null || data.Length == 0 ? null : data;
+			}
 		}
 
 		/// <summary>True for a self-signed certificate that may act as a certification authority.</summary>
@@ -61,7 +99,7 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 		}
 
 		/// <summary>The OCSP responder URLs of the authority information access extension.</summary>
-		public IEnumerable<string> OCSPUrls
+		public List<string> OCSPUrls
 		{
 			get
 			{
@@ -80,7 +118,7 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 		}
 
 		/// <summary>The URLs of the CRL distribution points extension.</summary>
-		public IEnumerable<string> CRLDistributionPointUrls
+		public List<string> CRLDistributionPointUrls
 		{
 			get
 			{
