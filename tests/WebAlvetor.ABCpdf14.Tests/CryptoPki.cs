@@ -86,13 +86,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 		/// <summary>An OCSP response of this authority for the certificates asked about in the request.</summary>
 		public byte[] NewOcspResponse(OcspReq request, Func<BigInteger, CertificateStatus> status)
 		{
+			return NewOcspResponse(request, status, true);
+		}
+
+		/// <summary>The same, with or without this authority's certificate in the response.</summary>
+		public byte[] NewOcspResponse(OcspReq request, Func<BigInteger, CertificateStatus> status, bool includeCertificate)
+		{
 			BasicOcspRespGenerator gen = new BasicOcspRespGenerator(Keys.Public);
 			foreach (Req req in request.GetRequestList())
 			{
 				CertificateID id = req.GetCertID();
 				gen.AddResponse(id, status(id.SerialNumber), DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow.AddDays(1), null);
 			}
-			BasicOcspResp basic = gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", Keys.Private, sRandom), new[] { Certificate }, DateTime.UtcNow);
+			BasicOcspResp basic = gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", Keys.Private, sRandom), includeCertificate ? new[] { Certificate } : null, DateTime.UtcNow);
 			return new OCSPRespGenerator().Generate(OCSPRespGenerator.Successful, basic).GetEncoded();
 		}
 	}

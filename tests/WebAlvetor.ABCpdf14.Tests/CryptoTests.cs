@@ -139,6 +139,59 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("Bad OCSP response", e.Message);
 		}
 
+		private static byte[] OcspResponseFor(CryptoPki leaf, CertificateStatus status)
+		{
+			OcspReqGenerator gen = new OcspReqGenerator();
+			gen.AddRequest(new CertificateID(CertificateID.HashSha1, sRoot.Certificate, leaf.Certificate.SerialNumber));
+			return sRoot.NewOcspResponse(gen.Generate(), serial => status);
+		}
+
+		[Fact]
+		public void OcspResponseTimesDecideTheCheck()
+		{
+			byte[] response = OcspResponseFor(sLeaf, CertificateStatus.Good);
+			OCSPVerifier verifier = new OCSPVerifier(new List<X509Certificate> { sRoot.Certificate }, null);
+
+			Assert.Equal(sLeaf.Certificate.SerialNumber, verifier.LoadOcsp(response));
+			Assert.True(verifier.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow, false));
+			Assert.False(verifier.IsRevoked);
+
+			// a reference time after the certificate expired
+			verifier.LoadOcsp(response);
+			Assert.False(verifier.VerifyOcsp(sLeaf.Certificate, sLeaf.Certificate.NotAfter.AddDays(1), false));
+
+			// in the past: the response must be produced after the reference time
+			verifier.LoadOcsp(response);
+			Assert.False(verifier.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow.AddHours(1), true));
+			verifier.LoadOcsp(response);
+			Assert.True(verifier.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow.AddHours(-1), true));
+
+			// a capture time after the certificate expired
+			OCSPVerifier late = new OCSPVerifier(new List<X509Certificate> { sRoot.Certificate }, sLeaf.Certificate.NotAfter.AddDays(1));
+			late.LoadOcsp(response);
+			Assert.False(late.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow.AddHours(-1), true));
+		}
+
+		[Fact]
+		public void OcspResponseForAnotherCertificateOrSignerIsRejected()
+		{
+			CryptoPki other = sRoot.NewChild("Other Signer", false);
+			OCSPVerifier verifier = new OCSPVerifier(new List<X509Certificate> { sRoot.Certificate }, null);
+			verifier.LoadOcsp(OcspResponseFor(other, CertificateStatus.Good));
+			Exception e = Assert.ThrowsAny<Exception>(() => verifier.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow, false));
+			Assert.Contains("mismatch", e.Message);
+
+			// signed by a key no known certificate holds
+			CryptoPki stranger = CryptoPki.NewRoot("Stranger");
+			OcspReqGenerator gen = new OcspReqGenerator();
+			gen.AddRequest(new CertificateID(CertificateID.HashSha1, sRoot.Certificate, sLeaf.Certificate.SerialNumber));
+			byte[] forged = stranger.NewOcspResponse(gen.Generate(), serial => CertificateStatus.Good, false);
+			OCSPVerifier strict = new OCSPVerifier(new List<X509Certificate> { sRoot.Certificate }, null);
+			strict.LoadOcsp(forged);
+			e = Assert.ThrowsAny<Exception>(() => strict.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow, false));
+			Assert.Contains("Can't find OCSP response certificate", e.Message);
+		}
+
 		[Fact]
 		public void LtvChainBuilderBuildsTheChainUpToTheRoot()
 		{
