@@ -9,9 +9,5 @@ namespace WebAlvetor.FlashEngine {
 			Scale = scale;
 			Translate = translate;
 		}
-
-		public byte Transform(byte alpha) {
-			return MatrixColorTransformD.Clamp(alpha * Scale + Translate);
-		}
 	}
 }

@@ -4,8 +4,5 @@ namespace WebAlvetor.FlashEngine {
 
 		/// <summary>The line width in twips.</summary>
 		double Width { get; }
-
-		/// <summary>True for a stroke with a fill (a line style 2), false for a plain coloured line.</summary>
-		bool IsStroke { get; }
 	}
 }

@@ -134,8 +134,8 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 			Assert.Equal(SwfFillStyleType.LinearGradient, half.StyleType);
 			Assert.IsAssignableFrom<ISwfLinearGradientFillStyle>(half);
-			Assert.Same(morph, half.OriginalStyle);
-			Assert.Equal(32768, half.Ratio);
+			Assert.Same(morph, ((SwfFillStyle)half).OriginalStyle);
+			Assert.Equal(32768, ((SwfFillStyle)half).Ratio);
 			Assert.Equal(2, half.Records.Count);
 			Assert.Equal(50, half.Records[0].Ratio);
 			Assert.Equal(Argb.FromArgb(255, 100, 50, 25), half.Records[0].Color);
