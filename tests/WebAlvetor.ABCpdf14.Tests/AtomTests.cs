@@ -115,5 +115,29 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			Assert.Null(Atom.FromString(text));
 		}
+
+		[Theory]
+		[InlineData("[(a\\101\\\nb\\z)]", "[(aAbz)]")]
+		[InlineData("[(line\r\nend)]", "[(line\\nend)]")]
+		[InlineData("[(\\0011)]", "[(\\0011)]")]
+		[InlineData("[<4 1 4>]", "[<4140>]")]
+		[InlineData("/#41b#2f", "/Ab#2F")]
+		[InlineData("[1 0 R 2 0 3 -.5 +4. 1 /R]", "[1 0 R 2 0 3 -0.5 4 1 /R]")]
+		[InlineData("<</A [] /B<<>>/C%comment\n1>>", "<</A [] /B <<>> /C 1>>")]
+		public void ObjectSyntaxIsReadByItsRulesAndWrittenPlainly(string text, string written)
+		{
+			Assert.Equal(written, Atom.FromString(text).ToString());
+		}
+
+		[Theory]
+		[InlineData(2.0, "2")]
+		[InlineData(-0.0000001, "0")]
+		[InlineData(1.23456789, "1.234568")]
+		[InlineData(1e20, "100000000000000000000")]
+		[InlineData(-3.5, "-3.5")]
+		public void NumbersAreEncodedWithoutExponentAndAtMostSixDecimals(double value, string encoded)
+		{
+			Assert.Equal(encoded, NumAtom.Encode(value));
+		}
 	}
 }
