@@ -95,6 +95,28 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return new NAtom(NAtomParser.ParseContent(data, start, end));
 		}
 
+		/// <summary>
+		/// Content streams (the decoded data of each layer, in order) as one array of operands and
+		/// operators. Each layer is read on its own; when offsets is given, the position of each
+		/// atom in the layers laid end to end is added to it.
+		/// </summary>
+		public static NAtom NewFromContentStreams(IList<byte[]> layers, List<int> offsets)
+		{
+			NAtomNode arr = new NAtomNode(AtomType.Array);
+			arr.ContentStream = true;
+			int offsetBase = 0;
+			foreach (byte[] layer in layers) {
+				byte[] data = layer ?? new byte[0];
+				NAtomNode part = NAtomParser.ParseContent(data, 0, data.Length, offsets, offsetBase);
+				foreach (NAtomNode item in part.Items) {
+					item.Owner = arr;
+					arr.Items.Add(item);
+				}
+				offsetBase += data.Length;
+			}
+			return new NAtom(arr);
+		}
+
 		/// <summary>A deep, detached copy.</summary>
 		public NAtom Clone()
 		{

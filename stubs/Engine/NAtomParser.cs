@@ -19,6 +19,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 		private readonly string mText;
 		private readonly int mEnd;
 		private int mPos;
+		private List<int> mOffsets;
+		private int mOffsetBase;
 
 		/// <summary>Thrown inside the parser for malformed syntax; never leaves it.</summary>
 		private sealed class SyntaxError : Exception { }
@@ -80,9 +82,20 @@ namespace WebAlvetor.ABCpdf14.Internal
 		/// <summary>Parses a content stream into an array of operands and operators.</summary>
 		internal static NAtomNode ParseContent(byte[] data, int start, int end)
 		{
+			return ParseContent(data, start, end, null, 0);
+		}
+
+		/// <summary>
+		/// Parses a content stream into an array of operands and operators; when offsets is given,
+		/// the position of each atom in the data (less start, plus offsetBase) is added to it.
+		/// </summary>
+		internal static NAtomNode ParseContent(byte[] data, int start, int end, List<int> offsets, int offsetBase)
+		{
 			if (data == null) data = new byte[0];
 			if (end > data.Length || end < 0) end = data.Length;
 			var p = new NAtomParser(data, null, start, end);
+			p.mOffsets = offsets;
+			p.mOffsetBase = offsetBase - start;
 			return p.ReadContent();
 		}
 
@@ -439,9 +452,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 				while (true) {
 					SkipWhite();
 					if (mPos >= mEnd) break;
+					int at = mPos;
 					NAtomNode item = Parse(true);
 					item.Owner = arr;
 					arr.Items.Add(item);
+					if (mOffsets != null) mOffsets.Add(at + mOffsetBase);
 					if (item.Type == AtomType.Op && item.Text == "BI")
 						ReadInlineImage(arr);
 				}
@@ -460,9 +475,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 			while (true) {
 				SkipWhite();
 				if (mPos >= mEnd) throw new SyntaxError();
+				int at = mPos;
 				NAtomNode item = Parse(true);
 				item.Owner = arr;
 				arr.Items.Add(item);
+				if (mOffsets != null) mOffsets.Add(at + mOffsetBase);
 				if (item.Type == AtomType.Op) {
 					if (item.Text != "ID") throw new SyntaxError();
 					break;
@@ -495,6 +512,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 			NAtomNode ei = NAtomNode.NewOp("EI");
 			ei.Owner = arr;
 			arr.Items.Add(ei);
+			if (mOffsets != null) {
+				mOffsets.Add(start + mOffsetBase);
+				mOffsets.Add(dataEnd + mOffsetBase);
+			}
 			mPos = next;
 		}
 	}
