@@ -55,6 +55,10 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 		/// Creates the atom of the right class for a native atom. In a content stream an operator
 		/// becomes an OpAtom; so does it anywhere else.
 		/// </summary>
+		internal static Atom CreateFromIntPtr(NAtom atom) {
+			return CreateFromIntPtr(atom, false, false);
+		}
+
 		internal static Atom CreateFromIntPtr(NAtom atom, bool isContentStream, bool opsAsOps) {
 			if (atom.IsNull) return null;
 			switch (atom.Type) {

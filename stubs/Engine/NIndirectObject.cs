@@ -1,0 +1,218 @@
+// Stand-in for the native engine (see README, "Stand-ins"): the handle of an indirect object.
+// It gives the object's ID, generation, atom and stream data, and answers the property and method
+// codes (ObjectMethod) the managed classes call: page tree, page content layers, annotations,
+// revision, hashes and the text form. Codes for work that is not rebuilt (rendering, text and
+// content analysis, recolouring, form field appearance) give empty results.
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace WebAlvetor.ABCpdf14.Internal
+{
+	/// <summary>The handle of an engine indirect object (managed stand-in).</summary>
+	internal struct NIndirectObject
+	{
+		internal PdfObject O;
+		private bool mMinusOne;
+
+		internal NIndirectObject(PdfObject obj)
+		{
+			O = obj;
+			mMinusOne = false;
+		}
+
+		/// <summary>A new object outside any store, parsed from PDF syntax. Text that is null or
+		/// does not parse gives an empty dictionary.</summary>
+		public static NIndirectObject NewFromString(string value)
+		{
+			NAtom atom = value == null ? default(NAtom) : AtomOps.TryParse(value);
+			if (AtomOps.IsNull(atom)) atom = AtomOps.NewDict();
+			return new NIndirectObject(new PdfObject(atom));
+		}
+
+		public bool IsNull { get { return O == null; } }
+		public bool IsMinusOne { get { return mMinusOne; } }
+		public string AddressString { get { return O == null ? "0" : O.GetHashCode().ToString(); } }
+
+		public static bool NativeSame(NIndirectObject a, NIndirectObject b) { return a.O == b.O; }
+
+		public void Delete() { }
+
+		public int ID { get { return O.Id; } }
+		public int Gen { get { return O.Gen; } }
+		public int Version { get { return O.Version; } set { O.Version = value; } }
+		public int Alive { get { return O != null ? 1 : 0; } }
+		public int Hash { get { return O == null ? 0 : O.GetHashCode(); } }
+		public bool Vertical { get { return false; } }
+
+		public bool get_AdbeExtLevel(ref int baseVersion, ref int extensionLevel)
+		{
+			if (O.AdbeLevel == int.MinValue) return false;
+			baseVersion = O.AdbeBase;
+			extensionLevel = O.AdbeLevel;
+			return true;
+		}
+
+		public void set_AdbeExtLevel(int baseVersion, int extensionLevel)
+		{
+			O.AdbeBase = baseVersion;
+			O.AdbeLevel = extensionLevel;
+		}
+
+		public NAtom get_Atom() { return O.Atom; }
+
+		public void set_Atom(NAtom atom)
+		{
+			O.Atom = AtomOps.IsNull(atom) ? AtomOps.NewNull() : atom;
+			O.Decompressed = null;
+		}
+
+		public bool DataEquals(NIndirectObject other)
+		{
+			byte[] a = O.Data, b = other.O == null ? null : other.O.Data;
+			if (a == null || b == null) return a == b;
+			if (a.Length != b.Length) return false;
+			for (int i = 0; i < a.Length; i++) if (a[i] != b[i]) return false;
+			return true;
+		}
+
+		public NIndirectObject Clone() { return new NIndirectObject(O.Clone()); }
+
+		/// <summary>A copy of the object with its stream data decoded, in the same store slot.</summary>
+		public NIndirectObject Transcode()
+		{
+			PdfObject copy = O.Clone();
+			if (copy.Data != null) new NStreamObject(new NIndirectObject(copy)).Decompress();
+			if (O.Store != null) O.Store.Put(O.Id, copy);
+			copy.Gen = O.Gen;
+			return new NIndirectObject(copy);
+		}
+
+		public ObjectTypeEx TypeEx { get { return new ObjectTypeEx(PdfTypes.TypeOf(O), O.IsStream); } }
+
+		public DecompressedStream GetStreamRawData(bool release)
+		{
+			if (O.Data == null) return null;
+			byte[] data = O.Decompressed ?? NStreamObject.DecodeAll(O, false);
+			if (data == null) return null;
+			O.Decompressed = release ? null : data;
+			return new DecompressedStream(data);
+		}
+
+		public void ClearStreamRawData() { O.Decompressed = null; }
+
+		/// <summary>The value of an info path (see PdfInfoPath).</summary>
+		public string GetInfo(string path, string defaultValue = null)
+		{
+			string value = PdfInfoPath.Get(O, path);
+			return value ?? defaultValue ?? string.Empty;
+		}
+
+		public void SetInfo(string path, string value) { PdfInfoPath.Set(O, path, value); }
+
+		public int get_PropInt32(ObjectMethod method, int index = 0)
+		{
+			PdfStore store = O.Store;
+			switch (method)
+			{
+				case ObjectMethod.Revision: return O.Revision;
+				case ObjectMethod.DataHash: return O.Data == null ? 0 : PdfObject.Hash(O.Data);
+				case ObjectMethod.Pages:
+				case ObjectMethod.Outline:
+					{
+						NAtom target = AtomOps.DictGet(O.Atom, method == ObjectMethod.Pages ? "Pages" : "Outlines");
+						int id;
+						return AtomOps.TryGetRef(target, out id) ? id : 0;
+					}
+				case ObjectMethod.Parent:
+					{
+						int id;
+						return AtomOps.TryGetRef(AtomOps.DictGet(O.Atom, "Parent"), out id) ? id : 0;
+					}
+				case ObjectMethod.Count:
+					{
+						NAtom count = store == null ? AtomOps.DictGet(O.Atom, "Count") : store.Resolve(AtomOps.DictGet(O.Atom, "Count"));
+						double d;
+						return AtomOps.TryGetNumber(count, out d) ? (int)d : 0;
+					}
+				case ObjectMethod.Rotate:
+					{
+						NAtom rotate = PdfPages.Inherited(O, "Rotate");
+						double d;
+						return AtomOps.TryGetNumber(rotate, out d) ? (int)d : 0;
+					}
+				case ObjectMethod.Page:
+					{
+						int id;
+						return AtomOps.TryGetRef(AtomOps.DictGet(O.Atom, "P"), out id) ? id : 0;
+					}
+			}
+			return 0;
+		}
+
+		public void set_PropInt32(ObjectMethod method, int index, int value)
+		{
+			if (method == ObjectMethod.Rotate) AtomOps.DictSet(O.Atom, "Rotate", AtomOps.NewNumber(value));
+		}
+
+		public bool get_PropBool(ObjectMethod method, int index = 0) { return false; }
+
+		public string get_PropString(ObjectMethod method, int index = 0)
+		{
+			PdfStore store = O.Store;
+			switch (method)
+			{
+				case ObjectMethod.Value: return AtomOps.ToText(O.Atom);
+				case ObjectMethod.Pages: return IdList(store == null ? default(NAtom) : store.Resolve(AtomOps.DictGet(O.Atom, "Kids")));
+				case ObjectMethod.Layers:
+					{
+						NAtom contents = AtomOps.DictGet(O.Atom, "Contents");
+						int id;
+						if (AtomOps.TryGetRef(contents, out id) && store != null && store.Get(id) != null && !store.Get(id).IsStream)
+							contents = store.Resolve(contents);
+						if (AtomOps.TryGetRef(contents, out id)) return id.ToString();
+						return IdList(contents);
+					}
+				case ObjectMethod.Annotations: return IdList(store == null ? default(NAtom) : store.Resolve(AtomOps.DictGet(O.Atom, "Annots")));
+				case ObjectMethod.SubType:
+					{
+						string name;
+						return AtomOps.TryGetName(AtomOps.DictGet(O.Atom, "Subtype"), out name) ? name : string.Empty;
+					}
+			}
+			return string.Empty;
+		}
+
+		private static string IdList(NAtom array)
+		{
+			StringBuilder sb = new StringBuilder();
+			int n = AtomOps.ArrayCount(array);
+			for (int i = 0; i < n; i++)
+			{
+				int id;
+				if (!AtomOps.TryGetRef(AtomOps.ArrayGet(array, i), out id)) continue;
+				if (sb.Length > 0) sb.Append(',');
+				sb.Append(id);
+			}
+			return sb.ToString();
+		}
+
+		public void set_PropString(ObjectMethod method, int index, string value) { }
+
+		public string InvokeMethod(ObjectMethod method, int a, int b, string c) { return null; }
+
+		public void get_PropData(int method, int index, out IntPtr data, out int length)
+		{
+			data = IntPtr.Zero;
+			length = 0;
+		}
+
+		public void set_PropData(int method, int index, IntPtr data, int length) { }
+
+		public static void FreeData(IntPtr data)
+		{
+			if (data != IntPtr.Zero) Marshal.FreeHGlobal(data);
+		}
+	}
+}
