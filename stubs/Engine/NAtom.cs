@@ -98,7 +98,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		/// <summary>
 		/// Content streams (the decoded data of each layer, in order) as one array of operands and
 		/// operators. Each layer is read on its own; when offsets is given, the position of each
-		/// atom in the layers laid end to end is added to it.
+		/// atom in the layers laid end to end, one separator byte between layers, is added to it.
 		/// </summary>
 		public static NAtom NewFromContentStreams(IList<byte[]> layers, List<int> offsets)
 		{
@@ -112,7 +112,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 					item.Owner = arr;
 					arr.Items.Add(item);
 				}
-				offsetBase += data.Length;
+				offsetBase += data.Length + 1;
 			}
 			return new NAtom(arr);
 		}
@@ -223,7 +223,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 			if (method == AtomMethod.IsInt64) return n.Type == AtomType.Num && !n.IsReal ? 1 : 0;
 			if (method == AtomMethod.ArrayCount) return n.Items == null ? 0 : n.Items.Count;
 			if (method == AtomMethod.DictCount) return n.Keys == null ? 0 : n.Keys.Count;
-			if (method == AtomMethod.IsContentStream) return n.ContentStream ? 1 : 0;
+			// An empty array can still become a content stream.
+			if (method == AtomMethod.IsContentStream) return n.ContentStream || (n.Items != null && n.Items.Count == 0) ? 1 : 0;
 			if (method == AtomMethod.RefID) return n.RefID;
 			if (method == AtomMethod.RefGen) return n.RefGen;
 			if (method == AtomMethod.ArrayClear || method == AtomMethod.DictClear) {

@@ -145,13 +145,17 @@ namespace WebAlvetor.ABCpdf14.Internal
 			NAtomNode old = Items[index];
 			if (old == value) return;
 			Items[index] = Adopt(value, this);
+			if (Items[index].Type == AtomType.Op) ContentStream = true;
 			if (old != null) old.Owner = null;
 		}
 
 		internal void InsertItem(int index, NAtomNode value)
 		{
 			if (Items == null || index < 0 || index > Items.Count) throw new ArgumentOutOfRangeException("index");
-			Items.Insert(index, Adopt(value, this));
+			NAtomNode item = Adopt(value, this);
+			Items.Insert(index, item);
+			// Operators only stand in content streams: an array given one becomes a content stream.
+			if (item.Type == AtomType.Op) ContentStream = true;
 		}
 
 		internal void RemoveItems(int index, int count)

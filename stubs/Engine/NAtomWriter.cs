@@ -1,8 +1,8 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the PDF object syntax writer.
 // It writes a value node as PDF syntax: numbers (reals with up to six decimals), names with #xx
 // escapes, literal strings with escapes or hexadecimal strings, arrays, dictionaries, `n g R`
-// references, booleans, null and operators; a content-stream array is written as operands and
-// operators, one operator a line, with inline image data written as it is.
+// references, booleans, null and operators; a content-stream array is written in brackets as
+// operands and operators, a line break after each operator, with inline image data as it is.
 
 using System;
 using System.Globalization;
@@ -131,8 +131,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 						.Append(node.RefGen.ToString(CultureInfo.InvariantCulture)).Append(" R");
 					break;
 				case AtomType.Array:
-					if (node.ContentStream && top) {
+					if (node.ContentStream) {
+						sb.Append('[');
 						WriteContent(sb, node, format);
+						sb.Append(']');
 						break;
 					}
 					sb.Append('[');
@@ -154,28 +156,27 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 		}
 
-		/// <summary>Operands separated by spaces, a line break after each operator; inline image data written raw after ID.</summary>
+		/// <summary>
+		/// Operands and operators separated by spaces, with a line break after each operator
+		/// instead; inline image data written raw after ID.
+		/// </summary>
 		internal static void WriteContent(StringBuilder sb, NAtomNode arr, int format)
 		{
-			bool lineStart = true;
 			for (int i = 0; i < arr.Items.Count; i++) {
 				NAtomNode item = arr.Items[i];
-				if (!lineStart) sb.Append(' ');
+				if (i > 0) sb.Append(arr.Items[i - 1].Type == AtomType.Op ? '\n' : ' ');
 				if (item.Type == AtomType.Op && item.Text == "ID" && i + 1 < arr.Items.Count && arr.Items[i + 1].Type == AtomType.String) {
 					sb.Append("ID ");
 					foreach (byte b in arr.Items[i + 1].Data) sb.Append((char)b);
 					sb.Append('\n');
 					i++;
-					lineStart = true;
+					if (i + 1 < arr.Items.Count) {
+						i++;
+						Write(sb, arr.Items[i], format, false);
+					}
 					continue;
 				}
 				Write(sb, item, format, false);
-				if (item.Type == AtomType.Op) {
-					sb.Append('\n');
-					lineStart = true;
-				} else {
-					lineStart = false;
-				}
 			}
 		}
 	}

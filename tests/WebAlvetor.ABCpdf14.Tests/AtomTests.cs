@@ -47,7 +47,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal(new[] { 1, 0, 0, 1, 10, 20 }, OpAtom.GetParameters(content, 7).Select(Atom.GetInt).ToArray());
 			Assert.Equal("Im0", ((NameAtom)OpAtom.GetParameter(content, 9)).Text);
 			Assert.Equal(4, OpAtom.Find(content, null).Count);
-			Assert.Equal("q\n1 0 0 1 10 20 cm\n/Im0 Do\nQ\n", System.Text.Encoding.ASCII.GetString(content.GetData()));
+			Assert.Equal("[q\n1 0 0 1 10 20 cm\n/Im0 Do\nQ]", System.Text.Encoding.ASCII.GetString(content.GetData()));
+		}
+
+		[Fact]
+		public void OperatorsPutInANewArrayMakeItAContentStream()
+		{
+			ArrayAtom da = new ArrayAtom();
+			da.Insert(0, new OpAtom("Tf"));
+			da.Insert(0, new NumAtom(12));
+			da.Insert(0, new NameAtom("Helv"));
+			da.Add(new NumAtom(0));
+			da.Add(new OpAtom("g"));
+
+			Assert.Equal("[/Helv 12 Tf\n0 g]", da.ToString());
+			Assert.Equal(new[] { 2, 4 }, OpAtom.Find(da, null).Select(t => t.Item2).ToArray());
 		}
 
 		[Fact]
@@ -61,8 +75,8 @@ namespace WebAlvetor.ABCpdf14.Tests
 			int ei = OpAtom.Find(content, new[] { "EI" })[0].Item2;
 			Assert.Equal(ei - 2, OpAtom.Find(content, new[] { "ID" })[0].Item2);
 			string written = new string(content.GetData().Select(b => (char)b).ToArray());
-			Assert.Contains("ID \u0001EI)\u00ff\nEI\n", written);
-			Assert.True(content.Equals(ArrayAtom.FromContentStream(written)));
+			Assert.Contains("ID \u0001EI)\u00ff\nEI\nQ]", written);
+			Assert.True(content.Equals(ArrayAtom.FromContentStream(written.Substring(1, written.Length - 2))));
 		}
 
 		[Fact]
