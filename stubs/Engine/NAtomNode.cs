@@ -124,13 +124,24 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		// ---- containers ----
 
-		/// <summary>The node to store in a container: the node itself when detached, otherwise a copy.</summary>
+		/// <summary>
+		/// The node to store in a container: the node itself when detached, otherwise a copy. A
+		/// node that holds the container (or is it) is copied too, so no value contains itself.
+		/// </summary>
 		internal static NAtomNode Adopt(NAtomNode value, NAtomNode owner)
 		{
 			if (value == null) value = new NAtomNode(AtomType.Null);
-			else if (value.Owner != null || value == owner) value = value.Clone();
+			else if (value.Owner != null || IsWithin(owner, value)) value = value.Clone();
 			value.Owner = owner;
 			return value;
+		}
+
+		private static bool IsWithin(NAtomNode node, NAtomNode container)
+		{
+			for (NAtomNode n = node; n != null; n = n.Owner) {
+				if (n == container) return true;
+			}
+			return false;
 		}
 
 		internal NAtomNode GetItem(int index)
