@@ -70,7 +70,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				Write("\nendobj\n");
 			}
 			long xref = mOut.Position;
-			int size = Math.Max(store.Count, mDoc.ReadSize);
+			int size = incremental ? Math.Max(store.Count, mDoc.ReadSize) : store.Count;
 			Write("xref\n");
 			if (!incremental)
 			{
