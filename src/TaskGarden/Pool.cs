@@ -28,7 +28,7 @@ namespace WebAlvetor.TaskGarden
       // The base and the proxy both keep the transparent proxy as their target, so identity checks
       // in ToRun can compare against _target.
       this._base.Target = proxy.Target = (object) this._target;
-      this._base.ValidateMethod((object) null, this._base.Factory.Target, this._base.Factory.Method, false);
+      this._base.ValidateMethod((WebAlvetor.TaskGarden.Core.IMethodValidity) null, this._base.Factory.Target, this._base.Factory.Method, false);
     }
 
     internal static Pool<TInterface> Create<TTarget>(

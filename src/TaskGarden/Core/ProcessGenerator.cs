@@ -67,17 +67,17 @@ namespace WebAlvetor.TaskGarden.Core {
 
             string loadCode;
             switch (loadingStrategy) {
-                case LoadingStrategy.LoadFrom: loadCode = am.bkh(-421378478); break;
-                case LoadingStrategy.LoadBytes: loadCode = am.bkh(-421378448); break;
+                case LoadingStrategy.LoadFrom: loadCode = LoadFromCode; break;
+                case LoadingStrategy.LoadBytes: loadCode = LoadBytesCode; break;
                 default: throw new ArgumentException(am.bkh(-421378116), am.bkh(-421378145));
             }
 
             string cpu;
             switch (platform) {
-                case Platform.Current: cpu = (IntPtr.Size == 4 ? am.bkh(-421378169)  :  am.bkh(-421378166)); break;
-                case Platform.AnyCpu: cpu = am.bkh(-421378166); break;
-                case Platform.x64: cpu = am.bkh(-421378051); break;
-                case Platform.x86: cpu = am.bkh(-421378169); break;
+                case Platform.Current: cpu = (IntPtr.Size == 4 ? "x86"  :  "anycpu"); break;
+                case Platform.AnyCpu: cpu = "anycpu"; break;
+                case Platform.x64: cpu = "x64"; break;
+                case Platform.x86: cpu = "x86"; break;
                 default: throw new ArgumentException(am.bkh(-421378069), am.bkh(-421378093));
             }
 
@@ -94,8 +94,10 @@ namespace WebAlvetor.TaskGarden.Core {
             using (CSharpCodeProvider prv = new CSharpCodeProvider(opts)) {
                 CompilerParameters prms = new CompilerParameters();
                 
-                prms.CompilerOptions = string.Format(CultureInfo.InvariantCulture, am.bkh(-421378301), 
-                    am.bkh(-421378199), 
+                // The compiler reads the options, the reference and the code, so they are this file's
+                // constants and the compiler's own option names, not hidden-string tokens.
+                prms.CompilerOptions = string.Format(CultureInfo.InvariantCulture, "{0} /platform:{1}", 
+                    CompilerOptions, 
                     cpu
                 );
                 
@@ -103,7 +105,7 @@ namespace WebAlvetor.TaskGarden.Core {
                 prms.GenerateInMemory = false;
                 prms.OutputAssembly = fileName;
 
-                prms.ReferencedAssemblies.Add(am.bkh(-421365586));
+                prms.ReferencedAssemblies.Add("System.dll");
 
                 string loaderLoc = null;
                 // A module path that cannot be turned into a local file path leaves the folder
@@ -118,7 +120,7 @@ namespace WebAlvetor.TaskGarden.Core {
                     loaderLoc = string.Empty;
                 }
 
-                string code = string.Format(CultureInfo.InvariantCulture, am.bkh(-421365603),
+                string code = string.Format(CultureInfo.InvariantCulture, ProcessCode,
                     loadCode,             // reassembling assembly call
                     loaderLoc ?? string.Empty,  // lib folder
                     (int) loadingStrategy,  // switch for original loading strategy on boot

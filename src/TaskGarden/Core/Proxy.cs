@@ -32,7 +32,7 @@ namespace WebAlvetor.TaskGarden.Core {
             return proxy;
         }
 
-        public static DispatchProxy GetRealProxy(object proxy) => (Proxy) proxy;
+        public static DispatchProxy GetRealProxy(object proxy) => proxy as Proxy;
         public object GetTransparentProxy() => this;
 
         protected override object Invoke(MethodInfo targetMethod, object[] args ) {
