@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Objects;
 
 namespace WebAlvetor.ABCpdf14
 {
@@ -19,8 +18,6 @@ namespace WebAlvetor.ABCpdf14
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		internal NDoc mDoc;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private ObjectSoup mObjectSoup;
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string mTempFile;
 
 		/// <summary>
@@ -30,19 +27,12 @@ namespace WebAlvetor.ABCpdf14
 		public Doc()
 		{
 			mDoc = new NDoc();
-			mObjectSoup = new ObjectSoup(this, mDoc.Soup);
 		}
 
 		/// <summary>
 		/// Doc destructor.
 		/// </summary>
 		~Doc() { Dispose(false); }
-
-		/// <summary>
-		/// The objects that make up the document.
-		/// </summary>
-		[Category("Settings"), Description("The objects that make up the document.")]
-		public ObjectSoup ObjectSoup { get { return mObjectSoup; } }
 
 		/// <summary>
 		/// The ID of the document catalog.

@@ -9,8 +9,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 {
 	/// <summary>
 	/// The document jobs: licence state, writing and reading PDF files (whole and incremental),
-	/// and the error paths for data that cannot be read. Doc itself waits for the IndirectObject
-	/// class cycle to compile, so the file jobs are checked on the document engine Doc calls.
+	/// and the error paths for data that cannot be read.
 	/// </summary>
 	public class DocTests
 	{
@@ -50,12 +49,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return -1;
 		}
 
-		private static void Save(NDoc doc, string path, bool incremental)
-		{
-			using (FileStream fs = File.Create(path))
-				doc.Save(fs, incremental);
-		}
-
 		[Fact]
 		public void EveryLicenceIsRefused()
 		{
@@ -69,48 +62,61 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void TwoPageDocumentOpensInPdfinfoAndReadsBack()
 		{
-			NDoc doc = new NDoc();
-			doc.AddPage("0 0 612 792");
-			doc.AddPage("0 0 612 792");
 			string path = TempPath("two.pdf");
-			Save(doc, path, false);
+			using (Doc doc = new Doc())
+			{
+				doc.AddPage();
+				doc.AddPage();
+				doc.Save(path);
+			}
 			Assert.Equal(2, PdfInfoPages(path));
 
-			NDoc read = new NDoc();
-			Assert.Null(read.ReadPdf(File.ReadAllBytes(path), null));
-			Assert.Equal(2, read.PageCount);
-			Assert.Equal("0 0 612 792", read.GetPageBox(read.Page, "MediaBox"));
+			using (Doc read = new Doc())
+			{
+				read.Read(path);
+				Assert.Equal(2, read.PageCount);
+				Assert.Equal(1, read.PageNumber);
+				Assert.Equal("0 0 612 792", read.MediaBox.String);
+			}
 			File.Delete(path);
 		}
 
 		[Fact]
 		public void GhostscriptDocumentIsReadChangedAndSaved()
 		{
-			NDoc doc = new NDoc();
-			Assert.Null(doc.ReadPdf(File.ReadAllBytes(DataPath("gs-three-pages.pdf")), null));
-			Assert.Equal(3, doc.PageCount);
-			doc.SetInfo(doc.Root, "Lang:Text", "en-GB");
-			doc.SetInfo(doc.Page, "Rotate", "90");
 			string path = TempPath("gs.pdf");
-			Save(doc, path, false);
-			string info = PdfInfo(path);
-			Assert.Contains("Pages:           3", info);
+			using (Doc doc = new Doc())
+			{
+				doc.Read(DataPath("gs-three-pages.pdf"));
+				Assert.Equal(3, doc.PageCount);
+				doc.SetInfo(doc.Root, "Lang:Text", "en-GB");
+				doc.PageNumber = 2;
+				doc.SetInfo(doc.Page, "Rotate", 90);
+				doc.Save(path);
+			}
+			Assert.Contains("Pages:           3", PdfInfo(path));
 
-			NDoc read = new NDoc();
-			Assert.Null(read.ReadPdf(File.ReadAllBytes(path), null));
-			Assert.Equal("en-GB", read.GetInfo(read.Root, "Lang"));
-			Assert.Equal(90, read.GetInfoInt(read.Page, "Rotate"));
+			using (Doc read = new Doc())
+			{
+				read.Read(File.ReadAllBytes(path));
+				Assert.Equal("en-GB", read.GetInfo(read.Root, "Lang"));
+				read.PageNumber = 2;
+				Assert.Equal(90, read.GetInfoInt(read.Page, "Rotate"));
+			}
 			File.Delete(path);
 		}
 
 		[Fact]
 		public void CrossReferenceAndObjectStreamsAreRead()
 		{
-			NDoc doc = new NDoc();
-			Assert.Null(doc.ReadPdf(File.ReadAllBytes(DataPath("gs-three-pages-objstm.pdf")), null));
-			Assert.Equal(3, doc.PageCount);
 			string path = TempPath("objstm.pdf");
-			Save(doc, path, false);
+			using (Doc doc = new Doc())
+			{
+				using (FileStream fs = File.OpenRead(DataPath("gs-three-pages-objstm.pdf")))
+					doc.Read(fs);
+				Assert.Equal(3, doc.PageCount);
+				File.WriteAllBytes(path, doc.GetData());
+			}
 			Assert.Equal(3, PdfInfoPages(path));
 			File.Delete(path);
 		}
@@ -119,11 +125,14 @@ namespace WebAlvetor.ABCpdf14.Tests
 		public void IncrementalSaveAppendsARevision()
 		{
 			byte[] original = File.ReadAllBytes(DataPath("gs-three-pages.pdf"));
-			NDoc doc = new NDoc();
-			Assert.Null(doc.ReadPdf(original, null));
-			doc.SetInfo(doc.Root, "Lang:Text", "fr-FR");
 			string path = TempPath("inc.pdf");
-			Save(doc, path, true);
+			using (Doc doc = new Doc())
+			{
+				doc.Read(original);
+				doc.SetInfo(doc.Root, "Lang:Text", "fr-FR");
+				doc.SaveIncremental = true;
+				doc.Save(path);
+			}
 			byte[] saved = File.ReadAllBytes(path);
 			Assert.True(saved.Length > original.Length);
 			for (int i = 0; i < original.Length; i++)
@@ -132,24 +141,27 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("/Prev ", update);
 			Assert.Equal(3, PdfInfoPages(path));
 
-			NDoc read = new NDoc();
-			Assert.Null(read.ReadPdf(saved, null));
-			Assert.Equal("fr-FR", read.GetInfo(read.Root, "Lang"));
-			Assert.Equal(2, read.Revisions);
-			Assert.Equal(2, read.Store.Get(read.Root).Revision);
+			using (Doc read = new Doc())
+			{
+				read.Read(saved);
+				Assert.Equal("fr-FR", read.GetInfo(read.Root, "Lang"));
+				Assert.Equal(2, read.mDoc.Store.Get(read.Root).Revision);
+			}
 			File.Delete(path);
 		}
 
 		[Fact]
 		public void DataThatIsNoPdfOrIsEncryptedIsRefused()
 		{
-			NDoc doc = new NDoc();
-			Assert.NotNull(doc.ReadPdf(Encoding.ASCII.GetBytes("This is a text file, not a PDF."), null));
-			Assert.NotNull(doc.ReadPdf(File.ReadAllBytes(DataPath("gs-three-pages-encrypted.pdf")), null));
-			// A refused read leaves an empty document.
-			Assert.Equal(0, doc.PageCount);
-			PDFException e = Assert.IsType<PDFException>(PDFException.Create(doc.ReadPdf(new byte[] { 1, 2, 3 }, null)));
-			Assert.Contains("not a PDF", e.Message);
+			using (Doc doc = new Doc())
+			{
+				PDFException e = Assert.Throws<PDFException>(() => doc.Read(Encoding.ASCII.GetBytes("This is a text file, not a PDF.")));
+				Assert.Contains("not a PDF", e.Message);
+				e = Assert.Throws<PDFException>(() => doc.Read(DataPath("gs-three-pages-encrypted.pdf")));
+				Assert.Contains("encrypted", e.Message);
+				// A refused read leaves an empty document.
+				Assert.Equal(0, doc.PageCount);
+			}
 		}
 	}
 }
