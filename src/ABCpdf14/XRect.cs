@@ -239,8 +239,7 @@ namespace WebAlvetor.ABCpdf14
 		[Category("Settings"), Description("Determine if this rectangle intersects with another.")]
 		public bool IntersectsWith(XRect rect)
 		{
-			return !(Math.Min(Left, Right) > Math.Max(rect.Left, rect.Right) || Math.Max(Left, Right) < Math.Min(rect.Left, rect.Right)
-				|| Math.Max(Bottom, Top) < Math.Min(rect.Bottom, rect.Top) || Math.Min(Bottom, Top) > Math.Max(rect.Bottom, rect.Top));
+			return new XRectStruct(this).IntersectsWith(new XRectStruct(rect));
 		}
 
 		/// <summary>
@@ -250,15 +249,9 @@ namespace WebAlvetor.ABCpdf14
 		[Category("Settings"), Description("Intersect the rectangle with another rectangle.")]
 		public void Intersect(XRect rect)
 		{
-			// Each side is clamped to this rectangle's range; with no overlap the sides collapse
-			// so the result has no area.
-			double l = Math.Max(Math.Min(Left, Right), Math.Min(rect.Left, rect.Right));
-			double r = Math.Min(Math.Max(Left, Right), Math.Max(rect.Left, rect.Right));
-			double b = Math.Max(Math.Min(Bottom, Top), Math.Min(rect.Bottom, rect.Top));
-			double t = Math.Min(Math.Max(Bottom, Top), Math.Max(rect.Bottom, rect.Top));
-			if (l > r) l = r;
-			if (b > t) b = t;
-			SetSides(l, b, r, t);
+			XRectStruct s = new XRectStruct(this);
+			s.Intersect(new XRectStruct(rect));
+			SetSides(s.Left, s.Bottom, s.Right, s.Top);
 		}
 
 		/// <summary>
@@ -268,17 +261,9 @@ namespace WebAlvetor.ABCpdf14
 		[Category("Settings"), Description("Union the rectangle with another rectangle.")]
 		public void Union(XRect rect)
 		{
-			if (!rect.HasArea)
-				return;
-			if (!HasArea)
-			{
-				SetRect(rect);
-				return;
-			}
-			SetSides(Math.Min(Math.Min(Left, Right), Math.Min(rect.Left, rect.Right)),
-				Math.Min(Math.Min(Bottom, Top), Math.Min(rect.Bottom, rect.Top)),
-				Math.Max(Math.Max(Left, Right), Math.Max(rect.Left, rect.Right)),
-				Math.Max(Math.Max(Bottom, Top), Math.Max(rect.Bottom, rect.Top)));
+			XRectStruct s = new XRectStruct(this);
+			s.Union(new XRectStruct(rect));
+			SetSides(s.Left, s.Bottom, s.Right, s.Top);
 		}
 
 		/// <summary>
