@@ -29,6 +29,7 @@ public class PageObjectElement: Element {
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)] protected TransitionElement mEntryTrans;
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)] protected ArrayElement<AnnotationElement> mEntryAnnots;
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)] protected PageObjectAdditionalActionsElement mEntryAA;
+	[DebuggerBrowsable(DebuggerBrowsableState.Never)] protected MetadataStreamElement mEntryMetadata;
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)] protected DictElement<PagePieceDataElement> mEntryPieceInfo;
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)] protected SeparationElement mEntrySeparationInfo;
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)] protected NavigationNodeElement mEntryPresSteps;
@@ -478,6 +479,17 @@ public override void Validate(Validation validation) { try {
 		get { if(mEntryAA==null) mEntryAA=GetElement<PageObjectAdditionalActionsElement>("AA"); return mEntryAA; }
 		set { mEntryAA=SetElement<PageObjectAdditionalActionsElement>("AA",false,null,value);}
 }
+	/// <summary>
+	/// (PDF 1.4) A metadata stream that shall contain metadata for
+	/// the page.
+	/// </summary>
+	public MetadataStreamElement EntryMetadata {
+		get {
+		 if ( this.mEntryMetadata == null ) this.mEntryMetadata = this.GetElement<MetadataStreamElement>(  am.bkh( -420746297 ), true, null );
+		return this.mEntryMetadata; }
+		set {
+		 this.mEntryMetadata = this.SetElement<MetadataStreamElement>(  am.bkh( -420746297 ), true, null, value ); }
+	}
 	public DictElement<PagePieceDataElement> EntryPieceInfo { 
 		get { if(mEntryPieceInfo==null) mEntryPieceInfo=GetDictElement<PagePieceDataElement>("PieceInfo"); return mEntryPieceInfo; }
 		set { mEntryPieceInfo=SetDictElement<PagePieceDataElement>("PieceInfo",false,null,value);}
@@ -556,6 +568,7 @@ public override void Validate(Validation validation) { try {
 			mEntryTrans=null;
 			mEntryAnnots=null;
 			mEntryAA=null;
+			mEntryMetadata=null;
 			mEntryPieceInfo=null;
 			mEntrySeparationInfo=null;
 			mEntryPresSteps=null;

@@ -1,0 +1,310 @@
+using System;
+
+namespace WebAlvetor.ABCpdf14.Elements
+{
+	/// <summary>
+	/// The entry names and values that element types read through nested name holders of their
+	/// base class. Each constant holds the name it is called by.
+	/// </summary>
+	public partial class Element
+	{
+		/// <summary>Entry names, for elements that name their entries through <c>Keys</c>.</summary>
+		public class Keys
+		{
+			public const string EntryBitsPerComponent = "BitsPerComponent";
+			public const string EntryColors = "Colors";
+			public const string EntryColumns = "Columns";
+			public const string EntryPredictor = "Predictor";
+			public const string EntryH = "H";
+			public const string EntryMatrix = "Matrix";
+			public const string EntryType = "Type";
+			public const string EntryV = "V";
+			public const string EntryEncrypt = "Encrypt";
+			public const string EntryID = "ID";
+			public const string EntryInfo = "Info";
+			public const string EntryPrev = "Prev";
+			public const string EntryRoot = "Root";
+			public const string EntrySize = "Size";
+			public const string EntryXRefStm = "XRefStm";
+			public const string EntryFS = "FS";
+			public const string EntryIT = "IT";
+			public const string EntryName = "Name";
+			public const string EntrySubtype = "Subtype";
+			public const string AC = "AC";
+			public const string BC = "BC";
+			public const string BG = "BG";
+			public const string CA = "CA";
+			public const string D = "D";
+			public const string I = "I";
+			public const string IF = "IF";
+			public const string IX = "IX";
+			public const string N = "N";
+			public const string R = "R";
+			public const string RC = "RC";
+			public const string RI = "RI";
+			public const string S = "S";
+			public const string TP = "TP";
+		}
+
+		/// <summary>Entry names and values, for elements that name them through <c>Names</c>.</summary>
+		public class Names
+		{
+			public const string Artifact = "Artifact";
+			public const string Ascent = "Ascent";
+			public const string AvgWidth = "AvgWidth";
+			public const string BBox = "BBox";
+			public const string Background = "Background";
+			public const string C = "C";
+			public const string CIDSet = "CIDSet";
+			public const string CapHeight = "CapHeight";
+			public const string CharSet = "CharSet";
+			public const string Condensed = "Condensed";
+			public const string Descent = "Descent";
+			public const string Dur = "Dur";
+			public const string Expanded = "Expanded";
+			public const string ExtraCondensed = "ExtraCondensed";
+			public const string ExtraExpanded = "ExtraExpanded";
+			public const string F = "F";
+			public const string FD = "FD";
+			public const string Flags = "Flags";
+			public const string Font = "Font";
+			public const string FontBBox = "FontBBox";
+			public const string FontDescriptor = "FontDescriptor";
+			public const string FontFamily = "FontFamily";
+			public const string FontFile = "FontFile";
+			public const string FontFile2 = "FontFile2";
+			public const string FontFile3 = "FontFile3";
+			public const string FontName = "FontName";
+			public const string FontStretch = "FontStretch";
+			public const string FontWeight = "FontWeight";
+			public const string Footer = "Footer";
+			public const string Header = "Header";
+			public const string Inline = "Inline";
+			public const string ItalicAngle = "ItalicAngle";
+			public const string K = "K";
+			public const string Kids = "Kids";
+			public const string Lang = "Lang";
+			public const string Layout = "Layout";
+			public const string Leading = "Leading";
+			public const string Limits = "Limits";
+			public const string MaxWidth = "MaxWidth";
+			public const string MissingWidth = "MissingWidth";
+			public const string N = "N";
+			public const string NA = "NA";
+			public const string NS = "NS";
+			public const string Names = "Names";
+			public const string Next = "Next";
+			public const string Normal = "Normal";
+			public const string O = "O";
+			public const string PA = "PA";
+			public const string Page = "Page";
+			public const string Pagination = "Pagination";
+			public const string Prev = "Prev";
+			public const string RoleMapNS = "RoleMapNS";
+			public const string S = "S";
+			public const string Schema = "Schema";
+			public const string SemiCondensed = "SemiCondensed";
+			public const string SemiExpanded = "SemiExpanded";
+			public const string StemH = "StemH";
+			public const string StemV = "StemV";
+			public const string Style = "Style";
+			public const string Subtype = "Subtype";
+			public const string Type = "Type";
+			public const string UltraCondensed = "UltraCondensed";
+			public const string UltraExpanded = "UltraExpanded";
+			public const string V = "V";
+			public const string Watermark = "Watermark";
+			public const string XHeight = "XHeight";
+			public const string FIELDS = "Fields";
+			public const string INFO = "Info";
+			public const string NAME = "Name";
+			public const string RENAME = "Rename";
+			public const string TEMPLATES = "Templates";
+			public const string TREF = "TRef";
+		}
+
+		/// <summary>Entry names, for elements that name them through <c>Name</c>.</summary>
+		public class Name
+		{
+			public const string BE = "BE";
+			public const string BS = "BS";
+			public const string EPSG = "EPSG";
+			public const string IC = "IC";
+			public const string IT = "IT";
+			public const string LE = "LE";
+			public const string Level1 = "Level1";
+			public const string MN = "MN";
+			public const string Measure = "Measure";
+			public const string Open = "Open";
+			public const string Parent = "Parent";
+			public const string Path = "Path";
+			public const string Subtype = "Subtype";
+			public const string Type = "Type";
+			public const string Vertices = "Vertices";
+			public const string WKT = "WKT";
+		}
+
+		/// <summary>Entry names and values, for elements that name them through <c>EntryNames</c>.</summary>
+		public class EntryNames
+		{
+			public const string AU = "AU";
+			public const string B = "B";
+			public const string BE = "BE";
+			public const string BS = "BS";
+			public const string C = "C";
+			public const string CO = "CO";
+			public const string CP = "CP";
+			public const string E = "E";
+			public const string IC = "IC";
+			public const string IT = "IT";
+			public const string Mix = "Mix";
+			public const string Name = "Name";
+			public const string R = "R";
+			public const string RD = "RD";
+			public const string Repeat = "Repeat";
+			public const string S = "S";
+			public const string Signed = "Signed";
+			public const string Sound = "Sound";
+			public const string Square = "Square";
+			public const string Subtype = "Subtype";
+			public const string Synchronous = "Synchronous";
+			public const string TS = "TS";
+			public const string Type = "Type";
+			public const string Unsigned = "Unsigned";
+			public const string Volume = "Volume";
+			public const string aLaw = "aLaw";
+		}
+
+		/// <summary>Entry names and values, for elements that name them through <c>PDFName</c>.</summary>
+		public class PDFName
+		{
+			public const string ANIMATION = "Animation";
+			public const string COLORSPACE = "ColorSpace";
+			public const string CONDITION = "Condition";
+			public const string CONFIGURATION = "Configuration";
+			public const string EXTGSTATE = "ExtGState";
+			public const string FIELDS = "Fields";
+			public const string FLAGS = "Flags";
+			public const string FONT = "Font";
+			public const string LINEAR = "Linear";
+			public const string PAGEOPEN = "PageOpen";
+			public const string PAGEVISIBLE = "PageVisible";
+			public const string PATTERN = "Pattern";
+			public const string PENDULUM = "Pendulum";
+			public const string PLAYCOUNT = "PlayCount";
+			public const string PLAYONCE = "PlayOnce";
+			public const string POINTERVISIBLE = "PointerVisible";
+			public const string PRESENTATION = "Presentation";
+			public const string PROCSET = "ProcSet";
+			public const string PROPERTIES = "Properties";
+			public const string RESETFORM = "ResetForm";
+			public const string RICHMEDIAACTIVATION = "RichMediaActivation";
+			public const string RICHMEDIAANIMATION = "RichMediaAnimation";
+			public const string S = "S";
+			public const string SCRIPTS = "Scripts";
+			public const string SHADING = "Shading";
+			public const string SPEED = "Speed";
+			public const string SUBTYPE = "Subtype";
+			public const string TYPE = "Type";
+			public const string VIEW = "View";
+			public const string XOBJECT = "XObject";
+		}
+
+		/// <summary>Entry values, for elements that name them through <c>Value</c>.</summary>
+		public class Value
+		{
+			public const string Butt = "Butt";
+			public const string Circle = "Circle";
+			public const string ClosedArrow = "ClosedArrow";
+			public const string Diamond = "Diamond";
+			public const string None = "None";
+			public const string OpenArrow = "OpenArrow";
+			public const string PS = "PS";
+			public const string PolyLineDimension = "PolyLineDimension";
+			public const string PolygonCloud = "PolygonCloud";
+			public const string Polyline = "Polyline";
+			public const string PolylineDistance = "PolylineDistance";
+			public const string Popup = "Popup";
+			public const string PrinterMark = "PrinterMark";
+			public const string ProjCS = "ProjCS";
+			public const string Projection = "Projection";
+			public const string RClosedArrow = "RClosedArrow";
+			public const string RightAngle = "RightAngle";
+			public const string Slash = "Slash";
+			public const string Square = "Square";
+		}
+
+		/// <summary>Entry values, for elements that name them through <c>Values</c>.</summary>
+		public class Values
+		{
+			public const string FirstPage = "FirstPage";
+			public const string LastPage = "LastPage";
+			public const string NamedAction = "NamedAction";
+			public const string Namespace = "Namespace";
+			public const string Nav = "Nav";
+			public const string NextPage = "NextPage";
+			public const string PrevPage = "PrevPage";
+		}
+
+		/// <summary>Entry names and values, for elements that name them through <c>Enums</c>.</summary>
+		public class Enums
+		{
+			/// <summary>Entry names.</summary>
+			public class Keys
+			{
+				public const string CFM = "CFM";
+				public const string CS = "CS";
+				public const string Elements = "Elements";
+				public const string EncryptMetadata = "EncryptMetadata";
+				public const string F = "F";
+				public const string FOV = "FOV";
+				public const string N = "N";
+				public const string OB = "OB";
+				public const string OS = "OS";
+				public const string P = "P";
+				public const string PS = "PS";
+				public const string Recipients = "Recipients";
+				public const string SubType = "Subtype";
+			}
+			/// <summary>Crypt filter methods.</summary>
+			public class CFM
+			{
+				public const string None = "None";
+				public const string V2 = "V2";
+				public const string AESV2 = "AESV2";
+				public const string AESV3 = "AESV3";
+				public const string PubSec = "PubSec";
+			}
+			/// <summary>Colour space names.</summary>
+			public class ColorSpace
+			{
+				public const string CalRGB = "CalRGB";
+				public const string DeviceRGB = "DeviceRGB";
+				public const string Separation = "Separation";
+			}
+			/// <summary>Values of the OB entry.</summary>
+			public class OB
+			{
+				public const string None = "None";
+				public const string Ones = "Ones";
+				public const string Square = "Square";
+				public const string Tent = "Tent";
+				public const string TruncatedTent = "TruncatedTent";
+			}
+			/// <summary>Values of the PS entry.</summary>
+			public class PS
+			{
+				public const string Ones = "Ones";
+				public const string Square = "Square";
+				public const string Tent = "Tent";
+				public const string TruncatedTent = "TruncatedTent";
+			}
+			/// <summary>Values of the Subtype entry.</summary>
+			public class SubType
+			{
+				public const string PDF10 = "O";
+				public const string PDF17 = "P";
+			}
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Diagnostics;
+
+namespace WebAlvetor.ABCpdf14.Elements {
+	/// <summary>
+	/// Base of <see cref="NameTree{T}"/> and <see cref="NumberTree{T}"/>: a tree of values of type
+	/// <typeparamref name="TVal"/>, keyed by <typeparamref name="TKey"/>, held from its root node.
+	/// </summary>
+	public abstract class NameOrNumberTree<TKey, TVal> where TVal : Element, new() {
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private TreeNodeElement mRoot;
+
+		/// <summary>
+		/// The root node of the tree.
+		/// </summary>
+		public TreeNodeElement Root {
+			get { return mRoot; }
+			protected set { mRoot = value; }
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace WebAlvetor.ABCpdf14
+{
+	/// <summary>
+	/// Messages, read through <c>Texts.Exceptions</c>.
+	/// </summary>
+	internal static class Texts
+	{
+		/// <summary>Exception messages.</summary>
+		internal static class Exceptions
+		{
+			public const string AtomCantBeAssigned = "The atom cannot be assigned to this element.";
+		}
+	}
+}
