@@ -11,6 +11,7 @@ namespace WebAlvetor.ABCpdf14
 		internal static class Exceptions
 		{
 			public const string AtomCantBeAssigned = "The atom cannot be assigned to this element.";
+			public const string IndirectObjectCantBeAssigned = "The indirect object cannot be assigned to this element.";
 		}
 	}
 }

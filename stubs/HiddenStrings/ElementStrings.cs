@@ -75,6 +75,28 @@ namespace WebAlvetor.ABCpdf14.Elements
 	}
 }
 
+namespace WebAlvetor.ABCpdf14.Internal
+{
+	/// <summary>Hidden strings written as <c>Internal.StringTable.name</c>; each holds the token
+	/// "StringTable.name".</summary>
+	internal static class StringTable
+	{
+		public const string iih_Bad_Arg = "StringTable.iih_Bad_Arg";
+	}
+}
+
+namespace WebAlvetor.ABCpdf14
+{
+	/// <summary>Hidden-string helper written as <c>WebAlvetor.ABCpdf14.am</c>; hands on to <c>global::am</c>.</summary>
+	internal static class am
+	{
+		public static string bkh(int id) { return global::am.bkh(id); }
+		public static string kill(int id) { return global::am.bkh(id); }
+		public static string G(int id) { return global::am.bkh(id); }
+		public static string Text(string text) { return text; }
+	}
+}
+
 namespace WebAlvetor.ABCpdf14.bkh
 {
 	/// <summary>Hidden-string helper written as <c>EncodedStrings.bkh(id)</c>

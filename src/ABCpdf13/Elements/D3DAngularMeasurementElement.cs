@@ -317,9 +317,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 					// The three names give only the expected count of the colour array: a C of
 					// four numbers reports expected 3, found 4.
 					var validationValue0 = new NameAtom[] {
-						Name.R,
-						Name.G,
-						Name.B
+						new NameAtom(Name.R),
+						new NameAtom(Name.G),
+						new NameAtom(Name.B)
 					};
 					if (entryValue14Length != validationValue0.Length) validation.ReportIncorrectNumberOfEntries(validationValue0.Length, entryValue14Length);
 					try

@@ -187,7 +187,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                         // is looked up again on the next read.
                         mEntryN = null;
                     }
-                    else if (dict.Contains(DictAtom.Keys.S))
+                    else if (dict.Contains(Element.Keys.EntrySubtype))
                     {
                         mEntryN = GetElement<FormXObjectElement>(Keys.N, true, ElementFactories.AutodetectFactory);
                     }
@@ -240,7 +240,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                     {
                         mEntryR = null;
                     }
-                    else if (dict.Contains(DictAtom.Keys.S))
+                    else if (dict.Contains(Element.Keys.EntrySubtype))
                     {
                         mEntryR = GetElement<FormXObjectElement>(Keys.R, true, ElementFactories.AutodetectFactory);
                     }
@@ -288,7 +288,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                     {
                         mEntryD = null;
                     }
-                    else if (dict.Contains(DictAtom.Keys.S))
+                    else if (dict.Contains(Element.Keys.EntrySubtype))
                     {
                         mEntryD = GetElement<FormXObjectElement>(Keys.D, true, ElementFactories.AutodetectFactory);
                     }

@@ -50,7 +50,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 			base.GetRequiredEntries( entries );
 			// O is the only entry this attribute dictionary requires in addition to those required
 			// by its base.
-			entries.AddRange( new string[] { Atoms.Names.O } );
+			entries.AddRange( new string[] { Names.O } );
 		}
 
 		public override PDFVersion GetEntryVersion ( string entry ) {
@@ -61,16 +61,16 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				return result;
 
 			// O, BBox, Type and Subtype all need PDF 2.0; any other entry stays Unspecified.
-			if ( entry == Atoms.Names.O )
+			if ( entry == Names.O )
 				result = PDFVersion.PDF20;
 			else
-				if ( entry == Atoms.Names.BBox )
+				if ( entry == Names.BBox )
 					result = PDFVersion.PDF20;
 				else
-					if ( entry == Atoms.Names.Type )
+					if ( entry == Names.Type )
 						result = PDFVersion.PDF20;
 					else
-						if ( entry == Atoms.Names.Subtype )
+						if ( entry == Names.Subtype )
 							result = PDFVersion.PDF20;
 
 			return result;
@@ -97,31 +97,31 @@ namespace WebAlvetor.ABCpdf14.Elements {
 
 				// Each Start names the entry that the following reports refer to, so it must come
 				// before the checks for that entry.
-				validation.Start( Atoms.Names.O );
+				validation.Start( Names.O );
 				string eo = EntryO;
 				if ( eo == null )
 					validation.ReportMissingRequiredEntry();
 				// A missing O has already been reported above, so null is excluded here to avoid a
 				// second report.
-				if ( eo != Atoms.Names.Pagination && eo != Atoms.Names.Layout && eo != Atoms.Names.Page && eo != Atoms.Names.Inline && eo != Atoms.Names.Background && eo != null )
+				if ( eo != Names.Pagination && eo != Names.Layout && eo != Names.Page && eo != Names.Inline && eo != Names.Background && eo != null )
 					validation.ReportIncorrectEntryValue( eo );
 
-				validation.Start( Atoms.Names.Type );
+				validation.Start( Names.Type );
 				string et = EntryType;
 				// Type is optional, so null passes; any other value outside the listed names is
 				// reported.
-				if ( et != Atoms.Names.Header && et != Atoms.Names.Footer && et != Atoms.Names.Pagination && et != Atoms.Names.Watermark && et != Atoms.Names.Page && et != null )
+				if ( et != Names.Header && et != Names.Footer && et != Names.Pagination && et != Names.Watermark && et != Names.Page && et != null )
 					validation.ReportIncorrectEntryValue( et );
 
-				validation.Start( Atoms.Names.BBox );
+				validation.Start( Names.BBox );
 				RectangleElement ebb = EntryBBox;
 				if ( ebb != null )
 					ebb.Validate( validation );
 
-				validation.Start( Atoms.Names.Subtype );
+				validation.Start( Names.Subtype );
 				string es = EntrySubtype;
 				// Subtype is optional, but when present it must be Artifact.
-				if ( es != Atoms.Names.Artifact && es != null )
+				if ( es != Names.Artifact && es != null )
 					validation.ReportIncorrectEntryValue( es );
 			} catch ( System.Exception exception ) {
 				// Exceptions from any check are recorded as validation results rather than
@@ -143,8 +143,8 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		/// <value>The entry.</value>
 		/// <remarks>A <see cref="NameAtom"/> specifying the type of artifact that this artifact attribute object describes.</remarks>
 		public string EntryType {
-			get { return base.GetName( Atoms.Names.Type ); }
-			set { base.SetName( Atoms.Names.Type, value ); }
+			get { return base.GetName( Names.Type ); }
+			set { base.SetName( Names.Type, value ); }
 		}
 
 		/// <summary>
@@ -155,8 +155,8 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		public RectangleElement EntryBBox {
 			// The first read caches the BBox element, and later reads return that instance until
 			// ClearCache or the setter replaces it.
-			get { return mEntryBBox = ( mEntryBBox ?? base.GetElement<RectangleElement>( Atoms.Names.BBox, false, null ) ); }
-			set { mEntryBBox = base.SetElement<RectangleElement>( Atoms.Names.BBox, false, null, value ); }
+			get { return mEntryBBox = ( mEntryBBox ?? base.GetElement<RectangleElement>( Names.BBox, false, null ) ); }
+			set { mEntryBBox = base.SetElement<RectangleElement>( Names.BBox, false, null, value ); }
 		}
 
 		/// <summary>
@@ -165,8 +165,8 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		/// <value>The entry.</value>
 		/// <remarks>A <see cref="NameAtom"/> specifying the subtype of this attribute object.</remarks>
 		public string EntrySubtype {
-			get { return base.GetName( Atoms.Names.Subtype ); }
-			set { base.SetName( Atoms.Names.Subtype, value ); }
+			get { return base.GetName( Names.Subtype ); }
+			set { base.SetName( Names.Subtype, value ); }
 		}
 		#endregion
 

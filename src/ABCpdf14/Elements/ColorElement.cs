@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Graphics;
 #if !SILVERLIGHT
 using System.Windows;
 #endif

@@ -2,7 +2,6 @@ using System;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Graphics;
 #if !SILVERLIGHT
 using System.Windows;
 using System.Windows.Media;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Operators;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

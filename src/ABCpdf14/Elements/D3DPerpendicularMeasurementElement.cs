@@ -1,4 +1,5 @@
 using System;
+using WebAlvetor.ABCpdf14.Atoms;
 using System.Collections.Generic;
 using System.Diagnostics;
 namespace WebAlvetor.ABCpdf14.Elements

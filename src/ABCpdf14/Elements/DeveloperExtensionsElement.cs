@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Encryptors;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Graphics.Cache;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

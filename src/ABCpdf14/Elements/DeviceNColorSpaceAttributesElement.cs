@@ -3,9 +3,7 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Encryptors;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Graphics.Cache;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

@@ -189,7 +189,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 		private static class ElementFactories
 		{
-            internal static Element.Factory ColorSpaceFactory = (atom, host) => { return new ColorSpaceElement(atom, host); };
+            internal static Element.Factory ColorSpaceFactory = (atom, host, context) => { return new ColorSpaceElement(atom, host); };
 		}
 
 		//

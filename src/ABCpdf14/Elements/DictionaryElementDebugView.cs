@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Atoms;
 using System.Diagnostics;
 using System.Drawing.Drawing2D;
-using WebAlvetor.ABCpdf14.IPDB;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

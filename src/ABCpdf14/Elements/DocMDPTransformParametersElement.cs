@@ -1,14 +1,6 @@
 using System;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Xfdf;
-using WebAlvetor.ABCpdf14.Encryption;
-using WebAlvetor.ABCpdf14.Xml.XPath;
-using WebAlvetor.ABCpdf14.Xml;
-using WebAlvetor.ABCpdf14.Forms;
-using WebAlvetor.ABCpdf14.Graphics;
-using WebAlvetor.ABCpdf14.Objects.Fonts.Encodings;
-using WebAlvetor.ABCpdf14.Security;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

@@ -2,14 +2,6 @@ using System;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Xfdf;
-using WebAlvetor.ABCpdf14.Encryption;
-using WebAlvetor.ABCpdf14.Xml.XPath;
-using WebAlvetor.ABCpdf14.Xml;
-using WebAlvetor.ABCpdf14.Forms;
-using WebAlvetor.ABCpdf14.Graphics;
-using WebAlvetor.ABCpdf14.Objects.Fonts.Encodings;
-using WebAlvetor.ABCpdf14.Security;
 using System.Diagnostics;
 
 namespace WebAlvetor.ABCpdf14.Elements

@@ -62,13 +62,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 			public const string InternalErrorNotSupported = "Internal error: not supported.";
 		}
 
-		/// <summary>Messages read through <c>LocalizableText</c>.</summary>
-		public static class LocalizableText
-		{
-			public const string mDocumentDataCorrupt = "The document data is corrupt.";
-			public const string mArgNull = "Argument is null.";
-		}
-
 		/// <summary>Messages read through <c>Utility</c>.</summary>
 		public static class Utility
 		{

@@ -46,8 +46,81 @@ namespace WebAlvetor.ABCpdf14.Elements
 			public const string TP = "TP";
 		}
 
+		/// <summary>Entry names read as constants of the element class itself.</summary>
+		protected internal const string iih_AnnotStates = "AnnotStates";
+		protected internal const string iih_B = "B";
+		protected internal const string iih_D = "D";
+		protected internal const string iih_Di = "Di";
+		protected internal const string iih_Dm = "Dm";
+		protected internal const string iih_FontFauxing = "FontFauxing";
+		protected internal const string iih_JavaScript = "JavaScript";
+		protected internal const string iih_Kids = "Kids";
+		protected internal const string iih_LastModified = "LastModified";
+		protected internal const string iih_M = "M";
+		protected internal const string iih_Names = "Names";
+		protected internal const string iih_PCM = "PCM";
+		protected internal const string iih_Parent = "Parent";
+		protected internal const string iih_S = "S";
+		protected internal const string iih_SS = "SS";
+		protected internal const string iih_SeparationColorNames = "SeparationColorNames";
+		protected internal const string iih_Subtype = "Subtype";
+		protected internal const string iih_Trans = "Trans";
+		protected internal const string iih_TrapRegions = "TrapRegions";
+		protected internal const string iih_TrapStyles = "TrapStyles";
+		protected internal const string iih_Type = "Type";
+		protected internal const string iih_Version = "Version";
+		protected internal const string kEntryAlternateColorSpace = "AlternateColorSpace";
+		protected internal const string kEntryAttributes = "Attributes";
+		protected internal const string kEntryBaseVersion = "BaseVersion";
+		protected internal const string kEntryColorants = "Colorants";
+		protected internal const string kEntryDotGain = "DotGain";
+		protected internal const string kEntryExtensionLevel = "ExtensionLevel";
+		protected internal const string kEntryMixingHints = "MixingHints";
+		protected internal const string kEntryPrintingOrder = "PrintingOrder";
+		protected internal const string kEntryProcess = "Process";
+		protected internal const string kEntrySolidities = "Solidities";
+		protected internal const string kEntrySubtype = "Subtype";
+		protected internal const string kEntryTarget = "Target";
+		protected internal const string kEntryTintTransform = "TintTransform";
+		protected internal const string kEntryType = "Type";
+		protected internal const string kEntryURL = "URL";
+		protected internal const string kDeveloperExtensionsType = "DeveloperExtensions";
+		protected internal const string kDeviceNColorSpaceSubtype = "DeviceN";
+
+		/// <summary>Entry names, for elements that name them through <c>AtomNames</c>.</summary>
+		public class AtomNames
+		{
+			public const string P = "P";
+		}
+
+		/// <summary>Messages read through <c>Strings</c>.</summary>
+		public static class Strings
+		{
+			public const string CriticalCreationError = "The element could not be created.";
+			public const string ExpectingType = "Expecting an atom of type {0}.";
+		}
+
+		/// <summary>Messages read through <c>Resources</c>.</summary>
+		public static class Resources
+		{
+			public const string Error600 = "The atom cannot be assigned to this element.";
+		}
+
+		/// <summary>Messages read through <c>AtomException</c>.</summary>
+		public static class AtomException
+		{
+			public const string sTypeNotMatched = "Atom type {0} does not match {1}.";
+		}
+
+		/// <summary>Base of <see cref="Names"/>, holding the name that a class cannot declare as its own
+		/// member because it is the name of the class.</summary>
+		public class NamesBase
+		{
+			public const string Names = "Names";
+		}
+
 		/// <summary>Entry names and values, for elements that name them through <c>Names</c>.</summary>
-		public class Names
+		public class Names : NamesBase
 		{
 			public const string Artifact = "Artifact";
 			public const string Ascent = "Ascent";
@@ -92,7 +165,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 			public const string N = "N";
 			public const string NA = "NA";
 			public const string NS = "NS";
-			public const string Names = "Names";
 			public const string Next = "Next";
 			public const string Normal = "Normal";
 			public const string O = "O";
@@ -121,27 +193,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 			public const string RENAME = "Rename";
 			public const string TEMPLATES = "Templates";
 			public const string TREF = "TRef";
-		}
-
-		/// <summary>Entry names, for elements that name them through <c>Name</c>.</summary>
-		public class Name
-		{
-			public const string BE = "BE";
-			public const string BS = "BS";
-			public const string EPSG = "EPSG";
-			public const string IC = "IC";
-			public const string IT = "IT";
-			public const string LE = "LE";
-			public const string Level1 = "Level1";
-			public const string MN = "MN";
-			public const string Measure = "Measure";
-			public const string Open = "Open";
-			public const string Parent = "Parent";
-			public const string Path = "Path";
-			public const string Subtype = "Subtype";
-			public const string Type = "Type";
-			public const string Vertices = "Vertices";
-			public const string WKT = "WKT";
 		}
 
 		/// <summary>Entry names and values, for elements that name them through <c>EntryNames</c>.</summary>

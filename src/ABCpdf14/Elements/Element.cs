@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Reflection;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 
@@ -43,7 +42,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private Atom mAtom;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private IndirectObject mHost;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private RefAtom mRef;
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private HashSet<string> mRecord;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private static readonly Dictionary<Type, HashSet<string>> sKnownEntries = new Dictionary<Type, HashSet<string>>();
 
 		/// <summary>
@@ -134,15 +132,15 @@ namespace WebAlvetor.ABCpdf14.Elements
 		internal HashSet<string> SomeEntriesOK { get; set; }
 
 		/// <summary>The atom as a dictionary, or null.</summary>
-		protected DictAtom DictAtom { get { return mAtom as DictAtom; } }
+		protected internal DictAtom DictAtom { get { return mAtom as DictAtom; } }
 		/// <summary>The atom as an array, or null.</summary>
-		protected ArrayAtom ArrayAtom { get { return mAtom as ArrayAtom; } }
+		protected internal ArrayAtom ArrayAtom { get { return mAtom as ArrayAtom; } }
 		/// <summary>The atom as a number, or null.</summary>
-		protected NumAtom NumAtom { get { return mAtom as NumAtom; } }
+		protected internal NumAtom NumAtom { get { return mAtom as NumAtom; } }
 		/// <summary>The atom as a string, or null.</summary>
-		protected StringAtom StringAtom { get { return mAtom as StringAtom; } }
+		protected internal StringAtom StringAtom { get { return mAtom as StringAtom; } }
 		/// <summary>The atom as a name, or null.</summary>
-		protected NameAtom NameAtom { get { return mAtom as NameAtom; } }
+		protected internal NameAtom NameAtom { get { return mAtom as NameAtom; } }
 
 		#endregion
 
@@ -167,9 +165,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 			}
 			else
 			{
-				mRef = null;
 				mHost = host;
 				mAtom = atom;
+				// The top level atom of the host is the host itself, an indirect object.
+				mRef = IsTopAtom(atom, host) ? new RefAtom(host) : null;
 			}
 			ClearCache();
 			return mAtom != null;
@@ -181,7 +180,21 @@ namespace WebAlvetor.ABCpdf14.Elements
 		public bool Assign(IndirectObject obj)
 		{
 			if (obj == null) return false;
-			return Assign(new RefAtom(obj), obj);
+			mRef = new RefAtom(obj);
+			mHost = obj;
+			mAtom = obj.Atom;
+			ClearCache();
+			return mAtom != null;
+		}
+
+		/// <summary>
+		/// True when the atom is the top level atom of the host object, which is in a document.
+		/// </summary>
+		private static bool IsTopAtom(Atom atom, IndirectObject host)
+		{
+			if (host.Soup == null || atom is RefAtom) return false;
+			Atom top = host.Atom;
+			return top != null && GetUnwrappedAtom(top) == GetUnwrappedAtom(atom);
 		}
 
 		/// <summary>
@@ -190,7 +203,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// </summary>
 		protected virtual void Create(IndirectObject host)
 		{
-			Assign(new DictAtom(), host);
+			AssignNew(new DictAtom(), host);
 		}
 
 		/// <summary>
@@ -205,8 +218,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		}
 
 		/// <summary>
-		/// Overridden so that <see cref="Assign(Atom, IndirectObject)"/> of a new atom honours
-		/// <see cref="Indirect"/>.
+		/// Adds a new indirect object holding the atom to the document.
 		/// </summary>
 		private static IndirectObject AddObject(Atom atom, ObjectSoup soup)
 		{
@@ -233,10 +245,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// Makes a copy of an element and its atom in the same document: a new indirect object
 		/// when <paramref name="indirect"/> is set, otherwise a direct atom.
 		/// </summary>
-		public static object Clone<T>(T element, bool indirect) where T : Element
+		public static T Clone<T>(T element, bool indirect) where T : Element
 		{
 			if (element == null) return null;
-			Element clone = (Element)Activator.CreateInstance(element.GetType(), true);
+			T clone = (T)Activator.CreateInstance(element.GetType(), true);
 			clone.Indirect = indirect;
 			clone.AnyEntryOK = element.AnyEntryOK;
 			clone.SomeEntriesOK = element.SomeEntriesOK;
@@ -272,6 +284,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 		}
 
 		/// <summary>
+		/// The name of the element: the name of its type.
+		/// </summary>
+		protected internal Name Name { get { return new Name(GetType().Name); } }
+
+		/// <summary>
 		/// Returns a message as it is.
 		/// </summary>
 		protected static string Localize(string text) { return text; }
@@ -302,9 +319,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// </summary>
 		public virtual void Validate(Validation validation)
 		{
-			if (validation == null || mAtom == null) return;
-			if (Indirect && mRef == null && !(mHost is StreamObject && mAtom is DictAtom && IsHostAtom()))
-				validation.ReportNotIndirectObject();
+			if (validation == null || validation is EntryRecorder || mAtom == null) return;
+			if (Indirect && mRef == null) validation.ReportNotIndirectObject();
 			DictAtom dict = DictAtom;
 			if (dict == null) return;
 			List<string> required = new List<string>();
@@ -315,71 +331,77 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start(entry);
 				validation.ReportMissingRequiredEntry();
 			}
-			HashSet<string> known = (AnyEntryOK) ? null : GetKnownEntries();
+			HashSet<string> known = AnyEntryOK ? null : GetKnownEntries();
 			foreach (string entry in new List<string>(dict.Keys))
 			{
-				if (known != null && !known.Contains(entry) && !required.Contains(entry)
-					&& (SomeEntriesOK == null || !SomeEntriesOK.Contains(entry)) && GetEntryVersion(entry) == PDFVersion.None)
-				{
-					validation.Start(entry);
-					validation.ReportUnknownEntryName(entry);
-					continue;
-				}
 				PDFVersion version = GetEntryVersion(entry);
 				if (version != PDFVersion.None)
 				{
 					validation.Start(entry);
 					validation.ReportEntryVersion(entry, version);
 				}
+				else if (known != null && !known.Contains(entry) && !required.Contains(entry)
+					&& (SomeEntriesOK == null || !SomeEntriesOK.Contains(entry)))
+				{
+					validation.Start(entry);
+					validation.ReportUnknownEntryName(entry);
+				}
 			}
 		}
 
 		/// <summary>
-		/// True when the atom is the top level atom of the host object.
-		/// </summary>
-		private bool IsHostAtom()
-		{
-			Atom top = mHost == null ? null : mHost.Atom;
-			return top != null && GetUnwrappedAtom(top) == GetUnwrappedAtom(mAtom);
-		}
-
-		/// <summary>
-		/// The entry names the element type reads through its Entry properties. Found once per
-		/// type by reading every such property of an unassigned element while the entry accessors
-		/// only record the names they are asked for.
+		/// The entry names the element type checks. Found once per type, by running the
+		/// validation of the element with a validation that only records the entries it is told
+		/// about and does not go into other elements.
 		/// </summary>
 		private HashSet<string> GetKnownEntries()
 		{
 			Type type = GetType();
+			HashSet<string> known;
 			lock (sKnownEntries)
 			{
-				HashSet<string> known;
 				if (sKnownEntries.TryGetValue(type, out known)) return known;
-				known = new HashSet<string>();
-				try
-				{
-					Element probe = (Element)Activator.CreateInstance(type, true);
-					probe.mRecord = known;
-					foreach (PropertyInfo property in type.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					{
-						if (!property.Name.StartsWith("Entry", StringComparison.Ordinal) || !property.CanRead || property.GetIndexParameters().Length != 0) continue;
-						try { property.GetValue(probe, null); }
-						catch (Exception) { }
-					}
-				}
-				catch (Exception) { }
-				sKnownEntries[type] = known;
-				return known;
 			}
+			EntryRecorder recorder = new EntryRecorder();
+			Validation context = ValidationContext;
+			try { Validate(recorder); }
+			catch (Exception) { }
+			finally { ValidationContext = context; }
+			lock (sKnownEntries)
+			{
+				sKnownEntries[type] = recorder.Entries;
+			}
+			return recorder.Entries;
 		}
 
 		/// <summary>
-		/// The atom of an entry of the dictionary, or null. While the known entries are being
-		/// found, the name is recorded and null is returned.
+		/// A validation that records the entry names an element checks and reports nothing.
+		/// </summary>
+		private sealed class EntryRecorder : Validation
+		{
+			private int mDepth;
+			public readonly HashSet<string> Entries = new HashSet<string>();
+			public override bool Start(Element element) { return ++mDepth == 1; }
+			public override void Start(string entry) { if (mDepth == 1 && entry != null) Entries.Add(entry); }
+			public override void Start(int index) { }
+			public override void Finish(Element element) { mDepth--; }
+			public override void Seen(RefAtom refAtom) { }
+			public override void ReportEntryVersion(string entry, PDFVersion version) { }
+			public override void ReportUnknownEntryName(string entry) { }
+			public override void ReportIncorrectEntryValue(string value) { }
+			public override void ReportMissingRequiredEntry() { }
+			public override void ReportNotIndirectObject() { }
+			public override void ReportIncorrectItemType(string expectedType, string actualType, Atom atom) { }
+			public override void ReportIncorrectNumberOfEntries(int expected, int found) { }
+			public override void ReportException(Element element, Exception ex) { }
+			public override void ReportRecursiveStructure() { }
+		}
+
+		/// <summary>
+		/// The atom of an entry of the dictionary, or null.
 		/// </summary>
 		private Atom GetEntry(string key)
 		{
-			if (mRecord != null) { if (key != null) mRecord.Add(key); return null; }
 			DictAtom dict = DictAtom;
 			if (dict == null || key == null) return null;
 			return dict[key];
@@ -434,46 +456,46 @@ namespace WebAlvetor.ABCpdf14.Elements
 		#region Atomic entries
 
 		/// <summary>The value of a name entry, or null.</summary>
-		protected string GetName(string key) { NameAtom a = Resolve<NameAtom>(GetEntry(key), "a name"); return a == null ? null : a.Text; }
+		protected internal string GetName(string key) { NameAtom a = Resolve<NameAtom>(GetEntry(key), "a name"); return a == null ? null : a.Text; }
 		/// <summary>Sets a name entry; null removes it.</summary>
-		protected void SetName(string key, string value) { SetEntry(key, value == null ? null : new NameAtom(value)); }
+		protected internal void SetName(string key, string value) { SetEntry(key, value == null ? null : new NameAtom(value)); }
 		/// <summary>The value of a name item of an array, or null.</summary>
-		protected string GetName(ArrayAtom array, int index) { NameAtom a = Resolve<NameAtom>(GetItem(array, index), "a name"); return a == null ? null : a.Text; }
+		protected internal string GetName(ArrayAtom array, int index) { NameAtom a = Resolve<NameAtom>(GetItem(array, index), "a name"); return a == null ? null : a.Text; }
 		/// <summary>Sets a name item of an array.</summary>
-		protected void SetName(ArrayAtom array, int index, string value) { SetItem(array, index, value == null ? null : new NameAtom(value)); }
+		protected internal void SetName(ArrayAtom array, int index, string value) { SetItem(array, index, value == null ? null : new NameAtom(value)); }
 
 		/// <summary>The value of a string entry, or null.</summary>
-		protected string GetString(string key) { StringAtom a = Resolve<StringAtom>(GetEntry(key), "a string"); return a == null ? null : a.Text; }
+		protected internal string GetString(string key) { StringAtom a = Resolve<StringAtom>(GetEntry(key), "a string"); return a == null ? null : a.Text; }
 		/// <summary>Sets a string entry; null removes it.</summary>
-		protected void SetString(string key, string value) { SetEntry(key, value == null ? null : new StringAtom(value)); }
+		protected internal void SetString(string key, string value) { SetEntry(key, value == null ? null : new StringAtom(value)); }
 
 		/// <summary>The value of an integer entry, or null.</summary>
-		protected int? GetNum(string key) { NumAtom a = Resolve<NumAtom>(GetEntry(key), "a number"); return a == null ? (int?)null : a.Num; }
+		protected internal int? GetNum(string key) { NumAtom a = Resolve<NumAtom>(GetEntry(key), "a number"); return a == null ? (int?)null : a.Num; }
 		/// <summary>Sets an integer entry; null removes it.</summary>
-		protected void SetNum(string key, int? value) { SetEntry(key, value.HasValue ? new NumAtom(value.Value) : null); }
+		protected internal void SetNum(string key, int? value) { SetEntry(key, value.HasValue ? new NumAtom(value.Value) : null); }
 		/// <summary>The value of an integer item of an array, or null.</summary>
-		protected int? GetNum(ArrayAtom array, int index) { NumAtom a = Resolve<NumAtom>(GetItem(array, index), "a number"); return a == null ? (int?)null : a.Num; }
+		protected internal int? GetNum(ArrayAtom array, int index) { NumAtom a = Resolve<NumAtom>(GetItem(array, index), "a number"); return a == null ? (int?)null : a.Num; }
 		/// <summary>Sets an integer item of an array.</summary>
-		protected void SetNum(ArrayAtom array, int index, int? value) { SetItem(array, index, value.HasValue ? new NumAtom(value.Value) : null); }
+		protected internal void SetNum(ArrayAtom array, int index, int? value) { SetItem(array, index, value.HasValue ? new NumAtom(value.Value) : null); }
 
 		/// <summary>The value of a number entry, or null.</summary>
-		protected double? GetReal(string key) { NumAtom a = Resolve<NumAtom>(GetEntry(key), "a real number"); return a == null ? (double?)null : a.Real; }
+		protected internal double? GetReal(string key) { NumAtom a = Resolve<NumAtom>(GetEntry(key), "a real number"); return a == null ? (double?)null : a.Real; }
 		/// <summary>Sets a number entry; null removes it.</summary>
-		protected void SetReal(string key, double? value) { SetEntry(key, value.HasValue ? new NumAtom(value.Value) : null); }
+		protected internal void SetReal(string key, double? value) { SetEntry(key, value.HasValue ? new NumAtom(value.Value) : null); }
 		/// <summary>The value of a number item of an array, or null.</summary>
-		protected double? GetReal(ArrayAtom array, int index) { NumAtom a = Resolve<NumAtom>(GetItem(array, index), "a real number"); return a == null ? (double?)null : a.Real; }
+		protected internal double? GetReal(ArrayAtom array, int index) { NumAtom a = Resolve<NumAtom>(GetItem(array, index), "a real number"); return a == null ? (double?)null : a.Real; }
 		/// <summary>Sets a number item of an array.</summary>
-		protected void SetReal(ArrayAtom array, int index, double? value) { SetItem(array, index, value.HasValue ? new NumAtom(value.Value) : null); }
+		protected internal void SetReal(ArrayAtom array, int index, double? value) { SetItem(array, index, value.HasValue ? new NumAtom(value.Value) : null); }
 
 		/// <summary>The value of a boolean entry, or null.</summary>
-		protected bool? GetBool(string key) { BoolAtom a = Resolve<BoolAtom>(GetEntry(key), "a truth"); return a == null ? (bool?)null : a.Truth; }
+		protected internal bool? GetBool(string key) { BoolAtom a = Resolve<BoolAtom>(GetEntry(key), "a truth"); return a == null ? (bool?)null : a.Truth; }
 		/// <summary>Sets a boolean entry; null removes it.</summary>
-		protected void SetBool(string key, bool? value) { SetEntry(key, value.HasValue ? new BoolAtom(value.Value) : null); }
+		protected internal void SetBool(string key, bool? value) { SetEntry(key, value.HasValue ? new BoolAtom(value.Value) : null); }
 
 		/// <summary>
 		/// True when the entry is, or contains, a reference to an indirect object.
 		/// </summary>
-		protected bool GetEntryHasReferences(string key)
+		protected internal bool GetEntryHasReferences(string key)
 		{
 			return HasReferences(GetEntry(key));
 		}
@@ -536,7 +558,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// The element in a dictionary entry, or null.
 		/// </summary>
-		protected T GetElement<T>(string key, bool indirect = false, Factory factory = null) where T : Element, new()
+		protected internal T GetElement<T>(string key, bool storeAsIndirect = false, Factory factory = null) where T : Element, new()
 		{
 			return MakeEntry<T>(GetEntry(key), factory, key);
 		}
@@ -545,10 +567,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// Stores an element in a dictionary entry, as a reference when it is (or is to be made)
 		/// indirect; null removes the entry. Returns the element as stored.
 		/// </summary>
-		protected T SetElement<T>(string key, bool indirect, Factory factory, T value) where T : Element
+		protected internal T SetElement<T>(string key, bool storeAsIndirect, Factory factory, T value) where T : Element
 		{
 			if (value == null) { SetEntry(key, null); return null; }
-			SetEntry(key, Store(value, indirect));
+			SetEntry(key, Store(value, storeAsIndirect));
 			if (value.Ref == null) { value.Assign(DictAtom[key], mHost); value.Owner = this; }
 			return value;
 		}
@@ -556,15 +578,15 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// Stores an element in a dictionary entry.
 		/// </summary>
-		protected T SetElement<T>(string key, bool indirect, T value) where T : Element
+		protected internal T SetElement<T>(string key, bool storeAsIndirect, T value = null) where T : Element
 		{
-			return SetElement<T>(key, indirect, null, value);
+			return SetElement<T>(key, storeAsIndirect, null, value);
 		}
 
 		/// <summary>
 		/// The element in an item of the array, or null.
 		/// </summary>
-		protected T GetElement<T>(int index, bool indirect, Factory factory = null) where T : Element, new()
+		protected internal T GetElement<T>(int index, bool storeAsIndirect, Factory factory = null) where T : Element, new()
 		{
 			return MakeEntry<T>(GetItem(ArrayAtom, index), factory, index);
 		}
@@ -572,11 +594,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// Stores an element in an item of the array. Returns the element as stored.
 		/// </summary>
-		protected T SetElement<T>(int index, bool indirect, Factory factory, T value) where T : Element
+		protected internal T SetElement<T>(int index, bool storeAsIndirect, Factory factory, T value) where T : Element
 		{
 			ArrayAtom array = ArrayAtom;
 			if (value == null) { SetItem(array, index, null); return null; }
-			SetItem(array, index, Store(value, indirect));
+			SetItem(array, index, Store(value, storeAsIndirect));
 			if (value.Ref == null) { value.Assign(array[index], mHost); value.Owner = this; }
 			return value;
 		}
@@ -584,15 +606,15 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// Stores an element in an item of the array.
 		/// </summary>
-		protected T SetElement<T>(int index, bool indirect, T value) where T : Element
+		protected internal T SetElement<T>(int index, bool storeAsIndirect, T value) where T : Element
 		{
-			return SetElement<T>(index, indirect, null, value);
+			return SetElement<T>(index, storeAsIndirect, null, value);
 		}
 
 		/// <summary>
 		/// Reads a cached entry element, making it on first use.
 		/// </summary>
-		protected T GetElement<T>(ref T cache, string key, bool indirect, Factory factory) where T : Element, new()
+		protected internal T GetElement<T>(ref T cache, string key, bool indirect, Factory factory) where T : Element, new()
 		{
 			if (cache == null) cache = GetElement<T>(key, indirect, factory);
 			return cache;
@@ -601,7 +623,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// Stores an entry element and keeps it as the cached one.
 		/// </summary>
-		protected void SetElement<T>(ref T cache, T value, string key, bool indirect, Factory factory) where T : Element
+		protected internal void SetElement<T>(ref T cache, T value, string key, bool indirect, Factory factory) where T : Element
 		{
 			cache = SetElement<T>(key, indirect, factory, value);
 		}
@@ -609,7 +631,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// Reads a cached entry element, making it through the factory on first use.
 		/// </summary>
-		protected T GetElementFromAtom<T>(ref T cache, string key, bool indirect, Factory factory) where T : Element, new()
+		protected internal T GetElementFromAtom<T>(ref T cache, string key, bool indirect, Factory factory) where T : Element, new()
 		{
 			return GetElement<T>(ref cache, key, indirect, factory);
 		}
@@ -617,7 +639,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// Stores an entry element and keeps it as the cached one.
 		/// </summary>
-		protected void SetElementFromAtom<T>(ref T cache, T value, string key, bool indirect, Factory factory) where T : Element
+		protected internal void SetElementFromAtom<T>(ref T cache, T value, string key, bool indirect, Factory factory) where T : Element
 		{
 			SetElement<T>(ref cache, value, key, indirect, factory);
 		}
@@ -625,12 +647,68 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// The stream of the indirect object of this element, when the object is a stream.
 		/// </summary>
-		protected StreamElement GetStreamElement()
+		protected internal StreamElement GetStreamElement()
 		{
-			if (mRecord != null || mHost == null || !(mHost is StreamObject)) return null;
-			if (mRef == null && !IsHostAtom()) return null;
+			if (mRef == null || !(mHost is StreamObject)) return null;
 			StreamElement stream = new StreamElement();
 			return stream.Assign(mHost) ? stream : null;
+		}
+
+		/// <summary>
+		/// Stores an element in a dictionary entry; null removes the entry.
+		/// </summary>
+		protected internal Element SetElement(string key, bool storeAsIndirect, Factory factory, Element value)
+		{
+			return SetElement<Element>(key, storeAsIndirect, factory, value);
+		}
+
+		/// <summary>
+		/// The array of elements in a dictionary entry, or null.
+		/// </summary>
+		protected internal ArrayElement<Element> GetArrayElement(string key, bool indirect, bool elementsIndirect, bool nullable, Factory factory)
+		{
+			return GetArrayElement<Element>(key, indirect, elementsIndirect, nullable, factory);
+		}
+
+		/// <summary>
+		/// Stores an array in a dictionary entry; null removes the entry.
+		/// </summary>
+		protected internal ArrayElement<T> SetArrayElement<T>(string key, bool indirect, bool elementsIndirect, ArrayElement<T> value) where T : Element, new()
+		{
+			return SetArrayElement<T>(key, indirect, elementsIndirect, false, null, value);
+		}
+
+		/// <summary>
+		/// The metadata stream of the object (the Metadata entry), or null.
+		/// </summary>
+		public MetadataStreamElement EntryMetadata
+		{
+			get { return GetElement<MetadataStreamElement>(am.bkh(-420746297), true, null); }
+			set { SetElement<MetadataStreamElement>(am.bkh(-420746297), true, null, value); }
+		}
+
+		/// <summary>
+		/// The widget annotation merged into the dictionary of this field, or null when the
+		/// dictionary is not also a widget.
+		/// </summary>
+		protected internal WidgetAnnotationElement GetWidgetElement()
+		{
+			if (DictAtom == null || mHost == null) return null;
+			NameAtom subtype = mHost.Resolve(DictAtom["Subtype"]) as NameAtom;
+			if (subtype == null || subtype.Text != "Widget") return null;
+			WidgetAnnotationElement widget = new WidgetAnnotationElement();
+			return widget.Assign(RefOrAtom, mHost) ? widget : null;
+		}
+
+		/// <summary>
+		/// The form field merged into the dictionary of this widget, or null when the dictionary
+		/// is not also a field (it has no field type of its own).
+		/// </summary>
+		protected internal FieldElement GetFieldElement()
+		{
+			if (DictAtom == null || mHost == null) return null;
+			if (!DictAtom.Contains("FT") && !DictAtom.Contains("T")) return null;
+			return FromAtom<FieldElement>(ElementFactories.FieldElementFromAtom, RefOrAtom, mHost, null);
 		}
 
 		#endregion
@@ -641,7 +719,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// The array in a dictionary entry, or null. A single item where an array is expected is
 		/// read as an array of one, written back as an array when it is changed.
 		/// </summary>
-		protected ArrayElement<T> GetArrayElement<T>(string key, bool indirect = false, bool elementsIndirect = false, bool nullable = false, Factory factory = null) where T : Element, new()
+		protected internal ArrayElement<T> GetArrayElement<T>(string key, bool indirect = false, bool elementsIndirect = false, bool nullable = false, Factory factory = null) where T : Element, new()
 		{
 			Atom atom = GetEntry(key);
 			if (atom == null || mHost == null) return null;
@@ -670,7 +748,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// Stores an array in a dictionary entry; null removes the entry.
 		/// </summary>
-		protected ArrayElement<T> SetArrayElement<T>(string key, bool indirect, bool elementsIndirect, bool nullable, Factory factory, ArrayElement<T> value) where T : Element, new()
+		protected internal ArrayElement<T> SetArrayElement<T>(string key, bool indirect, bool elementsIndirect, bool nullable, Factory factory, ArrayElement<T> value) where T : Element, new()
 		{
 			value = SetElement<ArrayElement<T>>(key, indirect, null, value);
 			if (value != null)
@@ -683,10 +761,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 		}
 
 		/// <summary>
-		/// The array of plain values in a dictionary entry, or null. Where a single value is
-		/// allowed, it is read as an array of one, written back as an array when it is changed.
+		/// The array of plain values in a dictionary entry, or null. Where a single value may stand
+		/// in place of the array (<paramref name="missingAsNull"/> set, as where the array is
+		/// missing and the entry holds one value), it is read as an array of one, written back as
+		/// an array when it is changed.
 		/// </summary>
-		protected AtomicArrayElement<T> GetAtomicArrayElement<T>(string key, bool allowSingle = false, AtomicTypes types = AtomicTypes.Numbers | AtomicTypes.Names | AtomicTypes.Strings | AtomicTypes.Booleans)
+		protected internal AtomicArrayElement<T> GetAtomicArrayElement<T>(string key, bool missingAsNull = false, AtomicTypes types = AtomicTypes.Numbers | AtomicTypes.Names | AtomicTypes.Strings | AtomicTypes.Booleans)
 		{
 			Atom atom = GetEntry(key);
 			if (atom == null || mHost == null) return null;
@@ -700,7 +780,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 				if (!(atom is RefAtom)) array.Owner = this;
 				return array;
 			}
-			if (!allowSingle)
+			if (!missingAsNull)
 			{
 				if (ValidationContext != null) ValidationContext.ReportIncorrectItemType("an array", resolved.GetType().Name, atom);
 				return null;
@@ -717,7 +797,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// Stores values as an array in a dictionary entry; null removes the entry. Returns the
 		/// array element now in the entry.
 		/// </summary>
-		protected AtomicArrayElement<T> SetAtomicArrayElement<T>(string key, AtomicTypes types, AtomicArrayElement<T> cache, IList<T> value)
+		protected internal AtomicArrayElement<T> SetAtomicArrayElement<T>(string key, AtomicTypes types, AtomicArrayElement<T> cache, IList<T> value)
 		{
 			if (value == null) { SetEntry(key, null); return null; }
 			List<T> items = new List<T>(value);
@@ -733,7 +813,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// The dictionary of elements in a dictionary entry, or null.
 		/// </summary>
-		protected DictElement<T> GetDictElement<T>(string key, bool indirect = false, Factory factory = null) where T : Element, new()
+		protected internal DictElement<T> GetDictElement<T>(string key, bool indirect = false, Factory factory = null) where T : Element, new()
 		{
 			DictElement<T> dict = GetElement<DictElement<T>>(key, indirect, null);
 			if (dict != null) dict.ElementFactory = factory;
@@ -743,7 +823,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// <summary>
 		/// Stores a dictionary of elements in a dictionary entry; null removes the entry.
 		/// </summary>
-		protected DictElement<T> SetDictElement<T>(string key, bool indirect, Factory factory, DictElement<T> value) where T : Element, new()
+		protected internal DictElement<T> SetDictElement<T>(string key, bool indirect, Factory factory, DictElement<T> value) where T : Element, new()
 		{
 			value = SetElement<DictElement<T>>(key, indirect, null, value);
 			if (value != null) value.ElementFactory = factory;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Delegates;
 using WebAlvetor.ABCpdf14.Elements;
 using WebAlvetor.ABCpdf14.Objects;
 

@@ -7,7 +7,6 @@ using WebAlvetor.ABCpdf14.Objects;
 namespace WebAlvetor.ABCpdf14.Elements
 {
 	using WebAlvetor.ABCpdf14.Internal;
-	using Resources;
 	/// <summary>
 	/// FieldElement object
 	/// </summary>

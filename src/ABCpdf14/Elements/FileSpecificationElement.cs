@@ -3,7 +3,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 	using System;
 	using WebAlvetor.ABCpdf14.Atoms;
 	using WebAlvetor.ABCpdf14.Objects;
-	using WebAlvetor.ABCpdf14.Drawing;
 
 	/// <summary>
 	/// Represents a file specification.

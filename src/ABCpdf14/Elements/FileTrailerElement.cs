@@ -8,7 +8,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 	using System.Diagnostics;
 	using WebAlvetor.ABCpdf14.Atoms;
 	using WebAlvetor.ABCpdf14.Objects;
-	using WebAlvetor.ABCpdf14.Text;
 	using WebAlvetor.ABCpdf14.Internal;
 
 	#endregion

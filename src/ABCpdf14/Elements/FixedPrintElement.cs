@@ -7,7 +7,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 	using System.Diagnostics;
 	using WebAlvetor.ABCpdf14.Atoms;
 	using WebAlvetor.ABCpdf14.Objects;
-	using WebAlvetor.ABCpdf14.Drawing;
 
 	#endregion
 

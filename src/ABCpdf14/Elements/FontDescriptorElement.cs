@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Content.Elements;
-using WebAlvetor.ABCpdf14.Content;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Content;
-using WebAlvetor.ABCpdf14.Content.Elements;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

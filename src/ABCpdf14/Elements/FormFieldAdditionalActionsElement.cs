@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Content;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

@@ -7,7 +7,6 @@ using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 #if !(GRAIL && JS)
-using WebAlvetor.ABCpdf14.Encryption;
 #endif
  public class MediaScreenParametersMhBeElement : Element {
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]

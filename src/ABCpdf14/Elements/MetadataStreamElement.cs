@@ -5,7 +5,6 @@ using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 #if !(GRAIL && JS)
-using WebAlvetor.ABCpdf14.Encryption;
 #endif
  public class MetadataStreamElement : Element {
   public MetadataStreamElement() {

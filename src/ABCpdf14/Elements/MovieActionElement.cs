@@ -6,7 +6,6 @@ using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 #if !(GRAIL && JS)
-using WebAlvetor.ABCpdf14.Encryption;
 #endif
  public class MovieActionElement : ActionElement {
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -144,7 +144,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 			return ePDFVersion;
 		}
 
-		public override void Validate(WebAlvetor.ABCpdf14.Validation validation)
+		public override void Validate(WebAlvetor.ABCpdf14.Elements.Validation validation)
 		{
 			try {
 				// A false Start means this element is not to be validated this time, so the method

@@ -7,12 +7,12 @@ namespace WebAlvetor.ABCpdf14.Elements {
 	/// <typeparamref name="TVal"/>, keyed by <typeparamref name="TKey"/>, held from its root node.
 	/// </summary>
 	public abstract class NameOrNumberTree<TKey, TVal> where TVal : Element, new() {
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private TreeNodeElement mRoot;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)] private Element mRoot;
 
 		/// <summary>
 		/// The root node of the tree.
 		/// </summary>
-		public TreeNodeElement Root {
+		public Element Root {
 			get { return mRoot; }
 			protected set { mRoot = value; }
 		}

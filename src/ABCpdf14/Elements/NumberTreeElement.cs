@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Atoms;
-using am = WebAlvetor.ABCpdf14.Internal.LanguageSupport;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

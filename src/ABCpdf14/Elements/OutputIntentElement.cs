@@ -4,10 +4,6 @@ using WebAlvetor.ABCpdf14.Objects;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {
-	using Operator = WebAlvetor.ABCpdf14.Internal.Operator;
-	using Operand = WebAlvetor.ABCpdf14.Internal.Operand;
-	using Font = WebAlvetor.ABCpdf14.Text.Font;
-	using PaintMode = WebAlvetor.ABCpdf14.Station.PaintMode;
 
 /// <summary>
 /// <para>Represents a PDF <b>output intent</b> node.</para>

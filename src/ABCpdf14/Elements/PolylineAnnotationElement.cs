@@ -6,7 +6,6 @@ using System.IO;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Tokens;
 using WebAlvetor.ABCpdf14.Operations;
 
 namespace WebAlvetor.ABCpdf14.Elements {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Tokens;
 using WebAlvetor.ABCpdf14.Operations;
 
 namespace WebAlvetor.ABCpdf14.Elements {

@@ -5,11 +5,7 @@ using System.Diagnostics;
 
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Resolvers;
 using WebAlvetor.ABCpdf14.Operations;
-using WebAlvetor.ABCpdf14.Files;
-using WebAlvetor.ABCpdf14.Appenders;
-using WebAlvetor.ABCpdf14.Names;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

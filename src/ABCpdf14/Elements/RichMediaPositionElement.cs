@@ -3,7 +3,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 	using System;
 
 	using WebAlvetor.ABCpdf14.Atoms;
-	using WebAlvetor.ABCpdf14.Filters;
 	using WebAlvetor.ABCpdf14.Objects;
 
 	/// <summary>

@@ -4,7 +4,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 	using System.Diagnostics;
 
 	using WebAlvetor.ABCpdf14.Atoms;
-	using WebAlvetor.ABCpdf14.Filters;
 	using WebAlvetor.ABCpdf14.Objects;
 
 	/// <summary>

@@ -3,9 +3,7 @@ using System;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Resolvers;
 using WebAlvetor.ABCpdf14.Operations;
-using WebAlvetor.ABCpdf14.Operations.Pdf;
 
 namespace WebAlvetor.ABCpdf14.Elements
 {

@@ -3,12 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Filters;
-using WebAlvetor.ABCpdf14.Operators;
-using WebAlvetor.ABCpdf14.Security;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Forms;
-using WebAlvetor.ABCpdf14.Ocgs;
 using WebAlvetor.ABCpdf14.Internal;
 using System.Diagnostics;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Delegates;
 using WebAlvetor.ABCpdf14.Objects;
 
 namespace WebAlvetor.ABCpdf14.Elements {

@@ -1,7 +1,5 @@
 using System;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Content;
-using WebAlvetor.ABCpdf14.Delegates;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Objects;
 

@@ -4,7 +4,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 {
 	using Atoms;
 	using Objects;
-	using Tokens;
 
 	/// <summary>
 	/// A type 1 halftone dictionary with frequency, angle, spot function and an optional transfer

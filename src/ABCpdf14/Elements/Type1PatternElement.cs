@@ -4,7 +4,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 {
 	using Atoms;
 	using Objects;
-	using Tokens;
 
 	/// <summary>
 	/// A type 1 tiling pattern, which must be backed by a stream object, and so is indirect by

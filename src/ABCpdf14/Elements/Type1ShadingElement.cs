@@ -4,7 +4,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 {
 	using Atoms;
 	using Objects;
-	using Tokens;
 
 	/// <summary>
 	/// A type 1 function-based shading, with optional Domain and Matrix arrays and a required

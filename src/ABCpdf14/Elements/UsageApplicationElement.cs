@@ -1,6 +1,7 @@
 using system=global::System;
 using diagnostics=global::System.Diagnostics;
 using Atoms=global::WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Atoms;
 using Objects=global::WebAlvetor.ABCpdf14.Objects;
 using EncodedStrings=global::WebAlvetor.ABCpdf14.bkh.aif;
 namespace WebAlvetor.ABCpdf14.Elements

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.XmpCore;
 namespace WebAlvetor.ABCpdf14.Elements {
 // ab:code:hints::elementClass::ViewerPreferencesElement::Viewer preferences describe the document settings for the viewer.
 // ab:code:hints::failNotification::Viewer preference failure::The following viewer preference %s %s incorrect : "%s".::Throw Fail

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.InternalTransientNs;
-using WebAlvetor.ABCpdf14.XmpCore;
 namespace WebAlvetor.ABCpdf14.Elements {
 // ab:code:hints::elementClass::ViewportElement::For a geospatial feature or an aspect of a feature, a viewport is a defined area of interest. If a feature 
 // ab:code:hints::failNotification::Viewport failure::The following viewport %s %s incorrect : "%s".::Throw Fail
