@@ -117,13 +117,56 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 		}
 
 		/// <summary>
-		/// Set an entry in a dictionary atom. Does nothing if the atom is not a dictionary.
+		/// Get an item from an array atom. Returns null if the atom is not an array or the index is out of range.
 		/// </summary>
 		[Category("Settings")]
-		[Description("Set an entry in a dictionary atom.")]
-		public static void SetItem(Atom atom, string key, Atom value) {
+		[Description("Get an item from an array atom.")]
+		public static Atom GetItem(Atom atom, int index) {
+			ArrayAtom array = atom as ArrayAtom;
+			if (array == null || index < 0 || index >= array.Count) return null;
+			return array[index];
+		}
+
+		/// <summary>
+		/// Get an entry from this atom if it is a dictionary. Returns null otherwise or if it has no such entry.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Get an entry from this atom if it is a dictionary.")]
+		public Atom GetItem(string key) {
+			return GetItem(this, key);
+		}
+
+		/// <summary>
+		/// Set an entry in this atom if it is a dictionary. Returns the atom the entry now holds.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Set an entry in this atom if it is a dictionary.")]
+		public Atom SetItem(string key, Atom value) {
+			return SetItem(this, key, value);
+		}
+
+		/// <summary>
+		/// Remove an entry from this atom if it is a dictionary.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Remove an entry from this atom if it is a dictionary.")]
+		public void RemoveItem(string key) {
+			RemoveItem(this, key);
+		}
+
+		/// <summary>
+		/// Set an entry in a dictionary atom. Returns the atom the entry now holds: the value itself
+		/// when it stood alone, otherwise its copy. Does nothing and returns null if the atom is not
+		/// a dictionary; a null value removes the entry.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Set an entry in a dictionary atom. Returns the atom the entry now holds.")]
+		public static Atom SetItem(Atom atom, string key, Atom value) {
 			DictAtom dict = atom as DictAtom;
-			if (dict != null) dict[key] = value;
+			if (dict == null) return null;
+			dict[key] = value;
+			if (value == null) return null;
+			return value.mAtom.PropInt32(AtomMethod.Detached) == 0 && NAtom.NativeSame(dict.mAtom.get_NamedAtom(AtomMethod.Value, key), value.mAtom) ? value : dict[key];
 		}
 
 		/// <summary>
