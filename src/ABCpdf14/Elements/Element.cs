@@ -362,7 +362,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 			{
 				if (sKnownEntries.TryGetValue(type, out known)) return known;
 			}
-			EntryRecorder recorder = new EntryRecorder();
+			EntryRecorder recorder = new EntryRecorder(this);
 			Validation context = ValidationContext;
 			try { Validate(recorder); }
 			catch (Exception) { }
@@ -375,16 +375,19 @@ namespace WebAlvetor.ABCpdf14.Elements
 		}
 
 		/// <summary>
-		/// A validation that records the entry names an element checks and reports nothing.
+		/// A validation that records the entry names one element checks, at every level of its
+		/// class, and reports nothing. It does not go into other elements.
 		/// </summary>
 		private sealed class EntryRecorder : Validation
 		{
-			private int mDepth;
+			private readonly Element mTarget;
+			private readonly Stack<Element> mStack = new Stack<Element>();
 			public readonly HashSet<string> Entries = new HashSet<string>();
-			public override bool Start(Element element) { return ++mDepth == 1; }
-			public override void Start(string entry) { if (mDepth == 1 && entry != null) Entries.Add(entry); }
+			public EntryRecorder(Element target) { mTarget = target; }
+			public override bool Start(Element element) { mStack.Push(element); return ReferenceEquals(element, mTarget); }
+			public override void Start(string entry) { if (entry != null && mStack.Count > 0 && ReferenceEquals(mStack.Peek(), mTarget)) Entries.Add(entry); }
 			public override void Start(int index) { }
-			public override void Finish(Element element) { mDepth--; }
+			public override void Finish(Element element) { if (mStack.Count > 0) mStack.Pop(); }
 			public override void Seen(RefAtom refAtom) { }
 			public override void ReportEntryVersion(string entry, PDFVersion version) { }
 			public override void ReportUnknownEntryName(string entry) { }
