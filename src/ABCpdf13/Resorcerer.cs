@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
+using WebAlvetor.ABCpdf14.Internal.Docling;
 
 namespace WebAlvetor.ABCpdf14 {
 	// CLASS:Resorcerer

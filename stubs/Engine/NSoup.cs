@@ -35,6 +35,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public void Remove(NIndirectObject obj) { S.Remove(obj.O); }
 
+		/// <summary>Removes the object with the given number.</summary>
+		public void Remove(int id) { S.Remove(S.Get(id)); }
+
 		public bool Contains(NIndirectObject obj) { return obj.O != null && obj.O.Store == S && S.Get(obj.O.Id) == obj.O; }
 	}
 }

@@ -22,6 +22,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		private static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
 
+		/// <summary>The engine object.</summary>
+		internal PdfObject Object { get { return O; } }
+
 		public int Length { get { return O.Data == null ? 0 : O.Data.Length; } }
 
 		public bool Compressed { get { return Filters(O).Count > 0; } }

@@ -7,7 +7,6 @@ using System.Drawing;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14;
-using WebAlvetor.ABCpdf14.Exceptions;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Operations;
 
