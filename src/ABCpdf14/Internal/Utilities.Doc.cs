@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+
+namespace WebAlvetor.ABCpdf14.Internal
+{
+	internal static partial class Utilities
+	{
+		/// <summary>
+		/// Fold a value into a hash code and return the new hash.
+		/// </summary>
+		public static int CombineHash(int hash, int value)
+		{
+			return CombineHash(ref hash, value);
+		}
+
+		/// <summary>
+		/// Parse an integer in invariant culture; false (and zero) for null or malformed text.
+		/// </summary>
+		public static bool TryParseInt32(string s, out int value)
+		{
+			return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
+		}
+
+		/// <summary>
+		/// Parse a long integer in invariant culture; false (and zero) for null or malformed text.
+		/// </summary>
+		public static bool TryParseInt64(string s, out long value)
+		{
+			return long.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
+		}
+
+		/// <summary>
+		/// The integers in a list separated by commas, spaces or other non-digit characters.
+		/// </summary>
+		public static int[] StringToIntArray(string s)
+		{
+			List<int> result = new List<int>();
+			if (s != null)
+			{
+				foreach (string part in s.Split(new[] { ',', ' ', ';', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					int value;
+					if (TryParseInt32(part, out value))
+					{
+						result.Add(value);
+					}
+				}
+			}
+			return result.ToArray();
+		}
+	}
+}
