@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 
-namespace WebAlvetor.ABCpdf12.Internal. WebGL
+namespace WebAlvetor.ABCpdf14.Internal.WebGL
 {
 	using System;
 	using System.IO;
 	using System.Security.Permissions;
 	using System.Text;
 	using System.Xml;
-	using WebAlvetor.ABCpdf12.Internal.WebGL;
 
 	/// <summary>
 	/// Holds at most one shader per ShaderType; a shader's index in the list is the value meshes
@@ -51,6 +50,7 @@ namespace WebAlvetor.ABCpdf12.Internal. WebGL
 					newShader = new LinesetShader_Color(flags);
 					break;
 
+#if NETCOREAPP3_1
 				case ShaderBase.ShaderType.TriangleSet_Test:
 					newShader = new TriangleSetShader_Test(flags);
 					break;
@@ -63,6 +63,7 @@ namespace WebAlvetor.ABCpdf12.Internal. WebGL
 				case ShaderBase.ShaderType.TriangleSet_Color_Light:
 					newShader = new TriangleSetShader_Color_Light(flags);
 					break;
+#endif
 				case ShaderBase.ShaderType.TriangleSet_Texture_Light:
 					newShader = new TriangleSetShader_Texture_Light(flags);
 					break;

@@ -4,7 +4,6 @@ using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using System;
 using System.Linq;
-using WebAlvetor.ABCpdf14.Ocr;
 using System.Collections.Concurrent;
 using System.Xml.Schema;
 using WebAlvetor.ABCpdf14.Operations;

@@ -3,7 +3,6 @@ using System;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Resources;
 using WebAlvetor.ABCpdf14.Internal.WebGL;
 
 namespace WebAlvetor.ABCpdf14.Internal.WebGL

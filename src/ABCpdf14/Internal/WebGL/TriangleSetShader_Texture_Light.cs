@@ -11,7 +11,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
 
     public override void GetVertexShader(StringBuilder outstr, in Indent indent)
     {
-      WriteMediumPrecision(outstr, indent, allowVertexFloat: true, allowVertexInt: true);
+      WriteMediumPrecision(outstr, indent, forFloat: true, forInt: true);
 
       WriteLightSourceStruct(outstr, indent);
 
@@ -23,13 +23,13 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
       // The vertex stage asks for the light uniforms without lights_oc. The fragment stage asks
       // for both.
       WriteGeneralUniforms(outstr, indent,
-        vp: true,
-        m: true,
-        cm: true,
-        nc: true,
-        mm: false,
-        lights: true,
-        lights_oc: false);
+        modelMat: true,
+        viewMat: true,
+        projMat: true,
+        normalMat: true,
+        invViewMat: false,
+        light: true,
+        material: false);
 
       outstr.Append(indent.String).Append("varying    mediump vec3").Append(indent.LineDelimiter);
       outstr.Append(indent.String).Append("varying    mediump vec2").Append(indent.LineDelimiter);
@@ -85,7 +85,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
 
     public override void GetFragmentShader(StringBuilder outstr, in Indent indent)
     {
-      WriteMediumPrecision(outstr, indent, allowVertexFloat: true, allowVertexInt: true);
+      WriteMediumPrecision(outstr, indent, forFloat: true, forInt: true);
 
       WriteLightSourceStruct(outstr, indent);
       WriteMaterialStruct(outstr, indent);
@@ -94,13 +94,13 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
 
       WriteUsedUniforms(outstr, indent);
       WriteGeneralUniforms(outstr, indent,
-        vp: false,
-        m: false,
-        cm: false,
-        nc: false,
-        mm: false,
-        lights: true,
-        lights_oc: true);
+        modelMat: false,
+        viewMat: false,
+        projMat: false,
+        normalMat: false,
+        invViewMat: false,
+        light: true,
+        material: true);
 
       outstr.Append(indent.String).Append("varying    mediump vec3").Append(indent.LineDelimiter);
       outstr.Append(indent.String).Append("varying    mediump vec2").Append(indent.LineDelimiter);
