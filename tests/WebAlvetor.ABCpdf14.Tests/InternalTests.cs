@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml;
+using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Internal.Chrome;
 using WebAlvetor.ABCpdf14.Internal.Office;
 using WebAlvetor.ABCpdf14.Internal.WebGL;
 using WebAlvetor.ABCpdf14.Internal.Xps;
@@ -115,6 +117,98 @@ namespace WebAlvetor.ABCpdf14.Tests
 			string xml = WriteXps(w => glyphs.Add(resources, w));
 			Assert.Contains("Fonturi=\"/Resources/font1.odttf\"", xml);
 			Assert.Contains("FontRenderingEmSize=\"12\"", xml);
+		}
+		// Job: a conversion request goes to the Chrome worker through its message file and the
+		// worker's result comes back.
+		[Fact]
+		public void ChromeWorkerMessageRoundTrip()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "abc-chrome-" + Guid.NewGuid().ToString("N") + ".json");
+			try
+			{
+				ABCChromeMessenger messenger = new ABCChromeMessenger(file);
+				ABCChromeMessage request = new ABCChromeMessage();
+				request.Set(true, ABCChromeMessage.Field.URL, "file:///tmp/a \"b\".html");
+				request.Set(false, ABCChromeMessage.Field.HEADER_TEMPLATE, "");
+				request.Set(true, ABCChromeMessage.Field.ERROR, null);
+				messenger.Send(request);
+				string guid = request.Get(ABCChromeMessage.Field.GUID);
+				// The file still holds the request: no answer yet.
+				Assert.Null(messenger.Receive(guid));
+
+				// The worker reads the request and answers with its result.
+				ABCChromeMessage seen = ABCChromeMessage.Parse(File.ReadAllText(file));
+				Assert.Equal(ABCChromeMessage.MsgType.REQUEST, seen.Type);
+				Assert.Equal("file:///tmp/a \"b\".html", seen.Get(ABCChromeMessage.Field.URL));
+				Assert.DoesNotContain("HEADER_TEMPLATE", File.ReadAllText(file));
+				Assert.Contains("\"ERROR\":\"\"", File.ReadAllText(file));
+				File.WriteAllText(file, "{\"TYPE\":\"RESULT\",\"GUID\":\"" + guid + "\",\"HTTP_STATUS\":\"200\",\"SCRIPT_RETVAL\":\"line1\\nline2\"}");
+
+				ABCChromeMessage reply = messenger.Receive(guid);
+				Assert.NotNull(reply);
+				Assert.True(reply.IsValid);
+				Assert.Equal(ABCChromeMessage.MsgType.RESULT, reply.Type);
+				Assert.Equal("200", reply.Get(ABCChromeMessage.Field.HTTP_STATUS));
+				Assert.Equal("line1\nline2", reply.Get(ABCChromeMessage.Field.SCRIPT_RETVAL));
+				Assert.Equal("", reply.Get(ABCChromeMessage.Field.PDF_PATH));
+				// A result is taken out of the file.
+				Assert.False(File.Exists(file));
+			}
+			finally
+			{
+				if (File.Exists(file)) File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void ChromeWorkerRepliesForOtherJobsOrGarbledAreNotTaken()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "abc-chrome-" + Guid.NewGuid().ToString("N") + ".json");
+			try
+			{
+				ABCChromeMessenger messenger = new ABCChromeMessenger(file);
+				File.WriteAllText(file, "{\"TYPE\":\"PROGRESS\",\"GUID\":\"other\",\"PDF_PATH\":\"/tmp/ABC_1\"}");
+				Assert.Null(messenger.Receive("mine"));
+				Assert.True(File.Exists(file));
+
+				File.WriteAllText(file, "{\"TYPE\":\"RESULT\",\"GUID\":");
+				ABCChromeMessage garbled = messenger.Receive("mine");
+				Assert.NotNull(garbled);
+				Assert.False(garbled.IsValid);
+
+				Assert.False(ABCChromeMessage.Parse("{\"TYPE\":\"SOMETHING\",\"GUID\":\"x\"}").IsValid);
+			}
+			finally
+			{
+				if (File.Exists(file)) File.Delete(file);
+			}
+		}
+
+		// Job: the 3D export keeps one material per distinct colour and settings.
+		[Fact]
+		public void MaterialManagerMergesEqualMaterials()
+		{
+			MaterialManager manager = new MaterialManager();
+			MaterialInfo info = manager.GetMaterialInfo();
+			int red = manager.AddColorMaterial(new VertexColor(1, 0, 0, 1), -1, info, false);
+			int blue = manager.AddColorMaterial(new VertexColor(0, 0, 1, 1), -1, info, false);
+			int red2 = manager.AddColorMaterial(new VertexColor(1, 0, 0, 1), -1, info, false);
+			int tex = manager.AddTextureMaterial(3, -1, info, true);
+
+			Assert.Equal(0, red);
+			Assert.Equal(1, blue);
+			Assert.Equal(red, red2);
+			Assert.Equal(2, tex);
+			Assert.Equal(3, manager.NumMaterials);
+			Assert.Null(manager.GetMaterialByIndex(3));
+			Assert.True(manager.HasMaterial(manager.GetMaterialByIndex(1).Name));
+		}
+
+		[Fact]
+		public void MarginsBelowPdfPrecisionAreZero()
+		{
+			Assert.True(new Margins(0.000004, -0.000004, 0, 0).AreZero);
+			Assert.False(new Margins(0, 0, 0.00001, 0).AreZero);
 		}
 	}
 }

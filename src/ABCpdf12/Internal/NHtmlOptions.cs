@@ -321,21 +321,21 @@ namespace WebAlvetor.ABCpdf14.Internal {
             }
         }
 
-        public Int32 Engine {
+        public HtmlEngine Engine {
             get {
-                return _nptr.GetInfoInt(0, ae.amy(1065522820));
+                return (HtmlEngine)_nptr.GetInfoInt(0, ae.amy(1065522820));
             }
             set {
-                _nptr.SetInfoInt(0, ae.amy(1065522820), value);
+                _nptr.SetInfoInt(0, ae.amy(1065522820), (int)value);
             }
         }
 
-        public Int32 Media {
+        public HtmlMedia Media {
             get {
-                return _nptr.GetInfoInt(0, ae.amy(1065522875));
+                return (HtmlMedia)_nptr.GetInfoInt(0, ae.amy(1065522875));
             }
             set {
-                _nptr.SetInfoInt(0, ae.amy(1065522875), value);
+                _nptr.SetInfoInt(0, ae.amy(1065522875), (int)value);
             }
         }
 
@@ -757,7 +757,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
             // not kept after the method returns.
             using (MemoryStream stream = new MemoryStream(data)) {
                 using (BinaryReader br = new BinaryReader(stream)) {
-                    Engine = br.ReadInt32();
+                    Engine = (HtmlEngine)br.ReadInt32();
                     AddForms = br.ReadBoolean();
                     // AddIDs and AddNames are three-state, so they use the optional-bool byte
                     // rather than ReadBoolean. That keeps null distinct from false.
@@ -790,7 +790,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
                     InitialWidth = br.ReadInt32();
                     MakeFieldNamesUnique = br.ReadBoolean();
                     MaxAtomicImageSize = br.ReadInt32();
-                    Media = br.ReadInt32();
+                    Media = (HtmlMedia)br.ReadInt32();
                     NoCookie = br.ReadBoolean();
                     NoDefaultBackground = br.ReadBoolean();
                     NoSnapRounding = br.ReadBoolean();
@@ -842,7 +842,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
                 using (BinaryWriter bw = new BinaryWriter(stream)) {
                     // Engine is written first, so it is the first field FromData applies when
                     // restoring.
-                    bw.Write(Engine);
+                    bw.Write((int)Engine);
                     bw.Write(AddForms);
                     WriteOptBool(bw, AddIDs);
                     bw.Write(AddLinks);                    
@@ -873,7 +873,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
                     bw.Write(InitialWidth);
                     bw.Write(MakeFieldNamesUnique);
                     bw.Write(MaxAtomicImageSize);
-                    bw.Write(Media);
+                    bw.Write((int)Media);
                     bw.Write(NoCookie);
                     bw.Write(NoDefaultBackground);
                     bw.Write(NoSnapRounding);

@@ -67,7 +67,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebKit
                 {
                     if (_workers.Count < _MaxProcesses)
                     {
-                        var worker = new WebKitWorker(options, managedOptions, fsOptions);
+                        var worker = new WebKitWorker(options, options.BrowserWidth, managedOptions);
                         this._workers.Add(worker, null);
                         this._PoolHasStarted = true;
                         return (worker);
