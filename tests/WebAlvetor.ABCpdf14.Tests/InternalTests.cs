@@ -210,5 +210,29 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.True(new Margins(0.000004, -0.000004, 0, 0).AreZero);
 			Assert.False(new Margins(0, 0, 0.00001, 0).AreZero);
 		}
+		private sealed class CodePoints : IRuneConvert<int>
+		{
+			public bool RuneIsChar(int rune) { return rune <= 0xFFFF; }
+			public bool RuneToChar(int rune, out char value) { value = rune <= 0xFFFF ? (char)rune : '\0'; return rune <= 0xFFFF; }
+			public int ToRune(char value) { return value; }
+		}
+
+		[Fact]
+		public void CharViewsOfRuneMapsHideRunesBeyondOneCharAndAreReadOnly()
+		{
+			var byRune = new System.Collections.Generic.Dictionary<int, string> { { 'A', "a" }, { 0x1F600, "smile" }, { 'B', "b" } };
+			var byChar = new MapFromCharRune<System.Collections.Generic.Dictionary<int, string>, int, string>(byRune, new CodePoints());
+			Assert.Equal(2, byChar.Count);
+			Assert.Equal("b", byChar['B']);
+			Assert.Equal(new[] { 'A', 'B' }, System.Linq.Enumerable.ToArray(byChar.Keys));
+			Assert.Throws<NotSupportedException>(() => byChar.Add('C', "c"));
+			Assert.Throws<ArgumentOutOfRangeException>(() => byChar.CopyTo(new System.Collections.Generic.KeyValuePair<char, string>[2], 1));
+
+			var toRune = new System.Collections.Generic.Dictionary<string, int> { { "a", 'A' }, { "smile", 0x1F600 } };
+			var toChar = new MapToCharRune<System.Collections.Generic.Dictionary<string, int>, string, int>(toRune, new CodePoints());
+			Assert.Equal(1, toChar.Count);
+			Assert.Equal('A', toChar["a"]);
+			Assert.False(toChar.TryGetValue("smile", out char c));
+		}
 	}
 }
