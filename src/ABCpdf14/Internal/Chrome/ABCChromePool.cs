@@ -110,10 +110,13 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
 				mProcess = process;
 			}
 
+			public int Id { get { return mProcess.Id; } }
 			public bool HasExited { get { return mProcess.HasExited; } }
 			public int ExitCode { get { return mProcess.ExitCode; } }
 			public StreamReader StandardError { get { return mProcess.StandardError; } }
 			public void Kill() { mProcess.Kill(); }
+			public void CloseStandardInput() { if (mProcess.StartInfo.RedirectStandardInput) mProcess.StandardInput.Close(); }
+			public bool WaitForExit(int milliseconds) { return mProcess.WaitForExit(milliseconds); }
 			public void Close() { mProcess.Close(); }
 			public void Dispose() { mProcess.Dispose(); }
 		}
