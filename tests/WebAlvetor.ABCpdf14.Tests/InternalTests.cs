@@ -234,5 +234,89 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal('A', toChar["a"]);
 			Assert.False(toChar.TryGetValue("smile", out char c));
 		}
+		private static NHtmlOptions NewHtmlOptions()
+		{
+			return new NHtmlOptions(new NDoc());
+		}
+
+		// Job: an HTML page conversion with the Chrome engine, whose worker program is not
+		// installed here: it fails with the library's own start-up error.
+		[Fact]
+		public void ChromeConversionReportsAMissingWorkerProgram()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			options.Engine = HtmlEngine.Chrome145;
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			using (ABCChromeWorker worker = new ABCChromeWorker(options, managed))
+			{
+				Exception ex = Assert.Throws<Exception>(() => worker.AddImageURL("file:///tmp/page.html", options, 800, managed, 210000, 297000, true, 352.78));
+				Assert.Equal("Could not startup ABCChrome worker process.", ex.Message);
+				FileNotFoundException missing = Assert.IsType<FileNotFoundException>(ex.InnerException);
+				Assert.Equal(ABCChromePool.GetABCChromePath(HtmlEngine.Chrome145), missing.FileName);
+				// A worker that never started still counts as usable.
+				Assert.True(worker.IsOK);
+			}
+		}
+
+		[Fact]
+		public void ChromeWorkerCommandLineFollowsTheOptions()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			options.Engine = HtmlEngine.Chrome;
+			options.UseProxyServer = false;
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			managed.Options = new System.Collections.Generic.Dictionary<string, string> { { "lang", "en GB" } };
+			managed.CmdOptions = "--raw";
+			ChromeWorkerCmd cmd = new ChromeWorkerCmd(options, managed);
+
+			string line = cmd.MakeCommandLine("/tmp/c.json", null, "", HtmlErrorLevel.None, 2, null);
+			Assert.StartsWith("--mcw-processes=2 --mcw-file=/tmp/c.json --no-proxy-server --mcw-mutex-name --mcw-manager=", line);
+			// Engines up to Chrome run single process; the extra options are quoted when needed
+			// and the raw text goes last.
+			Assert.Contains(" --single-process ", line);
+			Assert.DoesNotContain("--log-severity", line);
+			Assert.EndsWith(" --lang=\"en GB\" --raw", line);
+
+			options.Engine = HtmlEngine.Chrome145;
+			Assert.DoesNotContain("--single-process", new ChromeWorkerCmd(options, managed).MakeCommandLine("/tmp/c.json", "/tmp/u", "/tmp/l.log", HtmlErrorLevel.Default, 1, "READ-FILE (x)"));
+
+			// A running worker is reused when only the raw text differs, not when the options do.
+			options.Engine = HtmlEngine.Chrome;
+			managed.CmdOptions = "--other";
+			Assert.True(cmd.IsCompatible(options, managed));
+			managed.Options["lang"] = "fr";
+			Assert.False(cmd.IsCompatible(options, managed));
+		}
+
+		[Fact]
+		public void ChromeWorkerAcceptsOnlyWellFormedResponses()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			using (ABCChromeWorker worker = new ABCChromeWorker(options, managed))
+			{
+				string dir = worker.TempDir.Path;
+				string ours = Path.Combine(dir, "ABC_1f2e-9");
+				Assert.True(worker.IsOurPdfPath(ours));
+				Assert.False(worker.IsOurPdfPath(Path.Combine(dir, "ABC_../x")));
+				Assert.False(worker.IsOurPdfPath(Path.Combine(Path.GetTempPath(), "ABC_1f2e")));
+				Assert.False(worker.IsOurPdfPath("ABC_relative"));
+
+				string progress = null;
+				ABCChromeMessage msg = ABCChromeMessage.Parse("{\"TYPE\":\"PROGRESS\",\"GUID\":\"g\",\"PDF_PATH\":\"" + ours.Replace("\\", "\\\\") + "\"}");
+				Assert.Null(worker.CheckResponse(msg, ref progress));
+				Assert.Equal(ours, progress);
+				// Later messages must name the same file; a status must be a plain number.
+				ABCChromeMessage other = ABCChromeMessage.Parse("{\"TYPE\":\"RESULT\",\"GUID\":\"g\",\"PDF_PATH\":\"" + Path.Combine(dir, "ABC_2").Replace("\\", "\\\\") + "\"}");
+				Assert.Equal("Invalid or missing response message.", worker.CheckResponse(other, ref progress));
+				ABCChromeMessage status = ABCChromeMessage.Parse("{\"TYPE\":\"RESULT\",\"GUID\":\"g\",\"HTTP_STATUS\":\"+200\"}");
+				Assert.Equal("Invalid or missing response message.", worker.CheckResponse(status, ref progress));
+				ABCChromeMessage noPath = ABCChromeMessage.Parse("{\"TYPE\":\"PROGRESS\",\"GUID\":\"g\"}");
+				string none = null;
+				Assert.Equal("Invalid or missing response message.", worker.CheckResponse(noPath, ref none));
+			}
+			Assert.Equal("a b c", ABCChromeWorker.SanitizeError("a\nb\u2028c"));
+			Assert.Equal(4096 + 3, ABCChromeWorker.SanitizeError(new string('x', 5000)).Length);
+		}
 	}
 }

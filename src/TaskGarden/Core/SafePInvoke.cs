@@ -11,7 +11,7 @@ namespace WebAlvetor.TaskGarden.Core
 	/// DllNotFoundException, and the callers take their other route.
 	/// </summary>
 	[SecurityCritical]
-	internal static class SafePInvoke
+	internal static partial class SafePInvoke
 	{
 		[StructLayout(LayoutKind.Sequential)]
 		public struct SECURITY_ATTRIBUTES

@@ -10,6 +10,7 @@ using System.Threading;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Internal.FireShield;
 using WebAlvetor.ABCpdf14.Internal.WebKit;
+using WebAlvetor.TaskGarden.Core;
 using Microsoft.Win32;
 
 namespace WebAlvetor.ABCpdf14.Internal.WebKit
