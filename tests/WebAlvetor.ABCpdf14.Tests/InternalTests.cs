@@ -318,5 +318,45 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal("a b c", ABCChromeWorker.SanitizeError("a\nb\u2028c"));
 			Assert.Equal(4096 + 3, ABCChromeWorker.SanitizeError(new string('x', 5000)).Length);
 		}
+		// Job: the WebGL export creates the shaders its meshes need and writes them into the page.
+		[Fact]
+		public void WebGLShaderManagerWritesEachShaderOnce()
+		{
+			WebGLShaderManager manager = new WebGLShaderManager();
+			int points = manager.GetCreateShaderForType(ShaderBase.ShaderType.Pointset_Color);
+			int lines = manager.GetCreateShaderForType(ShaderBase.ShaderType.Lineset_Color);
+			Assert.Equal(0, points);
+			Assert.Equal(1, lines);
+			Assert.Equal(points, manager.GetCreateShaderForType(ShaderBase.ShaderType.Pointset_Color, ShaderBase.ShaderCreationFlags.UseNormalMaps));
+
+			StringBuilder sb = new StringBuilder();
+			XmlWriterSettings settings = new XmlWriterSettings { OmitXmlDeclaration = true, ConformanceLevel = ConformanceLevel.Fragment };
+			using (XmlWriter w = XmlWriter.Create(sb, settings))
+				manager.WriteEmbeddedShaders(w);
+			string html = sb.ToString();
+			Assert.Contains("<script id=\"Pointset_Color_VertexShader\" type=\"x-shader/x-vertex\">", html);
+			Assert.Contains("<script id=\"Lineset_Color_FragmentShader\" type=\"x-shader/x-fragment\">", html);
+			Assert.Contains("gl_FragColor = vertexColor_Viewport;", html);
+
+			StringBuilder json = new StringBuilder();
+			manager.GetShadersAsJSON(json);
+			string js = json.ToString();
+			Assert.Contains("\"shaders\": ", js);
+			Assert.Contains("\"Lineset_Color\": ", js);
+			// The sources sit inside JSON strings, so they hold no line breaks.
+			Assert.DoesNotContain("\n", js);
+			Assert.Equal(CountOf(js, '{'), CountOf(js, '}'));
+		}
+
+		[Fact]
+		public void WebGLShaderManagerRejectsUnknownTypesAndIndexes()
+		{
+			WebGLShaderManager manager = new WebGLShaderManager();
+			Assert.Throws<GraphicsException>(() => manager.GetCreateShaderForType(ShaderBase.ShaderType.Invalid));
+			Assert.Throws<GraphicsException>(() => manager.GetShader(0));
+			int texture = manager.GetCreateShaderForType(ShaderBase.ShaderType.TriangleSet_Texture_Light, ShaderBase.ShaderCreationFlags.UseNormalMaps);
+			Assert.Same(manager.GetShader(texture), manager.GetShader(0));
+			Assert.Equal("TriangleSet_Texture_Light_VertexShader", manager.GetShader(0).VertexShaderName);
+		}
 	}
 }
