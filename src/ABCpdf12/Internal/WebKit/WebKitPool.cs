@@ -10,6 +10,7 @@ using System.Threading;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Internal.FireShield;
 using WebAlvetor.ABCpdf14.Internal.WebKit;
+using WebAlvetor.TaskGarden.Core;
 using Microsoft.Win32;
 
 namespace WebAlvetor.ABCpdf14.Internal.WebKit
@@ -67,7 +68,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebKit
                 {
                     if (_workers.Count < _MaxProcesses)
                     {
-                        var worker = new WebKitWorker(options, managedOptions, fsOptions);
+                        var worker = new WebKitWorker(options, options.BrowserWidth, managedOptions);
                         this._workers.Add(worker, null);
                         this._PoolHasStarted = true;
                         return (worker);

@@ -1,0 +1,362 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Xml;
+using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Internal.Chrome;
+using WebAlvetor.ABCpdf14.Internal.Office;
+using WebAlvetor.ABCpdf14.Internal.WebGL;
+using WebAlvetor.ABCpdf14.Internal.Xps;
+using WebAlvetor.ABCpdf14.Internal.Xps.Markup;
+using Path = System.IO.Path;
+using XpsPath = WebAlvetor.ABCpdf14.Internal.Xps.Markup.Path;
+using Xunit;
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	public class InternalTests
+	{
+		private static string WriteXps(Action<XmlWriter> write)
+		{
+			StringBuilder sb = new StringBuilder();
+			XmlWriterSettings settings = new XmlWriterSettings { OmitXmlDeclaration = true, ConformanceLevel = ConformanceLevel.Fragment };
+			using (XmlWriter w = XmlWriter.Create(sb, settings))
+				write(w);
+			return sb.ToString();
+		}
+
+		// Job: the WebGL export writes its view controller script to a folder.
+		[Fact]
+		public void WebGLViewControllerScriptIsWrittenToTheFolder()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "abc-webgl-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			try
+			{
+				Assert.True(CreateViewControllerJS.WriteViewControllerScript(dir));
+				string js = File.ReadAllText(Path.Combine(dir, CreateViewControllerJS.Filename));
+				Assert.Contains("class JSViewControllerInputs", js);
+				Assert.Contains("class JSViewController", js);
+				// Each statement starts a line of its own, one tab in per open block.
+				Assert.Contains("\n\tmouseDown = 0;", js);
+				Assert.Equal(CountOf(js, '{'), CountOf(js, '}'));
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void WebGLViewControllerScriptNeedsAFolder()
+		{
+			Assert.False(CreateViewControllerJS.WriteViewControllerScript(null));
+			Assert.False(CreateViewControllerJS.WriteViewControllerScript(""));
+		}
+
+		private static int CountOf(string s, char c)
+		{
+			int n = 0;
+			foreach (char ch in s)
+				if (ch == c) n++;
+			return n;
+		}
+
+		// Job: the Word export places a paragraph in an absolutely placed text box.
+		[Fact]
+		public void WordTextBoxHoldsAParagraphInsideShapeAndTextBox()
+		{
+			XmlDocument doc = new XmlDocument();
+			XmlElement body = doc.CreateElement("w:body", WordExporterBase.WordprocessingNS);
+			doc.AppendChild(body);
+			OpenXmlFactory factory = new OpenXmlFactory(WordExporterBase.WordprocessingNS);
+			string style = WordElementBuilder.StandardShapeStyle(10.5, 20, 100, 50, WordElementBuilder.StandardZIndex(1));
+			XmlElement para = WordElementBuilder.CreateTextBoxWithTopAlignHack(factory, doc, body, style);
+
+			Assert.Equal("w:p", para.Name);
+			Assert.Equal("w:txbxContent", para.ParentNode.Name);
+			Assert.Equal("v:textbox", para.ParentNode.ParentNode.Name);
+			XmlElement shape = (XmlElement)para.ParentNode.ParentNode.ParentNode;
+			Assert.Equal("v:shape", shape.Name);
+			Assert.Equal("w:pict", shape.ParentNode.Name);
+			// The invariant culture and the z-index base: id 1 gives -25158976.
+			Assert.Contains("10.5", shape.GetAttribute("style"));
+			Assert.Contains("z-index:-25158976", shape.GetAttribute("style"));
+			Assert.Equal("w:r", para.FirstChild.Name);
+		}
+
+		// Job: XPS page markup with keyed resources at the top of the page canvas.
+		[Fact]
+		public void XpsCanvasWritesItsResourceDictionaryBeforeItsChildren()
+		{
+			XpsPageResourceDictionary dict = new XpsPageResourceDictionary();
+			XpsPath keyed = new XpsPath();
+			keyed.Key = "p1";
+			keyed.AbbreviatedData = "M 0,0 L 10,10";
+			dict.Add(keyed);
+			Canvas canvas = new Canvas();
+			XpsPath child = new XpsPath();
+			child.AbbreviatedData = "M 1,1 L 2,2";
+			canvas.Elements.Add(child);
+
+			string xml = WriteXps(w => canvas.Add(new XpsDocumentResources(), w, dict));
+
+			Assert.StartsWith("<Canvas xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\"><Canvas.Resources><ResourceDictionary><Path x:Key=\"p1\" Data=\"M 0,0 L 10,10\"", xml);
+			Assert.True(xml.IndexOf("</Canvas.Resources>", StringComparison.Ordinal) < xml.IndexOf("Data=\"M 1,1 L 2,2\"", StringComparison.Ordinal));
+		}
+
+		[Fact]
+		public void XpsGlyphsNeedTheirFontInThePackage()
+		{
+			XpsDocumentResources resources = new XpsDocumentResources();
+			Glyphs glyphs = new Glyphs("font1", 12);
+			glyphs.UnicodeString = "Hi";
+			Assert.Throws<InvalidOperationException>(() => WriteXps(w => glyphs.Add(resources, w)));
+
+			resources["font1"] = "/Resources/font1.odttf";
+			string xml = WriteXps(w => glyphs.Add(resources, w));
+			Assert.Contains("Fonturi=\"/Resources/font1.odttf\"", xml);
+			Assert.Contains("FontRenderingEmSize=\"12\"", xml);
+		}
+		// Job: a conversion request goes to the Chrome worker through its message file and the
+		// worker's result comes back.
+		[Fact]
+		public void ChromeWorkerMessageRoundTrip()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "abc-chrome-" + Guid.NewGuid().ToString("N") + ".json");
+			try
+			{
+				ABCChromeMessenger messenger = new ABCChromeMessenger(file);
+				ABCChromeMessage request = new ABCChromeMessage();
+				request.Set(true, ABCChromeMessage.Field.URL, "file:///tmp/a \"b\".html");
+				request.Set(false, ABCChromeMessage.Field.HEADER_TEMPLATE, "");
+				request.Set(true, ABCChromeMessage.Field.ERROR, null);
+				messenger.Send(request);
+				string guid = request.Get(ABCChromeMessage.Field.GUID);
+				// The file still holds the request: no answer yet.
+				Assert.Null(messenger.Receive(guid));
+
+				// The worker reads the request and answers with its result.
+				ABCChromeMessage seen = ABCChromeMessage.Parse(File.ReadAllText(file));
+				Assert.Equal(ABCChromeMessage.MsgType.REQUEST, seen.Type);
+				Assert.Equal("file:///tmp/a \"b\".html", seen.Get(ABCChromeMessage.Field.URL));
+				Assert.DoesNotContain("HEADER_TEMPLATE", File.ReadAllText(file));
+				Assert.Contains("\"ERROR\":\"\"", File.ReadAllText(file));
+				File.WriteAllText(file, "{\"TYPE\":\"RESULT\",\"GUID\":\"" + guid + "\",\"HTTP_STATUS\":\"200\",\"SCRIPT_RETVAL\":\"line1\\nline2\"}");
+
+				ABCChromeMessage reply = messenger.Receive(guid);
+				Assert.NotNull(reply);
+				Assert.True(reply.IsValid);
+				Assert.Equal(ABCChromeMessage.MsgType.RESULT, reply.Type);
+				Assert.Equal("200", reply.Get(ABCChromeMessage.Field.HTTP_STATUS));
+				Assert.Equal("line1\nline2", reply.Get(ABCChromeMessage.Field.SCRIPT_RETVAL));
+				Assert.Equal("", reply.Get(ABCChromeMessage.Field.PDF_PATH));
+				// A result is taken out of the file.
+				Assert.False(File.Exists(file));
+			}
+			finally
+			{
+				if (File.Exists(file)) File.Delete(file);
+			}
+		}
+
+		[Fact]
+		public void ChromeWorkerRepliesForOtherJobsOrGarbledAreNotTaken()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "abc-chrome-" + Guid.NewGuid().ToString("N") + ".json");
+			try
+			{
+				ABCChromeMessenger messenger = new ABCChromeMessenger(file);
+				File.WriteAllText(file, "{\"TYPE\":\"PROGRESS\",\"GUID\":\"other\",\"PDF_PATH\":\"/tmp/ABC_1\"}");
+				Assert.Null(messenger.Receive("mine"));
+				Assert.True(File.Exists(file));
+
+				File.WriteAllText(file, "{\"TYPE\":\"RESULT\",\"GUID\":");
+				ABCChromeMessage garbled = messenger.Receive("mine");
+				Assert.NotNull(garbled);
+				Assert.False(garbled.IsValid);
+
+				Assert.False(ABCChromeMessage.Parse("{\"TYPE\":\"SOMETHING\",\"GUID\":\"x\"}").IsValid);
+			}
+			finally
+			{
+				if (File.Exists(file)) File.Delete(file);
+			}
+		}
+
+		// Job: the 3D export keeps one material per distinct colour and settings.
+		[Fact]
+		public void MaterialManagerMergesEqualMaterials()
+		{
+			MaterialManager manager = new MaterialManager();
+			MaterialInfo info = manager.GetMaterialInfo();
+			int red = manager.AddColorMaterial(new VertexColor(1, 0, 0, 1), -1, info, false);
+			int blue = manager.AddColorMaterial(new VertexColor(0, 0, 1, 1), -1, info, false);
+			int red2 = manager.AddColorMaterial(new VertexColor(1, 0, 0, 1), -1, info, false);
+			int tex = manager.AddTextureMaterial(3, -1, info, true);
+
+			Assert.Equal(0, red);
+			Assert.Equal(1, blue);
+			Assert.Equal(red, red2);
+			Assert.Equal(2, tex);
+			Assert.Equal(3, manager.NumMaterials);
+			Assert.Null(manager.GetMaterialByIndex(3));
+			Assert.True(manager.HasMaterial(manager.GetMaterialByIndex(1).Name));
+		}
+
+		[Fact]
+		public void MarginsBelowPdfPrecisionAreZero()
+		{
+			Assert.True(new Margins(0.000004, -0.000004, 0, 0).AreZero);
+			Assert.False(new Margins(0, 0, 0.00001, 0).AreZero);
+		}
+		private sealed class CodePoints : IRuneConvert<int>
+		{
+			public bool RuneIsChar(int rune) { return rune <= 0xFFFF; }
+			public bool RuneToChar(int rune, out char value) { value = rune <= 0xFFFF ? (char)rune : '\0'; return rune <= 0xFFFF; }
+			public int ToRune(char value) { return value; }
+		}
+
+		[Fact]
+		public void CharViewsOfRuneMapsHideRunesBeyondOneCharAndAreReadOnly()
+		{
+			var byRune = new System.Collections.Generic.Dictionary<int, string> { { 'A', "a" }, { 0x1F600, "smile" }, { 'B', "b" } };
+			var byChar = new MapFromCharRune<System.Collections.Generic.Dictionary<int, string>, int, string>(byRune, new CodePoints());
+			Assert.Equal(2, byChar.Count);
+			Assert.Equal("b", byChar['B']);
+			Assert.Equal(new[] { 'A', 'B' }, System.Linq.Enumerable.ToArray(byChar.Keys));
+			Assert.Throws<NotSupportedException>(() => byChar.Add('C', "c"));
+			Assert.Throws<ArgumentOutOfRangeException>(() => byChar.CopyTo(new System.Collections.Generic.KeyValuePair<char, string>[2], 1));
+
+			var toRune = new System.Collections.Generic.Dictionary<string, int> { { "a", 'A' }, { "smile", 0x1F600 } };
+			var toChar = new MapToCharRune<System.Collections.Generic.Dictionary<string, int>, string, int>(toRune, new CodePoints());
+			Assert.Equal(1, toChar.Count);
+			Assert.Equal('A', toChar["a"]);
+			Assert.False(toChar.TryGetValue("smile", out char c));
+		}
+		private static NHtmlOptions NewHtmlOptions()
+		{
+			return new NHtmlOptions(new NDoc());
+		}
+
+		// Job: an HTML page conversion with the Chrome engine, whose worker program is not
+		// installed here: it fails with the library's own start-up error.
+		[Fact]
+		public void ChromeConversionReportsAMissingWorkerProgram()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			options.Engine = HtmlEngine.Chrome145;
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			using (ABCChromeWorker worker = new ABCChromeWorker(options, managed))
+			{
+				Exception ex = Assert.Throws<Exception>(() => worker.AddImageURL("file:///tmp/page.html", options, 800, managed, 210000, 297000, true, 352.78));
+				Assert.Equal("Could not startup ABCChrome worker process.", ex.Message);
+				FileNotFoundException missing = Assert.IsType<FileNotFoundException>(ex.InnerException);
+				Assert.Equal(ABCChromePool.GetABCChromePath(HtmlEngine.Chrome145), missing.FileName);
+				// A worker that never started still counts as usable.
+				Assert.True(worker.IsOK);
+			}
+		}
+
+		[Fact]
+		public void ChromeWorkerCommandLineFollowsTheOptions()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			options.Engine = HtmlEngine.Chrome;
+			options.UseProxyServer = false;
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			managed.Options = new System.Collections.Generic.Dictionary<string, string> { { "lang", "en GB" } };
+			managed.CmdOptions = "--raw";
+			ChromeWorkerCmd cmd = new ChromeWorkerCmd(options, managed);
+
+			string line = cmd.MakeCommandLine("/tmp/c.json", null, "", HtmlErrorLevel.None, 2, null);
+			Assert.StartsWith("--mcw-processes=2 --mcw-file=/tmp/c.json --no-proxy-server --mcw-mutex-name --mcw-manager=", line);
+			// Engines up to Chrome run single process; the extra options are quoted when needed
+			// and the raw text goes last.
+			Assert.Contains(" --single-process ", line);
+			Assert.DoesNotContain("--log-severity", line);
+			Assert.EndsWith(" --lang=\"en GB\" --raw", line);
+
+			options.Engine = HtmlEngine.Chrome145;
+			Assert.DoesNotContain("--single-process", new ChromeWorkerCmd(options, managed).MakeCommandLine("/tmp/c.json", "/tmp/u", "/tmp/l.log", HtmlErrorLevel.Default, 1, "READ-FILE (x)"));
+
+			// A running worker is reused when only the raw text differs, not when the options do.
+			options.Engine = HtmlEngine.Chrome;
+			managed.CmdOptions = "--other";
+			Assert.True(cmd.IsCompatible(options, managed));
+			managed.Options["lang"] = "fr";
+			Assert.False(cmd.IsCompatible(options, managed));
+		}
+
+		[Fact]
+		public void ChromeWorkerAcceptsOnlyWellFormedResponses()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			using (ABCChromeWorker worker = new ABCChromeWorker(options, managed))
+			{
+				string dir = worker.TempDir.Path;
+				string ours = Path.Combine(dir, "ABC_1f2e-9");
+				Assert.True(worker.IsOurPdfPath(ours));
+				Assert.False(worker.IsOurPdfPath(Path.Combine(dir, "ABC_../x")));
+				Assert.False(worker.IsOurPdfPath(Path.Combine(Path.GetTempPath(), "ABC_1f2e")));
+				Assert.False(worker.IsOurPdfPath("ABC_relative"));
+
+				string progress = null;
+				ABCChromeMessage msg = ABCChromeMessage.Parse("{\"TYPE\":\"PROGRESS\",\"GUID\":\"g\",\"PDF_PATH\":\"" + ours.Replace("\\", "\\\\") + "\"}");
+				Assert.Null(worker.CheckResponse(msg, ref progress));
+				Assert.Equal(ours, progress);
+				// Later messages must name the same file; a status must be a plain number.
+				ABCChromeMessage other = ABCChromeMessage.Parse("{\"TYPE\":\"RESULT\",\"GUID\":\"g\",\"PDF_PATH\":\"" + Path.Combine(dir, "ABC_2").Replace("\\", "\\\\") + "\"}");
+				Assert.Equal("Invalid or missing response message.", worker.CheckResponse(other, ref progress));
+				ABCChromeMessage status = ABCChromeMessage.Parse("{\"TYPE\":\"RESULT\",\"GUID\":\"g\",\"HTTP_STATUS\":\"+200\"}");
+				Assert.Equal("Invalid or missing response message.", worker.CheckResponse(status, ref progress));
+				ABCChromeMessage noPath = ABCChromeMessage.Parse("{\"TYPE\":\"PROGRESS\",\"GUID\":\"g\"}");
+				string none = null;
+				Assert.Equal("Invalid or missing response message.", worker.CheckResponse(noPath, ref none));
+			}
+			Assert.Equal("a b c", ABCChromeWorker.SanitizeError("a\nb\u2028c"));
+			Assert.Equal(4096 + 3, ABCChromeWorker.SanitizeError(new string('x', 5000)).Length);
+		}
+		// Job: the WebGL export creates the shaders its meshes need and writes them into the page.
+		[Fact]
+		public void WebGLShaderManagerWritesEachShaderOnce()
+		{
+			WebGLShaderManager manager = new WebGLShaderManager();
+			int points = manager.GetCreateShaderForType(ShaderBase.ShaderType.Pointset_Color);
+			int lines = manager.GetCreateShaderForType(ShaderBase.ShaderType.Lineset_Color);
+			Assert.Equal(0, points);
+			Assert.Equal(1, lines);
+			Assert.Equal(points, manager.GetCreateShaderForType(ShaderBase.ShaderType.Pointset_Color, ShaderBase.ShaderCreationFlags.UseNormalMaps));
+
+			StringBuilder sb = new StringBuilder();
+			XmlWriterSettings settings = new XmlWriterSettings { OmitXmlDeclaration = true, ConformanceLevel = ConformanceLevel.Fragment };
+			using (XmlWriter w = XmlWriter.Create(sb, settings))
+				manager.WriteEmbeddedShaders(w);
+			string html = sb.ToString();
+			Assert.Contains("<script id=\"Pointset_Color_VertexShader\" type=\"x-shader/x-vertex\">", html);
+			Assert.Contains("<script id=\"Lineset_Color_FragmentShader\" type=\"x-shader/x-fragment\">", html);
+			Assert.Contains("gl_FragColor = vertexColor_Viewport;", html);
+
+			StringBuilder json = new StringBuilder();
+			manager.GetShadersAsJSON(json);
+			string js = json.ToString();
+			Assert.Contains("\"shaders\": ", js);
+			Assert.Contains("\"Lineset_Color\": ", js);
+			// The sources sit inside JSON strings, so they hold no line breaks.
+			Assert.DoesNotContain("\n", js);
+			Assert.Equal(CountOf(js, '{'), CountOf(js, '}'));
+		}
+
+		[Fact]
+		public void WebGLShaderManagerRejectsUnknownTypesAndIndexes()
+		{
+			WebGLShaderManager manager = new WebGLShaderManager();
+			Assert.Throws<GraphicsException>(() => manager.GetCreateShaderForType(ShaderBase.ShaderType.Invalid));
+			Assert.Throws<GraphicsException>(() => manager.GetShader(0));
+			int texture = manager.GetCreateShaderForType(ShaderBase.ShaderType.TriangleSet_Texture_Light, ShaderBase.ShaderCreationFlags.UseNormalMaps);
+			Assert.Same(manager.GetShader(texture), manager.GetShader(0));
+			Assert.Equal("TriangleSet_Texture_Light_VertexShader", manager.GetShader(0).VertexShaderName);
+		}
+	}
+}
