@@ -284,9 +284,17 @@ namespace WebAlvetor.ABCpdf14
 			return FromSides(Left, Bottom, Right, Top);
 		}
 
+		/// <summary>
+		/// Called after each change, for the owner of a rectangle that stands for a setting.
+		/// </summary>
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		internal Action mOnChange;
+
 		private void Changed()
 		{
 			OnChanged();
+			if (mOnChange != null)
+				mOnChange();
 		}
 
 		/// <summary>
