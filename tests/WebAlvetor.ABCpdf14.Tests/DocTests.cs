@@ -1,0 +1,167 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using WebAlvetor.ABCpdf14.Internal;
+using Xunit;
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	/// <summary>
+	/// The document jobs: licence state, writing and reading PDF files (whole and incremental),
+	/// and the error paths for data that cannot be read.
+	/// </summary>
+	public class DocTests
+	{
+		private static string DataPath(string name)
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (dir != null && !Directory.Exists(Path.Combine(dir, "data")))
+				dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+			return Path.Combine(dir, "data", name);
+		}
+
+		private static string TempPath(string name)
+		{
+			return Path.Combine(Path.GetTempPath(), "doctests-" + Guid.NewGuid().ToString("N") + "-" + name);
+		}
+
+		private static string PdfInfo(string path)
+		{
+			ProcessStartInfo psi = new ProcessStartInfo("pdfinfo", "\"" + path + "\"");
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			psi.RedirectStandardError = true;
+			using (Process p = Process.Start(psi))
+			{
+				string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
+				p.WaitForExit();
+				Assert.True(p.ExitCode == 0, output);
+				return output;
+			}
+		}
+
+		private static int PdfInfoPages(string path)
+		{
+			foreach (string line in PdfInfo(path).Split('\n'))
+				if (line.StartsWith("Pages:", StringComparison.Ordinal))
+					return int.Parse(line.Substring(6).Trim());
+			return -1;
+		}
+
+		[Fact]
+		public void EveryLicenceIsRefused()
+		{
+			Exception e = Assert.Throws<Exception>(() => XSettings.InstallLicense("ABCDEFGH"));
+			Assert.Equal(Localization.Invalid, e.Message);
+			Assert.False(XSettings.InstallTrialLicense(Localization.License_Trial));
+			Assert.False(XSettings.LicenseValid);
+			Assert.Equal(14, XSettings.Version);
+		}
+
+		[Fact]
+		public void TwoPageDocumentOpensInPdfinfoAndReadsBack()
+		{
+			string path = TempPath("two.pdf");
+			using (Doc doc = new Doc())
+			{
+				doc.AddPage();
+				doc.AddPage();
+				doc.Save(path);
+			}
+			Assert.Equal(2, PdfInfoPages(path));
+
+			using (Doc read = new Doc())
+			{
+				read.Read(path);
+				Assert.Equal(2, read.PageCount);
+				Assert.Equal(1, read.PageNumber);
+				Assert.Equal("0 0 612 792", read.MediaBox.String);
+			}
+			File.Delete(path);
+		}
+
+		[Fact]
+		public void GhostscriptDocumentIsReadChangedAndSaved()
+		{
+			string path = TempPath("gs.pdf");
+			using (Doc doc = new Doc())
+			{
+				doc.Read(DataPath("gs-three-pages.pdf"));
+				Assert.Equal(3, doc.PageCount);
+				doc.SetInfo(doc.Root, "Lang:Text", "en-GB");
+				doc.PageNumber = 2;
+				doc.SetInfo(doc.Page, "Rotate", 90);
+				doc.Save(path);
+			}
+			Assert.Contains("Pages:           3", PdfInfo(path));
+
+			using (Doc read = new Doc())
+			{
+				read.Read(File.ReadAllBytes(path));
+				Assert.Equal("en-GB", read.GetInfo(read.Root, "Lang"));
+				read.PageNumber = 2;
+				Assert.Equal(90, read.GetInfoInt(read.Page, "Rotate"));
+			}
+			File.Delete(path);
+		}
+
+		[Fact]
+		public void CrossReferenceAndObjectStreamsAreRead()
+		{
+			string path = TempPath("objstm.pdf");
+			using (Doc doc = new Doc())
+			{
+				using (FileStream fs = File.OpenRead(DataPath("gs-three-pages-objstm.pdf")))
+					doc.Read(fs);
+				Assert.Equal(3, doc.PageCount);
+				File.WriteAllBytes(path, doc.GetData());
+			}
+			Assert.Equal(3, PdfInfoPages(path));
+			File.Delete(path);
+		}
+
+		[Fact]
+		public void IncrementalSaveAppendsARevision()
+		{
+			byte[] original = File.ReadAllBytes(DataPath("gs-three-pages.pdf"));
+			string path = TempPath("inc.pdf");
+			using (Doc doc = new Doc())
+			{
+				doc.Read(original);
+				doc.SetInfo(doc.Root, "Lang:Text", "fr-FR");
+				doc.SaveIncremental = true;
+				doc.Save(path);
+			}
+			byte[] saved = File.ReadAllBytes(path);
+			Assert.True(saved.Length > original.Length);
+			for (int i = 0; i < original.Length; i++)
+				Assert.Equal(original[i], saved[i]);
+			string update = Encoding.GetEncoding(28591).GetString(saved, original.Length, saved.Length - original.Length);
+			Assert.Contains("/Prev ", update);
+			Assert.Equal(3, PdfInfoPages(path));
+
+			using (Doc read = new Doc())
+			{
+				read.Read(saved);
+				Assert.Equal("fr-FR", read.GetInfo(read.Root, "Lang"));
+				Assert.Equal(2, read.mDoc.Store.Get(read.Root).Revision);
+			}
+			File.Delete(path);
+		}
+
+		[Fact]
+		public void DataThatIsNoPdfOrIsEncryptedIsRefused()
+		{
+			using (Doc doc = new Doc())
+			{
+				PDFException e = Assert.Throws<PDFException>(() => doc.Read(Encoding.ASCII.GetBytes("This is a text file, not a PDF.")));
+				Assert.Contains("not a PDF", e.Message);
+				e = Assert.Throws<PDFException>(() => doc.Read(DataPath("gs-three-pages-encrypted.pdf")));
+				Assert.Contains("encrypted", e.Message);
+				// A refused read leaves an empty document.
+				Assert.Equal(0, doc.PageCount);
+			}
+		}
+	}
+}
