@@ -212,7 +212,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 				if (full)
 					break;
 			}
-			if (lines.Count == 0)
+			bool any = false;
+			foreach (string line in lines)
+				any |= line.Length > 0;
+			if (!any)
 				return 0;
 			// VPos moves the block down into the space left below it.
 			double shift = Math.Max(0, (top + style.LineSpacing - bottom)) * style.VPos;
