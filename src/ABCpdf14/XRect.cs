@@ -90,10 +90,10 @@ namespace WebAlvetor.ABCpdf14
 			get { return mRect.String; }
 			set
 			{
-				double[] v = NRect.Parse(value);
-				if (v == null)
-					throw new ArgumentException("Invalid rect string '" + value + "'.", "value");
-				SetSides(v[0], v[1], v[2], v[3]);
+				// The engine reads the string; one it cannot read leaves the rectangle as it was.
+				try { mRect.String = value; }
+				catch (FormatException ex) { throw PDFException.Create(ex.Message, ex); }
+				Changed();
 			}
 		}
 

@@ -18,8 +18,11 @@ namespace WebAlvetor.ABCpdf14.Tests
 		public void BadRectStringIsRefusedAndLeavesTheRect()
 		{
 			XRect rect = new XRect { String = "10 20 110 220" };
-			Assert.ThrowsAny<Exception>(() => rect.String = "10 20 wide");
+			Exception e = Assert.ThrowsAny<Exception>(() => rect.String = "10 20 wide");
+			Assert.Contains("10 20 wide", e.Message);
+			Assert.IsType<FormatException>(e.InnerException);
 			Assert.Equal("10 20 110 220", rect.String);
+			Assert.ThrowsAny<Exception>(() => new XRect("1 2 3"));
 		}
 
 		[Fact]
