@@ -561,6 +561,20 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		#endregion
 
+		/// <summary>
+		/// The object number of the catalog's outline root, made when there is none.
+		/// </summary>
+		public int GetOutlines()
+		{
+			PdfObject catalog = Store.Get(Root);
+			int id;
+			if (AtomOps.TryGetRef(AtomOps.DictGet(catalog.Atom, "Outlines"), out id) && Store.Get(id) != null)
+				return id;
+			id = Store.Add(new PdfObject(AtomOps.Parse("<< /Type /Outlines /Count 0 >>")));
+			AtomOps.DictSet(catalog.Atom, "Outlines", AtomOps.NewRef(id, 0));
+			return id;
+		}
+
 		/// <summary>A number as PDF writes it.</summary>
 		internal static string Num(double v)
 		{
