@@ -90,10 +90,10 @@ namespace WebAlvetor.ABCpdf14
 			get { return mRect.String; }
 			set
 			{
-				double[] v = NRect.Parse(value);
-				if (v == null)
-					throw new ArgumentException("Invalid rect string '" + value + "'.", "value");
-				SetSides(v[0], v[1], v[2], v[3]);
+				// The engine reads the string; one it cannot read leaves the rectangle as it was.
+				try { mRect.String = value; }
+				catch (FormatException ex) { throw PDFException.Create(ex.Message, ex); }
+				Changed();
 			}
 		}
 
@@ -284,9 +284,17 @@ namespace WebAlvetor.ABCpdf14
 			return FromSides(Left, Bottom, Right, Top);
 		}
 
+		/// <summary>
+		/// Called after each change, for the owner of a rectangle that stands for a setting.
+		/// </summary>
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		internal Action mOnChange;
+
 		private void Changed()
 		{
 			OnChanged();
+			if (mOnChange != null)
+				mOnChange();
 		}
 
 		/// <summary>

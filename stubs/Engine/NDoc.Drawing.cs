@@ -212,7 +212,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 				if (full)
 					break;
 			}
-			if (lines.Count == 0)
+			bool any = false;
+			foreach (string line in lines)
+				any |= line.Length > 0;
+			if (!any)
 				return 0;
 			// VPos moves the block down into the space left below it.
 			double shift = Math.Max(0, (top + style.LineSpacing - bottom)) * style.VPos;
@@ -557,6 +560,20 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The object number of the catalog's outline root, made when there is none.
+		/// </summary>
+		public int GetOutlines()
+		{
+			PdfObject catalog = Store.Get(Root);
+			int id;
+			if (AtomOps.TryGetRef(AtomOps.DictGet(catalog.Atom, "Outlines"), out id) && Store.Get(id) != null)
+				return id;
+			id = Store.Add(new PdfObject(AtomOps.Parse("<< /Type /Outlines /Count 0 >>")));
+			AtomOps.DictSet(catalog.Atom, "Outlines", AtomOps.NewRef(id, 0));
+			return id;
+		}
 
 		/// <summary>A number as PDF writes it.</summary>
 		internal static string Num(double v)

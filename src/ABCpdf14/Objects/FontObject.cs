@@ -5,11 +5,9 @@ using System.Globalization;
 using System.Text;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Encryption;
 using WebAlvetor.ABCpdf14.Objects;
 using System.Diagnostics;
 using System.Windows;
-using WebAlvetor.ABCpdf14.Pdfwriter;
 
 namespace WebAlvetor.ABCpdf14.Objects {
 	/// <summary>
