@@ -277,7 +277,7 @@ sealed class ZlibCompressStream : Stream
         }
     }
     
-    public override void Write(ReadOnlySpan<byte> buffer)
+    public void Write(ReadOnlySpan<byte> buffer)
     {
         if (buffer.IsEmpty)
             return;
@@ -341,7 +341,7 @@ sealed class ZlibCompressStream : Stream
     {
         // A single byte still goes through the buffered path, so it is batched and not compressed
         // alone.
-        Write(System.Runtime.InteropServices.MemoryMarshal.CreateReadOnlySpan(ref value, 1));
+        Write(new ReadOnlySpan<byte>(new[] { value }));
     }
 }
 #pragma warning restore
