@@ -1,0 +1,14 @@
+using WebAlvetor.FlashEngine.Execution;
+
+namespace WebAlvetor.FlashEngine;
+
+abstract partial class SwfData
+{
+	/// <summary>The BitmapFilter constructor function. new makes a plain object of the class prototype.</summary>
+	public sealed class BitmapFilterConstructorFunction : ConstructorFunction
+	{
+		public BitmapFilterConstructorFunction(ConstructInfoT info, Function funcPrototype, Object prototype) : base(info, funcPrototype, prototype, 0)
+		{
+		}
+	}
+}

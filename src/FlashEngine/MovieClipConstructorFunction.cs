@@ -1,0 +1,14 @@
+using WebAlvetor.FlashEngine.Execution;
+
+namespace WebAlvetor.FlashEngine;
+
+abstract partial class SwfData
+{
+	/// <summary>The MovieClip constructor function. new makes a plain object of the class prototype.</summary>
+	public sealed class MovieClipConstructorFunction : ConstructorFunction
+	{
+		public MovieClipConstructorFunction(ConstructInfoT info, Function funcPrototype, Object prototype) : base(info, funcPrototype, prototype, 0)
+		{
+		}
+	}
+}

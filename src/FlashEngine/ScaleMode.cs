@@ -1,0 +1,9 @@
+namespace WebAlvetor.FlashEngine {
+	/// <summary>How the stage scales the movie (Stage.scaleMode).</summary>
+	internal enum ScaleMode {
+		ShowAll,
+		NoBorder,
+		ExactFit,
+		NoScale,
+	}
+}
