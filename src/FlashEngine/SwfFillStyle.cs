@@ -5,6 +5,9 @@ namespace WebAlvetor.FlashEngine {
 	/// </summary>
 	internal abstract class SwfFillStyle : ISwfFillStyle, ISwfMorphFillStyle {
 
+		/// <summary>The fill of glyph shapes, which have no style arrays: solid black.</summary>
+		public static readonly SwfFillStyle Default = new SwfSolidFillStyle { Color = Argb.Black };
+
 		// methods
 		protected SwfFillStyle() { }
 

@@ -3,7 +3,7 @@ namespace WebAlvetor.FlashEngine {
 	/// Base of every script value. Carries the message and name texts of native errors and the
 	/// hidden-string helper the script classes use for their names.
 	/// </summary>
-	internal abstract class SwfFreeData : SwfMemberData {
+	internal abstract partial class SwfFreeData : SwfMemberData {
 		/// <summary>The message of a native error.</summary>
 		public string qvh { get; set; }
 		/// <summary>The name of a native error.</summary>

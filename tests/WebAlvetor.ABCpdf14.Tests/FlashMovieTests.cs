@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using WebAlvetor.FlashEngine;
 using WebAlvetor.FlashEngine.Execution;
 using Xunit;
@@ -255,6 +257,209 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 			SwfData.Object bad = (SwfData.Object)script.New("XML", Str("<a><b></a>"));
 			Assert.NotEqual("0", Text(script, script.Get(bad, Hidden(5324831))));
+		}
+			// ---- SWF movies built as bytes and read through the movie reader ----
+
+		/// <summary>Writes the bit fields of SWF records (most significant bit first).</summary>
+		private sealed class Bits
+		{
+			private readonly MemoryStream bytes = new MemoryStream();
+			private int current, used;
+
+			public Bits U(int count, long value)
+			{
+				for (int i = count - 1; i >= 0; i--) {
+					current = (current << 1) | (int)((value >> i) & 1);
+					if (++used == 8) {
+						bytes.WriteByte((byte)current);
+						current = used = 0;
+					}
+				}
+				return this;
+			}
+
+			public Bits S(int count, long value) { return U(count, value & ((1L << count) - 1)); }
+
+			public byte[] ToArray()
+			{
+				if (used > 0)
+					U(8 - used, 0);
+				return bytes.ToArray();
+			}
+		}
+
+		private static byte[] Rect(int xMin, int xMax, int yMin, int yMax, int bits)
+		{
+			return new Bits().U(5, bits).S(bits, xMin).S(bits, xMax).S(bits, yMin).S(bits, yMax).ToArray();
+		}
+
+		private static byte[] Tag(int code, params byte[][] parts)
+		{
+			byte[] body = parts.SelectMany(p => p).ToArray();
+			MemoryStream ms = new MemoryStream();
+			if (body.Length < 63) {
+				int head = (code << 6) | body.Length;
+				ms.WriteByte((byte)head); ms.WriteByte((byte)(head >> 8));
+			}
+			else {
+				int head = (code << 6) | 63;
+				ms.WriteByte((byte)head); ms.WriteByte((byte)(head >> 8));
+				ms.Write(BitConverter.GetBytes(body.Length), 0, 4);
+			}
+			ms.Write(body, 0, body.Length);
+			return ms.ToArray();
+		}
+
+		private static byte[] B(params int[] values) { return values.Select(v => (byte)v).ToArray(); }
+		private static byte[] U16(int v) { return B(v & 0xFF, (v >> 8) & 0xFF); }
+		private static byte[] Cstr(string s) { return Encoding.UTF8.GetBytes(s).Concat(new byte[] { 0 }).ToArray(); }
+
+		/// <summary>Push of strings (type 0) and 32-bit integers (type 7).</summary>
+		private static byte[] Push(params object[] values)
+		{
+			List<byte> body = new List<byte>();
+			foreach (object v in values) {
+				if (v is string s) { body.Add(0); body.AddRange(Cstr(s)); }
+				else if (v is bool b) { body.Add(5); body.Add((byte)(b ? 1 : 0)); }
+				else { body.Add(7); body.AddRange(BitConverter.GetBytes((int)v)); }
+			}
+			return B(0x96).Concat(U16(body.Count)).Concat(body).ToArray();
+		}
+
+		private static byte[] If(short offset) { return B(0x9D).Concat(U16(2)).Concat(BitConverter.GetBytes(offset)).ToArray(); }
+
+		private const int Add2 = 0x47, SetVariable = 0x1D, Trace = 0x26, GetVariable = 0x1C, Throw = 0x2A;
+
+		/// <summary>
+		/// A movie of two frames, 550 by 400 pixels at 12 frames a second: a red 100 by 50 pixel
+		/// rectangle (character 1) placed at (10, 5) pixels on depth 1, and a frame script.
+		/// </summary>
+		private static byte[] Movie(byte version, byte[] script, bool compressed = false)
+		{
+			byte[] shapeRecords = new Bits()
+				.U(1, 0).U(5, 0x05).U(5, 1).S(1, 0).S(1, 0).U(1, 1)         // move to (0,0), fill style 1
+				.U(1, 1).U(1, 1).U(4, 10).U(1, 0).U(1, 0).S(12, 2000)        // line right
+				.U(1, 1).U(1, 1).U(4, 10).U(1, 0).U(1, 1).S(12, 1000)        // line down
+				.U(1, 1).U(1, 1).U(4, 10).U(1, 0).U(1, 0).S(12, -2000)       // line left
+				.U(1, 1).U(1, 1).U(4, 10).U(1, 0).U(1, 1).S(12, -1000)       // line up
+				.U(1, 0).U(5, 0)                                             // end
+				.ToArray();
+			byte[] shape = Tag(2, U16(1), Rect(0, 2000, 0, 1000, 13),
+				B(1, 0x00, 0xFF, 0x00, 0x00), B(0), B(0x10), shapeRecords);
+			byte[] matrix = new Bits().U(1, 0).U(1, 0).U(5, 9).S(9, 200).S(9, 100).ToArray();
+			byte[] place = Tag(26, B(0x06), U16(1), U16(1), matrix);
+			byte[] body = Rect(0, 11000, 0, 8000, 15).Concat(U16(12 << 8)).Concat(U16(2))
+				.Concat(Tag(9, B(0xFF, 0xFF, 0xFF)))
+				.Concat(shape).Concat(place)
+				.Concat(Tag(12, script, B(0)))
+				.Concat(Tag(1)).Concat(Tag(1)).Concat(Tag(0)).ToArray();
+			if (compressed) {
+				MemoryStream z = new MemoryStream();
+				z.WriteByte(0x78); z.WriteByte(0x9C);
+				using (DeflateStream ds = new DeflateStream(z, CompressionMode.Compress, true))
+					ds.Write(body, 0, body.Length);
+				uint a = 1, b2 = 0;
+				foreach (byte x in body) { a = (a + x) % 65521; b2 = (b2 + a) % 65521; }
+				uint adler = (b2 << 16) | a;
+				z.Write(new[] { (byte)(adler >> 24), (byte)(adler >> 16), (byte)(adler >> 8), (byte)adler }, 0, 4);
+				return B('C', 'W', 'S', version).Concat(BitConverter.GetBytes(8 + body.Length)).Concat(z.ToArray()).ToArray();
+			}
+			return B('F', 'W', 'S', version).Concat(BitConverter.GetBytes(8 + body.Length)).Concat(body).ToArray();
+		}
+
+		private static byte[] HelloScript()
+		{
+			return Push("x", 2, 3).Concat(B(Add2, SetVariable))
+				.Concat(Push("hello ", "world")).Concat(B(Add2, Trace))
+				// if (true) skip: trace("no")
+				.Concat(Push(true)).Concat(If(8)).Concat(Push("no")).Concat(B(Trace))
+				.Concat(Push("yes")).Concat(B(Trace)).ToArray();
+		}
+
+		[Fact]
+		public void SwfMovieReadsHeaderAndShapes()
+		{
+			SwfMovie movie = SwfMovie.Read(new MemoryStream(Movie(8, HelloScript())));
+			Assert.Equal(8, movie.Version);
+			Assert.Equal(2, movie.FrameCount);
+			Assert.Equal(12.0, movie.FrameRate);
+			Assert.Equal(11000, movie.FrameBounds.Width);
+			SwfDefineShapeTag shape = Assert.IsType<SwfDefineShapeTag>(movie.GetDefinition(1));
+			RefRectD bounds = shape.GetBounds(null, 0, null);
+			Assert.Equal(new[] { 0.0, 0.0, 2000.0, 1000.0 }, new[] { bounds.X, bounds.Y, bounds.Width, bounds.Height });
+			SwfPath path = Assert.Single(shape.Paths);
+			Assert.Equal(4, path.Edges.Count);
+			Assert.All(path.Edges, e => Assert.IsType<SwfPath.Line>(e));
+			Assert.Equal(new PointI(0, 1000), path.Edges[2].EndPoint);
+			SwfSolidFillStyle fill = Assert.IsType<SwfSolidFillStyle>(path.Style.FillStyle1);
+			Assert.Equal(255, fill.Color.R);
+			Assert.Null(path.Style.FillStyle0);
+		}
+
+		[Fact]
+		public void SwfMovieRunsItsFrameScriptAndPlacesTheShape()
+		{
+			SwfMovie movie = SwfMovie.Read(new MemoryStream(Movie(8, HelloScript())));
+			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
+			SwfSprite root = movie.Start(context);
+			Assert.Equal(new[] { "hello world", "yes" }, context.TraceLog);
+			SwfData x;
+			Assert.Null(root.ActionObject.Get(context, root.ActionObject, "x", out x, out SwfData.Object holder));
+			Assert.Equal("5", Text(new Script(8), x));
+			// the placed shape moved by the placement's matrix
+			RefRectD bounds = root.GetBounds(context, null);
+			Assert.Equal(new[] { 200.0, 100.0, 2000.0, 1000.0 }, new[] { bounds.X, bounds.Y, bounds.Width, bounds.Height });
+			Assert.Equal(1, root.Property_CurrentFrame);
+			root.Advance(context);
+			Assert.Equal(2, root.Property_CurrentFrame);
+		}
+
+		[Fact]
+		public void SwfMovieReadsACompressedMovie()
+		{
+			SwfMovie movie = SwfMovie.Read(new MemoryStream(Movie(8, HelloScript(), true)));
+			Assert.Equal(2, movie.FrameCount);
+			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
+			movie.Start(context);
+			Assert.Equal(new[] { "hello world", "yes" }, context.TraceLog);
+		}
+
+		[Fact]
+		public void SwfMovieRejectsDataThatIsNotAMovie()
+		{
+			Assert.Throws<InvalidDataException>(() => SwfMovie.Read(new MemoryStream(Encoding.ASCII.GetBytes("GIF89a-not-a-movie"))));
+			Assert.Throws<InvalidDataException>(() => SwfMovie.Read(new MemoryStream(B('F', 'W', 'S'))));
+			// a shape whose records end too early
+			byte[] good = Movie(8, HelloScript());
+			Assert.Throws<InvalidDataException>(() => SwfMovie.Read(new MemoryStream(good.Take(60).ToArray())));
+		}
+
+		[Fact]
+		public void SwfScriptVariablesFollowTheMovieVersion()
+		{
+			// before version 7 names ignore case, so X reads the x the script set
+			byte[] script = Push("x", 1).Concat(B(SetVariable)).Concat(Push("X")).Concat(B(GetVariable, Trace)).ToArray();
+			SwfMovie v6 = SwfMovie.Read(new MemoryStream(Movie(6, script)));
+			SwfContext c6 = new SwfContext(new SwfData.GlobalObject(v6), null);
+			v6.Start(c6);
+			Assert.Equal(new[] { "1" }, c6.TraceLog);
+			SwfMovie v7 = SwfMovie.Read(new MemoryStream(Movie(7, script)));
+			SwfContext c7 = new SwfContext(new SwfData.GlobalObject(v7), null);
+			v7.Start(c7);
+			Assert.Equal(new[] { "undefined" }, c7.TraceLog);
+		}
+
+		[Fact]
+		public void SwfScriptErrorsStopTheScriptAndAreLogged()
+		{
+			// throw "bad"; trace("after") — the throw ends the script
+			byte[] script = Push("bad").Concat(B(Throw)).Concat(Push("after")).Concat(B(Trace)).ToArray();
+			SwfMovie movie = SwfMovie.Read(new MemoryStream(Movie(8, script)));
+			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
+			movie.Start(context);
+			SwfData error = Assert.Single(context.UnhandledExceptions);
+			Assert.Equal("bad", Text(new Script(8), error));
+			Assert.DoesNotContain("after", context.TraceLog);
 		}
 	}
 }

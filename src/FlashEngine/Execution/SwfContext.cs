@@ -36,7 +36,7 @@ namespace WebAlvetor.FlashEngine.Execution {
 		}
 
 		/// <summary>The movie's root (the _level0 clip); null before the movie is placed.</summary>
-		public SwfDisplayObject RootSprite { get; set; }
+		public SwfSprite RootSprite { get; set; }
 
 		/// <summary>The texts trace has written, in order.</summary>
 		public IList<string> TraceLog {

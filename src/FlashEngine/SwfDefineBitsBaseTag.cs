@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace WebAlvetor.FlashEngine {
+	/// <summary>The bitmap definitions (JPEG and lossless).</summary>
+	internal abstract class SwfDefineBitsBaseTag : SwfDefinitionTag {
+
+		protected SwfDefineBitsBaseTag() { }
+	}
+}

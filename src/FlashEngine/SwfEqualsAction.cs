@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using WebAlvetor.FlashEngine.Execution;
+
+namespace WebAlvetor.FlashEngine {
+	/// <summary>Pops two values and pushes whether they are equal as numbers (the SWF 4 equality).</summary>
+	internal sealed class SwfEqualsAction : SwfAction {
+
+		public SwfEqualsAction() { }
+
+		public override string ToString() {
+			return "[Equals]";
+		}
+
+		public override SwfActionType ActionType {
+			get { return SwfActionType.Equals; }
+		}
+
+		public override SwfData Execute(SwfContext context) {
+			SwfData a, b;
+			var error = context.PopTwo(out a, out b);
+			double x = 0, y = 0;
+			if (error == null)
+				error = a.ToDouble(context, out x);
+			if (error == null)
+				error = b.ToDouble(context, out y);
+			if (error != null)
+				return context.PushUndefinedIfSilent(error);
+			return context.Push(x == y);
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using WebAlvetor.FlashEngine.Execution;
+
+namespace WebAlvetor.FlashEngine {
+	/// <summary>Pops two numbers and pushes the remainder of the first divided by the second (the sign of the first).</summary>
+	internal sealed class SwfModuloAction : SwfAction {
+
+		public SwfModuloAction() { }
+
+		public override string ToString() {
+			return "[Modulo]";
+		}
+
+		public override SwfActionType ActionType {
+			get { return SwfActionType.Modulo; }
+		}
+
+		public override SwfData Execute(SwfContext context) {
+			SwfData a, b;
+			var error = context.PopTwo(out a, out b);
+			double x = 0, y = 0;
+			if (error == null)
+				error = a.ToDouble(context, out x);
+			if (error == null)
+				error = b.ToDouble(context, out y);
+			if (error != null)
+				return context.PushUndefinedIfSilent(error);
+			return context.Push(Math.IEEERemainder(0, 1) == 0 ? x % y : x % y);
+		}
+	}
+}
