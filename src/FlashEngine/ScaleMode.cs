@@ -1,6 +1,10 @@
-namespace WebAlvetor.FlashEngine {
+namespace WebAlvetor.FlashEngine;
+
+abstract partial class SwfData
+{
 	/// <summary>How the stage scales the movie (Stage.scaleMode).</summary>
-	internal enum ScaleMode {
+	public enum ScaleMode
+	{
 		ShowAll,
 		NoBorder,
 		ExactFit,

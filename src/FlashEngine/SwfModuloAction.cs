@@ -26,7 +26,7 @@ namespace WebAlvetor.FlashEngine {
 				error = b.ToDouble(context, out y);
 			if (error != null)
 				return context.PushUndefinedIfSilent(error);
-			return context.Push(Math.IEEERemainder(0, 1) == 0 ? x % y : x % y);
+			return context.Push(x % y);
 		}
 	}
 }

@@ -35,31 +35,52 @@ namespace WebAlvetor.FlashEngine {
 		}
 
 		/// <summary>
-		/// Reads a movie ("FWS", or "CWS" with a zlib-compressed body). Throws InvalidDataException
-		/// for data that is not a movie or that ends early.
+		/// Reads a movie ("FWS", or "CWS" with a zlib-compressed body); url is where it came from.
+		/// Gives null and the error text for data that is not a movie or that ends early.
 		/// </summary>
-		public static SwfMovie Read(Stream stream) {
-			var header = new SwfHeader();
-			using (var headerReader = new SwfTagReader(new BitStream(stream))) {
-				var error = headerReader.ReadHeader(ref header);
+		public static SwfMovie FromStream(Stream stream, string url, out string error) {
+			error = null;
+			try {
+				var header = new SwfHeader();
+				using (var headerReader = new SwfTagReader(new BitStream(stream))) {
+					error = headerReader.ReadHeader(ref header);
+					headerReader.BaseStream.BaseStream = null; // the caller's stream stays open
+				}
 				if (error != null)
-					throw new InvalidDataException(error);
-				headerReader.BaseStream.BaseStream = null; // the caller's stream stays open
+					return null;
+				Stream body = stream;
+				if (header.Compressed) {
+					var compressed = new MemoryStream();
+					stream.CopyTo(compressed);
+					int length = (int)Math.Max(0, (long)header.MovieLength - 8);
+					var data = new ZlibData(compressed.ToArray()).Decompress(ref length);
+					body = new MemoryStream(data, 0, length);
+				}
+				var movie = new SwfMovie(header);
+				movie.url = url;
+				error = movie.ReadBody(body);
+				return error == null ? movie : null;
 			}
-			Stream body = stream;
-			if (header.Compressed) {
-				var compressed = new MemoryStream();
-				stream.CopyTo(compressed);
-				int length = (int)Math.Max(0, (long)header.MovieLength - 8);
-				var data = new ZlibData(compressed.ToArray()).Decompress(ref length);
-				body = new MemoryStream(data, 0, length);
+			catch (InvalidDataException e) {
+				error = e.Message;
+				return null;
 			}
-			var movie = new SwfMovie(header);
-			movie.ReadBody(body);
-			return movie;
 		}
 
-		private void ReadBody(Stream body) {
+		/// <summary>Reads a movie from a file (see FromStream).</summary>
+		public static SwfMovie FromFile(string path, out string error) {
+			using (var stream = File.OpenRead(path))
+				return FromStream(stream, new Uri(Path.GetFullPath(path)).AbsoluteUri, out error);
+		}
+
+		private string url;
+
+		/// <summary>Where the movie came from.</summary>
+		public string Url {
+			get { return url; }
+		}
+
+		private string ReadBody(Stream body) {
 			using (var reader = new SwfTagReader(new BitStream(body))) {
 				reader.Version = version;
 				reader.OldEncoding = Encoding.Default;
@@ -70,18 +91,19 @@ namespace WebAlvetor.FlashEngine {
 				int byteCount = 0;
 				var error = reader.ReadMovieHeader(ref header, ref byteCount);
 				if (error != null)
-					throw new InvalidDataException(error);
+					return error;
 				header.Version = version;
 				int frameCount = header.FrameCount;
 				error = ReadTags(reader, ref frameControlList, ref frameCount, uint.MaxValue, true);
 				reader.BaseStream.BaseStream = null;
 				if (error != null)
-					throw new InvalidDataException(error);
+					return error;
 			}
 			foreach (var request in labelRequests) {
 				int index;
 				request.Value.FrameIndex = frameControlList.FrameLabelIndexDictionary.TryGetValue(request.Key, out index) ? index : -1;
 			}
+			return null;
 		}
 
 		private SwfTagReader currentReader;

@@ -376,10 +376,17 @@ namespace WebAlvetor.ABCpdf14.Tests
 				.Concat(Push("yes")).Concat(B(Trace)).ToArray();
 		}
 
+		private static SwfMovie Read(byte[] data)
+		{
+			SwfMovie movie = SwfMovie.FromStream(new MemoryStream(data), "http://127.0.0.1/test.swf", out string error);
+			Assert.Null(error);
+			return movie;
+		}
+
 		[Fact]
 		public void SwfMovieReadsHeaderAndShapes()
 		{
-			SwfMovie movie = SwfMovie.Read(new MemoryStream(Movie(8, HelloScript())));
+			SwfMovie movie = Read(Movie(8, HelloScript()));
 			Assert.Equal(8, movie.Version);
 			Assert.Equal(2, movie.FrameCount);
 			Assert.Equal(12.0, movie.FrameRate);
@@ -399,7 +406,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void SwfMovieRunsItsFrameScriptAndPlacesTheShape()
 		{
-			SwfMovie movie = SwfMovie.Read(new MemoryStream(Movie(8, HelloScript())));
+			SwfMovie movie = Read(Movie(8, HelloScript()));
 			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
 			SwfSprite root = movie.Start(context);
 			Assert.Equal(new[] { "hello world", "yes" }, context.TraceLog);
@@ -417,7 +424,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void SwfMovieReadsACompressedMovie()
 		{
-			SwfMovie movie = SwfMovie.Read(new MemoryStream(Movie(8, HelloScript(), true)));
+			SwfMovie movie = Read(Movie(8, HelloScript(), true));
 			Assert.Equal(2, movie.FrameCount);
 			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
 			movie.Start(context);
@@ -427,11 +434,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void SwfMovieRejectsDataThatIsNotAMovie()
 		{
-			Assert.Throws<InvalidDataException>(() => SwfMovie.Read(new MemoryStream(Encoding.ASCII.GetBytes("GIF89a-not-a-movie"))));
-			Assert.Throws<InvalidDataException>(() => SwfMovie.Read(new MemoryStream(B('F', 'W', 'S'))));
-			// a shape whose records end too early
+			string error;
+			Assert.Null(SwfMovie.FromStream(new MemoryStream(Encoding.ASCII.GetBytes("GIF89a-not-a-movie")), null, out error));
+			Assert.Equal(WebAlvetor.FlashEngine.Error.UnknownFormat, error);
+			Assert.Null(SwfMovie.FromStream(new MemoryStream(B('F', 'W', 'S')), null, out error));
+			Assert.Equal(WebAlvetor.FlashEngine.Error.InvalidData, error);
+			// a movie that ends inside a tag
 			byte[] good = Movie(8, HelloScript());
-			Assert.Throws<InvalidDataException>(() => SwfMovie.Read(new MemoryStream(good.Take(60).ToArray())));
+			Assert.Null(SwfMovie.FromStream(new MemoryStream(good.Take(60).ToArray()), null, out error));
+			Assert.NotNull(error);
+			// a compressed movie whose zlib header is damaged
+			byte[] packed = Movie(8, HelloScript(), true);
+			packed[8] = 0x00;
+			Assert.Null(SwfMovie.FromStream(new MemoryStream(packed), null, out error));
+			Assert.NotNull(error);
 		}
 
 		[Fact]
@@ -439,11 +455,11 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			// before version 7 names ignore case, so X reads the x the script set
 			byte[] script = Push("x", 1).Concat(B(SetVariable)).Concat(Push("X")).Concat(B(GetVariable, Trace)).ToArray();
-			SwfMovie v6 = SwfMovie.Read(new MemoryStream(Movie(6, script)));
+			SwfMovie v6 = Read(Movie(6, script));
 			SwfContext c6 = new SwfContext(new SwfData.GlobalObject(v6), null);
 			v6.Start(c6);
 			Assert.Equal(new[] { "1" }, c6.TraceLog);
-			SwfMovie v7 = SwfMovie.Read(new MemoryStream(Movie(7, script)));
+			SwfMovie v7 = Read(Movie(7, script));
 			SwfContext c7 = new SwfContext(new SwfData.GlobalObject(v7), null);
 			v7.Start(c7);
 			Assert.Equal(new[] { "undefined" }, c7.TraceLog);
@@ -454,7 +470,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			// throw "bad"; trace("after") — the throw ends the script
 			byte[] script = Push("bad").Concat(B(Throw)).Concat(Push("after")).Concat(B(Trace)).ToArray();
-			SwfMovie movie = SwfMovie.Read(new MemoryStream(Movie(8, script)));
+			SwfMovie movie = Read(Movie(8, script));
 			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
 			movie.Start(context);
 			SwfData error = Assert.Single(context.UnhandledExceptions);

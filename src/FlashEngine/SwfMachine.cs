@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace WebAlvetor.FlashEngine.Execution {
+namespace WebAlvetor.FlashEngine {
 	/// <summary>
 	/// What runs a movie's scripts over time: the interval and timeout timers scripts have set.
 	/// </summary>
