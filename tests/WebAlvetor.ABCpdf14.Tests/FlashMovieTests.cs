@@ -477,5 +477,58 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal("bad", Text(new Script(8), error));
 			Assert.DoesNotContain("after", context.TraceLog);
 		}
+			private static List<string> RunScript(byte version, byte[] script)
+		{
+			SwfMovie movie = Read(Movie(version, script));
+			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
+			movie.Start(context);
+			Assert.Empty(context.UnhandledExceptions);
+			return context.TraceLog.ToList();
+		}
+
+		private static byte[] Concat(params object[] parts)
+		{
+			return parts.SelectMany(p => p is byte[] bytes ? bytes : new[] { Convert.ToByte(p) }).ToArray();
+		}
+
+		[Fact]
+		public void SwfScriptFunctionsTakeArgumentsAndReturn()
+		{
+			// function add(a, b) { return a + b; }  trace(add(2, 3));
+			byte[] body = Concat(Push("a"), GetVariable, Push("b"), GetVariable, Add2, 0x3E);
+			byte[] define = Concat(B(0x9B), U16(4 + 2 + 2 + 2 + 2), Cstr("add"), U16(2), Cstr("a"), Cstr("b"), U16(body.Length));
+			byte[] script = Concat(define, body, Push(3, 2, 2, "add"), 0x3D, Trace);
+			Assert.Equal(new[] { "5" }, RunScript(8, script));
+		}
+
+		[Fact]
+		public void SwfScriptTryCatchFinally()
+		{
+			// try { throw "oops"; } catch (e) { trace("caught " + e); } finally { trace("finally"); } trace("end");
+			byte[] tryBlock = Concat(Push("oops"), Throw);
+			byte[] catchBlock = Concat(Push("caught ", "e"), GetVariable, Add2, Trace);
+			byte[] finallyBlock = Concat(Push("finally"), Trace);
+			byte[] header = Concat(B(0x8F), U16(7 + 2), B(0x03), U16(tryBlock.Length), U16(catchBlock.Length), U16(finallyBlock.Length), Cstr("e"));
+			byte[] script = Concat(header, tryBlock, catchBlock, finallyBlock, Push("end"), Trace);
+			Assert.Equal(new[] { "caught oops", "finally", "end" }, RunScript(7, script));
+		}
+
+		[Fact]
+		public void SwfScriptObjectsEqualityAndMembers()
+		{
+			byte[] script = Concat(
+				// o = new Object(); o.k = 7; trace(o.k);
+				Push("o", 0, "Object"), 0x40, SetVariable,
+				Push("o"), GetVariable, Push("k", 7), 0x4F,
+				Push("o"), GetVariable, Push("k"), 0x4E, Trace,
+				// trace(1 == "1"); trace(1 === "1");
+				Push(1, "1"), 0x49, Trace,
+				Push(1, "1"), 0x66, Trace,
+				// trace(Math.max(4, 9));
+				Push(9, 4, 2, "Math"), GetVariable, Push("max"), 0x52, Trace,
+				// trace(typeof "s");
+				Push("s"), 0x44, Trace);
+			Assert.Equal(new[] { "7", "true", "false", "9", "string" }, RunScript(8, script));
+		}
 	}
 }
