@@ -48,11 +48,12 @@ namespace WebAlvetor.FlashEngine {
 				return null;
 			}
 			SwfData.Primitive pa, pb;
-			var error = a.ToPrimitive(context, SwfDataType.Number, out pa) ?? b.ToPrimitive(context, SwfDataType.Number, out pb);
+			var error = a.ToPrimitive(context, SwfDataType.Number, out pa);
 			if (error != null)
 				return error;
-			a.ToPrimitive(context, SwfDataType.Number, out pa);
-			b.ToPrimitive(context, SwfDataType.Number, out pb);
+			error = b.ToPrimitive(context, SwfDataType.Number, out pb);
+			if (error != null)
+				return error;
 			if (pa is SwfData.String && pb is SwfData.String) {
 				result = pa._ToString(context.GlobalObject) == pb._ToString(context.GlobalObject);
 				return null;

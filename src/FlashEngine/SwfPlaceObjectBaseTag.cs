@@ -13,6 +13,11 @@ namespace WebAlvetor.FlashEngine {
 		public ISwfColorTransform ColorTransform;
 		public string Name;
 
+		/// <summary>A copy of the placement, for one placed instance (its character can then be replaced by the instance).</summary>
+		public SwfPlaceObjectBaseTag Clone() {
+			return (SwfPlaceObjectBaseTag)MemberwiseClone();
+		}
+
 		/// <summary>The placement's transform followed by the outer matrix.</summary>
 		private MatrixD Transform(MatrixD matrix) {
 			var m = Matrix.ToMatrixD();

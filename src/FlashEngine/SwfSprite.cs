@@ -121,6 +121,40 @@ namespace WebAlvetor.FlashEngine {
 			return scripts.Count == 0 ? null : context.RunActions(this, scripts);
 		}
 
+		/// <summary>
+		/// Puts a placement on the display list. A placed sprite definition becomes a movie clip
+		/// of its own (reachable by the placement's name), which shows its first frame at once.
+		/// </summary>
+		private void Place(SwfPlaceObjectBaseTag tag) {
+			var old = displayList[tag.Depth] as SwfPlaceObjectBaseTag;
+			if (old != null)
+				RemoveInstance(old);
+			var spriteTag = tag.Character as SwfDefineSpriteTag;
+			if (spriteTag == null || lastContext == null) {
+				// A copy, so a later move changes this timeline's placement and not the movie's tag.
+				displayList[tag.Depth] = tag.Clone();
+				return;
+			}
+			var placed = tag.Clone();
+			var global = lastContext.GlobalObject;
+			var actionObj = new SwfData.Object(global.ConstructInfo, global.MovieClipPrototype, global.MovieClipConstructor);
+			int frames = 0;
+			foreach (var t in spriteTag.FrameControlList.ControlList)
+				if (t is SwfShowFrameTag)
+					frames++;
+			var symbol = new SwfSpriteSymbol(spriteTag.Movie, null, spriteTag.FrameControlList, frames);
+			var child = NewSprite(placed, tag.Name, symbol, actionObj).Object;
+			displayList[tag.Depth] = placed;
+			child.GoToFrame(lastContext, 0, true);
+		}
+
+		/// <summary>Takes a placed instance's name off this clip when its placement goes.</summary>
+		private void RemoveInstance(SwfPlaceObjectBaseTag old) {
+			var instance = old.Character as SwfDisplayList.DisplayObjectTag;
+			if (instance != null && old.Name != null)
+				RemoveChild(old.Name, instance.Object);
+		}
+
 		/// <summary>Applies a placement or removal to the display list.</summary>
 		private void Apply(SwfTag tag) {
 			var place2 = tag as SwfPlaceObject2BaseTag;
@@ -137,22 +171,23 @@ namespace WebAlvetor.FlashEngine {
 						existing2.Ratio = place2.Ratio;
 					return;
 				}
-				displayList[place2.Depth] = place2;
+				Place(place2);
 				return;
 			}
 			var place = tag as SwfPlaceObjectTag;
 			if (place != null) {
-				displayList[place.Depth] = place;
+				Place(place);
 				return;
 			}
 			var remove = tag as SwfRemoveObjectTag;
-			if (remove != null) {
-				displayList.Remove(remove.Depth);
-				return;
-			}
 			var remove2 = tag as SwfRemoveObject2Tag;
-			if (remove2 != null)
-				displayList.Remove(remove2.Depth);
+			if (remove == null && remove2 == null)
+				return;
+			ushort depth = remove != null ? remove.Depth : remove2.Depth;
+			var removed = displayList[depth] as SwfPlaceObjectBaseTag;
+			if (removed != null)
+				RemoveInstance(removed);
+			displayList.Remove(depth);
 		}
 	}
 }

@@ -530,5 +530,50 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Push("s"), 0x44, Trace);
 			Assert.Equal(new[] { "7", "true", "false", "9", "string" }, RunScript(8, script));
 		}
+			[Fact]
+		public void SwfMoviePlacesNamedMovieClips()
+		{
+			// a sprite (character 2) whose first frame sets v = 1 and traces "inner", placed as "clip"
+			byte[] inner = Concat(Push("v", 1), SetVariable, Push("inner"), Trace);
+			byte[] sprite = Tag(39, U16(2), U16(1), Tag(12, inner, B(0)), Tag(1), Tag(0));
+			byte[] matrix = new Bits().U(1, 0).U(1, 0).U(5, 9).S(9, 200).S(9, 100).ToArray();
+			byte[] place = Tag(26, B(0x26), U16(2), U16(2), matrix, Cstr("clip"));
+			// the root's script reads clip.v
+			byte[] script = Concat(Push("clip"), GetVariable, Push("v"), 0x4E, Trace);
+			byte[] movieBytes = Movie(8, script);
+			// put the sprite and its placement in front of the root's frame script (after the shape)
+			int scriptTag = FindTag(movieBytes, 12);
+			byte[] data = movieBytes.Take(scriptTag).Concat(sprite).Concat(place).Concat(movieBytes.Skip(scriptTag)).ToArray();
+			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
+			SwfMovie movie = Read(data);
+			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
+			SwfSprite root = movie.Start(context);
+			Assert.Equal(new[] { "inner", "1" }, context.TraceLog);
+			SwfSprite clip = Assert.IsType<SwfSprite>(root.GetChild("clip"));
+			Assert.Equal(10.0, clip.Property_X);
+			Assert.Equal("clip", clip.Property_Name);
+			Assert.Same(root, clip.Parent);
+		}
+
+		/// <summary>The offset of the first tag with a code in a movie (after the header).</summary>
+		private static int FindTag(byte[] movie, int code)
+		{
+			int pos = 8;
+			int rectBits = movie[pos] >> 3;
+			pos += (5 + 4 * rectBits + 7) / 8 + 4;
+			while (pos < movie.Length) {
+				int head = movie[pos] | (movie[pos + 1] << 8);
+				int length = head & 0x3F;
+				int size = 2;
+				if (length == 0x3F) {
+					length = BitConverter.ToInt32(movie, pos + 2);
+					size = 6;
+				}
+				if (head >> 6 == code)
+					return pos;
+				pos += size + length;
+			}
+			return -1;
+		}
 	}
 }
