@@ -8,7 +8,7 @@ namespace WebAlvetor.PythonNet.Runtime
 	/// <summary>
 	/// A Python object pointer whose reference is owned elsewhere.
 	/// </summary>
-	public readonly struct BorrowedReference
+	public readonly partial struct BorrowedReference
 	{
 		private readonly IntPtr pointer;
 

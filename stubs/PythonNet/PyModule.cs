@@ -9,7 +9,7 @@ namespace WebAlvetor.PythonNet.Runtime
 	/// <summary>
 	/// A Python module. Needs the GIL.
 	/// </summary>
-	public sealed class PyModule : PyScope, IDisposable
+	public sealed partial class PyModule : PyScope, IDisposable
 	{
 		private Pn.PyModule module;
 

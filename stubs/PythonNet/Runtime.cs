@@ -10,7 +10,7 @@ namespace WebAlvetor.PythonNet.Runtime
 	/// <summary>
 	/// The Python library in use and the C API calls on it.
 	/// </summary>
-	public static unsafe class Runtime
+	public static unsafe partial class Runtime
 	{
 		private static volatile bool isSetUp;
 

@@ -360,3 +360,78 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 	}
 }
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	using System.Linq;
+	using WebAlvetor.ABCpdf14.Internal.Docling;
+	using WebAlvetor.ABCpdf14.Python;
+	using WebAlvetor.PythonNet.Runtime;
+
+	/// <summary>
+	/// Runs on its own, after the parallel tests, so that it never holds the one interpreter
+	/// while the Python tests do.
+	/// </summary>
+	[CollectionDefinition("Docling", DisableParallelization = true)]
+	public class DoclingCollection
+	{
+	}
+
+	/// <summary>
+	/// The Docling wrappers over Python objects, on the machine's Python 3 (libpython3.11). The
+	/// Docling package itself is not installed here.
+	/// </summary>
+	[Collection("Docling")]
+	public class DoclingTests
+	{
+		private static PythonRuntime Start()
+		{
+			string lib = null;
+			foreach (string dir in new[] { "/usr/lib/x86_64-linux-gnu", "/usr/lib/aarch64-linux-gnu", "/usr/lib" })
+			{
+				if (System.IO.Directory.Exists(dir))
+					lib = lib ?? System.IO.Directory.GetFiles(dir, "libpython3.*.so.1.0").OrderBy(p => p.Length).FirstOrDefault();
+			}
+			Assert.NotNull(lib);
+			new PythonOptions().Initialize(PythonEnvironment.Current, lib);
+			return PythonEnvironment.Current.GetRuntime();
+		}
+
+		// Job: a Docling bounding box read from its Python object.
+		[Fact]
+		public void BoundingBoxReadsItsSidesFromThePythonObject()
+		{
+			using (PythonRuntime runtime = Start())
+			using (PythonScope scope = runtime.CreateScope())
+			using (DocumentCache cache = new DocumentCache())
+			{
+				scope.Exec("import types\nbox = types.SimpleNamespace(l=1.5, t=20, r=3.25, b=None)");
+				using (NewReference key = Runtime.PyString_FromString("box"))
+				{
+					BorrowedReference obj = Runtime.PyDict_GetItemWithError(scope.Module.VarsRef, key.BorrowOrThrow());
+					Assert.False(obj.IsNull);
+					using (BoundingBox box = new BoundingBox(cache, obj))
+					{
+						Assert.Equal(1.5, box.L);
+						Assert.Equal(20.0, box.T);
+						Assert.Equal(3.25, box.R);
+						// None, like a missing attribute, gives the default.
+						Assert.True(double.IsNaN(box.B));
+					}
+				}
+			}
+		}
+
+		[Fact]
+		public void DocumentCacheReportsTheMissingDoclingModule()
+		{
+			using (PythonRuntime runtime = Start())
+			using (DocumentCache cache = new DocumentCache())
+			{
+				Assert.ThrowsAny<Exception>(() => cache.BoundingBoxClass);
+				// A placeholder page wraps no object and reads nothing.
+				Assert.True(cache.PlaceHolder_PageItem.Reference.IsNull);
+			}
+		}
+	}
+}
