@@ -11,6 +11,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public IntPtr Ptr;
 		public int Length;
 
+		/// <summary>The length (the name the callers use).</summary>
+		public int Len { get { return Length; } }
+
 		public ByteSpan(IntPtr ptr, int length)
 		{
 			Ptr = ptr;

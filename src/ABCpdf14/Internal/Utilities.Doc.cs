@@ -50,5 +50,26 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 			return result.ToArray();
 		}
+	
+		/// <summary>
+		/// The strings in their first order with repeats left out; null stays null.
+		/// </summary>
+		public static string[] RemoveDuplicates(string[] items)
+		{
+			if (items == null)
+			{
+				return null;
+			}
+			List<string> result = new List<string>();
+			HashSet<string> seen = new HashSet<string>(StringComparer.Ordinal);
+			foreach (string item in items)
+			{
+				if (seen.Add(item))
+				{
+					result.Add(item);
+				}
+			}
+			return result.ToArray();
+		}
 	}
 }
