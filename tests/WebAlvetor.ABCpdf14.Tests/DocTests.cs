@@ -141,6 +141,17 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("/Prev ", update);
 			Assert.Equal(3, PdfInfoPages(path));
 
+			// An update of a file whose cross-reference data is a stream.
+			using (Doc doc = new Doc())
+			{
+				doc.Read(DataPath("gs-three-pages-objstm.pdf"));
+				doc.SetInfo(doc.Root, "Lang:Text", "de-DE");
+				doc.SaveOptions.Incremental = true;
+				doc.Save(path + ".objstm.pdf");
+			}
+			Assert.Equal(3, PdfInfoPages(path + ".objstm.pdf"));
+			File.Delete(path + ".objstm.pdf");
+
 			using (Doc read = new Doc())
 			{
 				read.Read(saved);
@@ -161,6 +172,56 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Contains("encrypted", e.Message);
 				// A refused read leaves an empty document.
 				Assert.Equal(0, doc.PageCount);
+			}
+		}
+	
+		[Fact]
+		public void InfoPathsReachEntriesArrayItemsStreamsAndDocumentSettings()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.AddPage();
+				doc.AddPage();
+				int pages = doc.GetInfoInt(doc.Root, "Pages:Ref");
+				Assert.Equal("Pages", doc.GetInfo(pages, "Type"));
+				Assert.Equal(2, doc.GetInfoInt(pages, "Count"));
+				Assert.Equal(doc.Page.ToString(), doc.GetInfo(pages, "Kids[1]:Ref"));
+
+				doc.SetInfo(doc.Page, "Resources.Font.F1.Type", "/Font");
+				doc.SetInfo(doc.Page, "Resources/Font/F1/BaseFont", "Helvetica");
+				Assert.Equal("Helvetica", doc.GetInfo(doc.Page, "Resources.Font.F1.BaseFont"));
+
+				int content = doc.AddObject("<< >>");
+				doc.SetInfo(content, "Stream", "BT /F1 12 Tf 72 720 Td (Hi) Tj ET");
+				Assert.Equal(33, doc.GetInfoInt(content, "Length"));
+				doc.SetInfo(doc.Page, "Contents:Ref", content);
+				Assert.Equal("BT /F1 12 Tf 72 720 Td (Hi) Tj ET", doc.GetInfo(doc.Page, "Contents.Stream"));
+
+				doc.SetInfo(doc.Page, "UserUnit", 1.5);
+				Assert.Equal(1.5, doc.GetInfoDouble(doc.Page, "UserUnit"));
+				doc.SetInfo(doc.Page, "UserUnit:Del", "");
+				Assert.Equal("", doc.GetInfo(doc.Page, "UserUnit"));
+
+				// Object ID 0 holds document-level settings, not PDF entries.
+				doc.SetInfo(0, "MySetting", true);
+				Assert.True(doc.GetInfoBool(0, "MySetting"));
+
+				doc.Delete(doc.Page);
+				Assert.Equal(1, doc.PageCount);
+				Assert.Equal(1, doc.GetInfoInt(pages, "Count"));
+			}
+		}
+
+		[Fact]
+		public void BrokenCrossReferenceIsRepairedByScanning()
+		{
+			Encoding latin1 = Encoding.GetEncoding(28591);
+			string text = latin1.GetString(File.ReadAllBytes(DataPath("gs-three-pages.pdf")));
+			string broken = text.Substring(0, text.LastIndexOf("startxref")) + "startxref\n99999\n%%EOF\n";
+			using (Doc doc = new Doc())
+			{
+				doc.Read(latin1.GetBytes(broken));
+				Assert.Equal(3, doc.PageCount);
 			}
 		}
 	}
