@@ -12,7 +12,6 @@ using System.Security.Principal;
 using System.Threading;
 
 using WebAlvetor.TaskGarden.EnvironmentSpecific;
-using WebAlvetor.TaskGarden.Windows;
 
 namespace WebAlvetor.TaskGarden.Core
 {
@@ -50,10 +49,6 @@ namespace WebAlvetor.TaskGarden.Core
 			if (args.Length < 2)
 			{
 				throw new ArgumentException("The worker needs a pipe name and the caller's process id.", "args");
-			}
-			if (EnvironmentInfo.IsWindows)
-			{
-				Ipc.DisableConsoleOutput();
 			}
 			WatchCaller(int.Parse(args[1], CultureInfo.InvariantCulture));
 			new RpcWorker(args[0]).Serve();
