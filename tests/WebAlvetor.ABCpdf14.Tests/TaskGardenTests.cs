@@ -40,6 +40,11 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return ProcessId();
 		}
 
+		public static string SumWhere(int a, int b, int c)
+		{
+			return (a + b + c).ToString() + "@" + Process.GetCurrentProcess().Id.ToString();
+		}
+
 		public void Fail(string message) { throw new InvalidOperationException(message); }
 
 		public int Countdown(int count, IProgressStream progress)
@@ -109,6 +114,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.NotEqual(self, second.Result);
 				Assert.NotEqual(first.Result, second.Result);
 				Assert.Equal(2, pool.CountStarted);
+			}
+		}
+
+		[Fact]
+		public void ToRunFuncRunsADelegateInAWorkerWhenItsTargetCanBeSent()
+		{
+			using (Pool<IWorkerProbe> pool = NewPool(1))
+			{
+				Func<int, int, int, string> sum = pool.ToRunFunc<int, int, int, string>(WorkerProbe.SumWhere);
+				Assert.Equal("6@" + pool.Target.ProcessId(), sum(1, 2, 3));
+				// A lambda that captures a local has a closure object as its target, which cannot be serialized.
+				int offset = 1;
+				Func<int, int, int, int> captured = pool.ToRunFunc<int, int, int, int>((a, b, c) => a + b + c + offset);
+				Assert.Throws<CoreException>(() => captured(1, 2, 3));
 			}
 		}
 
