@@ -262,7 +262,7 @@ namespace WebAlvetor.TaskGarden.Core
 					}
 				}
 			}
-			catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is InvalidOperationException)
+			catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException)
 			{
 				if (timer != null)
 				{
