@@ -18,6 +18,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		int Add(int a, int b);
 		int SlowProcessId(int milliseconds);
 		int SlowOnce(string marker, int milliseconds);
+		int MeetProcessId(string folder, int parties);
 		void Fail(string message);
 		int Countdown(int count, IProgressStream progress);
 		void ReportAndDie(IProgressStream progress);
@@ -36,6 +37,18 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				File.WriteAllText(marker, string.Empty);
 				Thread.Sleep(milliseconds);
+			}
+			return ProcessId();
+		}
+
+		/// <summary>Leaves a file in the folder and returns once the given number of calls have done so.</summary>
+		public int MeetProcessId(string folder, int parties)
+		{
+			File.WriteAllText(Path.Combine(folder, Guid.NewGuid().ToString("N")), string.Empty);
+			Stopwatch watch = Stopwatch.StartNew();
+			while (Directory.GetFiles(folder).Length < parties && watch.ElapsedMilliseconds < 20000)
+			{
+				Thread.Sleep(20);
 			}
 			return ProcessId();
 		}
@@ -107,9 +120,13 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				Assert.Equal(5, pool.Target.Add(2, 3));
 				int self = Process.GetCurrentProcess().Id;
-				Task<int> first = Task.Run(() => pool.Target.SlowProcessId(1500));
-				Task<int> second = Task.Run(() => pool.Target.SlowProcessId(1500));
+				// Each call waits for the other, so they run at the same time: on the two workers.
+				string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(folder);
+				Task<int> first = Task.Run(() => pool.Target.MeetProcessId(folder, 2));
+				Task<int> second = Task.Run(() => pool.Target.MeetProcessId(folder, 2));
 				Task.WaitAll(first, second);
+				Directory.Delete(folder, true);
 				Assert.NotEqual(self, first.Result);
 				Assert.NotEqual(self, second.Result);
 				Assert.NotEqual(first.Result, second.Result);
@@ -207,11 +224,12 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			using (Pool<IWorkerProbe> pool = NewPool(1))
 			{
-				pool.Timeout = 1000;
 				int worker = pool.Target.ProcessId();
+				pool.Timeout = 2000;
 				Stopwatch watch = Stopwatch.StartNew();
 				Assert.Throws<OperationTimedOutException>(() => pool.Target.SlowProcessId(30000));
 				Assert.True(watch.ElapsedMilliseconds < 20000);
+				pool.Timeout = null;
 				// The worker that ran past the time-out was stopped; a new one takes the next call.
 				Assert.NotEqual(worker, pool.Target.ProcessId());
 			}

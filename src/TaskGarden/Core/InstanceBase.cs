@@ -374,6 +374,8 @@ namespace WebAlvetor.TaskGarden.Core
 			private readonly string _pipeName;
 			private readonly Stack<Connection> _idle = new Stack<Connection>();
 			private bool _retired;
+			// Set by Kill: the process may still look alive for a moment after it was killed.
+			private volatile bool _killed;
 
 			private Worker(InstanceBase owner, IProcess process, string pipeName)
 			{
@@ -388,7 +390,7 @@ namespace WebAlvetor.TaskGarden.Core
 				{
 					try
 					{
-						return _retired || _process.HasExited;
+						return _retired || _killed || _process.HasExited;
 					}
 					catch
 					{
@@ -504,6 +506,7 @@ namespace WebAlvetor.TaskGarden.Core
 
 			public void Kill()
 			{
+				_killed = true;
 				try
 				{
 					_process.Kill();
