@@ -135,6 +135,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void RecycledWorkerQuitsAndANewOneTakesTheNextCall()
+		{
+			using (Pool<IWorkerProbe> pool = NewPool(1))
+			{
+				int worker = pool.Target.ProcessId();
+				Process process = Process.GetProcessById(worker);
+				Assert.Equal(1, pool.RecycleInstances(InstanceStateCondition.Idle));
+				Assert.Equal(0, pool.CountNonNull);
+				// Closing its standard input tells the worker to quit.
+				Assert.True(process.WaitForExit(10000));
+				Assert.NotEqual(worker, pool.Target.ProcessId());
+			}
+		}
+
+		[Fact]
 		public void ToRunFuncRunsADelegateInAWorkerWhenItsTargetCanBeSent()
 		{
 			using (Pool<IWorkerProbe> pool = NewPool(1))
