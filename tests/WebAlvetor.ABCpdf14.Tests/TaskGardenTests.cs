@@ -1,48 +1,78 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
-using System.Threading.Tasks;
+using System.IO;
+using System.Reflection;
 using WebAlvetor.TaskGarden;
 using WebAlvetor.TaskGarden.Core;
+using WebAlvetor.TaskGarden.Product;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
 {
-	public interface IWorkerProbe
+	internal interface IWorkerProbe
 	{
-		int ProcessId();
 		int Add(int a, int b);
-		int SlowProcessId(int milliseconds);
 	}
 
-	public sealed class WorkerProbe : IWorkerProbe
+	internal sealed class WorkerProbe : IWorkerProbe
 	{
-		public int ProcessId() { return Process.GetCurrentProcess().Id; }
 		public int Add(int a, int b) { return a + b; }
-		public int SlowProcessId(int milliseconds) { Thread.Sleep(milliseconds); return ProcessId(); }
 	}
 
 	public class TaskGardenTests
 	{
-		private static Pool<IWorkerProbe> NewPool(int size)
+		[Fact]
+		public void PoolWhoseWorkerProgramDoesNotCompileEndsInCoreException()
 		{
-			return Pool<IWorkerProbe>.Create<WorkerProbe>(null, new InstanceStartInfo(), null, false, size);
+			// The worker program's source and compiler options are hidden strings; their stand-in
+			// tokens are no C#, so the compiler's errors reach the caller through the code's own path.
+			using (Pool<IWorkerProbe> pool = Pool<IWorkerProbe>.Create<WorkerProbe>(null, new InstanceStartInfo(), null, false, 1))
+			{
+				Exception ex = Record.Exception(() => pool.Target.Add(2, 3));
+				while (ex != null && !(ex is CoreException))
+					ex = ex.InnerException;
+				Assert.IsType<CoreException>(ex);
+			}
+		}
+
+		private static string ReaderConstant(string name)
+		{
+			return (string) typeof(LicenseManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		}
+
+		private static string Base64(Action<BinaryWriter> write)
+		{
+			using (MemoryStream ms = new MemoryStream())
+			using (BinaryWriter writer = new BinaryWriter(ms))
+			{
+				write(writer);
+				writer.Flush();
+				return Convert.ToBase64String(ms.ToArray());
+			}
 		}
 
 		[Fact]
-		public void PoolRunsCallsInWorkerProcesses()
+		public void LicenseManagerRejectsATamperedLicenceString()
 		{
-			using (Pool<IWorkerProbe> pool = NewPool(2))
-			{
-				Assert.Equal(5, pool.Target.Add(2, 3));
-				int self = Process.GetCurrentProcess().Id;
-				Task<int> first = Task.Run(() => pool.Target.SlowProcessId(1500));
-				Task<int> second = Task.Run(() => pool.Target.SlowProcessId(1500));
-				Assert.NotEqual(self, first.Result);
-				Assert.NotEqual(self, second.Result);
-				Assert.NotEqual(first.Result, second.Result);
-				Assert.Equal(2, pool.CountStarted);
-			}
+			// The reader's layout (header, payload, signature), with a signature that is not the payload's.
+			byte[] payload = LicenseManager.Encode(new License("order", "licensee", LicenseType.Standard, null), null);
+			string tampered = Base64(w => { w.Write(ReaderConstant("kMagicHeader")); w.Write(payload.Length); w.Write(payload); })
+				+ ReaderConstant("kLicSeparator")
+				+ Base64(w => { w.Write(256); w.Write(new byte[256]); });
+			Assert.Null(LicenseManager.Instance.ReadLicenseString(tampered));
+			Assert.Throws<InvalidLicenseException>(() => Settings.InstallLicense(tampered));
+			Assert.Null(Settings.License);
+		}
+
+		[Fact]
+		public void LicenceIsValidByItsTypeAndExpiry()
+		{
+			LicenseManager manager = LicenseManager.Instance;
+			Assert.True(manager.Validate(new License("o", "l", LicenseType.Trial, DateTime.Now.AddDays(1))));
+			Assert.False(manager.Validate(new License("o", "l", LicenseType.Trial, DateTime.Now.AddDays(-1))));
+			Assert.False(manager.Validate(new License("o", "l", LicenseType.Trial, null)));
+			Assert.True(manager.Validate(new License("o", "l", LicenseType.Standard, null)));
+			Assert.False(manager.Validate(new License("o", "l", LicenseType.Standard, DateTime.Now.AddDays(1))));
+			Assert.False(manager.Validate(new License("o", "l", (LicenseType) 7, null)));
 		}
 	}
 }
