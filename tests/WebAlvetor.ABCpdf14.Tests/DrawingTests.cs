@@ -256,6 +256,33 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.False(page.HasInk(0, 400, 612, 792));
 		}
 
+		[Fact]
+		public void HPosAndVPosPlaceTextInTheRectAndAlphaShowsWhatIsBelow()
+		{
+			string pdf;
+			using (Doc doc = new Doc())
+			{
+				doc.Rect.String = "100 100 500 400";
+				doc.FontSize = 30;
+				doc.TextStyle.HPos = 0.5;
+				doc.TextStyle.VPos = 1;
+				doc.AddText("Centred");
+				doc.Rect.String = "100 500 200 600";
+				doc.Color.String = "0 0 0";
+				doc.FillRect();
+				doc.Color.String = "255 255 255";
+				doc.Color.Alpha = 128;
+				doc.FillRect();
+				pdf = Save(doc);
+			}
+			Render page = new Render(pdf);
+			Assert.True(page.HasInk(250, 100, 350, 135));
+			Assert.False(page.HasInk(100, 135, 500, 400));
+			Assert.False(page.HasInk(100, 100, 240, 135));
+			Assert.False(page.HasInk(360, 100, 500, 135));
+			AssertColor(128, 128, 128, page.At(150, 550));
+		}
+
 		private static int IndexOf(byte[] data, byte[] part)
 		{
 			for (int i = 0; i + part.Length <= data.Length; i++)
