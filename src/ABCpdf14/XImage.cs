@@ -29,6 +29,8 @@ namespace WebAlvetor.ABCpdf14
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		internal MemoryStream mReadStream;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		internal Doc mReadDoc;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		internal double mWidth;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		internal double mHeight;
