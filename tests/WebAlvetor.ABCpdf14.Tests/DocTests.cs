@@ -130,7 +130,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				doc.Read(original);
 				doc.SetInfo(doc.Root, "Lang:Text", "fr-FR");
-				doc.SaveIncremental = true;
+				doc.SaveOptions.Incremental = true;
 				doc.Save(path);
 			}
 			byte[] saved = File.ReadAllBytes(path);
