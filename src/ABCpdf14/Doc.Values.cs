@@ -9,6 +9,22 @@ namespace WebAlvetor.ABCpdf14
 		private XRendering mRendering;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private XSaveOptions mSaveOptions;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private XHtmlOptions mHtmlOptions;
+
+		/// <summary>
+		/// Settings for adding HTML.
+		/// </summary>
+		[Category("Settings"), Description("Settings for adding HTML.")]
+		public XHtmlOptions HtmlOptions
+		{
+			get
+			{
+				if (mHtmlOptions == null)
+					mHtmlOptions = new XHtmlOptions();
+				return mHtmlOptions;
+			}
+		}
 
 		/// <summary>
 		/// Rendering of pages to images.

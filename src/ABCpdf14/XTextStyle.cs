@@ -163,6 +163,16 @@ namespace WebAlvetor.ABCpdf14
 		}
 
 		/// <summary>
+		/// Which characters of the font text may use.
+		/// </summary>
+		[Category("Settings"), Description("The character usage.")]
+		public CharUsageType CharUsage
+		{
+			get { return (CharUsageType)mStyle.CharUsage; }
+			set { mStyle.CharUsage = (int)value; }
+		}
+
+		/// <summary>
 		/// The direction in which text runs.
 		/// </summary>
 		[Category("Settings"), Description("The text direction.")]

@@ -23,6 +23,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		internal double Outline;
 		internal bool PreserveSpace;
 		internal int Kerning;
+		internal int CharUsage;
 		internal int Direction;
 		internal int Shaping;
 		private GCHandle mHandle;
