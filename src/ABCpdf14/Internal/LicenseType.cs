@@ -1,4 +1,4 @@
-namespace WebAlvetor.ABCpdf14
+namespace WebAlvetor.ABCpdf14.Internal
 {
 	/// <summary>
 	/// The kinds of licence the software can run under.
