@@ -283,6 +283,35 @@ namespace WebAlvetor.ABCpdf14.Tests
 			AssertColor(128, 128, 128, page.At(150, 550));
 		}
 
+		[Fact]
+		public void GifBmpAndTiffFramesAreDecodedThroughSystemDrawing()
+		{
+			string pdf;
+			using (Doc doc = new Doc())
+			{
+				string[] files = { "values-blue.gif", "values-blue.bmp", "values-two-pages.tif", "values-two-pages.tif" };
+				for (int i = 0; i < files.Length; i++)
+				{
+					XImage image = new XImage();
+					image.SetFile(DataPath(files[i]));
+					if (i == 3)
+					{
+						Assert.Equal(2, image.FrameCount);
+						Assert.Throws<ArgumentOutOfRangeException>(() => image.Frame = 3);
+						image.Frame = 2;
+					}
+					doc.Rect.SetRect(100 * i, 700, 50, 50);
+					Assert.Contains("FlateDecode", doc.GetInfo(doc.AddImageObject(image, false), ""));
+				}
+				pdf = Save(doc);
+			}
+			Render page = new Render(pdf);
+			AssertColor(0, 0, 255, page.At(25, 725));
+			AssertColor(0, 0, 255, page.At(125, 725));
+			AssertColor(255, 0, 0, page.At(225, 725));
+			AssertColor(0, 0, 255, page.At(325, 725));
+		}
+
 		private static int IndexOf(byte[] data, byte[] part)
 		{
 			for (int i = 0; i + part.Length <= data.Length; i++)
