@@ -193,7 +193,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 						full = true;
 						break;
 					}
-					int n = FitLine(font, rest, right - x, size, style);
+					int n = FitLine(font, rest, right - x, size, style, x <= left + 0.001);
 					string line = rest.Substring(0, n);
 					rest = rest.Substring(n);
 					if (!style.PreserveSpace)
@@ -243,10 +243,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>
-		/// How many characters of text start the line: as many words as fit in width (at least one
-		/// word, broken by character when it alone is too wide).
+		/// How many characters of text start the line: as many words as fit in width. At the
+		/// start of a line at least one word goes on it, broken by character when it alone is too
+		/// wide; later on a line (text added after earlier text) none may fit.
 		/// </summary>
-		private static int FitLine(NFont font, string text, double width, double size, NTextStyle style)
+		private static int FitLine(NFont font, string text, double width, double size, NTextStyle style, bool lineStart)
 		{
 			double w = 0;
 			int lastBreak = -1;
@@ -260,6 +261,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 				{
 					if (lastBreak > 0)
 						return lastBreak + 1;
+					if (!lineStart)
+						return lastBreak == 0 ? 1 : 0;
 					return Math.Max(1, i);
 				}
 			}

@@ -169,9 +169,13 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.NotEqual(0, id);
 				Assert.True(doc.Pos.Y < 700 && doc.Pos.Y > 650);
 				Assert.Equal(0, doc.AddText("\nfive"));
+				doc.Rect.String = "100 400 200 500";
+				doc.AddText("aaaaa bbbbb");
+				doc.AddText("ccccc");
 				string text = Text(Save(doc));
 				Assert.Contains("two", text);
 				Assert.DoesNotContain("three", text);
+				Assert.Matches("aaaaa *\n *bbbbb *\n *ccccc", text);
 				doc.Rect.String = "10 20 110 220";
 				Assert.Equal(10, doc.Pos.X);
 				Assert.Equal(220, doc.Pos.Y);
