@@ -169,9 +169,13 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.NotEqual(0, id);
 				Assert.True(doc.Pos.Y < 700 && doc.Pos.Y > 650);
 				Assert.Equal(0, doc.AddText("\nfive"));
+				doc.Rect.String = "100 400 200 500";
+				doc.AddText("aaaaa bbbbb");
+				doc.AddText("ccccc");
 				string text = Text(Save(doc));
 				Assert.Contains("two", text);
 				Assert.DoesNotContain("three", text);
+				Assert.Matches("aaaaa *\n *bbbbb *\n *ccccc", text);
 				doc.Rect.String = "10 20 110 220";
 				Assert.Equal(10, doc.Pos.X);
 				Assert.Equal(220, doc.Pos.Y);
@@ -281,6 +285,35 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.False(page.HasInk(100, 100, 240, 135));
 			Assert.False(page.HasInk(360, 100, 500, 135));
 			AssertColor(128, 128, 128, page.At(150, 550));
+		}
+
+		[Fact]
+		public void GifBmpAndTiffFramesAreDecodedThroughSystemDrawing()
+		{
+			string pdf;
+			using (Doc doc = new Doc())
+			{
+				string[] files = { "values-blue.gif", "values-blue.bmp", "values-two-pages.tif", "values-two-pages.tif" };
+				for (int i = 0; i < files.Length; i++)
+				{
+					XImage image = new XImage();
+					image.SetFile(DataPath(files[i]));
+					if (i == 3)
+					{
+						Assert.Equal(2, image.FrameCount);
+						Assert.Throws<ArgumentOutOfRangeException>(() => image.Frame = 3);
+						image.Frame = 2;
+					}
+					doc.Rect.SetRect(100 * i, 700, 50, 50);
+					Assert.Contains("FlateDecode", doc.GetInfo(doc.AddImageObject(image, false), ""));
+				}
+				pdf = Save(doc);
+			}
+			Render page = new Render(pdf);
+			AssertColor(0, 0, 255, page.At(25, 725));
+			AssertColor(0, 0, 255, page.At(125, 725));
+			AssertColor(255, 0, 0, page.At(225, 725));
+			AssertColor(0, 0, 255, page.At(325, 725));
 		}
 
 		private static int IndexOf(byte[] data, byte[] part)
