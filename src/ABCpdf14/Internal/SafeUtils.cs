@@ -37,7 +37,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 		[SecuritySafeCritical]
 		public static int Marshal_GetHRForLastWin32Error()
 		{
-			return Marshal.GetHRForLastWin32Error();
+			// Mono does not implement Marshal.GetHRForLastWin32Error: the HRESULT is made from the
+			// last Win32 error the same way.
+			int error = Marshal.GetLastWin32Error();
+			return error <= 0 ? error : (int)(((uint)error & 0x0000FFFF) | 0x80070000u);
 		}
 
 		[SecuritySafeCritical]

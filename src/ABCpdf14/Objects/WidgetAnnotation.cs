@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Elements;
 namespace WebAlvetor.ABCpdf14.Objects {
 ///
