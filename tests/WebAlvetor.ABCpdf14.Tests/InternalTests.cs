@@ -5,6 +5,10 @@ using System.Xml;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.Chrome;
 using WebAlvetor.ABCpdf14.Internal.Office;
+using WebAlvetor.ABCpdf14.Internal.SVG;
+using WebAlvetor.ABCpdf14.Internal.SVG.Attributes;
+using WebAlvetor.ABCpdf14.Internal.SVG.Elements;
+using WebAlvetor.ABCpdf14.Internal.WebKit;
 using WebAlvetor.ABCpdf14.Internal.WebGL;
 using WebAlvetor.ABCpdf14.Internal.Xps;
 using WebAlvetor.ABCpdf14.Internal.Xps.Markup;
@@ -357,6 +361,82 @@ namespace WebAlvetor.ABCpdf14.Tests
 			int texture = manager.GetCreateShaderForType(ShaderBase.ShaderType.TriangleSet_Texture_Light, ShaderBase.ShaderCreationFlags.UseNormalMaps);
 			Assert.Same(manager.GetShader(texture), manager.GetShader(0));
 			Assert.Equal("TriangleSet_Texture_Light_VertexShader", manager.GetShader(0).VertexShaderName);
+		}
+		// Job: an HTML page conversion with the WebKit engine, whose wkhtmltopdf program is not
+		// installed here: it fails with the library's own "please install" error.
+		[Fact]
+		public void WebKitConversionAsksForTheMissingProgram()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			using (WebKitWorker worker = new WebKitWorker(options, 800, managed))
+			{
+				PDFException ex = Assert.Throws<PDFException>(() => worker.AddImageURL("file:///tmp/page.html", 210000, 297000));
+				Assert.Contains("wkhtmltopdf", ex.Message);
+			}
+		}
+
+		[Fact]
+		public void WebKitCommandLinePutsGlobalOptionsBeforeTheUrl()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			options.UseScript = true;
+			options.RepaintDelay = 10;
+			options.RepaintTimeout = 500;
+			options.OnLoadScript = "phantom.exit(); go()";
+			options.Media = HtmlMedia.Print;
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			WebKitTask task = new WebKitTask(options, 0, managed.FireShield, "/tmp/fs.log");
+			task.UrlOrFilepath = "file:///tmp/my page.html";
+			string args = task.GetCommandlineArgs();
+
+			Assert.StartsWith(" --quiet 1 --disable-pdf-compression 1", args);
+			Assert.DoesNotContain("--browser-width", args);
+			int url = args.IndexOf("\"file:///tmp/my page.html\"", StringComparison.Ordinal);
+			Assert.True(url > args.IndexOf("--enable-javascript", StringComparison.Ordinal));
+			Assert.True(url < args.IndexOf("--repaint-check", StringComparison.Ordinal));
+			// The exit call is stripped from the user's script, which is passed quoted.
+			Assert.Contains("--enqueue-javascript-string \"'(); go()'\"", args);
+			Assert.Contains(" --a4", args);
+			Assert.Equal("\"a \\\"b\\\" c\\\\\"", WebKitTask.QuoteArgument("a \"b\" c\\"));
+			Assert.Equal("plain", WebKitTask.QuoteArgument("plain"));
+
+			// FireShield rules are only made while FireShield is on.
+			managed.FireShield.Policy = HtmlFireShieldPolicy.None;
+			Assert.False(task.FireShieldEnabled);
+			Assert.Equal(string.Empty, task.GetFireShieldRules());
+		}
+
+		// Job: SVG lengths turned into pixels. Unit and colour names are hidden strings here, so
+		// only plain numbers and whole names (given as their tokens) can be parsed.
+		[Fact]
+		public void SvgLengthsConvertToPixels()
+		{
+			SVGOptions opts = new SVGOptions();
+			LengthAttribute length = new LengthAttribute("12.5", opts);
+			Assert.Equal(SvgUnitType.Pixel, length.Type);
+			Assert.Equal(12.5, length.ToPixels());
+			Assert.Equal(12.5, length.ToPixels(200));
+			Assert.Equal(new LengthAttribute(12.5), length);
+			Assert.True(new LengthAttribute("", opts).IsEmpty);
+			Assert.Throws<ArgumentException>(() => new LengthAttribute("wide", opts));
+			Assert.Throws<FormatException>(() => new LengthAttribute("1,5", opts));
+		}
+
+		[Fact]
+		public void SvgColorsResolveNamesAndInheritFromTheParent()
+		{
+			string red = global::am.bkh(0xe6fe678), inherit = global::am.bkh(0xe6fe504);
+			Assert.Equal(new[] { 1.0, 0.0, 0.0 }, new ColorAttribute(null, null, red, "fill").Components);
+			// An unknown name leaves the colour black.
+			Assert.Equal(new[] { 0.0, 0.0, 0.0 }, new ColorAttribute(null, null, "nocolor", "fill").Components);
+
+			SVGDoc doc = new SVGDoc();
+			SVGElement root = new SVGElement(doc, null, new System.Collections.Generic.Dictionary<string, string> { { "fill", red } });
+			SVGElement group = new SVGElement(doc, root, new System.Collections.Generic.Dictionary<string, string> { { "id", "g1" } });
+			SVGElement shape = new SVGElement(doc, group, new System.Collections.Generic.Dictionary<string, string> { { "fill", inherit } });
+			Assert.Same(group, doc.ReferencedObjects["g1"]);
+			Assert.Equal(new[] { 1.0, 0.0, 0.0 }, new ColorAttribute(shape, null, inherit, "fill").Components);
 		}
 	}
 }
