@@ -438,6 +438,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Same(group, doc.ReferencedObjects["g1"]);
 			Assert.Equal(new[] { 1.0, 0.0, 0.0 }, new ColorAttribute(shape, null, inherit, "fill").Components);
 		}
+		// Job: reading a Word document through the WordGlue component, which is not installed
+		// here: the library's own "not found" error.
+		[Fact]
+		public void WordDocumentReadReportsTheMissingWordGlue()
+		{
+			Assert.True(WordGlueUtils.IsWordGlueExtension(".docx"));
+			Assert.False(WordGlueUtils.IsWordGlueExtension(".pdf"));
+			Assert.False(WordGlueUtils.WordGlueInstalled);
+			using (Doc doc = new Doc())
+			{
+				PDFException ex = Assert.Throws<PDFException>(() => WordGlueUtils.Read(doc, "/tmp/missing.docx"));
+				Assert.Contains("WordGlue not found", ex.Message);
+			}
+		}
 	}
 }
 

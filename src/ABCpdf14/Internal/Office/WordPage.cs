@@ -1,4 +1,3 @@
-using WebAlvetor.ABCpdf14.Doc;
 using WebAlvetor.ABCpdf14.Exporters;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.FlashEngine;

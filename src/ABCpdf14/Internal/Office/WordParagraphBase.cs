@@ -1,5 +1,4 @@
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Doc;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.FlashEngine;
 using System.Runtime.CompilerServices;
