@@ -452,6 +452,14 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Contains("WordGlue not found", ex.Message);
 			}
 		}
+		[Fact]
+		public void SByteCyclicComparerWrapsAround()
+		{
+			SByteCyclicComparer comparer = new SByteCyclicComparer();
+			Assert.Equal((sbyte)-128, comparer.Add(127, 1));
+			Assert.Equal(-255, comparer.Compare(-128, 127));
+			Assert.Equal(2, comparer.Subtract(1, -1));
+		}
 	}
 }
 
