@@ -222,7 +222,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		private static byte[] DecodeOne(string filter, NAtom parms, byte[] data)
 		{
 			return PdfFilters.Decode(filter, data, ParmInt(parms, "Predictor", 1), ParmInt(parms, "Colors", 1),
-				ParmInt(parms, "BitsPerComponent", 8), ParmInt(parms, "Columns", 1));
+				ParmInt(parms, "BitsPerComponent", 8), ParmInt(parms, "Columns", 1), ParmInt(parms, "EarlyChange", 1));
 		}
 
 		private static int ParmInt(NAtom parms, string key, int defaultValue)

@@ -1,8 +1,9 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the PDF stream filters.
 // Encodes and decodes FlateDecode (zlib, with the PNG and TIFF predictors of DecodeParms),
-// ASCIIHexDecode, ASCII85Decode and RunLengthDecode. Other filters (DCT, JPX, JBIG2, CCITT, LZW,
-// Brotli) are not rebuilt: their data is left as it is and reported as not decodable.
+// ASCIIHexDecode, ASCII85Decode and RunLengthDecode, and decodes LZWDecode. Other filters (DCT,
+// JPX, JBIG2, CCITT, Brotli) are not rebuilt: their data is left as it is and reported as not decodable.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 
@@ -19,13 +20,13 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			switch (name)
 			{
-				case Flate: case "Fl": case AsciiHex: case "AHx": case Ascii85: case "A85": case RunLength: case "RL": return true;
+				case Flate: case "Fl": case AsciiHex: case "AHx": case Ascii85: case "A85": case RunLength: case "RL": case "LZWDecode": case "LZW": return true;
 			}
 			return false;
 		}
 
 		/// <summary>Decodes data with the named filter; predictor values come from DecodeParms.</summary>
-		public static byte[] Decode(string name, byte[] data, int predictor, int colors, int bpc, int columns)
+		public static byte[] Decode(string name, byte[] data, int predictor, int colors, int bpc, int columns, int earlyChange = 1)
 		{
 			switch (name)
 			{
@@ -33,8 +34,50 @@ namespace WebAlvetor.ABCpdf14.Internal
 				case AsciiHex: case "AHx": return AsciiHexDecode(data);
 				case Ascii85: case "A85": return Ascii85Decode(data);
 				case RunLength: case "RL": return RunLengthDecode(data);
+				case "LZWDecode": case "LZW": return Unpredict(LzwDecode(data, earlyChange), predictor, colors, bpc, columns);
 			}
 			throw new NotSupportedException(name);
+		}
+
+		/// <summary>LZW decoding (9 to 12 bit codes, 256 clears, 257 ends); earlyChange 1 widens the codes one entry early.</summary>
+		public static byte[] LzwDecode(byte[] data, int earlyChange)
+		{
+			using (MemoryStream ms = new MemoryStream())
+			{
+				List<byte[]> table = new List<byte[]>();
+				Action reset = () => { table.Clear(); for (int i = 0; i < 256; i++) table.Add(new[] { (byte)i }); table.Add(null); table.Add(null); };
+				reset();
+				int bits = 9, buffer = 0, count = 0;
+				byte[] previous = null;
+				foreach (byte b in data)
+				{
+					buffer = (buffer << 8) | b;
+					count += 8;
+					while (count >= bits)
+					{
+						int code = (buffer >> (count - bits)) & ((1 << bits) - 1);
+						count -= bits;
+						if (code == 256) { reset(); bits = 9; previous = null; continue; }
+						if (code == 257) return ms.ToArray();
+						byte[] entry;
+						if (code < table.Count && table[code] != null) entry = table[code];
+						else if (previous != null) { entry = new byte[previous.Length + 1]; Array.Copy(previous, entry, previous.Length); entry[previous.Length] = previous[0]; }
+						else return ms.ToArray();
+						ms.Write(entry, 0, entry.Length);
+						if (previous != null && table.Count < 4096)
+						{
+							byte[] added = new byte[previous.Length + 1];
+							Array.Copy(previous, added, previous.Length);
+							added[previous.Length] = entry[0];
+							table.Add(added);
+						}
+						previous = entry;
+						int next = table.Count + earlyChange;
+						bits = next >= 2048 ? 12 : next >= 1024 ? 11 : next >= 512 ? 10 : 9;
+					}
+				}
+				return ms.ToArray();
+			}
 		}
 
 		/// <summary>Encodes data with the named filter.</summary>

@@ -224,5 +224,27 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(3, doc.PageCount);
 			}
 		}
+	
+		[Fact]
+		public void StreamDataIsDecodedThroughItsFilters()
+		{
+			using (Doc doc = new Doc())
+			{
+				Func<string, string, string> decode = (filter, raw) =>
+				{
+					int id = doc.AddObject("<< >>");
+					doc.SetInfo(id, "Stream", raw);
+					doc.SetInfo(id, "Filter", filter);
+					return doc.GetInfo(id, "Stream");
+				};
+				Assert.Equal("Hello", decode("/ASCIIHexDecode", "48 65 6C6C 6F>"));
+				Assert.Equal("Hello", decode("/ASCII85Decode", "87cURDZ~>"));
+				Assert.Equal("HelloAAA", decode("/RunLengthDecode", "\u0004Hello\u00FEA\u0080"));
+				// The example of the PDF reference: 9-bit codes 256 45 258 258 65 259 66 257.
+				Assert.Equal("-----A---B", decode("/LZWDecode", "\u0080\u000B\u0060\u0050\u0022\u000C\u000C\u0085\u0001"));
+				// Filters apply in order: the hex text holds zlib data.
+				Assert.Equal("Hello Hello Hello", decode("[/ASCIIHexDecode /FlateDecode]", "789CF348CDC9C957F0409000360E061D>"));
+			}
+		}
 	}
 }
