@@ -145,7 +145,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 				case ObjectMethod.Page:
 					{
 						int id;
-						return AtomOps.TryGetRef(AtomOps.DictGet(O.Atom, "P"), out id) ? id : 0;
+						if (AtomOps.TryGetRef(AtomOps.DictGet(O.Atom, "P"), out id)) return id;
+						return PdfOutlines.DestinationPage(O);
 					}
 			}
 			return 0;
@@ -153,10 +154,26 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public void set_PropInt32(ObjectMethod method, int index, int value)
 		{
-			if (method == ObjectMethod.Rotate) AtomOps.DictSet(O.Atom, "Rotate", AtomOps.NewNumber(value));
+			switch (method)
+			{
+				case ObjectMethod.Rotate: AtomOps.DictSet(O.Atom, "Rotate", AtomOps.NewNumber(value)); break;
+				case ObjectMethod.Page: PdfOutlines.SetDestinationPage(O, value); break;
+				case ObjectMethod.Detach: PdfOutlines.Detach(O); break;
+				case ObjectMethod.Attach: PdfOutlines.Insert(O, O.Store == null ? null : O.Store.Get(value), int.MaxValue); break;
+				case ObjectMethod.Insert: PdfOutlines.Insert(O, O.Store == null ? null : O.Store.Get(value), index); break;
+			}
 		}
 
-		public bool get_PropBool(ObjectMethod method, int index = 0) { return false; }
+		public bool get_PropBool(ObjectMethod method, int index = 0)
+		{
+			if (method == ObjectMethod.Open) return PdfOutlines.IsOpen(O);
+			return false;
+		}
+
+		public void set_PropBool(ObjectMethod method, int index, bool value)
+		{
+			if (method == ObjectMethod.Open) PdfOutlines.SetOpen(O, value);
+		}
 
 		public string get_PropString(ObjectMethod method, int index = 0)
 		{
@@ -175,6 +192,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 						return IdList(contents);
 					}
 				case ObjectMethod.Annotations: return IdList(store == null ? default(NAtom) : store.Resolve(AtomOps.DictGet(O.Atom, "Annots")));
+				case ObjectMethod.Title:
+					{
+						string title;
+						return AtomOps.TryGetString(store == null ? AtomOps.DictGet(O.Atom, "Title") : store.Resolve(AtomOps.DictGet(O.Atom, "Title")), out title) ? title : string.Empty;
+					}
+				case ObjectMethod.Kids: return string.Join(",", PdfOutlines.Kids(O).ConvertAll(k => k.Id.ToString()));
 				case ObjectMethod.SubType:
 					{
 						string name;
@@ -198,7 +221,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return sb.ToString();
 		}
 
-		public void set_PropString(ObjectMethod method, int index, string value) { }
+		public void set_PropString(ObjectMethod method, int index, string value)
+		{
+			if (method == ObjectMethod.Title) AtomOps.DictSet(O.Atom, "Title", AtomOps.NewString(value ?? string.Empty));
+		}
 
 		public string InvokeMethod(ObjectMethod method, int a, int b, string c) { return null; }
 

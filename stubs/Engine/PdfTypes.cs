@@ -36,9 +36,15 @@ namespace WebAlvetor.ABCpdf14.Internal
 				if (AtomOps.IsNumber(AtomOps.DictGet(obj.Atom, "FunctionType"))) return ObjectType.StreamFunction;
 				return ObjectType.Stream;
 			}
-			if (type == null && subtype == null && AtomOps.IsDict(obj.Atom)
-				&& !AtomOps.IsNull(AtomOps.DictGet(obj.Atom, "Title")) && !AtomOps.IsNull(AtomOps.DictGet(obj.Atom, "Parent")))
-				return ObjectType.Bookmark;
+			// An outline item has a /Title; the document information dictionary may have one too,
+			// but it has none of the outline links and has its own entries.
+			if (type == null && subtype == null && AtomOps.IsDict(obj.Atom) && !AtomOps.IsNull(AtomOps.DictGet(obj.Atom, "Title")))
+			{
+				bool info = false;
+				foreach (string key in new[] { "Author", "Creator", "Producer", "CreationDate", "ModDate", "Subject", "Keywords" })
+					if (!AtomOps.IsNull(AtomOps.DictGet(obj.Atom, key))) info = true;
+				if (!info) return ObjectType.Bookmark;
+			}
 			return ObjectType.Object;
 		}
 	}

@@ -15,6 +15,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		MultiSelect, Name, PageHeight, PageOffset, PageWidth, Previous, Rect, RegenerateNames,
 		RegenerateToUnicode, RenderPatternRGB8, RenderShadingRGB8, ScrollHeight, ScrollWidth, SetProfile,
 		Space, Stamp, SubType, Subset, TextContent, TextDirection, TextNext, TextStart, Transform,
-		Truncated, UpdateAppearance, XObject
+		Truncated, UpdateAppearance, XObject, Title, Kids, Attach, Insert, Open
 	}
 }
