@@ -93,6 +93,32 @@ namespace WebAlvetor.ABCpdf14
 			}
 		}
 
+		/// <summary>
+		/// The crop box of the current page (its media box when it has none); the media box when
+		/// there is no current page.
+		/// </summary>
+		[Category("Settings"), Description("The crop box of the current page.")]
+		public XRect CropBox
+		{
+			get
+			{
+				XRect rect = new XRect();
+				string box = mDoc.GetPageBox(mDoc.Page, "CropBox");
+				rect.String = box.Length > 0 ? box : MediaBox.String;
+				return rect;
+			}
+		}
+
+		/// <summary>
+		/// Flatten the current page: its content streams are joined into one Flate-compressed
+		/// stream.
+		/// </summary>
+		[Category("Settings"), Description("Flatten the current page.")]
+		public void Flatten()
+		{
+			mDoc.FlattenPage(mDoc.Page);
+		}
+
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private XRect mMediaBox = NewLetterRect();
 

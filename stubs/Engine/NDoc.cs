@@ -146,6 +146,35 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", Math.Min(v[0], v[2]), Math.Min(v[1], v[3]), Math.Max(v[0], v[2]), Math.Max(v[1], v[3]));
 		}
 
+		/// <summary>
+		/// Joins the content streams of a page into one Flate-compressed stream (the parts
+		/// separated by a new line). A page with one stream or none stays as it is.
+		/// </summary>
+		public void FlattenPage(int id)
+		{
+			PdfObject page = Store.Get(id);
+			if (page == null) return;
+			NAtom contents = Store.Resolve(AtomOps.DictGet(page.Atom, "Contents"));
+			if (!AtomOps.IsArray(contents) || AtomOps.ArrayCount(contents) < 2) return;
+			List<byte> data = new List<byte>();
+			for (int i = 0; i < AtomOps.ArrayCount(contents); i++)
+			{
+				PdfObject part = Store.Deref(AtomOps.ArrayGet(contents, i));
+				if (part == null || part.Data == null) continue;
+				byte[] decoded = NStreamObject.DecodeAll(part, false);
+				if (decoded == null) return;
+				if (data.Count > 0) data.Add((byte)'\n');
+				data.AddRange(decoded);
+			}
+			PdfObject stream = new PdfObject(AtomOps.NewDict());
+			stream.Data = new byte[0];
+			Store.Add(stream);
+			NStreamObject so = new NStreamObject(new NIndirectObject(stream));
+			so.SetData(data.ToArray());
+			so.CompressFlate(false, -1);
+			AtomOps.DictSet(page.Atom, "Contents", AtomOps.NewRef(stream.Id, 0));
+		}
+
 		/// <summary>Adds an object given in PDF syntax; returns its object number.</summary>
 		public int AddObject(string text)
 		{

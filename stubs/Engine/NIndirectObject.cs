@@ -62,6 +62,30 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public NAtom get_Atom() { return O.Atom; }
 
+		private bool GetBox(string name, NRect rect)
+		{
+			double[] box = PdfPages.Box(O, name);
+			if (box == null) return false;
+			rect.Left = box[0]; rect.Bottom = box[1]; rect.Right = box[2]; rect.Top = box[3];
+			return true;
+		}
+
+		public bool get_MediaBox(NRect rect) { return GetBox("MediaBox", rect); }
+		public bool get_CropBox(NRect rect) { return GetBox("CropBox", rect); }
+		public bool get_TrimBox(NRect rect) { return GetBox("TrimBox", rect); }
+		public bool get_BleedBox(NRect rect) { return GetBox("BleedBox", rect); }
+		public bool get_ArtBox(NRect rect) { return GetBox("ArtBox", rect); }
+
+		/// <summary>The page's user unit (1 when it has none).</summary>
+		public double UserUnit
+		{
+			get
+			{
+				double d;
+				return AtomOps.TryGetNumber(AtomOps.DictGet(O.Atom, "UserUnit"), out d) && d > 0 ? d : 1;
+			}
+		}
+
 		public void set_Atom(NAtom atom)
 		{
 			O.Atom = AtomOps.IsNull(atom) ? AtomOps.NewNull() : atom;

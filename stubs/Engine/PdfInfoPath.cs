@@ -6,7 +6,9 @@
 // ":Rect" ("l b r t"), ":Obj" (PDF syntax), "@Null"/":Del" (remove). "Stream" as the last part is
 // the stream data of the object reached. Without a form, Get gives names without the slash, text
 // strings as text, and other values in PDF syntax; Set reads the value as PDF syntax, a bare word
-// as a name and other text as a text string, and an empty value removes the entry.
+// as a name and other text as a text string, and an empty value removes the entry. Paths starting
+// "GetMediaBox", "GetCropBox", "GetTrimBox", "GetBleedBox" or "GetArtBox" (or "Set...") read and
+// set a page box as "l b r t" (CropBox defaults to MediaBox, the others to CropBox).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -82,9 +84,27 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return steps;
 		}
 
+		private static readonly string[] sBoxes = { "MediaBox", "CropBox", "TrimBox", "BleedBox", "ArtBox" };
+
+		/// <summary>The page box a "Get...Box" or "Set...Box" command path names, or null.</summary>
+		private static string BoxCommand(string path)
+		{
+			if (path == null || path.Length < 9 || !(path.StartsWith("Get", StringComparison.Ordinal) || path.StartsWith("Set", StringComparison.Ordinal))) return null;
+			foreach (string box in sBoxes)
+				if (string.CompareOrdinal(path, 3, box, 0, box.Length) == 0) return box;
+			return null;
+		}
+
 		/// <summary>The value at a path, or null when there is none.</summary>
 		public static string Get(PdfObject obj, string path)
 		{
+			string command = BoxCommand(path);
+			if (command != null)
+			{
+				if (path.StartsWith("Set", StringComparison.Ordinal)) return null;
+				double[] box = PdfPages.Box(obj, command);
+				return box == null ? null : string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", box[0], box[1], box[2], box[3]);
+			}
 			string form;
 			bool stream;
 			List<Step> steps = Parse(path, out form, out stream);
@@ -170,6 +190,15 @@ namespace WebAlvetor.ABCpdf14.Internal
 		/// <summary>Sets (or removes) the value at a path, creating dictionaries on the way.</summary>
 		public static void Set(PdfObject obj, string path, string value)
 		{
+			string command = BoxCommand(path);
+			if (command != null)
+			{
+				// "Get...Box" and "Set...Box" both set the box (an empty value removes it).
+				NAtom box = MakeValue(obj.Store, "Rect", value);
+				if (box.IsNull) AtomOps.DictRemove(obj.Atom, command);
+				else AtomOps.DictSet(obj.Atom, command, box);
+				return;
+			}
 			string form;
 			bool stream;
 			List<Step> steps = Parse(path, out form, out stream);

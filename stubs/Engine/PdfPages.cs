@@ -24,6 +24,30 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return default(NAtom);
 		}
 
+		/// <summary>
+		/// A page box as left, bottom, right, top: MediaBox inherited through the page tree,
+		/// CropBox defaulting to MediaBox, and TrimBox, BleedBox and ArtBox defaulting to CropBox.
+		/// Null when there is none.
+		/// </summary>
+		public static double[] Box(PdfObject page, string name)
+		{
+			NAtom box = name == "MediaBox" || name == "CropBox" ? Inherited(page, name) : AtomOps.DictGet(page.Atom, name);
+			if (page.Store != null) box = page.Store.Resolve(box);
+			if (AtomOps.ArrayCount(box) != 4)
+			{
+				if (name == "MediaBox") return null;
+				return Box(page, name == "CropBox" ? "MediaBox" : "CropBox");
+			}
+			double[] v = new double[4];
+			for (int i = 0; i < 4; i++)
+			{
+				NAtom item = AtomOps.ArrayGet(box, i);
+				if (page.Store != null) item = page.Store.Resolve(item);
+				if (!AtomOps.TryGetNumber(item, out v[i])) return null;
+			}
+			return new[] { Math.Min(v[0], v[2]), Math.Min(v[1], v[3]), Math.Max(v[0], v[2]), Math.Max(v[1], v[3]) };
+		}
+
 		/// <summary>The pages of the tree under root, in order.</summary>
 		public static List<PdfObject> List(PdfStore store, int root)
 		{

@@ -128,7 +128,7 @@ return lens;
 public StreamObject SetContentData(byte[] buffer, bool compress) { return SetContentData(buffer,0,buffer.Length,compress); }
 public StreamObject SetContentData(byte[] buffer, int index, int count, bool compress) {
 Doc doc = Doc; if(doc == null) throw new NullReferenceException("Doc object was null");
-StreamObject stream = new StreamObject(null); stream.SetData(buffer,index,count,true); doc.ObjectSoup.Add(stream); if(compress) stream.CompressFlate();
+StreamObject stream = new StreamObject((ObjectSoup)null); stream.SetData(buffer,index,count,true); doc.ObjectSoup.Add(stream); if(compress) stream.CompressFlate();
 StreamObject[] existingStreams = GetLayers();
 // If the page already has one layer of the same length, the new stream may be an exact copy of it,
 // so the existing stream is kept.

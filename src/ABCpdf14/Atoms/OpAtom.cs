@@ -39,7 +39,7 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 		/// </summary>
 		[Category("Settings")]
 		[Description("Find the operators in an array of content stream atoms.")]
-		public static IList<Tuple<string, int>> Find(ArrayAtom array, string[] operators) {
+		public static IList<Tuple<string, int>> Find(ArrayAtom array, params string[] operators) {
 			string s = array.mAtom.get_NamedString(AtomMethod.OpAtoms, operators == null ? null : string.Join(",", operators));
 			GC.KeepAlive(array);
 			var result = new List<Tuple<string, int>>();

@@ -71,5 +71,29 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 			return result.ToArray();
 		}
+	
+		/// <summary>
+		/// Read an enum value by name, ignoring case; names in aliases (when given) are tried
+		/// first. value is left as it is when the text names no value.
+		/// </summary>
+		public static bool TryParseEnum<T>(string text, IDictionary<string, T> aliases, ref T value) where T : struct
+		{
+			if (string.IsNullOrEmpty(text))
+			{
+				return false;
+			}
+			T found;
+			if (aliases != null && aliases.TryGetValue(text, out found))
+			{
+				value = found;
+				return true;
+			}
+			if (Enum.TryParse(text, true, out found) && Enum.IsDefined(typeof(T), found))
+			{
+				value = found;
+				return true;
+			}
+			return false;
+		}
 	}
 }
