@@ -321,8 +321,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			mPos++;
 			var bytes = new List<byte>();
-			bool wide = false;
-			var sb = new StringBuilder();
 			while (mPos < mEnd) {
 				int c = At(mPos);
 				if (!IsRegular(c)) break;
@@ -330,14 +328,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 					bytes.Add((byte)(HexValue(At(mPos + 1)) * 16 + HexValue(At(mPos + 2))));
 					mPos += 3;
 				} else {
-					if (c > 0xFF) wide = true;
-					if (c > 0x7F && c <= 0xFF) {
-						bytes.Add((byte)c);
-					} else if (c > 0xFF) {
-						bytes.AddRange(Encoding.UTF8.GetBytes(((char)c).ToString()));
-					} else {
-						bytes.Add((byte)c);
-					}
+					// A character past one byte (text input only) stands for its UTF-8 bytes.
+					if (c > 0xFF) bytes.AddRange(Encoding.UTF8.GetBytes(((char)c).ToString()));
+					else bytes.Add((byte)c);
 					mPos++;
 				}
 			}
@@ -387,7 +380,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			mPos++;
 			var chars = new StringBuilder();
-			bool wide = false;
 			int depth = 0;
 			while (true) {
 				int c = At(mPos);
@@ -417,7 +409,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 								}
 								chars.Append((char)(v & 0xFF));
 							} else {
-								if (e > 0xFF) wide = true;
 								chars.Append((char)e);
 							}
 							break;
@@ -434,12 +425,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 					if (At(mPos) == '\n') mPos++;
 					chars.Append('\n');
 				} else {
-					if (c > 0xFF) wide = true;
 					chars.Append((char)c);
 				}
 			}
-			string s = chars.ToString();
-			return NAtomNode.NewString(wide ? NAtomNode.TextToBytes(s) : NAtomNode.TextToBytes(s), false);
+			// Characters past one byte (text input only) make the string UTF-16 with a byte order mark.
+			return NAtomNode.NewString(NAtomNode.TextToBytes(chars.ToString()), false);
 		}
 
 		// ---- content streams ----
