@@ -3,7 +3,10 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Exporters;
 using WebAlvetor.ABCpdf14.Internal.Chrome;
+using WebAlvetor.ABCpdf14.Internal.HTML;
+using WebAlvetor.FlashEngine;
 using WebAlvetor.ABCpdf14.Internal.Office;
 using WebAlvetor.ABCpdf14.Internal.SVG;
 using WebAlvetor.ABCpdf14.Internal.SVG.Attributes;
@@ -459,6 +462,86 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal((sbyte)-128, comparer.Add(127, 1));
 			Assert.Equal(-255, comparer.Compare(-128, 127));
 			Assert.Equal(2, comparer.Subtract(1, -1));
+		}
+		// A back end whose geometry is a list of figures of straight lines and curves.
+		private sealed class TestPath { public System.Collections.Generic.List<TestFigure> Figures = new System.Collections.Generic.List<TestFigure>(); }
+		private sealed class TestFigure { public PointD Start; public bool Closed; public System.Collections.Generic.List<object> Segments = new System.Collections.Generic.List<object>(); }
+		private sealed class TestLine { public PointD To; }
+		private sealed class TestCurve { public PointD P1, P2, P3; }
+		private sealed class TestNone { }
+
+		private sealed class TestProxy : ProxyObjects.IProxyFactory<TestProxy, TestPath>
+		{
+			public bool HasValue(TestPath geometry) { return geometry != null; }
+			public TestPath TransformedGeometry(TestPath geometry, MatrixD matrix) { return geometry; }
+			public void SetFillRule(TestPath geometry, MediaFillRule rule) { }
+			public MediaIntersectionDetail FillContainsWithDetail(TestPath geometry, RectD rect) { return MediaIntersectionDetail.Intersects; }
+			public void HTMLCanvasWriteRegion(Canvas<TestProxy, TestPath> canvas, TextWriter writer, PathObject<TestProxy, TestPath> path, bool fill, bool stroke)
+			{
+				canvas.WriteRegion<TestMedia, TestFigure, object, TestLine, TestNone, TestCurve, TestNone, TestNone, TestNone, TestNone,
+					System.Collections.Generic.List<TestFigure>, System.Collections.Generic.List<object>, System.Collections.Generic.List<PointD>>(this, writer, path, fill, stroke);
+			}
+		}
+
+		private sealed class TestMedia : IMediaFactory<TestPath, TestFigure, object, TestLine, TestNone, TestCurve, TestNone, TestNone, TestNone, TestNone,
+			System.Collections.Generic.List<TestFigure>, System.Collections.Generic.List<object>, System.Collections.Generic.List<PointD>>
+		{
+			public System.Collections.Generic.List<TestFigure> GetFigures(TestPath geometry) { return geometry.Figures; }
+			public PointD GetStartPoint(TestFigure figure) { return figure.Start; }
+			public bool GetIsClosed(TestFigure figure) { return figure.Closed; }
+			public System.Collections.Generic.List<object> GetSegments(System.Collections.Generic.List<TestFigure> figures, TestFigure figure) { return figure.Segments; }
+			public bool IsLineSegment(object segment, out TestLine line) { line = segment as TestLine; return line != null; }
+			public PointD GetPoint(TestLine line) { return line.To; }
+			public bool IsBezierSegment(object segment, out TestCurve curve) { curve = segment as TestCurve; return curve != null; }
+			public PointD GetPoint1(TestCurve curve) { return curve.P1; }
+			public PointD GetPoint2(TestCurve curve) { return curve.P2; }
+			public PointD GetPoint3(TestCurve curve) { return curve.P3; }
+			public bool IsPolyLineSegment(object segment, out TestNone none) { none = null; return false; }
+			public bool IsPolyBezierSegment(object segment, out TestNone none) { none = null; return false; }
+			public System.Collections.Generic.List<PointD> GetPoints(System.Collections.Generic.List<object> segments, TestNone none) { return null; }
+		}
+
+		// Job: the HTML export draws a run of paths as one script function on a canvas block.
+		[Fact]
+		public void HtmlCanvasWritesPathsAsCanvasScript()
+		{
+			TestFigure figure = new TestFigure { Start = new PointD(10, 20), Closed = true };
+			figure.Segments.Add(new TestLine { To = new PointD(40, 20) });
+			figure.Segments.Add(new TestCurve { P1 = new PointD(40, 50), P2 = new PointD(25, 60), P3 = new PointD(10, 50) });
+			TestPath geometry = new TestPath();
+			geometry.Figures.Add(figure);
+			var path = new PathObject<TestProxy, TestPath>
+			{
+				Id = 7, Geometry = new GeometryHolder<TestPath>(geometry), Rect = new RectD(10, 20, 30, 40),
+				Filled = true, FillColor = Argb.FromArgb(255, 255, 0, 0), Opacity = 0.5,
+				Stroked = true, StrokeColor = Argb.FromArgb(255, 0, 0, 255), LineWidth = 3,
+				StrokeInfo = new StrokeInfo { LineCap = PathObject.LineCapType.Round, LineJoin = PathObject.LineJoinType.Bevel },
+			};
+			var paths = new System.Collections.Generic.List<PathObject<TestProxy, TestPath>> { path };
+
+			StringBuilder html = new StringBuilder();
+			StringWriter js = new StringWriter();
+			Javascript script = new Javascript(js);
+			using (XmlWriter w = XmlWriter.Create(html, new XmlWriterSettings { OmitXmlDeclaration = true, ConformanceLevel = ConformanceLevel.Fragment }))
+			{
+				var exporter = new HTMLExporter<TestProxy, TestPath>(w, script) { PageNumber = 2 };
+				new Canvas<TestProxy, TestPath>(paths, 0, 1, "res").Write(exporter, new TestProxy());
+			}
+
+			Assert.Equal(new[] { "aCanvasoCanvas1" }, script.GetFunctions(2).ToArray());
+			string code = js.ToString();
+			Assert.Contains("function aCanvasoCanvas1() {", code);
+			Assert.Contains("fill = \"rgba(255,0,0,0.5)\";", code);
+			// Points are turned from points into pixels (4/3); the figure is closed, then filled
+			// and stroked.
+			Assert.Contains("canvasContext.moveTo(13.3333, 26.6667);", code);
+			Assert.Contains("canvasContext.lineTo(53.3333, 26.6667);", code);
+			Assert.Contains("canvasContext.bezierCurveTo(53.3333, 66.6667, 33.3333, 80, 13.3333, 66.6667);\n\t\t\tcanvasContext.closePath();\n\t\t\tcanvasContext.fill();", code);
+			Assert.Contains("stroke = \"rgba(0,0,255,0.5)\";", code);
+			Assert.Contains("canvasContext.lineCap = \"round\";", code);
+			Assert.Contains("canvasContext.lineJoin = \"bevel\";", code);
+			Assert.Contains("canvasContext.lineWidth = 4;", code);
+			Assert.Contains("<div id=\"oCanvas1\" style=\"position:absolute; overflow-y: hidden; overflow-x: hidden; left:10pt; top:20pt; width:30pt; height:40.5pt; z-index:7; \" width=\"40\" height=\"54\"> </div>", html.ToString());
 		}
 	}
 }

@@ -1,3 +1,6 @@
+using System.IO;
+using WebAlvetor.ABCpdf14.Exporters;
+using WebAlvetor.ABCpdf14.Internal.HTML;
 using WebAlvetor.FlashEngine;
 
 namespace WebAlvetor.ABCpdf14.Internal
@@ -29,6 +32,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 			void SetFillRule(PathT geometry, MediaFillRule rule);
 			/// <summary>How the filled geometry relates to the rectangle.</summary>
 			MediaIntersectionDetail FillContainsWithDetail(PathT geometry, RectD rect);
+			/// <summary>
+			/// Writes the path's outline as canvas script: the back end hands its own geometry
+			/// types to canvas.WriteRegion.
+			/// </summary>
+			void HTMLCanvasWriteRegion(Canvas<FactoryT, PathT> canvas, TextWriter writer, PathObject<FactoryT, PathT> path, bool fill, bool stroke);
 		}
 	}
 }
