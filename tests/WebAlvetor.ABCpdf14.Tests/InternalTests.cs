@@ -543,6 +543,73 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("canvasContext.lineWidth = 4;", code);
 			Assert.Contains("<div id=\"oCanvas1\" style=\"position:absolute; overflow-y: hidden; overflow-x: hidden; left:10pt; top:20pt; width:30pt; height:40.5pt; z-index:7; \" width=\"40\" height=\"54\"> </div>", html.ToString());
 		}
+		private static Delegate BrotliProc(string field)
+		{
+			return (Delegate)typeof(Doc).Assembly.GetType("WebAlvetor.ABCpdf14.Internal.NBrotli")
+				.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		}
+
+		// Job: the engine's Brotli filter codes data through the managed callbacks it is given
+		// (here called the way the engine calls them, through the delegates).
+		[Fact]
+		public void BrotliCallbacksRoundTripData()
+		{
+			byte[] data = Encoding.ASCII.GetBytes(string.Concat(System.Linq.Enumerable.Repeat("brotli data, ", 50)));
+			byte[] buffer = new byte[16];
+			var input = System.Runtime.InteropServices.GCHandle.Alloc(data, System.Runtime.InteropServices.GCHandleType.Pinned);
+			var output = System.Runtime.InteropServices.GCHandle.Alloc(buffer, System.Runtime.InteropServices.GCHandleType.Pinned);
+			try
+			{
+				IntPtr enc = (IntPtr)BrotliProc("createEncoder").DynamicInvoke(9, 20);
+				object[] args = { enc, input.AddrOfPinnedObject(), data.Length, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
+				Assert.Equal(1, (int)BrotliProc("encode").DynamicInvoke(args));
+				Assert.Equal(data.Length, (int)args[5]);
+				MemoryStream compressed = new MemoryStream();
+				int status;
+				do
+				{
+					object[] fargs = { enc, output.AddrOfPinnedObject(), buffer.Length, 0 };
+					status = (int)BrotliProc("finish").DynamicInvoke(fargs);
+					compressed.Write(buffer, 0, (int)fargs[3]);
+				} while (status == 1);
+				Assert.Equal(0, status);
+				Assert.Equal(0, (int)BrotliProc("free").DynamicInvoke(enc));
+				Assert.True(compressed.Length < data.Length);
+
+				byte[] packed = compressed.ToArray();
+				IntPtr dec = (IntPtr)BrotliProc("createDecoder").DynamicInvoke();
+				var packedHandle = System.Runtime.InteropServices.GCHandle.Alloc(packed, System.Runtime.InteropServices.GCHandleType.Pinned);
+				try
+				{
+					// Half the data is not a whole stream yet.
+					object[] half = { dec, packedHandle.AddrOfPinnedObject(), packed.Length / 2, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
+					Assert.Equal(1, (int)BrotliProc("decode").DynamicInvoke(half));
+					Assert.Equal(0, (int)half[6]);
+					MemoryStream plain = new MemoryStream();
+					IntPtr rest = IntPtr.Add(packedHandle.AddrOfPinnedObject(), packed.Length / 2);
+					int restLen = packed.Length - packed.Length / 2;
+					do
+					{
+						object[] dargs = { dec, rest, restLen, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
+						status = (int)BrotliProc("decode").DynamicInvoke(dargs);
+						plain.Write(buffer, 0, (int)dargs[6]);
+						restLen = 0;
+					} while (status == 1);
+					Assert.Equal(0, status);
+					Assert.Equal(data, plain.ToArray());
+				}
+				finally
+				{
+					packedHandle.Free();
+					BrotliProc("free").DynamicInvoke(dec);
+				}
+			}
+			finally
+			{
+				input.Free();
+				output.Free();
+			}
+		}
 	}
 }
 

@@ -25,7 +25,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
 		private delegate int FinishProc(IntPtr p0, IntPtr p1, int p2, out int p3);
 
-		private class BrotliState
+		private partial class BrotliState
 		{
 		}
 
