@@ -1,0 +1,5 @@
+namespace WebAlvetor.ABCpdf14.Operations
+{
+	/// <summary>The handler of Operation.ProcessedObject.</summary>
+	public delegate void ProcessedObjectEventHandler(object sender, ProcessedObjectEventArgs e);
+}

@@ -1,0 +1,5 @@
+namespace WebAlvetor.ABCpdf14.Operations
+{
+	/// <summary>The handler of Operation.ProcessingObject.</summary>
+	public delegate void ProcessingObjectEventHandler(object sender, ProcessingObjectEventArgs e);
+}
