@@ -252,6 +252,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public string InvokeMethod(ObjectMethod method, int a, int b, string c) { return null; }
 
+		/// <summary>Engine methods on a page (recolouring, text to outlines) are not rebuilt: the page stays as it is.</summary>
+		public string InvokeMethod(XMethod method, int a, int b, string c) { return null; }
+
 		public void get_PropData(int method, int index, out IntPtr data, out int length)
 		{
 			data = IntPtr.Zero;
