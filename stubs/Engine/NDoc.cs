@@ -175,6 +175,61 @@ namespace WebAlvetor.ABCpdf14.Internal
 			AtomOps.DictSet(page.Atom, "Contents", AtomOps.NewRef(stream.Id, 0));
 		}
 
+		/// <summary>
+		/// Engine methods on the document: XPS import needs the XPS renderer of the engine, which
+		/// is not rebuilt, so it ends in the code's own exception.
+		/// </summary>
+		public void InvokeMethod(XMethod method, int a, int b, string c, out string result)
+		{
+			result = null;
+			if (method == XMethod.ImportXps) throw PDFException.Create("XPS import is not available.");
+		}
+
+		/// <summary>
+		/// Makes the names of form fields unique: of the fields (in /AcroForm /Fields and their
+		/// /Kids) that share a full name, the second and later get token and a number added to
+		/// their partial name (/T).
+		/// </summary>
+		public void MakeFieldsUnique(string token)
+		{
+			PdfObject catalog = Store.Get(Root);
+			if (catalog == null) return;
+			NAtom fields = Store.Resolve(AtomOps.DictGet(Store.Resolve(AtomOps.DictGet(catalog.Atom, "AcroForm")), "Fields"));
+			Dictionary<string, int> seen = new Dictionary<string, int>(StringComparer.Ordinal);
+			HashSet<PdfObject> visited = new HashSet<PdfObject>();
+			for (int i = 0; i < AtomOps.ArrayCount(fields); i++)
+				UniqueField(Store.Deref(AtomOps.ArrayGet(fields, i)), string.Empty, token, seen, visited);
+		}
+
+		private void UniqueField(PdfObject field, string parentName, string token, Dictionary<string, int> seen, HashSet<PdfObject> visited)
+		{
+			if (field == null || !visited.Add(field)) return;
+			string partial;
+			AtomOps.TryGetString(Store.Resolve(AtomOps.DictGet(field.Atom, "T")), out partial);
+			string name = partial == null ? parentName : (parentName.Length > 0 ? parentName + "." + partial : partial);
+			NAtom kids = Store.Resolve(AtomOps.DictGet(field.Atom, "Kids"));
+			bool hasFieldKids = false;
+			for (int i = 0; i < AtomOps.ArrayCount(kids); i++)
+			{
+				PdfObject kid = Store.Deref(AtomOps.ArrayGet(kids, i));
+				if (kid != null && !AtomOps.IsNull(AtomOps.DictGet(kid.Atom, "T"))) hasFieldKids = true;
+			}
+			if (!hasFieldKids && partial != null)
+			{
+				int count;
+				seen.TryGetValue(name, out count);
+				seen[name] = count + 1;
+				if (count > 0)
+				{
+					string unique = partial + token + count.ToString(CultureInfo.InvariantCulture);
+					AtomOps.DictSet(field.Atom, "T", AtomOps.NewString(unique));
+				}
+				return;
+			}
+			for (int i = 0; i < AtomOps.ArrayCount(kids); i++)
+				UniqueField(Store.Deref(AtomOps.ArrayGet(kids, i)), name, token, seen, visited);
+		}
+
 		/// <summary>Adds an object given in PDF syntax; returns its object number.</summary>
 		public int AddObject(string text)
 		{
