@@ -222,6 +222,23 @@ namespace WebAlvetor.ABCpdf14.Internal
 						return AtomOps.TryGetString(store == null ? AtomOps.DictGet(O.Atom, "Title") : store.Resolve(AtomOps.DictGet(O.Atom, "Title")), out title) ? title : string.Empty;
 					}
 				case ObjectMethod.Kids: return string.Join(",", PdfOutlines.Kids(O).ConvertAll(k => k.Id.ToString()));
+				case ObjectMethod.Contents:
+					{
+						string text;
+						return AtomOps.TryGetString(store == null ? AtomOps.DictGet(O.Atom, "Contents") : store.Resolve(AtomOps.DictGet(O.Atom, "Contents")), out text) ? text : string.Empty;
+					}
+				case ObjectMethod.Rect:
+					{
+						double[] box = PdfPages.Box(O, "Rect");
+						return box == null ? string.Empty : string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2} {3}", box[0], box[1], box[2], box[3]);
+					}
+				case ObjectMethod.FullName: return PdfFields.FullName(O);
+				case ObjectMethod.FieldValue: return PdfFields.Value(O);
+				case ObjectMethod.FieldType:
+					{
+						string type;
+						return AtomOps.TryGetName(PdfFields.Inherited(O, "FT"), out type) ? type : string.Empty;
+					}
 				case ObjectMethod.SubType:
 					{
 						string name;
@@ -247,7 +264,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public void set_PropString(ObjectMethod method, int index, string value)
 		{
-			if (method == ObjectMethod.Title) AtomOps.DictSet(O.Atom, "Title", AtomOps.NewString(value ?? string.Empty));
+			switch (method)
+			{
+				case ObjectMethod.Title: AtomOps.DictSet(O.Atom, "Title", AtomOps.NewString(value ?? string.Empty)); break;
+				case ObjectMethod.Contents: AtomOps.DictSet(O.Atom, "Contents", AtomOps.NewString(value ?? string.Empty)); break;
+				case ObjectMethod.FieldValue: PdfFields.SetValue(O, value); break;
+			}
 		}
 
 		public string InvokeMethod(ObjectMethod method, int a, int b, string c) { return null; }

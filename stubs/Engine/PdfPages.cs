@@ -32,6 +32,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public static double[] Box(PdfObject page, string name)
 		{
 			NAtom box = name == "MediaBox" || name == "CropBox" ? Inherited(page, name) : AtomOps.DictGet(page.Atom, name);
+			if (name == "Rect" && AtomOps.ArrayCount(page.Store == null ? box : page.Store.Resolve(box)) != 4) return null;
 			if (page.Store != null) box = page.Store.Resolve(box);
 			if (AtomOps.ArrayCount(box) != 4)
 			{
