@@ -610,6 +610,27 @@ namespace WebAlvetor.ABCpdf14.Tests
 				output.Free();
 			}
 		}
+		[Fact]
+		public void ChromeFireShieldRulesComeInTheirOrder()
+		{
+			HtmlFireShieldOptions shield = new HtmlFireShieldOptions();
+			shield.Rules.Add("SHIELD (content=head)");
+			string rules = ABCChromeWorker.GetFireShieldRules(true, HtmlEngine.Chrome145, "file:///C:/web/my%20page.html", "/tmp/access.log", shield, "/opt/chrome", "/tmp/cef.log", "/tmp/work");
+			string[] lines = rules.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			Assert.Equal(new[]
+			{
+				"LOG (/tmp/access.log)",
+				"READ-FILE (/tmp/cef.log)",
+				"READ-FILE (C:\\web\\my%20page.html)",
+				"READ-FILE (C:\\web\\my page.html)",
+				"READ-FILE (file_p_resource[(/tmp/work|/opt/chrome{SEP}...))",
+				"SHIELD (content=head)",
+				"READ-FILE (/tmp/work\\)",
+			}, lines);
+			// Older engines get no resource rule, and a disabled shield gives no rules.
+			Assert.DoesNotContain("file_p_resource", ABCChromeWorker.GetFireShieldRules(true, HtmlEngine.Chrome, "http://example.test/", null, shield, "/opt/chrome", null, "/tmp/work"));
+			Assert.Equal(string.Empty, ABCChromeWorker.GetFireShieldRules(false, HtmlEngine.Chrome145, "file:///a.html", "/tmp/access.log", shield, "/opt/chrome", null, "/tmp/work"));
+		}
 	}
 }
 
