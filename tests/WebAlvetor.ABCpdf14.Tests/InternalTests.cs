@@ -3,8 +3,15 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Exporters;
 using WebAlvetor.ABCpdf14.Internal.Chrome;
+using WebAlvetor.ABCpdf14.Internal.HTML;
+using WebAlvetor.FlashEngine;
 using WebAlvetor.ABCpdf14.Internal.Office;
+using WebAlvetor.ABCpdf14.Internal.SVG;
+using WebAlvetor.ABCpdf14.Internal.SVG.Attributes;
+using WebAlvetor.ABCpdf14.Internal.SVG.Elements;
+using WebAlvetor.ABCpdf14.Internal.WebKit;
 using WebAlvetor.ABCpdf14.Internal.WebGL;
 using WebAlvetor.ABCpdf14.Internal.Xps;
 using WebAlvetor.ABCpdf14.Internal.Xps.Markup;
@@ -357,6 +364,347 @@ namespace WebAlvetor.ABCpdf14.Tests
 			int texture = manager.GetCreateShaderForType(ShaderBase.ShaderType.TriangleSet_Texture_Light, ShaderBase.ShaderCreationFlags.UseNormalMaps);
 			Assert.Same(manager.GetShader(texture), manager.GetShader(0));
 			Assert.Equal("TriangleSet_Texture_Light_VertexShader", manager.GetShader(0).VertexShaderName);
+		}
+		// Job: an HTML page conversion with the WebKit engine, whose wkhtmltopdf program is not
+		// installed here: it fails with the library's own "please install" error.
+		[Fact]
+		public void WebKitConversionAsksForTheMissingProgram()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			using (WebKitWorker worker = new WebKitWorker(options, 800, managed))
+			{
+				PDFException ex = Assert.Throws<PDFException>(() => worker.AddImageURL("file:///tmp/page.html", 210000, 297000));
+				Assert.Contains("wkhtmltopdf", ex.Message);
+			}
+		}
+
+		[Fact]
+		public void WebKitCommandLinePutsGlobalOptionsBeforeTheUrl()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			options.UseScript = true;
+			options.RepaintDelay = 10;
+			options.RepaintTimeout = 500;
+			options.OnLoadScript = "phantom.exit(); go()";
+			options.Media = HtmlMedia.Print;
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			WebKitTask task = new WebKitTask(options, 0, managed.FireShield, "/tmp/fs.log");
+			task.UrlOrFilepath = "file:///tmp/my page.html";
+			string args = task.GetCommandlineArgs();
+
+			Assert.StartsWith(" --quiet 1 --disable-pdf-compression 1", args);
+			Assert.DoesNotContain("--browser-width", args);
+			int url = args.IndexOf("\"file:///tmp/my page.html\"", StringComparison.Ordinal);
+			Assert.True(url > args.IndexOf("--enable-javascript", StringComparison.Ordinal));
+			Assert.True(url < args.IndexOf("--repaint-check", StringComparison.Ordinal));
+			// The exit call is stripped from the user's script, which is passed quoted.
+			Assert.Contains("--enqueue-javascript-string \"'(); go()'\"", args);
+			Assert.Contains(" --a4", args);
+			Assert.Equal("\"a \\\"b\\\" c\\\\\"", WebKitTask.QuoteArgument("a \"b\" c\\"));
+			Assert.Equal("plain", WebKitTask.QuoteArgument("plain"));
+
+			// FireShield rules are only made while FireShield is on.
+			managed.FireShield.Policy = HtmlFireShieldPolicy.None;
+			Assert.False(task.FireShieldEnabled);
+			Assert.Equal(string.Empty, task.GetFireShieldRules());
+		}
+
+		// Job: SVG lengths turned into pixels. Unit and colour names are hidden strings here, so
+		// only plain numbers and whole names (given as their tokens) can be parsed.
+		[Fact]
+		public void SvgLengthsConvertToPixels()
+		{
+			SVGOptions opts = new SVGOptions();
+			LengthAttribute length = new LengthAttribute("12.5", opts);
+			Assert.Equal(SvgUnitType.Pixel, length.Type);
+			Assert.Equal(12.5, length.ToPixels());
+			Assert.Equal(12.5, length.ToPixels(200));
+			Assert.Equal(new LengthAttribute(12.5), length);
+			Assert.True(new LengthAttribute("", opts).IsEmpty);
+			Assert.Throws<ArgumentException>(() => new LengthAttribute("wide", opts));
+			Assert.Throws<FormatException>(() => new LengthAttribute("1,5", opts));
+		}
+
+		[Fact]
+		public void SvgColorsResolveNamesAndInheritFromTheParent()
+		{
+			string red = global::am.bkh(0xe6fe678), inherit = global::am.bkh(0xe6fe504);
+			Assert.Equal(new[] { 1.0, 0.0, 0.0 }, new ColorAttribute(null, null, red, "fill").Components);
+			// An unknown name leaves the colour black.
+			Assert.Equal(new[] { 0.0, 0.0, 0.0 }, new ColorAttribute(null, null, "nocolor", "fill").Components);
+
+			SVGDoc doc = new SVGDoc();
+			SVGElement root = new SVGElement(doc, null, new System.Collections.Generic.Dictionary<string, string> { { "fill", red } });
+			SVGElement group = new SVGElement(doc, root, new System.Collections.Generic.Dictionary<string, string> { { "id", "g1" } });
+			SVGElement shape = new SVGElement(doc, group, new System.Collections.Generic.Dictionary<string, string> { { "fill", inherit } });
+			Assert.Same(group, doc.ReferencedObjects["g1"]);
+			Assert.Equal(new[] { 1.0, 0.0, 0.0 }, new ColorAttribute(shape, null, inherit, "fill").Components);
+		}
+		// Job: reading a Word document through the WordGlue component, which is not installed
+		// here: the library's own "not found" error.
+		[Fact]
+		public void WordDocumentReadReportsTheMissingWordGlue()
+		{
+			Assert.True(WordGlueUtils.IsWordGlueExtension(".docx"));
+			Assert.False(WordGlueUtils.IsWordGlueExtension(".pdf"));
+			Assert.False(WordGlueUtils.WordGlueInstalled);
+			using (Doc doc = new Doc())
+			{
+				PDFException ex = Assert.Throws<PDFException>(() => WordGlueUtils.Read(doc, "/tmp/missing.docx"));
+				Assert.Contains("WordGlue not found", ex.Message);
+			}
+		}
+		[Fact]
+		public void SByteCyclicComparerWrapsAround()
+		{
+			SByteCyclicComparer comparer = new SByteCyclicComparer();
+			Assert.Equal((sbyte)-128, comparer.Add(127, 1));
+			Assert.Equal(-255, comparer.Compare(-128, 127));
+			Assert.Equal(2, comparer.Subtract(1, -1));
+		}
+		// A back end whose geometry is a list of figures of straight lines and curves.
+		private sealed class TestPath { public System.Collections.Generic.List<TestFigure> Figures = new System.Collections.Generic.List<TestFigure>(); }
+		private sealed class TestFigure { public PointD Start; public bool Closed; public System.Collections.Generic.List<object> Segments = new System.Collections.Generic.List<object>(); }
+		private sealed class TestLine { public PointD To; }
+		private sealed class TestCurve { public PointD P1, P2, P3; }
+		private sealed class TestNone { }
+
+		private sealed class TestProxy : ProxyObjects.IProxyFactory<TestProxy, TestPath>
+		{
+			public bool HasValue(TestPath geometry) { return geometry != null; }
+			public TestPath TransformedGeometry(TestPath geometry, MatrixD matrix) { return geometry; }
+			public void SetFillRule(TestPath geometry, MediaFillRule rule) { }
+			public MediaIntersectionDetail FillContainsWithDetail(TestPath geometry, RectD rect) { return MediaIntersectionDetail.Intersects; }
+			public void HTMLCanvasWriteRegion(Canvas<TestProxy, TestPath> canvas, TextWriter writer, PathObject<TestProxy, TestPath> path, bool fill, bool stroke)
+			{
+				canvas.WriteRegion<TestMedia, TestFigure, object, TestLine, TestNone, TestCurve, TestNone, TestNone, TestNone, TestNone,
+					System.Collections.Generic.List<TestFigure>, System.Collections.Generic.List<object>, System.Collections.Generic.List<PointD>>(this, writer, path, fill, stroke);
+			}
+		}
+
+		private sealed class TestMedia : IMediaFactory<TestPath, TestFigure, object, TestLine, TestNone, TestCurve, TestNone, TestNone, TestNone, TestNone,
+			System.Collections.Generic.List<TestFigure>, System.Collections.Generic.List<object>, System.Collections.Generic.List<PointD>>
+		{
+			public System.Collections.Generic.List<TestFigure> GetFigures(TestPath geometry) { return geometry.Figures; }
+			public PointD GetStartPoint(TestFigure figure) { return figure.Start; }
+			public bool GetIsClosed(TestFigure figure) { return figure.Closed; }
+			public System.Collections.Generic.List<object> GetSegments(System.Collections.Generic.List<TestFigure> figures, TestFigure figure) { return figure.Segments; }
+			public bool IsLineSegment(object segment, out TestLine line) { line = segment as TestLine; return line != null; }
+			public PointD GetPoint(TestLine line) { return line.To; }
+			public bool IsBezierSegment(object segment, out TestCurve curve) { curve = segment as TestCurve; return curve != null; }
+			public PointD GetPoint1(TestCurve curve) { return curve.P1; }
+			public PointD GetPoint2(TestCurve curve) { return curve.P2; }
+			public PointD GetPoint3(TestCurve curve) { return curve.P3; }
+			public bool IsPolyLineSegment(object segment, out TestNone none) { none = null; return false; }
+			public bool IsPolyBezierSegment(object segment, out TestNone none) { none = null; return false; }
+			public System.Collections.Generic.List<PointD> GetPoints(System.Collections.Generic.List<object> segments, TestNone none) { return null; }
+		}
+
+		// Job: the HTML export draws a run of paths as one script function on a canvas block.
+		[Fact]
+		public void HtmlCanvasWritesPathsAsCanvasScript()
+		{
+			TestFigure figure = new TestFigure { Start = new PointD(10, 20), Closed = true };
+			figure.Segments.Add(new TestLine { To = new PointD(40, 20) });
+			figure.Segments.Add(new TestCurve { P1 = new PointD(40, 50), P2 = new PointD(25, 60), P3 = new PointD(10, 50) });
+			TestPath geometry = new TestPath();
+			geometry.Figures.Add(figure);
+			var path = new PathObject<TestProxy, TestPath>
+			{
+				Id = 7, Geometry = new GeometryHolder<TestPath>(geometry), Rect = new RectD(10, 20, 30, 40),
+				Filled = true, FillColor = Argb.FromArgb(255, 255, 0, 0), Opacity = 0.5,
+				Stroked = true, StrokeColor = Argb.FromArgb(255, 0, 0, 255), LineWidth = 3,
+				StrokeInfo = new StrokeInfo { LineCap = PathObject.LineCapType.Round, LineJoin = PathObject.LineJoinType.Bevel },
+			};
+			var paths = new System.Collections.Generic.List<PathObject<TestProxy, TestPath>> { path };
+
+			StringBuilder html = new StringBuilder();
+			StringWriter js = new StringWriter();
+			Javascript script = new Javascript(js);
+			using (XmlWriter w = XmlWriter.Create(html, new XmlWriterSettings { OmitXmlDeclaration = true, ConformanceLevel = ConformanceLevel.Fragment }))
+			{
+				var exporter = new HTMLExporter<TestProxy, TestPath>(w, script) { PageNumber = 2 };
+				new Canvas<TestProxy, TestPath>(paths, 0, 1, "res").Write(exporter, new TestProxy());
+			}
+
+			Assert.Equal(new[] { "aCanvasoCanvas1" }, script.GetFunctions(2).ToArray());
+			string code = js.ToString();
+			Assert.Contains("function aCanvasoCanvas1() {", code);
+			Assert.Contains("fill = \"rgba(255,0,0,0.5)\";", code);
+			// Points are turned from points into pixels (4/3); the figure is closed, then filled
+			// and stroked.
+			Assert.Contains("canvasContext.moveTo(13.3333, 26.6667);", code);
+			Assert.Contains("canvasContext.lineTo(53.3333, 26.6667);", code);
+			Assert.Contains("canvasContext.bezierCurveTo(53.3333, 66.6667, 33.3333, 80, 13.3333, 66.6667);\n\t\t\tcanvasContext.closePath();\n\t\t\tcanvasContext.fill();", code);
+			Assert.Contains("stroke = \"rgba(0,0,255,0.5)\";", code);
+			Assert.Contains("canvasContext.lineCap = \"round\";", code);
+			Assert.Contains("canvasContext.lineJoin = \"bevel\";", code);
+			Assert.Contains("canvasContext.lineWidth = 4;", code);
+			Assert.Contains("<div id=\"oCanvas1\" style=\"position:absolute; overflow-y: hidden; overflow-x: hidden; left:10pt; top:20pt; width:30pt; height:40.5pt; z-index:7; \" width=\"40\" height=\"54\"> </div>", html.ToString());
+		}
+		private static Delegate BrotliProc(string field)
+		{
+			return (Delegate)typeof(Doc).Assembly.GetType("WebAlvetor.ABCpdf14.Internal.NBrotli")
+				.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		}
+
+		// Job: the engine's Brotli filter codes data through the managed callbacks it is given
+		// (here called the way the engine calls them, through the delegates).
+		[Fact]
+		public void BrotliCallbacksRoundTripData()
+		{
+			byte[] data = Encoding.ASCII.GetBytes(string.Concat(System.Linq.Enumerable.Repeat("brotli data, ", 50)));
+			byte[] buffer = new byte[16];
+			var input = System.Runtime.InteropServices.GCHandle.Alloc(data, System.Runtime.InteropServices.GCHandleType.Pinned);
+			var output = System.Runtime.InteropServices.GCHandle.Alloc(buffer, System.Runtime.InteropServices.GCHandleType.Pinned);
+			try
+			{
+				IntPtr enc = (IntPtr)BrotliProc("createEncoder").DynamicInvoke(9, 20);
+				object[] args = { enc, input.AddrOfPinnedObject(), data.Length, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
+				Assert.Equal(1, (int)BrotliProc("encode").DynamicInvoke(args));
+				Assert.Equal(data.Length, (int)args[5]);
+				MemoryStream compressed = new MemoryStream();
+				int status;
+				do
+				{
+					object[] fargs = { enc, output.AddrOfPinnedObject(), buffer.Length, 0 };
+					status = (int)BrotliProc("finish").DynamicInvoke(fargs);
+					compressed.Write(buffer, 0, (int)fargs[3]);
+				} while (status == 1);
+				Assert.Equal(0, status);
+				Assert.Equal(0, (int)BrotliProc("free").DynamicInvoke(enc));
+				Assert.True(compressed.Length < data.Length);
+
+				byte[] packed = compressed.ToArray();
+				IntPtr dec = (IntPtr)BrotliProc("createDecoder").DynamicInvoke();
+				var packedHandle = System.Runtime.InteropServices.GCHandle.Alloc(packed, System.Runtime.InteropServices.GCHandleType.Pinned);
+				try
+				{
+					// Half the data is not a whole stream yet.
+					object[] half = { dec, packedHandle.AddrOfPinnedObject(), packed.Length / 2, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
+					Assert.Equal(1, (int)BrotliProc("decode").DynamicInvoke(half));
+					Assert.Equal(0, (int)half[6]);
+					MemoryStream plain = new MemoryStream();
+					IntPtr rest = IntPtr.Add(packedHandle.AddrOfPinnedObject(), packed.Length / 2);
+					int restLen = packed.Length - packed.Length / 2;
+					do
+					{
+						object[] dargs = { dec, rest, restLen, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
+						status = (int)BrotliProc("decode").DynamicInvoke(dargs);
+						plain.Write(buffer, 0, (int)dargs[6]);
+						restLen = 0;
+					} while (status == 1);
+					Assert.Equal(0, status);
+					Assert.Equal(data, plain.ToArray());
+				}
+				finally
+				{
+					packedHandle.Free();
+					BrotliProc("free").DynamicInvoke(dec);
+				}
+			}
+			finally
+			{
+				input.Free();
+				output.Free();
+			}
+		}
+		[Fact]
+		public void ChromeFireShieldRulesComeInTheirOrder()
+		{
+			HtmlFireShieldOptions shield = new HtmlFireShieldOptions();
+			shield.Rules.Add("SHIELD (content=head)");
+			string rules = ABCChromeWorker.GetFireShieldRules(true, HtmlEngine.Chrome145, "file:///C:/web/my%20page.html", "/tmp/access.log", shield, "/opt/chrome", "/tmp/cef.log", "/tmp/work");
+			string[] lines = rules.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+			Assert.Equal(new[]
+			{
+				"LOG (/tmp/access.log)",
+				"READ-FILE (/tmp/cef.log)",
+				"READ-FILE (C:\\web\\my%20page.html)",
+				"READ-FILE (C:\\web\\my page.html)",
+				"READ-FILE (file_p_resource[(/tmp/work|/opt/chrome{SEP}...))",
+				"SHIELD (content=head)",
+				"READ-FILE (/tmp/work\\)",
+			}, lines);
+			// Older engines get no resource rule, and a disabled shield gives no rules.
+			Assert.DoesNotContain("file_p_resource", ABCChromeWorker.GetFireShieldRules(true, HtmlEngine.Chrome, "http://example.test/", null, shield, "/opt/chrome", null, "/tmp/work"));
+			Assert.Equal(string.Empty, ABCChromeWorker.GetFireShieldRules(false, HtmlEngine.Chrome145, "file:///a.html", "/tmp/access.log", shield, "/opt/chrome", null, "/tmp/work"));
+		}
+	}
+}
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	using System.Linq;
+	using WebAlvetor.ABCpdf14.Internal.Docling;
+	using WebAlvetor.ABCpdf14.Python;
+	using WebAlvetor.PythonNet.Runtime;
+
+	/// <summary>
+	/// Runs on its own, after the parallel tests, so that it never holds the one interpreter
+	/// while the Python tests do.
+	/// </summary>
+	[CollectionDefinition("Docling", DisableParallelization = true)]
+	public class DoclingCollection
+	{
+	}
+
+	/// <summary>
+	/// The Docling wrappers over Python objects, on the machine's Python 3 (libpython3.11). The
+	/// Docling package itself is not installed here.
+	/// </summary>
+	[Collection("Docling")]
+	public class DoclingTests
+	{
+		private static PythonRuntime Start()
+		{
+			string lib = null;
+			foreach (string dir in new[] { "/usr/lib/x86_64-linux-gnu", "/usr/lib/aarch64-linux-gnu", "/usr/lib" })
+			{
+				if (System.IO.Directory.Exists(dir))
+					lib = lib ?? System.IO.Directory.GetFiles(dir, "libpython3.*.so.1.0").OrderBy(p => p.Length).FirstOrDefault();
+			}
+			Assert.NotNull(lib);
+			new PythonOptions().Initialize(PythonEnvironment.Current, lib);
+			return PythonEnvironment.Current.GetRuntime();
+		}
+
+		// Job: a Docling bounding box read from its Python object.
+		[Fact]
+		public void BoundingBoxReadsItsSidesFromThePythonObject()
+		{
+			using (PythonRuntime runtime = Start())
+			using (PythonScope scope = runtime.CreateScope())
+			using (DocumentCache cache = new DocumentCache())
+			{
+				scope.Exec("import types\nbox = types.SimpleNamespace(l=1.5, t=20, r=3.25, b=None)");
+				using (NewReference key = Runtime.PyString_FromString("box"))
+				{
+					BorrowedReference obj = Runtime.PyDict_GetItemWithError(scope.Module.VarsRef, key.BorrowOrThrow());
+					Assert.False(obj.IsNull);
+					using (BoundingBox box = new BoundingBox(cache, obj))
+					{
+						Assert.Equal(1.5, box.L);
+						Assert.Equal(20.0, box.T);
+						Assert.Equal(3.25, box.R);
+						// None, like a missing attribute, gives the default.
+						Assert.True(double.IsNaN(box.B));
+					}
+				}
+			}
+		}
+
+		[Fact]
+		public void DocumentCacheReportsTheMissingDoclingModule()
+		{
+			using (PythonRuntime runtime = Start())
+			using (DocumentCache cache = new DocumentCache())
+			{
+				Assert.ThrowsAny<Exception>(() => cache.BoundingBoxClass);
+				// A placeholder page wraps no object and reads nothing.
+				Assert.True(cache.PlaceHolder_PageItem.Reference.IsNull);
+			}
 		}
 	}
 }
