@@ -575,5 +575,49 @@ namespace WebAlvetor.ABCpdf14.Tests
 			}
 			return -1;
 		}
+			private static byte[] SquareEdges(int size, bool withStyle)
+		{
+			Bits bits = new Bits();
+			if (withStyle)
+				bits.U(1, 0).U(5, 0x05).U(5, 1).S(1, 0).S(1, 0).U(1, 1);   // move to (0,0), fill style 1
+			else
+				bits.U(1, 0).U(5, 0x01).U(5, 1).S(1, 0).S(1, 0);           // move to (0,0)
+			return bits
+				.U(1, 1).U(1, 1).U(4, 11).U(1, 0).U(1, 0).S(13, size)
+				.U(1, 1).U(1, 1).U(4, 11).U(1, 0).U(1, 1).S(13, size)
+				.U(1, 1).U(1, 1).U(4, 11).U(1, 0).U(1, 0).S(13, -size)
+				.U(1, 1).U(1, 1).U(4, 11).U(1, 0).U(1, 1).S(13, -size)
+				.U(1, 0).U(5, 0)
+				.ToArray();
+		}
+
+		[Fact]
+		public void SwfMovieReadsMorphShapes()
+		{
+			// a square growing from 1000 to 2000 twips, red to blue
+			byte[] styles = Concat(B(1, 0x00, 255, 0, 0, 255, 0, 0, 255, 255), B(0), B(0x10));
+			byte[] startEdges = SquareEdges(1000, true);
+			byte[] endEdges = Concat(B(0x10), SquareEdges(2000, false));
+			byte[] morph = Tag(46, U16(3), Rect(0, 1000, 0, 1000, 13), Rect(0, 2000, 0, 2000, 13),
+				BitConverter.GetBytes(styles.Length + startEdges.Length), styles, startEdges, endEdges);
+			byte[] movieBytes = Movie(8, Push("x"));
+			int scriptTag = FindTag(movieBytes, 12);
+			byte[] data = movieBytes.Take(scriptTag).Concat(morph).Concat(movieBytes.Skip(scriptTag)).ToArray();
+			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
+			SwfMovie movie = Read(data);
+			SwfDefineMorphShapeTag tag = Assert.IsType<SwfDefineMorphShapeTag>(movie.GetDefinition(3));
+			SwfMorphPath path = Assert.Single(tag.Paths);
+			Assert.Equal(4, path.Edges.Count);
+			Assert.Equal(new PointI(1000, 0), path.Edges[0].EndPoint.Value0);
+			Assert.Equal(new PointI(2000, 0), path.Edges[0].EndPoint.Value1);
+			Assert.Equal(new PointI(2000, 2000), path.Edges[1].EndPoint.Value1);
+			SwfSolidMorphFillStyle fill = Assert.IsType<SwfSolidMorphFillStyle>(path.Style.FillStyle1);
+			Argb half = ((SwfSolidFillStyle)fill.ToFillStyle(32768)).Color;
+			Assert.InRange((int)half.R, 126, 129);
+			Assert.InRange((int)half.B, 126, 129);
+			// the bounds follow the ratio: halfway is 1500 twips
+			RefRectD bounds = tag.GetBounds(null, 32768, null);
+			Assert.InRange(bounds.Width, 1499.0, 1501.0);
+		}
 	}
 }
