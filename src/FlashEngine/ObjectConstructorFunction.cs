@@ -9,6 +9,25 @@ abstract partial class SwfData
 	{
 		public ObjectConstructorFunction(ConstructInfoT info, Function funcPrototype, Object prototype) : base(info, funcPrototype, prototype, 1)
 		{
+			AddProperty("registerClass", new Function.DelegateFunction(info, funcPrototype, __RegisterClass, 2), PropertyAttributes.DefaultMethod);
+		}
+
+		/// <summary>
+		/// Object.registerClass(name, constructor): clips of the symbol exported under the name
+		/// are made as instances of the constructor (null unregisters). Gives false without a movie.
+		/// </summary>
+		static SwfData __RegisterClass(SwfContext context, ref CallArgs args)
+		{
+			var movie = context.RootSprite == null ? null : context.RootSprite.Movie;
+			if (movie == null || args.Length < 2)
+				return context.Push(false);
+			args.Get(context, 0, out var nameData);
+			args.Get(context, 1, out var constructor);
+			var error = nameData._ToString(context, out var name);
+			if (error != null)
+				return context.PushUndefinedIfSilent(error);
+			movie.RegisterClass(name, constructor as Function);
+			return context.Push(true);
 		}
 
 		public override SwfData Call(SwfContext context, ref CallArgs args)

@@ -218,10 +218,12 @@ namespace WebAlvetor.FlashEngine {
 			return definitions.TryGetValue(characterId, out tag) ? tag : null;
 		}
 
-		/// <summary>The definition exported under a name, or null.</summary>
-		public SwfDefinitionTag GetExport(string name) {
-			ushort id;
-			return exports.TryGetValue(name, out id) ? GetDefinition(id) : null;
+		/// <summary>The name a character is exported under, or null.</summary>
+		public string AssetNameOf(ushort characterId) {
+			foreach (var export in exports)
+				if (export.Value == characterId)
+					return export.Key;
+			return null;
 		}
 
 		/// <summary>The class registered for an exported symbol (Object.registerClass), or null.</summary>
@@ -230,7 +232,7 @@ namespace WebAlvetor.FlashEngine {
 			return classes.TryGetValue(assetName, out function) ? function : null;
 		}
 
-		/// <summary>Registers the class of an exported symbol.</summary>
+		/// <summary>Registers the class of an exported symbol (Object.registerClass).</summary>
 		public void RegisterClass(string assetName, SwfData.Function function) {
 			if (function == null)
 				classes.Remove(assetName);

@@ -142,7 +142,15 @@ namespace WebAlvetor.FlashEngine {
 			foreach (var t in spriteTag.FrameControlList.ControlList)
 				if (t is SwfShowFrameTag)
 					frames++;
-			var symbol = new SwfSpriteSymbol(spriteTag.Movie, null, spriteTag.FrameControlList, frames);
+			var symbol = new SwfSpriteSymbol(spriteTag.Movie, spriteTag.Movie.AssetNameOf(spriteTag.CharacterId), spriteTag.FrameControlList, frames);
+			// A clip of a symbol with a registered class is an instance of that class.
+			var registered = symbol.GetRegisteredClass();
+			if (registered != null) {
+				SwfData prototype;
+				if (registered.Get(lastContext, registered, "prototype", out prototype, out _) == null && prototype is SwfData.Object)
+					actionObj.Prototype = (SwfData.Object)prototype;
+				actionObj.Constructor = registered;
+			}
 			var child = NewSprite(placed, tag.Name, symbol, actionObj).Object;
 			displayList[tag.Depth] = placed;
 			child.GoToFrame(lastContext, 0, true);

@@ -619,5 +619,35 @@ namespace WebAlvetor.ABCpdf14.Tests
 			RefRectD bounds = tag.GetBounds(null, 32768, null);
 			Assert.InRange(bounds.Width, 1499.0, 1501.0);
 		}
+			[Fact]
+		public void SwfMovieClipsOfARegisteredClassAreItsInstances()
+		{
+			// frame 1: function Ball() {}  Ball.prototype.kind = "ball";  Object.registerClass("Ball", Ball);
+			byte[] script = Concat(
+				B(0x9B), U16(9), Cstr("Ball"), U16(0), U16(0),
+				Push("Ball"), GetVariable, Push("prototype"), 0x4E, Push("kind", "ball"), 0x4F,
+				Push("Ball"), GetVariable, Push("Ball", 2, "Object"), GetVariable, Push("registerClass"), 0x52, 0x17);
+			// sprite 2, exported as "Ball", placed as "b" in frame 2
+			byte[] sprite = Tag(39, U16(2), U16(1), Tag(1), Tag(0));
+			byte[] export = Tag(56, U16(1), U16(2), Cstr("Ball"));
+			byte[] place = Tag(26, B(0x22), U16(3), U16(2), Cstr("b"));
+			byte[] movieBytes = Movie(8, script);
+			int scriptTag = FindTag(movieBytes, 12);
+			byte[] data = movieBytes.Take(scriptTag).Concat(sprite).Concat(export).Concat(movieBytes.Skip(scriptTag)).ToArray();
+			int secondFrame = FindTag(data, 1) + 2;
+			data = data.Take(secondFrame).Concat(place).Concat(data.Skip(secondFrame)).ToArray();
+			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
+
+			SwfMovie movie = Read(data);
+			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
+			SwfSprite root = movie.Start(context);
+			Assert.Empty(context.UnhandledExceptions);
+			Assert.Null(root.GetChild("b"));
+			root.Advance(context);
+			SwfSprite b = Assert.IsType<SwfSprite>(root.GetChild("b"));
+			Assert.Equal("Ball", b.Symbol.AssetName);
+			Assert.Null(b.ActionObject.Get(context, b.ActionObject, "kind", out SwfData kind, out SwfData.Object holder));
+			Assert.Equal("ball", Text(new Script(8), kind));
+		}
 	}
 }
