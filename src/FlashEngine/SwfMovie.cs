@@ -226,6 +226,13 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
+		private readonly HashSet<SwfDoInitActionTag> initialized = new HashSet<SwfDoInitActionTag>();
+
+		/// <summary>Notes that a sprite's initialisation script has run; false when it had already.</summary>
+		internal bool MarkInitialized(SwfDoInitActionTag tag) {
+			return initialized.Add(tag);
+		}
+
 		/// <summary>The class registered for an exported symbol (Object.registerClass), or null.</summary>
 		public SwfData.Function MapClass(string assetName) {
 			SwfData.Function function;

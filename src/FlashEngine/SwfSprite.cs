@@ -80,6 +80,7 @@ namespace WebAlvetor.FlashEngine {
 			var list = symbol.FrameControlList.ControlList;
 			int index = 0, shown = 0;
 			List<SwfAction> scripts = null;
+			List<SwfAction> initScripts = null;
 			for (; index < list.Count && shown <= frame; index++) {
 				var tag = list[index];
 				if (tag is SwfShowFrameTag) {
@@ -88,6 +89,16 @@ namespace WebAlvetor.FlashEngine {
 				}
 				if (shown <= currentFrame)
 					continue;
+				var init = tag as SwfDoInitActionTag;
+				if (init != null) {
+					// A sprite's initialisation script runs once in the movie, before the frame's scripts.
+					if (Movie.MarkInitialized(init)) {
+						if (initScripts == null)
+							initScripts = new List<SwfAction>();
+						initScripts.AddRange(init.Actions);
+					}
+					continue;
+				}
 				if (shown == frame && tag is SwfDoActionTag) {
 					if (scripts == null)
 						scripts = new List<SwfAction>();
@@ -97,7 +108,14 @@ namespace WebAlvetor.FlashEngine {
 				Apply(tag);
 			}
 			currentFrame = frame;
-			if (runScripts && scripts != null && context != null) {
+			if (context == null)
+				return;
+			if (initScripts != null) {
+				var result = context.RunActions(this, initScripts);
+				if (!context.ErrorIsNullOrSilent(result))
+					context.LogUnhandledException(result);
+			}
+			if (runScripts && scripts != null) {
 				var result = context.RunActions(this, scripts);
 				if (!context.ErrorIsNullOrSilent(result))
 					context.LogUnhandledException(result);

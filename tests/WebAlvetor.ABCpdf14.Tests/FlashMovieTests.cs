@@ -649,5 +649,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Null(b.ActionObject.Get(context, b.ActionObject, "kind", out SwfData kind, out SwfData.Object holder));
 			Assert.Equal("ball", Text(new Script(8), kind));
 		}
+			[Fact]
+		public void SwfMovieRunsInitScriptsOnceBeforeFrameScripts()
+		{
+			byte[] sprite = Tag(39, U16(2), U16(1), Tag(1), Tag(0));
+			byte[] init = Tag(59, U16(2), Concat(Push("init"), Trace), B(0));
+			byte[] movieBytes = Movie(8, Concat(Push("frame"), Trace));
+			int scriptTag = FindTag(movieBytes, 12);
+			byte[] data = movieBytes.Take(scriptTag).Concat(sprite).Concat(init).Concat(movieBytes.Skip(scriptTag)).ToArray();
+			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
+			SwfMovie movie = Read(data);
+			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
+			SwfSprite root = movie.Start(context);
+			root.Advance(context);
+			root.Advance(context); // back to the first frame
+			Assert.Equal(new[] { "init", "frame", "frame" }, context.TraceLog);
+		}
 	}
 }
