@@ -665,5 +665,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 			root.Advance(context); // back to the first frame
 			Assert.Equal(new[] { "init", "frame", "frame" }, context.TraceLog);
 		}
+			[Fact]
+		public void SwfScriptForInLoopsBranchBack()
+		{
+			// o = {a: 1, b: 2}; for (k in o) trace(k);
+			byte[] loop = Concat(
+				B(0x87), U16(1), B(0),                         // store register 0
+				B(0x96), U16(1), B(2),                         // push null
+				0x49,                                          // equals2
+				If(11),                                        // to the end when the names are done
+				B(0x96), U16(2), B(4, 0),                      // push register 0
+				Trace,
+				B(0x99), U16(2), BitConverter.GetBytes((short)-25)); // jump back to the store
+			byte[] script = Concat(Push("o", "a", 1, "b", 2, 2), 0x43, SetVariable, Push("o"), GetVariable, 0x55, loop, Push("done"), Trace);
+			List<string> trace = RunScript(8, script);
+			Assert.Equal("done", trace.Last());
+			Assert.Equal(new[] { "a", "b" }, trace.Take(2).OrderBy(s => s, StringComparer.Ordinal));
+		}
 	}
 }
