@@ -24,5 +24,13 @@ namespace WebAlvetor.ABCpdf14
 				return mObjectSoup;
 			}
 		}
+
+		/// <summary>
+		/// Drops the ObjectSoup, so the next use makes it anew over the current engine document.
+		/// </summary>
+		internal void ResetObjectSoup()
+		{
+			mObjectSoup = null;
+		}
 	}
 }

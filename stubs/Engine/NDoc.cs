@@ -176,6 +176,14 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>
+		/// Hands a callback block on to the engine function fn. The stand-in's own loops make no
+		/// such calls, so there is nothing to hand on to.
+		/// </summary>
+		public static void GenericCallback(GFunc fn, IntPtr data)
+		{
+		}
+
+		/// <summary>
 		/// Engine methods on the document: XPS import needs the XPS renderer of the engine, which
 		/// is not rebuilt, so it ends in the code's own exception.
 		/// </summary>

@@ -274,6 +274,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public string InvokeMethod(ObjectMethod method, int a, int b, string c) { return null; }
 
+		/// <summary>Engine reads by a numeric method code (validation reads of content) are not rebuilt: no result.</summary>
+		public string InvokeMethod(int method, int a, int b, string c) { return null; }
+
 		/// <summary>Engine methods on a page (recolouring, text to outlines) are not rebuilt: the page stays as it is.</summary>
 		public string InvokeMethod(XMethod method, int a, int b, string c) { return null; }
 

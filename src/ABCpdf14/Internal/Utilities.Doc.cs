@@ -95,5 +95,74 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 			return false;
 		}
+	
+		/// <summary>
+		/// Parse an integer from part of a string in invariant culture.
+		/// </summary>
+		public static bool TryParseInt32(ReadOnlySpan<char> s, out int value)
+		{
+			return TryParseInt32(s.ToString(), out value);
+		}
+
+		/// <summary>
+		/// Parse an unsigned integer in invariant culture; false (and zero) for null or malformed text.
+		/// </summary>
+		public static bool TryParseUInt32(string s, out uint value)
+		{
+			return uint.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
+		}
+
+		/// <summary>
+		/// A zero-terminated UTF-8 string in memory; null for a null pointer.
+		/// </summary>
+		public static string PtrToStringUTF8(IntPtr p)
+		{
+			if (p == IntPtr.Zero)
+			{
+				return null;
+			}
+			int length = 0;
+			while (System.Runtime.InteropServices.Marshal.ReadByte(p, length) != 0)
+			{
+				length++;
+			}
+			byte[] bytes = new byte[length];
+			System.Runtime.InteropServices.Marshal.Copy(p, bytes, 0, length);
+			return Encoding.UTF8.GetString(bytes);
+		}
+
+		/// <summary>
+		/// The address of a delegate's function as the engine reads it; "0x0" for null.
+		/// </summary>
+		public static string GetFuncPtrString(Delegate d)
+		{
+			return GetAddressString(d == null ? IntPtr.Zero : System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(d));
+		}
+
+		/// <summary>
+		/// The string with the separator and the escape character (a backslash) escaped by a backslash, so it
+		/// can stand in a list joined by the separator. escapes is a work buffer kept between calls.
+		/// </summary>
+		public static string EscapeString(string s, char separator, ref char[] escapes)
+		{
+			if (escapes == null || escapes.Length != 2 || escapes[0] != separator)
+			{
+				escapes = new[] { separator, '\\' };
+			}
+			if (s.IndexOfAny(escapes) < 0)
+			{
+				return s;
+			}
+			StringBuilder sb = new StringBuilder(s.Length + 8);
+			foreach (char c in s)
+			{
+				if (c == separator || c == '\\')
+				{
+					sb.Append('\\');
+				}
+				sb.Append(c);
+			}
+			return sb.ToString();
+		}
 	}
 }
