@@ -246,5 +246,27 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal("Hello Hello Hello", decode("[/ASCIIHexDecode /FlateDecode]", "789CF348CDC9C957F0409000360E061D>"));
 			}
 		}
+	
+		[Fact]
+		public void PagesAreAddedAfterTheCurrentPage()
+		{
+			using (Doc doc = new Doc())
+			{
+				int first = doc.AddPage();
+				int second = doc.AddPage();
+				Assert.Equal(2, doc.PageNumber);
+				doc.PageNumber = 1;
+				int inserted = doc.AddPage();
+				Assert.Equal(2, doc.PageNumber);
+				doc.PageNumber = 3;
+				Assert.Equal(second, doc.Page);
+				// Deleting the current page makes the page before it current.
+				doc.Page = inserted;
+				doc.Delete(inserted);
+				Assert.Equal(first, doc.Page);
+				Assert.Equal(2, doc.PageCount);
+				Assert.Throws<ArgumentOutOfRangeException>(() => doc.PageNumber = 3);
+			}
+		}
 	}
 }
