@@ -27,7 +27,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public bool IsNull { get { return Node == null; } }
 
 		/// <summary>The address of the node: a number unique to it while it lives.</summary>
-		public IntPtr P { get { return Node == null ? IntPtr.Zero : new IntPtr(Node.Id); } }
+		public IntPtr P { get { return Node == null ? IntPtr.Zero : NAtomRegistry.Address(Node); } }
 
 		/// <summary>The address as text.</summary>
 		public string AddressString { get { return "0x" + P.ToInt64().ToString("X", CultureInfo.InvariantCulture); } }
