@@ -1,7 +1,7 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the NAtom calls that answer through an
 // operation callback. FindArrayOpAtoms hands the operators it finds to the callback in one
-// parameter block. The list forms (atoms not held by an array) would need further requests
-// through the engine's callbacks, which the stand-in does not make: they find and write nothing.
+// parameter block. The list forms (atoms not held by an array) hand on to NAtom.Lists.cs, which
+// asks for the atoms through the callback.
 
 using System;
 using System.Collections.Generic;
@@ -54,16 +54,16 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 		}
 
-		/// <summary>Operators among atoms held by a list: nothing is found (see the file header).</summary>
+		/// <summary>Operators among atoms held by a list (see NAtom.Lists.cs).</summary>
 		public static void FindListOpAtoms(int count, OperationCallbackDelegate callback, IntPtr context, string matches)
 		{
+			FindListOps(count, callback, context, matches);
 		}
 
-		/// <summary>PDF syntax of atoms held by a list: nothing is written (see the file header); result stays as it is.</summary>
+		/// <summary>PDF syntax of atoms held by a list (see NAtom.Lists.cs).</summary>
 		public static void GetListData(int count, OperationCallbackDelegate callback, IntPtr context, int options, int itemsPerLine, ref IntPtr result, ref int length, ref int index)
 		{
-			length = 0;
-			index = -1;
+			ListData(count, callback, context, options, itemsPerLine, ref result, ref length, ref index);
 		}
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the native engine (see README, "Stand-ins"): NAtom calls on lists of atoms held by
-// managed code. The atoms of such a list are asked for through the callback (which writes their
+// Stand-in for the native engine (see README, "Stand-ins"): the NAtom list calls (GetListData,
+// FindListOpAtoms) on lists of atoms held by managed code. The atoms of such a list are asked for through the callback (which writes their
 // addresses into a block), then written as PDF syntax, or searched for content-stream operators;
 // operators found are handed back through the callback as pairs of a UTF-8 name and an index.
 using System;
@@ -21,7 +21,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		/// Writes a list of count atoms (asked for through the callback) as PDF syntax, the same
 		/// way GetArrayData writes array items.
 		/// </summary>
-		public static void GetListData(int count, OperationCallbackDelegate callback, IntPtr context, int options, int itemsPerLine, ref IntPtr result, ref int length, ref int index)
+		internal static void ListData(int count, OperationCallbackDelegate callback, IntPtr context, int options, int itemsPerLine, ref IntPtr result, ref int length, ref int index)
 		{
 			// Block: [function][address array][offset][count].
 			int blockSize = PtrSize * 2 + IndexSize * 2;
@@ -50,22 +50,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 			new NAtom(items).GetArrayData(options, 0, items.Items.Count, itemsPerLine, ref result, ref length, ref index);
 		}
 
-		/// <summary>Searches items start to start + count of this array for operators (all when names is null).</summary>
-		public void FindArrayOpAtoms(int start, int count, OperationCallbackDelegate callback, IntPtr context, string names)
-		{
-			NAtomNode n = N;
-			List<KeyValuePair<string, int>> found = new List<KeyValuePair<string, int>>();
-			HashSet<string> wanted = names == null ? null : new HashSet<string>(names.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), StringComparer.Ordinal);
-			for (int i = start; i < start + count && i < n.Items.Count; i++)
-			{
-				NAtomNode item = n.Items[i];
-				if (item.Type == AtomType.Op && (wanted == null || wanted.Contains(item.Text))) found.Add(new KeyValuePair<string, int>(item.Text, i));
-			}
-			Report(callback, found, 0);
-		}
-
 		/// <summary>Searches a list of count atoms (asked for through the callback) for operators.</summary>
-		public static void FindListOpAtoms(int count, OperationCallbackDelegate callback, IntPtr context, string names)
+		internal static void FindListOps(int count, OperationCallbackDelegate callback, IntPtr context, string names)
 		{
 			// First the atoms are asked for (second request of the block), then the results go back.
 			int blockSize = PtrSize * 3 + IndexSize * 3;
