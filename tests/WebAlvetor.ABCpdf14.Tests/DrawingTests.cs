@@ -169,9 +169,13 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.NotEqual(0, id);
 				Assert.True(doc.Pos.Y < 700 && doc.Pos.Y > 650);
 				Assert.Equal(0, doc.AddText("\nfive"));
+				doc.Rect.String = "100 400 200 500";
+				doc.AddText("aaaaa bbbbb");
+				doc.AddText("ccccc");
 				string text = Text(Save(doc));
 				Assert.Contains("two", text);
 				Assert.DoesNotContain("three", text);
+				Assert.Matches("aaaaa *\n *bbbbb *\n *ccccc", text);
 				doc.Rect.String = "10 20 110 220";
 				Assert.Equal(10, doc.Pos.X);
 				Assert.Equal(220, doc.Pos.Y);
@@ -254,6 +258,62 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Render page = new Render(pdf);
 			Assert.True(page.HasInk(0, 340, 153, 396));
 			Assert.False(page.HasInk(0, 400, 612, 792));
+		}
+
+		[Fact]
+		public void HPosAndVPosPlaceTextInTheRectAndAlphaShowsWhatIsBelow()
+		{
+			string pdf;
+			using (Doc doc = new Doc())
+			{
+				doc.Rect.String = "100 100 500 400";
+				doc.FontSize = 30;
+				doc.TextStyle.HPos = 0.5;
+				doc.TextStyle.VPos = 1;
+				doc.AddText("Centred");
+				doc.Rect.String = "100 500 200 600";
+				doc.Color.String = "0 0 0";
+				doc.FillRect();
+				doc.Color.String = "255 255 255";
+				doc.Color.Alpha = 128;
+				doc.FillRect();
+				pdf = Save(doc);
+			}
+			Render page = new Render(pdf);
+			Assert.True(page.HasInk(250, 100, 350, 135));
+			Assert.False(page.HasInk(100, 135, 500, 400));
+			Assert.False(page.HasInk(100, 100, 240, 135));
+			Assert.False(page.HasInk(360, 100, 500, 135));
+			AssertColor(128, 128, 128, page.At(150, 550));
+		}
+
+		[Fact]
+		public void GifBmpAndTiffFramesAreDecodedThroughSystemDrawing()
+		{
+			string pdf;
+			using (Doc doc = new Doc())
+			{
+				string[] files = { "values-blue.gif", "values-blue.bmp", "values-two-pages.tif", "values-two-pages.tif" };
+				for (int i = 0; i < files.Length; i++)
+				{
+					XImage image = new XImage();
+					image.SetFile(DataPath(files[i]));
+					if (i == 3)
+					{
+						Assert.Equal(2, image.FrameCount);
+						Assert.Throws<ArgumentOutOfRangeException>(() => image.Frame = 3);
+						image.Frame = 2;
+					}
+					doc.Rect.SetRect(100 * i, 700, 50, 50);
+					Assert.Contains("FlateDecode", doc.GetInfo(doc.AddImageObject(image, false), ""));
+				}
+				pdf = Save(doc);
+			}
+			Render page = new Render(pdf);
+			AssertColor(0, 0, 255, page.At(25, 725));
+			AssertColor(0, 0, 255, page.At(125, 725));
+			AssertColor(255, 0, 0, page.At(225, 725));
+			AssertColor(0, 0, 255, page.At(325, 725));
 		}
 
 		private static int IndexOf(byte[] data, byte[] part)
