@@ -1,7 +1,5 @@
 namespace WebAlvetor.ABCpdf14.Operations;
 
-using WebAlvetor.ABCpdf14.Internal.MIRINOR.Drawing;
-using WebAlvetor.ABCpdf14.Internal.Drawing;
 
 /// <summary>
 /// A node in a chain of nested clips whose region is the intersection of its own path with every

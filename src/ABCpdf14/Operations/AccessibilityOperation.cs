@@ -10,12 +10,8 @@ using System.Text;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Internal.Contents;
-using WebAlvetor.ABCpdf14.Internal.Fonts;
 using WebAlvetor.ABCpdf14.Internal.PdfA;
-using WebAlvetor.ABCpdf14.Internal.Pixels;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Operations.Internal;
 namespace WebAlvetor.ABCpdf14.Operations{
 	///<summary>Operation to tag a document and make it accessible.</summary>
 	[Category("Component"), Description("Operation to tag a document and make it accessible.")]

@@ -1,12 +1,8 @@
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Internal.XUtils;
 using System;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Maths;
 using System.Collections.Generic;
-using WebAlvetor.ABCpdf14.Graphics;
-using WebAlvetor.ABCpdf14.Text;
 using System.Diagnostics;
 
 namespace WebAlvetor.ABCpdf14.Operations;

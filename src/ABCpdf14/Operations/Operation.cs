@@ -10,7 +10,7 @@ namespace WebAlvetor.ABCpdf14.Operations;
 /// A base class for common functionality.
 /// </summary>
 [Category("Component"), Description("An Operation to be performed on an IndirectObject.")]
-public abstract class Operation : IDisposable
+public abstract partial class Operation : IDisposable
 {
    /// <summary>
    /// Initializes a new Operation.
@@ -82,7 +82,7 @@ public abstract class Operation : IDisposable
       if (disposing) GC.SuppressFinalize(this);
    }
 
-   internal class CallbackData
+   internal partial class CallbackData
    {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       protected Operation _processor;

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Internal.Drawing;
 
 namespace WebAlvetor.ABCpdf14.Operations
 {

@@ -4,7 +4,6 @@ using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Elements;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Objects;
-using WebAlvetor.ABCpdf14.Operations.Accessibility;
 
 namespace WebAlvetor.ABCpdf14.Operations
 {

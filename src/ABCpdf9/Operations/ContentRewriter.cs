@@ -4,7 +4,6 @@ using System.IO;
 using System.Xml;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Internal.Filters;
 
 namespace WebAlvetor.ABCpdf14.Operations
 {

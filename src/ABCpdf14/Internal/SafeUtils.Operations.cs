@@ -1,0 +1,39 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Security;
+
+namespace WebAlvetor.ABCpdf14.Internal
+{
+	internal static partial class SafeUtils
+	{
+		[SecuritySafeCritical]
+		public static object Marshal_PtrToStructure(IntPtr ptr, Type structureType)
+		{
+			return Marshal.PtrToStructure(ptr, structureType);
+		}
+
+		[SecuritySafeCritical]
+		public static void Marshal_StructureToPtr(object structure, IntPtr ptr, bool fDeleteOld)
+		{
+			Marshal.StructureToPtr(structure, ptr, fDeleteOld);
+		}
+
+		[SecuritySafeCritical]
+		public static int Marshal_ReadInt32(IntPtr ptr)
+		{
+			return Marshal.ReadInt32(ptr);
+		}
+
+		[SecuritySafeCritical]
+		public static void Marshal_WriteInt32(IntPtr ptr, int ofs, int val)
+		{
+			Marshal.WriteInt32(ptr, ofs, val);
+		}
+
+		[SecuritySafeCritical]
+		public static void Marshal_WriteDouble(IntPtr ptr, int ofs, double val)
+		{
+			Marshal.WriteInt64(ptr, ofs, BitConverter.DoubleToInt64Bits(val));
+		}
+	}
+}
