@@ -35,5 +35,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			Marshal.WriteInt64(ptr, ofs, BitConverter.DoubleToInt64Bits(val));
 		}
+
+		/// <summary>A read-only stream over a block of unmanaged memory.</summary>
+		[SecuritySafeCritical]
+		public static unsafe System.IO.Stream NewReadPtrStream(IntPtr ptr, int length)
+		{
+			return new System.IO.UnmanagedMemoryStream((byte*)ptr.ToPointer(), length, length, System.IO.FileAccess.Read);
+		}
 	}
 }
