@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+
+namespace WebAlvetor.ABCpdf14.Internal
+{
+	internal static partial class XUtils
+	{
+		/// <summary>
+		/// Prints a document to an XPS file through an application (Office or the shell
+		/// association). The Windows XPS printer and the applications cannot be had here, so the
+		/// stand-in launches nothing: it returns no process and gives the reason in error.
+		/// </summary>
+		public static string PrintToXps(NDoc doc, int mode, int timeout, string path, string xpsPath, string xpsExtension, string appFileName, string password, string runningApp, int docNumber, bool enableMacros, out string error)
+		{
+			error = "Printing to XPS is not available on this platform.";
+			return null;
+		}
+
+		/// <summary>A message by its resource name; there are no resources, so the name itself.</summary>
+		public static string SR(string name)
+		{
+			return name;
+		}
+
+		/// <summary>Whether a file starts like a PDF file ("%PDF-" within its first 1024 bytes).</summary>
+		public static bool IsPdf(string path)
+		{
+			byte[] head = new byte[1024];
+			int n;
+			using (FileStream s = File.OpenRead(path))
+				n = s.Read(head, 0, head.Length);
+			for (int i = 0; i + 5 <= n; i++)
+			{
+				if (head[i] == '%' && head[i + 1] == 'P' && head[i + 2] == 'D' && head[i + 3] == 'F' && head[i + 4] == '-')
+					return true;
+			}
+			return false;
+		}
+	}
+}
