@@ -50,6 +50,14 @@ namespace WebAlvetor.FlashEngine
 		}
 
 		/// <summary>
+		/// Whether the matrix is the identity.
+		/// </summary>
+		public bool IsIdentity
+		{
+			get { return Matrix00 == 1 && Matrix01 == 0 && Matrix10 == 0 && Matrix11 == 1 && Matrix20 == 0 && Matrix21 == 0; }
+		}
+
+		/// <summary>
 		/// Whether the matrix can be inverted without the result blowing up.
 		/// </summary>
 		public bool IsVeryInvertible

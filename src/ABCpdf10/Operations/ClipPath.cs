@@ -4,6 +4,7 @@ using System;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Internal.MIRINOR.Drawing;
 using WebAlvetor.ABCpdf14.Internal.SVG.Attributes;
 using WebAlvetor.FlashEngine;
 

@@ -1,5 +1,6 @@
 namespace WebAlvetor.ABCpdf14.Operations;
 
+using WebAlvetor.ABCpdf14.Internal.MIRINOR.Drawing;
 
 /// <summary>
 /// A node in a chain of nested clips whose region is the intersection of its own path with every
