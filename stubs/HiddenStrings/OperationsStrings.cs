@@ -125,3 +125,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public static readonly string u9E = "Str.u9E";
 	}
 }
+
+namespace WebAlvetor.ABCpdf14.Operations
+{
+	/// <summary>Hidden-string helper written as <c>Enhance.bkh(id)</c>.</summary>
+	internal static class Enhance
+	{
+		public static string bkh(int id) { return global::am.bkh(id); }
+	}
+}

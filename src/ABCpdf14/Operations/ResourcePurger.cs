@@ -5,6 +5,7 @@ using System.Text;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Internal.Docling;
 
 namespace WebAlvetor.ABCpdf14.Operations {
 

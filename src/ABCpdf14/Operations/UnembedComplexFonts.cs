@@ -13,7 +13,6 @@ using IO = System.IO;
 
 namespace WebAlvetor.ABCpdf14.Operations
 {
-  using UnHelp;    
 
   /// <summary>
   /// Replaces embedded composite fonts with non-embedded substitutes and rewrites the page text
