@@ -62,6 +62,30 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public NAtom get_Atom() { return O.Atom; }
 
+		private bool GetBox(string name, NRect rect)
+		{
+			double[] box = PdfPages.Box(O, name);
+			if (box == null) return false;
+			rect.Left = box[0]; rect.Bottom = box[1]; rect.Right = box[2]; rect.Top = box[3];
+			return true;
+		}
+
+		public bool get_MediaBox(NRect rect) { return GetBox("MediaBox", rect); }
+		public bool get_CropBox(NRect rect) { return GetBox("CropBox", rect); }
+		public bool get_TrimBox(NRect rect) { return GetBox("TrimBox", rect); }
+		public bool get_BleedBox(NRect rect) { return GetBox("BleedBox", rect); }
+		public bool get_ArtBox(NRect rect) { return GetBox("ArtBox", rect); }
+
+		/// <summary>The page's user unit (1 when it has none).</summary>
+		public double UserUnit
+		{
+			get
+			{
+				double d;
+				return AtomOps.TryGetNumber(AtomOps.DictGet(O.Atom, "UserUnit"), out d) && d > 0 ? d : 1;
+			}
+		}
+
 		public void set_Atom(NAtom atom)
 		{
 			O.Atom = AtomOps.IsNull(atom) ? AtomOps.NewNull() : atom;
@@ -145,7 +169,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 				case ObjectMethod.Page:
 					{
 						int id;
-						return AtomOps.TryGetRef(AtomOps.DictGet(O.Atom, "P"), out id) ? id : 0;
+						if (AtomOps.TryGetRef(AtomOps.DictGet(O.Atom, "P"), out id)) return id;
+						return PdfOutlines.DestinationPage(O);
 					}
 			}
 			return 0;
@@ -153,10 +178,26 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public void set_PropInt32(ObjectMethod method, int index, int value)
 		{
-			if (method == ObjectMethod.Rotate) AtomOps.DictSet(O.Atom, "Rotate", AtomOps.NewNumber(value));
+			switch (method)
+			{
+				case ObjectMethod.Rotate: AtomOps.DictSet(O.Atom, "Rotate", AtomOps.NewNumber(value)); break;
+				case ObjectMethod.Page: PdfOutlines.SetDestinationPage(O, value); break;
+				case ObjectMethod.Detach: PdfOutlines.Detach(O); break;
+				case ObjectMethod.Attach: PdfOutlines.Insert(O, O.Store == null ? null : O.Store.Get(value), int.MaxValue); break;
+				case ObjectMethod.Insert: PdfOutlines.Insert(O, O.Store == null ? null : O.Store.Get(value), index); break;
+			}
 		}
 
-		public bool get_PropBool(ObjectMethod method, int index = 0) { return false; }
+		public bool get_PropBool(ObjectMethod method, int index = 0)
+		{
+			if (method == ObjectMethod.Open) return PdfOutlines.IsOpen(O);
+			return false;
+		}
+
+		public void set_PropBool(ObjectMethod method, int index, bool value)
+		{
+			if (method == ObjectMethod.Open) PdfOutlines.SetOpen(O, value);
+		}
 
 		public string get_PropString(ObjectMethod method, int index = 0)
 		{
@@ -175,6 +216,29 @@ namespace WebAlvetor.ABCpdf14.Internal
 						return IdList(contents);
 					}
 				case ObjectMethod.Annotations: return IdList(store == null ? default(NAtom) : store.Resolve(AtomOps.DictGet(O.Atom, "Annots")));
+				case ObjectMethod.Title:
+					{
+						string title;
+						return AtomOps.TryGetString(store == null ? AtomOps.DictGet(O.Atom, "Title") : store.Resolve(AtomOps.DictGet(O.Atom, "Title")), out title) ? title : string.Empty;
+					}
+				case ObjectMethod.Kids: return string.Join(",", PdfOutlines.Kids(O).ConvertAll(k => k.Id.ToString()));
+				case ObjectMethod.Contents:
+					{
+						string text;
+						return AtomOps.TryGetString(store == null ? AtomOps.DictGet(O.Atom, "Contents") : store.Resolve(AtomOps.DictGet(O.Atom, "Contents")), out text) ? text : string.Empty;
+					}
+				case ObjectMethod.Rect:
+					{
+						double[] box = PdfPages.Box(O, "Rect");
+						return box == null ? string.Empty : string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2} {3}", box[0], box[1], box[2], box[3]);
+					}
+				case ObjectMethod.FullName: return PdfFields.FullName(O);
+				case ObjectMethod.FieldValue: return PdfFields.Value(O);
+				case ObjectMethod.FieldType:
+					{
+						string type;
+						return AtomOps.TryGetName(PdfFields.Inherited(O, "FT"), out type) ? type : string.Empty;
+					}
 				case ObjectMethod.SubType:
 					{
 						string name;
@@ -198,9 +262,20 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return sb.ToString();
 		}
 
-		public void set_PropString(ObjectMethod method, int index, string value) { }
+		public void set_PropString(ObjectMethod method, int index, string value)
+		{
+			switch (method)
+			{
+				case ObjectMethod.Title: AtomOps.DictSet(O.Atom, "Title", AtomOps.NewString(value ?? string.Empty)); break;
+				case ObjectMethod.Contents: AtomOps.DictSet(O.Atom, "Contents", AtomOps.NewString(value ?? string.Empty)); break;
+				case ObjectMethod.FieldValue: PdfFields.SetValue(O, value); break;
+			}
+		}
 
 		public string InvokeMethod(ObjectMethod method, int a, int b, string c) { return null; }
+
+		/// <summary>Engine methods on a page (recolouring, text to outlines) are not rebuilt: the page stays as it is.</summary>
+		public string InvokeMethod(XMethod method, int a, int b, string c) { return null; }
 
 		public void get_PropData(int method, int index, out IntPtr data, out int length)
 		{

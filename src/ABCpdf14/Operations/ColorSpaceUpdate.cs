@@ -1,11 +1,11 @@
 namespace WebAlvetor.ABCpdf14.Operations
 {
-	/// <summary>
-	/// What a recolor changes on the objects it converts; passed to the engine as its number.
-	/// </summary>
+	/// <summary>What a recolor operation changes in the content it converts.</summary>
 	internal enum ColorSpaceUpdate
 	{
-		/// <summary>Both the color components and the color space are replaced.</summary>
-		ComponentsAndSpace = 0,
+		/// <summary>The color components and the color space they are in.</summary>
+		ComponentsAndSpace,
+		/// <summary>The color components only; the color space stays.</summary>
+		ComponentsOnly,
 	}
 }

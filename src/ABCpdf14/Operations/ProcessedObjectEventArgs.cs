@@ -6,8 +6,7 @@ using WebAlvetor.ABCpdf14.Objects;
 namespace WebAlvetor.ABCpdf14.Operations
 {
 	/// <summary>
-	/// Event data raised after an operation has worked on an IndirectObject. Tag carries what the
-	/// ProcessingObject handler left in its own event data.
+	/// Provides data related to an Operation performed on an IndirectObject.
 	/// </summary>
 	[Category("Settings")]
 	[Description("Provides data related to an Operation performed on an IndirectObject.")]
@@ -17,9 +16,10 @@ namespace WebAlvetor.ABCpdf14.Operations
 		private IndirectObject _object;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private bool _successful;
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private object _tag;
 
+		/// <summary>
+		/// ProcessedObjectEventArgs constructor.
+		/// </summary>
 		[Category("Settings")]
 		[Description("ProcessedObjectEventArgs constructor.")]
 		public ProcessedObjectEventArgs(IndirectObject obj, bool successful)
@@ -28,20 +28,32 @@ namespace WebAlvetor.ABCpdf14.Operations
 			_successful = successful;
 		}
 
+		/// <summary>
+		/// Gets the IndirectObject that was processed.
+		/// </summary>
 		[Category("Settings")]
 		[Description("Gets the IndirectObject that was processed.")]
 		public IndirectObject Object { get { return _object; } }
 
+		/// <summary>
+		/// Gets whether the operation succeeded on the object.
+		/// </summary>
 		[Category("Settings")]
 		[Description("Gets whether the operation succeeded on the object.")]
 		public bool Successful { get { return _successful; } }
 
+		/// <summary>
+		/// Gets or sets the object passed on from the ProcessingObject event.
+		/// </summary>
 		[Category("Settings")]
-		[Description("Gets or sets an object which can be used to save data about the event.")]
-		public object Tag
-		{
-			get { return _tag; }
-			set { _tag = value; }
-		}
+		[Description("Gets or sets the object passed on from the ProcessingObject event.")]
+		public object Tag { get; set; }
+
+		/// <summary>
+		/// Gets the Operation that processed the object.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Gets the Operation that processed the object.")]
+		public Operation Operation { get; internal set; }
 	}
 }

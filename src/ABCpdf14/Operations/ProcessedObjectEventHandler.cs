@@ -1,7 +1,5 @@
 namespace WebAlvetor.ABCpdf14.Operations
 {
-	/// <summary>
-	/// Handles the event raised after an Operation has worked on an IndirectObject.
-	/// </summary>
+	/// <summary>The handler of Operation.ProcessedObject.</summary>
 	public delegate void ProcessedObjectEventHandler(object sender, ProcessedObjectEventArgs e);
 }

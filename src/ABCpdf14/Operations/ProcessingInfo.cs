@@ -1,32 +1,31 @@
 using System.ComponentModel;
-using System.Diagnostics;
 
 namespace WebAlvetor.ABCpdf14.Operations
 {
 	/// <summary>
-	/// Describes the object an Operation is about to process.
+	/// Information about the object an operation is about to process.
 	/// </summary>
-	[Category("Settings")]
-	[Description("Information about the object an Operation is about to process.")]
+	[Description("Information about the object an operation is about to process.")]
 	public class ProcessingInfo
 	{
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private ProcessingSourceType _sourceType;
-
-		internal ProcessingInfo(ProcessingSourceType sourceType)
+		/// <summary>
+		/// ProcessingInfo constructor.
+		/// </summary>
+		public ProcessingInfo(ProcessingSourceType sourceType)
 		{
-			_sourceType = sourceType;
+			SourceType = sourceType;
 		}
 
 		/// <summary>
-		/// Gets the kind of object about to be processed.
+		/// The kind of source being processed.
 		/// </summary>
-		[Category("Settings")]
-		[Description("Gets the kind of object about to be processed.")]
-		public ProcessingSourceType SourceType
-		{
-			get { return _sourceType; }
-			internal set { _sourceType = value; }
-		}
+		[Description("The kind of source being processed.")]
+		public ProcessingSourceType SourceType { get; private set; }
+
+		/// <summary>
+		/// The ID of the object being processed, when the engine reports one.
+		/// </summary>
+		[Description("The ID of the object being processed.")]
+		public int ObjectID { get; internal set; }
 	}
 }

@@ -1,7 +1,5 @@
 namespace WebAlvetor.ABCpdf14.Operations
 {
-	/// <summary>
-	/// Handles the event raised before an Operation works on an IndirectObject.
-	/// </summary>
+	/// <summary>The handler of Operation.ProcessingObject.</summary>
 	public delegate void ProcessingObjectEventHandler(object sender, ProcessingObjectEventArgs e);
 }
