@@ -6,6 +6,7 @@ using System.Text;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Internal.CMS;
 using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
 using WebAlvetor.ABCpdf.Crypto;
