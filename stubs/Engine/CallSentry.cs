@@ -1,8 +1,8 @@
 // Stand-in for the native engine (see README, "Stand-ins"): CallSentry, which hands a plain
-// managed callback to the engine as a data string and keeps it alive while the engine works.
-// The stand-in registers the callback in CallbackRegistry; it is released when the sentry is
-// collected.
+// managed callback to the engine as the address of its function pointer (the same form that
+// OperationSentry uses) and keeps the delegate alive while the engine works.
 using System;
+using System.Runtime.InteropServices;
 
 namespace WebAlvetor.ABCpdf14.Internal
 {
@@ -12,30 +12,24 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal sealed class CallSentry
 	{
 		private readonly ManagedDelegate mCallback;
-		private readonly string mKey;
+		private readonly IntPtr mAddress;
 
 		public CallSentry(ManagedDelegate callback)
 		{
 			mCallback = callback;
-			mKey = CallbackRegistry.Register(callback);
-		}
-
-		~CallSentry()
-		{
-			CallbackRegistry.Release(mKey);
+			mAddress = callback == null ? IntPtr.Zero : Marshal.GetFunctionPointerForDelegate(callback);
 		}
 
 		/// <summary>The data string through which the engine finds the callback.</summary>
 		public string GetCallbackDataString()
 		{
-			return mKey;
+			return Utilities.GetAddressString(mAddress);
 		}
 
 		/// <summary>Keeps the callback reachable up to this point.</summary>
 		public void KeepAlive()
 		{
 			GC.KeepAlive(mCallback);
-			GC.KeepAlive(this);
 		}
 	}
 }
