@@ -19,18 +19,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		[SecuritySafeCritical]
-		public static int Marshal_ReadInt32(IntPtr ptr)
-		{
-			return Marshal.ReadInt32(ptr);
-		}
-
-		[SecuritySafeCritical]
-		public static void Marshal_WriteInt32(IntPtr ptr, int ofs, int val)
-		{
-			Marshal.WriteInt32(ptr, ofs, val);
-		}
-
-		[SecuritySafeCritical]
 		public static void Marshal_WriteDouble(IntPtr ptr, int ofs, double val)
 		{
 			Marshal.WriteInt64(ptr, ofs, BitConverter.DoubleToInt64Bits(val));
