@@ -477,7 +477,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 					oldContent = d.GetInfo(page.ID, Enhance.bkh(-420760218));
 					d.SetInfo(page.ID, Enhance.bkh(-420760218), content);
 				}
-				int method = 0;
+				ObjectMethod method = 0;
 				switch (textType)
 				{
 					case Page.TextType.RawText:
