@@ -25,12 +25,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		[SecuritySafeCritical]
-		public static void Marshal_WriteInt32(IntPtr ptr, int ofs, int val)
-		{
-			Marshal.WriteInt32(ptr, ofs, val);
-		}
-
-		[SecuritySafeCritical]
 		public static void Marshal_WriteDouble(IntPtr ptr, int ofs, double val)
 		{
 			Marshal.WriteInt64(ptr, ofs, BitConverter.DoubleToInt64Bits(val));
