@@ -8,9 +8,7 @@ using WebAlvetor.ABCpdf14.Internal;
 using System;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Atoms;
-using WebAlvetor.ABCpdf14.Util;
 using WebAlvetor.ABCpdf14.Elements;
-using WebAlvetor.ABCpdf14.Encodings;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.JavaScript;
 

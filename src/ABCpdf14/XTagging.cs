@@ -5,11 +5,8 @@ using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Elements;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.Docling;
-using WebAlvetor.ABCpdf14.Internal.Drawing;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Operations.Accessibility;
-using WebAlvetor.ABCpdf14.Operations.Writing;
-using WebAlvetor.ABCpdf14.Texts;
 
 namespace WebAlvetor.ABCpdf14 {
 
