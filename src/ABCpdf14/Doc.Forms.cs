@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Internal;
@@ -11,6 +12,20 @@ namespace WebAlvetor.ABCpdf14
 		private XForm mForm;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private XTagging mTag;
+		/// <summary>
+		/// The format provider for dates and times put into form fields; null for the current
+		/// culture's.
+		/// </summary>
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		internal IFormatProvider mFormDateTimeFormat;
+
+		/// <summary>
+		/// Sets the format provider for dates and times put into form fields.
+		/// </summary>
+		internal void SetFormDateTimeFormat(IFormatProvider value)
+		{
+			mFormDateTimeFormat = value;
+		}
 
 		/// <summary>
 		/// The interactive form (AcroForm) of the document and its fields.

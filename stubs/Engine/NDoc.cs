@@ -174,6 +174,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			if (id == 0)
 			{
+				if (path == UidSetting) return NextUid();
 				string value;
 				return mSettings.TryGetValue(path ?? string.Empty, out value) ? value : string.Empty;
 			}

@@ -1,0 +1,127 @@
+// Stand-in for the native engine (see README, "Stand-ins"): the form and tagging part of NDoc.
+// It gives each terminal form field whose widgets lie on more than one page a field of its own
+// per page (MakeFieldsUnique), and hands out the document-level counter the tagging code takes
+// its marked-content IDs from. It does not rename fields that are shared between documents, or
+// regenerate appearances.
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace WebAlvetor.ABCpdf14.Internal
+{
+	internal sealed partial class NDoc
+	{
+		/// <summary>The document-level setting that gives the next unique ID each time it is read.</summary>
+		private const string UidSetting = "XmpUid";
+
+		private int mUid;
+
+		/// <summary>
+		/// The next unique ID of the document: 0, 1, 2 and so on.
+		/// </summary>
+		private string NextUid()
+		{
+			return (mUid++).ToString(CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// Gives every terminal field whose widgets lie on more than one page a field per page.
+		/// The widgets on the first of those pages stay with the field; those on each further page
+		/// move to a copy of the field, named by the field's partial name followed by the token
+		/// and a number (for the token "_C": "name_C1", "name_C2", ...), next to it in its parent.
+		/// </summary>
+		public void MakeFieldsUnique(string token)
+		{
+			PdfObject catalog = Store.Get(Root);
+			NAtom form = Store.Resolve(AtomOps.DictGet(catalog.Atom, "AcroForm"));
+			NAtom fields = Store.Resolve(AtomOps.DictGet(form, "Fields"));
+			if (!AtomOps.IsArray(fields)) return;
+			// Which page each widget is on, from the pages' Annots arrays.
+			Dictionary<int, int> widgetPages = new Dictionary<int, int>();
+			foreach (PdfObject page in PageList())
+			{
+				NAtom annots = Store.Resolve(AtomOps.DictGet(page.Atom, "Annots"));
+				for (int i = 0; i < AtomOps.ArrayCount(annots); i++)
+				{
+					int id;
+					if (AtomOps.TryGetRef(AtomOps.ArrayGet(annots, i), out id) && !widgetPages.ContainsKey(id))
+						widgetPages[id] = page.Id;
+				}
+			}
+			HashSet<int> seen = new HashSet<int>();
+			SplitFields(fields, 0, widgetPages, token, seen);
+		}
+
+		private void SplitFields(NAtom list, int parentId, Dictionary<int, int> widgetPages, string token, HashSet<int> seen)
+		{
+			// The list grows while copies are added, so its count is read again each time round.
+			for (int i = 0; i < AtomOps.ArrayCount(list); i++)
+			{
+				int id;
+				if (!AtomOps.TryGetRef(AtomOps.ArrayGet(list, i), out id) || !seen.Add(id)) continue;
+				PdfObject field = Store.Get(id);
+				if (field == null) continue;
+				NAtom kids = Store.Resolve(AtomOps.DictGet(field.Atom, "Kids"));
+				if (!AtomOps.IsArray(kids)) continue;
+				// Kids with a partial name are fields; the others are the field's widgets.
+				List<int> widgets = new List<int>();
+				for (int k = 0; k < AtomOps.ArrayCount(kids); k++)
+				{
+					int kidId;
+					if (!AtomOps.TryGetRef(AtomOps.ArrayGet(kids, k), out kidId)) continue;
+					PdfObject kid = Store.Get(kidId);
+					if (kid != null && AtomOps.IsNull(AtomOps.DictGet(kid.Atom, "T")))
+						widgets.Add(kidId);
+				}
+				if (widgets.Count < AtomOps.ArrayCount(kids))
+				{
+					SplitFields(kids, id, widgetPages, token, seen);
+					continue;
+				}
+				i += SplitField(field, list, i, widgets, widgetPages, token);
+			}
+		}
+
+		/// <summary>
+		/// Moves the widgets of a terminal field on each page after the first into a copy of the
+		/// field inserted after it in the list. Returns the number of copies.
+		/// </summary>
+		private int SplitField(PdfObject field, NAtom list, int index, List<int> widgets, Dictionary<int, int> widgetPages, string token)
+		{
+			List<int> pages = new List<int>();
+			Dictionary<int, List<int>> byPage = new Dictionary<int, List<int>>();
+			foreach (int w in widgets)
+			{
+				int page;
+				if (!widgetPages.TryGetValue(w, out page)) page = 0;
+				if (!byPage.ContainsKey(page))
+				{
+					pages.Add(page);
+					byPage[page] = new List<int>();
+				}
+				byPage[page].Add(w);
+			}
+			if (pages.Count < 2) return 0;
+			string name;
+			if (!AtomOps.TryGetString(AtomOps.DictGet(field.Atom, "T"), out name)) name = string.Empty;
+			NAtom kept = AtomOps.NewArray();
+			foreach (int w in byPage[pages[0]])
+				AtomOps.ArrayAdd(kept, AtomOps.NewRef(w, 0));
+			AtomOps.DictSet(field.Atom, "Kids", kept);
+			for (int p = 1; p < pages.Count; p++)
+			{
+				NAtom copy = AtomOps.Clone(field.Atom);
+				AtomOps.DictSet(copy, "T", AtomOps.NewString(name + token + p.ToString(CultureInfo.InvariantCulture)));
+				NAtom kids = AtomOps.NewArray();
+				AtomOps.DictSet(copy, "Kids", kids);
+				int copyId = Store.Add(new PdfObject(copy));
+				foreach (int w in byPage[pages[p]])
+				{
+					AtomOps.ArrayAdd(kids, AtomOps.NewRef(w, 0));
+					AtomOps.DictSet(Store.Get(w).Atom, "Parent", AtomOps.NewRef(copyId, 0));
+				}
+				AtomOps.ArrayInsert(list, index + p, AtomOps.NewRef(copyId, 0));
+			}
+			return pages.Count - 1;
+		}
+	}
+}
