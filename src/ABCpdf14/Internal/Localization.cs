@@ -19,7 +19,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public const string Exception_NotOpenTag = "There is no open tag.";
 		public const string Exception_AlreadyDefined3 = "The class {0} is already defined as {1}, not {2}.";
 		public const string Exception_RoleAlreadyDefined3 = "The role is already mapped differently: [";
-		public const string Canvas_WriteRaw = "\n% ";
+		public const string Canvas_WriteRaw = "\n";
 		public const string Canvas_Object1 = "/Obj {0} 0 R ";
 		public const string Page_Attributes1 = "/A ";
 		public const string Page_PdfOpenMC3 = "/{0} <</MCID {1} {2}{3}>> BDC\n";
