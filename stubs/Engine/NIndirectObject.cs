@@ -181,6 +181,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 			switch (method)
 			{
 				case ObjectMethod.Value: return AtomOps.ToText(O.Atom);
+				case ObjectMethod.FieldNames: return PdfForms.FieldNames(O);
+				case ObjectMethod.FieldIDs: return PdfForms.FieldIDs(O);
+				case ObjectMethod.FullName: return PdfForms.FullName(O);
+				case ObjectMethod.FieldType: return PdfForms.FieldType(O);
+				case ObjectMethod.FieldValue: return PdfForms.GetValue(O);
 				case ObjectMethod.Pages: return IdList(store == null ? default(NAtom) : store.Resolve(AtomOps.DictGet(O.Atom, "Kids")));
 				case ObjectMethod.Layers:
 					{
@@ -224,6 +229,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public void set_PropString(ObjectMethod method, int index, string value)
 		{
 			if (method == ObjectMethod.Title) AtomOps.DictSet(O.Atom, "Title", AtomOps.NewString(value ?? string.Empty));
+			if (method == ObjectMethod.FieldValue) PdfForms.SetValue(O, value);
 		}
 
 		public string InvokeMethod(ObjectMethod method, int a, int b, string c) { return null; }

@@ -1,0 +1,153 @@
+// Stand-in for the native engine (see README, "Stand-ins"): the interactive form (AcroForm)
+// paths that Catalog and Field read and write through NIndirectObject: the names and IDs of all
+// fields, a field's full name, type and value. Its entry keys are the ones the library's own
+// form code uses (hidden-string tokens, see PLAN.md "Hidden strings"). It does not format
+// values, run field scripts or build appearance streams.
+using System.Collections.Generic;
+using System.Text;
+
+namespace WebAlvetor.ABCpdf14.Internal
+{
+	internal static class PdfForms
+	{
+		internal static readonly string AcroFormKey = global::am.bkh(-420746284);
+		internal static readonly string FieldsKey = global::am.bkh(-420792778);
+		internal static readonly string KidsKey = global::am.bkh(-420772470);
+		internal static readonly string ParentKey = global::am.bkh(-420760770);
+		internal static readonly string NameKey = global::am.bkh(-420746848);
+		internal static readonly string TypeKey = global::am.bkh(-420792858);
+		internal static readonly string FlagsKey = global::am.bkh(-420745576);
+		internal static readonly string ValueKey = global::am.bkh(-420746856);
+		/// <summary>The separator between the names in a list of field names.</summary>
+		internal static readonly string NameSeparator = global::am.bkh(-420773171);
+
+		private const int MaxDepth = 100;
+
+		/// <summary>Every field of the form, parents before their kids.</summary>
+		internal static List<PdfObject> AllFields(PdfObject catalog)
+		{
+			List<PdfObject> result = new List<PdfObject>();
+			PdfStore store = catalog.Store;
+			if (store == null) return result;
+			NAtom form = store.Resolve(AtomOps.DictGet(catalog.Atom, AcroFormKey));
+			Collect(store, store.Resolve(AtomOps.DictGet(form, FieldsKey)), result, new HashSet<int>(), 0);
+			return result;
+		}
+
+		private static void Collect(PdfStore store, NAtom list, List<PdfObject> result, HashSet<int> seen, int depth)
+		{
+			if (depth > MaxDepth) return;
+			for (int i = 0; i < AtomOps.ArrayCount(list); i++)
+			{
+				PdfObject field = store.Deref(AtomOps.ArrayGet(list, i));
+				if (field == null || !seen.Add(field.Id)) continue;
+				result.Add(field);
+				Collect(store, store.Resolve(AtomOps.DictGet(field.Atom, KidsKey)), result, seen, depth + 1);
+			}
+		}
+
+		/// <summary>The full names of the named fields, each once, escaped and joined by the separator.</summary>
+		internal static string FieldNames(PdfObject catalog)
+		{
+			StringBuilder sb = new StringBuilder();
+			HashSet<string> names = new HashSet<string>();
+			foreach (PdfObject field in AllFields(catalog))
+			{
+				string partial;
+				if (!AtomOps.TryGetString(Entry(field, NameKey), out partial)) continue;
+				string name = FullName(field);
+				if (!names.Add(name)) continue;
+				if (sb.Length > 0) sb.Append(NameSeparator);
+				foreach (char c in name)
+				{
+					if (c == '\\' || NameSeparator.IndexOf(c) >= 0) sb.Append('\\');
+					sb.Append(c);
+				}
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>The IDs of all the fields, comma separated.</summary>
+		internal static string FieldIDs(PdfObject catalog)
+		{
+			List<string> ids = new List<string>();
+			foreach (PdfObject field in AllFields(catalog))
+				ids.Add(field.Id.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			return string.Join(",", ids);
+		}
+
+		/// <summary>The partial names of the field and its parents, outermost first, joined by dots.</summary>
+		internal static string FullName(PdfObject field)
+		{
+			List<string> parts = new List<string>();
+			for (PdfObject f = field; f != null && parts.Count <= MaxDepth; f = Parent(f))
+			{
+				string partial;
+				if (AtomOps.TryGetString(Entry(f, NameKey), out partial) && partial.Length > 0)
+					parts.Insert(0, partial);
+			}
+			return string.Join(".", parts);
+		}
+
+		/// <summary>
+		/// The kind of field, as the token the library compares it with (text, list, combo,
+		/// radio, checkbox, push button, signature); empty when it is not a field.
+		/// </summary>
+		internal static string FieldType(PdfObject field)
+		{
+			string type;
+			if (!AtomOps.TryGetName(Inherited(field, TypeKey), out type)) return string.Empty;
+			double d;
+			int flags = AtomOps.TryGetNumber(Inherited(field, FlagsKey), out d) ? (int)d : 0;
+			switch (type)
+			{
+				case "Tx": return global::am.bkh(-420758265);
+				case "Ch": return global::am.bkh((flags & 131072) != 0 ? -420758261 : -420758158);
+				case "Btn":
+					if ((flags & 65536) != 0) return global::am.bkh(-420758209);
+					return global::am.bkh((flags & 32768) != 0 ? -420758241 : -420758228);
+				case "Sig": return global::am.bkh(-420758167);
+			}
+			return string.Empty;
+		}
+
+		/// <summary>The value of the field (inherited from its parents): text, or the name of a state.</summary>
+		internal static string GetValue(PdfObject field)
+		{
+			NAtom v = Inherited(field, ValueKey);
+			string text;
+			if (AtomOps.TryGetString(v, out text) || AtomOps.TryGetName(v, out text)) return text;
+			return string.Empty;
+		}
+
+		/// <summary>Sets the value: a name for buttons, text for other fields.</summary>
+		internal static void SetValue(PdfObject field, string value)
+		{
+			string type;
+			bool button = AtomOps.TryGetName(Inherited(field, TypeKey), out type) && type == "Btn";
+			AtomOps.DictSet(field.Atom, ValueKey, button ? AtomOps.NewName(value ?? string.Empty) : AtomOps.NewString(value ?? string.Empty));
+		}
+
+		private static NAtom Entry(PdfObject obj, string key)
+		{
+			NAtom atom = AtomOps.DictGet(obj.Atom, key);
+			return obj.Store == null ? atom : obj.Store.Resolve(atom);
+		}
+
+		private static PdfObject Parent(PdfObject field)
+		{
+			return field.Store == null ? null : field.Store.Deref(AtomOps.DictGet(field.Atom, ParentKey));
+		}
+
+		private static NAtom Inherited(PdfObject field, string key)
+		{
+			int depth = 0;
+			for (PdfObject f = field; f != null && depth <= MaxDepth; f = Parent(f), depth++)
+			{
+				NAtom atom = Entry(f, key);
+				if (!AtomOps.IsNull(atom)) return atom;
+			}
+			return default(NAtom);
+		}
+	}
+}
