@@ -32,8 +32,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public void MakeFieldsUnique(string token)
 		{
 			PdfObject catalog = Store.Get(Root);
-			NAtom form = Store.Resolve(AtomOps.DictGet(catalog.Atom, PdfForms.AcroFormKey));
-			NAtom fields = Store.Resolve(AtomOps.DictGet(form, PdfForms.FieldsKey));
+			NAtom form = PdfForms.Get(Store, catalog.Atom, PdfForms.AcroFormKey);
+			NAtom fields = PdfForms.Get(Store, form, PdfForms.FieldsKey);
 			if (!AtomOps.IsArray(fields)) return;
 			// Which page each widget is on, from the pages' Annots arrays.
 			Dictionary<int, int> widgetPages = new Dictionary<int, int>();
@@ -60,7 +60,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				if (!AtomOps.TryGetRef(AtomOps.ArrayGet(list, i), out id) || !seen.Add(id)) continue;
 				PdfObject field = Store.Get(id);
 				if (field == null) continue;
-				NAtom kids = Store.Resolve(AtomOps.DictGet(field.Atom, PdfForms.KidsKey));
+				NAtom kids = PdfForms.Get(Store, field.Atom, PdfForms.KidsKey);
 				if (!AtomOps.IsArray(kids)) continue;
 				// Kids with a partial name are fields; the others are the field's widgets.
 				List<int> widgets = new List<int>();
@@ -69,7 +69,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 					int kidId;
 					if (!AtomOps.TryGetRef(AtomOps.ArrayGet(kids, k), out kidId)) continue;
 					PdfObject kid = Store.Get(kidId);
-					if (kid != null && AtomOps.IsNull(AtomOps.DictGet(kid.Atom, PdfForms.NameKey)))
+					if (kid != null && AtomOps.IsNull(PdfForms.GetRaw(kid.Atom, PdfForms.NameKey)))
 						widgets.Add(kidId);
 				}
 				if (widgets.Count < AtomOps.ArrayCount(kids))
@@ -102,22 +102,22 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 			if (pages.Count < 2) return 0;
 			string name;
-			if (!AtomOps.TryGetString(AtomOps.DictGet(field.Atom, PdfForms.NameKey), out name)) name = string.Empty;
+			if (!AtomOps.TryGetString(PdfForms.Get(Store, field.Atom, PdfForms.NameKey), out name)) name = string.Empty;
 			NAtom kept = AtomOps.NewArray();
 			foreach (int w in byPage[pages[0]])
 				AtomOps.ArrayAdd(kept, AtomOps.NewRef(w, 0));
-			AtomOps.DictSet(field.Atom, PdfForms.KidsKey, kept);
+			PdfForms.Set(field.Atom, PdfForms.KidsKey, kept);
 			for (int p = 1; p < pages.Count; p++)
 			{
 				NAtom copy = AtomOps.Clone(field.Atom);
-				AtomOps.DictSet(copy, PdfForms.NameKey, AtomOps.NewString(name + token + p.ToString(CultureInfo.InvariantCulture)));
+				PdfForms.Set(copy, PdfForms.NameKey, AtomOps.NewString(name + token + p.ToString(CultureInfo.InvariantCulture)));
 				NAtom kids = AtomOps.NewArray();
-				AtomOps.DictSet(copy, PdfForms.KidsKey, kids);
+				PdfForms.Set(copy, PdfForms.KidsKey, kids);
 				int copyId = Store.Add(new PdfObject(copy));
 				foreach (int w in byPage[pages[p]])
 				{
 					AtomOps.ArrayAdd(kids, AtomOps.NewRef(w, 0));
-					AtomOps.DictSet(Store.Get(w).Atom, PdfForms.ParentKey, AtomOps.NewRef(copyId, 0));
+					PdfForms.Set(Store.Get(w).Atom, PdfForms.ParentKey, AtomOps.NewRef(copyId, 0));
 				}
 				AtomOps.ArrayInsert(list, index + p, AtomOps.NewRef(copyId, 0));
 			}

@@ -1,8 +1,10 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the interactive form (AcroForm)
 // paths that Catalog and Field read and write through NIndirectObject: the names and IDs of all
-// fields, a field's full name, type and value. Its entry keys are the ones the library's own
-// form code uses (hidden-string tokens, see PLAN.md "Hidden strings"). It does not format
-// values, run field scripts or build appearance streams.
+// fields, a field's full name, type and value. An entry is looked up under the key the library's
+// own form code writes (a hidden-string token, see PLAN.md "Hidden strings") and then under its
+// standard PDF name, so forms written by the library and forms read from files are both found;
+// it writes under the token. It does not format values, run field scripts or build appearance
+// streams.
 using System.Collections.Generic;
 using System.Text;
 
@@ -18,6 +20,13 @@ namespace WebAlvetor.ABCpdf14.Internal
 		internal static readonly string TypeKey = global::am.bkh(-420792858);
 		internal static readonly string FlagsKey = global::am.bkh(-420745576);
 		internal static readonly string ValueKey = global::am.bkh(-420746856);
+		/// <summary>The standard names of the keys above, for forms read from files.</summary>
+		private static readonly Dictionary<string, string> sStandardNames = new Dictionary<string, string>
+		{
+			{ AcroFormKey, "AcroForm" }, { FieldsKey, "Fields" }, { KidsKey, "Kids" }, { ParentKey, "Parent" },
+			{ NameKey, "T" }, { TypeKey, "FT" }, { FlagsKey, "Ff" }, { ValueKey, "V" },
+		};
+
 		/// <summary>The separator between the names in a list of field names.</summary>
 		internal static readonly string NameSeparator = global::am.bkh(-420773171);
 
@@ -29,8 +38,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 			List<PdfObject> result = new List<PdfObject>();
 			PdfStore store = catalog.Store;
 			if (store == null) return result;
-			NAtom form = store.Resolve(AtomOps.DictGet(catalog.Atom, AcroFormKey));
-			Collect(store, store.Resolve(AtomOps.DictGet(form, FieldsKey)), result, new HashSet<int>(), 0);
+			NAtom form = Get(store, catalog.Atom, AcroFormKey);
+			Collect(store, Get(store, form, FieldsKey), result, new HashSet<int>(), 0);
 			return result;
 		}
 
@@ -42,7 +51,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				PdfObject field = store.Deref(AtomOps.ArrayGet(list, i));
 				if (field == null || !seen.Add(field.Id)) continue;
 				result.Add(field);
-				Collect(store, store.Resolve(AtomOps.DictGet(field.Atom, KidsKey)), result, seen, depth + 1);
+				Collect(store, Get(store, field.Atom, KidsKey), result, seen, depth + 1);
 			}
 		}
 
@@ -125,18 +134,46 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			string type;
 			bool button = AtomOps.TryGetName(Inherited(field, TypeKey), out type) && type == "Btn";
-			AtomOps.DictSet(field.Atom, ValueKey, button ? AtomOps.NewName(value ?? string.Empty) : AtomOps.NewString(value ?? string.Empty));
+			Set(field.Atom, ValueKey, button ? AtomOps.NewName(value ?? string.Empty) : AtomOps.NewString(value ?? string.Empty));
+		}
+
+		/// <summary>The entry under the key's token, or else under its standard name, resolved.</summary>
+		internal static NAtom Get(PdfStore store, NAtom dict, string key)
+		{
+			NAtom atom = AtomOps.DictGet(dict, key);
+			string standard;
+			if (AtomOps.IsNull(atom) && sStandardNames.TryGetValue(key, out standard))
+				atom = AtomOps.DictGet(dict, standard);
+			return store == null ? atom : store.Resolve(atom);
+		}
+
+		/// <summary>The entry under the key's token, or else under its standard name, unresolved.</summary>
+		internal static NAtom GetRaw(NAtom dict, string key)
+		{
+			NAtom atom = AtomOps.DictGet(dict, key);
+			string standard;
+			if (AtomOps.IsNull(atom) && sStandardNames.TryGetValue(key, out standard))
+				atom = AtomOps.DictGet(dict, standard);
+			return atom;
+		}
+
+		/// <summary>Sets the entry under the key it is held under: its standard name when only that is there, else the token.</summary>
+		internal static void Set(NAtom dict, string key, NAtom value)
+		{
+			string standard;
+			if (AtomOps.IsNull(AtomOps.DictGet(dict, key)) && sStandardNames.TryGetValue(key, out standard) && !AtomOps.IsNull(AtomOps.DictGet(dict, standard)))
+				key = standard;
+			AtomOps.DictSet(dict, key, value);
 		}
 
 		private static NAtom Entry(PdfObject obj, string key)
 		{
-			NAtom atom = AtomOps.DictGet(obj.Atom, key);
-			return obj.Store == null ? atom : obj.Store.Resolve(atom);
+			return Get(obj.Store, obj.Atom, key);
 		}
 
 		private static PdfObject Parent(PdfObject field)
 		{
-			return field.Store == null ? null : field.Store.Deref(AtomOps.DictGet(field.Atom, ParentKey));
+			return field.Store == null ? null : field.Store.Deref(GetRaw(field.Atom, ParentKey));
 		}
 
 		private static NAtom Inherited(PdfObject field, string key)
