@@ -2,7 +2,6 @@ using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Internal;
 using System.Xml.Serialization;
 using System.Diagnostics.CodeAnalysis;
-using WebAlvetor.ABCpdf14.Subset;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Elements;
 namespace WebAlvetor.ABCpdf14.Objects
