@@ -141,6 +141,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			switch (method)
 			{
 				case ObjectMethod.Revision: return O.Revision;
+				case ObjectMethod.Stamp: return PdfForms.Stamp(O);
 				case ObjectMethod.DataHash: return O.Data == null ? 0 : PdfObject.Hash(O.Data);
 				case ObjectMethod.Pages:
 				case ObjectMethod.Outline:

@@ -1,11 +1,14 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the interactive form (AcroForm)
 // paths that Catalog and Field read and write through NIndirectObject: the names and IDs of all
-// fields, a field's full name, type and value. An entry is looked up under the key the library's
+// fields, a field's full name, type and value, and stamping a widget (its normal appearance drawn
+// into the page at its rectangle, and the widget taken off the page). An entry is looked up under the key the library's
 // own form code writes (a hidden-string token, see PLAN.md "Hidden strings") and then under its
 // standard PDF name, so forms written by the library and forms read from files are both found;
 // it writes under the token. It does not format values, run field scripts or build appearance
 // streams.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace WebAlvetor.ABCpdf14.Internal
@@ -135,6 +138,87 @@ namespace WebAlvetor.ABCpdf14.Internal
 			string type;
 			bool button = AtomOps.TryGetName(Inherited(field, TypeKey), out type) && type == "Btn";
 			Set(field.Atom, ValueKey, button ? AtomOps.NewName(value ?? string.Empty) : AtomOps.NewString(value ?? string.Empty));
+		}
+
+		/// <summary>
+		/// Draws the annotation's normal appearance (the state named by AS where there are
+		/// several) into its page, scaled from the appearance's BBox to the annotation's Rect,
+		/// unless the annotation is hidden; then takes it off the page's Annots. Returns 1 when
+		/// the annotation was on a page, else 0.
+		/// </summary>
+		internal static int Stamp(PdfObject annot)
+		{
+			PdfStore store = annot.Store;
+			if (store == null) return 0;
+			PdfObject page = store.Deref(AtomOps.DictGet(annot.Atom, "P"));
+			if (page == null || !InAnnots(page, annot.Id))
+			{
+				page = null;
+				foreach (PdfObject p in store.Doc.PageList())
+					if (InAnnots(p, annot.Id)) { page = p; break; }
+			}
+			if (page == null) return 0;
+			double flags;
+			bool hidden = AtomOps.TryGetNumber(store.Resolve(AtomOps.DictGet(annot.Atom, "F")), out flags) && ((int)flags & 2) != 0;
+			PdfObject appearance = NormalAppearance(annot);
+			double[] rect = Box(store, annot.Atom, "Rect");
+			if (!hidden && appearance != null && rect != null)
+			{
+				double[] bbox = Box(store, appearance.Atom, "BBox") ?? new double[] { 0, 0, rect[2] - rect[0], rect[3] - rect[1] };
+				double sx = bbox[2] > bbox[0] ? (rect[2] - rect[0]) / (bbox[2] - bbox[0]) : 1;
+				double sy = bbox[3] > bbox[1] ? (rect[3] - rect[1]) / (bbox[3] - bbox[1]) : 1;
+				string name = "Stamp" + annot.Id.ToString(CultureInfo.InvariantCulture);
+				string ops = string.Join(" ", Num(sx), "0 0", Num(sy), Num(rect[0] - bbox[0] * sx), Num(rect[1] - bbox[1] * sy), "cm /" + name + " Do");
+				store.Doc.AddContent(page.Id, ops, null, new Dictionary<string, int> { { name, appearance.Id } }, null);
+			}
+			NAtom annots = store.Resolve(AtomOps.DictGet(page.Atom, "Annots"));
+			for (int i = AtomOps.ArrayCount(annots) - 1; i >= 0; i--)
+			{
+				int id;
+				if (AtomOps.TryGetRef(AtomOps.ArrayGet(annots, i), out id) && id == annot.Id)
+					AtomOps.ArrayRemoveAt(annots, i);
+			}
+			return 1;
+		}
+
+		private static bool InAnnots(PdfObject page, int id)
+		{
+			NAtom annots = page.Store.Resolve(AtomOps.DictGet(page.Atom, "Annots"));
+			for (int i = 0; i < AtomOps.ArrayCount(annots); i++)
+			{
+				int item;
+				if (AtomOps.TryGetRef(AtomOps.ArrayGet(annots, i), out item) && item == id) return true;
+			}
+			return false;
+		}
+
+		/// <summary>The normal appearance stream: AP N, or the state of it named by AS.</summary>
+		private static PdfObject NormalAppearance(PdfObject annot)
+		{
+			PdfStore store = annot.Store;
+			NAtom n = AtomOps.DictGet(store.Resolve(AtomOps.DictGet(annot.Atom, "AP")), "N");
+			PdfObject stream = store.Deref(n);
+			if (stream != null && stream.IsStream) return stream;
+			string state;
+			if (!AtomOps.TryGetName(store.Resolve(AtomOps.DictGet(annot.Atom, "AS")), out state)) return null;
+			stream = store.Deref(AtomOps.DictGet(store.Resolve(n), state));
+			return stream != null && stream.IsStream ? stream : null;
+		}
+
+		/// <summary>A rectangle entry as left, bottom, right, top; null when there is none.</summary>
+		private static double[] Box(PdfStore store, NAtom dict, string key)
+		{
+			NAtom box = store.Resolve(AtomOps.DictGet(dict, key));
+			if (AtomOps.ArrayCount(box) != 4) return null;
+			double[] v = new double[4];
+			for (int i = 0; i < 4; i++)
+				if (!AtomOps.TryGetNumber(store.Resolve(AtomOps.ArrayGet(box, i)), out v[i])) return null;
+			return new[] { Math.Min(v[0], v[2]), Math.Min(v[1], v[3]), Math.Max(v[0], v[2]), Math.Max(v[1], v[3]) };
+		}
+
+		private static string Num(double value)
+		{
+			return Math.Round(value, 5).ToString("0.#####", CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>The entry under the key's token, or else under its standard name, resolved.</summary>
