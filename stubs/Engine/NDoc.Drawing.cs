@@ -300,13 +300,13 @@ namespace WebAlvetor.ABCpdf14.Internal
 			NAtom contents = AtomOps.DictGet(page.Atom, "Contents");
 			NAtom resolved = Store.Resolve(contents);
 			if (AtomOps.IsArray(resolved))
-				AtomOps.ArrayAdd(resolved, AtomOps.NewRef(id, 0));
+				AddLayer(resolved, id);
 			else
 			{
 				NAtom array = AtomOps.NewArray();
 				if (!AtomOps.IsNull(resolved))
 					AtomOps.ArrayAdd(array, AtomOps.Clone(contents));
-				AtomOps.ArrayAdd(array, AtomOps.NewRef(id, 0));
+				AddLayer(array, id);
 				AtomOps.DictSet(page.Atom, "Contents", array);
 			}
 			return id;

@@ -14,7 +14,7 @@ namespace WebAlvetor.ABCpdf14.Objects
     /// </summary>
     [DebuggerDisplay("ID {ID} {ToString()}")]
     [Category("Component"), Description("A PDF Indirect Object.")]
-    public class IndirectObject : ICloneable, IDisposable, IEquatable<IndirectObject>
+    public partial class IndirectObject : ICloneable, IDisposable, IEquatable<IndirectObject>
     {
         //Handles
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -13,7 +13,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 	/// </summary>
 	[Category("Component")]
 	[Description("An Annotation such as a text note or hyperlink.")]
-	public class Annotation : IndirectObject, IEquatable<Annotation> {
+	public partial class Annotation : IndirectObject, IEquatable<Annotation> {
 		internal Annotation(NIndirectObject inIndirectObject, ObjectSoup objects) : base(inIndirectObject, objects){
 			// Add AnnotationElement
 			mAnnotationElement = new AnnotationElement(this);

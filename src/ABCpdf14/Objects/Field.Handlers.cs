@@ -1,0 +1,13 @@
+namespace WebAlvetor.ABCpdf14.Objects
+{
+	public partial class Field
+	{
+		/// <summary>
+		/// Writes a change of the cached text color back into the default appearance.
+		/// </summary>
+		private void StaticHandler(XColor color)
+		{
+			TextColor = color;
+		}
+	}
+}

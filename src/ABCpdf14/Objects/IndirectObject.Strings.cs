@@ -1,0 +1,14 @@
+namespace WebAlvetor.ABCpdf14.Objects
+{
+	public partial class IndirectObject
+	{
+		/// <summary>
+		/// The hidden string with the given id, for the object classes that call it unqualified
+		/// (see PLAN.md "Hidden strings"): the same token am.bkh gives.
+		/// </summary>
+		internal static string I(int id)
+		{
+			return global::am.bkh(id);
+		}
+	}
+}
