@@ -85,7 +85,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 				return false;
 			if (mCertificates == null)
 				mCertificates = new X509Certificate2Collection();
-			mCertificates.Insert(index, cert);
+			// Mono's collection refuses to insert at the end, so appending goes through Add.
+			if (index == mCertificates.Count)
+				mCertificates.Add(cert);
+			else
+				mCertificates.Insert(index, cert);
 			return true;
 		}
 

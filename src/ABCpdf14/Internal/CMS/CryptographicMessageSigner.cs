@@ -171,7 +171,7 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 
 			if (Timestamps)
 				signed = AddTimestamp(signed);
-			return signed.GetEncoded();
+			return signed.ContentInfo.GetEncoded(Asn1Encodable.Der);
 		}
 
 		private CmsSignedData AddTimestamp(CmsSignedData signed)

@@ -48,10 +48,13 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 			get { return mHashAlgorithm; }
 		}
 
-		/// <summary>The encoded timestamp token (a CMS SignedData) for the digest.</summary>
+		/// <summary>
+		/// The encoded timestamp token (a CMS SignedData) for the digest. The server is asked to
+		/// put its certificate into the token, so that the token can be checked on its own.
+		/// </summary>
 		public byte[] TimeStampDigest(byte[] digest)
 		{
-			return GetToken(digest, false).GetEncoded();
+			return GetToken(digest).GetEncoded();
 		}
 
 		/// <summary>The encoded timestamp token for the data, hashed with HashAlgorithm first.</summary>
@@ -67,14 +70,14 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 			List<X509Certificate> certs = new List<X509Certificate>();
 			using (HashAlgorithm ha = CryptographicMessageSigner.GetHashAlgorithm(mHashAlgorithm))
 			{
-				TimeStampToken token = GetToken(ha.ComputeHash(new byte[0]), true);
+				TimeStampToken token = GetToken(ha.ComputeHash(new byte[0]));
 				foreach (X509Certificate cert in token.GetCertificates("Collection").GetMatches(null))
 					certs.Add(cert);
 			}
 			return certs;
 		}
 
-		private TimeStampToken GetToken(byte[] digest, bool certReq)
+		private TimeStampToken GetToken(byte[] digest)
 		{
 			if (mDelegate != null && (mArgType & SigningDelegateArgumentType.TimeStampDigest) != 0)
 			{
@@ -82,7 +85,7 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 				return ReadAnswer(answer, null);
 			}
 			TimeStampRequestGenerator gen = new TimeStampRequestGenerator();
-			gen.SetCertReq(certReq);
+			gen.SetCertReq(true);
 			BigInteger nonce = BigInteger.ValueOf(DateTime.UtcNow.Ticks);
 			TimeStampRequest request = gen.Generate(mHashAlgorithm.Value, digest, nonce);
 			byte[] requestData = request.GetEncoded();

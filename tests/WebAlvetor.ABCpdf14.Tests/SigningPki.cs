@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using Org.BouncyCastle.Asn1.Nist;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Tsp;
+using Org.BouncyCastle.X509;
+using Org.BouncyCastle.X509.Store;
+using System.Collections;
+using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto;
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	/// <summary>Test-only signing material: signing certificates with private keys made from a test authority.</summary>
+	internal static class SigningPki
+	{
+		private static int sSerial;
+
+		/// <summary>The certificate of pki with its private key, as PKCS #12 data under the password.</summary>
+		public static byte[] ToPfx(CryptoPki pki, CryptoPki issuer, string password)
+		{
+			Pkcs12Store store = new Pkcs12StoreBuilder().Build();
+			X509CertificateEntry[] chain = issuer == null
+				? new[] { new X509CertificateEntry(pki.Certificate) }
+				: new[] { new X509CertificateEntry(pki.Certificate), new X509CertificateEntry(issuer.Certificate) };
+			store.SetKeyEntry("signer", new AsymmetricKeyEntry(pki.Keys.Private), chain);
+			using (MemoryStream ms = new MemoryStream())
+			{
+				store.Save(ms, password.ToCharArray(), new Org.BouncyCastle.Security.SecureRandom());
+				return ms.ToArray();
+			}
+		}
+
+		/// <summary>A timestamping certificate (critical extended key usage id-kp-timeStamping) issued by the authority, with its keys.</summary>
+		public static Tuple<AsymmetricCipherKeyPair, X509Certificate> NewTsa(CryptoPki issuer, string name)
+		{
+			AsymmetricCipherKeyPair keys = CryptoPki.NewKeys();
+			X509V3CertificateGenerator gen = new X509V3CertificateGenerator();
+			gen.SetSerialNumber(BigInteger.ValueOf(7700 + System.Threading.Interlocked.Increment(ref sSerial)));
+			gen.SetSubjectDN(new X509Name("CN=" + name));
+			gen.SetIssuerDN(issuer.Certificate.SubjectDN);
+			gen.SetNotBefore(DateTime.UtcNow.AddDays(-5));
+			gen.SetNotAfter(DateTime.UtcNow.AddYears(1));
+			gen.SetPublicKey(keys.Public);
+			gen.AddExtension(X509Extensions.ExtendedKeyUsage, true, new ExtendedKeyUsage(KeyPurposeID.IdKPTimeStamping));
+			return Tuple.Create(keys, gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", issuer.Keys.Private)));
+		}
+
+		/// <summary>The same, loaded as an X509Certificate2 with its private key.</summary>
+		public static X509Certificate2 ToCertificate2(CryptoPki pki, CryptoPki issuer)
+		{
+			return new X509Certificate2(ToPfx(pki, issuer, "pw"), "pw", X509KeyStorageFlags.Exportable);
+		}
+	}
+
+	/// <summary>
+	/// Test-only stand-in RFC 3161 timestamp server on 127.0.0.1: answers POSTed requests with
+	/// tokens signed by the given timestamping certificate.
+	/// </summary>
+	internal sealed class TsaStandIn : IDisposable
+	{
+		private readonly HttpListener mListener = new HttpListener();
+		private readonly Tuple<AsymmetricCipherKeyPair, X509Certificate> mTsa;
+		public readonly string Url;
+		public int Requests;
+
+		public TsaStandIn(Tuple<AsymmetricCipherKeyPair, X509Certificate> tsa)
+		{
+			mTsa = tsa;
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			Url = "http://127.0.0.1:" + port + "/tsa";
+			mListener.Prefixes.Add(Url + "/");
+			mListener.Start();
+			new Thread(Serve) { IsBackground = true }.Start();
+		}
+
+		private void Serve()
+		{
+			while (mListener.IsListening)
+			{
+				HttpListenerContext context;
+				try { context = mListener.GetContext(); }
+				catch (Exception) { return; }
+				try
+				{
+					Interlocked.Increment(ref Requests);
+					MemoryStream body = new MemoryStream();
+					context.Request.InputStream.CopyTo(body);
+					TimeStampRequest request = new TimeStampRequest(body.ToArray());
+					TimeStampTokenGenerator gen = new TimeStampTokenGenerator(mTsa.Item1.Private, mTsa.Item2, NistObjectIdentifiers.IdSha256.Id, "1.2.3.4");
+					gen.SetCertificates(X509StoreFactory.Create("Certificate/Collection", new X509CollectionStoreParameters(new ArrayList { mTsa.Item2 })));
+					TimeStampResponseGenerator rgen = new TimeStampResponseGenerator(gen, TspAlgorithms.Allowed);
+					byte[] answer = rgen.Generate(request, BigInteger.ValueOf(DateTime.UtcNow.Ticks), DateTime.UtcNow).GetEncoded();
+					context.Response.ContentType = "application/timestamp-reply";
+					context.Response.OutputStream.Write(answer, 0, answer.Length);
+					context.Response.Close();
+				}
+				catch (Exception)
+				{
+					context.Response.StatusCode = 500;
+					context.Response.Close();
+				}
+			}
+		}
+
+		public void Dispose()
+		{
+			mListener.Stop();
+			mListener.Close();
+		}
+	}
+}
