@@ -64,7 +64,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 			foreach (var item in PageContents.PageXml)
             {
 				int key = item.Key;
-				CompressibleString value = item.Value;
+				CompressibleString value = item.Value.Svg;
 				PageContents.Doc.PageNumber = key;
 				parseCompressibleString(PageContents.Doc, value);
 				rewrite(PageContents.Doc);
