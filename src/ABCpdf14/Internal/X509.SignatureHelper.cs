@@ -47,6 +47,14 @@ namespace WebAlvetor.ABCpdf14.Internal
 				doc.SetInfo(fieldId, v + "SubFilter", mStamper != null ? "ETSI.RFC3161" : mSigner.SubFilter);
 				doc.SetInfo(fieldId, v + "ByteRange", RangePlaceholder);
 				doc.SetInfo(fieldId, v + "Contents", "<" + new string('0', mReserved * 2) + ">");
+				if (mSigner != null && mSigner.IncludeDetailedBuildInfo)
+				{
+					// The build properties say what made the signature: the handler, the library
+					// and the system it ran on.
+					doc.SetInfo(fieldId, v + "Prop_Build:Obj", "<< /Filter << /Name /Adobe.PPKLite >> /App << /Name /"
+						+ typeof(Doc).Assembly.GetName().Name + " /REx (" + typeof(Doc).Assembly.GetName().Version + ") /OS [("
+						+ Environment.OSVersion.Platform + ")] /R (" + Environment.Version + ") >> >>");
+				}
 			}
 
 			/// <summary>

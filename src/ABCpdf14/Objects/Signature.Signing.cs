@@ -12,15 +12,16 @@ namespace WebAlvetor.ABCpdf14.Objects
 	/// </summary>
 	public partial class Signature
 	{
-		// Paths from the field to the entries of its signature dictionary (/V).
+		// Paths from the field to the entries of its signature dictionary (/V). Text entries name
+		// their form, so that a one-word text is not taken for a name (and "Name" for a form).
 		internal const string kFieldV = "V";
 		internal const string kContents = "/V/Contents";
 		internal const string kFilter = "/V/Filter";
 		internal const string kSubFilter = "/V/SubFilter";
 		internal const string kType = "/V/Type";
-		internal const string kLocation = "/V/Location";
-		internal const string kReason = "/V/Reason";
-		internal const string kName = "/V/Name";
+		internal const string kLocation = "/V/Location:Text";
+		internal const string kReason = "/V/Reason:Text";
+		internal const string kName = "/V/Name:Text";
 		internal const string kSigningTime = "/V/M";
 		internal const string kDocTimeStamp = "DocTimeStamp";
 		internal const string kSignatureMDP = "DocMDP";
