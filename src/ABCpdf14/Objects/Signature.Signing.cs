@@ -113,9 +113,9 @@ namespace WebAlvetor.ABCpdf14.Objects
 		/// Signs the signature field that waits to be signed (see FindSignatureToSign): writes
 		/// placeholders into its signature dictionary, writes the document (as an update of the
 		/// file it was read from or last saved as, so earlier signatures stay intact), and fills in
-		/// the byte range and the signature. Returns the signed file data, or null when no field
-		/// waits. The field no longer waits afterwards; the document should be read again from
-		/// the data returned before it is changed further.
+		/// the byte range and the signature. The signed data becomes the file that later saves
+		/// update, and later saves are incremental, so that they keep the signature intact.
+		/// Returns the signed file data, or null when no field waits.
 		/// </summary>
 		internal static byte[] SignPending(Doc doc)
 		{
@@ -126,11 +126,28 @@ namespace WebAlvetor.ABCpdf14.Objects
 			sig.SignatureHelper = null;
 			doc.mSignaturesToSign.RemoveAll(name => name == sig.Name);
 			helper.Prepare(doc, sig.ID);
+			byte[] signed;
 			using (MemoryStream ms = new MemoryStream())
 			{
 				doc.mDoc.Save(ms, doc.SaveIncremental || doc.mDoc.Original != null);
-				return helper.Sign(ms.ToArray());
+				signed = helper.Sign(ms.ToArray());
 			}
+			// Only the placeholder bytes changed, so the offsets of the written file still hold.
+			doc.mDoc.Original = signed;
+			doc.SaveIncremental = true;
+			return signed;
+		}
+
+		/// <summary>
+		/// Signs every field that waits to be signed, one revision each (Doc.Commit and Doc.Save
+		/// call this before they write). Returns true if any was signed.
+		/// </summary>
+		internal static bool CommitPending(Doc doc)
+		{
+			bool any = false;
+			while (SignPending(doc) != null)
+				any = true;
+			return any;
 		}
 	}
 }
