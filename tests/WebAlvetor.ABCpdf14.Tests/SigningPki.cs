@@ -53,6 +53,34 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return Tuple.Create(keys, gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", issuer.Keys.Private)));
 		}
 
+		/// <summary>A signing certificate issued by the authority whose OCSP responder is at the URL, with its keys.</summary>
+		public static Tuple<AsymmetricCipherKeyPair, X509Certificate> NewSignerWithOcsp(CryptoPki issuer, string name, string ocspUrl)
+		{
+			AsymmetricCipherKeyPair keys = CryptoPki.NewKeys();
+			X509V3CertificateGenerator gen = new X509V3CertificateGenerator();
+			gen.SetSerialNumber(BigInteger.ValueOf(7700 + System.Threading.Interlocked.Increment(ref sSerial)));
+			gen.SetSubjectDN(new X509Name("CN=" + name));
+			gen.SetIssuerDN(issuer.Certificate.SubjectDN);
+			gen.SetNotBefore(DateTime.UtcNow.AddDays(-5));
+			gen.SetNotAfter(DateTime.UtcNow.AddYears(1));
+			gen.SetPublicKey(keys.Public);
+			gen.AddExtension(X509Extensions.AuthorityInfoAccess, false, new AuthorityInformationAccess(
+				new AccessDescription(AccessDescription.IdADOcsp, new GeneralName(GeneralName.UniformResourceIdentifier, ocspUrl))));
+			return Tuple.Create(keys, gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", issuer.Keys.Private)));
+		}
+
+		/// <summary>PKCS #12 data of a certificate and its private key under the password.</summary>
+		public static X509Certificate2 ToCertificate2(Tuple<AsymmetricCipherKeyPair, X509Certificate> signer)
+		{
+			Pkcs12Store store = new Pkcs12StoreBuilder().Build();
+			store.SetKeyEntry("signer", new AsymmetricKeyEntry(signer.Item1.Private), new[] { new X509CertificateEntry(signer.Item2) });
+			using (MemoryStream ms = new MemoryStream())
+			{
+				store.Save(ms, "pw".ToCharArray(), new Org.BouncyCastle.Security.SecureRandom());
+				return new X509Certificate2(ms.ToArray(), "pw", X509KeyStorageFlags.Exportable);
+			}
+		}
+
 		/// <summary>The same, loaded as an X509Certificate2 with its private key.</summary>
 		public static X509Certificate2 ToCertificate2(CryptoPki pki, CryptoPki issuer)
 		{
