@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
-using WebAlvetor.ABCpdf14.Internal;
-using WebAlvetor.ABCpdf14.Objects;
 
 namespace WebAlvetor.ABCpdf14
 {
@@ -10,8 +8,7 @@ namespace WebAlvetor.ABCpdf14
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private XForm mForm;
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private XTagging mTag;
+
 		/// <summary>
 		/// The format provider for dates and times put into form fields; null for the current
 		/// culture's.
@@ -39,30 +36,6 @@ namespace WebAlvetor.ABCpdf14
 					mForm = new XForm(this);
 				return mForm;
 			}
-		}
-
-		/// <summary>
-		/// The tagging (logical structure) of the document.
-		/// </summary>
-		[Category("Settings"), Description("The tagging of the document.")]
-		public XTagging Tag
-		{
-			get
-			{
-				if (mTag == null)
-					mTag = new XTagging(this);
-				return mTag;
-			}
-		}
-
-		/// <summary>
-		/// The root of the document outline: its items are the top-level bookmarks. The outline
-		/// is made when the document has none.
-		/// </summary>
-		[Category("Settings"), Description("The root of the document outline.")]
-		public Bookmark Bookmark
-		{
-			get { return new Bookmark(new NIndirectObject(mDoc.Store.Get(mDoc.GetOutlines())), ObjectSoup); }
 		}
 	}
 }
