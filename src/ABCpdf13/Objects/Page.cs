@@ -174,7 +174,7 @@ int newSpaceID;
 // reuse the same object.
 if(mObjects.Contains(newSpace)) newSpaceID = newSpace.ID; else newSpaceID = mObjects.Add(newSpace);
 int flags = RecolorOperation.GetFlags(getRecoloredPixMapIDs);
-string otherParams = RecolorOperation.EncodeParameters(null,null,null,null,ColorSpaceType.None,0,null,ColorSpaceType.None,0,convertAnnotations,false);
+string otherParams = RecolorOperation.EncodeParameters(null,null,null,null,(int)ColorSpaceType.None,0,null,(int)ColorSpaceType.None,0,convertAnnotations,false);
 string result = mIndirectObject.InvokeMethod(ObjectMethod.Recolor,newSpaceID,flags,otherParams);
 GC.KeepAlive(this);
 // IDs are only parsed when the caller asked for them and the native call returned a result.

@@ -15,6 +15,14 @@ namespace WebAlvetor.ABCpdf14.Objects
 		}
 
 		/// <summary>
+		/// The embedded file stream for data given with its name and dates.
+		/// </summary>
+		private protected EmbeddedFileStreamElement mul(byte[] bytes, string name, DateTime modDate, DateTime createDate)
+		{
+			return CreateEmbeddedFile(bytes, name, modDate, createDate);
+		}
+
+		/// <summary>
 		/// The content type for the name whose extension ends at endIndex, or null.
 		/// </summary>
 		internal static string mul(string name, int endIndex)

@@ -587,6 +587,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		[Description(">Font Descriptor Flags Enumeration.")]
 		[Flags]
 		public enum FontFlags {
+			Empty = 0,
 			FixedPitch = 1,
 			Serif = 2,
 			Symbolic = 4,
