@@ -8,7 +8,7 @@ using WebAlvetor.ABCpdf14.Internal.Docling;
 namespace WebAlvetor.ABCpdf14 {
 	// CLASS:Resorcerer
 
-	public class Resorcerer {
+	public partial class Resorcerer {
 		/// <summary>
 		/// The key is owner ID, type and name only. The page passed to GetResource is not part of
 		/// it, so the first lookup decides later results for the same owner.

@@ -9,5 +9,13 @@ namespace WebAlvetor.ABCpdf14
 		Latin = 0,
 		/// <summary>Any Unicode text.</summary>
 		Unicode = 1,
+		/// <summary>Simplified Chinese text.</summary>
+		ChineseS = 2,
+		/// <summary>Traditional Chinese text.</summary>
+		ChineseT = 3,
+		/// <summary>Japanese text.</summary>
+		Japanese = 4,
+		/// <summary>Korean text.</summary>
+		Korean = 5,
 	}
 }

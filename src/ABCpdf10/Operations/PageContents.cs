@@ -16,7 +16,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 	/// </summary>
 	[Category("Component")]
 	[Description("Object to hold the extracted content of a document.")]
-	public sealed class PageContents
+	public sealed partial class PageContents
 	{
 		private Doc doc;
 		private bool hasPageXml = false;

@@ -19,6 +19,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		[SecuritySafeCritical]
+		public static byte Marshal_ReadByte(IntPtr ptr, int ofs)
+		{
+			return Marshal.ReadByte(ptr, ofs);
+		}
+
+		[SecuritySafeCritical]
 		public static void Marshal_WriteDouble(IntPtr ptr, int ofs, double val)
 		{
 			Marshal.WriteInt64(ptr, ofs, BitConverter.DoubleToInt64Bits(val));

@@ -773,9 +773,9 @@ namespace WebAlvetor.ABCpdf14.Operations
                     bool supported = true;
                     // Any ASCII, run-length, JBIG2 or unknown filter in the chain rules out the
                     // Flate recompression attempt.
-                    foreach (CompressionType compression in stream.Compressions)
+                    foreach (CompressionType streamCompression in stream.Compressions)
                     {
-                        switch (compression)
+                        switch (streamCompression)
                         {
                             case CompressionType.Unknown:
                                 supported = false;

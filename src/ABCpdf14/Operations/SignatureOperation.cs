@@ -7,6 +7,7 @@ using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.CMS;
+using WebAlvetor.ABCpdf14.Signatures;
 using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
 using WebAlvetor.ABCpdf.Crypto;

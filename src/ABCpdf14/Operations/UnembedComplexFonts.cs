@@ -8,6 +8,7 @@ using System.Runtime.InteropServices;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Internal.Docling;
 using IO = System.IO;
 
 
