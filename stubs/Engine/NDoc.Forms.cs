@@ -1,7 +1,7 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the form and tagging part of NDoc.
 // It gives each terminal form field whose widgets lie on more than one page a field of its own
-// per page (MakeFieldsUnique), and hands out the document-level counter the tagging code takes
-// its marked-content IDs from. It does not rename fields that are shared between documents, or
+// per page (MakeFieldsUnique), hands out the document-level counter the tagging code takes its
+// marked-content IDs from, and keeps the NeedAppearances setting in the form dictionary. It does not rename fields that are shared between documents, or
 // regenerate appearances.
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,12 +15,47 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		private int mUid;
 
+		/// <summary>The document-level setting held in the form dictionary as its NeedAppearances flag.</summary>
+		private const string NeedAppearancesSetting = "NeedAppearances";
+
 		/// <summary>
-		/// The next unique ID of the document: 0, 1, 2 and so on.
+		/// The document-level settings that are not plain stored values: the next unique ID of
+		/// the document (0, 1, 2 and so on, one each read), and the form's NeedAppearances flag
+		/// ("true" or "false").
 		/// </summary>
-		private string NextUid()
+		private bool GetFormSetting(string path, out string value)
 		{
-			return (mUid++).ToString(CultureInfo.InvariantCulture);
+			value = null;
+			if (path == UidSetting)
+				value = (mUid++).ToString(CultureInfo.InvariantCulture);
+			else if (path == NeedAppearancesSetting)
+			{
+				NAtom form = PdfForms.Get(Store, Store.Get(Root).Atom, PdfForms.AcroFormKey);
+				bool flag;
+				value = AtomOps.TryGetBool(Store.Resolve(AtomOps.DictGet(form, "NeedAppearances")), out flag) && flag ? "true" : "false";
+			}
+			return value != null;
+		}
+
+		/// <summary>
+		/// Sets the form's NeedAppearances flag (making the form dictionary when there is none);
+		/// false for every other setting, which is stored as it is.
+		/// </summary>
+		private bool SetFormSetting(string path, string value)
+		{
+			if (path != NeedAppearancesSetting) return false;
+			bool flag = value == "true" || value == "1";
+			PdfObject catalog = Store.Get(Root);
+			NAtom form = PdfForms.Get(Store, catalog.Atom, PdfForms.AcroFormKey);
+			if (!AtomOps.IsDict(form))
+			{
+				if (!flag) return true;
+				form = AtomOps.NewDict();
+				PdfForms.Set(catalog.Atom, PdfForms.AcroFormKey, AtomOps.NewRef(Store.Add(new PdfObject(form)), 0));
+			}
+			if (flag) AtomOps.DictSet(form, "NeedAppearances", AtomOps.NewBool(true));
+			else AtomOps.DictRemove(form, "NeedAppearances");
+			return true;
 		}
 
 		/// <summary>

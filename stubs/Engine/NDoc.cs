@@ -203,7 +203,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			if (id == 0)
 			{
-				if (path == UidSetting) return NextUid();
+				string special;
+				if (GetFormSetting(path, out special)) return special;
 				string value;
 				return mSettings.TryGetValue(path ?? string.Empty, out value) ? value : string.Empty;
 			}
@@ -232,6 +233,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			if (id == 0)
 			{
+				if (SetFormSetting(path, value)) return;
 				mSettings[path ?? string.Empty] = value ?? string.Empty;
 				return;
 			}
