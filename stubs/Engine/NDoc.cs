@@ -221,7 +221,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			if (id == 0)
 			{
-				if (path == UidSetting) return NextUid();
+				string special;
+				if (GetFormSetting(path, out special)) return special;
 				string value;
 				return mSettings.TryGetValue(path ?? string.Empty, out value) ? value : string.Empty;
 			}
@@ -250,6 +251,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			if (id == 0)
 			{
+				if (SetFormSetting(path, value)) return;
 				mSettings[path ?? string.Empty] = value ?? string.Empty;
 				return;
 			}
