@@ -1,5 +1,5 @@
-using WebAlvetor.ABCpdf12.Atoms;
-using WebAlvetor.ABCpdf12.Objects;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Objects;
 using System;
 using System.Collections.Generic;
 using WebAlvetor.ABCpdf14.Internal;
@@ -9,7 +9,7 @@ using System.IO;
 using WebAlvetor.ABCpdf14.Subset;
 using WebAlvetor.ABCpdf14;
 using System.Linq;
-namespace WebAlvetor.ABCpdf12.Objects
+namespace WebAlvetor.ABCpdf14.Objects
 {
 	/// <summary>
 	/// Wraps a compact (FontFile3) embedded font so its program can be cut down to the glyphs some

@@ -11,6 +11,15 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal static class ImageUtils
 	{
 		/// <summary>
+		/// A read resolution fit to compute with: one that is not a positive number is taken as
+		/// 72 dots per inch.
+		/// </summary>
+		public static double NormalizeReadResolution(double resolution)
+		{
+			return resolution > 0 && !double.IsInfinity(resolution) ? resolution : 72;
+		}
+
+		/// <summary>
 		/// The image format a file name's extension names: JPEG, BMP, GIF, TIFF, EMF, WMF or
 		/// PNG (also for any other extension).
 		/// </summary>
