@@ -27,7 +27,7 @@ namespace WebAlvetor.ABCpdf14
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		internal bool mOwnPath;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		internal MemoryStream mReadStream;
+		internal Stream mReadStream;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		internal Doc mReadDoc;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]

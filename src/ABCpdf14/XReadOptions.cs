@@ -542,7 +542,7 @@ namespace WebAlvetor.ABCpdf14
             }
             catch (Exception e)
             {
-                throw PDFException.Transcode(e, requirePrintableMessage: true);
+                throw PDFException.Transcode(e, true);
             }
             finally
             {
@@ -1115,7 +1115,7 @@ namespace WebAlvetor.ABCpdf14
                         }
                         catch (Exception e)
                         {
-                            throw PDFException.Transcode(e, requirePrintableMessage: true);
+                            throw PDFException.Transcode(e, true);
                         }
                         memStream = copyStream;
                     }

@@ -11,7 +11,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 {
 	[Category("Component")]
 	[Description("A file specification represents the name and location of a file and optionally may also include references to embedded data.")]
-	public class FileSpecification : IndirectObject, IEquatable<FileSpecification>
+	public partial class FileSpecification : IndirectObject, IEquatable<FileSpecification>
 	{
 		[DebuggerBrowsable( DebuggerBrowsableState.Never )]
 		string mPlatform = am.bkh(-420757853);
