@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Elements;
+using WebAlvetor.ABCpdf14.Objects;
+using Xunit;
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	public class ElementTests
+	{
+		/// <summary>Records what an element's validation reports, with the entry it was at.</summary>
+		private sealed class ReportList : ValidationBase
+		{
+			public readonly List<string> Reports = new List<string>();
+			private string mEntry = "";
+
+			public override void Start(string entry) { base.Start(entry); mEntry = entry; }
+			public override void ReportEntryVersion(string entry, PDFVersion version) { Reports.Add("version " + entry + " " + version); }
+			public override void ReportUnknownEntryName(string entry) { Reports.Add("unknown " + entry); }
+			public override void ReportIncorrectEntryValue(string value) { Reports.Add("value " + mEntry + " " + value); }
+			public override void ReportMissingRequiredEntry() { Reports.Add("missing " + mEntry); }
+			public override void ReportNotIndirectObject() { Reports.Add("not indirect"); }
+			public override void ReportIncorrectNumberOfEntries(int expected, int found) { Reports.Add("count " + mEntry); }
+			public override void ReportException(Element element, Exception ex) { Reports.Add("exception " + ex.Message); }
+			public override void ReportRecursiveStructure() { Reports.Add("recursive"); }
+		}
+
+		private static IndirectObject NewPage(Doc doc)
+		{
+			doc.Page = doc.AddPage();
+			return doc.ObjectSoup[doc.Page];
+		}
+
+		[Fact]
+		public void LinkAnnotationMadeOnAPageSurvivesSaveAndRead()
+		{
+			byte[] data;
+			using (Doc doc = new Doc())
+			{
+				PageObjectElement page = new PageObjectElement(NewPage(doc));
+				LinkAnnotationElement link = new LinkAnnotationElement(page);
+				link.EntrySubtype = "Link";
+				RectangleElement rect = new RectangleElement(link);
+				rect.Elements = new double[] { 10, 20, 110, 40 };
+				link.EntryRect = rect;
+				link.EntryH = "O";
+				BorderStyleElement border = new BorderStyleElement(link);
+				border.EntryW = 2.5;
+				border.EntryS = "D";
+				link.EntryBS = border;
+				ArrayElement<AnnotationElement> annots = new ArrayElement<AnnotationElement>(page);
+				annots.Add(link);
+				page.EntryAnnots = annots;
+				data = doc.GetData();
+			}
+
+			using (Doc doc = new Doc())
+			{
+				doc.Read(data);
+				doc.PageNumber = 1;
+				PageObjectElement page = new PageObjectElement(doc.ObjectSoup[doc.Page]);
+				ArrayElement<AnnotationElement> annots = page.EntryAnnots;
+				Assert.Equal(1, annots.Count);
+				LinkAnnotationElement link = Assert.IsType<LinkAnnotationElement>(annots[0]);
+				Assert.NotNull(link.Ref);
+				Assert.Equal("Link", link.EntrySubtype);
+				Assert.Equal("O", link.EntryH);
+				Assert.Equal(new double[] { 10, 20, 110, 40 }, link.EntryRect.Elements.ToArray());
+				Assert.Equal(2.5, link.EntryBS.EntryW);
+				Assert.Equal("D", link.EntryBS.EntryS);
+				Assert.Null(link.EntryBS.Ref);
+			}
+		}
+
+		[Fact]
+		public void ValidatingAnAnnotationWithoutItsRectReportsTheMissingEntry()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				int id = doc.AddObject("<</Type /Annot /Subtype /Link /H /I>>");
+				LinkAnnotationElement link = new LinkAnnotationElement(doc.ObjectSoup[id]);
+				ReportList validation = new ReportList();
+
+				link.Validate(validation);
+
+				Assert.Contains("missing Rect", validation.Reports);
+				Assert.DoesNotContain("missing Subtype", validation.Reports);
+			}
+		}
+
+		[Fact]
+		public void ValidationReportsUnknownNamesLaterVersionsAndDirectAnnotations()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				Atom annot = Atom.FromString("<</Type /Annot /Subtype /Link /Rect [0 0 1 1] /QuadPoints [0 0 1 0 1 1 0 1] /Foo 1>>");
+				LinkAnnotationElement link = new LinkAnnotationElement(annot, host);
+				ReportList validation = new ReportList();
+
+				link.Validate(validation);
+
+				Assert.Contains("unknown Foo", validation.Reports);
+				Assert.Contains("version QuadPoints " + PDFVersion.PDF16, validation.Reports);
+				Assert.Contains("not indirect", validation.Reports);
+				Assert.DoesNotContain("unknown Rect", validation.Reports);
+				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("version Rect"));
+			}
+		}
+
+		[Fact]
+		public void AnElementGivenAnAtomOfTheWrongTypeThrows()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+
+				Assert.Throws<ArgumentException>(() => new BorderStyleElement(new ArrayAtom(), host));
+				ArgumentException e = Assert.Throws<ArgumentException>(() => new ArrayElement<AnnotationElement>(new DictAtom(), host));
+				Assert.Equal("Invalid atom type for ArrayElement.", e.Message);
+			}
+		}
+
+		[Fact]
+		public void ASingleValueWhereAnArrayMayStandIsWrittenBackAsAnArrayWhenChanged()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				DictAtom dict = (DictAtom)Atom.FromString("<</Type /ExtGState /BM /Multiply>>");
+				GraphicsStateParameterElement state = new GraphicsStateParameterElement(dict, host);
+
+				IList<string> modes = state.EntryBM;
+				Assert.Equal(new[] { "Multiply" }, modes.ToArray());
+				Assert.IsType<NameAtom>(dict["BM"]);
+
+				modes.Add("Screen");
+
+				ArrayAtom written = Assert.IsType<ArrayAtom>(dict["BM"]);
+				Assert.Equal(new[] { "Multiply", "Screen" }, written.Select(a => ((NameAtom)a).Text).ToArray());
+			}
+		}
+	}
+}
