@@ -225,7 +225,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 			IndirectObject obj = new IndirectObject();
 			soup.Add(obj);
 			obj.Atom = atom;
-			return soup[obj.ID];
+			// The soup hands out the object as the type its contents call for.
+			return soup[obj.ID] ?? obj;
 		}
 
 		/// <summary>
