@@ -227,7 +227,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 		/// </summary>
 		/// <param name="page">The page containing the layers.</param>
 		/// <param name="layers">Layers to add.</param>
-		public void AddLayers(Page page, Layer[] layers)
+		public void AddLayers(Page page, params Layer[] layers)
 		{
 			CompressibleString svg = this.GetSvg(page, Page.TextType.SvgPlus2, Page.LayersToContents(layers));
 			pageXml[page.PageNumber] = new PageXmlData(page.ID, svg);
