@@ -12,15 +12,16 @@ namespace WebAlvetor.ABCpdf14.Objects
 	/// </summary>
 	public partial class Signature
 	{
-		// Paths from the field to the entries of its signature dictionary (/V).
+		// Paths from the field to the entries of its signature dictionary (/V). Text entries name
+		// their form, so that a one-word text is not taken for a name (and "Name" for a form).
 		internal const string kFieldV = "V";
 		internal const string kContents = "/V/Contents";
 		internal const string kFilter = "/V/Filter";
 		internal const string kSubFilter = "/V/SubFilter";
 		internal const string kType = "/V/Type";
-		internal const string kLocation = "/V/Location";
-		internal const string kReason = "/V/Reason";
-		internal const string kName = "/V/Name";
+		internal const string kLocation = "/V/Location:Text";
+		internal const string kReason = "/V/Reason:Text";
+		internal const string kName = "/V/Name:Text";
 		internal const string kSigningTime = "/V/M";
 		internal const string kDocTimeStamp = "DocTimeStamp";
 		internal const string kSignatureMDP = "DocMDP";
@@ -112,9 +113,9 @@ namespace WebAlvetor.ABCpdf14.Objects
 		/// Signs the signature field that waits to be signed (see FindSignatureToSign): writes
 		/// placeholders into its signature dictionary, writes the document (as an update of the
 		/// file it was read from or last saved as, so earlier signatures stay intact), and fills in
-		/// the byte range and the signature. Returns the signed file data, or null when no field
-		/// waits. The field no longer waits afterwards; the document should be read again from
-		/// the data returned before it is changed further.
+		/// the byte range and the signature. The signed data becomes the file that later saves
+		/// update, and later saves are incremental, so that they keep the signature intact.
+		/// Returns the signed file data, or null when no field waits.
 		/// </summary>
 		internal static byte[] SignPending(Doc doc)
 		{
@@ -125,11 +126,28 @@ namespace WebAlvetor.ABCpdf14.Objects
 			sig.SignatureHelper = null;
 			doc.mSignaturesToSign.RemoveAll(name => name == sig.Name);
 			helper.Prepare(doc, sig.ID);
+			byte[] signed;
 			using (MemoryStream ms = new MemoryStream())
 			{
 				doc.mDoc.Save(ms, doc.SaveIncremental || doc.mDoc.Original != null);
-				return helper.Sign(ms.ToArray());
+				signed = helper.Sign(ms.ToArray());
 			}
+			// Only the placeholder bytes changed, so the offsets of the written file still hold.
+			doc.mDoc.Original = signed;
+			doc.SaveIncremental = true;
+			return signed;
+		}
+
+		/// <summary>
+		/// Signs every field that waits to be signed, one revision each (Doc.Commit and Doc.Save
+		/// call this before they write). Returns true if any was signed.
+		/// </summary>
+		internal static bool CommitPending(Doc doc)
+		{
+			bool any = false;
+			while (SignPending(doc) != null)
+				any = true;
+			return any;
 		}
 	}
 }
