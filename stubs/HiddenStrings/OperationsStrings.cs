@@ -134,3 +134,26 @@ namespace WebAlvetor.ABCpdf14.Operations
 		public static string bkh(int id) { return global::am.bkh(id); }
 	}
 }
+
+namespace WebAlvetor.ABCpdf14.Internal
+{
+	/// <summary>Hidden-string constants written as <c>KnownNames.name</c> (also in switch cases); each holds a token made from its name.</summary>
+	internal static class KnownNames
+	{
+		public const string CIDFontType2 = "KnownNames.CIDFontType2";
+		public const string Font = "KnownNames.Font";
+		public const string K = "KnownNames.K";
+		public const string Lang = "KnownNames.Lang";
+		public const string Link = "KnownNames.Link";
+		public const string MarkInfo = "KnownNames.MarkInfo";
+		public const string OpenSquare = "KnownNames.OpenSquare";
+		public const string P = "KnownNames.P";
+		public const string Pg = "KnownNames.Pg";
+		public const string S = "KnownNames.S";
+		public const string StructElem = "KnownNames.StructElem";
+		public const string StructTreeRoot = "KnownNames.StructTreeRoot";
+		public const string T = "KnownNames.T";
+		public const string ViewerPreferences = "KnownNames.ViewerPreferences";
+		public const string Widget = "KnownNames.Widget";
+	}
+}

@@ -16,6 +16,15 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return null;
 		}
 
+		/// <summary>
+		/// Runs the engine's PDF/UA conformance pass over a document, reporting through the
+		/// conformer's delegate. The pass is not rebuilt in the stand-in engine: the document is
+		/// left as it is.
+		/// </summary>
+		public static void MakeConformant(NDoc doc, PdfValidator.ValidatorCallback callback)
+		{
+		}
+
 		/// <summary>A message by its resource name; there are no resources, so the name itself.</summary>
 		public static string SR(string name)
 		{
