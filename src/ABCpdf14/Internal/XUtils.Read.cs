@@ -4,6 +4,18 @@ namespace WebAlvetor.ABCpdf14.Internal
 {
 	internal static partial class XUtils
 	{
+		/// <summary>
+		/// Prints a document to an XPS file through the application registered for it; a print
+		/// that does not come about ends in the code's own exception with the reason.
+		/// </summary>
+		public static void PrintToXps(NDoc doc, int timeout, string path, string xpsPath, string appName, string password, bool enableMacros)
+		{
+			string error;
+			string result = PrintToXps(doc, 0, timeout, path, xpsPath, ".xps", appName, password, string.Empty, 0, enableMacros, out error);
+			if (result == null)
+				throw PDFException.Create(error ?? "Printing to XPS failed.");
+		}
+
 		private static bool StartsWith(byte[] data, params byte[] head)
 		{
 			if (data == null || data.Length < head.Length)

@@ -37,6 +37,7 @@ public abstract partial class Operation : IDisposable
    /// </summary>
    internal bool HasProcessingObjectEvent { get { return(this.ProcessingObject != null); } }
    internal void OnProcessingObject(ProcessingObjectEventArgs e) {
+      e.Operation = this;
       if(this.ProcessingObject != null) {
          // Exceptions thrown by event handlers are swallowed, so a failing handler cannot stop the
          // operation, and any later handlers in the same delegate chain are skipped.
@@ -47,6 +48,7 @@ public abstract partial class Operation : IDisposable
 
    internal bool HasProcessedObjectEvent { get { return(this.ProcessedObject != null); } }
    internal void OnProcessedObject(ProcessedObjectEventArgs e) {
+      e.Operation = this;
       if(this.ProcessedObject != null) {
          try { this.ProcessedObject(this, e); }
          catch {}

@@ -16,7 +16,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 	/// </summary>
 	[Category("Settings")]
 	[Description("Provides data related to an Operation about to be performed on an IndirectObject.")]
-	public class ProcessingObjectEventArgs : CancelEventArgs
+	public partial class ProcessingObjectEventArgs : CancelEventArgs
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private IndirectObject _object = null;

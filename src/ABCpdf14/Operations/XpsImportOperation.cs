@@ -11,7 +11,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 	/// </summary>
 	[System.ComponentModel.Category("Component")]
 	[System.ComponentModel.Description("Operation to import pages in an XPS document.")]
-	public sealed class XpsImportOperation : Operation
+	public sealed partial class XpsImportOperation : Operation
 	{
 		/// <summary>
 		/// Add annotations to elements that link.
@@ -41,6 +41,16 @@ namespace WebAlvetor.ABCpdf14.Operations
 			[System.ComponentModel.Category("Settings")]
 			[System.ComponentModel.Description("Link annotation that links to an external resource (e.g. URL).")]
 			ExternalLink = 0x002,
+
+			/// <summary>
+			/// Links, internal and external.
+			/// </summary>
+			Links = InternalLink | ExternalLink,
+
+			/// <summary>
+			/// Form fields.
+			/// </summary>
+			Forms = 0x004,
 		}
 
 		/// <summary>
@@ -260,6 +270,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 		public void Import(Doc doc, string path)
 		{
 			XPath.DemandRead(ref path);
+			Doc = doc;
 			// The callback data lets the native import ask for the annotation flags and bold
 			// width. Image sources are marked non-cancellable.
 			CallbackData cd = new CallbackData(this, doc.ObjectSoup);
