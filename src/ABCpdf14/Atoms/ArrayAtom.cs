@@ -13,7 +13,7 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 	[Category("Component")]
 	[Description("An atom representing an array of atoms.")]
 	[System.Diagnostics.DebuggerDisplayAttribute("{ToString()}")]
-	public sealed class ArrayAtom : Atom, IList<Atom>, IEquatable<ArrayAtom> {
+	public sealed partial class ArrayAtom : Atom, IList<Atom>, IEquatable<ArrayAtom> {
 		private ArrayAtomList mList;
 
 		internal ArrayAtom(NAtom inAtom) : base(inAtom) {
