@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using WebAlvetor.ABCpdf14.Internal;
 
 namespace WebAlvetor.ABCpdf14
 {
@@ -88,16 +89,11 @@ namespace WebAlvetor.ABCpdf14
 
 		/// <summary>
 		/// Render to a file, or to the stream when toStream is set; the format follows the file
-		/// name's extension (PNG when it names none the stand-in knows).
+		/// name's extension.
 		/// </summary>
 		internal void SaveInternal(string path, bool toStream, Stream stream, bool keepOpen)
 		{
-			string ext = path == null ? "" : Path.GetExtension(path).ToLowerInvariant();
-			ImageFormat format = ext == ".jpg" || ext == ".jpeg" ? ImageFormat.Jpeg
-				: ext == ".bmp" ? ImageFormat.Bmp
-				: ext == ".gif" ? ImageFormat.Gif
-				: ext == ".tif" || ext == ".tiff" ? ImageFormat.Tiff
-				: ImageFormat.Png;
+			ImageFormat format = ImageUtils.GetImageFormat(path);
 			using (Bitmap bitmap = GetBitmap())
 			{
 				if (toStream)
