@@ -113,6 +113,12 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 		[Description("Add an item at the end.")]
 		public void Add(Atom item) { mList.Add(item); }
 		/// <summary>
+		/// Add an integer number at the end.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Add an integer number at the end.")]
+		public void Add(int value) { mList.Add(new NumAtom(value)); }
+		/// <summary>
 		/// Add copies of the items of a collection at the end.
 		/// </summary>
 		[Category("Settings")]

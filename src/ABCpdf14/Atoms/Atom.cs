@@ -190,6 +190,16 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 		}
 
 		/// <summary>
+		/// The text of a string atom, or null if the atom is not a string.
+		/// </summary>
+		[Category("Settings")]
+		[Description("The text of a string atom, or null if the atom is not a string.")]
+		public static string GetText(Atom atom) {
+			if (atom == null || atom.mAtom.Type != AtomType.String) return null;
+			return XUtils.KeepAlive(atom, atom.mAtom.get_PropString(AtomMethod.Text, 0));
+		}
+
+		/// <summary>
 		/// The integer value of a number atom, or zero if the atom is not a number.
 		/// </summary>
 		[Category("Settings")]
