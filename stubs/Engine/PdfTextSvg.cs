@@ -84,7 +84,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 				PdfObject layer = store.Deref(part);
 				if (layer == null || layer.Data == null) continue;
 				byte[] data = Decode(store, layer);
-				NAtom ops = NAtom.NewFromContentStream(data, 0, data.Length);
+				NAtom ops;
+				// A layer that cannot be read as content gives no text; the other layers still do.
+				try { ops = NAtom.NewFromContentStream(data, 0, data.Length); }
+				catch (Exception) { continue; }
 				int count = AtomOps.ArrayCount(ops);
 				List<NAtom> args = new List<NAtom>();
 				for (int i = 0; i < count; i++)
