@@ -39,11 +39,6 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 			return result;
 		}
 
-		/// <summary>Add a number to the end of the array.</summary>
-		public void Add(int value) {
-			Add(new NumAtom(value));
-		}
-
 		private static IList<byte[]> LayerData(StreamObject[] layers) {
 			List<byte[]> data = new List<byte[]>();
 			if (layers != null) {
