@@ -49,6 +49,28 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void ValidationDataCanBeTimestamped()
+		{
+			CryptoPki root = CryptoPki.NewRoot("LTV Root 3");
+			using (TsaStandIn tsa = new TsaStandIn(SigningPki.NewTsa(root, "LTV TSA")))
+			{
+				var signer = SigningPki.NewSignerWithOcsp(root, "LTV Stamped", "http://127.0.0.1:9/none");
+				LongTermValidation ltv = new LongTermValidation(new[] { new X509Certificate2(root.Certificate.GetEncoded()) })
+				{
+					Revocation = RevocationPolicy.None,
+					IncludeVRITimestamp = true
+				};
+				ltv.ProcessCMS(SignCms(SigningPki.ToCertificate2(signer)), new TimeStampCryptography(new Uri(tsa.Url), null));
+				ltv.BuildVRI(DateTime.UtcNow);
+
+				var vri = ltv.DSS.VRI.Single().Value;
+				Assert.NotNull(vri.TS);
+				Assert.Equal(1, tsa.Requests);
+				Assert.True(new Org.BouncyCastle.Tsp.TimeStampToken(new Org.BouncyCastle.Cms.CmsSignedData(ltv.DSS.GetObject(vri.TS.Value))).TimeStampInfo.GenTime > DateTime.UtcNow.AddMinutes(-5));
+			}
+		}
+
+		[Fact]
 		public void ValidationDataRules()
 		{
 			CryptoPki root = CryptoPki.NewRoot("LTV Root 2");
