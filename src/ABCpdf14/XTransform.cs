@@ -72,6 +72,15 @@ namespace WebAlvetor.ABCpdf14
 		}
 
 		/// <summary>
+		/// The six entries of the matrix in PDF order (a b c d e f).
+		/// </summary>
+		[Category("Settings"), Description("The six entries of the matrix.")]
+		public double[] Elements
+		{
+			get { return new double[] { mTrans.Matrix00, mTrans.Matrix01, mTrans.Matrix10, mTrans.Matrix11, mTrans.Matrix20, mTrans.Matrix21 }; }
+		}
+
+		/// <summary>
 		/// Invert the transform, so it maps points back to where they came from.
 		/// </summary>
 		[Category("Settings"), Description("Invert the transform.")]

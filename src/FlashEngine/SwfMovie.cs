@@ -189,8 +189,8 @@ namespace WebAlvetor.FlashEngine {
 		}
 
 		/// <summary>The frame rate in frames a second.</summary>
-		public double FrameRate {
-			get { return header.FrameRate.Float; }
+		public UFixed16 FrameRate {
+			get { return header.FrameRate; }
 		}
 
 		/// <summary>The frame size, in twips.</summary>

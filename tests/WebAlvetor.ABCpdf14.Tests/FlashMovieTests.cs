@@ -389,7 +389,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			SwfMovie movie = Read(Movie(8, HelloScript()));
 			Assert.Equal(8, movie.Version);
 			Assert.Equal(2, movie.FrameCount);
-			Assert.Equal(12.0, movie.FrameRate);
+			Assert.Equal(12.0, movie.FrameRate.Float);
 			Assert.Equal(11000, movie.FrameBounds.Width);
 			SwfDefineShapeTag shape = Assert.IsType<SwfDefineShapeTag>(movie.GetDefinition(1));
 			RefRectD bounds = shape.GetBounds(null, 0, null);

@@ -119,6 +119,12 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 		[Description("Add an integer number at the end.")]
 		public void Add(int value) { mList.Add(new NumAtom(value)); }
 		/// <summary>
+		/// Add a real number at the end.
+		/// </summary>
+		[Category("Settings")]
+		[Description("Add a real number at the end.")]
+		public void Add(double value) { mList.Add(new NumAtom(value)); }
+		/// <summary>
 		/// Add copies of the items of a collection at the end.
 		/// </summary>
 		[Category("Settings")]

@@ -6,7 +6,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 	/// Information about the object an operation is about to process.
 	/// </summary>
 	[Description("Information about the object an operation is about to process.")]
-	public class ProcessingInfo
+	public partial class ProcessingInfo
 	{
 		/// <summary>
 		/// ProcessingInfo constructor.

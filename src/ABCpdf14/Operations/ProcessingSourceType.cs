@@ -13,5 +13,9 @@ namespace WebAlvetor.ABCpdf14.Operations
 		ImageMask,
 		/// <summary>A stream.</summary>
 		Stream,
+		/// <summary>An image of many frames (a Flash movie).</summary>
+		MultiFrameImage,
+		/// <summary>One frame of a many-frame image.</summary>
+		ImageFrame,
 	}
 }

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using WebAlvetor.ABCpdf14.Fonts;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Operations;
 using WebAlvetor.ABCpdf14.Objects;
@@ -48,7 +47,7 @@ namespace WebAlvetor.ABCpdf14.Operations
             // By default, regions follow the stage bounds of each frame and content fills the
             // target exactly.
             this.resetRegions = true;
-            this.contentScaleMode = ContentScaleMode.ExactFit;
+            this.contentScaleMode = WebAlvetor.ABCpdf14.Operations.ContentScaleMode.ExactFit;
         }
 
         /// <summary>

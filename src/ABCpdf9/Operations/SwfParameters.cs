@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using WebAlvetor.ABCpdf14.Fonts;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Operations;
 using WebAlvetor.ABCpdf14.Objects;

@@ -1,0 +1,141 @@
+using System;
+using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Objects;
+
+namespace WebAlvetor.ABCpdf14.Operations
+{
+	public sealed partial class SwfImportOperation
+	{
+		private int root;
+		private int page;
+		private bool allowTransparency = true;
+		private long? exactFrame;
+		private bool needsPlatform;
+
+		/// <summary>
+		/// The frame a ProcessingObject handler asked for with SetExactFrame on this thread, taken
+		/// by the next frame the renderer plays.
+		/// </summary>
+		[ThreadStatic] private static long? requestedFrame;
+
+		/// <summary>
+		/// The ID of the drawing the renderer last made on this thread, taken into Root by the
+		/// next GetPropertyInt.
+		/// </summary>
+		[ThreadStatic] private static int? renderedRoot;
+
+		/// <summary>The ID of the object the last import drew on the page.</summary>
+		internal int Root
+		{
+			get { return this.root; }
+			set { this.root = value; }
+		}
+
+		/// <summary>The ID of the page the import is for.</summary>
+		internal int Page
+		{
+			get { return this.page; }
+			set { this.page = value; }
+		}
+
+		/// <summary>Whether the imported content may keep its transparency.</summary>
+		internal bool AllowTransparency
+		{
+			get { return this.allowTransparency; }
+			set { this.allowTransparency = value; }
+		}
+
+		/// <summary>
+		/// Imports exactly this frame (from one) in place of the frame the loop is on.
+		/// needsPlatform is recorded only.
+		/// </summary>
+		internal void SetExactFrame(int frame, bool needsPlatform)
+		{
+			this.exactFrame = frame;
+			this.needsPlatform = needsPlatform;
+			SwfImportOperation.requestedFrame = frame;
+		}
+
+		/// <summary>
+		/// An integer property of the last import by number: 26 is Root. False, and the value
+		/// unchanged, for other numbers.
+		/// </summary>
+		internal bool GetPropertyInt(int id, ref int value)
+		{
+			if (id == 26)
+			{
+				if (SwfImportOperation.renderedRoot.HasValue)
+				{
+					this.root = SwfImportOperation.renderedRoot.Value;
+					SwfImportOperation.renderedRoot = null;
+				}
+				value = this.root;
+				return true;
+			}
+			return false;
+		}
+
+		private partial struct MovieRenderer
+		{
+			/// <summary>The movie.</summary>
+			internal WebAlvetor.FlashEngine.SwfMovie pmc()
+			{
+				return this.renderCore.Movie;
+			}
+
+			/// <summary>The machine the movie plays in.</summary>
+			internal WebAlvetor.FlashEngine.SwfMachine pmd()
+			{
+				return this.renderCore.Machine;
+			}
+
+			/// <summary>The background colour of the frames.</summary>
+			internal WebAlvetor.FlashEngine.Argb pmf()
+			{
+				return this.renderCore.BackgroundColor;
+			}
+
+			/// <summary>
+			/// Plays to a frame (from one), or to the frame a handler asked for with SetExactFrame;
+			/// false when the movie has no such frame.
+			/// </summary>
+			internal bool pmc(long frameNumber)
+			{
+				long? requested = SwfImportOperation.requestedFrame;
+				SwfImportOperation.requestedFrame = null;
+				return this.renderCore.GoToFrame(requested ?? frameNumber);
+			}
+
+			/// <summary>Attaches the frame's info for a render; null detaches it.</summary>
+			internal void pmc(ProcessingInfo info)
+			{
+				this.renderCore.Info = new InfoAdapter(info);
+			}
+
+			/// <summary>
+			/// Renders the current frame for a document (one PDF renderer a document) and notes
+			/// the drawing's ID as the operation's Root.
+			/// </summary>
+			internal IndirectObject pmc(Doc doc, WebAlvetor.FlashEngine.RefRectD background, WebAlvetor.FlashEngine.RefRectD clip, int targetID, ObjectType objectType, StreamObject stream, IndirectObject target, XRect rect, XTransform transform, SwfImportOptions options, ref SwfPreRenderData preRender)
+			{
+				WebAlvetor.FlashEngine.SwfPdfRenderer renderer = null;
+				for (int i = 0; i < this.renderers.Count; i++)
+				{
+					if (this.renderers.GetKey(i) == doc)
+					{
+						renderer = this.renderers.GetValue(i);
+						break;
+					}
+				}
+				if (renderer == null)
+				{
+					renderer = new WebAlvetor.FlashEngine.SwfPdfRenderer(doc);
+					this.renderers.Add(doc, renderer);
+				}
+				IndirectObject result = this.renderCore.Render(renderer, background, clip, targetID, objectType, stream, target, rect, transform, options, ref preRender);
+				SwfImportOperation.renderedRoot = this.renderCore.DrawingID;
+				return result;
+			}
+		}
+	}
+}

@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using WebAlvetor.ABCpdf14;
+using WebAlvetor.FlashEngine.Execution;
+
+namespace WebAlvetor.FlashEngine {
+	/// <summary>
+	/// Writes what a frame shows into PDF content for one document: the display list is walked
+	/// from the lowest depth up, and each shape's paths are mapped by the placements' matrices
+	/// and the twips-to-page matrix and written through PdfGraphicsPath, filled with their fill
+	/// colour and stroked with their line style. Gradient fills are drawn in the colour of their
+	/// first stop; bitmap fills, text, morph shapes, colour transforms, alpha and masks are not
+	/// drawn.
+	/// </summary>
+	internal sealed class SwfPdfRenderer {
+		private readonly Doc doc;
+		private readonly PdfGraphicsCache cache = new PdfGraphicsCache();
+		private readonly PdfGraphicsOptions options = new PdfGraphicsOptions(false);
+		private readonly StringBuilder content = new StringBuilder();
+		private readonly PdfGraphicsPath path;
+
+		public SwfPdfRenderer(Doc doc) {
+			this.doc = doc;
+			path = new PdfGraphicsPath(cache, options);
+		}
+
+		/// <summary>The document the content is for.</summary>
+		public Doc Doc {
+			get { return doc; }
+		}
+
+		/// <summary>The content written since the last Clear.</summary>
+		public string Content {
+			get { return content.ToString(); }
+		}
+
+		public void Clear() {
+			content.Length = 0;
+			path.Clear();
+		}
+
+		private void Number(double v) {
+			content.Append(PdfNumber.ToString(v)).Append(' ');
+		}
+
+		private void Op(PdfOperator op) {
+			content.Append(op.ToString()).Append('\n');
+		}
+
+		private void Color(Argb color, PdfOperator op) {
+			Number(color.R / 255.0);
+			Number(color.G / 255.0);
+			Number(color.B / 255.0);
+			Op(op);
+		}
+
+		/// <summary>Writes a transform for all that follows (a b c d e f cm).</summary>
+		public void Concat(MatrixD m) {
+			Number(m.Matrix00);
+			Number(m.Matrix01);
+			Number(m.Matrix10);
+			Number(m.Matrix11);
+			Number(m.Matrix20);
+			Number(m.Matrix21);
+			Op(cache.Op_cm);
+		}
+
+		public void Save() {
+			Op(cache.Op_q);
+		}
+
+		public void Restore() {
+			Op(cache.Op_Q);
+		}
+
+		private void AddRect(RefRectD rect, MatrixD m) {
+			path.Clear();
+			double x, y;
+			m.Transform(rect.X, rect.Y, out x, out y);
+			path.Move(x, y);
+			m.Transform(rect.X + rect.Width, rect.Y, out x, out y);
+			path.AddLine(x, y);
+			m.Transform(rect.X + rect.Width, rect.Y + rect.Height, out x, out y);
+			path.AddLine(x, y);
+			m.Transform(rect.X, rect.Y + rect.Height, out x, out y);
+			path.AddLine(x, y);
+			path.ClosePath();
+			content.Append(path.ContentStream.ToString());
+		}
+
+		/// <summary>Fills a rectangle in twips, mapped by m, with a colour.</summary>
+		public void FillRect(RefRectD rect, MatrixD m, Argb color) {
+			if (rect == null)
+				return;
+			Color(color, cache.Op_rg);
+			AddRect(rect, m);
+			Op(cache.Op_f);
+		}
+
+		/// <summary>Clips all that follows to a rectangle in twips, mapped by m.</summary>
+		public void ClipRect(RefRectD rect, MatrixD m) {
+			if (rect == null)
+				return;
+			AddRect(rect, m);
+			Op(cache.Op_W);
+			Op(cache.Op_n);
+		}
+
+		/// <summary>Draws the entries of a display list, lowest depth first, mapped by m.</summary>
+		public void RenderDisplayList(SwfContext context, SwfDisplayList list, MatrixD m) {
+			if (list == null)
+				return;
+			foreach (var entry in list.DisplayTags)
+				RenderEntry(context, entry, m);
+		}
+
+		private void RenderEntry(SwfContext context, ISwfDisplayTag entry, MatrixD m) {
+			var multi = entry as SwfDisplayList.PlaceMultiObjectTag;
+			if (multi != null) {
+				foreach (var tag in multi.PlaceObjectList)
+					RenderEntry(context, tag, m);
+				if (multi.TopPlaceObject2 != null)
+					RenderEntry(context, multi.TopPlaceObject2, m);
+				return;
+			}
+			var place = entry as SwfPlaceObjectBaseTag;
+			if (place != null) {
+				// a placement that masks the depths above it is not drawn itself
+				var place2 = place as SwfPlaceObject2BaseTag;
+				if (place2 != null && place2.ClipDepth != 0)
+					return;
+				RenderCharacter(context, place.Character, Combine(place.Matrix, m));
+				return;
+			}
+			var displayObject = entry as SwfDisplayList.DisplayObjectTag;
+			if (displayObject != null)
+				RenderCharacter(context, displayObject, m);
+		}
+
+		private static MatrixD Combine(SwfMatrix matrix, MatrixD outer) {
+			var result = matrix.ToMatrixD();
+			result.PostMultiply(outer, null);
+			return result;
+		}
+
+		private void RenderCharacter(SwfContext context, SwfDefinitionTag character, MatrixD m) {
+			var shape = character as SwfDefineShapeBaseTag;
+			if (shape != null) {
+				RenderShape(shape, m);
+				return;
+			}
+			var displayObject = character as SwfDisplayList.DisplayObjectTag;
+			if (displayObject == null)
+				return;
+			var obj = displayObject.Object;
+			if (obj == null || !obj.Property_Visible)
+				return;
+			var container = obj as SwfDisplayContainerObject;
+			if (container != null)
+				RenderDisplayList(context, container.DisplayList, m);
+		}
+
+		/// <summary>
+		/// Writes a shape's paths: each path with a fill is filled (even-odd), each path with a
+		/// line style is stroked.
+		/// </summary>
+		public void RenderShape(SwfDefineShapeBaseTag shape, MatrixD m) {
+			if (shape.Paths == null)
+				return;
+			double lineScale = Math.Sqrt(Math.Abs(m.Matrix00 * m.Matrix11 - m.Matrix01 * m.Matrix10));
+			foreach (var swfPath in shape.Paths) {
+				if (swfPath.Style == null || swfPath.Edges.Count == 0)
+					continue;
+				var fill = swfPath.Style.FillStyle1 ?? swfPath.Style.FillStyle0;
+				Argb fillColor;
+				if (fill != null && TryGetColor(fill, out fillColor)) {
+					Color(fillColor, cache.Op_rg);
+					AddPath(swfPath, m);
+					Op(cache.Op_fAsterisk);
+				}
+				var line = swfPath.Style.LineStyle;
+				Argb lineColor;
+				if (line != null && line.Width > 0 && TryGetColor(line, out lineColor)) {
+					Color(lineColor, cache.Op_RG);
+					Number(line.Width * lineScale);
+					Op(cache.Op_w);
+					AddPath(swfPath, m);
+					Op(cache.Op_S);
+				}
+			}
+		}
+
+		private void AddPath(SwfPath swfPath, MatrixD m) {
+			path.Clear();
+			double x0, y0;
+			m.Transform(swfPath.StartPoint.X, swfPath.StartPoint.Y, out x0, out y0);
+			path.Move(x0, y0);
+			double px = swfPath.StartPoint.X, py = swfPath.StartPoint.Y;
+			foreach (var edge in swfPath.Edges) {
+				double ex = edge.EndPoint.X, ey = edge.EndPoint.Y;
+				var curve = edge as SwfPath.Curve;
+				double x, y;
+				if (curve != null) {
+					// the quadratic curve as a cubic one: control points 2/3 of the way to the
+					// quadratic control point from each end
+					double cx = curve.ControlPoint.X, cy = curve.ControlPoint.Y;
+					double x1, y1, x2, y2;
+					m.Transform(px + 2.0 / 3.0 * (cx - px), py + 2.0 / 3.0 * (cy - py), out x1, out y1);
+					m.Transform(ex + 2.0 / 3.0 * (cx - ex), ey + 2.0 / 3.0 * (cy - ey), out x2, out y2);
+					m.Transform(ex, ey, out x, out y);
+					path.AddBezier(x1, y1, x2, y2, x, y);
+				}
+				else {
+					m.Transform(ex, ey, out x, out y);
+					path.AddLine(x, y);
+				}
+				px = ex;
+				py = ey;
+			}
+			content.Append(path.ContentStream.ToString());
+		}
+
+		private static bool TryGetColor(SwfFillStyle fill, out Argb color) {
+			var solid = fill as SwfSolidFillStyle;
+			if (solid != null) {
+				color = solid.Color;
+				return true;
+			}
+			var gradient = fill as SwfGradientFillStyle;
+			if (gradient != null && gradient.Records != null && gradient.Records.Length > 0) {
+				color = gradient.Records[0].Color;
+				return true;
+			}
+			color = default(Argb);
+			return false;
+		}
+
+		private static bool TryGetColor(SwfLineStyle line, out Argb color) {
+			var simple = line as SwfSimpleLineStyle;
+			if (simple != null) {
+				color = simple.Color;
+				return true;
+			}
+			var stroke = line as SwfStrokeStyle;
+			if (stroke != null && stroke.FillStyle != null)
+				return TryGetColor(stroke.FillStyle, out color);
+			color = default(Argb);
+			return false;
+		}
+	}
+}
