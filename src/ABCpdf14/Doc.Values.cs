@@ -11,6 +11,40 @@ namespace WebAlvetor.ABCpdf14
 		private XSaveOptions mSaveOptions;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private XHtmlOptions mHtmlOptions;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private XEncryption mEncryption;
+
+		/// <summary>
+		/// Whether coordinates are given from the top of the page (kept as a setting).
+		/// </summary>
+		[Category("Settings"), Description("Whether coordinates are given from the top of the page.")]
+		public bool TopDown { get; set; }
+
+		/// <summary>
+		/// The units of coordinates (kept as a setting).
+		/// </summary>
+		[Category("Settings"), Description("The units of coordinates.")]
+		public UnitType Units { get; set; }
+
+		/// <summary>
+		/// A text setting of the document that is kept across reads.
+		/// </summary>
+		[Category("Settings"), Description("A text setting of the document.")]
+		public string String { get; set; }
+
+		/// <summary>
+		/// Settings for encrypting the document when saved.
+		/// </summary>
+		[Category("Settings"), Description("Settings for encrypting the document.")]
+		public XEncryption Encryption
+		{
+			get
+			{
+				if (mEncryption == null)
+					mEncryption = new XEncryption();
+				return mEncryption;
+			}
+		}
 
 		/// <summary>
 		/// Settings for adding HTML.

@@ -51,5 +51,19 @@ namespace WebAlvetor.ABCpdf14
 		/// </summary>
 		[Category("Settings"), Description("Whether to remove tags when saving.")]
 		public bool Detag { get; set; }
+
+		/// <summary>
+		/// Whether the file is linearized for fast web view when saved (kept as a setting; the writer
+		/// does not linearize).
+		/// </summary>
+		[Category("Settings"), Description("Whether to linearize when saving.")]
+		public bool Linearize { get; set; }
+
+		/// <summary>
+		/// Whether object numbers are remapped when saved (kept as a setting; the writer keeps the
+		/// numbers).
+		/// </summary>
+		[Category("Settings"), Description("Whether to remap object numbers when saving.")]
+		public bool Remap { get; set; }
 	}
 }
