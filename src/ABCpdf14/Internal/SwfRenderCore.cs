@@ -77,7 +77,14 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 			if (root == null)
 			{
-				context = new SwfContext(new SwfData.GlobalObject(movie), machine);
+				SwfData.GlobalObject global = new SwfData.GlobalObject(movie);
+				context = new SwfContext(global, machine);
+				// The Flash variables are there before the first frame's scripts run; they are
+				// put on the global object, where every name lookup ends.
+				foreach (System.Collections.Generic.KeyValuePair<string, object> pair in machine.FlashVars)
+				{
+					global.Put(context, pair.Key, ToSwfData(pair.Value));
+				}
 				root = movie.Start(context);
 			}
 			root.GoToFrame(context, (int)(frameNumber - 1), true);
@@ -230,6 +237,20 @@ namespace WebAlvetor.ABCpdf14.Internal
 				break;
 			}
 			return new MatrixD(sx, 0d, 0d, -sy, left + offX - rx * sx, bottom + height - offY + ry * sy);
+		}
+
+		/// <summary>A Flash variable as a script value: numbers as numbers, null as null, the rest as text.</summary>
+		private static SwfData ToSwfData(object value)
+		{
+			if (value == null)
+			{
+				return SwfData.Null.Instance;
+			}
+			if (value is double || value is float || value is int || value is long || value is short || value is byte || value is decimal)
+			{
+				return new SwfData.Double(Convert.ToDouble(value, CultureInfo.InvariantCulture));
+			}
+			return new SwfData.String(Convert.ToString(value, CultureInfo.InvariantCulture));
 		}
 
 		private static string Num(double v)
