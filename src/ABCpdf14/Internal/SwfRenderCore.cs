@@ -27,6 +27,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 			this.movie = movie;
 			this.machine = new SwfMachine();
 			this.machine.FrameBounds = new RefRectD(movie.FrameBounds);
+			SwfUtils.RequestedFrame = null;
+			SwfUtils.RenderedRoot = null;
 		}
 
 		/// <summary>The movie played.</summary>
@@ -66,11 +68,17 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>
-		/// Plays the movie to a frame (from one); the movie starts on the first call. False, and
+		/// Plays the movie to a frame (from one), or to the frame a handler asked for with
+		/// SwfImportOperation.SetExactFrame; the movie starts on the first call. False, and
 		/// nothing played, when the movie has no such frame.
 		/// </summary>
 		public bool GoToFrame(long frameNumber)
 		{
+			if (SwfUtils.RequestedFrame.HasValue)
+			{
+				frameNumber = SwfUtils.RequestedFrame.Value;
+				SwfUtils.RequestedFrame = null;
+			}
 			if (frameNumber < 1 || frameNumber > movie.FrameCount)
 			{
 				return false;
@@ -158,7 +166,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			try
 			{
 				doc.Rect.String = Num(area.Left) + " " + Num(area.Bottom) + " " + Num(area.Left + area.Width) + " " + Num(area.Bottom + area.Height);
-				drawingID = doc.AddXObject(form);
+				SwfUtils.RenderedRoot = doc.AddXObject(form);
 			}
 			finally
 			{
@@ -169,14 +177,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 				}
 			}
 			return form;
-		}
-
-		private int drawingID;
-
-		/// <summary>The ID of the drawing made by the last Render on the page (0 for none).</summary>
-		public int DrawingID
-		{
-			get { return drawingID; }
 		}
 
 		/// <summary>

@@ -10,6 +10,18 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal static class SwfUtils
 	{
 		/// <summary>
+		/// The frame an import's ProcessingObject handler asked for (SwfImportOperation.SetExactFrame)
+		/// on this thread: cleared when a movie renderer is made, taken by the next frame it plays.
+		/// </summary>
+		[ThreadStatic] internal static long? RequestedFrame;
+
+		/// <summary>
+		/// The ID of the drawing the last render made on a page on this thread: cleared when a
+		/// movie renderer is made, taken by SwfImportOperation.GetPropertyInt (Root).
+		/// </summary>
+		[ThreadStatic] internal static int? RenderedRoot;
+
+		/// <summary>
 		/// True, with the value, when it is set and lies above zero and within Int32.MaxValue.
 		/// </summary>
 		public static bool TryGetWithinPositiveInt32(double? value, out double result)

@@ -12,18 +12,6 @@ namespace WebAlvetor.ABCpdf14.Operations
 		private long? exactFrame;
 		private bool needsPlatform;
 
-		/// <summary>
-		/// The frame a ProcessingObject handler asked for with SetExactFrame on this thread, taken
-		/// by the next frame the renderer plays.
-		/// </summary>
-		[ThreadStatic] private static long? requestedFrame;
-
-		/// <summary>
-		/// The ID of the drawing the renderer last made on this thread, taken into Root by the
-		/// next GetPropertyInt.
-		/// </summary>
-		[ThreadStatic] private static int? renderedRoot;
-
 		/// <summary>The ID of the object the last import drew on the page.</summary>
 		internal int Root
 		{
@@ -53,7 +41,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 		{
 			this.exactFrame = frame;
 			this.needsPlatform = needsPlatform;
-			SwfImportOperation.requestedFrame = frame;
+			SwfUtils.RequestedFrame = frame;
 		}
 
 		/// <summary>
@@ -64,10 +52,10 @@ namespace WebAlvetor.ABCpdf14.Operations
 		{
 			if (id == 26)
 			{
-				if (SwfImportOperation.renderedRoot.HasValue)
+				if (SwfUtils.RenderedRoot.HasValue)
 				{
-					this.root = SwfImportOperation.renderedRoot.Value;
-					SwfImportOperation.renderedRoot = null;
+					this.root = SwfUtils.RenderedRoot.Value;
+					SwfUtils.RenderedRoot = null;
 				}
 				value = this.root;
 				return true;
@@ -101,9 +89,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 			/// </summary>
 			internal bool pmc(long frameNumber)
 			{
-				long? requested = SwfImportOperation.requestedFrame;
-				SwfImportOperation.requestedFrame = null;
-				return this.renderCore.GoToFrame(requested ?? frameNumber);
+				return this.renderCore.GoToFrame(frameNumber);
 			}
 
 			/// <summary>Attaches the frame's info for a render; null detaches it.</summary>
@@ -113,8 +99,8 @@ namespace WebAlvetor.ABCpdf14.Operations
 			}
 
 			/// <summary>
-			/// Renders the current frame for a document (one PDF renderer a document) and notes
-			/// the drawing's ID as the operation's Root.
+			/// Renders the current frame for a document (one PDF renderer a document); the drawing's
+			/// ID becomes the operation's Root at the next GetPropertyInt.
 			/// </summary>
 			internal IndirectObject pmc(Doc doc, WebAlvetor.FlashEngine.RefRectD background, WebAlvetor.FlashEngine.RefRectD clip, int targetID, ObjectType objectType, StreamObject stream, IndirectObject target, XRect rect, XTransform transform, SwfImportOptions options, ref SwfPreRenderData preRender)
 			{
@@ -132,9 +118,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 					renderer = new WebAlvetor.FlashEngine.SwfPdfRenderer(doc);
 					this.renderers.Add(doc, renderer);
 				}
-				IndirectObject result = this.renderCore.Render(renderer, background, clip, targetID, objectType, stream, target, rect, transform, options, ref preRender);
-				SwfImportOperation.renderedRoot = this.renderCore.DrawingID;
-				return result;
+				return this.renderCore.Render(renderer, background, clip, targetID, objectType, stream, target, rect, transform, options, ref preRender);
 			}
 		}
 	}
