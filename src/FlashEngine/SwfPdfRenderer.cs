@@ -8,8 +8,8 @@ namespace WebAlvetor.FlashEngine {
 	/// <summary>
 	/// Writes what a frame shows into PDF content for one document: the display list is walked
 	/// from the lowest depth up, and each shape's paths are mapped by the placements' matrices
-	/// and the twips-to-page matrix and written through PdfGraphicsPath, filled with their fill
-	/// colour and stroked with their line style. Gradient fills are drawn in the colour of their
+	/// and the twips-to-page matrix and written through PdfGraphicsPath: the edges of each fill
+	/// style joined into contours and filled, the paths with a line style stroked. Gradient fills are drawn in the colour of their
 	/// first stop; bitmap fills, text, morph shapes, colour transforms, alpha and masks are not
 	/// drawn.
 	/// </summary>
@@ -162,49 +162,127 @@ namespace WebAlvetor.FlashEngine {
 		}
 
 		/// <summary>
-		/// Writes a shape's paths: each path with a fill is filled (even-odd), each path with a
-		/// line style is stroked.
+		/// Writes a shape: for each fill style, in the order the styles first appear, the edges
+		/// that have it on their right (FillStyle1) or, reversed, on their left (FillStyle0) are
+		/// joined end to start into contours and filled (even-odd); then each path with a line
+		/// style is stroked.
 		/// </summary>
 		public void RenderShape(SwfDefineShapeBaseTag shape, MatrixD m) {
 			if (shape.Paths == null)
 				return;
+			var fills = new List<SwfFillStyle>();
+			foreach (var swfPath in shape.Paths) {
+				if (swfPath.Style == null || swfPath.Edges.Count == 0)
+					continue;
+				if (swfPath.Style.FillStyle0 != null && !fills.Contains(swfPath.Style.FillStyle0))
+					fills.Add(swfPath.Style.FillStyle0);
+				if (swfPath.Style.FillStyle1 != null && !fills.Contains(swfPath.Style.FillStyle1))
+					fills.Add(swfPath.Style.FillStyle1);
+			}
+			foreach (var fill in fills) {
+				Argb fillColor;
+				if (!TryGetColor(fill, out fillColor))
+					continue;
+				var segments = new List<Segment>();
+				foreach (var swfPath in shape.Paths) {
+					if (swfPath.Style == null || swfPath.Edges.Count == 0)
+						continue;
+					if (swfPath.Style.FillStyle1 == fill)
+						segments.Add(Segment.Forward(swfPath));
+					if (swfPath.Style.FillStyle0 == fill)
+						segments.Add(Segment.Reversed(swfPath));
+				}
+				Color(fillColor, cache.Op_rg);
+				path.Clear();
+				AddContours(segments, m);
+				content.Append(path.ContentStream.ToString());
+				Op(cache.Op_fAsterisk);
+			}
 			double lineScale = Math.Sqrt(Math.Abs(m.Matrix00 * m.Matrix11 - m.Matrix01 * m.Matrix10));
 			foreach (var swfPath in shape.Paths) {
 				if (swfPath.Style == null || swfPath.Edges.Count == 0)
 					continue;
-				var fill = swfPath.Style.FillStyle1 ?? swfPath.Style.FillStyle0;
-				Argb fillColor;
-				if (fill != null && TryGetColor(fill, out fillColor)) {
-					Color(fillColor, cache.Op_rg);
-					AddPath(swfPath, m);
-					Op(cache.Op_fAsterisk);
-				}
 				var line = swfPath.Style.LineStyle;
 				Argb lineColor;
 				if (line != null && line.Width > 0 && TryGetColor(line, out lineColor)) {
 					Color(lineColor, cache.Op_RG);
 					Number(line.Width * lineScale);
 					Op(cache.Op_w);
-					AddPath(swfPath, m);
+					path.Clear();
+					AddSegment(Segment.Forward(swfPath), m, true);
+					content.Append(path.ContentStream.ToString());
 					Op(cache.Op_S);
 				}
 			}
 		}
 
-		private void AddPath(SwfPath swfPath, MatrixD m) {
-			path.Clear();
-			double x0, y0;
-			m.Transform(swfPath.StartPoint.X, swfPath.StartPoint.Y, out x0, out y0);
-			path.Move(x0, y0);
-			double px = swfPath.StartPoint.X, py = swfPath.StartPoint.Y;
-			foreach (var edge in swfPath.Edges) {
-				double ex = edge.EndPoint.X, ey = edge.EndPoint.Y;
-				var curve = edge as SwfPath.Curve;
-				double x, y;
-				if (curve != null) {
+		/// <summary>A run of edges as points: the start, then each edge's end (and control point for a curve).</summary>
+		private sealed class Segment {
+			public PointI Start;
+			public readonly List<PointI> Ends = new List<PointI>();
+			public readonly List<PointI?> Controls = new List<PointI?>();
+
+			public PointI End {
+				get { return Ends.Count == 0 ? Start : Ends[Ends.Count - 1]; }
+			}
+
+			public static Segment Forward(SwfPath swfPath) {
+				var segment = new Segment { Start = swfPath.StartPoint };
+				foreach (var edge in swfPath.Edges) {
+					var curve = edge as SwfPath.Curve;
+					segment.Controls.Add(curve == null ? (PointI?)null : curve.ControlPoint);
+					segment.Ends.Add(edge.EndPoint);
+				}
+				return segment;
+			}
+
+			public static Segment Reversed(SwfPath swfPath) {
+				var forward = Forward(swfPath);
+				var segment = new Segment { Start = forward.End };
+				for (int i = forward.Ends.Count - 1; i >= 0; i--) {
+					segment.Controls.Add(forward.Controls[i]);
+					segment.Ends.Add(i == 0 ? forward.Start : forward.Ends[i - 1]);
+				}
+				return segment;
+			}
+		}
+
+		/// <summary>Joins the segments end to start into contours and adds them to the path.</summary>
+		private void AddContours(List<Segment> segments, MatrixD m) {
+			var pending = new List<Segment>(segments);
+			while (pending.Count > 0) {
+				var segment = pending[0];
+				pending.RemoveAt(0);
+				var first = segment.Start;
+				AddSegment(segment, m, true);
+				var end = segment.End;
+				while (end != first) {
+					int next = pending.FindIndex(s => s.Start == end);
+					if (next < 0)
+						break;
+					segment = pending[next];
+					pending.RemoveAt(next);
+					AddSegment(segment, m, false);
+					end = segment.End;
+				}
+				path.ClosePath();
+			}
+		}
+
+		private void AddSegment(Segment segment, MatrixD m, bool move) {
+			double x, y;
+			if (move) {
+				m.Transform(segment.Start.X, segment.Start.Y, out x, out y);
+				path.Move(x, y);
+			}
+			double px = segment.Start.X, py = segment.Start.Y;
+			for (int i = 0; i < segment.Ends.Count; i++) {
+				double ex = segment.Ends[i].X, ey = segment.Ends[i].Y;
+				var control = segment.Controls[i];
+				if (control.HasValue) {
 					// the quadratic curve as a cubic one: control points 2/3 of the way to the
 					// quadratic control point from each end
-					double cx = curve.ControlPoint.X, cy = curve.ControlPoint.Y;
+					double cx = control.Value.X, cy = control.Value.Y;
 					double x1, y1, x2, y2;
 					m.Transform(px + 2.0 / 3.0 * (cx - px), py + 2.0 / 3.0 * (cy - py), out x1, out y1);
 					m.Transform(ex + 2.0 / 3.0 * (cx - ex), ey + 2.0 / 3.0 * (cy - ey), out x2, out y2);
@@ -218,7 +296,6 @@ namespace WebAlvetor.FlashEngine {
 				px = ex;
 				py = ey;
 			}
-			content.Append(path.ContentStream.ToString());
 		}
 
 		private static bool TryGetColor(SwfFillStyle fill, out Argb color) {
