@@ -141,6 +141,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			switch (method)
 			{
 				case ObjectMethod.Revision: return O.Revision;
+				case ObjectMethod.Stamp: return PdfForms.Stamp(O);
 				case ObjectMethod.DataHash: return O.Data == null ? 0 : PdfObject.Hash(O.Data);
 				case ObjectMethod.Pages:
 				case ObjectMethod.Outline:
@@ -205,6 +206,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 			switch (method)
 			{
 				case ObjectMethod.Value: return AtomOps.ToText(O.Atom);
+				case ObjectMethod.FieldNames: return PdfForms.FieldNames(O);
+				case ObjectMethod.FieldIDs: return PdfForms.FieldIDs(O);
+				case ObjectMethod.FullName: return PdfForms.FullName(O);
+				case ObjectMethod.FieldType: return PdfForms.FieldType(O);
+				case ObjectMethod.FieldValue: return PdfForms.GetValue(O);
 				case ObjectMethod.Pages: return IdList(store == null ? default(NAtom) : store.Resolve(AtomOps.DictGet(O.Atom, "Kids")));
 				case ObjectMethod.Layers:
 					{
@@ -231,13 +237,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 					{
 						double[] box = PdfPages.Box(O, "Rect");
 						return box == null ? string.Empty : string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2} {3}", box[0], box[1], box[2], box[3]);
-					}
-				case ObjectMethod.FullName: return PdfFields.FullName(O);
-				case ObjectMethod.FieldValue: return PdfFields.Value(O);
-				case ObjectMethod.FieldType:
-					{
-						string type;
-						return AtomOps.TryGetName(PdfFields.Inherited(O, "FT"), out type) ? type : string.Empty;
 					}
 				case ObjectMethod.SubType:
 					{
@@ -268,7 +267,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			{
 				case ObjectMethod.Title: AtomOps.DictSet(O.Atom, "Title", AtomOps.NewString(value ?? string.Empty)); break;
 				case ObjectMethod.Contents: AtomOps.DictSet(O.Atom, "Contents", AtomOps.NewString(value ?? string.Empty)); break;
-				case ObjectMethod.FieldValue: PdfFields.SetValue(O, value); break;
+				case ObjectMethod.FieldValue: PdfForms.SetValue(O, value); break;
 			}
 		}
 
