@@ -1,0 +1,114 @@
+using System;
+using System.Text;
+using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Objects;
+using Xunit;
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	/// <summary>
+	/// The structure jobs of Doc.Tag (marked content written while drawing) and Doc.Bookmark
+	/// (the outline); then the rules of opening and closing tags.
+	/// </summary>
+	public class StructureTests
+	{
+		/// <summary>The decoded content of a page, all its streams in order.</summary>
+		private static string PageContent(Doc doc, int page)
+		{
+			StringBuilder sb = new StringBuilder();
+			for (int i = 0; ; i++)
+			{
+				string s = doc.GetInfo(page, "Contents[" + i + "].Stream");
+				if (s.Length == 0)
+					break;
+				sb.Append(s);
+			}
+			if (sb.Length == 0)
+				sb.Append(doc.GetInfo(page, "Contents.Stream"));
+			return sb.ToString();
+		}
+
+		private static int CountOf(string text, string part)
+		{
+			int n = 0;
+			for (int i = text.IndexOf(part, StringComparison.Ordinal); i >= 0; i = text.IndexOf(part, i + part.Length, StringComparison.Ordinal))
+				n++;
+			return n;
+		}
+
+		[Fact]
+		public void TagAroundTextMarksIt()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Rect.String = "100 600 400 700";
+				XTagging.Tag tag = doc.Tag.Open("P");
+				doc.AddText("Tagged text");
+				Assert.Same(tag, doc.Tag.Close("P"));
+				string content = PageContent(doc, doc.Page);
+				int open = content.IndexOf("/P <</MCID " + tag.ID + " >> BDC", StringComparison.Ordinal);
+				Assert.True(open >= 0, content);
+				int text = content.IndexOf("Tj", open, StringComparison.Ordinal);
+				Assert.True(text > open, content);
+				Assert.True(content.IndexOf("EMC", text, StringComparison.Ordinal) > text, content);
+			}
+		}
+
+		[Fact]
+		public void BookmarkAddedIsListed()
+		{
+			byte[] data;
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				doc.Bookmark.Add("Chapter 1");
+				data = doc.GetData();
+			}
+			using (Doc doc = new Doc())
+			{
+				doc.Read(data);
+				Bookmark root = doc.Bookmark;
+				Assert.Equal(1, root.Count);
+				Assert.Equal("Chapter 1", root[0].Title);
+				Assert.Equal(doc.Page, root[0].PageID);
+			}
+		}
+
+		[Fact]
+		public void ClosingATagThatIsNotTheCurrentOneThrows()
+		{
+			using (Doc doc = new Doc())
+			{
+				XTagging.Tag outer = doc.Tag.Open("Div");
+				doc.Tag.Open("P");
+				Exception e = Assert.Throws<Exception>(() => doc.Tag.Close(outer));
+				Assert.Equal(Localization.Exception_NotCurrentTag3, e.Message);
+				e = Assert.Throws<Exception>(() => doc.Tag.Close("Div"));
+				Assert.Equal(Localization.Exception_NotCurrentTag3, e.Message);
+				// Innermost first closes both.
+				doc.Tag.Close("P", "Div");
+			}
+		}
+
+		[Fact]
+		public void TagsOpenAcrossAPageChangeAreBalancedOnEachPage()
+		{
+			using (Doc doc = new Doc())
+			{
+				int first = doc.AddPage();
+				doc.Page = first;
+				XTagging.Tag div = doc.Tag.Open("Div");
+				int second = doc.AddPage();
+				doc.Page = second;
+				doc.AddText("On the second page");
+				doc.Tag.Close(div);
+				foreach (int page in new[] { first, second })
+				{
+					string content = PageContent(doc, page);
+					Assert.Equal(1, CountOf(content, "/Div <</MCID " + div.ID + " >> BDC"));
+					Assert.Equal(1, CountOf(content, "EMC"));
+				}
+			}
+		}
+	}
+}
