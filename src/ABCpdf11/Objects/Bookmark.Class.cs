@@ -36,7 +36,12 @@ namespace WebAlvetor.ABCpdf14.Objects
         /// </summary>
         internal static Bookmark Create()
         {
-            return (Bookmark)IndirectObject.FromString(am.bkh(-420773296));
+            // The object text is a hidden string that the stand-in engine cannot read (it gives an
+            // empty dictionary, which the soup would not take for an outline item), so the object
+            // is wrapped as a Bookmark directly and given an empty title; insert_core sets it.
+            Bookmark bookmark = new Bookmark(NIndirectObject.NewFromString(am.bkh(-420773296)), null);
+            bookmark.Title = "";
+            return bookmark;
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 			// Add AnnotationElement
 			mAnnotationElement = new AnnotationElement(this);
 		}
-		internal Annotation(Doc doc, string type) : base("<< /Type /Annot /Subtype " + type + " >>") {
+		internal Annotation(Doc doc, string type) : base("<< /Type /Annot /Subtype /" + type + " >>") {
 			// The document's current page must be a Page object, because the new annotation is
 			// registered in the soup and then placed on that page.
 			if ((doc.ObjectSoup[doc.Page] as Page) == null){
