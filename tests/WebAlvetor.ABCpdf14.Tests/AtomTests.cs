@@ -27,6 +27,9 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal(3, arr.Count);
 			Assert.Equal(2.5, Atom.GetDouble(((ArrayAtom)arr[2])[0]));
 			Assert.Equal(1, Atom.GetInt(Atom.GetItem(dict["D"], "K")));
+			Assert.Equal("a(b)c\n", ((StringAtom)dict["S"]).Text);
+			Assert.Equal("Hello", ((StringAtom)dict["H"]).Text);
+			Assert.Equal(new[] { 12, 3 }, new[] { ((RefAtom)dict["Ref"]).ID, ((RefAtom)dict["Ref"]).Gen });
 			Assert.Null(dict["Missing"]);
 
 			string written = dict.ToString();
@@ -73,7 +76,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			var ops = OpAtom.Find(content, null).Select(t => t.Item1).ToArray();
 			Assert.Equal(new[] { "q", "BI", "ID", "EI", "Q" }, ops);
 			int ei = OpAtom.Find(content, new[] { "EI" })[0].Item2;
-			Assert.Equal(ei - 2, OpAtom.Find(content, new[] { "ID" })[0].Item2);
+			Assert.Equal(new byte[] { 1, (byte)'E', (byte)'I', (byte)')', 0xFF }, ((StringAtom)OpAtom.GetParameters(content, ei).Single()).Data);
 			string written = new string(content.GetData().Select(b => (char)b).ToArray());
 			Assert.Contains("ID \u0001EI)\u00ff\nEI\nQ]", written);
 			Assert.True(content.Equals(ArrayAtom.FromContentStream(written.Substring(1, written.Length - 2))));
@@ -141,6 +144,14 @@ namespace WebAlvetor.ABCpdf14.Tests
 		public void ObjectSyntaxIsReadByItsRulesAndWrittenPlainly(string text, string written)
 		{
 			Assert.Equal(written, Atom.FromString(text).ToString());
+		}
+
+		[Fact]
+		public void ReferencesAndNumbersAreToldApart()
+		{
+			ArrayAtom array = (ArrayAtom)Atom.FromString("[1 0 R 2 0 3]");
+
+			Assert.Equal(new[] { "RefAtom", "NumAtom", "NumAtom", "NumAtom" }, array.Select(a => a.GetType().Name).ToArray());
 		}
 
 		[Theory]

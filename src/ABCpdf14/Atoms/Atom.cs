@@ -52,39 +52,29 @@ namespace WebAlvetor.ABCpdf14.Atoms {
 		}
 
 		/// <summary>
-		/// Creates the atom of the right class for a native atom. In a content stream an operator
-		/// becomes an OpAtom; so does it anywhere else.
+		/// Creates the atom of the right class for a native atom.
 		/// </summary>
 		internal static Atom CreateFromIntPtr(NAtom atom) {
 			return CreateFromIntPtr(atom, false, false);
 		}
 
+		/// <summary>
+		/// Creates the atom of the right class for a native atom. In a content stream an operator
+		/// becomes an OpAtom; so does it anywhere else.
+		/// </summary>
 		internal static Atom CreateFromIntPtr(NAtom atom, bool isContentStream, bool opsAsOps) {
 			if (atom.IsNull) return null;
 			switch (atom.Type) {
 				case AtomType.Bool: return new BoolAtom(atom);
 				case AtomType.Num: return new NumAtom(atom);
-				case AtomType.String: return CreateJoined(StringAtomClass, atom);
+				case AtomType.String: return new StringAtom(atom);
 				case AtomType.Name: return new NameAtom(atom);
 				case AtomType.Array: return new ArrayAtom(atom);
 				case AtomType.Dict: return new DictAtom(atom);
-				case AtomType.Ref: return CreateJoined(RefAtomClass, atom);
+				case AtomType.Ref: return new RefAtom(atom);
 				case AtomType.Op: return new OpAtom(atom);
 				default: return new NullAtom(atom);
 			}
-		}
-
-		private const string StringAtomClass = "WebAlvetor.ABCpdf14.Atoms.StringAtom";
-		private const string RefAtomClass = "WebAlvetor.ABCpdf14.Atoms.RefAtom";
-
-		/// <summary>
-		/// StringAtom and RefAtom are joined classes that need the object store to build; they are
-		/// made by name so that the other atoms build without them.
-		/// </summary>
-		private static Atom CreateJoined(string className, NAtom atom) {
-			Type type = typeof(Atom).Assembly.GetType(className);
-			if (type == null) throw new NotSupportedException(className);
-			return (Atom)Activator.CreateInstance(type, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public, null, new object[] { atom }, null);
 		}
 
 		/// <summary>
