@@ -119,6 +119,28 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Same(dict, second[0]);
 		}
 
+		[Fact]
+		public void ConverterReadsEntriesThroughReferences()
+		{
+			using (Doc doc = new Doc())
+			{
+				int num = doc.AddObject("42");
+				int name = doc.AddObject("/Deep");
+				int arr = doc.AddObject("[1 2.5 /x]");
+				DictAtom dict = (DictAtom)Atom.FromString(string.Format(
+					"<</N {0} 0 R /M {1} 0 R /A {2} 0 R /S (text) /B true>>", num, name, arr));
+				Objects.Converter converter = new Objects.Converter(doc.ObjectSoup);
+
+				Assert.Equal(42, converter.ToInt32(dict, "N"));
+				Assert.Equal("Deep", converter.ToName(dict, "M"));
+				Assert.Equal(new[] { 1.0, 2.5, -1.0 }, converter.ToDoubleArray(dict["A"], -1.0));
+				Assert.Equal("text", converter.ToString(dict, "S"));
+				Assert.True(converter.ToBool(dict, "B"));
+				Assert.Null(converter.ToInt32(dict, "S"));
+				Assert.Equal(num, converter.ToIndirectObject(dict, "N").ID);
+			}
+		}
+
 		[Theory]
 		[InlineData("")]
 		[InlineData("[1 2")]
