@@ -238,6 +238,33 @@ namespace WebAlvetor.ABCpdf14.Tests
 			}
 		}
 
+		[Fact]
+		public void ImageOperation_FindsAnImageAndTheResolutionItIsDrawnAt()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (dir != null && !System.IO.Directory.Exists(System.IO.Path.Combine(dir, "data")))
+				dir = System.IO.Path.GetDirectoryName(dir.TrimEnd(System.IO.Path.DirectorySeparatorChar));
+			using (Doc doc = new Doc())
+			using (XImage image = new XImage())
+			{
+				image.SetFile(System.IO.Path.Combine(dir, "data", "values-photo.jpg"));
+				doc.Rect.SetRect(100, 100, 72, 72);
+				doc.AddImageObject(image, false);
+				ImageOperation op = new ImageOperation(doc);
+				op.PageContents = new PageContents(doc);
+				op.PageContents.AddPages();
+				ICollection<ImageProperties> images = op.GetImageProperties();
+				Assert.Single(images);
+				foreach (ImageProperties props in images)
+				{
+					Assert.Single(props.Renditions);
+					ImageRendition r = props.Renditions[0];
+					// A one inch square: the resolution is the pixel size, at least on one side.
+					Assert.True(Math.Abs(r.DpiX - props.PixMap.Width) < 0.5 || Math.Abs(r.DpiY - props.PixMap.Height) < 0.5);
+				}
+			}
+		}
+
 		private sealed class Tolerance : IEqualityComparer<double>
 		{
 			public bool Equals(double a, double b) { return Math.Abs(a - b) < 0.001; }
