@@ -30,6 +30,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			if (setup != null)
 				setup(sig);
 			sig.Sign(SigningPki.ToPfx(signer, null, "pw"), "pw");
+			sig.Commit();
 			return new Signed { Signer = signer, Data = doc.GetData() };
 		}
 
@@ -121,6 +122,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Signature stamp = doc.Form.AddDocTimestamp();
 				stamp.TimestampServiceUrl = new Uri(server.Url);
 				stamp.Timestamp(new Oid("2.16.840.1.101.3.4.2.1"), 0);
+				stamp.Commit();
 				byte[] data = doc.GetData();
 
 				Doc back = new Doc();
@@ -158,6 +160,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			// Less than 32 bytes reserved is refused.
 			Assert.ThrowsAny<Exception>(() => sig.Sign(new Oid("2.16.840.1.101.3.4.2.1"), Signature.DataType.Pkcs9Digest, 16, cert));
 			sig.Sign(new Oid("2.16.840.1.101.3.4.2.1"), Signature.DataType.Pkcs9Digest, 4096, cert);
+			sig.Commit();
 			byte[] data2 = doc.GetData();
 
 			Assert.Equal(1, calls);
