@@ -390,6 +390,10 @@ namespace WebAlvetor.ABCpdf14
 			{
 				throw new ArgumentNullException("stream");
 			}
+			// Tagging finishes before the document is written: open tags are an error, and the
+			// roles and classes it was given go into the structure tree.
+			if (mTag != null)
+				mTag.Finish();
 			mDoc.Save(stream, SaveIncremental);
 		}
 

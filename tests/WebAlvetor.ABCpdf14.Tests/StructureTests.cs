@@ -110,5 +110,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void SavingFinishesTagging()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				doc.Tag.Roles["Heading"] = "H1";
+				string pdf = Encoding.ASCII.GetString(doc.GetData());
+				Assert.Contains("/Heading /H1", pdf);
+				doc.Tag.Open("P");
+				Exception e = Assert.Throws<Exception>(() => doc.GetData());
+				Assert.Equal(Localization.Exception_NotOpenTag, e.Message);
+			}
+		}
 	}
 }
