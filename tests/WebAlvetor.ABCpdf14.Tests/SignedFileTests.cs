@@ -11,8 +11,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 {
 	/// <summary>
 	/// The signing of a written file and the check of a read one (SignedCMSValidator,
-	/// SignatureProperties) on a document's signature dictionary, while the Signature field class
-	/// waits for the object cycle (SigningTests go through it).
+	/// SignatureProperties) on a document's signature dictionary.
 	/// </summary>
 	public class SignedFileTests
 	{
