@@ -108,27 +108,67 @@ namespace WebAlvetor.ABCpdf14.Tests
 	/// and POST (request in the body) with a response signed by the given authority, or with an
 	/// HTTP error when FailWith is set.
 	/// </summary>
-	internal sealed class OcspStandIn : IDisposable
+	internal sealed class OcspStandIn : LoopbackStandIn
 	{
-		private readonly HttpListener mListener = new HttpListener();
 		private readonly CryptoPki mAuthority;
 		private readonly Func<BigInteger, CertificateStatus> mStatus;
-		public readonly string Url;
 		public HttpStatusCode FailWith = HttpStatusCode.OK;
 
-		public OcspStandIn(CryptoPki authority, Func<BigInteger, CertificateStatus> status)
+		public OcspStandIn(CryptoPki authority, Func<BigInteger, CertificateStatus> status) : base("ocsp")
 		{
 			mAuthority = authority;
 			mStatus = status;
+		}
+
+		protected override void Answer(HttpListenerContext context)
+		{
+			if (FailWith != HttpStatusCode.OK)
+			{
+				context.Response.StatusCode = (int)FailWith;
+				context.Response.Close();
+				return;
+			}
+			byte[] request;
+			if (context.Request.HttpMethod == "POST")
+			{
+				MemoryStream body = new MemoryStream();
+				context.Request.InputStream.CopyTo(body);
+				request = body.ToArray();
+			}
+			else
+			{
+				string path = context.Request.RawUrl;
+				request = Convert.FromBase64String(Uri.UnescapeDataString(path.Substring("/ocsp/".Length)));
+			}
+			byte[] answer = mAuthority.NewOcspResponse(new OcspReq(request), mStatus);
+			context.Response.ContentType = "application/ocsp-response";
+			context.Response.OutputStream.Write(answer, 0, answer.Length);
+			context.Response.Close();
+		}
+	}
+
+	/// <summary>
+	/// Test-only HTTP server on 127.0.0.1 at a free port: each request is answered by Answer on a
+	/// background thread, and an answer that fails gives HTTP 500.
+	/// </summary>
+	internal abstract class LoopbackStandIn : IDisposable
+	{
+		private readonly HttpListener mListener = new HttpListener();
+		public readonly string Url;
+
+		protected LoopbackStandIn(string name)
+		{
 			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			Url = "http://127.0.0.1:" + port + "/ocsp";
+			Url = "http://127.0.0.1:" + port + "/" + name;
 			mListener.Prefixes.Add(Url + "/");
 			mListener.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
+
+		protected abstract void Answer(HttpListenerContext context);
 
 		private void Serve()
 		{
@@ -139,28 +179,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				catch (Exception) { return; }
 				try
 				{
-					if (FailWith != HttpStatusCode.OK)
-					{
-						context.Response.StatusCode = (int)FailWith;
-						context.Response.Close();
-						continue;
-					}
-					byte[] request;
-					if (context.Request.HttpMethod == "POST")
-					{
-						MemoryStream body = new MemoryStream();
-						context.Request.InputStream.CopyTo(body);
-						request = body.ToArray();
-					}
-					else
-					{
-						string path = context.Request.RawUrl;
-						request = Convert.FromBase64String(Uri.UnescapeDataString(path.Substring("/ocsp/".Length)));
-					}
-					byte[] answer = mAuthority.NewOcspResponse(new OcspReq(request), mStatus);
-					context.Response.ContentType = "application/ocsp-response";
-					context.Response.OutputStream.Write(answer, 0, answer.Length);
-					context.Response.Close();
+					Answer(context);
 				}
 				catch (Exception)
 				{

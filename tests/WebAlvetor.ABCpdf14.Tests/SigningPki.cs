@@ -92,59 +92,29 @@ namespace WebAlvetor.ABCpdf14.Tests
 	/// Test-only stand-in RFC 3161 timestamp server on 127.0.0.1: answers POSTed requests with
 	/// tokens signed by the given timestamping certificate.
 	/// </summary>
-	internal sealed class TsaStandIn : IDisposable
+	internal sealed class TsaStandIn : LoopbackStandIn
 	{
-		private readonly HttpListener mListener = new HttpListener();
 		private readonly Tuple<AsymmetricCipherKeyPair, X509Certificate> mTsa;
-		public readonly string Url;
 		public int Requests;
 
-		public TsaStandIn(Tuple<AsymmetricCipherKeyPair, X509Certificate> tsa)
+		public TsaStandIn(Tuple<AsymmetricCipherKeyPair, X509Certificate> tsa) : base("tsa")
 		{
 			mTsa = tsa;
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			Url = "http://127.0.0.1:" + port + "/tsa";
-			mListener.Prefixes.Add(Url + "/");
-			mListener.Start();
-			new Thread(Serve) { IsBackground = true }.Start();
 		}
 
-		private void Serve()
+		protected override void Answer(HttpListenerContext context)
 		{
-			while (mListener.IsListening)
-			{
-				HttpListenerContext context;
-				try { context = mListener.GetContext(); }
-				catch (Exception) { return; }
-				try
-				{
-					Interlocked.Increment(ref Requests);
-					MemoryStream body = new MemoryStream();
-					context.Request.InputStream.CopyTo(body);
-					TimeStampRequest request = new TimeStampRequest(body.ToArray());
-					TimeStampTokenGenerator gen = new TimeStampTokenGenerator(mTsa.Item1.Private, mTsa.Item2, NistObjectIdentifiers.IdSha256.Id, "1.2.3.4");
-					gen.SetCertificates(X509StoreFactory.Create("Certificate/Collection", new X509CollectionStoreParameters(new ArrayList { mTsa.Item2 })));
-					TimeStampResponseGenerator rgen = new TimeStampResponseGenerator(gen, TspAlgorithms.Allowed);
-					byte[] answer = rgen.Generate(request, BigInteger.ValueOf(DateTime.UtcNow.Ticks), DateTime.UtcNow).GetEncoded();
-					context.Response.ContentType = "application/timestamp-reply";
-					context.Response.OutputStream.Write(answer, 0, answer.Length);
-					context.Response.Close();
-				}
-				catch (Exception)
-				{
-					context.Response.StatusCode = 500;
-					context.Response.Close();
-				}
-			}
-		}
-
-		public void Dispose()
-		{
-			mListener.Stop();
-			mListener.Close();
+			Interlocked.Increment(ref Requests);
+			MemoryStream body = new MemoryStream();
+			context.Request.InputStream.CopyTo(body);
+			TimeStampRequest request = new TimeStampRequest(body.ToArray());
+			TimeStampTokenGenerator gen = new TimeStampTokenGenerator(mTsa.Item1.Private, mTsa.Item2, NistObjectIdentifiers.IdSha256.Id, "1.2.3.4");
+			gen.SetCertificates(X509StoreFactory.Create("Certificate/Collection", new X509CollectionStoreParameters(new ArrayList { mTsa.Item2 })));
+			TimeStampResponseGenerator rgen = new TimeStampResponseGenerator(gen, TspAlgorithms.Allowed);
+			byte[] answer = rgen.Generate(request, BigInteger.ValueOf(DateTime.UtcNow.Ticks), DateTime.UtcNow).GetEncoded();
+			context.Response.ContentType = "application/timestamp-reply";
+			context.Response.OutputStream.Write(answer, 0, answer.Length);
+			context.Response.Close();
 		}
 	}
 }
