@@ -83,8 +83,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>
-		/// The metrics of a font object: one added by AddFont, or a standard 14 font named by its
-		/// /BaseFont. Null when the object is no font the engine can measure.
+		/// The metrics of a font object: one added by AddFont, one read from a file with its
+		/// widths (see ReadFont), or a standard 14 font named by its /BaseFont. Null when the
+		/// object is no font the engine can measure.
 		/// </summary>
 		internal NFont GetFont(int id)
 		{
@@ -95,10 +96,86 @@ namespace WebAlvetor.ABCpdf14.Internal
 			string baseFont;
 			if (obj == null || !AtomOps.TryGetName(AtomOps.DictGet(obj.Atom, "BaseFont"), out baseFont))
 				return null;
-			font = NFont.FindStandard(baseFont);
+			font = ReadFont(obj.Atom, NFont.FindStandard(baseFont));
 			if (font != null)
 				mFonts[id] = font;
 			return font;
+		}
+
+		/// <summary>
+		/// The metrics of a font dictionary read from a file: a simple font's widths from
+		/// /FirstChar and /Widths (/MissingWidth for the codes outside them), a composite font's
+		/// from its descendant's /W and /DW, each character's CID found through /ToUnicode (the
+		/// character itself when there is none); ascent, descent and cap height from the font
+		/// descriptor. A font without widths gives standard (a standard 14 font or null).
+		/// </summary>
+		private NFont ReadFont(NAtom dict, NFont standard)
+		{
+			NAtom widths = Store.Resolve(AtomOps.DictGet(dict, "Widths"));
+			NAtom cidFont = Store.Resolve(AtomOps.ArrayGet(Store.Resolve(AtomOps.DictGet(dict, "DescendantFonts")), 0));
+			bool simple = AtomOps.IsArray(widths);
+			if (!simple && !AtomOps.IsDict(cidFont))
+				return standard;
+			NFont font = standard ?? new NFont();
+			NAtom descriptor = Store.Resolve(AtomOps.DictGet(simple ? dict : cidFont, "FontDescriptor"));
+			font.Ascent = Number(AtomOps.DictGet(descriptor, "Ascent"), font.Ascent);
+			font.Descent = Number(AtomOps.DictGet(descriptor, "Descent"), font.Descent);
+			font.CapHeight = Number(AtomOps.DictGet(descriptor, "CapHeight"), font.CapHeight);
+			// Widths by character code (simple) or by CID (composite).
+			Dictionary<int, double> byCode = new Dictionary<int, double>();
+			Dictionary<char, int> cids = null;
+			double missing, width;
+			if (simple)
+			{
+				int first = (int)Number(AtomOps.DictGet(dict, "FirstChar"), 0);
+				for (int i = 0; i < AtomOps.ArrayCount(widths); i++)
+					byCode[first + i] = Number(AtomOps.ArrayGet(widths, i), 0);
+				missing = Number(AtomOps.DictGet(descriptor, "MissingWidth"), 0);
+			}
+			else
+			{
+				missing = Number(AtomOps.DictGet(cidFont, "DW"), 1000);
+				// /W holds "c [w1 w2 ...]" (from c on) and "cfirst clast w" (all of the range).
+				NAtom w = Store.Resolve(AtomOps.DictGet(cidFont, "W"));
+				for (int i = 0; i + 1 < AtomOps.ArrayCount(w); i += 2)
+				{
+					int cid = (int)Number(AtomOps.ArrayGet(w, i), 0);
+					NAtom next = Store.Resolve(AtomOps.ArrayGet(w, i + 1));
+					if (AtomOps.IsArray(next))
+						for (int j = 0; j < AtomOps.ArrayCount(next); j++)
+							byCode[cid + j] = Number(AtomOps.ArrayGet(next, j), missing);
+					else
+					{
+						width = Number(AtomOps.ArrayGet(w, i + 2), missing);
+						for (int c = cid; c <= Number(next, cid - 1); c++)
+							byCode[c] = width;
+						i++;
+					}
+				}
+				PdfObject toUnicode = Store.Deref(AtomOps.DictGet(dict, "ToUnicode"));
+				if (toUnicode != null)
+				{
+					cids = new Dictionary<char, int>();
+					foreach (KeyValuePair<int, string> m in PdfTextSvg.ReadToUnicode(NStreamObject.DecodeAll(toUnicode, true)))
+						if (m.Value.Length == 1 && !cids.ContainsKey(m.Value[0]))
+							cids[m.Value[0]] = m.Key;
+				}
+			}
+			for (int code = 32; code < 256; code++)
+			{
+				int key = simple ? code : NFont.FromWinAnsi(code);
+				if (cids != null && !cids.TryGetValue(NFont.FromWinAnsi(code), out key))
+					key = -1;
+				font.Widths[code - 32] = byCode.TryGetValue(key, out width) ? width : missing;
+			}
+			return font;
+		}
+
+		/// <summary>A number, followed when it is a reference; defaultValue when it is none.</summary>
+		private double Number(NAtom atom, double defaultValue)
+		{
+			double value;
+			return AtomOps.TryGetNumber(Store.Resolve(atom), out value) ? value : defaultValue;
 		}
 
 		#endregion

@@ -244,7 +244,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			if (font == null) return 500;
 			if (font.HasWidths && code < 256 && font.Widths[code] > 0) return font.Widths[code];
-			if (font.Metrics != null && code < 256) return font.Metrics.Width((byte)code);
+			if (font.Metrics != null && code < 256 && !font.TwoByte) return font.Metrics.Width((byte)code);
 			return font.TwoByte ? 1000 : 500;
 		}
 
@@ -278,7 +278,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>The bfchar and bfrange entries of a ToUnicode CMap.</summary>
-		private static Dictionary<int, string> ReadToUnicode(byte[] data)
+		internal static Dictionary<int, string> ReadToUnicode(byte[] data)
 		{
 			Dictionary<int, string> map = new Dictionary<int, string>();
 			string text = Encoding.ASCII.GetString(data);
