@@ -1,9 +1,16 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the image part of an indirect object
 // (an image XObject). It reads the size, components, bits per component, color space and image
-// mask flag from the image dictionary, and sets the color space. Pixel work is not rebuilt:
-// resampling, recoloring, grayscale, flipping, rotating, color reduction, vectorizing and the
-// JPEG/JPX/CCITT/JBIG2 encoders leave the image as it is.
+// mask flag from the image dictionary, and sets the color space. Resize and CompressJpeg work
+// through System.Drawing on 8-bit gray and RGB images (JPEG data or samples in the filters
+// PdfFilters decodes); other images, and the rest of the pixel work (recoloring, grayscale,
+// flipping, rotating, color reduction, vectorizing, bit depth and the JPX/CCITT/JBIG2
+// encoders), are left as they are.
 using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Runtime.InteropServices;
 using WebAlvetor.ABCpdf14.Objects;
 
 namespace WebAlvetor.ABCpdf14.Internal
@@ -141,8 +148,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public void Reorder(NDoc doc, int[] source, int[] destination) { }
 		public void Vectorize(NDoc doc, bool largePolys) { }
 		public void Resample(NDoc doc, int bitsPerComponent) { }
-		public void Resize(NDoc doc, int width, int height, int interpolation, bool allowDepthChange) { }
-		public void CompressJpeg(int quality) { }
 		public void CompressCcitt() { }
 		public void CompressJpx(int quality) { }
 		public void CompressJbig2() { }
@@ -151,5 +156,100 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public void FlipX(NDoc doc) { }
 		public void FlipY(NDoc doc) { }
 		public void InvokeSelector(NDoc doc, string selector) { }
+
+		/// <summary>
+		/// Resample the image to width by height pixels (interpolation as Objects.Interpolation);
+		/// the samples are written back uncompressed.
+		/// </summary>
+		public void Resize(NDoc doc, int width, int height, int interpolation, bool allowDepthChange)
+		{
+			using (Bitmap source = GetBitmap())
+			{
+				if (source == null)
+					return;
+				using (Bitmap resized = new Bitmap(width, height, PixelFormat.Format24bppRgb))
+				{
+					using (Graphics g = Graphics.FromImage(resized))
+					{
+						g.InterpolationMode = interpolation == 1 ? InterpolationMode.NearestNeighbor : interpolation == 2 ? InterpolationMode.HighQualityBilinear : InterpolationMode.HighQualityBicubic;
+						g.DrawImage(source, new Rectangle(0, 0, width, height));
+					}
+					int components = Components;
+					BitmapData bits = resized.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+					byte[] bgr = new byte[bits.Stride * height];
+					try { Marshal.Copy(bits.Scan0, bgr, 0, bgr.Length); }
+					finally { resized.UnlockBits(bits); }
+					byte[] samples = new byte[width * height * components];
+					for (int y = 0; y < height; y++)
+						for (int x = 0; x < width; x++)
+							for (int c = 0; c < components; c++)
+								samples[(y * width + x) * components + c] = bgr[y * bits.Stride + 3 * x + 2 - c];
+					StreamObj.ClearData();
+					StreamObj.SetData(samples);
+					AtomOps.DictSet(O.Atom, "Width", AtomOps.NewNumber(width));
+					AtomOps.DictSet(O.Atom, "Height", AtomOps.NewNumber(height));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Compress the image as JPEG at a quality from 0 to 100. A gray image becomes RGB, the
+		/// components the JPEG encoder writes.
+		/// </summary>
+		public void CompressJpeg(int quality)
+		{
+			using (Bitmap bitmap = GetBitmap())
+			{
+				if (bitmap == null)
+					return;
+				ImageCodecInfo codec = Array.Find(ImageCodecInfo.GetImageEncoders(), e => e.FormatID == ImageFormat.Jpeg.Guid);
+				using (EncoderParameters parameters = new EncoderParameters(1))
+				using (MemoryStream jpeg = new MemoryStream())
+				{
+					parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
+					bitmap.Save(jpeg, codec, parameters);
+					if (Components == 1)
+						AtomOps.DictSet(O.Atom, "ColorSpace", AtomOps.NewName("DeviceRGB"));
+					StreamObj.ClearData();
+					StreamObj.SetData(jpeg.ToArray());
+					AtomOps.DictSet(O.Atom, "Filter", AtomOps.NewName("DCTDecode"));
+				}
+			}
+		}
+
+		/// <summary>
+		/// The image as a 24-bit bitmap: an 8-bit gray or RGB image, its data JPEG or samples in
+		/// filters PdfFilters decodes. Null for any other image.
+		/// </summary>
+		private Bitmap GetBitmap()
+		{
+			int width = Width, height = Height, components = Components;
+			if (ImageMask || BitsPerComponent != 8 || (components != 3 && ColorSpaceType != (int)Objects.ColorSpaceType.DeviceGray) || width <= 0 || height <= 0)
+				return null;
+			System.Collections.Generic.List<string> filters = NStreamObject.Filters(O);
+			if (filters.Count == 1 && filters[0] == "DCTDecode")
+			{
+				using (Image jpeg = Image.FromStream(new MemoryStream(O.Data)))
+				{
+					Bitmap copy = new Bitmap(width, height, PixelFormat.Format24bppRgb);
+					using (Graphics g = Graphics.FromImage(copy))
+						g.DrawImage(jpeg, new Rectangle(0, 0, width, height));
+					return copy;
+				}
+			}
+			byte[] samples = NStreamObject.DecodeAll(O, false);
+			if (samples == null || samples.Length < width * height * components)
+				return null;
+			Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb);
+			BitmapData bits = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+			byte[] bgr = new byte[bits.Stride * height];
+			for (int y = 0; y < height; y++)
+				for (int x = 0; x < width; x++)
+					for (int c = 0; c < 3; c++)
+						bgr[y * bits.Stride + 3 * x + 2 - c] = samples[(y * width + x) * components + (components == 3 ? c : 0)];
+			try { Marshal.Copy(bgr, 0, bits.Scan0, bgr.Length); }
+			finally { bitmap.UnlockBits(bits); }
+			return bitmap;
+		}
 	}
 }
