@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -16,21 +15,12 @@ namespace WebAlvetor.ABCpdf14
 		}
 
 		/// <summary>
-		/// Render the current page to a JPEG file at 72 dots per inch and return the page's ID.
-		/// The engine stand-in renders no content: the image is the page's size, all white.
+		/// Render the current page to a JPEG file at DotsPerInch and return the page's ID.
 		/// </summary>
 		public int SaveJpeg(string path)
 		{
-			XRect box = mDoc.MediaBox;
-			int width = Math.Max(1, (int)Math.Round(Math.Abs(box.Width)));
-			int height = Math.Max(1, (int)Math.Round(Math.Abs(box.Height)));
-			using (Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb))
-			{
-				using (Graphics g = Graphics.FromImage(bitmap))
-					g.Clear(Color.White);
-				bitmap.SetResolution(72, 72);
+			using (Bitmap bitmap = Render(mDoc.MediaBox))
 				bitmap.Save(path, ImageFormat.Jpeg);
-			}
 			return mDoc.Page;
 		}
 	}

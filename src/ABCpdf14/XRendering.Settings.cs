@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using WebAlvetor.ABCpdf14.Internal;
 
@@ -72,19 +73,38 @@ namespace WebAlvetor.ABCpdf14
 		}
 
 		/// <summary>
-		/// Render the document's Rect of the current page to a bitmap. The engine stand-in renders
-		/// no content: the bitmap is the size of Rect at the resolution set, all white.
+		/// Render the document's Rect of the current page to a bitmap at the resolution set.
 		/// </summary>
 		public Bitmap GetBitmap()
 		{
-			XRect rect = mDoc.Rect;
+			return Render(mDoc.Rect);
+		}
+
+		/// <summary>
+		/// Render an area of the current page: the document is saved to a temporary PDF and the
+		/// area rendered by poppler's pdftoppm, in gray when ColorSpace asks for it.
+		/// </summary>
+		private Bitmap Render(XRect rect)
+		{
+			XRect box = mDoc.MediaBox;
 			int width = Math.Max(1, (int)Math.Round(Math.Abs(rect.Width) * mDotsPerInchX / 72.0));
 			int height = Math.Max(1, (int)Math.Round(Math.Abs(rect.Height) * mDotsPerInchY / 72.0));
-			Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb);
-			using (Graphics g = Graphics.FromImage(bitmap))
-				g.Clear(Color.White);
-			bitmap.SetResolution((float)mDotsPerInchX, (float)mDotsPerInchY);
-			return bitmap;
+			int x = (int)Math.Round((rect.Left - box.Left) * mDotsPerInchX / 72.0);
+			int y = (int)Math.Round((box.Top - rect.Top) * mDotsPerInchY / 72.0);
+			using (TempFile pdf = new TempFile(".pdf"))
+			using (TempFile png = new TempFile(".png"))
+			{
+				using (FileStream fs = new FileStream(pdf.Path, FileMode.Create, FileAccess.Write))
+					mDoc.mDoc.Save(fs, false);
+				string args = string.Format(CultureInfo.InvariantCulture, "-f {0} -l {0} -rx {1} -ry {2} -x {3} -y {4} -W {5} -H {6} -png -singlefile{7} ",
+					mDoc.PageNumber, mDotsPerInchX, mDotsPerInchY, x, y, width, height, mColorSpace == ColorSpaceType.Gray ? " -gray" : "");
+				ConverterPrograms.Run("pdftoppm", args + ConverterPrograms.Quote(pdf.Path) + " " + ConverterPrograms.Quote(png.Path.Substring(0, png.Path.Length - 4)), -1, "Rendering is not available.");
+				Bitmap bitmap;
+				using (Bitmap image = new Bitmap(png.Path))
+					bitmap = new Bitmap(image);
+				bitmap.SetResolution((float)mDotsPerInchX, (float)mDotsPerInchY);
+				return bitmap;
+			}
 		}
 
 		/// <summary>
