@@ -90,12 +90,17 @@ namespace WebAlvetor.ABCpdf14
 		}
 
 		/// <summary>
-		/// EPS import (a PostScript interpreter of the engine) is not available: it ends in the
-		/// code's own exception.
+		/// EPS import, from a file, data or a stream: Ghostscript (pdfwrite, cropped to the
+		/// bounding box) converts it to PDF, and the PDF is read in.
 		/// </summary>
 		internal void ReadEPSDoc(string path, byte[] data, Stream stream, XReadOptions options, XReadResult result)
 		{
-			throw PDFException.Create("EPS import is not available.");
+			using (TempFile eps = path != null ? null : data != null ? TempFile.FromData(".eps", data) : TempFile.FromStream(".eps", stream))
+			using (TempFile pdf = new TempFile(".pdf"))
+			{
+				ConverterPrograms.Run("gs", "-q -dNOPAUSE -dBATCH -dSAFER -sDEVICE=pdfwrite -dEPSCrop -sOutputFile=" + ConverterPrograms.Quote(pdf.Path) + " " + ConverterPrograms.Quote(path ?? eps.Path), -1, "EPS import is not available.");
+				ReadConvertedDoc(pdf.Path, path, false);
+			}
 		}
 	}
 }

@@ -1,23 +1,23 @@
-// Stand-in for the library's OpenOffice helpers (see README, "Stand-ins"). OpenOffice cannot be
-// had here: it is never installed, so files it would read are not sent to it.
+// Stand-in for the library's OpenOffice helpers (see README, "Stand-ins"). OpenOffice's work is
+// handed on to LibreOffice: it is installed when soffice is found on the PATH.
 using System;
 
 namespace WebAlvetor.ABCpdf14.Internal
 {
 	internal static class OpenOfficeUtils
 	{
-		private static readonly string[] sExtensions = { ".odt", ".ods", ".odp", ".odg", ".sxw", ".sxc", ".sxi", ".sxd" };
+		private static readonly string[] sExtensions = { "odt", "ods", "odp", "odg", "sxw", "sxc", "sxi", "sxd" };
 
-		/// <summary>Whether the extension (with its dot) is one of the OpenDocument formats.</summary>
+		/// <summary>Whether the extension (without its dot) is one of the OpenDocument formats.</summary>
 		public static bool IsOpenOfficeExtension(string extension)
 		{
 			return Array.IndexOf(sExtensions, (extension ?? "").ToLowerInvariant()) >= 0;
 		}
 
-		/// <summary>Whether OpenOffice is installed: never.</summary>
+		/// <summary>Whether OpenOffice is installed: LibreOffice's soffice is on the PATH.</summary>
 		public static bool OpenOfficeInstalled
 		{
-			get { return false; }
+			get { return ConverterPrograms.Find("soffice") != null; }
 		}
 	}
 }
