@@ -184,13 +184,26 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>
-		/// Engine methods on the document: XPS import needs the XPS renderer of the engine, which
-		/// is not rebuilt, so it ends in the code's own exception.
+		/// Engine methods on the document. XPS import (c is the callback's address and the path):
+		/// xpstopdf converts the XPS file to PDF, and its pages are added after the current page.
 		/// </summary>
 		public void InvokeMethod(XMethod method, int a, int b, string c, out string result)
 		{
 			result = null;
-			if (method == XMethod.ImportXps) throw PDFException.Create("XPS import is not available.");
+			if (method != XMethod.ImportXps) return;
+			NDoc source = new NDoc();
+			using (TempFile pdf = new TempFile(".pdf"))
+			{
+				ConverterPrograms.Run("xpstopdf", ConverterPrograms.Quote(c.Substring(c.IndexOf(' ') + 1)) + " " + ConverterPrograms.Quote(pdf.Path), -1, "XPS import is not available.");
+				result = source.ReadPdf(File.ReadAllBytes(pdf.Path), null);
+			}
+			Dictionary<int, int> map = new Dictionary<int, int>();
+			foreach (PdfObject page in source.PageList())
+			{
+				NAtom copy = CopyFrom(source, page.Atom, map);
+				PdfObject added = Store.Get(AddPage(source.GetPageBox(page.Id, "MediaBox")));
+				foreach (string key in copy.GetKeys()) AtomOps.DictSet(added.Atom, key, copy.GetValue(key));
+			}
 		}
 
 		/// <summary>Adds an object given in PDF syntax; returns its object number.</summary>
