@@ -28,7 +28,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 		/// <summary>
 		/// Constructor for a page annotation.
 		/// </summary>
-		public PolygonAnnotation(Doc doc, double[] vertices, XColor borderColor, XColor fillColor) : base(doc, "/Subtype/Square") {
+		public PolygonAnnotation(Doc doc, double[] vertices, XColor borderColor, XColor fillColor) : base(doc, "Polygon") {
 			// The element wraps the new annotation's own dictionary, and its entries are then
 			// filled directly.
 			SetPolygonElement (new PolygonAnnotationElement (AnnotationElement.Object));

@@ -28,11 +28,11 @@ namespace WebAlvetor.ABCpdf14.Objects
 		/// <summary>
 		/// Constructor for a page annotation.
 		/// </summary>
-		public PolylineAnnotation(Doc doc, double[] vertices, XColor borderColor) : base(doc, "/Subtype/PolyLine") {
+		public PolylineAnnotation(Doc doc, double[] vertices, XColor borderColor) : base(doc, "PolyLine") {
 			SetPolylineElement (new PolylineAnnotationElement (AnnotationElement.Object));
 			// The subtype is written to the element again after the base constructor has supplied
 			// it.
-			PolylineElement.EntrySubtype = "/PolyLine";
+			PolylineElement.EntrySubtype = "PolyLine";
 			PolylineElement.EntryVertices = vertices;
 			// The Rect is built from the vertex bounds passed with 0.5.
 			PolylineElement.EntryRect = new RectangleElement(ArrayAtom.FromXRect(Annotation.MaxVertexRect(vertices, 0.5)), this);

@@ -25,7 +25,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 				throw new Exception("The Doc does not contain a valid page.");
 			}
 			// The annotation is added to the soup before Page is set, because setting Page stores
-			// a RefAtom to it in the page's Annots and Parent.
+			// a RefAtom to it in the page's Annots and in P.
 			doc.ObjectSoup.Add(this);
 			Page = doc.ObjectSoup[doc.Page] as Page;
 
@@ -44,7 +44,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 					case "Widget": 
 						annotation = new WidgetAnnotation(inIndirectObject, objects);
 						break;
-					case "Polyline": 
+					case "PolyLine": 
 						annotation = new PolylineAnnotation(inIndirectObject, objects);
 						break;
 					case "Polygon": 
@@ -558,13 +558,13 @@ namespace WebAlvetor.ABCpdf14.Objects {
 					}
 
 					// A null page detaches the annotation: it is taken off the old page's Annots
-					// and its Parent entry is dropped.
+					// and its P entry is dropped.
 					if (value == null){
-						DictAtom.RemoveItem(Atom, "Parent");
+						DictAtom.RemoveItem(Atom, "P");
 						return;
 					}
 
-					DictAtom.SetItem(Atom, "Parent", new RefAtom(value));
+					DictAtom.SetItem(Atom, "P", new RefAtom(value));
 					Atom valueAtom = DictAtom.GetItem(value.Atom, "Annots");
 
 					ArrayAtom page = Resolve(valueAtom) as ArrayAtom;
