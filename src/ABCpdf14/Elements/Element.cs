@@ -308,15 +308,16 @@ namespace WebAlvetor.ABCpdf14.Elements
 		}
 
 		/// <summary>
-		/// Adds the names of the entries that must be present.
+		/// Adds the names of the entries the element type lists as required. Validation takes them
+		/// as known names; the derived elements report those that must be present and are not.
 		/// </summary>
 		internal virtual void GetRequiredEntries(List<string> entries) { }
 
 		/// <summary>
 		/// Checks the element against the rules of the specification and reports what is wrong
-		/// to the validation: missing required entries, entries of a later PDF version, entry
-		/// names the element does not know and an element that should be indirect but is not.
-		/// Derived elements call this first and then check their own entries.
+		/// to the validation: entries of a later PDF version, entry names the element does not
+		/// know and an element that should be indirect but is not. Derived elements call this
+		/// first and then check their own entries, the required ones among them.
 		/// </summary>
 		public virtual void Validate(Validation validation)
 		{
@@ -326,12 +327,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 			if (dict == null) return;
 			List<string> required = new List<string>();
 			GetRequiredEntries(required);
-			foreach (string entry in required)
-			{
-				if (entry == null || dict.Contains(entry)) continue;
-				validation.Start(entry);
-				validation.ReportMissingRequiredEntry();
-			}
 			HashSet<string> known = AnyEntryOK ? null : GetKnownEntries();
 			foreach (string entry in new List<string>(dict.Keys))
 			{

@@ -27,6 +27,8 @@ namespace WebAlvetor.ABCpdf14.Elements
         public collectionsgeneric::Stack<ValidationStackNode> Stack { get { return mStack;} set{ mStack=value;}}
         [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
         private collectionsgeneric::Dictionary<int,int> mSeenCounts = new collectionsgeneric::Dictionary<int,int>();
+        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
+        private collectionsgeneric::Dictionary<int,Element> mSeenElements = new collectionsgeneric::Dictionary<int,Element>();
         /// <summary>
         /// Builds a snapshot of the ids seen so far. Later walks do not change it.
         /// </summary>
@@ -80,12 +82,26 @@ namespace WebAlvetor.ABCpdf14.Elements
             if (refAtom!=null)
             {
                 mSeenCounts.TryGetValue(refAtom.ID,out count);
+                // Each level of an element's class starts it again: the element that marked its
+                // reference seen goes on through them.
+                Element first = null;
+                if (mSeenElements.TryGetValue(refAtom.ID,out first)&&object.ReferenceEquals(first,element))
+                {
+                    return true;
+                }
             }
             // A top-level element whose reference was already seen is skipped, so shared objects
             // are validated once. Owned elements are always walked.
             if (count > 0 && element.Owner == null)
             {
                 return false;
+            }
+            // A referenced element is marked seen here, so a cycle of references (Parent, Kids,
+            // Popup) reaches it only once.
+            if (refAtom!=null && element.Owner == null)
+            {
+                mSeenElements[refAtom.ID] = element;
+                Seen(refAtom);
             }
             return true;
         }
