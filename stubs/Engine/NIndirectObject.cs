@@ -126,14 +126,20 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		public void ClearStreamRawData() { O.Decompressed = null; }
 
-		/// <summary>The value of an info path (see PdfInfoPath).</summary>
+		/// <summary>The value of an info path (see PdfInfoPath; the info entries of a metadata stream, PdfXmp).</summary>
 		public string GetInfo(string path, string defaultValue = null)
 		{
-			string value = PdfInfoPath.Get(O, path);
+			string[] xmp = PdfXmp.Entry(O, path);
+			string value = xmp != null ? PdfXmp.Get(O, xmp) : PdfInfoPath.Get(O, path);
 			return value ?? defaultValue ?? string.Empty;
 		}
 
-		public void SetInfo(string path, string value) { PdfInfoPath.Set(O, path, value); }
+		public void SetInfo(string path, string value)
+		{
+			string[] xmp = PdfXmp.Entry(O, path);
+			if (xmp != null) PdfXmp.Set(O, xmp, value);
+			else PdfInfoPath.Set(O, path, value);
+		}
 
 		public int get_PropInt32(ObjectMethod method, int index = 0)
 		{
