@@ -10,7 +10,10 @@ namespace WebAlvetor.ABCpdf14.Tests
 {
 	public class ElementTests
 	{
-		/// <summary>Records what an element's validation reports, with the entry it was at.</summary>
+		/// <summary>
+		/// Records what an element's validation reports, with the entry it was at (and, given a
+		/// Stack, the element a missing entry belongs to).
+		/// </summary>
 		private sealed class ReportList : ValidationBase
 		{
 			public readonly List<string> Reports = new List<string>();
@@ -20,7 +23,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			public override void ReportEntryVersion(string entry, PDFVersion version) { Reports.Add("version " + entry + " " + version); }
 			public override void ReportUnknownEntryName(string entry) { Reports.Add("unknown " + entry); }
 			public override void ReportIncorrectEntryValue(string value) { Reports.Add("value " + mEntry + " " + value); }
-			public override void ReportMissingRequiredEntry() { Reports.Add("missing " + mEntry); }
+			public override void ReportMissingRequiredEntry() { Reports.Add("missing " + mEntry + (Stack == null ? "" : " of " + Stack.Peek().Element.GetType().Name)); }
 			public override void ReportNotIndirectObject() { Reports.Add("not indirect"); }
 			public override void ReportIncorrectNumberOfEntries(int expected, int found) { Reports.Add("count " + mEntry); }
 			public override void ReportException(Element element, Exception ex) { Reports.Add("exception " + ex.Message); }
@@ -141,6 +144,63 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 				ArrayAtom written = Assert.IsType<ArrayAtom>(dict["BM"]);
 				Assert.Equal(new[] { "Multiply", "Screen" }, written.Select(a => ((NameAtom)a).Text).ToArray());
+			}
+		}
+
+		[Fact]
+		public void ValidatingAPageThePageTreeAnOutlineAndANoteWithAPopupEnds()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				TextAnnotation note = new TextAnnotation(doc, new XRect("10 10 30 30"), new XRect("40 40 200 100"), "A note");
+				doc.Bookmark.Add("Chapter 1");
+				Element[] elements = {
+					new PageObjectElement(host),
+					new PageTreeNodeElement(doc.ObjectSoup[doc.ObjectSoup.Catalog.Pages.ID]),
+					new OutlineElement(doc.ObjectSoup[doc.Bookmark.ID]),
+					note.TextElement
+				};
+				foreach (Element element in elements)
+				{
+					ReportList validation = new ReportList();
+
+					element.Validate(validation);
+
+					Assert.NotEmpty(validation.Reports);
+				}
+			}
+		}
+
+		[Fact]
+		public void AValidPageReportsNoOptionalOrInheritedEntryAsMissingAndABadTabsOnce()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject first = NewPage(doc);
+				IndirectObject second = NewPage(doc);
+				// MediaBox and Resources inherited from the page tree.
+				doc.SetInfo(doc.ObjectSoup.Catalog.Pages.ID, "/MediaBox", "[0 0 612 792]");
+				doc.SetInfo(doc.ObjectSoup.Catalog.Pages.ID, "/Resources", "<<>>");
+				doc.SetInfo(first.ID, "/MediaBox", "");
+				doc.SetInfo(first.ID, "/Resources", "");
+				ReportList validation = new ReportList { Stack = new Stack<ValidationStackNode>() };
+
+				new PageObjectElement(first).Validate(validation);
+
+				foreach (string entry in new[] { "Type", "Parent", "LastModified", "Resources", "MediaBox", "StructParents", "TemplateInstantiated", "DPart" })
+					Assert.DoesNotContain("missing " + entry + " of PageObjectElement", validation.Reports);
+
+				// Each page is reached again through Parent and Kids, and reported once.
+				doc.SetInfo(first.ID, "/Tabs", "Q");
+				doc.SetInfo(second.ID, "/Tabs", "Q");
+				doc.SetInfo(first.ID, "/Type", "");
+				validation = new ReportList { Stack = new Stack<ValidationStackNode>() };
+
+				new PageObjectElement(first).Validate(validation);
+
+				Assert.Equal(2, validation.Reports.Count(r => r == "value Tabs Q"));
+				Assert.Single(validation.Reports, "missing Type of PageObjectElement");
 			}
 		}
 	}
