@@ -48,7 +48,7 @@ namespace WebAlvetor.ABCpdf14
 		public int Page
 		{
 			get { return mDoc.Page; }
-			set { mDoc.Page = value; }
+			set { mDoc.Page = value; mMediaBoxPage = 0; }
 		}
 
 		/// <summary>
@@ -66,6 +66,7 @@ namespace WebAlvetor.ABCpdf14
 					throw new ArgumentOutOfRangeException("value", "Page number " + value.ToString(CultureInfo.InvariantCulture) + " is out of range.");
 				}
 				mDoc.Page = id;
+				mMediaBoxPage = 0;
 			}
 		}
 
@@ -77,7 +78,8 @@ namespace WebAlvetor.ABCpdf14
 
 		/// <summary>
 		/// The media box: read from the current page (through the page tree when the page
-		/// inherits it), and the size new pages get (initially US Letter, 612 by 792 points).
+		/// inherits it) when the current page or its box changes, and the size new pages get
+		/// (initially US Letter, 612 by 792 points). A change made through it is kept until then.
 		/// </summary>
 		[Category("Settings"), Description("The media box.")]
 		public XRect MediaBox
@@ -85,9 +87,14 @@ namespace WebAlvetor.ABCpdf14
 			get
 			{
 				string box = mDoc.GetPageBox(mDoc.Page, "MediaBox");
-				if (box.Length > 0)
+				if (mMediaBoxPage != mDoc.Page || box != mMediaBoxRead)
 				{
-					mMediaBox.String = box;
+					mMediaBoxPage = mDoc.Page;
+					mMediaBoxRead = box;
+					if (box.Length > 0)
+					{
+						mMediaBox.String = box;
+					}
 				}
 				return mMediaBox;
 			}
@@ -121,6 +128,12 @@ namespace WebAlvetor.ABCpdf14
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private XRect mMediaBox = NewLetterRect();
+
+		/// <summary>The page the media box was last read from, and the box it had.</summary>
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private int mMediaBoxPage;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private string mMediaBoxRead;
 
 		private static XRect NewLetterRect()
 		{
@@ -255,6 +268,7 @@ namespace WebAlvetor.ABCpdf14
 		{
 			mDoc.Clear();
 			mMediaBox = NewLetterRect();
+			mMediaBoxPage = 0;
 			DeleteTempFile();
 		}
 
@@ -361,6 +375,7 @@ namespace WebAlvetor.ABCpdf14
 				return "Data longer than PdfMaxLen.";
 			}
 			mMediaBox = NewLetterRect();
+			mMediaBoxPage = 0;
 			return mDoc.ReadPdf(data, password);
 		}
 
