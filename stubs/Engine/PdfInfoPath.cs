@@ -8,7 +8,8 @@
 // strings as text, and other values in PDF syntax; Set reads the value as PDF syntax, a bare word
 // as a name and other text as a text string, and an empty value removes the entry. Paths starting
 // "GetMediaBox", "GetCropBox", "GetTrimBox", "GetBleedBox" or "GetArtBox" (or "Set...") read and
-// set a page box as "l b r t" (CropBox defaults to MediaBox, the others to CropBox).
+// set a page box as "l b r t" (CropBox defaults to MediaBox, the others to CropBox); a page box
+// key set to a rectangle string is written as an array. Setting "Stream" drops Filter and DecodeParms.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -220,7 +221,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 				{
 					if (lastStep)
 					{
-						NAtom made = MakeValue(store, form, value);
+						// A page box given as a rectangle string ("l b r t") is written as an array.
+						bool rect = form == null && !string.IsNullOrEmpty(value) && Array.IndexOf(sBoxes, step.Key) >= 0 && NRect.Parse(value) != null;
+						NAtom made = MakeValue(store, rect ? "Rect" : form, value);
 						if (made.IsNull) AtomOps.DictRemove(container, step.Key);
 						else AtomOps.DictSet(container, step.Key, made);
 						return;
@@ -269,6 +272,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 			{
 				Resolve(store, container, ref holder);
 				if (holder == null) return;
+				// The data is set as it is, so the filters it was encoded with no longer apply.
+				AtomOps.DictRemove(holder.Atom, "Filter");
+				AtomOps.DictRemove(holder.Atom, "DecodeParms");
 				new NStreamObject(new NIndirectObject(holder)).SetText(value);
 			}
 		}
