@@ -2473,7 +2473,7 @@ namespace WebAlvetor.ABCpdf14
                     }
                 }
 
-                if (Internal.WordGlueUtils.IsWordGlueExtension(ext))
+                if (Internal.WordGlueUtils.IsWordGlueExtension("." + ext))
                 {
                     wordGlueDetected = true;
                     if (Internal.WordGlueUtils.WordGlueInstalled)

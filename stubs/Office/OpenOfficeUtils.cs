@@ -6,9 +6,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 {
 	internal static class OpenOfficeUtils
 	{
-		private static readonly string[] sExtensions = { ".odt", ".ods", ".odp", ".odg", ".sxw", ".sxc", ".sxi", ".sxd" };
+		private static readonly string[] sExtensions = { "odt", "ods", "odp", "odg", "sxw", "sxc", "sxi", "sxd" };
 
-		/// <summary>Whether the extension (with its dot) is one of the OpenDocument formats.</summary>
+		/// <summary>Whether the extension (without its dot) is one of the OpenDocument formats.</summary>
 		public static bool IsOpenOfficeExtension(string extension)
 		{
 			return Array.IndexOf(sExtensions, (extension ?? "").ToLowerInvariant()) >= 0;

@@ -5,8 +5,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal static partial class Utilities
 	{
 		/// <summary>
-		/// The extension of a path or URL (with its dot), ignoring any query or fragment after it;
-		/// empty when it has none.
+		/// The extension of a path or URL (without its dot), ignoring any query or fragment after
+		/// it; empty when it has none.
 		/// </summary>
 		internal static string FindFileExtension(string path)
 		{
@@ -17,7 +17,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				path = path.Substring(0, end);
 			int dot = path.LastIndexOf('.');
 			int slash = path.LastIndexOfAny(new char[] { '/', '\\' });
-			return dot > slash ? path.Substring(dot) : string.Empty;
+			return dot > slash ? path.Substring(dot + 1) : string.Empty;
 		}
 
 		/// <summary>The items as an object array, for COM clients; null gives null.</summary>
