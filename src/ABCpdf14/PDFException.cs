@@ -244,8 +244,9 @@ namespace WebAlvetor.ABCpdf14
 		/// </summary>
 		public Exception Create(string msg)
 		{
-			// The HRESULT comes from the last Win32 error.
-			return Create(msg, SafeUtils.Marshal_GetHRForLastWin32Error(), null);
+			// No HRESULT: the engine is managed code here and sets no Win32 error, so the last one
+			// is stale (left by other calls, such as the runtime's own file probes under Mono).
+			return Create(msg, 0, null);
 		}
 
 		/// <summary>
