@@ -1,7 +1,7 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the stream part of an indirect object.
 // It sets, appends and copies the encoded data, keeps /Length, /Filter and /DecodeParms in step,
-// compresses with Flate, ASCIIHex, ASCII85 and RunLength and decompresses those filters (PdfFilters).
-// Brotli is not rebuilt: CompressBrotli reports failure and leaves the data as it is.
+// compresses with Flate, ASCIIHex, ASCII85, RunLength and Brotli and decompresses those filters
+// (PdfFilters).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -155,8 +155,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public bool CompressAscii85(bool force) { return Encode(PdfFilters.Ascii85, force, -1); }
 		public bool CompressRunLength(bool force) { return Encode(PdfFilters.RunLength, force, -1); }
 
-		/// <summary>Brotli is not rebuilt: a non-zero status, data unchanged.</summary>
-		public int CompressBrotli(int level) { return -1; }
+		/// <summary>Brotli compression at a quality of 0 to 11: a zero status on success.</summary>
+		public int CompressBrotli(int level) { return Encode(PdfFilters.Brotli, false, level) ? 0 : -1; }
 
 		/// <summary>
 		/// Encodes the data with a filter, which goes first in the filter list. Without force,

@@ -1,7 +1,8 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the PDF stream filters.
 // Encodes and decodes FlateDecode (zlib, with the PNG and TIFF predictors of DecodeParms),
-// ASCIIHexDecode, ASCII85Decode and RunLengthDecode, and decodes LZWDecode. Other filters (DCT,
-// JPX, JBIG2, CCITT, Brotli) are not rebuilt: their data is left as it is and reported as not decodable.
+// ASCIIHexDecode, ASCII85Decode, RunLengthDecode and BrotliDecode (through the BrotliSharpLib
+// package), and decodes LZWDecode. Other filters (DCT, JPX, JBIG2, CCITT) are not rebuilt: their
+// data is left as it is and reported as not decodable.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,14 +14,14 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal static class PdfFilters
 	{
 		/// <summary>The filter names the stand-in can both encode and decode.</summary>
-		public const string Flate = "FlateDecode", AsciiHex = "ASCIIHexDecode", Ascii85 = "ASCII85Decode", RunLength = "RunLengthDecode";
+		public const string Flate = "FlateDecode", AsciiHex = "ASCIIHexDecode", Ascii85 = "ASCII85Decode", RunLength = "RunLengthDecode", Brotli = "BrotliDecode";
 
 		/// <summary>Whether the named filter can be decoded here.</summary>
 		public static bool CanDecode(string name)
 		{
 			switch (name)
 			{
-				case Flate: case "Fl": case AsciiHex: case "AHx": case Ascii85: case "A85": case RunLength: case "RL": case "LZWDecode": case "LZW": return true;
+				case Flate: case "Fl": case AsciiHex: case "AHx": case Ascii85: case "A85": case RunLength: case "RL": case "LZWDecode": case "LZW": case Brotli: return true;
 			}
 			return false;
 		}
@@ -34,6 +35,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				case AsciiHex: case "AHx": return AsciiHexDecode(data);
 				case Ascii85: case "A85": return Ascii85Decode(data);
 				case RunLength: case "RL": return RunLengthDecode(data);
+				case Brotli: return BrotliSharpLib.Brotli.DecompressBuffer(data, 0, data.Length);
 				case "LZWDecode": case "LZW": return Unpredict(LzwDecode(data, earlyChange), predictor, colors, bpc, columns);
 			}
 			throw new NotSupportedException(name);
@@ -89,6 +91,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				case AsciiHex: return AsciiHexEncode(data);
 				case Ascii85: return Ascii85Encode(data);
 				case RunLength: return RunLengthEncode(data);
+				case Brotli: return BrotliSharpLib.Brotli.CompressBuffer(data, 0, data.Length, level);
 			}
 			throw new NotSupportedException(name);
 		}
