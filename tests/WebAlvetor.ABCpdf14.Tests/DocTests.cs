@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using WebAlvetor.ABCpdf14.Internal;
+using WebAlvetor.ABCpdf14.Objects;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -28,7 +30,13 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 		private static string PdfInfo(string path)
 		{
-			ProcessStartInfo psi = new ProcessStartInfo("pdfinfo", "\"" + path + "\"");
+			return Run("pdfinfo", "\"" + path + "\"");
+		}
+
+		/// <summary>Runs a program and gives its output; it must exit with 0.</summary>
+		private static string Run(string program, string arguments)
+		{
+			ProcessStartInfo psi = new ProcessStartInfo(program, arguments);
 			psi.UseShellExecute = false;
 			psi.RedirectStandardOutput = true;
 			psi.RedirectStandardError = true;
@@ -168,6 +176,8 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				PDFException e = Assert.Throws<PDFException>(() => doc.Read(Encoding.ASCII.GetBytes("This is a text file, not a PDF.")));
 				Assert.Contains("not a PDF", e.Message);
+				// No cause is made up from a stale Win32 error.
+				Assert.Null(e.InnerException);
 				e = Assert.Throws<PDFException>(() => doc.Read(DataPath("gs-three-pages-encrypted.pdf")));
 				Assert.Contains("encrypted", e.Message);
 				// A refused read leaves an empty document.
@@ -268,5 +278,172 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Throws<ArgumentOutOfRangeException>(() => doc.PageNumber = 3);
 			}
 		}
-	}
+	
+
+		[Fact]
+		public void MediaBoxSetBeforeAddPageSizesTheNewPage()
+		{
+			string path = TempPath("mediabox.pdf");
+			using (Doc doc = new Doc())
+			{
+				doc.AddPage();
+				doc.MediaBox.String = "0 0 300 300";
+				Assert.Equal("0 0 300 300", doc.MediaBox.String);
+				doc.AddPage();
+				// Another current page brings its own box back.
+				doc.PageNumber = 1;
+				Assert.Equal("0 0 612 792", doc.MediaBox.String);
+				doc.Save(path);
+			}
+			Assert.Contains("Page    2 size:  300 x 300 pts", Run("pdfinfo", "-f 1 -l 2 \"" + path + "\""));
+			File.Delete(path);
+		}
+
+		/// <summary>
+		/// A TIFF file of white 8-bit grey frames at 72 dpi, uncompressed, sized by pairs of
+		/// width and height in pixels.
+		/// </summary>
+		private static byte[] Tiff(params int[] sizes)
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			w.Write((ushort)0x4949);
+			w.Write((ushort)42);
+			long next = ms.Position;
+			w.Write(0);
+			for (int i = 0; i < sizes.Length; i += 2)
+			{
+				int width = sizes[i], height = sizes[i + 1];
+				uint pixels = (uint)ms.Position;
+				w.Write(Enumerable.Repeat((byte)255, width * height).ToArray());
+				uint resolution = (uint)ms.Position;
+				w.Write(72);
+				w.Write(1);
+				uint ifd = (uint)ms.Position;
+				ms.Position = next;
+				w.Write(ifd);
+				ms.Position = ifd;
+				uint[,] entries = { { 256, 4, (uint)width }, { 257, 4, (uint)height }, { 258, 3, 8 }, { 259, 3, 1 }, { 262, 3, 1 },
+					{ 273, 4, pixels }, { 277, 3, 1 }, { 278, 4, (uint)height }, { 279, 4, (uint)(width * height) },
+					{ 282, 5, resolution }, { 283, 5, resolution }, { 296, 3, 2 } };
+				w.Write((ushort)entries.GetLength(0));
+				for (int e = 0; e < entries.GetLength(0); e++)
+				{
+					w.Write((ushort)entries[e, 0]);
+					w.Write((ushort)entries[e, 1]);
+					w.Write(1);
+					w.Write(entries[e, 2]);
+				}
+				next = ms.Position;
+				w.Write(0);
+			}
+			return ms.ToArray();
+		}
+
+		[Fact]
+		public void TwoFrameTiffGivesAPageOfEachFrameSize()
+		{
+			string path = TempPath("frames.tif");
+			File.WriteAllBytes(path, Tiff(200, 100, 150, 300));
+			string pdf = TempPath("frames.pdf");
+			using (Doc doc = new Doc())
+			{
+				doc.Read(path, new XReadOptions());
+				Assert.Equal(2, doc.PageCount);
+				doc.Save(pdf);
+			}
+			string info = Run("pdfinfo", "-f 1 -l 2 \"" + pdf + "\"");
+			Assert.Contains("Page    1 size:  200 x 100 pts", info);
+			Assert.Contains("Page    2 size:  150 x 300 pts", info);
+			File.Delete(path);
+			File.Delete(pdf);
+		}
+
+		[Fact]
+		public void RotatedPageIsValidAndKeepsItsContent()
+		{
+			string path = TempPath("rotated.pdf");
+			using (Doc doc = new Doc())
+			{
+				doc.AddPage();
+				doc.AddText("Turned text");
+				((Page)doc.ObjectSoup[doc.Page]).Rotate(90);
+				// The page's new box is seen through the document's media box.
+				Assert.Equal("0 0 792 612", doc.MediaBox.String);
+				doc.Save(path);
+			}
+			Run("qpdf", "--check \"" + path + "\"");
+			string info = Run("pdfinfo", "-f 1 -l 1 \"" + path + "\"");
+			Assert.Contains("Page    1 size:  792 x 612 pts", info);
+			Assert.Contains("Page    1 rot:   270", info);
+			Assert.Contains("Turned text", Run("pdftotext", "\"" + path + "\" -"));
+			File.Delete(path);
+		}
+
+		[Fact]
+		public void PageBoxEntriesTakeRectanglesAndStreamTextDropsItsFilters()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.AddPage();
+				doc.SetInfo(doc.Page, "CropBox", "10 20 300 400");
+				Assert.Equal("[10 20 300 400]", doc.GetInfo(doc.Page, "CropBox:Obj"));
+				// Text that is no rectangle keeps its PDF meaning; an empty value removes the box.
+				int box = doc.AddObject("[0 0 100 100]");
+				doc.SetInfo(doc.Page, "TrimBox", box + " 0 R");
+				Assert.Equal(box.ToString(), doc.GetInfo(doc.Page, "TrimBox:Ref"));
+				doc.SetInfo(doc.Page, "CropBox", "");
+				Assert.Equal("", doc.GetInfo(doc.Page, "CropBox"));
+
+				int id = doc.AddObject("<< >>");
+				doc.SetInfo(id, "Stream", "q Q");
+				((StreamObject)doc.ObjectSoup[id]).CompressFlate();
+				doc.SetInfo(id, "DecodeParms", "<< /Predictor 1 >>");
+				doc.SetInfo(id, "Stream", "BT ET");
+				Assert.Equal("", doc.GetInfo(id, "Filter"));
+				Assert.Equal("", doc.GetInfo(id, "DecodeParms"));
+				Assert.Equal("BT ET", doc.GetInfo(id, "Stream"));
+			}
+		}
+
+		/// <summary>
+		/// A movie of one frame, 550 by 400 pixels: a red 100 by 50 pixel rectangle placed at
+		/// (10, 5) pixels (the shape FlashMovieTests draws).
+		/// </summary>
+		private const string ShapeMovie = "46575308490000007800055f00000fa000000c01004302ffffff9e00010068000fa00001f4"
+			+ "000100ff000000101427a1f43a4fa3a20c3a7060008906060100010012c8320040000000";
+
+		[Fact]
+		public void FileIsReadByItsExtension()
+		{
+			string path = TempPath("shape.swf");
+			File.WriteAllBytes(path, Enumerable.Range(0, ShapeMovie.Length / 2).Select(i => Convert.ToByte(ShapeMovie.Substring(i * 2, 2), 16)).ToArray());
+			using (Doc doc = new Doc())
+			{
+				doc.Read(path, new XReadOptions());
+				Assert.Equal(1, doc.PageCount);
+			}
+			File.Delete(path);
+		}
+
+		[Fact]
+		public void BrotliCompressedStreamDecompressesToItsBytes()
+		{
+			byte[] data = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat("0 0 m 100 100 l S ", 40)));
+			using (Doc doc = new Doc())
+			{
+				int id = doc.AddObject("<< >>");
+				doc.SetInfo(id, "Stream", "");
+				StreamObject stream = (StreamObject)doc.ObjectSoup[id];
+				stream.SetData(data);
+				Assert.True(stream.CompressBrotli());
+				Assert.Equal("BrotliDecode", doc.GetInfo(id, "Filter"));
+				Assert.True(stream.GetData().Length < data.Length);
+				// Data that is already encoded is not compressed again.
+				Assert.False(stream.CompressBrotli());
+				Assert.True(stream.Decompress());
+				Assert.Equal(data, stream.GetData());
+			}
+		}
+}
 }
