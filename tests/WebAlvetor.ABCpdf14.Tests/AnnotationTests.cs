@@ -43,7 +43,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			string path;
 			int pageId;
-			var made = new (Annotation Annotation, string Subtype, Type Class)[8];
+			var made = new (Annotation Annotation, string Subtype, Type Class)[9];
 			using (Doc doc = new Doc())
 			{
 				doc.Page = doc.AddPage();
@@ -57,6 +57,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				made[5] = (new SquareAnnotation(doc, new XRect("10 300 110 350"), new XColor(), new XColor()), "Square", typeof(SquareAnnotation));
 				made[6] = (new PolygonAnnotation(doc, new double[] { 10, 200, 110, 200, 60, 250 }, new XColor(), new XColor()), "Polygon", typeof(PolygonAnnotation));
 				made[7] = (new PolylineAnnotation(doc, new double[] { 10, 100, 110, 100, 60, 150 }, new XColor()), "PolyLine", typeof(PolylineAnnotation));
+				made[8] = (new TextMarkupAnnotation(doc, "10 80 110 80 10 60 110 60", TextMarkupType.Highlight, new XColor()), "Highlight", typeof(TextMarkupAnnotation));
 				path = Save(doc);
 			}
 

@@ -17,7 +17,7 @@ public class TextMarkupAnnotation : Annotation {
     /// <summary>
     ///New PDF TextMarkupAnnotation.
     ///</summary>
-    public TextMarkupAnnotation(Doc doc, String quadPoints, TextMarkupType markupType, XColor color) : base(doc, String.Format("{0}Annot", markupType)) {
+    public TextMarkupAnnotation(Doc doc, String quadPoints, TextMarkupType markupType, XColor color) : base(doc, markupType.ToString()) {
         SetTextMarkupElement(new TextMarkupAnnotationElement(AnnotationElement.Object));
         // Values are space-separated; double.Parse uses the current culture and throws on empty
         // tokens, so repeated spaces fail.
@@ -43,7 +43,7 @@ public class TextMarkupAnnotation : Annotation {
     /// <summary>
     ///New PDF TextMarkupAnnotation.
     ///</summary>
-    public TextMarkupAnnotation(Doc doc, int id, TextMarkupType markupType, XColor color, TextMarkupAdjust adjust = TextMarkupAdjust.None) : base(doc, String.Format("{0}Annot", markupType)) {
+    public TextMarkupAnnotation(Doc doc, int id, TextMarkupType markupType, XColor color, TextMarkupAdjust adjust = TextMarkupAdjust.None) : base(doc, markupType.ToString()) {
         int pageRotation = 0;
         // With NoRotate the page rotation is passed to the quad calculation; otherwise a rotation
         // of 0 is used.
@@ -80,7 +80,7 @@ public class TextMarkupAnnotation : Annotation {
     /// <summary>
     ///New PDF TextMarkupAnnotation.
     ///</summary>
-    public TextMarkupAnnotation(Doc doc, TextMarkupType markupType, XColor color, TextMarkupAdjust adjust = TextMarkupAdjust.None) : base(doc, String.Format("{0}Annot", markupType)) {
+    public TextMarkupAnnotation(Doc doc, TextMarkupType markupType, XColor color, TextMarkupAdjust adjust = TextMarkupAdjust.None) : base(doc, markupType.ToString()) {
         int pageRotation = 0;
         if ((adjust & TextMarkupAdjust.NoRotate) != 0) {
             Flags |= AnnotationFlags.NoRotate;
