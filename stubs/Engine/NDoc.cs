@@ -193,10 +193,24 @@ namespace WebAlvetor.ABCpdf14.Internal
 			if (method == XMethod.ImportXps) throw PDFException.Create("XPS import is not available.");
 		}
 
-		/// <summary>Adds an object given in PDF syntax; returns its object number.</summary>
+		/// <summary>
+		/// The objects a bare type name asks for: an empty field, a form XObject (a stream), a
+		/// signature widget, and a signature dictionary whose placeholders signing fills in.
+		/// </summary>
+		private static readonly Dictionary<string, string> sTemplates = new Dictionary<string, string>(StringComparer.Ordinal)
+		{
+			{ "/Field", "<< >>" },
+			{ "/XObject", "<< /Type /XObject /Subtype /Form /BBox [0 0 0 0] /Resources << >> >>" },
+			{ "/Annot", "<< /Type /Annot /Subtype /Widget /FT /Sig >>" },
+			{ "/Sig", "<< /Type /Sig /Filter /Adobe.PPKLite /SubFilter /adbe.pkcs7.detached /Contents <> /ByteRange [] >>" },
+		};
+
+		/// <summary>Adds an object given in PDF syntax, or of a type named in sTemplates; returns its object number.</summary>
 		public int AddObject(string text)
 		{
-			NIndirectObject obj = NIndirectObject.NewFromString(text);
+			string template;
+			NIndirectObject obj = NIndirectObject.NewFromString(text != null && sTemplates.TryGetValue(text, out template) ? template : text);
+			if (text == "/XObject") obj.O.Data = new byte[0];
 			return Store.Add(obj.O);
 		}
 
