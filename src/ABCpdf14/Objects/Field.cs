@@ -782,16 +782,12 @@ namespace WebAlvetor.ABCpdf14.Objects
         {
             string str = inIndirectObject.get_PropString(ObjectMethod.FieldType, 0);
             FieldType @enum = FieldType.Unknown;
-            // Switching on length first limits each call to one or two string comparisons. A null
-            // or unrecognised type gives Unknown.
-            if (str != null) switch (str.Length)
-            {
-                case 4: if (str == am.bkh(-420758265)) @enum = FieldType.Text; else if (str == am.bkh(-420758158)) @enum = FieldType.List; break;
-                case 5: if (str == am.bkh(-420758241)) @enum = FieldType.Radio; else if (str == am.bkh(-420758261)) @enum = FieldType.Combo; break;
-                case 8: if (str == am.bkh(-420758228)) @enum = FieldType.Checkbox; break;
-                case 9: if (str == am.bkh(-420758167)) @enum = FieldType.Signature; break;
-                case 10: if (str == am.bkh(-420758209)) @enum = FieldType.Pushbutton; break;
-            }
+            // A null or unrecognised type gives Unknown.
+            if (str == am.bkh(-420758265)) @enum = FieldType.Text; else if (str == am.bkh(-420758158)) @enum = FieldType.List;
+            else if (str == am.bkh(-420758241)) @enum = FieldType.Radio; else if (str == am.bkh(-420758261)) @enum = FieldType.Combo;
+            else if (str == am.bkh(-420758228)) @enum = FieldType.Checkbox;
+            else if (str == am.bkh(-420758167)) @enum = FieldType.Signature;
+            else if (str == am.bkh(-420758209)) @enum = FieldType.Pushbutton;
             return @enum;
         }
 
