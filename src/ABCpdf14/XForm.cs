@@ -186,7 +186,7 @@ namespace WebAlvetor.ABCpdf14{
                 }
 
                 string sub=parts[parts.Length-1];
-                Atom.SetItem(value.Atom,"T",new StringAtom(sub));
+                value.PartialName=sub;
                 flist.Add(value);
             }
         }
