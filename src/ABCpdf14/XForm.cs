@@ -294,7 +294,7 @@ namespace WebAlvetor.ABCpdf14{
         public string AddResource(IndirectObject resource,string type,string name)
         {
             Catalog cat=mDoc.ObjectSoup.Catalog;
-            return cat.AddResourceInternal(cat,resource,"AcroForm",type,name);
+            return cat.AddResourceInternal(cat,resource,am.bkh(-420746284)+"/"+am.bkh(-420804902),type,name);
         }
 
 
