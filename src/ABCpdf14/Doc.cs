@@ -394,6 +394,8 @@ namespace WebAlvetor.ABCpdf14
 			// roles and classes it was given go into the structure tree.
 			if (mTag != null)
 				mTag.Finish();
+			// Signatures that wait to be signed are signed first, each as a revision of its own.
+			Objects.Signature.CommitPending(this);
 			mDoc.Save(stream, SaveIncremental);
 		}
 
