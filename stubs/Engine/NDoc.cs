@@ -214,11 +214,24 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return Store.Add(obj.O);
 		}
 
-		/// <summary>Deletes an object; a page is taken out of the page tree too.</summary>
+		/// <summary>
+		/// Deletes an object; a page is taken out of the page tree too, and a stream out of the
+		/// contents of the pages that draw it.
+		/// </summary>
 		public void Delete(int id)
 		{
 			PdfObject obj = Store.Get(id);
 			if (obj == null) return;
+			if (obj.IsStream)
+				foreach (PdfObject page in PageList())
+				{
+					NAtom contents = AtomOps.DictGet(page.Atom, "Contents");
+					int item;
+					if (AtomOps.TryGetRef(contents, out item) && item == id) AtomOps.DictRemove(page.Atom, "Contents");
+					contents = Store.Resolve(contents);
+					for (int i = AtomOps.ArrayCount(contents) - 1; i >= 0; i--)
+						if (AtomOps.TryGetRef(AtomOps.ArrayGet(contents, i), out item) && item == id) AtomOps.ArrayRemoveAt(contents, i);
+				}
 			if (PdfTypes.TypeOf(obj) == ObjectType.Page)
 			{
 				List<PdfObject> pages = PageList();
