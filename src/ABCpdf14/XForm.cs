@@ -577,6 +577,9 @@ namespace WebAlvetor.ABCpdf14{
             this[names]=obj;
             SetupParent(obj,kids);
             FieldElement feSelf=new FieldElement(obj);
+            feSelf.EntryFT="Btn";
+            // 32768 is the radio flag bit in Ff.
+            feSelf.EntryFf=32768;
             feSelf.EntryV=new Element(new NameAtom(selected.ToString()),feSelf.Host);
 
             return obj;
