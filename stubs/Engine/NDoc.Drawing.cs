@@ -599,7 +599,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>Text as a PDF literal string in WinAnsiEncoding.</summary>
-		private static string PdfString(string text)
+		internal static string PdfString(string text)
 		{
 			StringBuilder s = new StringBuilder("(");
 			foreach (char c in text)

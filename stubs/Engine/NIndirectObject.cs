@@ -1,8 +1,8 @@
 // Stand-in for the native engine (see README, "Stand-ins"): the handle of an indirect object.
 // It gives the object's ID, generation, atom and stream data, and answers the property and method
 // codes (ObjectMethod) the managed classes call: page tree, page content layers, annotations,
-// revision, hashes and the text form. Codes for work that is not rebuilt (rendering, text and
-// content analysis, recolouring, form field appearance) give empty results.
+// form fields and their appearances, revision, hashes and the text form. Codes for work that is
+// not rebuilt (rendering, text and content analysis, recolouring) give empty results.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -211,6 +211,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 				case ObjectMethod.FullName: return PdfForms.FullName(O);
 				case ObjectMethod.FieldType: return PdfForms.FieldType(O);
 				case ObjectMethod.FieldValue: return PdfForms.GetValue(O);
+				case ObjectMethod.FieldOptions: return PdfForms.Options(O);
+				case ObjectMethod.UpdateAppearance: return PdfForms.UpdateAppearance(O);
 				case ObjectMethod.Pages: return IdList(store == null ? default(NAtom) : store.Resolve(AtomOps.DictGet(O.Atom, "Kids")));
 				case ObjectMethod.Layers:
 					{
