@@ -186,7 +186,7 @@ namespace WebAlvetor.ABCpdf14{
                 }
 
                 string sub=parts[parts.Length-1];
-                Atom.SetItem(value.Atom,"T",new StringAtom(sub));
+                value.PartialName=sub;
                 flist.Add(value);
             }
         }
@@ -294,7 +294,7 @@ namespace WebAlvetor.ABCpdf14{
         public string AddResource(IndirectObject resource,string type,string name)
         {
             Catalog cat=mDoc.ObjectSoup.Catalog;
-            return cat.AddResourceInternal(cat,resource,"AcroForm",type,name);
+            return cat.AddResourceInternal(cat,resource,am.bkh(-420746284)+"/"+am.bkh(-420804902),type,name);
         }
 
 
@@ -577,6 +577,9 @@ namespace WebAlvetor.ABCpdf14{
             this[names]=obj;
             SetupParent(obj,kids);
             FieldElement feSelf=new FieldElement(obj);
+            feSelf.EntryFT="Btn";
+            // 32768 is the radio flag bit in Ff.
+            feSelf.EntryFf=32768;
             feSelf.EntryV=new Element(new NameAtom(selected.ToString()),feSelf.Host);
 
             return obj;

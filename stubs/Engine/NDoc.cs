@@ -206,18 +206,45 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 		}
 
-		/// <summary>Adds an object given in PDF syntax; returns its object number.</summary>
+		/// <summary>
+		/// The objects a bare type name asks for: an empty field, a form XObject (a stream), a
+		/// signature widget, and a signature dictionary whose placeholders signing fills in.
+		/// </summary>
+		private static readonly Dictionary<string, string> sTemplates = new Dictionary<string, string>(StringComparer.Ordinal)
+		{
+			{ "/Field", "<< >>" },
+			{ "/XObject", "<< /Type /XObject /Subtype /Form /BBox [0 0 0 0] /Resources << >> >>" },
+			{ "/Annot", "<< /Type /Annot /Subtype /Widget /FT /Sig >>" },
+			{ "/Sig", "<< /Type /Sig /Filter /Adobe.PPKLite /SubFilter /adbe.pkcs7.detached /Contents <> /ByteRange [] >>" },
+		};
+
+		/// <summary>Adds an object given in PDF syntax, or of a type named in sTemplates; returns its object number.</summary>
 		public int AddObject(string text)
 		{
-			NIndirectObject obj = NIndirectObject.NewFromString(text);
+			string template;
+			NIndirectObject obj = NIndirectObject.NewFromString(text != null && sTemplates.TryGetValue(text, out template) ? template : text);
+			if (text == "/XObject") obj.O.Data = new byte[0];
 			return Store.Add(obj.O);
 		}
 
-		/// <summary>Deletes an object; a page is taken out of the page tree too.</summary>
+		/// <summary>
+		/// Deletes an object; a page is taken out of the page tree too, and a stream out of the
+		/// contents of the pages that draw it.
+		/// </summary>
 		public void Delete(int id)
 		{
 			PdfObject obj = Store.Get(id);
 			if (obj == null) return;
+			if (obj.IsStream)
+				foreach (PdfObject page in PageList())
+				{
+					NAtom contents = AtomOps.DictGet(page.Atom, "Contents");
+					int item;
+					if (AtomOps.TryGetRef(contents, out item) && item == id) AtomOps.DictRemove(page.Atom, "Contents");
+					contents = Store.Resolve(contents);
+					for (int i = AtomOps.ArrayCount(contents) - 1; i >= 0; i--)
+						if (AtomOps.TryGetRef(AtomOps.ArrayGet(contents, i), out item) && item == id) AtomOps.ArrayRemoveAt(contents, i);
+				}
 			if (PdfTypes.TypeOf(obj) == ObjectType.Page)
 			{
 				List<PdfObject> pages = PageList();
