@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.Chrome;
 using WebAlvetor.ABCpdf14.Internal.WebKit;
@@ -37,7 +38,7 @@ namespace WebAlvetor.ABCpdf14
 			managed.FireShield = html.DisableFireShield ? new HtmlFireShieldOptions() { Policy = HtmlFireShieldPolicy.None } : html.FShield;
 			XRect rect = Rect;
 			const double pointToMicron = 25400.0 / 72;
-			string path;
+			byte[] data;
 			if (html.Engine == EngineType.Chrome)
 			{
 				options.Engine = HtmlEngine.Chrome;
@@ -46,7 +47,7 @@ namespace WebAlvetor.ABCpdf14
 					ABCChromeWorker.WebPageResult result = worker.AddImageURL(url, options, html.BrowserWidth, managed, rect.Width * pointToMicron, rect.Height * pointToMicron, html.AllPages, pointToMicron);
 					if (!string.IsNullOrEmpty(result.Error))
 						throw new Exception(result.Error);
-					path = result.Response.PDFPath;
+					data = TakePdf(result.Response.PDFPath);
 				}
 				// With all pages the worker lays the HTML out on Rect and prints the margins
 				// around it.
@@ -61,29 +62,37 @@ namespace WebAlvetor.ABCpdf14
 					WebPageResponse response = worker.AddImageURL(url, rect.Width * 1000 / 72, rect.Height * 1000 / 72);
 					if (response.PDFPath == null)
 						throw PDFException.Create("wkHTMLtoPDF made no PDF of " + url + " (exit code " + response.Results.ExitCode + ").");
-					path = response.PDFPath;
+					data = TakePdf(response.PDFPath);
 				}
 			}
 			else
 				throw PDFException.Create("The " + html.Engine + " HTML engine is only available on Windows.");
+			using (Doc doc = new Doc())
+			{
+				doc.Read(data);
+				int id = 0;
+				int count = html.AllPages ? doc.PageCount : 1;
+				for (int i = 1; i <= count; i++)
+				{
+					if (i > 1)
+						AddPage();
+					int form = mDoc.AddPageForm(doc.mDoc, doc.mDoc.GetPageIDByNumber(i), null);
+					int layer = mDoc.DrawXObject(DrawingPage(), form, rect.mRect);
+					if (i == 1)
+						id = layer;
+				}
+				return id;
+			}
+		}
+
+		/// <summary>
+		/// The PDF an engine made, read before the engine's folder goes; the file is deleted.
+		/// </summary>
+		private static byte[] TakePdf(string path)
+		{
 			try
 			{
-				using (Doc doc = new Doc())
-				{
-					doc.Read(path);
-					int id = 0;
-					int count = html.AllPages ? doc.PageCount : 1;
-					for (int i = 1; i <= count; i++)
-					{
-						if (i > 1)
-							AddPage();
-						int form = mDoc.AddPageForm(doc.mDoc, doc.mDoc.GetPageIDByNumber(i), null);
-						int layer = mDoc.DrawXObject(DrawingPage(), form, rect.mRect);
-						if (i == 1)
-							id = layer;
-					}
-					return id;
-				}
+				return File.ReadAllBytes(path);
 			}
 			finally
 			{

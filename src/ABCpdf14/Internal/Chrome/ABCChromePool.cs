@@ -43,7 +43,9 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
 				case HtmlEngine.Chrome145: folder = "ABCChrome145"; break;
 				default: folder = "ABCChrome"; break;
 			}
-			string dir = Path.GetDirectoryName(typeof(ABCChromePool).Assembly.Location);
+			// The library's own file (its code base), not a shadow copy of it.
+			Uri codeBase = new Uri(typeof(ABCChromePool).Assembly.EscapedCodeBase);
+			string dir = Path.GetDirectoryName(codeBase.IsFile ? codeBase.LocalPath : typeof(ABCChromePool).Assembly.Location);
 			return Path.Combine(Path.Combine(dir ?? string.Empty, folder), WorkerFileName);
 		}
 
