@@ -109,8 +109,8 @@ namespace WebAlvetor.ABCpdf14.Internal.WebKit
         {
             int w = (int)Math.Round(width);
             int h = (int)Math.Round(height);
-            AddGlobalOption("page-width", string.Format("{0:F}in", w / 1000));
-            AddGlobalOption("page-height", string.Format("{0:F}in", h / 1000));
+            AddGlobalOption("page-width", string.Format("{0:F}in", w / 1000.0));
+            AddGlobalOption("page-height", string.Format("{0:F}in", h / 1000.0));
         }
 
         /// <summary>
