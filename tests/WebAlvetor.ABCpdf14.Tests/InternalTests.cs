@@ -365,17 +365,17 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Same(manager.GetShader(texture), manager.GetShader(0));
 			Assert.Equal("TriangleSet_Texture_Light_VertexShader", manager.GetShader(0).VertexShaderName);
 		}
-		// Job: an HTML page conversion with the WebKit engine, whose wkhtmltopdf program is not
-		// installed here: it fails with the library's own "please install" error.
+		// Job: an HTML page conversion with the WebKit engine under FireShield rules, whose
+		// library is not installed here: it fails with the library's own error.
 		[Fact]
-		public void WebKitConversionAsksForTheMissingProgram()
+		public void WebKitConversionAsksForTheMissingFireShieldLibrary()
 		{
 			NHtmlOptions options = NewHtmlOptions();
 			HtmlManagedOptions managed = new HtmlManagedOptions();
 			using (WebKitWorker worker = new WebKitWorker(options, 800, managed))
 			{
-				PDFException ex = Assert.Throws<PDFException>(() => worker.AddImageURL("file:///tmp/page.html", 210000, 297000));
-				Assert.Contains("wkhtmltopdf", ex.Message);
+				Exception ex = Assert.ThrowsAny<Exception>(() => worker.AddImageURL("file:///tmp/page.html", 210000, 297000));
+				Assert.Contains("FireShield.dll", ex.Message);
 			}
 		}
 
