@@ -536,6 +536,46 @@ namespace WebAlvetor.ABCpdf14.Elements{
 			}
 		}
 		#endregion
+		#region BBox
+		/// <summary>
+		/// The BBox of the element's layout attributes; an empty rectangle when it has none.
+		/// </summary>
+		public XRect GetBBox(){
+			StandardLayoutAttributesElement layout=GetLayoutAttributes();
+			if(layout!=null && layout.EntryBBox!=null){
+				return layout.EntryBBox.GetRect();
+			}
+			return new XRect();
+		}
+		/// <summary>
+		/// Sets the BBox of the element's layout attributes, adding layout attributes where it has
+		/// none, and returns those attributes.
+		/// </summary>
+		public StandardLayoutAttributesElement SetBBox(XRect rect){
+			StandardLayoutAttributesElement layout=GetLayoutAttributes();
+			if(layout==null){
+				// Attributes are added as indirect objects, as EntryA reads them.
+				layout=new StandardLayoutAttributesElement(this,CreationOptions.Indirect);
+				layout.EntryO="Layout";
+				if(EntryA==null){
+					EntryA=new ArrayElement<Element>(this,CreationOptions.Direct);
+				}
+				EntryA.Add(layout);
+			}
+			layout.EntryBBox=new RectangleElement(ArrayAtom.FromXRect(rect),layout.Host);
+			return layout;
+		}
+		private StandardLayoutAttributesElement GetLayoutAttributes(){
+			if(EntryA!=null){
+				foreach(Element attributes in EntryA){
+					if(attributes is StandardLayoutAttributesElement){
+						return (StandardLayoutAttributesElement)attributes;
+					}
+				}
+			}
+			return null;
+		}
+		#endregion
 		#region ClearCache
 		/// <summary>
 		/// Cached wrappers are dropped so the next access rebuilds them from the current
