@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Elements;
 using WebAlvetor.ABCpdf14.Objects;
 
@@ -92,10 +93,15 @@ namespace WebAlvetor.ABCpdf14.Operations.Accessibility
 			string s = ele.EntryS;
 			if (s != null && s.TrimStart('/') == name)
 				result.Add(ele);
-			if (ele.EntryK == null)
+			ArrayElement<Element> kids = ele.EntryK;
+			if (kids == null)
 				return;
-			foreach (Element kid in ele.EntryK)
-				Find(kid as StructureElementElement, name, seen, result);
+			// Structure element kids are references; the direct ones (marked content IDs and
+			// references) are content, which EntryK does not hand out.
+			for (int i = 0; i < kids.Count; i++) {
+				if (((ArrayAtom)kids.Atom)[i] is RefAtom)
+					Find(kids[i] as StructureElementElement, name, seen, result);
+			}
 		}
 	}
 }
