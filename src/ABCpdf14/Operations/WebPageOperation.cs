@@ -5,6 +5,7 @@ using WebAlvetor.ABCpdf14.Elements;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.Docling;
 using WebAlvetor.ABCpdf14.Objects;
+using WebAlvetor.ABCpdf14.Operations.Accessibility;
 
 namespace WebAlvetor.ABCpdf14.Operations
 {
