@@ -57,10 +57,11 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 				var kids = figure.Host.Resolve(Atom.GetItem(figure.Atom, "K"));
 
 				// K holds a kid or an array of them: a marked content ID on the element's page, or
-				// a marked content reference that may name a page of its own.
+				// a marked content reference that may name a page of its own. Kids that are
+				// structure elements have no MCID.
 				foreach (var kid in kids is ArrayAtom ? (IEnumerable<Atom>)kids : new[] { kids })
 				{
-					var mcr = ElementFactories.StructureElementKidFactory(kid, figure.Host, null) as MarkedContentReferenceElement;
+					var mcr = figure.Host.Resolve(kid) is DictAtom ? new MarkedContentReferenceElement(kid, figure.Host) : null;
 					var num = figure.Host.Resolve(kid) as NumAtom;
 					var mcid = mcr != null ? mcr.EntryMCID : num != null ? num.Num : (int?)null;
 					var pg = mcr != null && mcr.EntryPg != null ? mcr.EntryPg : figure.EntryPg;
