@@ -149,9 +149,11 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 					Atom xobject;
 					if (args.Length > 0 && xobjects.TryGetValue(Atom.GetName(args[0]), out xobject))
 					{
-						// An image fills the unit square; a form its bounding box through its matrix.
+						// An image fills the unit square; a form its bounding box through its matrix
+						// (none being the identity).
 						var form = owner.ResolveObj(xobject) as FormXObject;
-						Add(form != null ? form.Matrix.TransformPoints(form.BBox.GetCorners()) : XRect.FromSides(0.0, 0.0, 1.0, 1.0).GetCorners());
+						var corners = (form != null ? form.BBox : XRect.FromSides(0.0, 0.0, 1.0, 1.0)).GetCorners();
+						Add(form != null && form.Matrix != null ? form.Matrix.TransformPoints(corners) : corners);
 					}
 					break;
 				case "S":
