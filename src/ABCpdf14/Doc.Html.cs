@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.Chrome;
 using WebAlvetor.ABCpdf14.Internal.WebKit;
+using WebAlvetor.ABCpdf14.Objects;
 
 namespace WebAlvetor.ABCpdf14
 {
@@ -72,6 +74,7 @@ namespace WebAlvetor.ABCpdf14
 				doc.Read(data);
 				int id = 0;
 				int count = html.AllPages ? doc.PageCount : 1;
+				List<int> pages = new List<int>();
 				for (int i = 1; i <= count; i++)
 				{
 					if (i > 1)
@@ -80,8 +83,24 @@ namespace WebAlvetor.ABCpdf14
 					int layer = mDoc.DrawXObject(DrawingPage(), form, rect.mRect);
 					if (i == 1)
 						id = layer;
+					pages.Add(DrawingPage());
 				}
+				// The engine's outline (HtmlOptions.Outline) becomes bookmarks to the pages drawn.
+				if (html.Outline)
+					AddBookmarks(doc.Bookmark, Bookmark, pages);
 				return id;
+			}
+		}
+
+		private static void AddBookmarks(Bookmark from, Bookmark to, List<int> pages)
+		{
+			foreach (Bookmark kid in from)
+			{
+				Bookmark mark = to[to.Add(kid.Title)];
+				Page page = kid.Page;
+				if (page != null && page.PageNumber <= pages.Count)
+					mark.PageID = pages[page.PageNumber - 1];
+				AddBookmarks(kid, mark, pages);
 			}
 		}
 
