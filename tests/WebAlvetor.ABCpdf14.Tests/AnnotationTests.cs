@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using WebAlvetor.ABCpdf14.Objects;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -24,18 +25,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 		private static string Qpdf(string args)
 		{
-			ProcessStartInfo psi = new ProcessStartInfo("qpdf", args);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			psi.RedirectStandardError = true;
-			using (Process p = Process.Start(psi))
-			{
-				string output = p.StandardOutput.ReadToEnd();
-				string errors = p.StandardError.ReadToEnd();
-				p.WaitForExit();
-				Assert.True(p.ExitCode == 0, "qpdf: " + errors);
-				return output;
-			}
+			return RunText("qpdf", args);
 		}
 
 		[Fact]

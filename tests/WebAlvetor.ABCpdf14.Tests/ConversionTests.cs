@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -20,22 +21,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return Path.Combine(Path.GetTempPath(), "conversiontests-" + Guid.NewGuid().ToString("N") + extension);
 		}
 
-		private static string Run(string tool, string args)
-		{
-			ProcessStartInfo psi = new ProcessStartInfo(tool, args);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			psi.RedirectStandardError = true;
-			using (Process p = Process.Start(psi))
-			{
-				string output = p.StandardOutput.ReadToEnd();
-				string errors = p.StandardError.ReadToEnd();
-				p.WaitForExit();
-				Assert.True(p.ExitCode == 0, tool + ": " + errors);
-				return output;
-			}
-		}
-
 		/// <summary>
 		/// The saved document, which qpdf finds sound: its text (pdftotext) and page n at 72 dpi
 		/// (pdftoppm).
@@ -44,11 +29,11 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			string pdf = TempPath(".pdf");
 			doc.Save(pdf);
-			Run("qpdf", "--check \"" + pdf + "\"");
-			Run("pdftoppm", "-r 72 -png -singlefile -f " + page + " -l " + page + " \"" + pdf + "\" \"" + pdf + "\"");
+			RunText("qpdf", "--check \"" + pdf + "\"");
+			RunText("pdftoppm", "-r 72 -png -singlefile -f " + page + " -l " + page + " \"" + pdf + "\" \"" + pdf + "\"");
 			using (Bitmap png = new Bitmap(pdf + ".png"))
 				image = new Bitmap(png);
-			return Run("pdftotext", "\"" + pdf + "\" -");
+			return RunText("pdftotext", "\"" + pdf + "\" -");
 		}
 
 		private static void AssertColor(int r, int g, int b, Color actual)
@@ -227,7 +212,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			for (int i = 1; i <= 80; i++)
 				text.Append("Line ").Append(i).Append(" of the document\n");
 			File.WriteAllText(Path.Combine(dir, name + ".txt"), text.ToString());
-			Run("soffice", "--headless --convert-to odt --outdir \"" + dir + "\" \"" + Path.Combine(dir, name + ".txt") + "\"");
+			RunText("soffice", "--headless --convert-to odt --outdir \"" + dir + "\" \"" + Path.Combine(dir, name + ".txt") + "\"");
 			using (Doc doc = new Doc())
 			{
 				doc.Read(Path.Combine(dir, name + ".odt"), new XReadOptions());

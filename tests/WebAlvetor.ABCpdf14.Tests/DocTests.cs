@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Objects;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -30,23 +31,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 		private static string PdfInfo(string path)
 		{
-			return Run("pdfinfo", "\"" + path + "\"");
-		}
-
-		/// <summary>Runs a program and gives its output; it must exit with 0.</summary>
-		private static string Run(string program, string arguments)
-		{
-			ProcessStartInfo psi = new ProcessStartInfo(program, arguments);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			psi.RedirectStandardError = true;
-			using (Process p = Process.Start(psi))
-			{
-				string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
-				p.WaitForExit();
-				Assert.True(p.ExitCode == 0, output);
-				return output;
-			}
+			return RunText("pdfinfo", "\"" + path + "\"");
 		}
 
 		private static int PdfInfoPages(string path)
@@ -295,7 +280,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal("0 0 612 792", doc.MediaBox.String);
 				doc.Save(path);
 			}
-			Assert.Contains("Page    2 size:  300 x 300 pts", Run("pdfinfo", "-f 1 -l 2 \"" + path + "\""));
+			Assert.Contains("Page    2 size:  300 x 300 pts", RunText("pdfinfo", "-f 1 -l 2 \"" + path + "\""));
 			File.Delete(path);
 		}
 
@@ -352,7 +337,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(2, doc.PageCount);
 				doc.Save(pdf);
 			}
-			string info = Run("pdfinfo", "-f 1 -l 2 \"" + pdf + "\"");
+			string info = RunText("pdfinfo", "-f 1 -l 2 \"" + pdf + "\"");
 			Assert.Contains("Page    1 size:  200 x 100 pts", info);
 			Assert.Contains("Page    2 size:  150 x 300 pts", info);
 			File.Delete(path);
@@ -372,11 +357,11 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal("0 0 792 612", doc.MediaBox.String);
 				doc.Save(path);
 			}
-			Run("qpdf", "--check \"" + path + "\"");
-			string info = Run("pdfinfo", "-f 1 -l 1 \"" + path + "\"");
+			RunText("qpdf", "--check \"" + path + "\"");
+			string info = RunText("pdfinfo", "-f 1 -l 1 \"" + path + "\"");
 			Assert.Contains("Page    1 size:  792 x 612 pts", info);
 			Assert.Contains("Page    1 rot:   270", info);
-			Assert.Contains("Turned text", Run("pdftotext", "\"" + path + "\" -"));
+			Assert.Contains("Turned text", RunText("pdftotext", "\"" + path + "\" -"));
 			File.Delete(path);
 		}
 

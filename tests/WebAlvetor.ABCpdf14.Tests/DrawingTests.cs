@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -25,23 +26,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			string path = Path.Combine(Path.GetTempPath(), "drawingtests-" + Guid.NewGuid().ToString("N") + ".pdf");
 			doc.Save(path);
 			return path;
-		}
-
-		private static byte[] Run(string tool, string args)
-		{
-			ProcessStartInfo psi = new ProcessStartInfo(tool, args);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			psi.RedirectStandardError = true;
-			using (Process p = Process.Start(psi))
-			{
-				MemoryStream output = new MemoryStream();
-				p.StandardOutput.BaseStream.CopyTo(output);
-				string errors = p.StandardError.ReadToEnd();
-				p.WaitForExit();
-				Assert.True(p.ExitCode == 0, tool + ": " + errors);
-				return output.ToArray();
-			}
 		}
 
 		private static string Text(string pdf)

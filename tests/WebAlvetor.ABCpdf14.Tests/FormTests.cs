@@ -7,6 +7,7 @@ using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Elements;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Objects;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -22,26 +23,9 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return Path.Combine(Path.GetTempPath(), "formtests-" + Guid.NewGuid().ToString("N") + ".pdf");
 		}
 
-		/// <summary>Runs a Debian tool and gives what it writes; it must end without error.</summary>
-		internal static string Run(string tool, string args)
-		{
-			ProcessStartInfo psi = new ProcessStartInfo(tool, args);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			psi.RedirectStandardError = true;
-			using (Process p = Process.Start(psi))
-			{
-				string output = p.StandardOutput.ReadToEnd();
-				string errors = p.StandardError.ReadToEnd();
-				p.WaitForExit();
-				Assert.True(p.ExitCode == 0, tool + ": " + output + errors);
-				return output;
-			}
-		}
-
 		private static string PageText(string path, int page)
 		{
-			return Run("pdftotext", "-f " + page + " -l " + page + " \"" + path + "\" -");
+			return RunText("pdftotext", "-f " + page + " -l " + page + " \"" + path + "\" -");
 		}
 
 		[Fact]
@@ -89,7 +73,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("\u2714", PageText(stamped, 1));
 			Assert.DoesNotContain("Rome", PageText(stamped, 1));
 			Assert.Contains("Rome", PageText(stamped, 2));
-			Run("qpdf", "--check \"" + stamped + "\"");
+			RunText("qpdf", "--check \"" + stamped + "\"");
 		}
 
 		[Fact]
@@ -161,7 +145,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				doc.Save(path);
 			}
 			Assert.Contains("Kept", PageText(path, 1));
-			Run("qpdf", "--check \"" + path + "\"");
+			RunText("qpdf", "--check \"" + path + "\"");
 		}
 
 		[Fact]

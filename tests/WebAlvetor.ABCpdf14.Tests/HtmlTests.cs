@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using WebAlvetor.ABCpdf14.Internal;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -37,23 +38,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			string path = TempPath(".pdf");
 			doc.Save(path);
 			return path;
-		}
-
-		private static byte[] Run(string tool, string args)
-		{
-			ProcessStartInfo psi = new ProcessStartInfo(tool, args);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			psi.RedirectStandardError = true;
-			using (Process p = Process.Start(psi))
-			{
-				MemoryStream output = new MemoryStream();
-				p.StandardOutput.BaseStream.CopyTo(output);
-				string errors = p.StandardError.ReadToEnd();
-				p.WaitForExit();
-				Assert.True(p.ExitCode == 0, tool + ": " + errors);
-				return output.ToArray();
-			}
 		}
 
 		private static string Text(string pdf, int page)

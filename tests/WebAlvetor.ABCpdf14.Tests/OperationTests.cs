@@ -9,6 +9,7 @@ using System.Text;
 using WebAlvetor.ABCpdf14.Atoms;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Operations;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -273,23 +274,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 		private static string TempPdf()
 		{
 			return Path.Combine(Path.GetTempPath(), "operationtests-" + Guid.NewGuid().ToString("N") + ".pdf");
-		}
-
-		private static byte[] Run(string tool, string args)
-		{
-			ProcessStartInfo psi = new ProcessStartInfo(tool, args);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			psi.RedirectStandardError = true;
-			using (Process p = Process.Start(psi))
-			{
-				MemoryStream output = new MemoryStream();
-				p.StandardOutput.BaseStream.CopyTo(output);
-				string errors = p.StandardError.ReadToEnd();
-				p.WaitForExit();
-				Assert.True(p.ExitCode == 0, tool + ": " + errors);
-				return output.ToArray();
-			}
 		}
 
 		/// <summary>

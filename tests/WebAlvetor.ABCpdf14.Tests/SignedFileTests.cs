@@ -23,9 +23,9 @@ namespace WebAlvetor.ABCpdf14.Tests
 			string dir = Path.Combine(Path.GetTempPath(), "signedfiletests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			string key = Path.Combine(dir, "signer.key"), pem = Path.Combine(dir, "signer.pem"), pfx = Path.Combine(dir, "signer.pfx");
-			FormTests.Run("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=Form Signer\" -keyout \"" + key + "\" -out \"" + pem + "\"");
+			Tools.RunText("openssl", "req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=Form Signer\" -keyout \"" + key + "\" -out \"" + pem + "\"");
 			// Mono reads PKCS #12 files with the older key and certificate encryption.
-			FormTests.Run("openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -passout pass:pw -inkey \"" + key + "\" -in \"" + pem + "\" -out \"" + pfx + "\"");
+			Tools.RunText("openssl", "pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -passout pass:pw -inkey \"" + key + "\" -in \"" + pem + "\" -out \"" + pfx + "\"");
 			return dir;
 		});
 

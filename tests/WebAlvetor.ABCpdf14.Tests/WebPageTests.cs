@@ -8,6 +8,7 @@ using WebAlvetor.ABCpdf14.Elements;
 using WebAlvetor.ABCpdf14.Objects;
 using WebAlvetor.ABCpdf14.Operations;
 using WebAlvetor.ABCpdf14.Operations.Accessibility;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -32,28 +33,12 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return op;
 		}
 
-		private static string Run(string tool, string args)
-		{
-			ProcessStartInfo psi = new ProcessStartInfo(tool, args);
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			psi.RedirectStandardError = true;
-			using (Process p = Process.Start(psi))
-			{
-				string output = p.StandardOutput.ReadToEnd();
-				string errors = p.StandardError.ReadToEnd();
-				p.WaitForExit();
-				Assert.True(p.ExitCode == 0, tool + ": " + errors);
-				return output;
-			}
-		}
-
 		/// <summary>
 		/// The text of the first page within a band from y points below its top, h points high.
 		/// </summary>
 		private static string TextIn(string pdf, int y, int h)
 		{
-			return Run("pdftotext", "-f 1 -l 1 -x 0 -y " + y + " -W 612 -H " + h + " \"" + pdf + "\" -");
+			return RunText("pdftotext", "-f 1 -l 1 -x 0 -y " + y + " -W 612 -H " + h + " \"" + pdf + "\" -");
 		}
 
 		private static List<string> Titles(Bookmark bookmark, List<string> titles)
@@ -89,7 +74,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				doc.Save(pdf);
 				try
 				{
-					Assert.Contains("Body paragraph", Run("pdftotext", "\"" + pdf + "\" -"));
+					Assert.Contains("Body paragraph", RunText("pdftotext", "\"" + pdf + "\" -"));
 					Assert.Contains("Running header", TextIn(pdf, 0, 36));
 					Assert.Contains("Running footer", TextIn(pdf, 756, 36));
 					Assert.DoesNotContain("Running", TextIn(pdf, 36, 720));

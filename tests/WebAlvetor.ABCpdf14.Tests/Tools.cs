@@ -1,0 +1,37 @@
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using Xunit;
+
+namespace WebAlvetor.ABCpdf14.Tests
+{
+	/// <summary>
+	/// The Debian tools the tests check files with (pdftotext, pdfinfo, pdftoppm, qpdf, ...).
+	/// </summary>
+	internal static class Tools
+	{
+		/// <summary>Runs a tool and gives what it writes; it must end without error.</summary>
+		internal static byte[] Run(string tool, string args)
+		{
+			ProcessStartInfo psi = new ProcessStartInfo(tool, args);
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			psi.RedirectStandardError = true;
+			using (Process p = Process.Start(psi))
+			{
+				MemoryStream output = new MemoryStream();
+				p.StandardOutput.BaseStream.CopyTo(output);
+				string errors = p.StandardError.ReadToEnd();
+				p.WaitForExit();
+				Assert.True(p.ExitCode == 0, tool + ": " + errors);
+				return output.ToArray();
+			}
+		}
+
+		/// <summary>Runs a tool and gives what it writes as text.</summary>
+		internal static string RunText(string tool, string args)
+		{
+			return Encoding.UTF8.GetString(Run(tool, args));
+		}
+	}
+}
