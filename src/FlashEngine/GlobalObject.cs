@@ -32,27 +32,13 @@ abstract partial class SwfData
 		/// <summary>clearInterval(id): removes an interval timer.</summary>
 		SwfData clearInterval(Execution.SwfContext context, ref CallArgs args)
 		{
-			return ClearTimer(context, ref args, false);
+			return ASremoveTimer(false, context, ref args);
 		}
 
 		/// <summary>clearTimeout(id): removes a timeout timer.</summary>
 		SwfData clearTimeout(Execution.SwfContext context, ref CallArgs args)
 		{
-			return ClearTimer(context, ref args, true);
-		}
-
-		SwfData ClearTimer(Execution.SwfContext context, ref CallArgs args, bool isTimeout)
-		{
-			if (args.Length <= 0)
-				return context.PushUndefined();
-			var error = args.Get(context, 0, out var data);
-			int id = 0;
-			if (error == null)
-				error = data.ToInt32(context, out id);
-			if (error != null)
-				return context.PushUndefinedIfSilent(error);
-			context.Machine.RemoveTimer(id, isTimeout);
-			return context.PushUndefined();
+			return ASremoveTimer(true, context, ref args);
 		}
 
 		/// <summary>The four unnamed globals: functions that do nothing and give undefined.</summary>

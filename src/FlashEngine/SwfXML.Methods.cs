@@ -15,7 +15,7 @@ namespace WebAlvetor.FlashEngine
 
 			static SwfXML This(ref CallArgs args)
 			{
-				return GetNativeObject<SwfXML>(args.Object);
+				return GetNativeObject(args.Object);
 			}
 
 			static SwfData StringArg(SwfContext context, ref CallArgs args, int index, out string value)
