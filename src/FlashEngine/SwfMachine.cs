@@ -2,10 +2,9 @@ using System.Collections.Generic;
 
 namespace WebAlvetor.FlashEngine {
 	/// <summary>
-	/// What runs a movie's scripts over time: the interval and timeout timers scripts have set.
+	/// What runs a movie's scripts over time: its stage settings and the variables passed in.
 	/// </summary>
 	internal sealed class SwfMachine {
-		private readonly Dictionary<int, bool> timers = new Dictionary<int, bool>();
 		private RefRectD frameBounds = new RefRectD();
 		private double? noScaleWidth;
 		private double? noScaleHeight;
@@ -53,13 +52,10 @@ namespace WebAlvetor.FlashEngine {
 		public readonly List<KeyValuePair<string, object>> FlashVars = new List<KeyValuePair<string, object>>();
 
 		/// <summary>
-		/// Removes a timer by id; isTimeout tells a timeout from an interval. An id that is not
-		/// set does nothing.
+		/// Removes a timer by id; isTimeout tells a timeout from an interval. No script can set a
+		/// timer here (there is no setInterval or setTimeout), so there is none to remove.
 		/// </summary>
 		public void RemoveTimer(int id, bool isTimeout) {
-			bool timeout;
-			if (timers.TryGetValue(id, out timeout) && timeout == isTimeout)
-				timers.Remove(id);
 		}
 	}
 }

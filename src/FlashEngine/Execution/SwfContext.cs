@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace WebAlvetor.FlashEngine.Execution {
 	/// <summary>
-	/// The state a script runs in: the value stack, the global object, the timers and random
+	/// The state a script runs in: the value stack, the global object, the machine and random
 	/// source, and what trace wrote. Actions and native methods push their results here; they
 	/// return an error value (or null) in place of throwing.
 	/// </summary>
@@ -25,7 +25,7 @@ namespace WebAlvetor.FlashEngine.Execution {
 			get { return global; }
 		}
 
-		/// <summary>The timers of the movie.</summary>
+		/// <summary>The machine the movie plays in.</summary>
 		public SwfMachine Machine {
 			get { return machine; }
 		}
