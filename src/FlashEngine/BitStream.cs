@@ -10,12 +10,10 @@ namespace WebAlvetor.FlashEngine {
 
 		// fields
 		private Stream m_baseStream;
-		private byte[] m_buffer;
 
 		// methods
 		public BitStream(Stream baseStream) {
 			m_baseStream = baseStream;
-			m_buffer = new byte[16];
 		}
 
 		/// <summary>Reads count bytes (fewer only at the end of the stream); returns how many were read.</summary>
@@ -72,10 +70,6 @@ namespace WebAlvetor.FlashEngine {
 				count -= (uint)n;
 			}
 			return true;
-		}
-
-		public bool Skip(ref byte[] buffer, int count) {
-			return count >= 0 && Skip(ref buffer, (uint)count);
 		}
 
 		public bool ReadByte(byte[] buffer, ref byte outV) {
@@ -215,13 +209,6 @@ namespace WebAlvetor.FlashEngine {
 			}
 			set {
 				m_baseStream = value;
-			}
-		}
-
-		/// <summary>A scratch buffer readers may use for small fields.</summary>
-		public byte[] Buffer {
-			get {
-				return m_buffer;
 			}
 		}
 	}

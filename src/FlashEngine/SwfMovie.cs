@@ -207,11 +207,6 @@ namespace WebAlvetor.FlashEngine {
 			get { return uniqueTags; }
 		}
 
-		/// <summary>The main timeline.</summary>
-		public SwfFrameControlList FrameControlList {
-			get { return frameControlList; }
-		}
-
 		/// <summary>The definition with a character id, or null.</summary>
 		public SwfDefinitionTag GetDefinition(ushort characterId) {
 			SwfDefinitionTag tag;

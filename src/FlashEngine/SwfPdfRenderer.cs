@@ -55,17 +55,6 @@ namespace WebAlvetor.FlashEngine {
 			Op(op);
 		}
 
-		/// <summary>Writes a transform for all that follows (a b c d e f cm).</summary>
-		public void Concat(MatrixD m) {
-			Number(m.Matrix00);
-			Number(m.Matrix01);
-			Number(m.Matrix10);
-			Number(m.Matrix11);
-			Number(m.Matrix20);
-			Number(m.Matrix21);
-			Op(cache.Op_cm);
-		}
-
 		public void Save() {
 			Op(cache.Op_q);
 		}

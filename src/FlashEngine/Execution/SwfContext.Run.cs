@@ -166,12 +166,6 @@ namespace WebAlvetor.FlashEngine.Execution {
 			return null;
 		}
 
-		/// <summary>Sets the registers of a function (DefineFunction2 has up to 255).</summary>
-		internal void SetRegisterCount(int count) {
-			if (registers.Length < count)
-				System.Array.Resize(ref registers, count);
-		}
-
 		public SwfData GetRegister(int index, out SwfData value) {
 			value = index < registers.Length ? registers[index] ?? SwfData.Undefined.Instance : SwfData.Undefined.Instance;
 			return null;
