@@ -146,9 +146,9 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				destination.AddPage();
 				Assert.NotEqual(0, op.DrawPage());
-				TextOperation text = new TextOperation(destination);
-				text.PageContents.AddPages();
-				Assert.NotNull(text.GetText());
+				string path = TempPdf();
+				destination.Save(path);
+				Assert.Contains("From the source", RunText("pdftotext", "\"" + path + "\" -"));
 			}
 		}
 
