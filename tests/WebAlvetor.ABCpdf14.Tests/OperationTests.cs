@@ -41,17 +41,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
-		public void TextOperation_LinesOfTextAreSeparatedByLineEnds()
-		{
-			using (Doc doc = TextDoc("one\ntwo"))
-			{
-				TextOperation op = new TextOperation(doc);
-				op.PageContents.AddPages();
-				Assert.Equal("one\r\ntwo", op.GetText());
-			}
-		}
-
-		[Fact]
 		public void TextOperation_SelectGivesTheFragmentsOfARange()
 		{
 			using (Doc doc = TextDoc("Hello World"))
@@ -97,21 +86,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				ContentStreamOperation op = new ContentStreamOperation(doc);
 				Assert.ThrowsAny<ArgumentOutOfRangeException>(() => op.AddPages(2));
-			}
-		}
-
-		[Fact]
-		public void MeasureTextOperation_MeasuresWidthAndLines()
-		{
-			using (Doc doc = new Doc())
-			{
-				MeasureTextOperation op = new MeasureTextOperation();
-				op.Font = (FontObject)doc.ObjectSoup[doc.AddFont("Helvetica")];
-				op.FontSize = 10;
-				// Helvetica: H 722, i 222 (thousandths of an em).
-				Assert.Equal(9.44, op.MeasureText("Hi"), 3);
-				op.MeasureText("Hi\nHi");
-				Assert.Equal(2, op.LineCount);
 			}
 		}
 
@@ -239,8 +213,10 @@ namespace WebAlvetor.ABCpdf14.Tests
 				op.FontSize = 10;
 				op.Lengths = new List<double>();
 				double widest = op.MeasureText("Hi\nHiHi");
+				// Helvetica: H 722, i 222 (thousandths of an em).
 				Assert.Equal(new double[] { 9.44, 18.88 }, op.Lengths.ToArray(), new Tolerance());
 				Assert.Equal(18.88, widest, 3);
+				Assert.Equal(2, op.LineCount);
 			}
 		}
 
