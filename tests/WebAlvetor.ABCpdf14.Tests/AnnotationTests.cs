@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -133,15 +132,8 @@ namespace WebAlvetor.ABCpdf14.Tests
 				doc.Save(path);
 			}
 
-			ProcessStartInfo psi = new ProcessStartInfo("qpdf", "--show-object=" + id + " --filtered-stream-data \"" + path + "\"");
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
 			XmlDocument xml = new XmlDocument();
-			using (Process p = Process.Start(psi))
-			{
-				xml.Load(p.StandardOutput.BaseStream);
-				p.WaitForExit();
-			}
+			xml.Load(new MemoryStream(Run("qpdf", "--show-object=" + id + " --filtered-stream-data \"" + path + "\"")));
 			XmlNamespaceManager ns = Namespaces(xml);
 			Assert.Equal("Annual report é", xml.SelectSingleNode("//dc:title/rdf:Alt/rdf:li[@xml:lang='x-default']", ns).InnerText);
 			Assert.Equal("A. Writer", xml.SelectSingleNode("//dc:creator/rdf:Seq/rdf:li", ns).InnerText);
