@@ -15,14 +15,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 	/// </summary>
 	public class DocTests
 	{
-		private static string DataPath(string name)
-		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			while (dir != null && !Directory.Exists(Path.Combine(dir, "data")))
-				dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-			return Path.Combine(dir, "data", name);
-		}
-
 		private static string TempPath(string name)
 		{
 			return Path.Combine(Path.GetTempPath(), "doctests-" + Guid.NewGuid().ToString("N") + "-" + name);

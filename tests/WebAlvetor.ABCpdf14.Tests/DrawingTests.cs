@@ -12,14 +12,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 	/// </summary>
 	public class DrawingTests
 	{
-		private static string DataPath(string name)
-		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			while (dir != null && !Directory.Exists(Path.Combine(dir, "data")))
-				dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-			return Path.Combine(dir, "data", name);
-		}
-
 		private static string Save(Doc doc)
 		{
 			string path = Path.Combine(Path.GetTempPath(), "drawingtests-" + Guid.NewGuid().ToString("N") + ".pdf");

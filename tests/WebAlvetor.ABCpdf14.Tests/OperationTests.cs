@@ -222,13 +222,10 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void ImageOperation_FindsAnImageAndTheResolutionItIsDrawnAt()
 		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			while (dir != null && !System.IO.Directory.Exists(System.IO.Path.Combine(dir, "data")))
-				dir = System.IO.Path.GetDirectoryName(dir.TrimEnd(System.IO.Path.DirectorySeparatorChar));
 			using (Doc doc = new Doc())
 			using (XImage image = new XImage())
 			{
-				image.SetFile(System.IO.Path.Combine(dir, "data", "values-photo.jpg"));
+				image.SetFile(DataPath("values-photo.jpg"));
 				doc.Rect.SetRect(100, 100, 72, 72);
 				doc.AddImageObject(image, false);
 				ImageOperation op = new ImageOperation(doc);

@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -6,10 +7,20 @@ using Xunit;
 namespace WebAlvetor.ABCpdf14.Tests
 {
 	/// <summary>
-	/// The Debian tools the tests check files with (pdftotext, pdfinfo, pdftoppm, qpdf, ...).
+	/// The Debian tools the tests check files with (pdftotext, pdfinfo, pdftoppm, qpdf, ...),
+	/// and the files of the data folder.
 	/// </summary>
 	internal static class Tools
 	{
+		/// <summary>The path of a file in the tests' data folder.</summary>
+		internal static string DataPath(string name)
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (dir != null && !Directory.Exists(Path.Combine(dir, "data")))
+				dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+			return Path.Combine(dir, "data", name);
+		}
+
 		/// <summary>Runs a tool and gives what it writes; it must end without error.</summary>
 		internal static byte[] Run(string tool, string args)
 		{
