@@ -24,53 +24,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return Encoding.UTF8.GetString(Run("pdftotext", "-layout \"" + pdf + "\" -"));
 		}
 
-		/// <summary>
-		/// The first page at 72 dpi (one pixel a point) as a PPM image.
-		/// </summary>
-		private sealed class Render
-		{
-			private readonly byte[] mData;
-			private readonly int mStart, mWidth, mHeight;
-
-			public Render(string pdf)
-			{
-				mData = Run("pdftoppm", "-r 72 -f 1 -l 1 \"" + pdf + "\"");
-				string[] head = new string[4];
-				int p = 0;
-				for (int i = 0; i < 4; i++)
-				{
-					while (char.IsWhiteSpace((char)mData[p])) p++;
-					int s = p;
-					while (!char.IsWhiteSpace((char)mData[p])) p++;
-					head[i] = Encoding.ASCII.GetString(mData, s, p - s);
-				}
-				mWidth = int.Parse(head[1]);
-				mHeight = int.Parse(head[2]);
-				mStart = p + 1;
-			}
-
-			/// <summary>The colour at a point in PDF coordinates (from the bottom left).</summary>
-			public int[] At(double x, double y)
-			{
-				int px = (int)x, py = mHeight - 1 - (int)y;
-				int i = mStart + 3 * (py * mWidth + px);
-				return new int[] { mData[i], mData[i + 1], mData[i + 2] };
-			}
-
-			/// <summary>Whether some pixel of the area (PDF coordinates) is darker than gray.</summary>
-			public bool HasInk(double left, double bottom, double right, double top)
-			{
-				for (double y = bottom; y < top; y++)
-					for (double x = left; x < right; x++)
-					{
-						int[] c = At(x, y);
-						if (c[0] + c[1] + c[2] < 384)
-							return true;
-					}
-				return false;
-			}
-		}
-
 		private static void AssertColor(int r, int g, int b, int[] actual)
 		{
 			Assert.True(Math.Abs(actual[0] - r) < 40 && Math.Abs(actual[1] - g) < 40 && Math.Abs(actual[2] - b) < 40,

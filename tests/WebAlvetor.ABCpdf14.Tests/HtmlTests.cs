@@ -50,25 +50,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		/// </summary>
 		private static bool HasInk(string pdf, int page, double left, double bottom, double right, double top)
 		{
-			byte[] data = Run("pdftoppm", "-r 72 -f " + page + " -l " + page + " \"" + pdf + "\"");
-			string[] head = new string[4];
-			int p = 0;
-			for (int i = 0; i < 4; i++)
-			{
-				while (char.IsWhiteSpace((char)data[p])) p++;
-				int s = p;
-				while (!char.IsWhiteSpace((char)data[p])) p++;
-				head[i] = Encoding.ASCII.GetString(data, s, p - s);
-			}
-			int width = int.Parse(head[1]), height = int.Parse(head[2]), start = p + 1;
-			for (int y = (int)bottom; y < top; y++)
-				for (int x = (int)left; x < right; x++)
-				{
-					int at = start + 3 * ((height - 1 - y) * width + x);
-					if (data[at] + data[at + 1] + data[at + 2] < 384)
-						return true;
-				}
-			return false;
+			return new Render(pdf, page).HasInk(left, bottom, right, top);
 		}
 
 		[Theory]

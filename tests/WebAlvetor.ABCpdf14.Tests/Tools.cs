@@ -44,5 +44,52 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			return Encoding.UTF8.GetString(Run(tool, args));
 		}
+
+		/// <summary>
+		/// A page (the first unless named) at 72 dpi (one pixel a point) as a PPM image.
+		/// </summary>
+		internal sealed class Render
+		{
+			private readonly byte[] mData;
+			private readonly int mStart, mWidth, mHeight;
+
+			public Render(string pdf, int page = 1)
+			{
+				mData = Run("pdftoppm", "-r 72 -f " + page + " -l " + page + " \"" + pdf + "\"");
+				string[] head = new string[4];
+				int p = 0;
+				for (int i = 0; i < 4; i++)
+				{
+					while (char.IsWhiteSpace((char)mData[p])) p++;
+					int s = p;
+					while (!char.IsWhiteSpace((char)mData[p])) p++;
+					head[i] = Encoding.ASCII.GetString(mData, s, p - s);
+				}
+				mWidth = int.Parse(head[1]);
+				mHeight = int.Parse(head[2]);
+				mStart = p + 1;
+			}
+
+			/// <summary>The colour at a point in PDF coordinates (from the bottom left).</summary>
+			public int[] At(double x, double y)
+			{
+				int px = (int)x, py = mHeight - 1 - (int)y;
+				int i = mStart + 3 * (py * mWidth + px);
+				return new int[] { mData[i], mData[i + 1], mData[i + 2] };
+			}
+
+			/// <summary>Whether some pixel of the area (PDF coordinates) is darker than gray.</summary>
+			public bool HasInk(double left, double bottom, double right, double top)
+			{
+				for (double y = bottom; y < top; y++)
+					for (double x = left; x < right; x++)
+					{
+						int[] c = At(x, y);
+						if (c[0] + c[1] + c[2] < 384)
+							return true;
+					}
+				return false;
+			}
+		}
 	}
 }
