@@ -46,15 +46,10 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		/// <summary>A certificate issued by this authority (a CA itself when isCA).</summary>
-		public CryptoPki NewChild(string name, bool isCA, DateTime notBefore, DateTime notAfter)
-		{
-			AsymmetricCipherKeyPair keys = NewKeys();
-			return new CryptoPki(keys, Issue(this, keys, name, isCA, notBefore, notAfter));
-		}
-
 		public CryptoPki NewChild(string name, bool isCA)
 		{
-			return NewChild(name, isCA, DateTime.UtcNow.AddDays(-5), DateTime.UtcNow.AddYears(1));
+			AsymmetricCipherKeyPair keys = NewKeys();
+			return new CryptoPki(keys, Issue(this, keys, name, isCA, DateTime.UtcNow.AddDays(-5), DateTime.UtcNow.AddYears(1)));
 		}
 
 		private static X509Certificate Issue(CryptoPki issuer, AsymmetricCipherKeyPair keys, string name, bool isCA, DateTime notBefore, DateTime notAfter)

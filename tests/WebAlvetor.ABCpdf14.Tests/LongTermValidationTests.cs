@@ -94,7 +94,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 				// A self-signed signer has nothing to be checked against.
 				ltv = new LongTermValidation(refs);
-				ltv.ProcessCMS(SignCms(SigningPki.ToCertificate2(root, null)), null);
+				ltv.ProcessCMS(SignCms(SigningPki.ToCertificate2(Tuple.Create(root.Keys, root.Certificate))), null);
 				Assert.ThrowsAny<Exception>(() => ltv.BuildVRI(DateTime.UtcNow));
 
 				// A signing time outside the certificate's validity.

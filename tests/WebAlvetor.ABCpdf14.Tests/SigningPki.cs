@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
+using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.Nist;
 using Org.BouncyCastle.Crypto.Operators;
 using Org.BouncyCastle.Math;
@@ -23,39 +24,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 	{
 		private static int sSerial;
 
-		/// <summary>The certificate of pki with its private key, as PKCS #12 data under the password.</summary>
-		public static byte[] ToPfx(CryptoPki pki, CryptoPki issuer, string password)
-		{
-			Pkcs12Store store = new Pkcs12StoreBuilder().Build();
-			X509CertificateEntry[] chain = issuer == null
-				? new[] { new X509CertificateEntry(pki.Certificate) }
-				: new[] { new X509CertificateEntry(pki.Certificate), new X509CertificateEntry(issuer.Certificate) };
-			store.SetKeyEntry("signer", new AsymmetricKeyEntry(pki.Keys.Private), chain);
-			using (MemoryStream ms = new MemoryStream())
-			{
-				store.Save(ms, password.ToCharArray(), new Org.BouncyCastle.Security.SecureRandom());
-				return ms.ToArray();
-			}
-		}
-
 		/// <summary>A timestamping certificate (critical extended key usage id-kp-timeStamping) issued by the authority, with its keys.</summary>
 		public static Tuple<AsymmetricCipherKeyPair, X509Certificate> NewTsa(CryptoPki issuer, string name)
 		{
-			AsymmetricCipherKeyPair keys = CryptoPki.NewKeys();
-			X509V3CertificateGenerator gen = new X509V3CertificateGenerator();
-			gen.SetSerialNumber(BigInteger.ValueOf(7700 + System.Threading.Interlocked.Increment(ref sSerial)));
-			gen.SetSubjectDN(new X509Name("CN=" + name));
-			gen.SetIssuerDN(issuer.Certificate.SubjectDN);
-			gen.SetNotBefore(DateTime.UtcNow.AddDays(-5));
-			gen.SetNotAfter(DateTime.UtcNow.AddYears(1));
-			gen.SetPublicKey(keys.Public);
-			gen.AddExtension(X509Extensions.ExtendedKeyUsage, true, new ExtendedKeyUsage(KeyPurposeID.IdKPTimeStamping));
-			return Tuple.Create(keys, gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", issuer.Keys.Private)));
+			return Issue(issuer, name, X509Extensions.ExtendedKeyUsage, true, new ExtendedKeyUsage(KeyPurposeID.IdKPTimeStamping));
 		}
 
 		/// <summary>A signing certificate issued by the authority whose OCSP responder is at the URL, with its keys.</summary>
 		public static Tuple<AsymmetricCipherKeyPair, X509Certificate> NewSignerWithOcsp(CryptoPki issuer, string name, string ocspUrl)
 		{
+			return Issue(issuer, name, X509Extensions.AuthorityInfoAccess, false, new AuthorityInformationAccess(
+				new AccessDescription(AccessDescription.IdADOcsp, new GeneralName(GeneralName.UniformResourceIdentifier, ocspUrl))));
+		}
+
+		/// <summary>A certificate with new keys, issued by the authority, with the one extension.</summary>
+		private static Tuple<AsymmetricCipherKeyPair, X509Certificate> Issue(CryptoPki issuer, string name, DerObjectIdentifier oid, bool critical, Asn1Encodable extension)
+		{
 			AsymmetricCipherKeyPair keys = CryptoPki.NewKeys();
 			X509V3CertificateGenerator gen = new X509V3CertificateGenerator();
 			gen.SetSerialNumber(BigInteger.ValueOf(7700 + System.Threading.Interlocked.Increment(ref sSerial)));
@@ -64,12 +48,11 @@ namespace WebAlvetor.ABCpdf14.Tests
 			gen.SetNotBefore(DateTime.UtcNow.AddDays(-5));
 			gen.SetNotAfter(DateTime.UtcNow.AddYears(1));
 			gen.SetPublicKey(keys.Public);
-			gen.AddExtension(X509Extensions.AuthorityInfoAccess, false, new AuthorityInformationAccess(
-				new AccessDescription(AccessDescription.IdADOcsp, new GeneralName(GeneralName.UniformResourceIdentifier, ocspUrl))));
+			gen.AddExtension(oid, critical, extension);
 			return Tuple.Create(keys, gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", issuer.Keys.Private)));
 		}
 
-		/// <summary>PKCS #12 data of a certificate and its private key under the password.</summary>
+		/// <summary>A certificate with its private key, as an X509Certificate2 (through PKCS #12 data).</summary>
 		public static X509Certificate2 ToCertificate2(Tuple<AsymmetricCipherKeyPair, X509Certificate> signer)
 		{
 			Pkcs12Store store = new Pkcs12StoreBuilder().Build();
@@ -79,12 +62,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 				store.Save(ms, "pw".ToCharArray(), new Org.BouncyCastle.Security.SecureRandom());
 				return new X509Certificate2(ms.ToArray(), "pw", X509KeyStorageFlags.Exportable);
 			}
-		}
-
-		/// <summary>The same, loaded as an X509Certificate2 with its private key.</summary>
-		public static X509Certificate2 ToCertificate2(CryptoPki pki, CryptoPki issuer)
-		{
-			return new X509Certificate2(ToPfx(pki, issuer, "pw"), "pw", X509KeyStorageFlags.Exportable);
 		}
 	}
 
