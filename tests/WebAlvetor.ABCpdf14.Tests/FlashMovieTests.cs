@@ -353,17 +353,8 @@ namespace WebAlvetor.ABCpdf14.Tests
 				.Concat(shape).Concat(place)
 				.Concat(Tag(12, script, B(0)))
 				.Concat(Tag(1)).Concat(Tag(1)).Concat(Tag(0)).ToArray();
-			if (compressed) {
-				MemoryStream z = new MemoryStream();
-				z.WriteByte(0x78); z.WriteByte(0x9C);
-				using (DeflateStream ds = new DeflateStream(z, CompressionMode.Compress, true))
-					ds.Write(body, 0, body.Length);
-				uint a = 1, b2 = 0;
-				foreach (byte x in body) { a = (a + x) % 65521; b2 = (b2 + a) % 65521; }
-				uint adler = (b2 << 16) | a;
-				z.Write(new[] { (byte)(adler >> 24), (byte)(adler >> 16), (byte)(adler >> 8), (byte)adler }, 0, 4);
-				return B('C', 'W', 'S', version).Concat(BitConverter.GetBytes(8 + body.Length)).Concat(z.ToArray()).ToArray();
-			}
+			if (compressed)
+				return B('C', 'W', 'S', version).Concat(BitConverter.GetBytes(8 + body.Length)).Concat(FlashTests.Zlib(body)).ToArray();
 			return B('F', 'W', 'S', version).Concat(BitConverter.GetBytes(8 + body.Length)).Concat(body).ToArray();
 		}
 

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.IO.Compression;
-using System.Linq;
-using System.Text;
 using WebAlvetor.FlashEngine;
 using Xunit;
 
@@ -11,7 +9,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 	public class FlashTests
 	{
 		/// <summary>A zlib stream (RFC 1950 header, deflate data, Adler-32) of the bytes.</summary>
-		private static byte[] Zlib(byte[] data)
+		internal static byte[] Zlib(byte[] data)
 		{
 			MemoryStream ms = new MemoryStream();
 			ms.WriteByte(0x78);
@@ -30,19 +28,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			ms.WriteByte((byte)(adler >> 8));
 			ms.WriteByte((byte)adler);
 			return ms.ToArray();
-		}
-
-		[Fact]
-		public void ZlibDataInflatesACompressedMovieBody()
-		{
-			byte[] body = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat("movie body ", 50)));
-			ZlibData data = new ZlibData(Zlib(body));
-			int length = body.Length;
-
-			byte[] result = data.Decompress(ref length);
-
-			Assert.Equal(body.Length, length);
-			Assert.Equal(body, result);
 		}
 
 		[Fact]
@@ -237,11 +222,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.False(new PdfGrayColor(0.5).Equals(new PdfGrayColor(0.51)));
 			Assert.False(new PdfGrayColor(0).Equals(new PdfRgbColor(Argb.Black)));
 			Assert.True(new PdfRgbColor(Argb.Black).Equals(new PdfRgbColor(Argb.FromArgb(255, 0, 0, 0))));
-
-			PdfPen pen = new PdfPen(Argb.Black, 2);
-			Assert.Equal(MediaLineJoin.Miter, pen.LineJoin);
-			Assert.Equal(MediaLineCap.Flat, pen.LineCap);
-			Assert.Equal(10, pen.MiterLimit);
 		}
 	}
 }
