@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Objects;
+using static WebAlvetor.ABCpdf14.Tests.Tools;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -26,14 +27,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			if (sb.Length == 0)
 				sb.Append(doc.GetInfo(page, "Contents.Stream"));
 			return sb.ToString();
-		}
-
-		private static int CountOf(string text, string part)
-		{
-			int n = 0;
-			for (int i = text.IndexOf(part, StringComparison.Ordinal); i >= 0; i = text.IndexOf(part, i + part.Length, StringComparison.Ordinal))
-				n++;
-			return n;
 		}
 
 		[Fact]

@@ -45,6 +45,15 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return Encoding.UTF8.GetString(Run(tool, args));
 		}
 
+		/// <summary>How many times the part stands in the text.</summary>
+		internal static int CountOf(string text, string part)
+		{
+			int n = 0;
+			for (int i = text.IndexOf(part, StringComparison.Ordinal); i >= 0; i = text.IndexOf(part, i + part.Length, StringComparison.Ordinal))
+				n++;
+			return n;
+		}
+
 		/// <summary>
 		/// A page (the first unless named) at 72 dpi (one pixel a point) as a PPM image.
 		/// </summary>

@@ -50,14 +50,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return titles;
 		}
 
-		private static int CountOf(string text, string part)
-		{
-			int n = 0;
-			for (int i = text.IndexOf(part, StringComparison.Ordinal); i >= 0; i = text.IndexOf(part, i + part.Length, StringComparison.Ordinal))
-				n++;
-			return n;
-		}
-
 		[Fact]
 		public void ReadHtmlLaysOutTaggedPagesWithHeaderFooterAndOutline()
 		{
