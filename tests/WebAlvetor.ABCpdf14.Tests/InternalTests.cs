@@ -569,7 +569,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 namespace WebAlvetor.ABCpdf14.Tests
 {
-	using System.Linq;
 	using WebAlvetor.ABCpdf14.Internal.Docling;
 	using WebAlvetor.ABCpdf14.Python;
 	using WebAlvetor.PythonNet.Runtime;
@@ -590,24 +589,11 @@ namespace WebAlvetor.ABCpdf14.Tests
 	[Collection("Docling")]
 	public class DoclingTests
 	{
-		private static PythonRuntime Start()
-		{
-			string lib = null;
-			foreach (string dir in new[] { "/usr/lib/x86_64-linux-gnu", "/usr/lib/aarch64-linux-gnu", "/usr/lib" })
-			{
-				if (System.IO.Directory.Exists(dir))
-					lib = lib ?? System.IO.Directory.GetFiles(dir, "libpython3.*.so.1.0").OrderBy(p => p.Length).FirstOrDefault();
-			}
-			Assert.NotNull(lib);
-			new PythonOptions().Initialize(PythonEnvironment.Current, lib);
-			return PythonEnvironment.Current.GetRuntime();
-		}
-
 		// Job: a Docling bounding box read from its Python object.
 		[Fact]
 		public void BoundingBoxReadsItsSidesFromThePythonObject()
 		{
-			using (PythonRuntime runtime = Start())
+			using (PythonRuntime runtime = PythonTests.Start())
 			using (PythonScope scope = runtime.CreateScope())
 			using (DocumentCache cache = new DocumentCache())
 			{
@@ -631,7 +617,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void DocumentCacheReportsTheMissingDoclingModule()
 		{
-			using (PythonRuntime runtime = Start())
+			using (PythonRuntime runtime = PythonTests.Start())
 			using (DocumentCache cache = new DocumentCache())
 			{
 				Assert.ThrowsAny<Exception>(() => cache.BoundingBoxClass);

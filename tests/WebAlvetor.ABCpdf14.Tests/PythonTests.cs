@@ -30,7 +30,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			throw new FileNotFoundException("libpython3 shared library (apt-get install libpython3.11)");
 		}
 
-		private static PythonRuntime Start()
+		internal static PythonRuntime Start()
 		{
 			lock (initLock)
 				new PythonOptions().Initialize(PythonEnvironment.Current, LibPython());
