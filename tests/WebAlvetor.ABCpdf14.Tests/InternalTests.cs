@@ -246,8 +246,9 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return new NHtmlOptions(new NDoc());
 		}
 
-		// Job: an HTML page conversion with the Chrome engine, whose worker program is not
-		// installed here: it fails with the library's own start-up error.
+		// Job: an HTML page conversion with the Chrome145 engine, whose worker program is not
+		// installed here (the stand-in is the Chrome engine's): it fails with the library's own
+		// start-up error.
 		[Fact]
 		public void ChromeConversionReportsAMissingWorkerProgram()
 		{
