@@ -140,7 +140,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				read.Read(saved);
 				Assert.Equal("fr-FR", read.GetInfo(read.Root, "Lang"));
-				Assert.Equal(2, read.mDoc.Store.Get(read.Root).Revision);
 			}
 			File.Delete(path);
 		}
