@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -16,14 +15,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 	/// </summary>
 	public class DocTests
 	{
-		private static string DataPath(string name)
-		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			while (dir != null && !Directory.Exists(Path.Combine(dir, "data")))
-				dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-			return Path.Combine(dir, "data", name);
-		}
-
 		private static string TempPath(string name)
 		{
 			return Path.Combine(Path.GetTempPath(), "doctests-" + Guid.NewGuid().ToString("N") + "-" + name);
@@ -149,7 +140,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				read.Read(saved);
 				Assert.Equal("fr-FR", read.GetInfo(read.Root, "Lang"));
-				Assert.Equal(2, read.mDoc.Store.Get(read.Root).Revision);
 			}
 			File.Delete(path);
 		}

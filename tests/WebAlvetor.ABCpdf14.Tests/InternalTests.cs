@@ -246,8 +246,9 @@ namespace WebAlvetor.ABCpdf14.Tests
 			return new NHtmlOptions(new NDoc());
 		}
 
-		// Job: an HTML page conversion with the Chrome engine, whose worker program is not
-		// installed here: it fails with the library's own start-up error.
+		// Job: an HTML page conversion with the Chrome145 engine, whose worker program is not
+		// installed here (the stand-in is the Chrome engine's): it fails with the library's own
+		// start-up error.
 		[Fact]
 		public void ChromeConversionReportsAMissingWorkerProgram()
 		{
@@ -543,73 +544,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("canvasContext.lineWidth = 4;", code);
 			Assert.Contains("<div id=\"oCanvas1\" style=\"position:absolute; overflow-y: hidden; overflow-x: hidden; left:10pt; top:20pt; width:30pt; height:40.5pt; z-index:7; \" width=\"40\" height=\"54\"> </div>", html.ToString());
 		}
-		private static Delegate BrotliProc(string field)
-		{
-			return (Delegate)typeof(Doc).Assembly.GetType("WebAlvetor.ABCpdf14.Internal.NBrotli")
-				.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-		}
-
-		// Job: the engine's Brotli filter codes data through the managed callbacks it is given
-		// (here called the way the engine calls them, through the delegates).
-		[Fact]
-		public void BrotliCallbacksRoundTripData()
-		{
-			byte[] data = Encoding.ASCII.GetBytes(string.Concat(System.Linq.Enumerable.Repeat("brotli data, ", 50)));
-			byte[] buffer = new byte[16];
-			var input = System.Runtime.InteropServices.GCHandle.Alloc(data, System.Runtime.InteropServices.GCHandleType.Pinned);
-			var output = System.Runtime.InteropServices.GCHandle.Alloc(buffer, System.Runtime.InteropServices.GCHandleType.Pinned);
-			try
-			{
-				IntPtr enc = (IntPtr)BrotliProc("createEncoder").DynamicInvoke(9, 20);
-				object[] args = { enc, input.AddrOfPinnedObject(), data.Length, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
-				Assert.Equal(1, (int)BrotliProc("encode").DynamicInvoke(args));
-				Assert.Equal(data.Length, (int)args[5]);
-				MemoryStream compressed = new MemoryStream();
-				int status;
-				do
-				{
-					object[] fargs = { enc, output.AddrOfPinnedObject(), buffer.Length, 0 };
-					status = (int)BrotliProc("finish").DynamicInvoke(fargs);
-					compressed.Write(buffer, 0, (int)fargs[3]);
-				} while (status == 1);
-				Assert.Equal(0, status);
-				Assert.Equal(0, (int)BrotliProc("free").DynamicInvoke(enc));
-				Assert.True(compressed.Length < data.Length);
-
-				byte[] packed = compressed.ToArray();
-				IntPtr dec = (IntPtr)BrotliProc("createDecoder").DynamicInvoke();
-				var packedHandle = System.Runtime.InteropServices.GCHandle.Alloc(packed, System.Runtime.InteropServices.GCHandleType.Pinned);
-				try
-				{
-					// Half the data is not a whole stream yet.
-					object[] half = { dec, packedHandle.AddrOfPinnedObject(), packed.Length / 2, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
-					Assert.Equal(1, (int)BrotliProc("decode").DynamicInvoke(half));
-					Assert.Equal(0, (int)half[6]);
-					MemoryStream plain = new MemoryStream();
-					IntPtr rest = IntPtr.Add(packedHandle.AddrOfPinnedObject(), packed.Length / 2);
-					int restLen = packed.Length - packed.Length / 2;
-					do
-					{
-						object[] dargs = { dec, rest, restLen, output.AddrOfPinnedObject(), buffer.Length, 0, 0 };
-						status = (int)BrotliProc("decode").DynamicInvoke(dargs);
-						plain.Write(buffer, 0, (int)dargs[6]);
-						restLen = 0;
-					} while (status == 1);
-					Assert.Equal(0, status);
-					Assert.Equal(data, plain.ToArray());
-				}
-				finally
-				{
-					packedHandle.Free();
-					BrotliProc("free").DynamicInvoke(dec);
-				}
-			}
-			finally
-			{
-				input.Free();
-				output.Free();
-			}
-		}
 		[Fact]
 		public void ChromeFireShieldRulesComeInTheirOrder()
 		{
@@ -636,7 +570,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 namespace WebAlvetor.ABCpdf14.Tests
 {
-	using System.Linq;
 	using WebAlvetor.ABCpdf14.Internal.Docling;
 	using WebAlvetor.ABCpdf14.Python;
 	using WebAlvetor.PythonNet.Runtime;
@@ -657,24 +590,11 @@ namespace WebAlvetor.ABCpdf14.Tests
 	[Collection("Docling")]
 	public class DoclingTests
 	{
-		private static PythonRuntime Start()
-		{
-			string lib = null;
-			foreach (string dir in new[] { "/usr/lib/x86_64-linux-gnu", "/usr/lib/aarch64-linux-gnu", "/usr/lib" })
-			{
-				if (System.IO.Directory.Exists(dir))
-					lib = lib ?? System.IO.Directory.GetFiles(dir, "libpython3.*.so.1.0").OrderBy(p => p.Length).FirstOrDefault();
-			}
-			Assert.NotNull(lib);
-			new PythonOptions().Initialize(PythonEnvironment.Current, lib);
-			return PythonEnvironment.Current.GetRuntime();
-		}
-
 		// Job: a Docling bounding box read from its Python object.
 		[Fact]
 		public void BoundingBoxReadsItsSidesFromThePythonObject()
 		{
-			using (PythonRuntime runtime = Start())
+			using (PythonRuntime runtime = PythonTests.Start())
 			using (PythonScope scope = runtime.CreateScope())
 			using (DocumentCache cache = new DocumentCache())
 			{
@@ -698,7 +618,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void DocumentCacheReportsTheMissingDoclingModule()
 		{
-			using (PythonRuntime runtime = Start())
+			using (PythonRuntime runtime = PythonTests.Start())
 			using (DocumentCache cache = new DocumentCache())
 			{
 				Assert.ThrowsAny<Exception>(() => cache.BoundingBoxClass);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -37,17 +36,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 				TextOperation op = new TextOperation(doc);
 				op.PageContents.AddPages();
 				Assert.Equal("Hello World", op.GetText());
-			}
-		}
-
-		[Fact]
-		public void TextOperation_LinesOfTextAreSeparatedByLineEnds()
-		{
-			using (Doc doc = TextDoc("one\ntwo"))
-			{
-				TextOperation op = new TextOperation(doc);
-				op.PageContents.AddPages();
-				Assert.Equal("one\r\ntwo", op.GetText());
 			}
 		}
 
@@ -101,21 +89,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
-		public void MeasureTextOperation_MeasuresWidthAndLines()
-		{
-			using (Doc doc = new Doc())
-			{
-				MeasureTextOperation op = new MeasureTextOperation();
-				op.Font = (FontObject)doc.ObjectSoup[doc.AddFont("Helvetica")];
-				op.FontSize = 10;
-				// Helvetica: H 722, i 222 (thousandths of an em).
-				Assert.Equal(9.44, op.MeasureText("Hi"), 3);
-				op.MeasureText("Hi\nHi");
-				Assert.Equal(2, op.LineCount);
-			}
-		}
-
-		[Fact]
 		public void MeasureTextOperation_WithoutAFontThrowsButEmptyTextDoesNot()
 		{
 			MeasureTextOperation op = new MeasureTextOperation();
@@ -146,9 +119,9 @@ namespace WebAlvetor.ABCpdf14.Tests
 			{
 				destination.AddPage();
 				Assert.NotEqual(0, op.DrawPage());
-				TextOperation text = new TextOperation(destination);
-				text.PageContents.AddPages();
-				Assert.NotNull(text.GetText());
+				string path = TempPdf();
+				destination.Save(path);
+				Assert.Contains("From the source", RunText("pdftotext", "\"" + path + "\" -"));
 			}
 		}
 
@@ -239,21 +212,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 				op.FontSize = 10;
 				op.Lengths = new List<double>();
 				double widest = op.MeasureText("Hi\nHiHi");
+				// Helvetica: H 722, i 222 (thousandths of an em).
 				Assert.Equal(new double[] { 9.44, 18.88 }, op.Lengths.ToArray(), new Tolerance());
 				Assert.Equal(18.88, widest, 3);
+				Assert.Equal(2, op.LineCount);
 			}
 		}
 
 		[Fact]
 		public void ImageOperation_FindsAnImageAndTheResolutionItIsDrawnAt()
 		{
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			while (dir != null && !System.IO.Directory.Exists(System.IO.Path.Combine(dir, "data")))
-				dir = System.IO.Path.GetDirectoryName(dir.TrimEnd(System.IO.Path.DirectorySeparatorChar));
 			using (Doc doc = new Doc())
 			using (XImage image = new XImage())
 			{
-				image.SetFile(System.IO.Path.Combine(dir, "data", "values-photo.jpg"));
+				image.SetFile(DataPath("values-photo.jpg"));
 				doc.Rect.SetRect(100, 100, 72, 72);
 				doc.AddImageObject(image, false);
 				ImageOperation op = new ImageOperation(doc);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using WebAlvetor.ABCpdf14.Atoms;
@@ -49,14 +48,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Titles(kid, titles);
 			}
 			return titles;
-		}
-
-		private static int CountOf(string text, string part)
-		{
-			int n = 0;
-			for (int i = text.IndexOf(part, StringComparison.Ordinal); i >= 0; i = text.IndexOf(part, i + part.Length, StringComparison.Ordinal))
-				n++;
-			return n;
 		}
 
 		[Fact]
