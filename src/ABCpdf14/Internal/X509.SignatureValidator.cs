@@ -54,7 +54,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				if (signed == null || signed.Cms == null || signed.Cms.Length == 0)
 					throw new InvalidOperationException("The signature field holds no signature in the file data.");
 				props.Revision = signed.Revision;
-				props.ContentsHash = Sha1Hex(signed.Cms);
+				props.ContentsHash = LongTermValidation.ComputeSHA1Hash(signed.Cms);
 				if (!signed.IsWellFormed || signed.Revision < 0)
 					props.IsCorrupted = true;
 				try
@@ -103,31 +103,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 					TstInfo info = TstInfo.GetInstance(Asn1Object.FromByteArray(cms.ContentInfo.Content));
 					Oid oid = new Oid(info.MessageImprint.HashAlgorithm.Algorithm.Id);
 					using (HashAlgorithm ha = CryptographicMessageSigner.GetHashAlgorithm(oid))
-						return Same(ha.ComputeHash(content), info.MessageImprint.GetHashedMessage());
+						return ByteArrayComparer.StaticEquals(ha.ComputeHash(content), info.MessageImprint.GetHashedMessage());
 				}
 				if (!props.IsDetached)
 				{
 					using (HashAlgorithm ha = SHA1.Create())
-						return Same(ha.ComputeHash(content), cms.ContentInfo.Content);
-				}
-				return true;
-			}
-
-			/// <summary>Lowercase hex of the SHA-1 digest (the key of a signature's validation-related information).</summary>
-			private static string Sha1Hex(byte[] data)
-			{
-				using (SHA1 sha1 = SHA1.Create())
-					return BitConverter.ToString(sha1.ComputeHash(data)).Replace("-", string.Empty).ToLowerInvariant();
-			}
-
-			private static bool Same(byte[] a, byte[] b)
-			{
-				if (a == null || b == null || a.Length != b.Length)
-					return false;
-				for (int i = 0; i < a.Length; i++)
-				{
-					if (a[i] != b[i])
-						return false;
+						return ByteArrayComparer.StaticEquals(ha.ComputeHash(content), cms.ContentInfo.Content);
 				}
 				return true;
 			}

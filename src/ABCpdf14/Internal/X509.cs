@@ -133,18 +133,15 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>
-		/// What the file says about one signature: its byte range, the signed bytes, the CMS data
-		/// in the gap of the range, and the revision whose end the range reaches.
+		/// What the file says about one signature: the signed bytes, the CMS data in the gap of
+		/// its byte range, and the revision whose end the range reaches.
 		/// </summary>
 		internal sealed class SignedData
 		{
-			public long[] ByteRange;
 			public byte[] Content;
 			public byte[] Cms;
 			/// <summary>The revision (0 for the first) that ends where the byte range ends; -1 if none does.</summary>
 			public int Revision = -1;
-			/// <summary>True if the file goes on after the signed revision (later updates).</summary>
-			public bool HasLaterRevisions;
 			/// <summary>True if the byte range starts at 0 and its gap holds exactly the Contents string.</summary>
 			public bool IsWellFormed;
 
@@ -161,7 +158,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 				if (range[0] < 0 || range[1] < 0 || range[2] < range[0] + range[1] || end > file.LongLength)
 					return null;
 				SignedData sd = new SignedData();
-				sd.ByteRange = range;
 				sd.Content = new byte[range[1] + range[3]];
 				Array.Copy(file, range[0], sd.Content, 0, range[1]);
 				Array.Copy(file, range[2], sd.Content, range[1], range[3]);
@@ -171,7 +167,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 				sd.Cms = TrimCms(GetBinaryDataFromPdfString(trimmed));
 				List<long> eofs = RevisionEnds(file);
 				sd.Revision = eofs.IndexOf(end);
-				sd.HasLaterRevisions = end < (eofs.Count > 0 ? eofs[eofs.Count - 1] : file.LongLength);
 				return sd;
 			}
 
