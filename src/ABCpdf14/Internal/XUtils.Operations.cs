@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 
 namespace WebAlvetor.ABCpdf14.Internal
 {
@@ -29,21 +28,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public static string SR(string name)
 		{
 			return name;
-		}
-
-		/// <summary>Whether a file starts like a PDF file ("%PDF-" within its first 1024 bytes).</summary>
-		public static bool IsPdf(string path)
-		{
-			byte[] head = new byte[1024];
-			int n;
-			using (FileStream s = File.OpenRead(path))
-				n = s.Read(head, 0, head.Length);
-			for (int i = 0; i + 5 <= n; i++)
-			{
-				if (head[i] == '%' && head[i + 1] == 'P' && head[i + 2] == 'D' && head[i + 3] == 'F' && head[i + 4] == '-')
-					return true;
-			}
-			return false;
 		}
 	}
 }

@@ -36,23 +36,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return true;
 		}
 
-		/// <summary>Whether text (as Latin-1 bytes) occurs in the first limit bytes of data.</summary>
-		private static bool Contains(byte[] data, string text, int limit)
-		{
-			if (data == null)
-				return false;
-			int end = Math.Min(data.Length, limit) - text.Length;
-			for (int i = 0; i <= end; i++)
-			{
-				int j = 0;
-				while (j < text.Length && data[i + j] == (byte)text[j])
-					j++;
-				if (j == text.Length)
-					return true;
-			}
-			return false;
-		}
-
 		/// <summary>Whether the data starts as a PDF file does.</summary>
 		internal static bool StartsWithPdf(byte[] data) { return StartsWithText(data, "%PDF-"); }
 
@@ -93,9 +76,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 		internal static bool StartsWithWMF(byte[] data) { return StartsWith(data, 0xD7, 0xCD, 0xC6, 0x9A) || StartsWith(data, 0x01, 0x00, 0x09, 0x00) || StartsWith(data, 0x02, 0x00, 0x09, 0x00); }
 
 		/// <summary>Whether a PDF header occurs within the first kilobyte (files with junk before it).</summary>
-		internal static bool ContainsPdf(byte[] data) { return Contains(data, "%PDF-", 1024); }
+		internal static bool ContainsPdf(byte[] data) { return Utilities.IndexOf(data, "%PDF-", 0, 1024) >= 0; }
 
 		/// <summary>Whether a PostScript header occurs within the first kilobyte.</summary>
-		internal static bool ContainsEps(byte[] data) { return Contains(data, "%!PS", 1024); }
+		internal static bool ContainsEps(byte[] data) { return Utilities.IndexOf(data, "%!PS", 0, 1024) >= 0; }
 	}
 }
