@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using WebAlvetor.TaskGarden.Core;
@@ -18,7 +17,6 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
 		public const string WorkerFileName = "ABCChrome.exe";
 
 		private readonly object mSyncRoot = new object();
-		private readonly Dictionary<HtmlManagedOptions, int> mInUse = new Dictionary<HtmlManagedOptions, int>();
 
 		private ABCChromePool()
 		{
@@ -50,17 +48,11 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
 		}
 
 		/// <summary>
-		/// Marks options as used by a running conversion.
+		/// Marks options as used by a running conversion. The pool keeps no workers between
+		/// conversions (each starts its own), so there is nothing to hold for them.
 		/// </summary>
 		public void AddRef(HtmlManagedOptions options)
 		{
-			lock (mSyncRoot)
-			{
-				int count;
-				mInUse.TryGetValue(options, out count);
-				mInUse[options] = count + 1;
-				mLast.Push(options);
-			}
 		}
 
 		/// <summary>
@@ -68,20 +60,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
 		/// </summary>
 		public void DecRef()
 		{
-			lock (mSyncRoot)
-			{
-				if (mLast.Count == 0)
-					return;
-				HtmlManagedOptions options = mLast.Pop();
-				int count;
-				if (mInUse.TryGetValue(options, out count) && count > 1)
-					mInUse[options] = count - 1;
-				else
-					mInUse.Remove(options);
-			}
 		}
-
-		private readonly Stack<HtmlManagedOptions> mLast = new Stack<HtmlManagedOptions>();
 
 		/// <summary>
 		/// Starts the worker program with its command line, standard error redirected for the
