@@ -138,47 +138,24 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 			if (value.IsNull || value == Runtime.PyNone)
 				return defaultValue;
 			Type type = typeof(T);
+			Exception exc;
 			object result;
 			if (type == typeof(string))
-			{
-				string s = Runtime.GetManagedString(value);
-				if (s == null)
-				{
-					using (NewReference str = Runtime.PyObject_Str(value))
-						s = Runtime.GetManagedString(str.BorrowOrThrow());
-				}
-				result = s;
-			}
+				result = PythonCore.ToString(value, out exc);
 			else if (type == typeof(double))
-			{
-				double d = Runtime.PyFloat_AsDouble(value);
-				if (d == -1.0 && Exceptions.ErrorOccurred())
-					throw PythonException.ThrowLastAsClrException();
-				result = d;
-			}
-			else if (type == typeof(long) || type == typeof(int))
-			{
-				long? l = Runtime.PyLong_AsLongLong(value);
-				if (l == null)
-					throw PythonException.ThrowLastAsClrException();
-				result = type == typeof(int) ? (object)checked((int)l.Value) : l.Value;
-			}
+				result = PythonCore.AsDouble(value, out exc);
+			else if (type == typeof(long))
+				result = PythonCore.AsInt64(value, out exc);
+			else if (type == typeof(int))
+				result = PythonCore.AsInt32(value, out exc);
 			else if (type == typeof(ulong))
-			{
-				ulong? u = Runtime.PyLong_AsUnsignedLongLong(value);
-				if (u == null)
-					throw PythonException.ThrowLastAsClrException();
-				result = u.Value;
-			}
+				result = PythonCore.AsUInt64(value, out exc);
 			else if (type == typeof(bool))
-			{
-				int t = Runtime.PyObject_IsTrue(value);
-				if (t < 0)
-					throw PythonException.ThrowLastAsClrException();
-				result = t != 0;
-			}
+				result = PythonCore.AsBool(value, out exc);
 			else
 				throw new NotSupportedException("Python values cannot be read as " + type.Name + ".");
+			if (exc != null)
+				throw exc;
 			return (T)result;
 		}
 
