@@ -8,10 +8,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal static class FileChecker
 	{
 		/// <summary>
-		/// Throws when the file is not there or cannot be read. major, minor, build and revision
-		/// give the lowest version accepted (0 for any), owner names the component that needs the
-		/// file in the message, and flags is kept for the callers' use (-1 for the default
-		/// checks).
+		/// Throws when the file is not there, cannot be read or is empty; owner names the component
+		/// that needs the file in the message. The lowest version the caller accepts (major,
+		/// minor, build, revision) and flags are not checked: no version or signature of the file
+		/// is read.
 		/// </summary>
 		public static void CheckFile(string path, int major, int minor, int build, int revision, string owner, int flags)
 		{
