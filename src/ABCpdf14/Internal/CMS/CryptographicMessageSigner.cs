@@ -156,7 +156,7 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 
 			ISignatureFactory factory;
 			string keyAlgorithm = signer.GetPublicKey() is Org.BouncyCastle.Crypto.Parameters.ECPublicKeyParameters ? "ECDSA" : "RSA";
-			string algorithm = DigestName(mDigest) + "WITH" + keyAlgorithm;
+			string algorithm = ABCOID.GetOidName(mDigest) + "WITH" + keyAlgorithm;
 			if (ExternalSigningDelegate != null)
 				factory = new DelegateSignatureFactory(algorithm, ExternalSigningDelegate, ExternalSignerArgumentType, mDigest);
 			else
@@ -216,17 +216,6 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 			if (certs.Count == 0)
 				certs.Add(mCertificate);
 			return certs;
-		}
-
-		private static string DigestName(Oid oid)
-		{
-			switch (oid.Value)
-			{
-				case SignatureDigestOIDs.SHA1: return "SHA1";
-				case "2.16.840.1.101.3.4.2.2": return "SHA384";
-				case "2.16.840.1.101.3.4.2.3": return "SHA512";
-			}
-			return "SHA256";
 		}
 
 		private static AsymmetricKeyParameter PrivateKey(X509Certificate2 cert)
