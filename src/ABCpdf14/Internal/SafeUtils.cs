@@ -39,8 +39,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			// Mono does not implement Marshal.GetHRForLastWin32Error: the HRESULT is made from the
 			// last Win32 error the same way.
-			int error = Marshal.GetLastWin32Error();
-			return error <= 0 ? error : (int)(((uint)error & 0x0000FFFF) | 0x80070000u);
+			return HResult.FromWin32(Marshal.GetLastWin32Error());
 		}
 
 		[SecuritySafeCritical]

@@ -12,9 +12,6 @@ namespace WebAlvetor.ABCpdf14.Internal.MIRINOR.Drawing
 		private readonly List<List<PointV>> mFigures = new List<List<PointV>>();
 		private List<PointV> mCurrent;
 
-		/// <summary>The figures as polygons; a figure is closed back to its first point.</summary>
-		internal IList<List<PointV>> Figures { get { return mFigures; } }
-
 		/// <summary>Starts a new figure without closing the current one.</summary>
 		public void StartFigure()
 		{
