@@ -31,12 +31,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 			if (a != null)
 			{
 				this.Assembly = a;
-				this.Namespace = "WebAlvetor.ABCpdf14.Internal.";
+				this.Namespace = "WebAlvetor.ABCpdf12.Internal.";
 			}
 			else if ((a = LoadWordGlueAssembly(FindWordGlueAssembly("WordGlue7.0.0.0.dll"), Path.GetFileName("WordGlue7.0.0.0.dll"), "WordGlue7.0.0.0.dll")) != null)
 			{
 				this.Assembly = a;
-				this.Namespace = "WebAlvetor.ABCpdf14.Internal.";
+				this.Namespace = "WebAlvetor.ABCpdf8.Internal.";
 			}
 		}
 
