@@ -9,8 +9,6 @@ namespace WebAlvetor.ABCpdf14.Operations
 		private int root;
 		private int page;
 		private bool allowTransparency = true;
-		private long? exactFrame;
-		private bool needsPlatform;
 
 		/// <summary>The ID of the object the last import drew on the page.</summary>
 		internal int Root
@@ -35,12 +33,10 @@ namespace WebAlvetor.ABCpdf14.Operations
 
 		/// <summary>
 		/// Imports exactly this frame (from one) in place of the frame the loop is on.
-		/// needsPlatform is recorded only.
+		/// needsPlatform is not used.
 		/// </summary>
 		internal void SetExactFrame(int frame, bool needsPlatform)
 		{
-			this.exactFrame = frame;
-			this.needsPlatform = needsPlatform;
 			SwfUtils.RequestedFrame = frame;
 		}
 
