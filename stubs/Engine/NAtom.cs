@@ -61,7 +61,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public static NAtom NewInt(long value) { return new NAtom(NAtomNode.NewInt(value)); }
 		public static NAtom NewReal(double value) { return new NAtom(NAtomNode.NewReal(value)); }
 		public static NAtom NewName(string text) { return new NAtom(NAtomNode.NewName(text)); }
-		public static NAtom NewOp(string text) { return new NAtom(NAtomNode.NewOp(text)); }
 		public static NAtom NewRef(int id, int gen) { return new NAtom(NAtomNode.NewRef(id, gen)); }
 		public static NAtom NewString(byte[] data, bool hex) { return new NAtom(NAtomNode.NewString(data, hex)); }
 
@@ -69,12 +68,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public static NAtom NewFromString(string text)
 		{
 			return new NAtom(NAtomParser.ParseWhole(text));
-		}
-
-		/// <summary>Parses one object from text at start; next is the position after it. A null handle when there is none or it is malformed.</summary>
-		public static NAtom Parse(string text, int start, out int next)
-		{
-			return new NAtom(NAtomParser.ParseObject(text, start, out next));
 		}
 
 		/// <summary>Parses one object from bytes at start (up to end); next is the position after it. A null handle when there is none or it is malformed.</summary>
@@ -131,22 +124,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		// ---- writing ----
 
-		/// <summary>The PDF syntax of the value (format: the StringsLiteral/StringsHex flags or 0).</summary>
-		public string ToPdfString(int format = 0)
-		{
-			return NAtomWriter.ToText(N, format);
-		}
-
 		/// <summary>The PDF syntax of the value as bytes.</summary>
 		public byte[] ToPdfBytes(int format = 0)
 		{
 			return NAtomWriter.ToBytes(N, format);
-		}
-
-		/// <summary>Writes the PDF syntax of the value to a stream.</summary>
-		public void WriteTo(System.IO.Stream stream)
-		{
-			NAtomWriter.WriteTo(stream, N, 0);
 		}
 
 		// ---- values, direct ----
@@ -157,9 +138,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public double GetReal() { return N.Real; }
 		public string GetText() { return N.Text; }
 		public byte[] GetData() { return N.Data; }
-		public bool IsHex { get { return N.Hex; } set { N.Hex = value; } }
-		public int RefID { get { return N.RefID; } set { N.RefID = value; } }
-		public int RefGen { get { return N.RefGen; } set { N.RefGen = value; } }
+		public int RefID { get { return N.RefID; } }
 		public int Count { get { return N.Count; } }
 		public NAtom GetItem(int index) { return new NAtom(N.GetItem(index)); }
 		public void SetItem(int index, NAtom value) { N.SetItem(index, value.Node); }
@@ -169,7 +148,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public void SetValue(string key, NAtom value) { N.SetValue(key, value.Node); }
 		public bool RemoveValue(string key) { return N.RemoveValue(key); }
 		public IList<string> GetKeys() { return N.Keys; }
-		public bool IsContentStream { get { return N.ContentStream; } set { N.ContentStream = value; } }
 
 		/// <summary>Value equality of two nodes.</summary>
 		public static bool ValueEquals(NAtom a, NAtom b)

@@ -33,21 +33,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			mEnd = end;
 		}
 
-		/// <summary>The position after the last object read.</summary>
-		internal int Position { get { return mPos; } }
-
 		// ---- entry points ----
-
-		/// <summary>Parses one object from text; null when the text holds no object or is malformed.</summary>
-		internal static NAtomNode ParseObject(string text, int start, out int next)
-		{
-			next = start;
-			if (text == null) return null;
-			var p = new NAtomParser(null, text, start, text.Length);
-			NAtomNode n = p.TryParse();
-			if (n != null) next = p.mPos;
-			return n;
-		}
 
 		/// <summary>Parses one object from bytes between start and end; null when there is no object or it is malformed.</summary>
 		internal static NAtomNode ParseObject(byte[] data, int start, int end, out int next)

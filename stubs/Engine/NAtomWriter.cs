@@ -6,7 +6,6 @@
 
 using System;
 using System.Globalization;
-using System.IO;
 using System.Text;
 
 namespace WebAlvetor.ABCpdf14.Internal
@@ -34,13 +33,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 			byte[] result = new byte[s.Length];
 			for (int i = 0; i < s.Length; i++) result[i] = (byte)s[i];
 			return result;
-		}
-
-		/// <summary>Writes the PDF syntax of a node to a stream.</summary>
-		internal static void WriteTo(Stream stream, NAtomNode node, int format)
-		{
-			byte[] data = ToBytes(node, format);
-			stream.Write(data, 0, data.Length);
 		}
 
 		/// <summary>A number as PDF syntax: an integer, or a real with at most six decimals and no exponent.</summary>

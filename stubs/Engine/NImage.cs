@@ -23,8 +23,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			D = data;
 		}
-
-		public bool IsNull { get { return D == null; } }
 	}
 
 	/// <summary>

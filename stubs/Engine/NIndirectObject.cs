@@ -14,12 +14,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal struct NIndirectObject
 	{
 		internal PdfObject O;
-		private bool mMinusOne;
 
 		internal NIndirectObject(PdfObject obj)
 		{
 			O = obj;
-			mMinusOne = false;
 		}
 
 		/// <summary>A new object outside any store, parsed from PDF syntax. Text that is null or
@@ -32,7 +30,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		public bool IsNull { get { return O == null; } }
-		public bool IsMinusOne { get { return mMinusOne; } }
+		/// <summary>Whether this is the engine's minus-one handle: the stand-in never gives one.</summary>
+		public bool IsMinusOne { get { return false; } }
 		public string AddressString { get { return O == null ? "0" : O.GetHashCode().ToString(); } }
 
 		public static bool NativeSame(NIndirectObject a, NIndirectObject b) { return a.O == b.O; }

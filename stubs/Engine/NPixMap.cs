@@ -131,8 +131,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public bool AutoFix { get; private set; }
 		public void SetAutoFix(bool value) { }
 
-		public int Compression { get { return new NStreamObject(Obj).Compression; } }
-
 		public NPixMap Clone() { return new NPixMap(O.Clone()); }
 		public void Delete() { }
 

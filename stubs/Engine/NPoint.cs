@@ -1,7 +1,7 @@
 // Stand-in for the native engine: NPoint, the engine's point that XPoint holds as mPoint.
 // It keeps x and y in managed memory, reads and writes the "x y" string form, and hands out an
-// address string under which the engine stand-in finds the point again (a GCHandle, no native
-// memory). It does nothing else.
+// address string for the engine's string arguments (a GCHandle, no native memory). It does
+// nothing else.
 using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
@@ -36,7 +36,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>
-		/// The address under which the engine finds this point again (see FromAddress).
+		/// The address of this point in the engine's string arguments.
 		/// </summary>
 		public string AddressString
 		{
@@ -46,17 +46,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 					mHandle = GCHandle.Alloc(this, GCHandleType.Weak);
 				return Utilities.GetAddressString(GCHandle.ToIntPtr(mHandle));
 			}
-		}
-
-		/// <summary>
-		/// The point whose AddressString this is, or null.
-		/// </summary>
-		internal static NPoint FromAddress(string address)
-		{
-			IntPtr p;
-			if (address == null || !Utilities.ParseAddress(address, 0, address.Length, out p) || p == IntPtr.Zero)
-				return null;
-			return GCHandle.FromIntPtr(p).Target as NPoint;
 		}
 
 		~NPoint()

@@ -1,7 +1,7 @@
 // Stand-in for the native engine: NRect, the engine's rectangle that XRect holds as mRect.
 // It keeps the four sides (left, bottom, right, top) in managed memory, reads and writes the
-// "l b r t" string form, and hands out an address string under which the engine stand-in finds
-// the rectangle again (a GCHandle, no native memory). It does nothing else.
+// "l b r t" string form, and hands out an address string for the engine's string arguments (a
+// GCHandle, no native memory). It does nothing else.
 using System;
 using System.Globalization;
 using System.Runtime.InteropServices;
@@ -36,7 +36,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>
-		/// The address under which the engine finds this rectangle again (see FromAddress).
+		/// The address of this rectangle in the engine's string arguments.
 		/// </summary>
 		public string AddressString
 		{
@@ -46,17 +46,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 					mHandle = GCHandle.Alloc(this, GCHandleType.Weak);
 				return Utilities.GetAddressString(GCHandle.ToIntPtr(mHandle));
 			}
-		}
-
-		/// <summary>
-		/// The rectangle whose AddressString this is, or null.
-		/// </summary>
-		internal static NRect FromAddress(string address)
-		{
-			IntPtr p;
-			if (address == null || !Utilities.ParseAddress(address, 0, address.Length, out p) || p == IntPtr.Zero)
-				return null;
-			return GCHandle.FromIntPtr(p).Target as NRect;
 		}
 
 		/// <summary>
@@ -128,10 +117,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 				Right = rect.Right;
 				Top = rect.Top;
 			}
-
-			public double Width { get { return Right - Left; } }
-
-			public double Height { get { return Top - Bottom; } }
 		}
 	}
 }

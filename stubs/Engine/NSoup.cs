@@ -15,7 +15,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		public bool IsNull { get { return S == null; } }
-		public string AddressString { get { return S == null ? "0" : S.GetHashCode().ToString(); } }
 
 		/// <summary>The number of object slots.</summary>
 		public int Count { get { return S.Count; } }

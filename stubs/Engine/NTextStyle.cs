@@ -1,7 +1,7 @@
 // Stand-in for the native engine: NTextStyle, the engine's text style that XTextStyle holds as
-// mStyle. It keeps the style values in managed memory and hands out an address string under
-// which the engine stand-in finds the style again (a GCHandle, no native memory). It does
-// nothing else; the text layout that reads it is in NDoc.Drawing.cs.
+// mStyle. It keeps the style values in managed memory and hands out an address string for the
+// engine's string arguments (a GCHandle, no native memory). It does nothing else; the text
+// layout that reads it is in NDoc.Drawing.cs.
 using System;
 using System.Runtime.InteropServices;
 
@@ -29,7 +29,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		private GCHandle mHandle;
 
 		/// <summary>
-		/// The address under which the engine finds this style again (see FromAddress).
+		/// The address of this style in the engine's string arguments.
 		/// </summary>
 		public string AddressString
 		{
@@ -39,17 +39,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 					mHandle = GCHandle.Alloc(this, GCHandleType.Weak);
 				return Utilities.GetAddressString(GCHandle.ToIntPtr(mHandle));
 			}
-		}
-
-		/// <summary>
-		/// The style whose AddressString this is, or null.
-		/// </summary>
-		internal static NTextStyle FromAddress(string address)
-		{
-			IntPtr p;
-			if (address == null || !Utilities.ParseAddress(address, 0, address.Length, out p) || p == IntPtr.Zero)
-				return null;
-			return GCHandle.FromIntPtr(p).Target as NTextStyle;
 		}
 
 		~NTextStyle()
