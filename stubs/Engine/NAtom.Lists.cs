@@ -1,7 +1,9 @@
-// Stand-in for the native engine (see README, "Stand-ins"): the NAtom list calls (GetListData,
-// FindListOpAtoms) on lists of atoms held by managed code. The atoms of such a list are asked for through the callback (which writes their
-// addresses into a block), then written as PDF syntax, or searched for content-stream operators;
-// operators found are handed back through the callback as pairs of a UTF-8 name and an index.
+// Stand-in for the native engine (see README, "Stand-ins"): the NAtom calls that answer through an
+// operation callback. FindArrayOpAtoms searches an array for content-stream operators; the list
+// calls (GetListData, FindListOpAtoms) work on lists of atoms held by managed code, whose atoms are
+// asked for through the callback (which writes their addresses into a block), then written as PDF
+// syntax, or searched for operators. Operators found are handed back through the callback as
+// pairs of a UTF-8 name and an index.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -18,10 +20,19 @@ namespace WebAlvetor.ABCpdf14.Internal
 		private static GFunc Handoff { get { return new GFunc { P = new IntPtr(1) }; } }
 
 		/// <summary>
+		/// Finds the operators among count items from start (those named in the comma-separated
+		/// list; every operator when it is null) and hands them back through the callback.
+		/// </summary>
+		public void FindArrayOpAtoms(int start, int count, OperationCallbackDelegate callback, IntPtr context, string matches)
+		{
+			Report(callback, FindOps(N.Items, start, count, matches));
+		}
+
+		/// <summary>
 		/// Writes a list of count atoms (asked for through the callback) as PDF syntax, the same
 		/// way GetArrayData writes array items.
 		/// </summary>
-		internal static void ListData(int count, OperationCallbackDelegate callback, IntPtr context, int options, int itemsPerLine, ref IntPtr result, ref int length, ref int index)
+		public static void GetListData(int count, OperationCallbackDelegate callback, IntPtr context, int options, int itemsPerLine, ref IntPtr result, ref int length, ref int index)
 		{
 			// Block: [function][address array][offset][count].
 			int blockSize = PtrSize * 2 + IndexSize * 2;
@@ -51,7 +62,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		/// <summary>Searches a list of count atoms (asked for through the callback) for operators.</summary>
-		internal static void FindListOps(int count, OperationCallbackDelegate callback, IntPtr context, string names)
+		public static void FindListOpAtoms(int count, OperationCallbackDelegate callback, IntPtr context, string names)
 		{
 			// First the atoms are asked for (second request of the block), then the results go back.
 			int blockSize = PtrSize * 3 + IndexSize * 3;
@@ -73,15 +84,24 @@ namespace WebAlvetor.ABCpdf14.Internal
 				Marshal.FreeHGlobal(array);
 				Marshal.FreeHGlobal(block);
 			}
+			Report(callback, FindOps(items, 0, items.Count, names));
+		}
+
+		/// <summary>
+		/// The operators among count items from start, named in the comma-separated list (every
+		/// operator when it is null), each with its index.
+		/// </summary>
+		private static List<KeyValuePair<string, int>> FindOps(List<NAtomNode> items, int start, int count, string names)
+		{
 			HashSet<string> wanted = names == null ? null : new HashSet<string>(names.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), StringComparer.Ordinal);
 			List<KeyValuePair<string, int>> found = new List<KeyValuePair<string, int>>();
-			for (int i = 0; i < items.Count; i++)
+			for (int i = start; items != null && i < start + count && i < items.Count; i++)
 				if (items[i] != null && items[i].Type == AtomType.Op && (wanted == null || wanted.Contains(items[i].Text))) found.Add(new KeyValuePair<string, int>(items[i].Text, i));
-			Report(callback, found, count);
+			return found;
 		}
 
 		/// <summary>Hands the operators found back: pairs of a UTF-8 name and an index.</summary>
-		private static void Report(OperationCallbackDelegate callback, List<KeyValuePair<string, int>> found, int count)
+		private static void Report(OperationCallbackDelegate callback, List<KeyValuePair<string, int>> found)
 		{
 			if (found.Count == 0) return;
 			int blockSize = PtrSize * 3 + IndexSize * 3;

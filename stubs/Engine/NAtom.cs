@@ -287,16 +287,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 		{
 			NAtomNode n = N;
 			if (method == AtomMethod.OpAtoms) {
-				HashSet<string> wanted = null;
-				if (arg != null) wanted = new HashSet<string>(arg.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), StringComparer.Ordinal);
 				var sb = new StringBuilder();
-				if (n.Items != null) {
-					for (int i = 0; i < n.Items.Count; i++) {
-						NAtomNode item = n.Items[i];
-						if (item.Type != AtomType.Op || (wanted != null && !wanted.Contains(item.Text))) continue;
-						if (sb.Length > 0) sb.Append(',');
-						sb.Append(i.ToString(CultureInfo.InvariantCulture)).Append(',').Append(item.Text);
-					}
+				foreach (KeyValuePair<string, int> op in FindOps(n.Items, 0, n.Count, arg)) {
+					if (sb.Length > 0) sb.Append(',');
+					sb.Append(op.Value.ToString(CultureInfo.InvariantCulture)).Append(',').Append(op.Key);
 				}
 				return sb.ToString();
 			}
