@@ -156,7 +156,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				if (toUnicode != null)
 				{
 					cids = new Dictionary<char, int>();
-					foreach (KeyValuePair<int, string> m in PdfTextSvg.ReadToUnicode(NStreamObject.DecodeAll(toUnicode, true)))
+					foreach (KeyValuePair<int, string> m in PdfEncodings.ReadToUnicode(NStreamObject.DecodeAll(toUnicode, true)))
 						if (m.Value.Length == 1 && !cids.ContainsKey(m.Value[0]))
 							cids[m.Value[0]] = m.Key;
 				}
@@ -558,7 +558,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				PdfObject s = source.Store.Deref(part);
 				if (s == null || s.Data == null)
 					continue;
-				content.AddRange(source.DecodeStream(s));
+				content.AddRange(NStreamObject.DecodeAll(s, true));
 				content.Add((byte)'\n');
 			}
 			Dictionary<int, int> map = new Dictionary<int, int>();
@@ -567,31 +567,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 			AtomOps.DictSet(form.Atom, "Resources", AtomOps.IsNull(resources) ? AtomOps.NewDict() : resources);
 			form.Data = PdfFilters.FlateEncode(content.ToArray());
 			return Store.Add(form);
-		}
-
-		/// <summary>
-		/// The decoded data of a stream object; data in filters the engine cannot decode is
-		/// returned as it is.
-		/// </summary>
-		private byte[] DecodeStream(PdfObject obj)
-		{
-			NAtom filter = Store.Resolve(AtomOps.DictGet(obj.Atom, "Filter"));
-			List<string> filters = new List<string>();
-			string name;
-			if (AtomOps.TryGetName(filter, out name))
-				filters.Add(name);
-			else
-				for (int i = 0; i < AtomOps.ArrayCount(filter); i++)
-					if (AtomOps.TryGetName(Store.Resolve(AtomOps.ArrayGet(filter, i)), out name))
-						filters.Add(name);
-			byte[] data = obj.Data;
-			foreach (string f in filters)
-			{
-				if (!PdfFilters.CanDecode(f))
-					return obj.Data;
-				data = PdfFilters.Decode(f, data, 1, 1, 8, 1);
-			}
-			return data;
 		}
 
 		/// <summary>

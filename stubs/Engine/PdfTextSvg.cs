@@ -83,7 +83,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			{
 				PdfObject layer = store.Deref(part);
 				if (layer == null || layer.Data == null) continue;
-				byte[] data = Decode(store, layer);
+				byte[] data = NStreamObject.DecodeAll(layer, true);
 				NAtom ops;
 				// A layer that cannot be read as content gives no text; the other layers still do.
 				try { ops = NAtom.NewFromContentStream(data, 0, data.Length); }
@@ -272,94 +272,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 			if (info.Id != 0 && store.Doc != null) info.Metrics = store.Doc.GetFont(info.Id);
 			PdfObject toUnicode = store.Deref(AtomOps.DictGet(font, "ToUnicode"));
-			if (toUnicode != null && toUnicode.Data != null) info.ToUnicode = ReadToUnicode(Decode(store, toUnicode));
+			if (toUnicode != null && toUnicode.Data != null) info.ToUnicode = PdfEncodings.ReadToUnicode(NStreamObject.DecodeAll(toUnicode, true));
 			fonts[name] = info;
 			return info;
-		}
-
-		/// <summary>The bfchar and bfrange entries of a ToUnicode CMap.</summary>
-		internal static Dictionary<int, string> ReadToUnicode(byte[] data)
-		{
-			Dictionary<int, string> map = new Dictionary<int, string>();
-			string text = Encoding.ASCII.GetString(data);
-			List<string> tokens = new List<string>();
-			int p = 0;
-			while (p < text.Length)
-			{
-				char c = text[p];
-				if (c == '<') { int e = text.IndexOf('>', p); if (e < 0) break; tokens.Add(text.Substring(p, e - p + 1)); p = e + 1; }
-				else if (c == '[' || c == ']') { tokens.Add(c.ToString()); p++; }
-				else if (char.IsWhiteSpace(c)) p++;
-				else { int s = p; while (p < text.Length && !char.IsWhiteSpace(text[p]) && text[p] != '<' && text[p] != '[' && text[p] != ']') p++; tokens.Add(text.Substring(s, p - s)); }
-			}
-			for (int i = 0; i < tokens.Count; i++)
-			{
-				if (tokens[i] == "beginbfchar")
-				{
-					for (i++; i + 1 < tokens.Count && tokens[i] != "endbfchar"; i += 2)
-						map[HexInt(tokens[i])] = HexText(tokens[i + 1]);
-				}
-				else if (tokens[i] == "beginbfrange")
-				{
-					for (i++; i + 2 < tokens.Count && tokens[i] != "endbfrange"; i += 3)
-					{
-						int lo = HexInt(tokens[i]), hi = HexInt(tokens[i + 1]);
-						if (tokens[i + 2] == "[")
-						{
-							int k = i + 3;
-							for (int code = lo; code <= hi && k < tokens.Count && tokens[k] != "]"; code++, k++) map[code] = HexText(tokens[k]);
-							while (k < tokens.Count && tokens[k] != "]") k++;
-							i = k - 2;
-						}
-						else
-						{
-							string start = HexText(tokens[i + 2]);
-							for (int code = lo; code <= hi && code - lo < 65536; code++)
-								map[code] = start.Length == 0 ? start : start.Substring(0, start.Length - 1) + (char)(start[start.Length - 1] + code - lo);
-						}
-					}
-				}
-			}
-			return map;
-		}
-
-		private static int HexInt(string token)
-		{
-			int v = 0;
-			foreach (char c in token)
-			{
-				int d = Uri.IsHexDigit(c) ? Uri.FromHex(c) : -1;
-				if (d >= 0) v = v * 16 + d;
-			}
-			return v;
-		}
-
-		private static string HexText(string token)
-		{
-			StringBuilder digits = new StringBuilder();
-			foreach (char c in token) if (Uri.IsHexDigit(c)) digits.Append(c);
-			StringBuilder sb = new StringBuilder();
-			for (int i = 0; i + 4 <= digits.Length; i += 4)
-				sb.Append((char)int.Parse(digits.ToString(i, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-			return sb.ToString();
-		}
-
-		private static byte[] Decode(PdfStore store, PdfObject obj)
-		{
-			NAtom filter = store.Resolve(AtomOps.DictGet(obj.Atom, "Filter"));
-			List<string> filters = new List<string>();
-			string name;
-			if (AtomOps.TryGetName(filter, out name)) filters.Add(name);
-			else
-				for (int i = 0; i < AtomOps.ArrayCount(filter); i++)
-					if (AtomOps.TryGetName(store.Resolve(AtomOps.ArrayGet(filter, i)), out name)) filters.Add(name);
-			byte[] data = obj.Data;
-			foreach (string f in filters)
-			{
-				if (!PdfFilters.CanDecode(f)) return obj.Data;
-				data = PdfFilters.Decode(f, data, 1, 1, 8, 1);
-			}
-			return data;
 		}
 
 		private static double Number(NAtom atom)
