@@ -55,14 +55,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		/// <summary>A text string: PDFDocEncoding (one byte a character) when it fits, else UTF-16BE with a byte order mark.</summary>
 		public static NAtom NewString(string text)
 		{
-			bool wide = false;
-			foreach (char c in text) if (c > 255) wide = true;
-			if (!wide) return NAtom.NewString(Latin1.GetBytes(text), false);
-			byte[] body = Encoding.BigEndianUnicode.GetBytes(text);
-			byte[] data = new byte[body.Length + 2];
-			data[0] = 0xFE; data[1] = 0xFF;
-			Array.Copy(body, 0, data, 2, body.Length);
-			return NAtom.NewString(data, false);
+			return NAtom.NewString(NAtomNode.TextToBytes(text), false);
 		}
 
 		public static NAtom DictGet(NAtom dict, string key)
@@ -128,15 +121,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 			return true;
 		}
 
-		/// <summary>A string value as text: UTF-16BE when it starts with a byte order mark, else one byte a character.</summary>
+		/// <summary>A string value as text: UTF-16BE or UTF-8 when it starts with a byte order mark, else one byte a character.</summary>
 		public static bool TryGetString(NAtom atom, out string text)
 		{
 			text = null;
 			if (atom.IsNull || atom.Type != AtomType.String) return false;
-			byte[] data = atom.GetData();
-			if (data.Length >= 2 && data[0] == 0xFE && data[1] == 0xFF) text = Encoding.BigEndianUnicode.GetString(data, 2, data.Length - 2);
-			else if (data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF) text = Encoding.UTF8.GetString(data, 3, data.Length - 3);
-			else text = Latin1.GetString(data);
+			text = NAtomNode.BytesToText(atom.GetData());
 			return true;
 		}
 	}

@@ -60,7 +60,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			int fileId = Store.Add(file);
 			// Flags: 32 nonsymbolic (4 symbolic), 64 italic, 1 fixed pitch, 2 serif is not known.
 			int flags = (font.Symbolic ? 4 : 32) | (font.Italic ? 64 : 0) | (font.FixedPitch ? 1 : 0);
-			string name = PdfName(font.PostScriptName);
+			string name = NAtomWriter.EncodeName(font.PostScriptName);
 			StringBuilder d = new StringBuilder();
 			d.Append("<< /Type /FontDescriptor /FontName /").Append(name);
 			d.Append(" /Flags ").Append(flags);
@@ -634,20 +634,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		internal static string Num(double v)
 		{
 			return NRect.Format(Math.Round(v, 4));
-		}
-
-		/// <summary>A name with the characters PDF names cannot hold escaped.</summary>
-		private static string PdfName(string name)
-		{
-			StringBuilder s = new StringBuilder();
-			foreach (char c in name)
-			{
-				if (c > 32 && c < 127 && "()<>[]{}/%#".IndexOf(c) < 0)
-					s.Append(c);
-				else
-					s.Append('#').Append(((int)(c & 0xFF)).ToString("X2", CultureInfo.InvariantCulture));
-			}
-			return s.ToString();
 		}
 
 		/// <summary>Text as a PDF literal string in WinAnsiEncoding.</summary>

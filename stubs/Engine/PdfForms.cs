@@ -389,10 +389,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		/// <summary>The entry under the key's token, or else under its standard name, resolved.</summary>
 		internal static NAtom Get(PdfStore store, NAtom dict, string key)
 		{
-			NAtom atom = AtomOps.DictGet(dict, key);
-			string standard;
-			if (AtomOps.IsNull(atom) && sStandardNames.TryGetValue(key, out standard))
-				atom = AtomOps.DictGet(dict, standard);
+			NAtom atom = GetRaw(dict, key);
 			return store == null ? atom : store.Resolve(atom);
 		}
 
