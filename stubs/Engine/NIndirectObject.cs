@@ -43,7 +43,19 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public int Version { get { return O.Version; } set { O.Version = value; } }
 		public int Alive { get { return O != null ? 1 : 0; } }
 		public int Hash { get { return O == null ? 0 : O.GetHashCode(); } }
-		public bool Vertical { get { return false; } }
+		/// <summary>Whether a font writes vertically: its CMap (a name ending in -V, or a stream with /WMode 1).</summary>
+		public bool Vertical
+		{
+			get
+			{
+				NAtom encoding = AtomOps.DictGet(O.Atom, "Encoding");
+				if (O.Store != null) encoding = O.Store.Resolve(encoding);
+				string name;
+				double mode;
+				if (AtomOps.TryGetName(encoding, out name)) return name.EndsWith("-V", StringComparison.Ordinal);
+				return AtomOps.TryGetNumber(AtomOps.DictGet(encoding, "WMode"), out mode) && mode == 1;
+			}
+		}
 
 		public bool get_AdbeExtLevel(ref int baseVersion, ref int extensionLevel)
 		{

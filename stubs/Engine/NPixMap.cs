@@ -128,8 +128,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 			AtomOps.DictSet(O.Atom, "ColorSpace", AtomOps.NewRef(id, cs == null ? 0 : cs.Gen));
 		}
 
-		public bool AutoFix { get; private set; }
-		public void SetAutoFix(bool value) { }
+		public bool AutoFix { get { return O.AutoFix; } }
+		public void SetAutoFix(bool value) { O.AutoFix = value; }
 
 		public NPixMap Clone() { return new NPixMap(O.Clone()); }
 		public void Delete() { }

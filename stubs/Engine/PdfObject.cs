@@ -29,6 +29,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public string ReadText;
 		/// <summary>A cached decompressed copy of the stream data.</summary>
 		public byte[] Decompressed;
+		/// <summary>An image's setting to fix corrupt data (kept; the pixel work is not rebuilt).</summary>
+		public bool AutoFix;
 
 		public PdfObject(NAtom atom)
 		{
