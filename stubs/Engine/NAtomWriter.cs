@@ -22,7 +22,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		internal static string ToText(NAtomNode node, int format)
 		{
 			var sb = new StringBuilder();
-			Write(sb, node, format, true);
+			Write(sb, node, format);
 			return sb.ToString();
 		}
 
@@ -97,7 +97,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			sb.Append('>');
 		}
 
-		private static void Write(StringBuilder sb, NAtomNode node, int format, bool top)
+		private static void Write(StringBuilder sb, NAtomNode node, int format)
 		{
 			if (node == null) {
 				sb.Append("null");
@@ -132,7 +132,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 					sb.Append('[');
 					for (int i = 0; i < node.Items.Count; i++) {
 						if (i > 0) sb.Append(' ');
-						Write(sb, node.Items[i], format, false);
+						Write(sb, node.Items[i], format);
 					}
 					sb.Append(']');
 					break;
@@ -141,7 +141,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 					for (int i = 0; i < node.Keys.Count; i++) {
 						if (i > 0) sb.Append(' ');
 						sb.Append('/').Append(EncodeName(node.Keys[i])).Append(' ');
-						Write(sb, node.Map[node.Keys[i]], format, false);
+						Write(sb, node.Map[node.Keys[i]], format);
 					}
 					sb.Append(">>");
 					break;
@@ -164,11 +164,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 					i++;
 					if (i + 1 < arr.Items.Count) {
 						i++;
-						Write(sb, arr.Items[i], format, false);
+						Write(sb, arr.Items[i], format);
 					}
 					continue;
 				}
-				Write(sb, item, format, false);
+				Write(sb, item, format);
 			}
 		}
 	}

@@ -169,7 +169,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			if (at < 0) return -1;
 			int p = at + 9;
 			long offset = ReadInt(ref p);
-			return offset > 0 && offset < mData.Length ? offset + 0 : -1;
+			return offset > 0 && offset < mData.Length ? offset : -1;
 		}
 
 		// ---- cross-reference sections ----
@@ -186,7 +186,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 				long at = offset;
 				if (!LoadSection(ref at, entries, out trailer))
 				{
-					// A section a little off its stated offset is looked for nearby.
+					// A broken newest section leaves the file to the scan; a broken older one ends the chain.
 					if (found.Count == 0) return false;
 					break;
 				}
