@@ -6,7 +6,6 @@
 
 using System;
 using System.Globalization;
-using System.IO;
 using System.Text;
 
 namespace WebAlvetor.ABCpdf14.Internal
@@ -23,7 +22,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		internal static string ToText(NAtomNode node, int format)
 		{
 			var sb = new StringBuilder();
-			Write(sb, node, format, true);
+			Write(sb, node, format);
 			return sb.ToString();
 		}
 
@@ -34,13 +33,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 			byte[] result = new byte[s.Length];
 			for (int i = 0; i < s.Length; i++) result[i] = (byte)s[i];
 			return result;
-		}
-
-		/// <summary>Writes the PDF syntax of a node to a stream.</summary>
-		internal static void WriteTo(Stream stream, NAtomNode node, int format)
-		{
-			byte[] data = ToBytes(node, format);
-			stream.Write(data, 0, data.Length);
 		}
 
 		/// <summary>A number as PDF syntax: an integer, or a real with at most six decimals and no exponent.</summary>
@@ -105,7 +97,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			sb.Append('>');
 		}
 
-		private static void Write(StringBuilder sb, NAtomNode node, int format, bool top)
+		private static void Write(StringBuilder sb, NAtomNode node, int format)
 		{
 			if (node == null) {
 				sb.Append("null");
@@ -140,7 +132,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 					sb.Append('[');
 					for (int i = 0; i < node.Items.Count; i++) {
 						if (i > 0) sb.Append(' ');
-						Write(sb, node.Items[i], format, false);
+						Write(sb, node.Items[i], format);
 					}
 					sb.Append(']');
 					break;
@@ -149,7 +141,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 					for (int i = 0; i < node.Keys.Count; i++) {
 						if (i > 0) sb.Append(' ');
 						sb.Append('/').Append(EncodeName(node.Keys[i])).Append(' ');
-						Write(sb, node.Map[node.Keys[i]], format, false);
+						Write(sb, node.Map[node.Keys[i]], format);
 					}
 					sb.Append(">>");
 					break;
@@ -172,11 +164,11 @@ namespace WebAlvetor.ABCpdf14.Internal
 					i++;
 					if (i + 1 < arr.Items.Count) {
 						i++;
-						Write(sb, arr.Items[i], format, false);
+						Write(sb, arr.Items[i], format);
 					}
 					continue;
 				}
-				Write(sb, item, format, false);
+				Write(sb, item, format);
 			}
 		}
 	}

@@ -14,12 +14,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal struct NIndirectObject
 	{
 		internal PdfObject O;
-		private bool mMinusOne;
 
 		internal NIndirectObject(PdfObject obj)
 		{
 			O = obj;
-			mMinusOne = false;
 		}
 
 		/// <summary>A new object outside any store, parsed from PDF syntax. Text that is null or
@@ -32,7 +30,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 		}
 
 		public bool IsNull { get { return O == null; } }
-		public bool IsMinusOne { get { return mMinusOne; } }
+		/// <summary>Whether this is the engine's minus-one handle: the stand-in never gives one.</summary>
+		public bool IsMinusOne { get { return false; } }
 		public string AddressString { get { return O == null ? "0" : O.GetHashCode().ToString(); } }
 
 		public static bool NativeSame(NIndirectObject a, NIndirectObject b) { return a.O == b.O; }
@@ -44,7 +43,19 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public int Version { get { return O.Version; } set { O.Version = value; } }
 		public int Alive { get { return O != null ? 1 : 0; } }
 		public int Hash { get { return O == null ? 0 : O.GetHashCode(); } }
-		public bool Vertical { get { return false; } }
+		/// <summary>Whether a font writes vertically: its CMap (a name ending in -V, or a stream with /WMode 1).</summary>
+		public bool Vertical
+		{
+			get
+			{
+				NAtom encoding = AtomOps.DictGet(O.Atom, "Encoding");
+				if (O.Store != null) encoding = O.Store.Resolve(encoding);
+				string name;
+				double mode;
+				if (AtomOps.TryGetName(encoding, out name)) return name.EndsWith("-V", StringComparison.Ordinal);
+				return AtomOps.TryGetNumber(AtomOps.DictGet(encoding, "WMode"), out mode) && mode == 1;
+			}
+		}
 
 		public bool get_AdbeExtLevel(ref int baseVersion, ref int extensionLevel)
 		{
