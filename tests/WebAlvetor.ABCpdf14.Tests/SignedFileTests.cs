@@ -11,7 +11,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 	/// <summary>
 	/// Signatures through Doc.Form: a signature field added, signed with a certificate that
 	/// openssl makes, saved, read back and validated; a second signature as an update; a
-	/// timestamp from the stand-in TSA; then the mistakes.
+	/// timestamp from the stand-in TSA; a document timestamp; then the mistakes.
 	/// </summary>
 	public class SignedFileTests
 	{
@@ -130,6 +130,39 @@ namespace WebAlvetor.ABCpdf14.Tests
 					Signature sig = Read(doc, "Sig1");
 					Assert.True(sig.Validate(new[] { Certificate }));
 					Assert.True(sig.Validity.SigningTimeIsTrusted);
+				}
+			}
+		}
+
+		[Fact]
+		public void DocumentTimestampIsDatedByItsToken()
+		{
+			CryptoPki root = CryptoPki.NewRoot("TSA Root");
+			using (TsaStandIn tsa = new TsaStandIn(SigningPki.NewTsa(root, "Test TSA")))
+			{
+				string first = SignNew(null), second = TempPath();
+				string name;
+				using (Doc doc = new Doc())
+				{
+					doc.Read(first);
+					doc.PageNumber = 1;
+					Signature stamp = doc.Form.AddDocTimestamp();
+					name = stamp.Name;
+					stamp.TimestampServiceUrl = new Uri(tsa.Url);
+					stamp.Timestamp(new System.Security.Cryptography.Oid("2.16.840.1.101.3.4.2.1"), 0);
+					doc.Save(second);
+				}
+				Assert.Equal(1, tsa.Requests);
+				using (Doc doc = new Doc())
+				{
+					doc.Read(second);
+					Signature sig = Read(doc, "Sig1"), ts = Read(doc, name);
+					Assert.True(sig.Validate(new[] { Certificate }));
+					// The token holds the TSA's certificate only, so its root is given to check against.
+					ts.ValidationPolicy = Signature.ValidationPolicyType.CertificateSignatureOnly;
+					Assert.True(ts.Validate(new object[] { root.Certificate.GetEncoded() }));
+					Assert.True(ts.Validity.SigningTimeIsTrusted);
+					Assert.True(ts.Validity.DocumentRevision > sig.Validity.DocumentRevision);
 				}
 			}
 		}

@@ -45,7 +45,7 @@ namespace WebAlvetor.ABCpdf.Crypto
 
             // For this content type the signing time comes from the embedded timestamp data, and
             // the signature is marked as carrying timestamp info content.
-            if (cmsType.Value.ToString() == "1.2.840.113549.1.7.2")
+            if (cmsType.Value.ToString() == "1.2.840.113549.1.9.16.1.4")
             {               
                 mProperties.SigningTime = TimeStampCryptography.ValidateTimestampData(cms);
                 mProperties.IsContentTypeTSTInfo = true;

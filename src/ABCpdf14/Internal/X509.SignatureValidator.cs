@@ -17,9 +17,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 		/// </summary>
 		internal sealed class SignatureValidator
 		{
-			/// <summary>The content type of a timestamp token (id-ct-TSTInfo).</summary>
-			private const string TstInfoOid = "1.2.840.113549.1.9.16.1.4";
-
 			private readonly AbstractDoc mDoc;
 			private readonly int mFieldId;
 			private readonly string mSubFilter;
@@ -70,13 +67,6 @@ namespace WebAlvetor.ABCpdf14.Internal
 					{
 						cms = new SignedCms(new ContentInfo(signed.Content), true);
 						cms.Decode(signed.Cms);
-					}
-					if (props.IsETSI_RFC3161 && cms.ContentInfo.ContentType.Value == TstInfoOid)
-					{
-						// A document timestamp is dated by its token, and its certificates are
-						// judged at that time.
-						props.SigningTime = TimeStampCryptography.ValidateTimestampData(cms);
-						props.IsContentTypeTSTInfo = true;
 					}
 					new SignedCMSValidator(props).Analyse(cms);
 					if (!props.IsModified && !DigestMatches(props, cms, signed.Content))
