@@ -215,5 +215,30 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.True(builder.Build());
 			Assert.Equal(new[] { leaf.Certificate, intermediate.Certificate }, builder.GetChain().ToArray());
 		}
+
+		[Fact]
+		public void OcspUnknownStatusIsNoRevocationAndNoFailure()
+		{
+			OCSPVerifier verifier = new OCSPVerifier(new List<X509Certificate> { sRoot.Certificate }, null);
+			verifier.LoadOcsp(OcspResponseFor(sLeaf, new UnknownStatus()));
+			verifier.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow, false);
+			Assert.False(verifier.IsRevoked);
+		}
+
+		[Fact]
+		public void OcspRevocationAfterTheReferenceTimeDoesNotRevoke()
+		{
+			DateTime revokedAt = DateTime.UtcNow.AddMinutes(-1);
+			byte[] response = OcspResponseFor(sLeaf, new RevokedStatus(revokedAt, 1));
+			OCSPVerifier verifier = new OCSPVerifier(new List<X509Certificate> { sRoot.Certificate }, null);
+
+			verifier.LoadOcsp(response);
+			Assert.True(verifier.VerifyOcsp(sLeaf.Certificate, revokedAt.AddMinutes(-2), false));
+			Assert.False(verifier.IsRevoked);
+
+			verifier.LoadOcsp(response);
+			verifier.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow, false);
+			Assert.True(verifier.IsRevoked);
+		}
 	}
 }

@@ -174,8 +174,8 @@ namespace WebAlvetor.ABCpdf.Crypto
 					Log.AppendLine(@"-OCSP response doesn't cover validation time (no revocation check)");
 
 				//check cert revocation status
-				RevokedStatus rStatus = (RevokedStatus)resp.GetCertStatus();
-				if (rStatus != null)
+				RevokedStatus rStatus = resp.GetCertStatus() as RevokedStatus;
+				if (rStatus != null && rStatus.RevocationTime.ToUniversalTime() <= referenceTime)
 				{
 					Log.AppendLine(@"OCSP status: Revoked");
 					RevocationDate = rStatus.RevocationTime;
