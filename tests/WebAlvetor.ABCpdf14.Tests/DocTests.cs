@@ -420,5 +420,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(data, stream.GetData());
 			}
 		}
+
+		[Fact]
+		public void EmbeddedFilesListedWithAnEntryThatIsNoObjectAreStillRead()
+		{
+			using (Doc doc = new Doc())
+			{
+				string names = global::am.bkh(-420772438), files = global::am.bkh(-420772442);
+				FileSpecification spec = new FileSpecification(doc.ObjectSoup);
+				Catalog catalog = doc.ObjectSoup.Catalog;
+				doc.SetInfo(catalog.ID, names, "<< /" + files + " << /" + names + " [(a.txt) " + spec.ID + " 0 R (b.txt) << /Type /Filespec >>] >> >>");
+				var found = catalog.GetEmbeddedFiles();
+				Assert.Equal(new[] { "a.txt" }, found.Keys.ToArray());
+				Assert.Equal(spec.ID, found["a.txt"].ID);
+			}
+		}
 }
 }

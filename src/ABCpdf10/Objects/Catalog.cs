@@ -112,10 +112,10 @@ namespace WebAlvetor.ABCpdf10.Objects
     Description("Gets all the embedded files in this document.")]
     public IDictionary<string, FileSpecification> GetEmbeddedFiles()
     {
-      // Reads the name tree under /Names /Names in the catalogue; if it is absent the result is an
+      // Reads the name tree under /Names /EmbeddedFiles in the catalogue; if it is absent the result is an
       // empty dictionary.
       Atom dict = Resolve(Atom.GetItem(Atom, "/Names"));
-      Atom names = Resolve(Atom.GetItem(dict, "/Names"));
+      Atom names = Resolve(Atom.GetItem(dict, "/EmbeddedFiles"));
 
       Dictionary<string, FileSpecification> copy = new Dictionary<string, FileSpecification>();
       // The depth limit of 100 stops recursion on very deep or cyclic /Kids chains.
@@ -154,7 +154,8 @@ namespace WebAlvetor.ABCpdf10.Objects
           {
             // Each value is disposed after only its id and document are copied into the new
             // FileSpecification.
-            d[key.Text] = new FileSpecification(data.ID, data.Doc.ObjectSoup);
+            if (key != null && data != null)
+              d[key.Text] = new FileSpecification(data.ID, data.Doc.ObjectSoup);
           }
         }
       }

@@ -187,7 +187,8 @@ namespace WebAlvetor.ABCpdf14.Objects
 					using (IndirectObject o = ResolveObj(a[i * 2 + 1]))
 					{
 						// A later duplicate key overwrites the earlier one.
-						files[key.Text] = new FileSpecification(o.ID, o.Doc.ObjectSoup);
+						if (key != null && o != null)
+							files[key.Text] = new FileSpecification(o.ID, o.Doc.ObjectSoup);
 					}
 				}
 			}
