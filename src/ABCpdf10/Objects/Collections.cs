@@ -351,7 +351,7 @@ namespace WebAlvetor.ABCpdf10.Objects {
     public string SetPath(string platform, string path) {
       // A path for the F key goes through an ASCII round trip, so any character outside ASCII
       // becomes '?' before it is stored.
-      if(path != null) { if(platform == "F") path = Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(path)); SetInfo(Globalization.Mae + platform, path); } else { SetInfo(Globalization.Mae + platform + "UF", string.Empty); }
+      if(path != null) { if(platform == "F") path = Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(path)); SetInfo(Globalization.Mae + platform, path); } else { (Atom as DictAtom)?.Remove(platform); }
       return path;
     }
 
