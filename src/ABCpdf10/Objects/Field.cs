@@ -373,7 +373,7 @@ namespace WebAlvetor.ABCpdf10.Objects {
 				if (ops.Count == 0) throw new ArgumentException(Strings.CannotFindTextOperation);
 				Atom[] optfsz = OpAtom.GetParameters(daa, ops[ops.Count - 1].Item2);
 				if (optfsz == null) throw new ArgumentException(Strings.CannotFindTextOperationParameters);
-				int id = this.Doc.GetInfoInt(this.Doc.Root, Atom.DR + "/" + Atom.Font + "/" + ((NameAtom)optfsz[0]).Text + "/" + Atom.DA);
+				int id = this.Doc.GetInfoInt(this.Doc.Root, Atom.AcroForm + "/" + Atom.DR + "/" + Atom.Font + "/" + ((NameAtom)optfsz[0]).Text);
 				if (id == 0) throw new ArgumentException(Strings.CannotFindTextOperationResourceReference);
 				FontObject fontObj = this.Doc.ObjectSoup[id] as FontObject;
 				if (fontObj == null) throw new ArgumentException(Strings.CannotFindTextOperationFont);
@@ -430,7 +430,7 @@ namespace WebAlvetor.ABCpdf10.Objects {
 					if (this.mTextColor == null) this.mTextColor = XColor.FromGray(0);
 					// Changes made on the cached XColor are pushed back into DA through this
 					// handler.
-					this.mTextColor.SetOnChangeHandler((e, x) => ((Field)x).DefaultAppearance.SetOp(e), this);
+					this.mTextColor.SetOnChangeHandler((e, x) => { Field f = (Field)x; ArrayAtom a = f.DefaultAppearance ?? new ArrayAtom(); a.SetOp(e); f.DefaultAppearance = a; }, this);
 				}
 				return this.mTextColor;
 			}
@@ -600,13 +600,14 @@ namespace WebAlvetor.ABCpdf10.Objects {
 		[Category("Settings")]
 		[Description("The export values for this field.")]
 		public string[] GetExportValues() {
-			// One entry per Kids item. A string is taken as is, an array gives its first item, and
-			// anything else gives an empty string.
+			// One entry per Kids item, read from the Opt entry at the same index. A string is taken
+			// as is, an array gives its first item, and anything else gives an empty string.
 			ArrayAtom kids = this.Resolve(this.Atom.GetItem(Atom.Kids)) as ArrayAtom;
+			ArrayAtom opts = this.Resolve(this.Atom.GetItem(Atom.Opt)) as ArrayAtom;
 			int num = kids == null ? 0 : kids.Count;
 			string[] ret = new string[num];
 			for (int i = 0; i < num; ++i) {
-				Atom val = this.Resolve(kids[i]);
+				Atom val = (opts == null || i >= opts.Count) ? null : this.Resolve(opts[i]);
 				if (val is ArrayAtom) val = this.Resolve(val.GetItem(0));
 				if (val is StringAtom) ret[i] = ((StringAtom)val).Text;
 				else ret[i] = string.Empty;
