@@ -442,13 +442,13 @@ namespace WebAlvetor.ABCpdf10.Objects
 		{
 			get
 			{
-				// Read from the descendant, so for a composite font this is the descendant's
-				// descriptor flags.
-				return (FontFlags)Doc.GetInfoInt(Descendent, XSharedStrings.cnKey_Flags);
+				// Read from the descendant's font descriptor, so for a composite font this is the
+				// descendant's descriptor flags.
+				return (FontFlags)Doc.GetInfoInt(FontDescriptor, XSharedStrings.cnKey_Flags);
 			}
 			set
 			{
-				Doc.SetInfo(Descendent, XSharedStrings.cnKey_Flags, ((int)value).ToString());
+				Doc.SetInfo(FontDescriptor, XSharedStrings.cnKey_Flags, ((int)value).ToString());
 			}
 		}
 		[Category("Settings"), Description("Whether the font is for vertical writing.")]

@@ -605,8 +605,8 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		[Category("Settings")]
 		[Description("The Font Descriptor Flags entry.")]
 		public FontFlags Flags {
-			get { return (FontFlags) Doc.GetInfoInt(Descendent, "Flags"); }
-			set { Doc.SetInfo(Descendent, "Flags", ((int) value).ToString()); }
+			get { return (FontFlags) Doc.GetInfoInt(FontDescriptor, "Flags"); }
+			set { Doc.SetInfo(FontDescriptor, "Flags", ((int) value).ToString()); }
 		}
 
 		/// <summary>
