@@ -174,9 +174,9 @@ namespace WebAlvetor.ABCpdf10.Objects
 		private void FieldColorSet(string key, ref XColor now, XColor colr)
 		{
 			// A different colour object replaces the cached one, so the old cache stops forwarding
-			// its changes to this annotation before the new value is stored. A null colour keeps
-			// the old handler attached.
-			if (colr != null && now != null && colr != now)
+			// its changes to this annotation before the new value is stored. A null colour also
+			// detaches and clears the cached one.
+			if (now != null && colr != now)
 			{
 				now.SetOnChangeHandler(null, null); now = null;
 			}
