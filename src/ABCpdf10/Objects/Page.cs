@@ -683,8 +683,8 @@ namespace WebAlvetor.ABCpdf10.Objects
                                 switch (resourceType) {
                                     case "ColorSpace": pos = OpAtom.Find(arr, KeyConstants.kOpTf); break;
                                     case "Pattern": pos = OpAtom.Find(arr, KeyConstants.kOpScn, KeyConstants.kOpSCN); break;
-                                    case "Font": pos = OpAtom.Find(arr, KeyConstants.kOpDp, KeyConstants.kOpBDC); break;
-                                    case "ExtGState": pos = OpAtom.Find(arr, KeyConstants.kOpGs); ni = -2; break;
+                                    case "Font": pos = OpAtom.Find(arr, KeyConstants.kOpTf); ni = -2; break;
+                                    case "ExtGState": pos = OpAtom.Find(arr, KeyConstants.kOpGs); break;
                                     case "XObject": pos = OpAtom.Find(arr, KeyConstants.kOpDo); break;
                                     case "Shading": pos = OpAtom.Find(arr, KeyConstants.kOpSh); break;
                                 }
@@ -752,8 +752,8 @@ namespace WebAlvetor.ABCpdf10.Objects
                 }
                 stream.CompressFlate();
                 foreach (string embed in embedded) {
-                    // Clears the state entry for each form embedded in this pass.
-                    doc.SetInfo(page.ID, "Form." + embed + ".Internal.State", String.Empty);
+                    // Marks each form embedded in this pass, so later passes skip it.
+                    doc.SetInfo(forms[embed].ID, "Form.Internal.State", "EmbeddeInPage");
                 }
                 count += embedded.Count;
                 // The per-pass parsed form contents are disposed once they have been spliced in.
