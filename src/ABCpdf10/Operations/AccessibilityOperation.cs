@@ -411,9 +411,9 @@ public sealed class AccessibilityOperation
 							// the element's page.
 							if (xObjectOrPageId > 0)
 							{
-								sb.AppendLine("<</Type/MCR");
+								sb.AppendLine("<</Type/MCR/MCID ");
 								sb.AppendLine(item2.Mcid.ToString());
-                                sb.Append("/Pg ");
+                                sb.Append("/Stm ");
                                 sb.Append(xObjectOrPageId.ToString());
 								sb.AppendLine(" 0 R>>");
 							}
@@ -453,8 +453,8 @@ public sealed class AccessibilityOperation
 						obj = doc.AddObject("<</Type/StructElem/S/Annot>>");
 					}
 					doc.SetInfo(obj, TagUtils.kItemImportBoundingBoxKey, annotation.Rect.String);
-					sb.AppendLine("<</Type/OBJR");
-					sb.AppendLine(annotation.Annotation.ID.ToString());
+					sb.AppendLine("<</Type/OBJR/Obj ");
+					sb.AppendLine(annotation.Annotation.ID.ToString() + " 0 R");
                     sb.Append("/Pg ");
                     sb.Append(annotation.PageID.ToString());
                     sb.AppendLine(" 0 R>>");
@@ -476,9 +476,9 @@ public sealed class AccessibilityOperation
 					if (TagUtils.IsFormXObject(doc, image.StreamID))
 					{
 						idOfPageOrForm = image.StreamID;
-						sb.Append("<</Type/MCR");
+						sb.Append("<</Type/MCR/MCID ");
                         sb.Append(image.Mcid.ToString());
-						sb.Append("/Pg ");
+						sb.Append("/Stm ");
                         sb.Append(image.StreamID.ToString());
                         sb.Append(" 0 R>>");
 					}
@@ -605,7 +605,7 @@ public sealed class AccessibilityOperation
 				{
 				}
 			}
-			string title = doc.GetInfo(elemTreeRootRef, TagUtils.mKeyTagToInfoKey["Title"]);
+			string title = doc.GetInfo(doc.Root, TagUtils.mKeyTagToInfoKey["Title"]);
 			if (title == string.Empty)
 			{
 				doc.SetInfo(doc.Root, TagUtils.mKeyTagToInfoKey["Title"], "'Tagged document with structure tree from ABCpdf'");

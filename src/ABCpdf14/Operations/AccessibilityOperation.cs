@@ -393,7 +393,7 @@ namespace WebAlvetor.ABCpdf14.Operations{
 							lSKElementPageID=lItem.PageID;
 							int lXObjectID=lItem.XObjectID;
 							if(lXObjectID>0){
-								lSB.AppendLine("<</Type/MCR");
+								lSB.AppendLine("<</Type/MCR/MCID ");
 								lSB.AppendLine(lItem.Mcid.ToString());
 								lSB.Append("/Stm ");
 								lSB.Append(lXObjectID.ToString());
@@ -434,8 +434,8 @@ namespace WebAlvetor.ABCpdf14.Operations{
 						break;
 					}
 					lDoc.SetInfo(lSKElementID,KnownNames.S,lDAO.Rect.String);
-					lSB.AppendLine("<</Type/OBJR");
-					lSB.AppendLine(lDAO.Annotation.ID.ToString());
+					lSB.AppendLine("<</Type/OBJR/Obj ");
+					lSB.AppendLine(lDAO.Annotation.ID.ToString()+" 0 R");
 					lSB.Append("/Pg ");
 					lSB.Append(lDAO.PageID.ToString());
 					lSB.AppendLine(" 0 R>>");
@@ -455,9 +455,9 @@ namespace WebAlvetor.ABCpdf14.Operations{
 					int lStreamID=lDIO.PageID;
 					if(TagUtils.IsFormXObject(lDoc,lDIO.StreamID)){
 						lStreamID=lDIO.StreamID;
-						lSB.Append("<</Type/MCR");
+						lSB.Append("<</Type/MCR/MCID ");
 						lSB.Append(lDIO.Mcid.ToString());
-						lSB.Append(@"/Type/MCR/Pg ");
+						lSB.Append(@"/Stm ");
 						lSB.Append(lDIO.StreamID.ToString());
 						lSB.Append(" 0 R>>");
 					}
