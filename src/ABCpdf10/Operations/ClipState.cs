@@ -36,15 +36,22 @@ internal sealed class ClipState
 		{
 			if (this.mRegion == null)
 			{
-				if (this.Parent == null)
+				Region parentRegion = this.Parent == null ? null : this.Parent.Region;
+				if (this.ClipPath.GraphicsPath == null)
 				{
-					// The root begins from an unbounded region, so its visible area is its own
-					// clip path alone.
+					// A path not built yet adds no clip of its own and is not cached, so the
+					// ancestors' region (or none) stands until it is.
+					return parentRegion;
+				}
+				if (parentRegion == null)
+				{
+					// With no clipping ancestor the region begins unbounded, so the visible area is
+					// this clip path alone.
 					this.mRegion = new Region();
 				}
 				else
 				{
-					this.mRegion = this.Parent.Region.Clone();
+					this.mRegion = parentRegion.Clone();
 				}
 				this.mRegion.Intersect(this.ClipPath.GraphicsPath);
 			}
