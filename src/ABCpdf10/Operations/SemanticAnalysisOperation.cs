@@ -235,13 +235,14 @@ namespace WebAlvetor.ABCpdf14.Operations
 			// Lines come back separated by CR/LF; empty entries are dropped, so k[i] is a
 			// non-empty physical line and i is the line number later used as the key in splitLines
 			// and as TextLine.LineNumber.
-			string[] k = f.GetText().Split( new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries );
+			string a = f.GetText();
+			string[] k = a.Split( new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries );
 			Dictionary<string,XFont[]> l = new Dictionary<string,XFont[]>();
 
 			textLines = new List<TextLine>();
 			splitLines = new Dictionary<int,List<TextLine>>();
 
-			int n = 0;
+			int n = k.Length > 0 ? a.IndexOf( k[0], StringComparison.Ordinal ) : 0;
 			for ( int i = 0; i < k.Length; i++ ) {
 				// A line that starts with a list symbol is kept whole so the bullet and its item
 				// text are not split at tabs; any other line is split into one fragment per
@@ -286,10 +287,9 @@ namespace WebAlvetor.ABCpdf14.Operations
 						if ( rawLines != null ) rawLines.Add( li );
 					}
 				}
-				// Two characters are added per line to account for a CRLF pair between lines. If
-				// the source used single or repeated separators, the offsets would drift, because
-				// RemoveEmptyEntries hides how many characters were actually removed.
-				n += 2;
+				// The offset moves to where the next non-empty line actually starts, so single or
+				// repeated separators between lines are counted exactly.
+				if ( i + 1 < k.Length ) n = a.IndexOf( k[i + 1], n, StringComparison.Ordinal );
 			}
 		}
 		#endregion
