@@ -269,9 +269,8 @@ namespace WebAlvetor.ABCpdf10.Operations {
 
         public static void CssMakeFontSizeStyle(StringBuilder sb, double fontSizePoints){
             sb.Append("font-size:");
-            // Uses the current culture, so a locale with a comma decimal separator writes an
-            // invalid CSS size such as "10,5pt".
-            sb.Append(fontSizePoints.ToString());
+            // Uses the invariant culture, so the decimal separator is always a dot as CSS requires.
+            sb.Append(fontSizePoints.ToString(System.Globalization.CultureInfo.InvariantCulture));
             sb.Append("pt;");
         }
 
@@ -332,8 +331,8 @@ namespace WebAlvetor.ABCpdf10.Operations {
             }
             // The PDF origin is bottom-left, so pageHeight minus Top gives the CSS bottom offset;
             // fractions are cut off by the int cast.
-            sb.Append(String.Format("position:absolute;left:{0}pt;bottom:{1}pt;transform:rotate({2}deg);", 
-                (int)rect.Left, (int)(pageHeight - rect.Top), tr));
+            sb.Append(String.Format("position:absolute;left:{0}pt;bottom:{1}pt;transform:rotate({2}deg);transform-origin:{3};", 
+                (int)rect.Left, (int)(pageHeight - rect.Top), rotation, tr));
         }
         public static void CssMakeTextBoxStyle2(StringBuilder sb, XRect rect, double pageHeight, int rotation){
             string tr = "";
@@ -345,8 +344,8 @@ namespace WebAlvetor.ABCpdf10.Operations {
                 case 270:
                     tr = "top right"; break;
             }
-            sb.Append(String.Format("position:absolute;left:{0}pt;bottom:{1}pt;width:{2}pt;height:{3}pt;transform:rotate({4}deg);",
-                (int)rect.Left, (int)(pageHeight - rect.Top), (int)rect.Width, (int)rect.Height, tr));
+            sb.Append(String.Format("position:absolute;left:{0}pt;bottom:{1}pt;width:{2}pt;height:{3}pt;transform:rotate({4}deg);transform-origin:{5};",
+                (int)rect.Left, (int)(pageHeight - rect.Top), (int)rect.Width, (int)rect.Height, rotation, tr));
         }
 
         /// <summary>

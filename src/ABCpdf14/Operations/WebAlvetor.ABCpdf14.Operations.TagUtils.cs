@@ -356,7 +356,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 		public static void CssMakeFontSizeStyle(StringBuilder sb, double fontSizePoints)
 		{
 			sb.Append(am.bkh(-420751370));
-			sb.Append(fontSizePoints.ToString());
+			sb.Append(fontSizePoints.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append(am.bkh(-420751388));
 		}
 
