@@ -96,6 +96,7 @@ namespace WebAlvetor.ABCpdf10.Operations {
                 this.IndentLevel--;
                 this.write_NotCatchedTag("</Artifact>");
                 this.tb_insideTagging = false;
+                if (op == "ET") this.tb_beginTextBlock = false;
                 return;
             }
 
@@ -154,7 +155,7 @@ namespace WebAlvetor.ABCpdf10.Operations {
                         if (p.Mcid >= 0){
                             this.write_NotCatchedTag(String.Format("<{0} BDC>", p.Mcid));
                         }
-                        this.write_RawTextUnsafe("Tj");
+                        this.write_RawTextUnsafe("[");
                         // The raw operator is split into strings and numbers so that spans outside
                         // this fragment can be swapped for equal negative offsets, keeping the
                         // later glyphs in the same place.
@@ -211,7 +212,7 @@ namespace WebAlvetor.ABCpdf10.Operations {
                             this.write_RawTextUnsafe(" ");
                         }
 
-                        this.write_NotCatchedTag(@"ET");
+                        this.write_NotCatchedTag(@"] TJ");
                         if (p.Mcid >= 0){ /* we do not close what has not began (regardless of what marker it is) */
                             this.write_NotCatchedTag("</Artifact>");
                         }
