@@ -823,7 +823,7 @@ namespace WebAlvetor.ABCpdf10.Operations
         }
 
         /// <summary>
-        /// Starts a new group at every LineEnd join. The first fragment's join is LineStart, so
+        /// Starts a new group at every LineEnd join. The first fragment always starts a group, so
         /// result is never empty when a later fragment is appended.
         /// </summary>
         public IList<TextGroup> Group(IList<TextFragment> fragments)
@@ -834,7 +834,7 @@ namespace WebAlvetor.ABCpdf10.Operations
             {
                 TextFragment.JoinType join = tfLast is null ? TextFragment.JoinType.LineStart
                     : TextFragment.GetJoin(tfLast, tf, affinity, tabAffinity, tabChar);
-                if (join == TextFragment.JoinType.LineEnd)
+                if (tfLast is null || join == TextFragment.JoinType.LineEnd)
                 {
                     TextGroup tg = new TextGroup();
                     tg.AddTextFragment(TextFragment.JoinType.None, tf, tabChar);
