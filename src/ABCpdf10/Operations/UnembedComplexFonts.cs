@@ -411,19 +411,16 @@ namespace WebAlvetor.ABCpdf10.Operations
 
                     // Latin has no vertical writing mode, so vertical fonts skip straight to the
                     // double-byte languages.
-                    if (language == LanguageType.Latin && vertical)
-                    {
-                        continue;
-                    }
+                    bool skipLatin = language == LanguageType.Latin && vertical;
 
-                    IDictionary<int, char> encoding = ObjectUtils.GetUcs4Encoding(language.ToString(), vertical);
+                    IDictionary<int, char> encoding = skipLatin ? null : ObjectUtils.GetUcs4Encoding(language.ToString(), vertical);
 
-                    bool allFound = true;
+                    bool allFound = !skipLatin;
                     // A language is accepted only if its encoding covers every character the font
                     // uses on any page. The first language that does so wins.
                     foreach (int i in keyVal.Value)
                     {
-                        if (!encoding.ContainsKey(i))
+                        if (encoding == null || !encoding.ContainsKey(i))
                         {
                             allFound = false;
                             break;
@@ -1052,7 +1049,16 @@ namespace WebAlvetor.ABCpdf10.Operations
             }
             else
             {
-                ObjectUtils.EncodeIntoPdfHexString(text, null, sb);
+                // The hex writer maps chars only, so the text is first put through the language's
+                // Unicode-to-code map.
+                IDictionary<int, char> encoding = _fontUnicode[fontId];
+                StringBuilder codes = new StringBuilder(text.Length);
+                foreach (char u in text)
+                {
+                    char c;
+                    codes.Append(encoding.TryGetValue(u, out c) ? c : '?');
+                }
+                ObjectUtils.EncodeIntoPdfHexString(codes.ToString(), null, sb);
             }
         }
         #endregion

@@ -310,12 +310,12 @@ namespace WebAlvetor.ABCpdf14.Operations
           Boolean vertical = font.Font.IsVertical;
           // Latin has no vertical form, so vertical fonts go straight to the double-byte
           // languages.
-          if (language == LanguageType.Latin && vertical) continue;
-          IDictionary<Int32, Char> type12 = ObjectUtils.GetUcs4Encoding(language.ToString(), vertical);
-          Boolean passed = true;
+          Boolean latinVertical = language == LanguageType.Latin && vertical;
+          IDictionary<Int32, Char> type12 = latinVertical ? null : ObjectUtils.GetUcs4Encoding(language.ToString(), vertical);
+          Boolean passed = !latinVertical;
           foreach (Int32 ucs4 in seenText.Value)
           {
-            if (!type12.ContainsKey(ucs4))
+            if (type12 == null || !type12.ContainsKey(ucs4))
             {
               passed = false;
               break;
@@ -835,7 +835,15 @@ namespace WebAlvetor.ABCpdf14.Operations
       }
       else
       {
-        ObjectUtils.EncodeIntoPdfHexString(text, null, sb);
+        // The hex writer maps chars only, so the text is first put through the language's
+        // Unicode-to-code map.
+        IDictionary<Int32, Char> encoding = _fontLanguageEncoding[fontId];
+        StringBuilder codes = new StringBuilder(text.Length);
+        foreach (Char u in text)
+        {
+          codes.Append(encoding.TryGetValue(u, out Char c) ? c : '?');
+        }
+        ObjectUtils.EncodeIntoPdfHexString(codes.ToString(), null, sb);
       }
     }
 
