@@ -1663,7 +1663,7 @@ namespace WebAlvetor.ABCpdf10
 					return ReadModuleType.SwfVector;
 
 				if (resolvedExtension == "png" || resolvedExtension == "jpg" || resolvedExtension == "jpeg")
-					return ReadModuleType.Eps;
+					return ReadModuleType.BasicImage;
 
 				if (resolvedExtension == "tif" || resolvedExtension == "tiff")
 					return ReadModuleType.Tiff;
@@ -1945,6 +1945,8 @@ namespace WebAlvetor.ABCpdf10
 			options.preserveTransparency = this.preserveTransparency;
 			options.readModule = this.readModule;
 			options.skipRevisions = this.skipRevisions;
+			options.openPortfolios = this.openPortfolios;
+			options.dotsPerInch = this.dotsPerInch;
 			// operation is not copied, so the clone starts with none.
 			options.timeout = this.timeout;
 			return options;

@@ -2834,6 +2834,8 @@ namespace WebAlvetor.ABCpdf14
 			other.mPreserveTransparency = mPreserveTransparency;
 			other.mReadModule = mReadModule;
             other.mVersionsToSkipBack = mVersionsToSkipBack;
+			other.mOpenPortfolios = mOpenPortfolios;
+			other.mDotsPerInch = mDotsPerInch;
 			other.mTimeout = mTimeout;
 			return other;
 		}

@@ -435,5 +435,16 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(spec.ID, found["a.txt"].ID);
 			}
 		}
+
+		[Fact]
+		public void ReadOptionsCloneKeepsPortfolioAndResolutionSettings()
+		{
+			XReadOptions options = new XReadOptions();
+			options.OpenPortfolios = false;
+			options.DotsPerInch = 150;
+			XReadOptions copy = options.Clone();
+			Assert.False(copy.OpenPortfolios);
+			Assert.Equal(150, copy.DotsPerInch);
+		}
 }
 }
