@@ -122,6 +122,9 @@ namespace WebAlvetor.ABCpdf11.Elements
 					switch (entryS)
 					{
 						case "Raw":
+						case "URI":
+						case "Trans":
+						case "Rendition":
 						case "GoTo":
 						case "Hide":
 						case "GoToR":
