@@ -157,7 +157,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
 					// throwing.
 					if (resolved == null || !( resolved is DictAtom )) {
 						mEntryN = null;
-					}else if (((DictAtom)resolved).Contains( "State" )) {
+					}else if (((DictAtom)resolved).Contains( "Subtype" )) {
 						mEntryN = GetElement<FormXObjectElement>( "N", true, ElementFactories.AutodetectFactory );
 					}else {
 						mEntryN = GetDictElement<FormXObjectElement>( "N", true, ElementFactories.AutodetectFactory );
@@ -192,7 +192,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
 					Atom resolved = Host.Resolve( atom );
 					if (resolved == null || !( resolved is DictAtom )) {
 						mEntryR = null;
-					}else if (((DictAtom)resolved).Contains( "State" )) {
+					}else if (((DictAtom)resolved).Contains( "Subtype" )) {
 						mEntryR = GetElement<FormXObjectElement>( "R", true, ElementFactories.AutodetectFactory );
 					}else {
 						mEntryR = GetDictElement<FormXObjectElement>( "R", true, ElementFactories.AutodetectFactory );
@@ -223,7 +223,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
 					Atom resolved = Host.Resolve( atom );
 					if (resolved == null || !( resolved is DictAtom )) {
 						mEntryD = null;
-					}else if (((DictAtom)resolved).Contains( "State" )) {
+					}else if (((DictAtom)resolved).Contains( "Subtype" )) {
 						mEntryD = GetElement<FormXObjectElement>( "D", true, ElementFactories.AutodetectFactory );
 					}else {
 						mEntryD = GetDictElement<FormXObjectElement>( "D", true, ElementFactories.AutodetectFactory );
