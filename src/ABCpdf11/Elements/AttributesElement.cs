@@ -95,6 +95,14 @@ namespace WebAlvetor.ABCpdf11.Elements
 					case "PrintField": break;
 					case "Table": break;
 					case "UserProperties": break;
+					case "XML-1.00": break;
+					case "HTML-3.20": break;
+					case "HTML-4.01": break;
+					case "OEB-1.00": break;
+					case "RTF-1.05": break;
+					case "CSS-1.00": break;
+					case "CSS-2.00": break;
+					case "NSO": break;
 					default: validation.ReportIncorrectEntryValue(o); break;
 				}
 				validation.Start("NS");

@@ -177,6 +177,15 @@ namespace WebAlvetor.ABCpdf14.Elements
           case "Table":
           case "List":
           case "Layout":
+          case "PrintField":
+          case "XML-1.00":
+          case "HTML-3.20":
+          case "HTML-4.01":
+          case "OEB-1.00":
+          case "RTF-1.05":
+          case "CSS-1.00":
+          case "CSS-2.00":
+          case "NSO":
           case null:
             break;
         }
