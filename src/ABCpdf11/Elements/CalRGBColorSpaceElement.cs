@@ -84,9 +84,9 @@ namespace WebAlvetor.ABCpdf11.Elements
 				return ver;
 			}
 
-			// Unlike the gray array, which reports PDF 1.1, this returns PDF 1.0 for entries the
+			// Like the gray array, this reports PDF 1.1 for entries the
 			// base does not version.
-			return PDFVersion.PDF10;
+			return PDFVersion.PDF11;
 		}
 
 		/// <summary>

@@ -78,8 +78,8 @@ namespace WebAlvetor.ABCpdf14.Elements
                 return result;
             }
 
-            // Every other entry is reported as PDF 1.0, unlike CalGray which reports 1.1.
-            return PDFVersion.PDF10;
+            // Every other entry is reported as PDF 1.1, like CalGray.
+            return PDFVersion.PDF11;
         }
 
         /// <summary>
