@@ -1000,11 +1000,10 @@ namespace WebAlvetor.ABCpdf11.Elements
 					Atom resolved = Host.Resolve(atom);
 					if (resolved != null)
 					{
-						// A dictionary with a D entry is read as an action and anything else as a
-						// destination, so an action dictionary without D is wrapped as a
-						// DestinationElement. The check runs on the resolved atom so an OpenAction
+						// A dictionary is read as an action and anything else as a destination.
+						// The check runs on the resolved atom so an OpenAction
 						// given by reference is judged by what it points to.
-						if (resolved is DictAtom && ((DictAtom)resolved)[XName.D] != null)
+						if (resolved is DictAtom)
 							mEntryOpenAction = GetElement<ActionElement>("OpenAction", false, ElementFactories.AutodetectFactory);
 						else
 							mEntryOpenAction = GetElement<DestinationElement>("OpenAction", false, ElementFactories.AutodetectFactory);
