@@ -48,8 +48,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
 		/// </summary>
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new[] {am.bkh(-420745334)	,
-am.bkh(-420745222)
+			entries.AddRange(new string[] {
 			});
 		}
 		#region Entries

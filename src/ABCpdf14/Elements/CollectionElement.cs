@@ -42,13 +42,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 		#region GetRequiredEntries
 		/// <summary>
-		/// Navigator and Folders are added on top of the base list, so validation can report them
-		/// as missing even though both getters return null when absent.
+		/// Navigator and Folders are optional, so nothing is added to the base list.
 		/// </summary>
 		internal override void GetRequiredEntries(List<String> entries)
 		{
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new string[] { "Navigator", "Folders" });
 		}
 		#endregion
 
