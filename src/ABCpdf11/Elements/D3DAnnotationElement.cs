@@ -325,9 +325,9 @@ namespace WebAlvetor.ABCpdf11.Elements
 				{
 					string Subtype = EntrySubtype;
 					if (Subtype == null) validation.ReportMissingRequiredEntry();
-					// The external data subtype must be the name 3DA, not 3D as on the annotation
+					// The external data subtype must be the name 3DM, not 3D as on the annotation
 					// itself.
-					if (Subtype == "3DA") { }
+					if (Subtype == "3DM") { }
 					else if (Subtype != null) validation.ReportIncorrectEntryValue(Subtype);
 				}
 				validation.Start("3DA");
