@@ -131,8 +131,8 @@ namespace WebAlvetor.ABCpdf11.Elements
   
         var Type = this.EntryType;
         if(Type != null) {
-        // Type is optional, but when present it must be Measure.
-        if (Type != "Measure") validation.ReportIncorrectEntryValue(Type);
+        // Type is optional, but when present it must be 3DMeasure.
+        if (Type != "3DMeasure") validation.ReportIncorrectEntryValue(Type);
         }
   
         validation.Start("Subtype");
