@@ -145,7 +145,7 @@ namespace WebAlvetor.ABCpdf11.Elements
   
         var Type = this.EntryType;
         if(Type != null) {
-        if (Type != "D3D") validation.ReportIncorrectEntryValue(Type);
+        if (Type != "3DNode") validation.ReportIncorrectEntryValue(Type);
         }
   
         validation.Start("N");
