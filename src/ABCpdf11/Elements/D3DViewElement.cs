@@ -405,8 +405,8 @@ namespace WebAlvetor.ABCpdf11.Elements
 								
 				validation.Start("MS");
 				string EntryMS = this.EntryMS;
-				// MS may be absent or only the name P or M; any other name is reported.
-				if (EntryMS != "P" && EntryMS != "M" && EntryMS != null)
+				// MS may be absent or only the name M or U3D; any other name is reported.
+				if (EntryMS != "U3D" && EntryMS != "M" && EntryMS != null)
 				{
 					validation.ReportIncorrectEntryValue(EntryMS);
 				}
