@@ -203,5 +203,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Single(validation.Reports, "missing Type of PageObjectElement");
 			}
 		}
+
+		[Fact]
+		public void DeviceNColorantNamesAssignedBackToTheSpaceAreKept()
+		{
+			using (Doc doc = new Doc())
+			{
+				int id = doc.AddObject("[/DeviceN [/Cyan /Orange] /DeviceCMYK 0]");
+				DeviceNColorSpaceElement space = new DeviceNColorSpaceElement(doc.ObjectSoup[id]);
+
+				space.EntryNames = space.EntryNames;
+
+				Assert.Equal(new[] { "Cyan", "Orange" }, space.EntryNames.ToArray());
+			}
+		}
 	}
 }

@@ -170,9 +170,10 @@ namespace WebAlvetor.ABCpdf11.Elements {
 
                 // The existing list is emptied and refilled in place, so a null value leaves an
                 // empty names array rather than removing the entry.
+                var items = value != null ? value.ToList() : null;
                 mEntryNames.Clear();
-                if (value != null) {
-                    foreach (var item in value) {
+                if (items != null) {
+                    foreach (var item in items) {
                         mEntryNames.Add(item);
                     }
                 }

@@ -125,10 +125,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 					ArrayAtom[1] = new ArrayAtom();
 				if (EntryNames == null)
 					return;
+				// The names are copied first, as the value may be this very list.
+				List<string> items = value != null ? new List<string>(value) : null;
 				mEntryNames.Clear();
 				// A null value leaves an empty names array rather than removing the entry.
-				if (value != null)
-					foreach (string item in value)
+				if (items != null)
+					foreach (string item in items)
 					mEntryNames.Add(item);
 			}
 		}
