@@ -76,7 +76,7 @@ namespace WebAlvetor.ABCpdf11.Elements
         public override PDFVersion GetEntryVersion(string entry)
         {
             var version = base.GetEntryVersion(entry);
-            if (version != PDFVersion.Default) return version;
+            if (version != PDFVersion.Default && version != PDFVersion.Unknown) return version;
             if (entry == am.bkh(-420750033)) return PDFVersion.PDF20;
             if (entry == am.bkh(-420790882)) return PDFVersion.PDF20;
             return version;
