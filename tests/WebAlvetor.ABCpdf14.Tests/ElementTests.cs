@@ -217,5 +217,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(new[] { "Cyan", "Orange" }, space.EntryNames.ToArray());
 			}
 		}
+
+		[Fact]
+		public void AFunctionGivenAsTheTransferFunctionIsStoredInTheGraphicsState()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				int id = doc.AddObject("<</FunctionType 2 /Domain [0 1] /C0 [0] /C1 [1] /N 1>>");
+				DictAtom dict = (DictAtom)Atom.FromString("<</Type /ExtGState>>");
+				GraphicsStateParameterElement state = new GraphicsStateParameterElement(dict, host);
+
+				state.EntryTR = new Type2FunctionElement(doc.ObjectSoup[id]);
+
+				RefAtom tr = Assert.IsType<RefAtom>(dict["TR"]);
+				Assert.Equal(id, tr.ID);
+			}
+		}
 	}
 }

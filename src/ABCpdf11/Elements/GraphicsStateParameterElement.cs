@@ -414,7 +414,7 @@ namespace WebAlvetor.ABCpdf11.Elements
          set {
             if (value  !=  null  &&  value.Atom is NameAtom) mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
             else 
-               if (value is FunctionElement) mEntryTR = SetArrayElement<FunctionElement>("TR", false, true, false, ElementFactories.AutodetectFactory, value as ArrayElement<FunctionElement>);
+               if (value is FunctionElement) mEntryTR = SetElement<FunctionElement>("TR", false, ElementFactories.AutodetectFactory, value as FunctionElement);
             else 
                if (null != value) mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory,value);
             else 
@@ -440,7 +440,7 @@ namespace WebAlvetor.ABCpdf11.Elements
          set {
             if (value  !=  null  &&  value.Atom is NameAtom) mEntryTR2 = SetElement<Element>("TR2", false, ElementFactories.AutodetectFactory, value);
             else 
-               if (value is FunctionElement) mEntryTR2 = SetArrayElement<FunctionElement>("TR2", false, true, false, ElementFactories.AutodetectFactory, value as ArrayElement<FunctionElement>);
+               if (value is FunctionElement) mEntryTR2 = SetElement<FunctionElement>("TR2", false, ElementFactories.AutodetectFactory, value as FunctionElement);
             else 
                if (null != value) mEntryTR2 = SetElement<Element>("TR2", false, ElementFactories.AutodetectFactory,value);
             else 

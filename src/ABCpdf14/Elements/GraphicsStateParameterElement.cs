@@ -603,7 +603,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         if (value != null && value.Atom is NameAtom)
           mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
         else if (value is FunctionElement)
-          mEntryTR = SetArrayElement<FunctionElement>("TR", false, true, false, ElementFactories.AutodetectFactory, value as ArrayElement<FunctionElement>);
+          mEntryTR = SetElement<FunctionElement>("TR", false, ElementFactories.AutodetectFactory, value as FunctionElement);
         else if (value != null)
           mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
         else
@@ -634,7 +634,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         if (value != null && value.Atom is NameAtom)
           mEntryTR2 = SetElement<Element>("TR2", false, ElementFactories.AutodetectFactory, value);
         else if (value is FunctionElement)
-          mEntryTR2 = SetArrayElement<FunctionElement>("TR2", false, true, false, ElementFactories.AutodetectFactory, value as ArrayElement<FunctionElement>);
+          mEntryTR2 = SetElement<FunctionElement>("TR2", false, ElementFactories.AutodetectFactory, value as FunctionElement);
         else if (value != null)
           mEntryTR2 = SetElement<Element>("TR2", false, ElementFactories.AutodetectFactory, value);
         else
