@@ -82,6 +82,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 				validation.Start("JS");
 				var entryJS = EntryJS;
 				// required
+				if (entryJS == null) validation.ReportMissingRequiredEntry();
 				if (entryJS != null && entryJS.Atom is StringAtom) {var text = ((StringAtom)entryJS.Atom).Text;};
 				// string|stream
 				// stream|string, not StringElement

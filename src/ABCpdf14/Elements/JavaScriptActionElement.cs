@@ -211,6 +211,9 @@ namespace WebAlvetor.ABCpdf14.Elements
                 validation.Start(WebAlvetor.ABCpdf14.am.bkh(-420794639));
                 Element jS = EntryJS;
 
+                if (jS == null)
+                    validation.ReportMissingRequiredEntry();
+
                 // When JS is a string, its text is read but not checked.
                 if (jS != null)
                 {
