@@ -217,8 +217,8 @@ namespace WebAlvetor.ABCpdf11.Elements {
 				{
 					var v = EntryLL;
 					// For a nullable double a lifted comparison with null is false, so an absent
-					// entry is never reported. A present 0 or a negative value is reported.
-					if (v <= 0)
+					// entry is never reported. A present negative value is reported.
+					if (v < 0)
 						validation.ReportIncorrectEntryValue(v.ToString());
 				}
 				validation.Start(RstWrapper.GetString(-420798221));
@@ -272,8 +272,6 @@ namespace WebAlvetor.ABCpdf11.Elements {
 							mEntryCO.ValidationContext = ValidationContext;
 							for (var i = 0; i < numberOfValues; i++) {
 								var v = a[i];
-								if (v <= 0)
-									validation.ReportIncorrectEntryValue(v.ToString());
 							}
 						}
 						finally {

@@ -206,13 +206,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start(am.bkh(-420798323));
 				double? EntryLL = this.EntryLL;
 				// With a null value the lifted comparison is false, so an absent entry is not
-				// reported; a value of 0 or less is reported.
-				if(EntryLL <= 0.0)
+				// reported; a negative value is reported.
+				if(EntryLL < 0.0)
 					validation.ReportIncorrectEntryValue(EntryLL.ToString());
 				validation.Start(am.bkh(-420798221));
 				double? EntryLLE = this.EntryLLE;
-				// Zero is allowed here, unlike the entry above, and only negative values are
-				// reported.
+				// Zero is allowed here, as above, and only negative values are reported.
 				if(EntryLLE < 0.0)
 					validation.ReportIncorrectEntryValue(EntryLLE.ToString());
 				validation.Start(am.bkh(-420798231));
@@ -246,9 +245,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 						for(int COIndex = 0; COIndex < COCount; COIndex++)
 						{
 							double co = EntryCO[COIndex];
-							// Each element must be strictly positive; zero is reported.
-							if(co <= 0.0)
-								validation.ReportIncorrectEntryValue(co.ToString());
 						}
 					}
 					finally
