@@ -78,9 +78,9 @@ namespace WebAlvetor.ABCpdf11.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// Subtype and IRT are added on top of the base class's required entries, so the base
+			// Subtype is added on top of the base class's required entries, so the base
 			// list is gathered first.
-			entries.AddRange(new string[] { DictNames.Subtype, DictNames.IRT });
+			entries.AddRange(new string[] { DictNames.Subtype });
 		}
 
 		public override PDFVersion GetEntryVersion(string entry)
