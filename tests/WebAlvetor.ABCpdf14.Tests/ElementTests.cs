@@ -234,5 +234,18 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(id, tr.ID);
 			}
 		}
+
+		[Fact]
+		public void AFileSpecificationInAMediaClipIsReadAsAFileSpecification()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int id = doc.AddObject("<</Type /MediaClip /S /MCD /CT (video/mp4) /D <</Type /Filespec /F (clip.mp4)>> >>");
+				MediaClipDataElement clip = new MediaClipDataElement(doc.ObjectSoup[id]);
+
+				Assert.IsAssignableFrom<FileSpecificationElement>(clip.EntryD);
+			}
+		}
 	}
 }

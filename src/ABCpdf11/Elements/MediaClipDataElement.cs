@@ -224,9 +224,9 @@ namespace WebAlvetor.ABCpdf11.Elements
 						body = this.Host.Resolve(atom);
 					if (body != null)
 					{
-						// A resolved dictionary without an F key is read as a file specification;
-						// every other body, including a stream, is read as a form XObject.
-						if (body is DictAtom && ((DictAtom)body)[DictNames.F] == null)
+						// A string or a resolved dictionary without a stream Length key is read as a
+						// file specification; every other body, including a stream, is read as a form XObject.
+						if (body is StringAtom || (body is DictAtom && ((DictAtom)body)["Length"] == null))
 						{
 							this.mEntryD = GetElement<FileSpecificationElement>(DictNames.D, true, ElementFactories.FileSpecificationFactory);
 						}

@@ -252,11 +252,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 					// repeated on every later get.
 					if (dh != null)
 					{
-						// A "D" dictionary without a Type key is read as a file specification; any
-						// other resolved value, including a dictionary with a Type, is read as a
+						// A string or a "D" dictionary without a stream Length key is read as a file
+						// specification; any other resolved value, including a stream, is read as a
 						// form XObject. The check runs on the resolved atom, so an indirect
 						// reference is followed first.
-						if (dh is WebAlvetor.ABCpdf14.Atoms.DictAtom && ((WebAlvetor.ABCpdf14.Atoms.DictAtom)dh)["Type"] == null) mEntryD = GetElement<FileSpecificationElement>("D", true, ElementFactories.FileSpecificationFactory);
+						if (dh is WebAlvetor.ABCpdf14.Atoms.StringAtom || (dh is WebAlvetor.ABCpdf14.Atoms.DictAtom && ((WebAlvetor.ABCpdf14.Atoms.DictAtom)dh)["Length"] == null)) mEntryD = GetElement<FileSpecificationElement>("D", true, ElementFactories.FileSpecificationFactory);
 						else mEntryD = GetElement<FormXObjectElement>("D", true, null);
 					}
 				}
