@@ -96,7 +96,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 			var v = base.GetEntryVersion(entry);
 			if (v != PDFVersion.Unknown)
 				return v;
-			if (entry == "min" || entry == "Max")
+			if (entry == "min" || entry == "max")
 				v = PDFVersion.PDF10;
 			return v;
 		}
@@ -120,7 +120,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 				// Both limits are read without range or order checks, so any number, or none,
 				// passes validation.
 				var v_min = EntryMin;
-				validation.Start("Max");
+				validation.Start("max");
 				var v_Max = EntryMax;
 			}
 			catch (Exception ex) { validation.ReportException(this, ex); }
@@ -154,11 +154,11 @@ namespace WebAlvetor.ABCpdf11.Elements
 		{
 			get
 			{
-				return GetReal("Max");
+				return GetReal("max");
 			}
 			set
 			{
-				SetReal("Max", value);
+				SetReal("max", value);
 			}
 		}
 
