@@ -1080,6 +1080,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
 			mEntryTrans = null;
 			mEntryAnnots = null;
 			mEntryAA = null;
+			mEntryMetadata = null;
 			mEntryPieceInfo = null;
 			mEntrySeparationInfo = null;
 			mEntryPresSteps = null;
