@@ -182,10 +182,14 @@ namespace WebAlvetor.ABCpdf11.Elements
 				if (this.EntryXSymHeight == null) {
 					validation.ReportMissingRequiredEntry();
 				}
-				// ECC, NCodeWordRow and NCodeWordCol are listed as required, yet only a wrong type
-				// is caught here, not a missing value.
+				// ECC is required, so a missing value is reported; NCodeWordRow and NCodeWordCol
+				// belong to PDF417, which is not among the symbologies above, so only a wrong type
+				// of any of the three is caught by the exception handler.
 				validation.Start(LText.PaperMetaDataGenerationParametersElement_EntryECC);
 				var entryECC = this.EntryECC;
+				if (entryECC == null) {
+					validation.ReportMissingRequiredEntry();
+				}
 				validation.Start(LText.PaperMetaDataGenerationParametersElement_EntryNCodeWordRow);
 				var entryNCodeWordRow = this.EntryNCodeWordRow;
 				validation.Start(LText.PaperMetaDataGenerationParametersElement_EntryNCodeWordCol);
