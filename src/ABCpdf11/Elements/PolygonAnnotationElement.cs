@@ -110,7 +110,7 @@ namespace WebAlvetor.ABCpdf11.Elements
                 // Null reports a missing entry only. The value check below skips null, so one
                 // problem gives one report.
                 if (cc0 == null) validation.ReportMissingRequiredEntry();
-                if (cc0 != "PolyLine")
+                if (cc0 != "Polygon")
                 {
                     if (cc0 != null) validation.ReportIncorrectEntryValue(cc0);
                 }
