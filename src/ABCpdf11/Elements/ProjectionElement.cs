@@ -127,7 +127,7 @@ namespace WebAlvetor.ABCpdf11.Elements
                     }
                     // A missing Subtype is reported once as missing, so null is excluded here to
                     // avoid a second incorrect-value report.
-                    if (value != "Cartesian"
+                    if (value != "O"
                     && value != "P"
                     && value != null)
                     {
