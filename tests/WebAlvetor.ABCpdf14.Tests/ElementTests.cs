@@ -247,5 +247,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.IsAssignableFrom<FileSpecificationElement>(clip.EntryD);
 			}
 		}
+
+		[Fact]
+		public void AValidPublicKeyCryptFilterReportsNoIncorrectValue()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int id = doc.AddObject("<</Type /CryptFilter /CFM /AESV2 /Recipients [(recipient)]>>");
+				ReportList validation = new ReportList();
+
+				new PublicKeyCryptFilterElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("value "));
+			}
+		}
 	}
 }

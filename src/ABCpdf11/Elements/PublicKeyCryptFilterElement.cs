@@ -92,18 +92,6 @@ namespace WebAlvetor.ABCpdf11.Elements
                 ValidationContext = validation;
 
                 {
-                    validation.Start("CFM");
-                    // Reads EntryType while reporting under CFM; only V2 or an absent value passes
-                    // this check.
-                    string value = EntryType;
-                    if (value != "V2"
-                    && value != null)
-                    {
-                        validation.ReportIncorrectEntryValue(value);
-                    }
-                }
-
-                {
                     validation.Start("Recipients");
                     IList<string> value = EntryRecipients;
                     // A missing Recipients array is reported but does not end validation;

@@ -78,18 +78,6 @@ namespace WebAlvetor.ABCpdf14.Elements {
 					return;
 				base.Validate( validation );
 				ValidationContext = validation;
-				validation.Start( Enums.Keys.CFM );
-				// The CFM check reads EntryType, not a CFM property, so the value compared is
-				// whatever EntryType returns.
-				string value0 = EntryType;
-				switch ( value0 ) {
-					case Enums.CFM.PubSec:
-					case null:
-						break;
-					default:
-						validation.ReportIncorrectEntryValue( value0 );
-						break;
-				}
 				validation.Start( Enums.Keys.Recipients );
 				IList<String> recipients = EntryRecipients;
 				// Recipients is required here, unlike in PublicKeyEncryptionElement, where its
