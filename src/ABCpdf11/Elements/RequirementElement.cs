@@ -41,8 +41,8 @@ namespace WebAlvetor.ABCpdf11.Elements {
 		}
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			// S and two further keys are required; the RH, V and Penalty keys are optional.
-			entries.AddRange(new string[] { wtrans.am.bkh(-420750033), wtrans.am.bkh(-420805430), wtrans.am.bkh(-420782780) });
+			// Only S is required; the other keys are optional.
+			entries.AddRange(new string[] { wtrans.am.bkh(-420750033) });
 		}
 		/// <summary>The PDF version of this element.</summary>
 		public override PDFVersion GetEntryVersion(string entry) {
