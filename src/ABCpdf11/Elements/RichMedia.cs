@@ -874,10 +874,10 @@ namespace WebAlvetor.ABCpdf11.Elements
 
 
 				validation.Start(StringTable.Get(-420782225));
-				// The vertical offset follows the same rule as the horizontal one: values of 0 or
-				// less are reported, and an absent value passes.
+				// The vertical offset must lie between -50 and 50: values outside that range are
+				// reported, and an absent value passes.
 				double? _entry_voffset = EntryVOffset;
-				if (_entry_voffset <= 0 &&
+				if ((_entry_voffset < -50 || _entry_voffset > 50) &&
 					_entry_voffset != null)
 					validation.ReportIncorrectEntryValue(_entry_voffset.ToString());
 			}

@@ -107,9 +107,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 				if (hoffset <= 0) validation.ReportIncorrectEntryValue(hoffset.ToString());
 				validation.Start(KnownXrefIndex.Frac(-420782225));
 				double? voffset = EntryVOffset;
-				// Same rule as HOffset. A missing VOffset passes and a value of 0 or less is
-				// reported.
-				if (voffset <= 0) validation.ReportIncorrectEntryValue(voffset.ToString());
+				// A missing VOffset passes and a value outside -50 to 50 is reported.
+				if (voffset < -50 || voffset > 50) validation.ReportIncorrectEntryValue(voffset.ToString());
 			}
 			catch (Exception e) { validation.ReportException(this, e); }
 			finally { ValidationContext = null; validation.Finish(this); }
