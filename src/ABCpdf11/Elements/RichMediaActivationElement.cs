@@ -123,9 +123,9 @@ namespace WebAlvetor.ABCpdf11.Elements
 					// Entry Condition
 					validation.Start(Constants.Keys.Condition); 
 					string sEntryCondition = EntryCondition; 
-					// A missing Condition is accepted; a present value must be one of PO, PV or
-					// PI.
-					if (sEntryCondition != Constants.Keys.PO && sEntryCondition != Constants.Keys.PV && sEntryCondition != Constants.Keys.PI && sEntryCondition != null) validation.ReportIncorrectEntryValue(sEntryCondition);
+					// A missing Condition is accepted; a present value must be one of XA, PO or
+					// PV.
+					if (sEntryCondition != "XA" && sEntryCondition != Constants.Keys.PO && sEntryCondition != Constants.Keys.PV && sEntryCondition != null) validation.ReportIncorrectEntryValue(sEntryCondition);
 
 					// Entry Animation
 					validation.Start(Constants.Keys.Animation); 
@@ -400,8 +400,8 @@ namespace WebAlvetor.ABCpdf11.Elements
 					// Entry Subtype
 					validation.Start(Constants.Keys.Subtype); 
 					string sEntrySubtype = EntrySubtype; 
-					// Subtype, when present, must be Linear, Oscillating or Palindrome.
-					if (sEntrySubtype != Constants.Keys.Linear && sEntrySubtype != Constants.Keys.Oscillating && sEntrySubtype != Constants.Keys.Palindrome && sEntrySubtype != null) validation.ReportIncorrectEntryValue(sEntrySubtype);
+					// Subtype, when present, must be None, Linear or Oscillating.
+					if (sEntrySubtype != "None" && sEntrySubtype != Constants.Keys.Linear && sEntrySubtype != Constants.Keys.Oscillating && sEntrySubtype != null) validation.ReportIncorrectEntryValue(sEntrySubtype);
 
 					// Entry PlayCount
 					validation.Start(Constants.Keys.PlayCount); 

@@ -169,9 +169,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start(PDFName.CONDITION);
 				{
 					string value = EntryCondition;
-					// Condition must be one of PageOpen, PageVisible or PointerVisible when
-					// present; absence is not reported.
-					if(value != null && value != PDFName.PAGEOPEN && value != PDFName.PAGEVISIBLE && value != PDFName.POINTERVISIBLE)
+					// Condition must be one of XA, PO or PV when present; absence is not reported.
+					if(value != null && value != "XA" && value != "PO" && value != "PV")
 						validation.ReportIncorrectEntryValue(value);
 				}
 				//EntryAnimation

@@ -144,9 +144,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start(PDFName.SUBTYPE);
 				{
 					string value = EntrySubtype;
-					// Subtype may be absent, but when present it must be Linear, Pendulum or
-					// PlayOnce.
-					if(value != null && value != PDFName.LINEAR && value != PDFName.PENDULUM && value != PDFName.PLAYONCE)
+					// Subtype may be absent, but when present it must be None, Linear or
+					// Oscillating.
+					if(value != null && value != "None" && value != PDFName.LINEAR && value != "Oscillating")
 						validation.ReportIncorrectEntryValue(value);
 				}
 				//EntryPlayCount
