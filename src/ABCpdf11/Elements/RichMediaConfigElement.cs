@@ -99,17 +99,17 @@ namespace WebAlvetor.ABCpdf11.Elements
 
 				validation.Start("Subtype");
 				string entry_Subtype = EntrySubtype;
-				// Subtype is optional, but when present it must be exactly one of Video, Audio, 3D
-				// or Data. Any other name is reported as an incorrect value.
+				// Subtype is optional, but when present it must be exactly one of Video, Sound, 3D
+				// or Flash. Any other name is reported as an incorrect value.
 				switch (entry_Subtype)
 				{
 					case "Video":
 						break;
-					case "Audio":
+					case "Sound":
 						break;
 					case "3D":
 						break;
-					case "Data":
+					case "Flash":
 						break;
 					default:
 						if (entry_Subtype != null)
