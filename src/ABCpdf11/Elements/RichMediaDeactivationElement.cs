@@ -74,9 +74,8 @@ namespace WebAlvetor.ABCpdf11.Elements
 				string entry_Type = EntryType;
 				switch (entry_Type)
 				{
-					// The expected Type is RichMediaActivation, not RichMediaDeactivation, so a
-					// Type of RichMediaDeactivation is reported as incorrect.
-					case "RichMediaActivation":
+					// The expected Type is RichMediaDeactivation; any other Type is reported as incorrect.
+					case "RichMediaDeactivation":
 						break;
 					default:
 						if (entry_Type != null)
@@ -86,10 +85,10 @@ namespace WebAlvetor.ABCpdf11.Elements
 
 				validation.Start("Condition");
 				string entry_Condition = EntryCondition;
-				// Condition must be one of PO, PC or PI when present. Null is accepted.
+				// Condition must be one of XD, PC or PI when present. Null is accepted.
 				switch (entry_Condition)
 				{
-					case "PO":
+					case "XD":
 						break;
 					case "PC":
 						break;
