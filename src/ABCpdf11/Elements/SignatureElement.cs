@@ -213,9 +213,10 @@ namespace WebAlvetor.ABCpdf11.Elements
 
 				// this entry is REQUIRED for a Signature annot
 				validation.Start( "ByteRange" );
-				// No missing report is made here for ByteRange, and no count or value check is
-				// applied to it.
+				// No count or value check is applied to ByteRange.
 				var entryByteRangeValue = EntryByteRange;
+				if ( entryByteRangeValue == null )
+					{ validation.ReportMissingRequiredEntry(); }
 				if ( entryByteRangeValue != null )
 					{
 					try

@@ -60,8 +60,8 @@ public class SignatureElement : Element
 	internal override void GetRequiredEntries(List<string> entries)
 	{
 		base.GetRequiredEntries(entries);
-		// Four entries are listed as required. Validation reports a missing value for two of them
-		// only, and it checks the other two only when present.
+		// Four entries are listed as required. Validation reports a missing value for three of
+		// them, and it checks the fourth only when present.
 		entries.AddRange(new string[] { am.bkh(-420792930), am.bkh(-420743852), am.bkh(-420792333), am.bkh(-420786156) });
 	}
 	public override PDFVersion GetEntryVersion(string entry)
@@ -140,6 +140,7 @@ public class SignatureElement : Element
 			}
 			validation.Start(am . bkh(-420786156));
 			IList<int> byteRange = EntryByteRange;
+			if (byteRange == null) validation.ReportMissingRequiredEntry();
 			if (byteRange != null)
 			{
 				int count = byteRange.Count;
