@@ -94,7 +94,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 				version = PDFVersion.PDF17;
 				// This reads the element's own cached array, so the answer depends on the current
 				// contents, not only on the entry name.
-				foreach(var i in EntryDigestMethod)
+				foreach(var i in EntryDigestMethod ?? new string[0])
 				{
 					if(i == am.bkh(-420785491)) { version |= PDFVersion.PDF20Deprecated; break; }
 				}
