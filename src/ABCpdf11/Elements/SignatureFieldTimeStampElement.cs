@@ -77,9 +77,9 @@ namespace WebAlvetor.ABCpdf11.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// The first required entry here shares its key with the Ff entry, whose version is
+			// The required entry here is the URL entry, whose version is
 			// also checked below.
-			entries.AddRange(new string[] { am.bkh(-420745529), am.bkh(-420745576), });
+			entries.AddRange(new string[] { am.bkh(-420745529), });
 		}
 		/// <summary>
 		/// Gets the lowest PDF version in which the given entry was used.
