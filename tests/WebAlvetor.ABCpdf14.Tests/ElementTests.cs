@@ -262,5 +262,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("value "));
 			}
 		}
+
+		[Fact]
+		public void ValidatingATableCellWithZeroPaddingReportsOnlyTheNegativeValue()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				StandardLayoutAttributesElement attributes = new StandardLayoutAttributesElement(Atom.FromString("<</O /Layout /TPadding [0 0 2 -1]>>"), host);
+				ReportList validation = new ReportList();
+
+				attributes.Validate(validation);
+
+				Assert.DoesNotContain("value TPadding 0", validation.Reports);
+				Assert.Contains("value TPadding -1", validation.Reports);
+			}
+		}
 	}
 }

@@ -380,7 +380,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 						for (int i = 0; i < EntryTPadding_count; i++)
 						{
 							var EntryTPadding_i = EntryTPadding_[i];
-							if (EntryTPadding_i < 1) { validation.ReportIncorrectEntryValue(EntryTPadding_i.ToString()); }
+							if (EntryTPadding_i < 0) { validation.ReportIncorrectEntryValue(EntryTPadding_i.ToString()); }
 						}
 					}
 					finally { mEntryTPadding.ValidationContext = null; }

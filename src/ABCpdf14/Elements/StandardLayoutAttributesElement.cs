@@ -697,9 +697,9 @@ namespace WebAlvetor.ABCpdf14.Elements
                         mEntryTPadding.ValidationContext = ValidationContext;
                         for(int i = 0; i < length; i++) {
                             int arrayEntry = tPadding[i];
-                            // Table padding values below 1 are reported, so 0 is rejected here
-                            // although it passes the BorderThickness check.
-                            if (arrayEntry < 1) validation.ReportIncorrectEntryValue(arrayEntry.ToString());
+                            // Negative table padding values are reported; 0 is accepted, as in
+                            // the BorderThickness check.
+                            if (arrayEntry < 0) validation.ReportIncorrectEntryValue(arrayEntry.ToString());
                         }
                     }
                     finally {
