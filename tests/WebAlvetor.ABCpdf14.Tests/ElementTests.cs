@@ -278,5 +278,26 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Contains("value TPadding -1", validation.Reports);
 			}
 		}
+
+		[Fact]
+		public void ValidatingAStreamWithExternalFileFiltersCountsItsParametersAgainstThem()
+		{
+			// The stream's own data has no filter; its external file has one, with parameters.
+			string fFilter = global::am.bkh(-420784317), fDecodeParms = global::am.bkh(-420788035);
+			using (Doc doc = new Doc())
+			{
+				StreamObject stream = new StreamObject(doc.ObjectSoup, new byte[] { 1, 2, 3 });
+				doc.SetInfo(stream.ID, "/" + fFilter, "[/FlateDecode]");
+				doc.SetInfo(stream.ID, "/" + fDecodeParms, "[<</Predictor 12>>]");
+				// The first validation of an element type also learns its entry names, reading the
+				// parameters before the counted run; the second element reads them afresh.
+				new StreamElement(stream).Validate(new ReportList());
+				ReportList validation = new ReportList();
+
+				new StreamElement(stream).Validate(validation);
+
+				Assert.DoesNotContain("count " + fDecodeParms, validation.Reports);
+			}
+		}
 	}
 }

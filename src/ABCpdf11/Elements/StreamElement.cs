@@ -331,8 +331,8 @@ public class StreamElement : Element {
 			if (Entry_FDecodeParms != null) {
 				int countEntry_FDecodeParms = Entry_FDecodeParms.Count;
 				try {
-					// FDecodeParms items are also built from EntryFilter, not from FFilter, so
-					// their count check and parameter types follow Filter.
+					// FDecodeParms items are built from EntryFFilter, so their count check and
+					// parameter types follow FFilter.
 					mEntryFDecodeParms.ValidationContext = ValidationContext;
 					for (int i = 0; i < countEntry_FDecodeParms; ++i) {
 						ParameterElement Entry_FDecodeParms_0 = Entry_FDecodeParms[i];
@@ -473,7 +473,7 @@ public class StreamElement : Element {
 			, false
 			, true
 			, false
-			, EntryDecodeParmsFromFilter
+			, EntryFDecodeParmsFromFilter
 			);
 			return mEntryFDecodeParms;
 		}
@@ -483,7 +483,7 @@ public class StreamElement : Element {
 			, false
 			, true
 			, false
-			, EntryDecodeParmsFromFilter
+			, EntryFDecodeParmsFromFilter
 			, value
 			);
 		}
@@ -512,12 +512,19 @@ public class StreamElement : Element {
 	/// ParameterElement, and a dictionary gets the class for its filter.
 	/// </summary>
 	ParameterElement EntryDecodeParmsFromFilter(Atom arrayParent, IndirectObject relation, object custom) {
+		return EntryDecodeParmsFromFilter(arrayParent, relation, custom, EntryFilter);
+	}
+	
+	private ParameterElement EntryFDecodeParmsFromFilter(Atom arrayParent, IndirectObject relation, object custom) {
+		return EntryDecodeParmsFromFilter(arrayParent, relation, custom, EntryFFilter);
+	}
+	
+	private ParameterElement EntryDecodeParmsFromFilter(Atom arrayParent, IndirectObject relation, object custom, IList<string> filter) {
 		Atom relationAtom = relation.Resolve(arrayParent);
 		if (relationAtom is NullAtom) return new ParameterElement(arrayParent, relation);
 		if (relationAtom is DictAtom) {
 			// custom must be a boxed int; the cast throws if any other value is passed.
 			int index = (int)custom;
-			IList<string> filter = EntryFilter;
 			int count = filter == null ? 0 : filter.Count;
 			// Example: with two filters, a parameter at index 2 reports three entries against a
 			// count of two and yields null, leaving that item unwrapped.

@@ -244,7 +244,8 @@ namespace WebAlvetor.ABCpdf14.Elements {
 						mEntryFDecodeParms.ValidationContext = ValidationContext;
 						for (int i = 0; i < len5; ++i) {
 							var element6 = EntryFDecodeParms_[i];
-							// FDecodeParms items are validated the same way as DecodeParms items.
+							// FDecodeParms items are validated the same way as DecodeParms items,
+							// paired with FFilter instead of Filter.
 							if (element6 != null) element6.Validate(validation);
 						}
 					} finally {
@@ -281,7 +282,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		/// <summary>
 		/// Gets or sets the <see href="javascript: void OpenTopic('html/EntryFDecodeParms_C_PDFRef.htm')">FDecodeParms</see> entry.
 		/// </summary>
-		public ArrayElement<ParameterElement> EntryFDecodeParms { get { if (mEntryFDecodeParms == null) mEntryFDecodeParms = GetArrayElement<ParameterElement>(am.bkh(-420788035) /*@"FDecodeParms"*/, false, true, false, CreateDecodeParameters); return mEntryFDecodeParms; } set => mEntryFDecodeParms = SetArrayElement<ParameterElement>(am.bkh(-420788035) /*@"FDecodeParms"*/, false, true, false, CreateDecodeParameters, value); }
+		public ArrayElement<ParameterElement> EntryFDecodeParms { get { if (mEntryFDecodeParms == null) mEntryFDecodeParms = GetArrayElement<ParameterElement>(am.bkh(-420788035) /*@"FDecodeParms"*/, false, true, false, CreateFDecodeParameters); return mEntryFDecodeParms; } set => mEntryFDecodeParms = SetArrayElement<ParameterElement>(am.bkh(-420788035) /*@"FDecodeParms"*/, false, true, false, CreateFDecodeParameters, value); }
 		/// <summary>
 		/// Gets or sets the <see href="javascript: void OpenTopic('html/EntryDL_C_PDFRef.htm')">DL</see> entry.
 		/// </summary>
@@ -290,7 +291,12 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		/// Chooses the parameters type for the decode parameters item at the position given by
 		/// context by looking at the Filter name at that same position.
 		/// </summary>
-		private ParameterElement CreateDecodeParameters(Atom atom, IndirectObject host, object context) {
+		private ParameterElement CreateDecodeParameters(Atom atom, IndirectObject host, object context) { return CreateDecodeParameters(atom, host, context, EntryFilter); }
+		/// <summary>
+		/// As CreateDecodeParameters, for an FDecodeParms item and the FFilter name at its position.
+		/// </summary>
+		private ParameterElement CreateFDecodeParameters(Atom atom, IndirectObject host, object context) { return CreateDecodeParameters(atom, host, context, EntryFFilter); }
+		private ParameterElement CreateDecodeParameters(Atom atom, IndirectObject host, object context, IList<string> array0) {
 			string str1;
 
 			var atom0 = host.Resolve(atom);
@@ -301,7 +307,6 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				// Context carries the item's index in the array; for example item 2 pairs with
 				// Filter entry 2.
 				int index = (int) context;
-				var array0 = EntryFilter;
 				int len0 = array0 == null ? 0 : array0.Count;
 				// More parameter items than filters is an error; for example index 3 with two
 				// filters reports that 4 entries were needed against 2 present, and the item gets
