@@ -138,12 +138,12 @@ namespace WebAlvetor.ABCpdf11.Elements
 				// check it has fixed values
 				switch(objEntryPCM)
 				{
-					case "Cyan" : break;
-					case "Magenta" : break;
-					case "Yellow" : break;
-					case "Black" : break;
-					case "Red" : break;
-					case "Green" : break;
+					case "DeviceGray" : break;
+					case "DeviceRGB" : break;
+					case "DeviceCMYK" : break;
+					case "DeviceCMY" : break;
+					case "DeviceRGBK" : break;
+					case "DeviceN" : break;
 					case null: break;
 					// Only these six process colour model names are accepted.
 					default: validation.ReportIncorrectEntryValue(objEntryPCM); break;

@@ -107,8 +107,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 					case "DeviceRGB": break;
 					case "DeviceCMYK": break;
 					case "DeviceRGBK": break;
-					case "DeviceCMYKK": break;
-					case "Separation": break;
+					case "DeviceCMY": break;
+					case "DeviceN": break;
 
 					default:
 						if (EntryPCM != null)
