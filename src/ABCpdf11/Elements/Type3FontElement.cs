@@ -266,9 +266,14 @@ namespace WebAlvetor.ABCpdf11.Elements
                 }
 
                 validation.Start(am.bkh(-420786717));
-                // Character procedures are optional here. Null stream values in the dictionary are
+                // Character procedures are required. Null stream values in the dictionary are
                 // skipped rather than reported.
                 var entryCharProcs = EntryCharProcs;
+                if (entryCharProcs == null)
+                {
+                    validation.ReportMissingRequiredEntry();
+                }
+
                 if (entryCharProcs != null)
                 {
                     foreach (var kvp in entryCharProcs)

@@ -213,12 +213,14 @@ namespace WebAlvetor.ABCpdf14.Elements
 						}
 					}
 				}
-				// CharProcs : dictionary
+				// CharProcs : dictionary, required
 				validation.Start(aip.ow); // "CharProcs"
 				{
-					// CharProcs is optional; each glyph stream in it is validated on its own, and
+					// CharProcs is required; each glyph stream in it is validated on its own, and
 					// null values are skipped without being reported.
 					var charProcs = EntryCharProcs;
+					if (charProcs == null)
+						validation.ReportMissingRequiredEntry();
 					if (charProcs != null)
 						foreach (KeyValuePair<string, StreamElement> pair in charProcs)
 						{
