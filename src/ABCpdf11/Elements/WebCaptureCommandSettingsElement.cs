@@ -295,11 +295,12 @@ namespace WebAlvetor.ABCpdf11.Elements
             validation.ReportMissingRequiredEntry();
           }
 
-          // Only the two image values pass at this level.
+          // The two image values and the page value pass at this level.
           switch (value)
           {
             case "OriginalImages":
             case "ConvertedImages":
+            case "OriginalPages":
               break;
             default:
               if (value != null) validation.ReportIncorrectEntryValue(value);
@@ -541,7 +542,7 @@ namespace WebAlvetor.ABCpdf11.Elements
         base.Validate(validation);
         ValidationContext = validation;
 
-        // The base Validate has already checked S against both image values. This narrows the
+        // The base Validate has already checked S against the content set values. This narrows the
         // accepted value to ConvertedImages only.
         validation.Start("S");
         {
