@@ -900,7 +900,7 @@ namespace WebAlvetor.ABCpdf11.Objects
 		[return: NotNull]
 		public string[] GetExportValues()
 		{
-			var exportValues = Resolve(Atoms.Atom.GetItem(Atom, "AP/N")) as ArrayAtom;
+			var exportValues = Resolve(Atoms.Atom.GetItem(Atom, "Opt")) as ArrayAtom;
 			int nCount = (exportValues == null) ? 0 : exportValues.Count;
 			var res = new string[nCount];
 			for (int i = 0; i < nCount; ++i)
