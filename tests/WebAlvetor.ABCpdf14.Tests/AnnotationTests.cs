@@ -92,6 +92,27 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Empty(second.GetAnnotations());
 			}
 		}
+
+		[Fact]
+		public void AFieldColorSetToNullIsGoneAndItsOldColorNoLongerWritesBack()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				Field name = doc.Form.AddTextField(XRect.FromSides(100, 600, 300, 630), "name", "Alice");
+				Annotation widget = Assert.Single(name.GetAnnotations());
+				XColor red = new XColor();
+				red.String = "255 0 0";
+				widget.FieldBackgroundColor = red;
+				XColor cached = widget.FieldBackgroundColor;
+				Assert.NotNull(cached);
+
+				widget.FieldBackgroundColor = null;
+				Assert.Null(widget.FieldBackgroundColor);
+				cached.String = "0 0 255";
+				Assert.Null(widget.FieldBackgroundColor);
+			}
+		}
 	}
 
 	/// <summary>

@@ -161,9 +161,9 @@ namespace WebAlvetor.ABCpdf11.Objects
         /// </summary>
         private void set_FieldColor(string colorEntry, ref XColor color, XColor newColor)
         {
-            // A different colour object replaces the cached one. Its change handler is cleared
-            // first, so edits to the discarded XColor no longer reach this annotation.
-            if (newColor != null && color != null && newColor != color)
+            // A different colour object, or null, replaces the cached one. Its change handler is
+            // cleared first, so edits to the discarded XColor no longer reach this annotation.
+            if (color != null && newColor != color)
             {
                 color.SetOnChangeHandler(null, null);
                 color = null;

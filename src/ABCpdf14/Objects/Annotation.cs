@@ -457,9 +457,9 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		}
 
 		private void SetColor(string key, ref XColor color, XColor color1){
-			// A different color object replaces the cached one. The old one's change handler is
-			// cleared so later edits to it no longer write to this annotation.
-			if (color1 != null && color != null && !ReferenceEquals(color1, color)){
+			// A different color object, or null, replaces the cached one. The old one's change
+			// handler is cleared so later edits to it no longer write to this annotation.
+			if (color != null && !ReferenceEquals(color1, color)){
 				color.SetOnChangeHandler(null, null);
 				color = null;
 			}
