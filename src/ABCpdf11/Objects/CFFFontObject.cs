@@ -200,6 +200,7 @@ namespace WebAlvetor.ABCpdf11.Objects
                 {
                     // The stream is cloned and added as a new object before its data is replaced,
                     // so the original font file stays intact until the smaller result is adopted.
+                    StreamObject previousFile = FontFile;
                     FontFile = (StreamObject)FontFile.Clone();
                     Font.Soup.Add(FontFile);
                     // Clear out all the previous property
@@ -210,6 +211,7 @@ namespace WebAlvetor.ABCpdf11.Objects
                     // compressed size of the loaded file; otherwise the clone is left unreferenced
                     // and the font keeps its old file.
                     change = FontFile.Length < Length;
+                    FontFile = change ? FontFile : previousFile;
                     if (change)
                     {
                         // Clone the font objects that are dependent on the font program file

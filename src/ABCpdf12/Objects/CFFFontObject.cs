@@ -168,14 +168,16 @@ namespace WebAlvetor.ABCpdf14.Objects
 			if (changed) {
 				// The stream is cloned and added, not edited in place, so the original object is
 				// left unchanged.
+				StreamObject previousFile = FontFile;
 				FontFile = (FontFile.Clone () as StreamObject);
 				Font.Soup.Add (FontFile);
 				FontFile.ClearData ();
 				FontFile.SetData (subsetData);
 				FontFile.CompressFlate ();
 				// A subset that differs but does not compress smaller is discarded as unchanged,
-				// though the new stream stays in FontFile.
+				// and FontFile goes back to the original stream.
 				changed = (FontFile.Length < Length);
+				FontFile = changed ? FontFile : previousFile;
 				if (changed) {
 					bool separateDescendent = Font.ID != DescendentFont.ID;
 					if (separateDescendent) {
