@@ -224,7 +224,7 @@ namespace WebAlvetor.ABCpdf11.Objects
 				if (value != null && value.Components.Count == 3)
 					SetInfo(@"WhitePoint", value.ToArrayAtom().ToString());
 				else
-					SetInfo(@"WhitePoint", @"/CalRGB << /WhitePoint [ 1 1 1 ] >> setcolorspace");
+					SetInfo(@"WhitePoint", string.Empty);
 			}
 		}
 
