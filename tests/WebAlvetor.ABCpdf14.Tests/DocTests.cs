@@ -446,5 +446,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.False(copy.OpenPortfolios);
 			Assert.Equal(150, copy.DotsPerInch);
 		}
+
+		[Fact]
+		public void RelatedFilesKeptForAnotherPlatformOutliveRationalize()
+		{
+			using (Doc doc = new Doc())
+			{
+				FileSpecification spec = new FileSpecification(doc.ObjectSoup);
+				EmbeddedFile file = new EmbeddedFile(doc.ObjectSoup, Encoding.ASCII.GetBytes("hello"));
+				string first = spec.Platform;
+				spec.Platform = global::am.bkh(-420757872);
+				spec.EmbeddedFiles = new[] { Tuple.Create("a.txt", file) };
+				spec.Rationalize();
+				spec.Platform = first;
+				Assert.Equal("a.txt", Assert.Single(spec.EmbeddedFiles).Item1);
+			}
+		}
 }
 }

@@ -206,14 +206,14 @@ namespace WebAlvetor.ABCpdf11.Objects
         {
             get
             {
-                // Reads the key EF, the same key that holds the embedded-file dictionary. A
+                // Reads the key V. A
                 // missing or non-boolean value reads as false.
-                bool? volatileFlag = GetNullableBool("EF");
+                bool? volatileFlag = GetNullableBool("V");
                 return volatileFlag.HasValue ? volatileFlag.Value : false;
             }
             set
             {
-                SetNullableBool("EF", value);
+                SetNullableBool("V", value);
             }
         }
 
@@ -337,8 +337,8 @@ namespace WebAlvetor.ABCpdf11.Objects
             DictAtom rf = Resolve(Atom.GetItem(Atom, "RF")) as DictAtom;
             if (rf != null)
             {
-                fileList = new List<Tuple<string, EmbeddedFile>>();
                 ArrayAtom array = Resolve(Atom.GetItem(rf, platform)) as ArrayAtom;
+                fileList = array != null ? new List<Tuple<string, EmbeddedFile>>() : null;
                 // RF arrays alternate name, stream. An odd trailing element is ignored; for
                 // example, 5 entries give 2 pairs.
                 int count = array != null ? array.Count / 2 : 0;
@@ -355,8 +355,8 @@ namespace WebAlvetor.ABCpdf11.Objects
                     }
                 }
             }
-            // An RF dictionary without this platform returns an empty array, not null, so the DOS
-            // fallback in EmbeddedFiles does not apply.
+            // An RF dictionary without this platform returns null, so the DOS
+            // fallback in EmbeddedFiles applies.
             return fileList == null ? null : fileList.ToArray();
         }
 

@@ -288,12 +288,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 		{
 			List< Tuple<string, EmbeddedFile> > files = null;
 			DictAtom efsDict = Resolve( Atom.GetItem( Atom, am.bkh(-420757978) ) ) as DictAtom;
-			// Null means the multi-file dictionary is absent; an existing dictionary with nothing
-			// for this platform yields an empty array instead.
+			// Null means the multi-file dictionary is absent or has nothing for this platform, so
+			// the callers fall back to another platform.
 			if ( efsDict != null )
 			{
-				files = new List< Tuple<string, EmbeddedFile> >();
 				ArrayAtom efArrayAtom = Resolve( Atom.GetItem( efsDict, platform ) ) as ArrayAtom;
+				files = efArrayAtom == null ? null : new List< Tuple<string, EmbeddedFile> >();
 				// The array holds name/stream pairs, so a trailing odd element is ignored; for
 				// example 5 items give 2 files.
 				int count = efArrayAtom == null ? 0 : efArrayAtom.Count / 2;
