@@ -572,7 +572,7 @@ namespace WebAlvetor.ABCpdf11.Objects {
 						if (newFont != 0) {
 							// The original's widths are kept when present; substitute metrics are
 							// copied only when the original had none.
-							Doc.SetInfo(ID, XFontPropertyNames.BaseFont, Doc.GetInfo(newFont, XFontPropertyNames.BBox));
+							Doc.SetInfo(ID, XFontPropertyNames.BBox, Doc.GetInfo(newFont, XFontPropertyNames.BBox));
 							Doc.SetInfo(ID, XFontPropertyNames.IsFixedPitch, Doc.GetInfo(newFont, XFontPropertyNames.IsFixedPitch));
 							if (!retainWidths) {
 								Doc.SetInfo(ID, XFontPropertyNames.MissingWidth, Doc.GetInfo(newFont, XFontPropertyNames.MissingWidth));
@@ -711,7 +711,7 @@ namespace WebAlvetor.ABCpdf11.Objects {
 					}
 					// A fresh descriptor is built from the old one's text, so the old descriptor
 					// and font file remain unchanged.
-					int newID = Doc.AddObject(Doc.GetInfo(oldID, XFontPropertyNames.CharSetNames));
+					int newID = Doc.AddObject(Doc.ObjectSoup[oldID].Atom.ToString());
 					Doc.SetInfo(ID, XFontPropertyNames.Descriptor, newID);
 					Doc.SetInfo(ID, XFontPropertyNames.BaseFont, baseFont);
 					Doc.SetInfo(newID, XFontPropertyNames.FontName, baseFont);
