@@ -584,7 +584,7 @@ namespace WebAlvetor.ABCpdf11.Objects {
 			if (value == null) {
 				SetInfo(path + "/@Null", String.Empty);
 			} else {
-				SetInfo(path, value.Value ? "true" : "false");
+				SetInfo(path + "/@Boolean", value.Value ? "true" : "false");
 			}
 		}
 

@@ -881,7 +881,7 @@ namespace WebAlvetor.ABCpdf14.Objects
                 this.SetInfo(path + Keys.AsNull, string.Empty);
                 return;
             }
-            this.SetInfo(path, value.Value ? Keys.True : Keys.False);
+            this.SetInfo(path + Keys.AsBool, value.Value ? Keys.True : Keys.False);
         }
 
         internal string GetInfo(string type) { return XUtils.KeepAlive(this, mIndirectObject.GetInfo(type, null)); }
