@@ -1168,7 +1168,7 @@ namespace WebAlvetor.ABCpdf11.Objects {
 
             // Adds a new top layer holding "q <matrix> cm", then writes "Q" through layer 1.
             doc.Layer = doc.LayerCount + 1;
-            doc.SetInfo(doc.FillRect(), "Transform", "q" + transform.ToString() + " cm");
+            doc.SetInfo(doc.FillRect(), "Transform", "q " + transform.ToString() + " cm");
             doc.Layer = 1;
             doc.SetInfo(doc.FillRect(), "Transform", "Q");
 
