@@ -726,9 +726,8 @@ namespace WebAlvetor.ABCpdf11.Operations
                     catch { }
                 }
 
-                // The catalog entry is set only when the checked entry on the tree object is
-                // empty.
-                if (doc.GetInfo(o, doc.XKIDO(1394710235)) == string.Empty)
+                // The catalog entry is set only when the catalog does not already carry it.
+                if (doc.GetInfo(doc.Root, doc.XKIDO(1394710235)) == string.Empty)
                 {
                     doc.SetInfo(doc.Root, doc.XKIDO(1394710235), doc.XKIDO(1394710127));
                 }
