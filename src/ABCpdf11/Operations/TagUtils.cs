@@ -249,13 +249,12 @@ namespace WebAlvetor.ABCpdf11.Operations {
 		}
 
 		/// <summary>
-		/// Uses the current culture's number format, so some cultures write a comma as the decimal
-		/// separator.
+		/// Uses the invariant culture's number format, so the decimal separator is always a dot.
 		/// </summary>
 		public static void CssMakeFontSizeStyle(StringBuilder sb, double fontSizePoints) {
 			sb.Append("font-size: ");
-			sb.Append(fontSizePoints.ToString());
-			sb.Append(" pt;");
+			sb.Append(fontSizePoints.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			sb.Append("pt;");
 		}
 
 		/// <summary>
