@@ -164,7 +164,10 @@ namespace WebAlvetor.ABCpdf11.Operations {
 							AppendLine(string.Format("/Span <</MCID {0}>>BDC", op0.Mcid));
 						}
 						
-						Append("/Artifact BMC");
+						if (op0.Mcid < 0) {
+							AppendLine("/Artifact BMC");
+						}
+						Append("[");
 
 						// Parse string relative to starting inner text
 						coll = SplitTJOperands(text);
@@ -227,7 +230,11 @@ namespace WebAlvetor.ABCpdf11.Operations {
 							Append(" ");
 						}
 
-						AppendLine("TJ");
+						AppendLine("] TJ");
+
+						if (op0.Mcid < 0) {
+							AppendLine("EMC");
+						}
 
 						if (op0.Mcid >= 0) {
 							AppendLine("EMC");
