@@ -395,15 +395,12 @@ internal sealed class UnembedComplexFonts
 				LanguageType language = languages[i];
 				bool isVertical = candidate.Font.IsVertical;
 				// Vertical fonts are never given the Latin encoding.
-				if (language == LanguageType.Latin && isVertical)
-				{
-					continue;
-				}
-				IDictionary<int, char> encoding = ObjectUtils.GetUcs4Encoding(language.ToString(), isVertical);
-				bool supported = true;
+				bool latinVertical = language == LanguageType.Latin && isVertical;
+				IDictionary<int, char> encoding = latinVertical ? null : ObjectUtils.GetUcs4Encoding(language.ToString(), isVertical);
+				bool supported = !latinVertical;
 				foreach (int character in fontChars.Value)
 				{
-					if (!encoding.ContainsKey(character))
+					if (encoding == null || !encoding.ContainsKey(character))
 					{
 						supported = false;
 						break;
