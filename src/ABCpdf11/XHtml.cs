@@ -218,7 +218,7 @@ namespace WebAlvetor.ABCpdf11
 		{
 			// Fields are tab-separated and the line ends in a newline; Serialize returns this same
 			// text.
-			return String.Format("{0}\t{1}\t{2}\n", this.Path, 0, this.Pattern, this.Access);
+			return String.Format("{0}\t{1}\t{2}\n", this.Path, this.Pattern, this.Access);
 		}
 
 		string IHtmlFireShieldRule.Serialize() { return this.ToString(); }
