@@ -1330,7 +1330,7 @@ namespace WebAlvetor.ABCpdf11
 			};
 			// The id of the processed object ends up in frameIds[0], which AddImageObject reads as
 			// the new image id.
-			swfOp.ProcessedObject += delegate(object sender, ProcessedObjectEventArgs args) { frameIds[0] = args.ID; };
+			swfOp.ProcessedObject += delegate(object sender, ProcessedObjectEventArgs args) { if (frameIds != null) frameIds[0] = args.ID; };
 			owned = true;
 			return swfOp;
 		}

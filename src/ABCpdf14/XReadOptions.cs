@@ -580,9 +580,8 @@ namespace WebAlvetor.ABCpdf14
             case ReadModuleType.SwfVector:
                 Doc refDocSWF;
                 bool ownSWFOp;
-                // Passing null for rootSWF means the ProcessingObject handler would index a null
-                // array. This path depends on the handler not firing, or on the caller having
-                // supplied its own Operation.
+                // Passing null for rootSWF: the handlers then leave the root alone and record no
+                // id.
                 var swfOp = MakeSwfImportOperation(null, true, out ownSWFOp);
                 refDocSWF = swfOp.Doc;
                 try
@@ -1709,10 +1708,9 @@ namespace WebAlvetor.ABCpdf14
             result.ProcessingObject += delegate(object sender, ProcessingObjectEventArgs ev)
             {
                 SwfImportOperation op = (SwfImportOperation) ev.Operation;
-                // rootSWF is captured by the closure, so it must be non-null whenever the handler
-                // fires. ReadSource passes null, which is why these handlers assume the caller has
-                // arranged otherwise.
-                op.Root = rootSWF[0];
+                // rootSWF is captured by the closure. ReadSource passes null, and then the root is
+                // left as it is.
+                if (rootSWF != null) op.Root = rootSWF[0];
                 op.Page = result.Doc.Page;
                 // Transparent objects carry an empty name and also accept images. The transparency
                 // preference and the exact frame are applied only then. Other objects take a null
@@ -1733,7 +1731,7 @@ namespace WebAlvetor.ABCpdf14
             result.ProcessedObject += delegate(object sender, ProcessedObjectEventArgs ev)
             {
                 SwfImportOperation op = (SwfImportOperation) ev.Operation;
-                op.GetPropertyInt(26, ref rootSWF[0]);
+                if (rootSWF != null) op.GetPropertyInt(26, ref rootSWF[0]);
                 // The page is moved on by the frame offset. For example, frame 5 gives Page += 4.
                 op.Page += ((int) usedFrame) - 1;
             };
