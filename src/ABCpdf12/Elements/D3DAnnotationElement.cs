@@ -203,7 +203,7 @@ namespace WebAlvetor.ABCpdf12.Elements
 					if( @ref!=null && @ref.Atom is NumAtom ) { NumAtom num=@ref.Atom as NumAtom; double dnum=num.Num; }
 					if( @ref!=null && @ref.Atom is NameAtom ) {
 						NameAtom name=@ref.Atom as NameAtom; String text=name.Text;
-						if( text != XSettings.InvariantString("F") && text != XSettings.InvariantString("I") && text != XSettings.InvariantString("U") && text != null ) validation.ReportIncorrectEntryValue( text );
+						if( text != XSettings.InvariantString("F") && text != XSettings.InvariantString("L") && text != XSettings.InvariantString("D") && text != null ) validation.ReportIncorrectEntryValue( text );
 					}
 
 					if( @ref!=null && @ref.Atom is StringAtom ) { StringAtom str=@ref.Atom as StringAtom; String text=str.Text; }
@@ -264,9 +264,9 @@ namespace WebAlvetor.ABCpdf12.Elements
 					Atom resolved=Host.Resolve(atom);
 					if( resolved != null )
 					{
-						// A 3DD dictionary with no Type entry is treated as an external reference;
-						// anything else, including a stream, is wrapped as a 3D stream.
-						if(resolved is DictAtom && (resolved as DictAtom)[XSettings.InvariantString("Type")]==null ) mEntry3DD=GetElement<D3DReferenceElement>(XSettings.InvariantString("3DD"),false,null);
+						// A 3DD dictionary with no Length entry, that is not a stream, is treated as an
+						// external reference; anything else, including a stream, is wrapped as a 3D stream.
+						if(resolved is DictAtom && (resolved as DictAtom)[XSettings.InvariantString("Length")]==null ) mEntry3DD=GetElement<D3DReferenceElement>(XSettings.InvariantString("3DD"),false,null);
 						else mEntry3DD=GetElement<D3DStreamElement>(XSettings.InvariantString("3DD"),false,null);
 					}
 				}
