@@ -158,7 +158,7 @@ namespace WebAlvetor.ABCpdf12.Elements {
 						switch(sEntrySubtype) {
 							// The accepted subtypes form a fixed, case-sensitive list; any other
 							// name, such as "day", is reported as incorrect.
-							case "ArtWork":
+							case "Artwork":
 							case "None":
 							case "White":
 							case "Day":
