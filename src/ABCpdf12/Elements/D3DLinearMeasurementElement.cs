@@ -241,9 +241,9 @@ namespace WebAlvetor.ABCpdf12.Elements
 				String Subtype = EntrySubtype;
 				if (Subtype == null)
 					validation.ReportMissingRequiredEntry();
-				// A linear measure must have subtype L. A missing subtype is already reported
+				// A linear measure must have subtype L3D. A missing subtype is already reported
 				// above, so null is not reported again as a wrong value.
-				if (Subtype != "L" && Subtype != null)
+				if (Subtype != "L3D" && Subtype != null)
 					validation.ReportIncorrectEntryValue(Subtype);
 				validation.Start("AP");
 				// Each array list is named one position ahead of its key: AP is read into A1, A1
