@@ -118,11 +118,11 @@ namespace WebAlvetor.ABCpdf12.Elements
 				base.Validate(validation);
 				ValidationContext = validation;
 				validation.Start("Type");
-				// Type is optional, so a null value passes. Any value other than Projection is
+				// Type is optional, so a null value passes. Any value other than 3DMeasure is
 				// reported.
 				switch (EntryType)
 				{
-					case "Projection":
+					case "3DMeasure":
 					case null: break;
 					default: validation.ReportIncorrectEntryValue(EntryType); break;
 				}
