@@ -83,8 +83,6 @@ namespace WebAlvetor.ABCpdf12.Elements
 				"AP",
 				"A1",
 				"A2",
-				"A3",
-				"A4",
 				"TP",
 				"TX",
 				"TY",

@@ -80,7 +80,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 			base.GetRequiredEntries(entries);
 			// Each required entry must also be checked in Validate. This list and the per-entry
 			// missing-entry checks there need to stay in step when entries are added or removed.
-			entries.AddRange(new string[] { am.G(104350), am.G(104353), am.G(104340), am.G(104339), am.G(104346), am.G(104345), am.G(104337), am.G(104365), am.G(104364), am.G(104360), am.G(104366) });
+			entries.AddRange(new string[] { am.G(104350), am.G(104353), am.G(104340), am.G(104339), am.G(104337), am.G(104365), am.G(104364), am.G(104360), am.G(104366) });
 		}
 
 		public override PDFVersion GetEntryVersion(string entry)
