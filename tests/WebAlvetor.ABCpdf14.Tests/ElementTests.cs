@@ -299,5 +299,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.DoesNotContain("count " + fDecodeParms, validation.Reports);
 			}
 		}
+
+		[Fact]
+		public void AFitRDestinationIsMadeWithItsFourCoordinates()
+		{
+			using (Doc doc = new Doc())
+			{
+				PageObjectElement page = new PageObjectElement(NewPage(doc));
+				DestinationElement dest = new DestinationElement(page);
+
+				dest.SetTarget(page, DestinationType.FitR);
+
+				Assert.Equal("FitR", dest.EntryType);
+				Assert.Equal(new double?[] { 0, 0, 0, 0 }, new[] { dest.EntryParameter1, dest.EntryParameter2, dest.EntryParameter3, dest.EntryParameter4 });
+			}
+		}
+
 	}
 }

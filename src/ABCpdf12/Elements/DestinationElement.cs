@@ -138,12 +138,14 @@ namespace WebAlvetor.ABCpdf12.Elements
 
 			switch (type)
 			{
-				// XYZ and FitR both get three zero parameters here, giving a five-entry array.
+				// XYZ gets three zero parameters, giving a five-entry array; FitR gets four,
+				// giving a six-entry array.
 				case DestinationType.XYZ:
 				case DestinationType.FitR:
 					this.ArrayAtom.Add(new NumAtom(0));
 					this.ArrayAtom.Add(new NumAtom(0));
 					this.ArrayAtom.Add(new NumAtom(0));
+					if (type == DestinationType.FitR) this.ArrayAtom.Add(new NumAtom(0));
 					break;
 
 				// The horizontal and vertical fit types each take one coordinate, giving a

@@ -102,13 +102,15 @@ namespace WebAlvetor.ABCpdf14.Elements
 			ArrayAtom.Add(new NameAtom(type.ToString()));
 			switch (type)
 			{
-				// XYZ and FitR both get three zero parameters here, giving five entries in all,
-				// for example [ref /XYZ 0 0 0].
+				// XYZ gets three zero parameters, giving five entries in all, for example
+				// [ref /XYZ 0 0 0]; FitR gets four, giving six.
 				case DestinationType.XYZ:
 				case DestinationType.FitR:
 					ArrayAtom.Add(new NumAtom(0));
 					ArrayAtom.Add(new NumAtom(0));
 					ArrayAtom.Add(new NumAtom(0));
+					if (type == DestinationType.FitR)
+						ArrayAtom.Add(new NumAtom(0));
 					break;
 				// The single-parameter modes give four entries; Fit and FitB get no parameters and
 				// stay at two.
