@@ -106,9 +106,9 @@ namespace WebAlvetor.ABCpdf12.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// EncryptionRevision is listed as required even though the getter treats it as
-			// optional.
-			entries.AddRange(new string[] { WebAlvetor.ABCpdf12.Names.EncryptionRevision, });
+			// EncryptionRevision is optional, like the getter treats it, so it is not listed as
+			// required.
+			entries.AddRange(new string[] { });
 		}
 
 		/// <summary>

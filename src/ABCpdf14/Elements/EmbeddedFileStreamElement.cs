@@ -63,12 +63,12 @@ namespace WebAlvetor.ABCpdf14.Elements
     }
 
     /// <summary>
-    /// Adds one entry to the base class's required list.
+    /// Adds nothing to the base class's required list: the entry behind EntryEncryptionRevision
+    /// is optional.
     /// </summary>
     internal override void GetRequiredEntries(List<string> entries)
     {
       base.GetRequiredEntries(entries);
-      entries.AddRange(new string[1] { am.bkh(-420793046) });
     }
 
     /// <summary>
