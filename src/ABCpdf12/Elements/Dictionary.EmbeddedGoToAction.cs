@@ -88,8 +88,8 @@ namespace WebAlvetor.ABCpdf12.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// S, D and T are added on top of whatever the action base requires.
-			entries.AddRange(new string[] { WebAlvetor.ABCpdf12.Names.S, WebAlvetor.ABCpdf12.Names.D, WebAlvetor.ABCpdf12.Names.T, });
+			// S and D are added on top of whatever the action base requires.
+			entries.AddRange(new string[] { WebAlvetor.ABCpdf12.Names.S, WebAlvetor.ABCpdf12.Names.D, });
 		}
 
 		/// <summary>

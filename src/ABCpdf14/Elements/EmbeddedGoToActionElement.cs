@@ -9,7 +9,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 {
   /// <summary>
   /// The "go to embedded" action. It adds the F, D, NewWindow and T entries to the base action, and
-  /// three of these entries are added to the required list.
+  /// two entries are added to the required list.
   /// </summary>
   public class EmbeddedGoToActionElement : ActionElement
   {
@@ -50,16 +50,15 @@ namespace WebAlvetor.ABCpdf14.Elements
     }
 
     /// <summary>
-    /// Adds three entries to the required list kept by the base action.
+    /// Adds two entries to the required list kept by the base action.
     /// </summary>
     internal override void GetRequiredEntries(List<string> entries)
     {
       base.GetRequiredEntries(entries);
-      entries.AddRange(new string[3]
+      entries.AddRange(new string[2]
       {
         am.bkh(-420750033),
-        am.bkh(-420743909),
-        am.bkh(-420746848)
+        am.bkh(-420743909)
       });
     }
 
