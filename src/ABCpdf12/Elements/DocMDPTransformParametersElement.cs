@@ -159,9 +159,9 @@ namespace WebAlvetor.ABCpdf12.Elements
                 ValidationContext = validation;
                 validation.Start("Type");
                 string tmp0 = EntryType;
-                // A missing Type passes; only a present value other than DocMDPTransformParameters
+                // A missing Type passes; only a present value other than TransformParams
                 // is reported.
-                if (!(tmp0 == "DocMDPTransformParameters" || tmp0 == null))
+                if (!(tmp0 == "TransformParams" || tmp0 == null))
                 {
                     validation.ReportIncorrectEntryValue(tmp0);
                 }
