@@ -163,7 +163,7 @@ namespace WebAlvetor.ABCpdf12.Elements
                 {
                     validation.ReportMissingRequiredEntry();
                 }
-                if (!(tmp0 == "GoTo3DView" || tmp0 == null))
+                if (!(tmp0 == "GoToDp" || tmp0 == null))
                 {
                     validation.ReportIncorrectEntryValue(tmp0);
                 }
