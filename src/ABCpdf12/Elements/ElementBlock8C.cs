@@ -338,11 +338,11 @@ public class HideActionElement: ActionElement
 		}
 		set {
 			// A value whose atom is a string is stored as is, without the array wrapping used for
-			// other non-null values.
+			// array values.
 			if(value!=null && value.Atom is StringAtom) {
 			mEntryT = SetElement(Encoding.UTF8.GetString(new byte[] {84}, 0, 1), false, ElementFactories.AutodetectFactory, value);
 			} else
-			if(value!=null) {
+			if(value is ArrayElement<Element>) {
 			mEntryT = SetArrayElement(Encoding.UTF8.GetString(new byte[] {84}, 0, 1), true, false, false, ElementFactories.AutodetectFactory, value as ArrayElement<Element>);
 			} else
 			if(value is AnnotationElement) {
