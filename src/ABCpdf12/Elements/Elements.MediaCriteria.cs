@@ -111,9 +111,9 @@ namespace WebAlvetor.ABCpdf12.Elements {
 
 				// check type
 				validation.Start("Type");
-                // A missing Type is accepted; only a present value other than MCR is reported.
+                // A missing Type is accepted; only a present value other than MediaCriteria is reported.
                 switch (EntryType) {
- 					case "MCR": break;
+ 					case "MediaCriteria": break;
                     case null: break;
                     default: validation.ReportIncorrectEntryValue(EntryType); break;
 				}

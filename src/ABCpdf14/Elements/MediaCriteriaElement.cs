@@ -119,9 +119,9 @@ namespace WebAlvetor.ABCpdf14.Elements
                 ValidationContext = validation;
                 validation.Start("Type");
                 string name = EntryType;
-                // Type is optional, so a missing name passes. Only a present name other than MCD
-                // is reported.
-                if (name != "MCD" && name != null) validation.ReportIncorrectEntryValue(name);
+                // Type is optional, so a missing name passes. Only a present name other than
+                // MediaCriteria is reported.
+                if (name != "MediaCriteria" && name != null) validation.ReportIncorrectEntryValue(name);
                 validation.Start("A");
                 // The flags are read through their getters only, and their values are not checked.
                 bool? val = EntryA;
