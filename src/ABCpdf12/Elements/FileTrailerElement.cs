@@ -63,8 +63,8 @@ namespace WebAlvetor.ABCpdf12.Elements
         internal override void GetRequiredEntries(List<string> entries)
         {
             base.GetRequiredEntries(entries);
-            // Five entries are reported as required, on top of those of the base class.
-            entries.AddRange(new string[] { am.bkh(-420745463), am.bkh(-420805408), am.bkh(-420805409), am.bkh(-420805430), am.bkh(-420805436) });
+            // Two entries are reported as required, on top of those of the base class.
+            entries.AddRange(new string[] { am.bkh(-420745463), am.bkh(-420805409) });
         }
 
         public override PDFVersion GetEntryVersion(string entry)
