@@ -243,9 +243,9 @@ public class GoTo3DViewActionElement
 			if (entryVValue != null && entryVValue.Atom is NameAtom)
 			{
 				var nastEntryV = (entryVValue.Atom as NameAtom).Text;
-				// Only the names X, U, F, B and D are accepted when V is a name; a null name is
+				// Only the names F, L, N, P and D are accepted when V is a name; a null name is
 				// not reported.
-				if (nastEntryV != "X" && nastEntryV != "U" && nastEntryV != "F" && nastEntryV != "B" && nastEntryV != "D" && nastEntryV != null) {
+				if (nastEntryV != "F" && nastEntryV != "L" && nastEntryV != "N" && nastEntryV != "P" && nastEntryV != "D" && nastEntryV != null) {
 					validation.ReportIncorrectEntryValue(nastEntryV);
 				}
 			}
