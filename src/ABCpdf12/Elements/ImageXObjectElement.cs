@@ -300,10 +300,10 @@ namespace WebAlvetor.ABCpdf12.Elements
 				// The stream's compression determines the BitsPerComponent rules. This cast
 				// assumes the element sits on a StreamObject.
 				var filter = (StreamElement.Object as StreamObject).Compression;
-				// BitsPerComponent may be absent only when a Mask is present or when the data is
-				// JPX. For example, a Flate image with no Mask and no BitsPerComponent is reported
+				// BitsPerComponent may be absent only when ImageMask is true or when the data is
+				// JPX. For example, a Flate image with no ImageMask and no BitsPerComponent is reported
 				// as missing.
-				if (__EntryBitsPerComponent == null && __EntryMask == null && filter != CompressionType.Jpx)
+				if (__EntryBitsPerComponent == null && __EntryImageMask != true && filter != CompressionType.Jpx)
 				{
 					validation.ReportMissingRequiredEntry();
 				}
@@ -312,13 +312,13 @@ namespace WebAlvetor.ABCpdf12.Elements
 					// CCITT and JBIG2 data is always 1 bit per component. A missing value is
 					// reported as 0, because GetValueOrDefault returns 0 for null.
 					case CompressionType.Ccitt: case CompressionType.Jbig2:
-						if (__EntryBitsPerComponent != 1) { validation.ReportIncorrectEntryValue(__EntryBitsPerComponent.GetValueOrDefault().ToString()); } break;
-					// For other filters, the presence of Mask also forces 1 bit per component.
-					default: if (__EntryMask == null) { break; }
-						if (__EntryBitsPerComponent != 1) { validation.ReportIncorrectEntryValue(__EntryBitsPerComponent.GetValueOrDefault().ToString()); } break;
+						if (__EntryBitsPerComponent != 1 && !(__EntryBitsPerComponent == null && __EntryImageMask == true)) { validation.ReportIncorrectEntryValue(__EntryBitsPerComponent.GetValueOrDefault().ToString()); } break;
+					// For other filters, ImageMask set to true also forces 1 bit per component.
+					default: if (__EntryImageMask != true) { break; }
+						if (__EntryBitsPerComponent != null && __EntryBitsPerComponent != 1) { validation.ReportIncorrectEntryValue(__EntryBitsPerComponent.GetValueOrDefault().ToString()); } break;
 				}
 				// RunLength and DCT data must be 8 bits per component. This check runs after the
-				// switch, so one value can be reported twice, for example 1-bit when Mask is set
+				// switch, so one value can be reported twice, for example 1-bit when ImageMask is set
 				// together with Jpeg.
 				if (filter == CompressionType.RunLength || filter == CompressionType.Jpeg)
 				{

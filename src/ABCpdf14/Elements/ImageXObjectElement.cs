@@ -336,23 +336,23 @@ namespace WebAlvetor.ABCpdf14.Elements
 				// below; this cast assumes the stream element wraps a StreamObject.
 				CompressionType __compression = (this.StreamElement.Object as StreamObject).Compression;
 
-				// BitsPerComponent may be absent only when Mask is present or the data is JPX
+				// BitsPerComponent may be absent only when ImageMask is true or the data is JPX
 				// encoded.
-				if (__EntryBitsPerComponent == null && __EntryMask == null && __compression != CompressionType.Jpx)
+				if (__EntryBitsPerComponent == null && __EntryImageMask != true && __compression != CompressionType.Jpx)
 					validation.ReportMissingRequiredEntry();
 
-				// CCITT and JBIG2 data must use one bit per component; for other compressions a
-				// present Mask also requires one bit.
+				// CCITT and JBIG2 data must use one bit per component; for other compressions
+				// ImageMask set to true also requires one bit.
 				switch (__compression)
 				{
 					case CompressionType.Ccitt:
 					case CompressionType.Jbig2:
-						if (__EntryBitsPerComponent != 1)
+						if (__EntryBitsPerComponent != 1 && !(__EntryBitsPerComponent == null && __EntryImageMask == true))
 							validation.ReportIncorrectEntryValue(__EntryBitsPerComponent.GetValueOrDefault().ToString());
 						break;
 					default:
-						if (__EntryMask != null)
-							if (__EntryBitsPerComponent != 1)
+						if (__EntryImageMask == true)
+							if (__EntryBitsPerComponent != null && __EntryBitsPerComponent != 1)
 								validation.ReportIncorrectEntryValue(__EntryBitsPerComponent.GetValueOrDefault().ToString());
 						break;
 				}
