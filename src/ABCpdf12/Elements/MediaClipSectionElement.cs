@@ -70,7 +70,7 @@ namespace WebAlvetor.ABCpdf12.Elements {
             if (data == null) validation.ReportMissingRequiredEntry();
             // Validates a nested section recursively; Start on that element decides whether it is
             // validated again.
-            if (data != null) data.Validate(validation);
+            if (data != null && data.EntryS == am.bkh(-420793578)) data.Validate(validation);
             validation.Start(am.bkh(-420797955));
             IList<string> alternates = EntryAlt;
             if (alternates != null) {
