@@ -244,7 +244,7 @@ namespace WebAlvetor.ABCpdf12.Elements
 				if(mode != null)
 				{
 					// Mode names are case-sensitive; only these four values are accepted.
-					if(mode != "Repeat" && mode != "Open" && mode != "OpenOnce" && mode != "Palindrome") validation.ReportIncorrectEntryValue(mode);
+					if(mode != "Repeat" && mode != "Open" && mode != "Once" && mode != "Palindrome") validation.ReportIncorrectEntryValue(mode);
 				}
 				validation.Start("Synchronous");
 				var synchronous = EntrySynchronous;
