@@ -130,12 +130,12 @@ namespace WebAlvetor.ABCpdf12.Elements
                 {
                     validation.ReportMissingRequiredEntry();
                 }
-                // Only Art, Bleed, Print or Trim are accepted; for example "Media" is reported as
+                // Only HF, FG, BG or L are accepted; for example "Media" is reported as
                 // an incorrect value, while null is left to the check above.
-                if (((sub == "Art") == false) 
-                            && (((sub == "Bleed") == false) 
-                            && (((sub == "Print") == false) 
-                            && (((sub == "Trim") == false) 
+                if (((sub == "HF") == false) 
+                            && (((sub == "FG") == false) 
+                            && (((sub == "BG") == false) 
+                            && (((sub == "L") == false) 
                             && (sub != null)))))
                 {
                     validation.ReportIncorrectEntryValue(sub);

@@ -118,9 +118,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 				// This check and the one below cannot both fire, because null is excluded from the
 				// value check.
 				if (val_EntrySubtype==null) {validation.ReportMissingRequiredEntry();}
-				// The accepted subtypes are Design, Print, Technical and Trapping; any other name
-				// is reported.
-				if (val_EntrySubtype!=am.Text("Design") && val_EntrySubtype!=am.Text("Print") && val_EntrySubtype!=am.Text("Technical") && val_EntrySubtype!=am.Text("Trapping") && val_EntrySubtype!=null) {validation.ReportIncorrectEntryValue(val_EntrySubtype);}
+				// The accepted subtypes are HF, FG, BG and L; any other name is reported.
+				if (val_EntrySubtype!=am.Text("HF") && val_EntrySubtype!=am.Text("FG") && val_EntrySubtype!=am.Text("BG") && val_EntrySubtype!=am.Text("L") && val_EntrySubtype!=null) {validation.ReportIncorrectEntryValue(val_EntrySubtype);}
 			}
 			catch (Exception ex) {validation.ReportException(this, ex);}
 			finally
