@@ -569,12 +569,8 @@ namespace WebAlvetor.ABCpdf12.Elements {
 			entries.AddRange(new string[] {
 				am.bkh(-420760090),
 				am.bkh(-420760770),
-				am.bkh(-420795741),
 				am.bkh(-420760626),
-				am.bkh(-420783754),
-				am.bkh(-420795754),
-				am.bkh(-420783775),
-				am.bkh(-420790878)
+				am.bkh(-420783754)
 			});
 		}
 		public override PDFVersion GetEntryVersion(string entry) {
