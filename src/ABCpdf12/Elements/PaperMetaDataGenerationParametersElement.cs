@@ -175,9 +175,8 @@ namespace WebAlvetor.ABCpdf12.Elements
         validation.Start("Type");
         var entry_Type = EntryType;
         if (null == entry_Type) validation.ReportMissingRequiredEntry();
-        // A missing Type has already been reported above; any value other than QR is flagged, even
-        // when Symbology names another symbology.
-        if ("QR" != entry_Type && null != entry_Type) validation.ReportIncorrectEntryValue(entry_Type);
+        // A missing Type has already been reported above; any value other than PaperMetaData is flagged.
+        if ("PaperMetaData" != entry_Type && null != entry_Type) validation.ReportIncorrectEntryValue(entry_Type);
 
         /// Version: real | Required | Requested Version
         validation.Start("Version");
