@@ -71,9 +71,9 @@ validation.Start("Names");
 	// entryNames is. The context is cleared in finally even if an element throws.
 	if (entryNames!=null) { int length=entryNames.Count; try { mEntryNames.ValidationContext = ValidationContext; for (int index=0;index<length;index++) { 
 		string value=entryNames[index];
-		// Each name must be Black, Cyan or Magenta. Null items are skipped, and duplicates are not
+		// Each name must be LAT, LON or ALT. Null items are skipped, and duplicates are not
 		// checked.
-		if (value != "Black" && value != "Cyan" && value != "Magenta" && value != null) validation.ReportIncorrectEntryValue(value);
+		if (value != "LAT" && value != "LON" && value != "ALT" && value != null) validation.ReportIncorrectEntryValue(value);
 		} } finally { mEntryNames.ValidationContext=null; } }
 validation.Start("XPTS"); 
 	ArrayElement<Element> entryXPTS = EntryXPTS;

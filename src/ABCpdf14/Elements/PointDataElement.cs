@@ -137,7 +137,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 				{
 					validation.ReportIncorrectEntryValue( s );
 				}
-				// Each name must be X, Y or Z; the list's length and order are not checked here.
+				// Each name must be LAT, LON or ALT; the list's length and order are not checked here.
 				validation.Start( "Names" );
 				IList<string> s0 = EntryNames;
 				if ( s0 == null )
@@ -155,7 +155,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 						for ( int i1 = 0; i1 < c1; ++i1 )
 						{
 							s = s0[i1];
-							if ( s != "X" && s != "Y" && s != "Z" && s != null )
+							if ( s != "LAT" && s != "LON" && s != "ALT" && s != null )
 							{
 								validation.ReportIncorrectEntryValue( s );
 							}
