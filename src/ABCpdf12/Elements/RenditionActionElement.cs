@@ -86,7 +86,7 @@ public class RenditionActionElement : ActionElement
 		base.GetRequiredEntries(entries);
 		// These names are added to whatever the base class listed; duplicates are not removed
 		// here.
-		entries.AddRange(new string[] { "S", "R", "AN", "OP", "JS" } );
+		entries.AddRange(new string[] { "S" } );
 	}
 
     /// <summary>
