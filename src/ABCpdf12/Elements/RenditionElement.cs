@@ -135,8 +135,8 @@ public class RenditionElement : Element
 				string val = EntryS;
 				// A missing S gives one missing-entry report; the next check skips null.
 				if (val == null) validation.ReportMissingRequiredEntry();
-				// Only the subtypes MH and BE are accepted here.
-				if (val != "MH" && val != "BE" && val != null) validation.ReportIncorrectEntryValue(val);
+				// Only the subtypes MR and SR are accepted here.
+				if (val != "MR" && val != "SR" && val != null) validation.ReportIncorrectEntryValue(val);
             }
 
 			// /N
