@@ -86,8 +86,8 @@ public class RequirementElement : Element
 	internal override void GetRequiredEntries(List<string> entries)
 	{
 		base.GetRequiredEntries(entries);
-		// S, Encrypt and DigSig are added to whatever the base class already lists.
-		entries.AddRange(new string[] { "S", "Encrypt", "DigSig" } );
+		// S is added to whatever the base class already lists.
+		entries.AddRange(new string[] { "S" } );
 	}
 
     /// <summary>
