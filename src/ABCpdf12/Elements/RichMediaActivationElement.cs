@@ -112,7 +112,7 @@ namespace WebAlvetor.ABCpdf12.Elements
 				string Condition = EntryCondition;
 				// see also the RichMediaExecuteAction
                 if (Condition != null && 
-					Condition != "PO" && Condition != "PV" && Condition != "PI") validation.ReportIncorrectEntryValue(Condition);
+					Condition != "XA" && Condition != "PO" && Condition != "PV") validation.ReportIncorrectEntryValue(Condition);
 				// Animation - optional, animations are optional
 				validation.Start("Animation");
 				RichMediaAnimationElement Animation = EntryAnimation;
