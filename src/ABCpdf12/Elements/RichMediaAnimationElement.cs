@@ -85,9 +85,9 @@ namespace WebAlvetor.ABCpdf12.Elements
 				// Subtype - must be one of the animation styles
 				validation.Start("Subtype");
 				string Subtype = EntrySubtype;
-                // A missing Subtype passes; only a present value other than Linear, Palindrome or
-                // Open is reported.
-                if (Subtype != "Linear" && Subtype != "Palindrome" && Subtype != "Open" && Subtype != null) validation.ReportIncorrectEntryValue(Subtype);
+                // A missing Subtype passes; only a present value other than None, Linear or
+                // Oscillating is reported.
+                if (Subtype != "None" && Subtype != "Linear" && Subtype != "Oscillating" && Subtype != null) validation.ReportIncorrectEntryValue(Subtype);
 				// PlayCount - optional
 				validation.Start("PlayCount");
 				// PlayCount is read only to exercise its conversion; any integer is accepted.

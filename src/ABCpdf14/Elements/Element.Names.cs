@@ -238,6 +238,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 			public const string FLAGS = "Flags";
 			public const string FONT = "Font";
 			public const string LINEAR = "Linear";
+			public const string NONE = "None";
+			public const string OSCILLATING = "Oscillating";
 			public const string PAGEOPEN = "PageOpen";
 			public const string PAGEVISIBLE = "PageVisible";
 			public const string PATTERN = "Pattern";

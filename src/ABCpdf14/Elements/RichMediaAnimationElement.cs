@@ -146,7 +146,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 					string value = EntrySubtype;
 					// Subtype may be absent, but when present it must be None, Linear or
 					// Oscillating.
-					if(value != null && value != "None" && value != PDFName.LINEAR && value != "Oscillating")
+					if(value != null && value != PDFName.NONE && value != PDFName.LINEAR && value != PDFName.OSCILLATING)
 						validation.ReportIncorrectEntryValue(value);
 				}
 				//EntryPlayCount
