@@ -100,7 +100,7 @@ namespace WebAlvetor.ABCpdf12.Elements
 			PDFVersion res = base.GetEntryVersion(entry);
 			// A later version from the base action takes priority over the extension version
 			// below.
-			if (res != PDFVersion.PDF10) return res;
+			if (res != PDFVersion.PDF10 && res != PDFVersion.None) return res;
 
 			if (entry == Internal.am.bkh(-420750033))
 			{
