@@ -340,15 +340,15 @@ public class RichMediaInstanceElement : Element {
 	public FileSpecificationElement EntryAsset {
 		get {
 			if( mEntryAsset==null ) {
-				// The getter passes true here while the setter below passes false, so reading and
-				// writing Asset use different modes.
+				// The getter passes true here as does the setter below, so reading and
+				// writing Asset use the same mode.
 				mEntryAsset=GetElement<FileSpecificationElement>("Asset",true,ElementFactories.FileSpecificationFactory);
 			}
 			return mEntryAsset;
 		}
 		set {
 			// The returned wrapper replaces the cache, so later reads see the value just stored.
-			mEntryAsset=SetElement<FileSpecificationElement>("Asset", false, ElementFactories.FileSpecificationFactory, value);
+			mEntryAsset=SetElement<FileSpecificationElement>("Asset", true, ElementFactories.FileSpecificationFactory, value);
 		}
 	}
 	/// <summary>
