@@ -175,9 +175,8 @@ public class RichMediaParamsElement : Element {
 	}
 	internal override void GetRequiredEntries(List<String> entries) {
 		base.GetRequiredEntries (entries);
-		// BindingMaterialName and Settings are listed as required, though Validate reports neither
-		// when missing.
-		entries.AddRange(new String[] {"BindingMaterialName","Settings"});
+		// No entry of this dictionary is required; Validate reports none when missing.
+		entries.AddRange(new String[] {});
 	}
 	/// <summary>
 	/// <para>Minimal PDF spesification version required to use this element.
