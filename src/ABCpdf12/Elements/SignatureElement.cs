@@ -129,7 +129,7 @@ namespace WebAlvetor.ABCpdf12.Elements
 						string value = EntrySubFilter;
 						// This reads the current SubFilter, so the answer depends on the stored
 						// value and not only on the key.
-						if (value != null && (value == "adbe.pkcs7.detached" || value == "adbe.x509.rsa_sha1")) version |= ABCpdf12.PDFVersion.PDF20Deprecated;
+						if (value != null && (value == "adbe.pkcs7.sha1" || value == "adbe.x509.rsa_sha1")) version |= ABCpdf12.PDFVersion.PDF20Deprecated;
 					}
 					break;
 				case "Contents": version = ABCpdf12.PDFVersion.PDF10; break;
