@@ -143,11 +143,11 @@ namespace WebAlvetor.ABCpdf12.Elements
                 this.ValidationContext = validation;
 
                 validation.Start("Type");
-                // (Optional) The type of PDF object that this dictionary describes; if present, shall be DSS
+                // (Optional) The type of PDF object that this dictionary describes; if present, shall be VRI
                 switch (EntryType)
                 {
-                    case "DSS":
-                    // An absent Type is accepted, and the only value allowed when present is DSS.
+                    case "VRI":
+                    // An absent Type is accepted, and the only value allowed when present is VRI.
                     case null:
                         break;
                     default: validation.ReportIncorrectEntryValue(EntryType);
