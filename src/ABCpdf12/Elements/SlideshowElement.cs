@@ -142,14 +142,14 @@ namespace WebAlvetor.ABCpdf12.Elements
                 }
 
                 validation.Start("Subtype");
-                // (Required) The subtype of the Slide Show dictionary; in the case of PDF 2.0 eXtensible Media shall be Rendition
+                // (Required) The subtype of the object described by this dictionary; shall be Embedded
                 switch (EntrySubtype)
                 {
                     case null: validation.ReportMissingRequiredEntry();
                         break;
-                    // Rendition is the only subtype accepted, so any other name is reported as
+                    // Embedded is the only subtype accepted, so any other name is reported as
                     // incorrect.
-                    case "Rendition":
+                    case "Embedded":
                         break;
                     default: validation.ReportIncorrectEntryValue(EntrySubtype);
                         break;

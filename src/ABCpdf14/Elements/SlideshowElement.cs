@@ -135,9 +135,9 @@ namespace WebAlvetor.ABCpdf14.Elements {
 					validation.ReportMissingRequiredEntry();
 				}
 
-				// Only the name RichMedia is accepted as the Subtype.
+				// Only the name Embedded is accepted as the Subtype.
 				switch (v2) {
-				case "RichMedia":
+				case "Embedded":
 					break;
 				default:
 					if (v2 != null) {
