@@ -220,10 +220,8 @@ namespace WebAlvetor.ABCpdf12.Elements {
 					// Once HasValue is true, GetValueOrDefault returns the stored number, so a
 					// stored 0 is reported as out of range.
 					int numEntry = lentry.GetValueOrDefault();
-					// R outside 2..5 is reported as an incorrect value, so a revision 6 dictionary
-					// fails validation here even though its entries are accepted by
-					// GetEntryVersion.
-					if ((numEntry < 2) || (numEntry > 5)) {
+					// R outside 2..6 is reported as an incorrect value.
+					if ((numEntry < 2) || (numEntry > 6)) {
 						validation.ReportIncorrectEntryValue(lentry.ToString());
 					}
 				}

@@ -121,9 +121,9 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				}
 				if (entryR.HasValue) {
 					num = entryR.GetValueOrDefault();
-					// Only revisions 2 through 5 are accepted; 1, 6 or any value outside that
+					// Only revisions 2 through 6 are accepted; 1, 7 or any value outside that
 					// range is reported, with the number as text.
-					if (num < 2 || num > 5) {
+					if (num < 2 || num > 6) {
 						validation.ReportIncorrectEntryValue(entryR.ToString());
 					}
 				}
