@@ -414,11 +414,11 @@ namespace WebAlvetor.ABCpdf12.Elements{
 			set { mEntryFFilter = SetAtomicArrayElement( am.bkh(-420784317), AtomicTypes.Names, mEntryFFilter, value ); }
 		}
 		public ArrayElement<ParameterElement> EntryFDecodeParms {
-			// Differs from DecodeParms only in the fourth flag passed to the array accessor.
-			get {if ( mEntryFDecodeParms == null ) mEntryFDecodeParms = GetArrayElement<ParameterElement>( am.bkh(-420788035), false, true, false, CreateParameters );
+			// Differs from DecodeParms in the fourth flag passed to the array accessor and in its factory.
+			get {if ( mEntryFDecodeParms == null ) mEntryFDecodeParms = GetArrayElement<ParameterElement>( am.bkh(-420788035), false, true, false, CreateFParameters );
 				return mEntryFDecodeParms;
 			}
-			set { mEntryFDecodeParms = SetArrayElement( am.bkh(-420788035), false, true, false, CreateParameters, value ); }
+			set { mEntryFDecodeParms = SetArrayElement( am.bkh(-420788035), false, true, false, CreateFParameters, value ); }
 		}
 		public int? EntryDL {
 			get { return GetNum( am.bkh(-420788064) ); }
@@ -426,19 +426,25 @@ namespace WebAlvetor.ABCpdf12.Elements{
 		}
 		/// <summary>
 		/// Builds the element for one DecodeParms slot. The index passed in c is matched against
-		/// the Filter array at the same position, so a dictionary at index i is typed by the filter
+		/// the matching filter array (Filter or FFilter) at the same position, so a dictionary at index i is typed by the filter
 		/// at index i. A null slot yields a plain ParameterElement; anything that is neither null
 		/// nor a dictionary yields null.
 		/// </summary>
 		private ParameterElement CreateParameters( Atom a, IndirectObject b, Object c ){
+			return CreateParametersFor( a, b, c, EntryFilter );
+		}
+		private ParameterElement CreateFParameters( Atom a, IndirectObject b, Object c ){
+			return CreateParametersFor( a, b, c, EntryFFilter );
+		}
+		private ParameterElement CreateParametersFor( Atom a, IndirectObject b, Object c, IList<String> filters ){
 			var ___w = b.Resolve( a );
 			if ( ___w is NullAtom ) return new ParameterElement( a, b );
 			if ( ___w is DictAtom ){
 				// The factory passes the array index as c, so this cast assumes an int is always
 				// supplied.
 				int ___x = (int)c;
-				// Only Filter is consulted, even when the factory serves FDecodeParms.
-				var ___y = EntryFilter;
+				// The filter list paired with the parameter array being read is consulted.
+				var ___y = filters;
 				int ___z = ___y == null ? 0 : ___y.Count;
 				// An index past the end of Filter has no filter to pair with: with two filters, a
 				// dictionary at index 2 reports 3 entries needed against 2 present, only while
