@@ -86,9 +86,9 @@ namespace WebAlvetor.ABCpdf12.Elements
         internal override void GetRequiredEntries(List<string> entries)
         {
             base.GetRequiredEntries(entries);
-            // These keys match the ones read by EntryR, EntryN, EntryP and EntryA; the key read by
-            // EntryT is the only optional one.
-            entries.AddRange(new string[] { am.bkh(-420750981), am.bkh(-420743424), am.bkh(-420773322), am.bkh(-420750951) });
+            // This key matches the one read by EntryR; the keys read by EntryN, EntryP, EntryA and
+            // EntryT are conditional or optional.
+            entries.AddRange(new string[] { am.bkh(-420750981) });
         }
         /// <summary>
         /// A TargetElement.GetEntryVersion function.
