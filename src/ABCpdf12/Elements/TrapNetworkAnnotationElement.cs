@@ -41,10 +41,9 @@ namespace WebAlvetor.ABCpdf12.Elements {
 		}
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			// LastModified, Version and AnnotStates are required, but Validate reports only a
-			// missing Subtype, so absence of the others is left to the base class's handling of
-			// required entries.
-			entries.AddRange(new [] {"Subtype", "LastModified", "Version", "AnnotStates"});
+			// Only Subtype is always required; LastModified and the Version/AnnotStates pair
+			// are mutually exclusive, so neither is listed as a required entry.
+			entries.AddRange(new [] {"Subtype"});
 		}
 		public override PDFVersion GetEntryVersion(string entry) {
 			PDFVersion version = base.GetEntryVersion(entry);
