@@ -52,9 +52,9 @@ namespace WebAlvetor.ABCpdf12.Elements {
 		}
 		public bool IsRoot {
 			get {
-				// Having no Parent is the only test for a root, so a root is neither intermediate
+				// Having no Limits is the only test for a root, so a root is neither intermediate
 				// nor leaf even when it has Kids.
-				return DictAtom != null && DictAtom["Parent"] == null;
+				return DictAtom != null && DictAtom["Limits"] == null;
 			}
 		}
 		public bool IsIntermediate {

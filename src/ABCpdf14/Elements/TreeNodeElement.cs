@@ -77,8 +77,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 		/// </summary>
 		public bool IsRoot
 		{
-			// A node counts as a root only by the absence of Parent, whatever other keys it holds.
-			get { return DictAtom != null && DictAtom[iih_Parent] == null; }
+			// A node counts as a root only by the absence of Limits, whatever other keys it holds.
+			get { return DictAtom != null && DictAtom[Names.Limits] == null; }
 		}
 		/// <summary>
 		/// True if this node is an intermediate of a catalog tree.
