@@ -315,5 +315,23 @@ namespace WebAlvetor.ABCpdf14.Tests
 			}
 		}
 
+		[Fact]
+		public void ValidatingTheStandardSymbolAndDingbatsFontsReportsNoMissingWidths()
+		{
+			using (Doc doc = new Doc())
+			{
+				foreach (string name in new[] { "Symbol", "ZapfDingbats" })
+				{
+					Type1FontElement font = new Type1FontElement(doc.ObjectSoup[doc.AddFont(name)]);
+					ReportList validation = new ReportList();
+
+					font.Validate(validation);
+
+					Assert.Equal(name, font.EntryBaseFont);
+					foreach (string entry in new[] { "FirstChar", "LastChar", "Widths", "FontDescriptor" })
+						Assert.DoesNotContain("missing " + entry, validation.Reports);
+				}
+			}
+		}
 	}
 }

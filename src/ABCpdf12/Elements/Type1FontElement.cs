@@ -117,14 +117,17 @@ namespace WebAlvetor.ABCpdf12.Elements
 
                 if (baseFont != null)
                 {
-                    // Switching on the length first limits each name to at most two string
+                    // Switching on the length first limits each name to at most three string
                     // comparisons; each case must match the length of its names exactly or the
                     // font will never be recognised.
                     switch (baseFont.Length)
                     {
                         case 12:
-                            // Both names have 12 characters, so they share a case.
-                            isStdFont = "Courier-Bold" == baseFont || "Times-Italic" == baseFont;
+                            // All three names have 12 characters, so they share a case.
+                            isStdFont = "Courier-Bold" == baseFont || "Times-Italic" == baseFont || "ZapfDingbats" == baseFont;
+                            break;
+                        case 6:
+                            isStdFont = "Symbol" == baseFont;
                             break;
                         case 11:
                             isStdFont = "Times-Roman" == baseFont;

@@ -183,10 +183,13 @@ namespace WebAlvetor.ABCpdf14.Elements
                     case "Helvetica-Oblique":
                     case "Courier":
                     case "Courier,Bold":
+                    case "Courier-Bold":
                     case "Times-Roman":
                     case "Times-Bold":
                     case "Times-BoldItalic":
                     case "Times-Italic":
+                    case "Symbol":
+                    case "ZapfDingbats":
                         exclude = true;
                         break;
                 }
