@@ -69,15 +69,12 @@ namespace WebAlvetor.ABCpdf12.Elements {
         }
 
         /// <summary>
-        /// /Parent and /PMD are listed as required in addition to /Subtype and whatever the base
-        /// class requires.
+        /// /Subtype is listed as required in addition to whatever the base class requires.
         /// </summary>
         internal override void GetRequiredEntries(List<string> entries) {
             base.GetRequiredEntries(entries);
             entries.AddRange(new string[] {
-                "/Subtype",
-                "/Parent",
-                "/PMD"
+                "/Subtype"
             });
         }
 
