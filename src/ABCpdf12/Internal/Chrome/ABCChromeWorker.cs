@@ -385,8 +385,8 @@ namespace WebAlvetor.ABCpdf12.Internal.Chrome
 
             var sb = new StringBuilder();
             // The placeholders are replaced in this exact pairing: SUBSTITUTE_DIRNAME with the
-            // temp path, SUBSTITUTE_LOGFILE with the application directory.
-            return options.Serialize(accessLogPath, fileRules.ToString(), sb).ToString().Replace("SUBSTITUTE_DIRNAME", tmpPath).Replace("SUBSTITUTE_LOGFILE", appDir);
+            // application directory, SUBSTITUTE_LOGFILE with the temp path.
+            return options.Serialize(accessLogPath, fileRules.ToString(), sb).ToString().Replace("SUBSTITUTE_DIRNAME", appDir).Replace("SUBSTITUTE_LOGFILE", tmpPath);
         }
 
         /// <summary>
