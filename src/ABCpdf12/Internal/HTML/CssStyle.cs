@@ -52,9 +52,9 @@ namespace WebAlvetor.ABCpdf12.Internal.HTML
 				// Text up to and including '+' is removed, so "ABCDEF+Name" becomes "Name".
 				if (fontName.Contains("+"))
 					fontName = fontName.Substring(fontName.IndexOf('+') + 1);
-				// This relies on the name containing '#' whenever it contains "-Identity-H".
-				// Otherwise IndexOf returns -1 and Substring throws.
-				if (fontName.Contains("-Identity-H"))
+				// A name containing "-Identity-H" is cut at '#' when it contains one.
+				// Otherwise the name is left as it is.
+				if (fontName.Contains("-Identity-H") && fontName.Contains("#"))
 					fontName = fontName.Substring(0, fontName.IndexOf('#'));
 			}
 			string css1 = string.Format(
