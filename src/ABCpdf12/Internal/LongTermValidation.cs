@@ -388,13 +388,6 @@ namespace WebAlvetor.ABCpdf12.Internal
                 if (pubKey == null)
                     throw new Exception("LongTermValidation::ProcessCertificates> X509 element certificate is null");
 
-                // Skipping seen certificates keeps the two BuildVRI calls from adding the same
-                // certificate twice, but it also leaves the next certificate's parent out of this
-                // chain list.
-                if (processedCertificates.Contains(pubKey))
-                    continue;
-
-                processedCertificates.Add(pubKey);
 
 
                 certRaw = pubKey.GetRawCertData();
@@ -414,6 +407,11 @@ namespace WebAlvetor.ABCpdf12.Internal
             for (iCert = 0; iCert < CertBouncyChain.Count; iCert++)
             {
                 certBouncy = CertBouncyChain[iCert];
+
+                // Skipping seen certificates keeps the two BuildVRI calls from adding the same
+                // certificate twice, while the chain list stays whole for parent lookups.
+                if (!processedCertificates.Add(collection[iCert].Certificate))
+                    continue;
 
                 DSS.AddCertificate(this.SignatureHash, certBouncy.GetEncoded());
                 certInfo = new X509CertificateInfo(certBouncy);
