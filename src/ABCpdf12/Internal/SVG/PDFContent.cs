@@ -149,7 +149,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 		}
 		public void SetLineCap( int lineCap )
 		{
-			this.content.AppendFormat( Invariant(), "{0:R} J\n", lineCap );
+			this.content.AppendFormat( Invariant(), "{0} J\n", lineCap );
 		}
 		/// <summary>
 		/// Unknown cap names emit nothing, so the current cap stays in effect.
@@ -165,7 +165,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 		}
 		public void SetLineJoin( int lineJoin )
 		{
-			this.content.AppendFormat( Invariant(), "{0:R} j\n", lineJoin );
+			this.content.AppendFormat( Invariant(), "{0} j\n", lineJoin );
 		}
 		/// <summary>
 		/// Unknown join names emit nothing, so the current join stays in effect.
@@ -201,9 +201,9 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 			// A dash array whose lengths sum to zero (or NaN) is left out entirely, and the line
 			// stays solid.
 			if( !(sum > 0) ) return;
-			dashArray.Append( "]" );
+			dashArray.Append( "] " );
 			dashArray.Append( offset.ToPixels().ToString( "R", Invariant() ) );
-			this.LineDash( dashArray.ToString() );
+			this.content.Append( dashArray.ToString() ).Append( " d\n" );
 		}
 		public void SetGrayStrokeColor( double g )
 		{
@@ -407,7 +407,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 			var num = this.counters.NextExtGStateIndex;
 			while( true )
 			{
-				var str = "/_" + num.ToString( Invariant() );
+				var str = "_" + num.ToString( Invariant() );
 				if( this.Doc.GetInfo( Doc.Page, "/ExtGState<</" + str ) == String.Empty )
 				{
 					this.counters.NextExtGStateIndex = num + 1;
@@ -452,27 +452,27 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 		}
 		public void SetTextRenderingMode( TextRenderingMode textRenderingMode )
 		{
-			this.content.AppendFormat( Invariant(), "{0:R}Tr\n", textRenderingMode );
+			this.content.AppendFormat( Invariant(), "{0:D} Tr\n", textRenderingMode );
 		}
 		public void SetCharacterSpacing( double characterSpacing )
 		{
-			this.content.AppendFormat( Invariant(), "{0:R}Tc\n", characterSpacing );
+			this.content.AppendFormat( Invariant(), "{0:R} Tc\n", characterSpacing );
 		}
 		public void SetWordSpacing( double wordSpacing )
 		{
-			this.content.AppendFormat( Invariant(), "{0:R}Tw\n", wordSpacing );
+			this.content.AppendFormat( Invariant(), "{0:R} Tw\n", wordSpacing );
 		}
 		public void SetHorizontalScaling( double horizontalScaling )
 		{
-			this.content.AppendFormat( Invariant(), "{0:R}Tz\n", horizontalScaling );
+			this.content.AppendFormat( Invariant(), "{0:R} Tz\n", horizontalScaling );
 		}
 		public void SetTextLeading( double textLeading )
 		{
-			this.content.AppendFormat( Invariant(), "{0:R}TL\n", textLeading );
+			this.content.AppendFormat( Invariant(), "{0:R} TL\n", textLeading );
 		}
 		public void SetTextRise( double textRise )
 		{
-			this.content.AppendFormat( Invariant(), "{0:R}Ts\n", textRise );
+			this.content.AppendFormat( Invariant(), "{0:R} Ts\n", textRise );
 		}
 		public void ShowTextString( String text )
 		{
@@ -644,7 +644,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 			//* bail - unknown gradient type
 			else return null;
 
-			sb.Append( "/Domain[ " );
+			sb.Append( "/Domain[ 0 1 ]/Function<</FunctionType 3/Domain[ 0 1 ]/Bounds[ " );
 			// Only interior stop offsets become stitching bounds. Repeated offsets are dropped, so
 			// the bounds stay strictly increasing.
 			for( index = 1; index < (stops.Count - 1); ++index )
@@ -656,7 +656,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 					sb.Append( stops[index].Offset.ToString( "R", Invariant() ) );
 				}
 			}
-			sb.Append( "]/Function 5 0 R/Extend[ true true ]>>" );
+			sb.Append( "]/Encode[ " );
 
 			//* insert a list of encode values for our functions
 			for( j = 0; j < (stops.Count - 1); ++j )
@@ -666,7 +666,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 			}
 
 			//* close off the array
-			sb.Append( " ]" );
+			sb.Append( " ]/Functions[ " );
 
 			//* generate the functions
 			var length2 = sb.Length;
@@ -696,7 +696,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 			}
 
 			//* close off the array
-			sb.Append( "]>>" );
+			sb.Append( "]>>/Extend[ true true ]>>" );
 			var render = sb.ToString();
 
 			//* return early if the opacity does not vary across the stops
@@ -708,7 +708,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 			sb.Length = 0;
 			sb.AppendFormat( Invariant(),
 				"/ShadingType 1/Domain[0 1 0 1]/ColorSpace/DeviceGray/BBox[{0} {1} {2} {3}]/Matrix[1 0 0 1 0 1]",
-				targetBbox.Width, targetBbox.Height, targetBbox.Left, targetBbox.Bottom );
+				targetBbox.Left, targetBbox.Bottom, targetBbox.Left + targetBbox.Width, targetBbox.Bottom + targetBbox.Height );
 
 			//* reuse the shading type, coordinates, domain and encode values
 			sb.Append( render, start, length2 - start );
