@@ -322,7 +322,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
 			}
 			if( bMatrices )
 			{
-				sb.Append( indent.String ).Append( "precision mediump mat3;" ).Append( indent.LineDelimiter );
+				sb.Append( indent.String ).Append( "precision mediump float;" ).Append( indent.LineDelimiter );
 			}
 			sb.Append( indent.LineDelimiter );
 		}
