@@ -35,12 +35,13 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
 			// main				
 			sb.Append( indent.String ).Append("void main()").Append(indent.LineDelimiter).Append(indent.OpenBlock(1,'{'));
 			// p holds the combined projection, view and model matrix.
-			sb.Append(indent.String).Append("highp").Append( " " ).Append( "vec4" ).Append( " " ).Append( "p" ).Append( ";" ).Append( indent.LineDelimiter );
+			sb.Append(indent.String).Append("highp").Append( " " ).Append( "mat4" ).Append( " " ).Append( "p" ).Append( ";" ).Append( indent.LineDelimiter );
 
 			// Keep this matrix order: the model transform must be applied to the vertex first.
 			sb.Append( indent.String ).Append("p").Append( " = " ).Append( "projectionMatrix" ).Append( " * " ).Append( "viewMatrix" ).Append( " * " ).Append( "modelMatrix" ).Append( ";" ).Append( indent.LineDelimiter );
 			sb.Append( indent.String ).Append("gl_Position").Append( " = " ).Append("p").Append( " * " ).Append( "vec4" ).Append( "(")
 										.Append( "vertPos" ).Append( ", " ).Append( "1.0" ).Append( ")" ).Append( ";" ).Append( indent.LineDelimiter );
+			sb.Append( indent.String ).Append("vColor = vertColor;" ).Append( indent.LineDelimiter );
 			sb.Append( indent.CloseBlock(1, '}') );
         }
 
@@ -57,7 +58,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
 
 			// The colour has to come through the vColor varying, which is declared identically in
 			// both stages so the linker can pair them.
-			sb.Append( indent.String ).Append("gl_FragColor = vCoord;" ).Append( indent.LineDelimiter );
+			sb.Append( indent.String ).Append("gl_FragColor = vColor;" ).Append( indent.LineDelimiter );
 			sb.Append( indent.CloseBlock(1, '}') );
         }
     }
