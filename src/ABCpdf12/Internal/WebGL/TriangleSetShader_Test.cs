@@ -31,7 +31,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
 			// main				
 			sb.Append( indent.String ).Append("void main()").Append(indent.LineDelimiter).Append(indent.OpenBlock(1,'{'));
 			// p holds the combined transform, not a position.
-			sb.Append( indent.String ).Append("highp vec4 p").Append(";").Append(indent.LineDelimiter);
+			sb.Append( indent.String ).Append("highp mat4 p").Append(";").Append(indent.LineDelimiter);
 
 			// Matrices are combined projection, view, model, so the model transform is applied to
 			// the vertex first.
