@@ -41,7 +41,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
 
 			// Matrices are combined projection, view, model, so the model transform is applied to
 			// the vertex first.
-			sb.Append( indent.String ).Append("p").Append( " = " ).Append( "projectionMatrix" ).Append( " * " ).Append( "viewMatrix" ).Append( " * " ).Append( "modelMatrix" ).Append( ";" ).Append( indent.LineDelimiter );
+			sb.Append( indent.String ).Append("mat4 p").Append( " = " ).Append( "projectionMatrix" ).Append( " * " ).Append( "viewMatrix" ).Append( " * " ).Append( "modelMatrix" ).Append( ";" ).Append( indent.LineDelimiter );
 			sb.Append( indent.String ).Append("gl_Position").Append( " = " ).Append("p").Append( " * " ).Append( "vec4" ).Append( "(")
 										.Append( "vertPos" ).Append( ", " ).Append( "1.0" ).Append( ")" ).Append( ";" ).Append( indent.LineDelimiter );
 			sb.Append( indent.CloseBlock(1, '}') );
@@ -63,7 +63,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
 
 			// The sampler name must equal the uniform declared above and
 			// GetUniformName(DiffuseTexture), since all three are bound by name.
-			sb.Append( indent.String ).Append("vFinalColor = texture2D(" ).Append( JS_UNIFORM_TEXTURE_SAMPLER_2D ).Append(", ").Append("vTexCoord" ).Append( ");" ).Append( indent.LineDelimiter );
+			sb.Append( indent.String ).Append("gl_FragColor = texture2D(" ).Append( JS_UNIFORM_TEXTURE_SAMPLER_2D ).Append(", ").Append("vTexCoord" ).Append( ");" ).Append( indent.LineDelimiter );
 			sb.Append( indent.CloseBlock(1, '}') );
         }
     }
