@@ -33,11 +33,11 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
             // retyping one here needs the same change there.
             sb.Append(indent.String).Append("varying vec2 v_texCoord;").Append(indent.LineDelimiter).Append(indent.String).Append("varying vec4 v_position;").Append(indent.LineDelimiter).Append(indent.String).Append("varying vec3 v_normal;").Append(indent.LineDelimiter);
 
-            // With normal maps, the tangent basis is passed as varyings. Without them, the
-            // eye-space surface direction is passed instead.
+            // With normal maps, the tangent basis is passed as varyings as well. The eye-space
+            // surface direction is passed in both cases.
             if (useNormalMaps)
             {
-                sb.Append(indent.String).Append("varying vec3 v_tangent;").Append(indent.LineDelimiter).Append(indent.String).Append("varying vec3 v_bitangent;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+                sb.Append(indent.String).Append("varying vec3 v_tangent;").Append(indent.LineDelimiter).Append(indent.String).Append("varying vec3 v_bitangent;").Append(indent.LineDelimiter).Append(indent.String).Append("varying vec3 v_eyeCoordSurface;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
             }
             else
             {
@@ -66,7 +66,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
             }
             else
             {
-                sb.Append(indent.String).Append("v_normal = normalize(normalMatrix * normal);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+                sb.Append(indent.String).Append("v_normal = normalize(normalMatrix * normal);").Append(indent.LineDelimiter).Append(indent.String).Append("v_eyeCoordSurface = normalize(eyeCoordSurface.xyz);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
             }
 
             // Clip position is the projection applied to the same eye-space point used for
@@ -111,7 +111,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
             // shading language needs declaration before use.
             WriteBlinnLightingFunction(sb, indent);
 
-            sb.Append(indent.String).Append("void main()").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("lightSource.position = u_lightSource.position;").Append(indent.LineDelimiter).Append(indent.More(1)).Append("lightSource.direction = u_lightSource.direction;").Append(indent.Less(1, true)).Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.String).Append("lightSource.spotCutoff = u_lightSource.spotCutoff;").Append(indent.LineDelimiter).Append(indent.String).Append("lightSource.spotExponent = u_lightSource.spotExponent;").Append(indent.LineDelimiter).Append(indent.String).Append("lightSource.attenuation = u_lightSource.attenuation.y;").Append(indent.LineDelimiter).Append(indent.String).Append("vec3 l = u_lightSource.direction.xyz;").Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.String).Append("vec3 diffuseColor").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{'));
+            sb.Append(indent.String).Append("void main()").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("lightSource.position = u_lightSource.position;").Append(indent.LineDelimiter).Append(indent.String).Append("lightSource.direction = u_lightSource.direction;").Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.String).Append("lightSource.spotCutoff = u_lightSource.spotCutoff;").Append(indent.LineDelimiter).Append(indent.String).Append("lightSource.spotExponent = u_lightSource.spotExponent;").Append(indent.LineDelimiter).Append(indent.String).Append("lightSource.attenuation = u_lightSource.attenuation.y;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
             
             if (useNormalMaps)
             {
@@ -122,7 +122,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
                 sb.Append(indent.String).Append("vec3 l = v_eyeCoordSurface;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
             }
 
-            sb.Append(indent.String).Append("vec3 ambientColor = u_sceneAmbientColor * u_material.ambient;").Append(indent.LineDelimiter).Append(indent.More(1)).Append("vec3 specularColor = u_material.specular * u_lightSource.specular;").Append(indent.LineDelimiter).Append(indent.Less(1, false)).Append("vec3 specularColor").Append(indent.LineDelimiter).Append(indent.More(1)).Append("vec3 diffuseColor = u_material.diffuse.rgb;").Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.Less(1, true)).Append(indent.String).Append("calculateBlinnLighting(n, l);").Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.String).Append("vec3 diffuseColor = u_sceneAmbientColor").Append(indent.LineDelimiter).Append(indent.CloseBlock(1, '}')).Append(indent.String).Append("vec3 specularColor").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("gl_FragColor = texture2D(diffuseTexture, v_texCoord);").Append(indent.LineDelimiter).Append(indent.CloseBlock(1, '}')).Append(indent.CloseBlock(1, '}'));
+            sb.Append(indent.String).Append("vec3 ambientColor = u_sceneAmbientColor * u_material.ambient;").Append(indent.LineDelimiter).Append(indent.String).Append("vec3 specularColor = u_material.specular * u_lightSource.specular;").Append(indent.LineDelimiter).Append(indent.String).Append("vec3 diffuseColor = u_material.diffuse.rgb;").Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.String).Append("calculateBlinnLighting(v_normal, l);").Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.String).Append("gl_FragColor = texture2D(diffuseTexture, v_texCoord);").Append(indent.LineDelimiter).Append(indent.CloseBlock(1, '}'));
         }
 
         /// <summary>
