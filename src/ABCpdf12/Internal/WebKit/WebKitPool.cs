@@ -309,6 +309,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebKit
                     case 2: // configured path
                         // Path.Combine with a single argument returns that path unchanged.
                         currentSearchDir = string.IsNullOrEmpty(settingsPath) ? null : Path.Combine(settingsPath);
+                        skipRelativePathCheck = true;
                         break;
 
                     case 3: // current directory
