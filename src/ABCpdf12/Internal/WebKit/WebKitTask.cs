@@ -49,8 +49,8 @@ namespace WebAlvetor.ABCpdf12.Internal.WebKit
 
                 if (!string.IsNullOrWhiteSpace(options.OnLoadScript))
                 {
-                    // Spaces, newlines and tabs are removed from the script before quoting, so
-                    // script text relying on whitespace between tokens changes meaning.
+                    // Newlines and tabs are replaced with spaces before quoting, so tokens stay
+                    // separated.
                     var onLoadScript = GetWrappedScript(options.OnLoadScript);
                     AddOption(Constants.Options_RunScript, onLoadScript);
                 }
@@ -94,7 +94,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebKit
 
         private string GetWrappedScript(string onloadScript)
         {
-            var stripped = onloadScript.Replace(Constants.Global_Constants_Space, string.Empty).Replace(Constants.Global_Constants_NewLine, string.Empty).Replace(Constants.Global_Constants_Tab, string.Empty);
+            var stripped = onloadScript.Replace(Constants.Global_Constants_NewLine, Constants.Global_Constants_Space).Replace(Constants.Global_Constants_Tab, Constants.Global_Constants_Space);
             return (QuoteArgument(stripped));
         }
 
