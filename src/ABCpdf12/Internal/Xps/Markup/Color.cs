@@ -191,7 +191,7 @@ internal sealed class Color : Element
 
 	/// <summary>
 	/// Pulls channels that are out of the 0 to 1 range back toward the luminosity. Note that when
-	/// neither bound is crossed, the RGB channels are left at zero.
+	/// neither bound is crossed, the RGB channels are kept as they are.
 	/// </summary>
 	private Color AdjustColor(GetCmykToRgbPipeMethod getCmykToRgbPipeMethod)
 	{
@@ -200,6 +200,7 @@ internal sealed class Color : Element
         double[] channels = new double[4];
         channels[0] = Alpha;
         int i;
+        for (i = 1; i < channels.Length; i++) channels[i] = rgb[i - 1];
         double Math_min = Math.Min(rgb[0], Math.Min(rgb[1], rgb[2]));
         double Math_max = Math.Max(rgb[0], Math.Max(rgb[1], rgb[2]));
         if (Math_min < 0)
@@ -243,7 +244,7 @@ internal sealed class Color : Element
         {
             channels[mid + 1] = ((rgb[mid] - rgb[min]) * sat) / (rgb[max] - rgb[min]);
             channels[max + 1] = sat;
-            channels[min + 1] = rgb[min];
+            channels[min + 1] = 0.0;
         }
         else channels[3] = channels[2] = channels[1] = 0.0f;
         return Color.New(channels, null, Color.TColorType.scRGB);

@@ -218,7 +218,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
 
         /// <summary>
         /// Moves out-of-range channels toward the luminosity, keeping it fixed; in-range colours
-        /// come back with all colour channels 0.0.
+        /// come back unchanged.
         /// </summary>
         Color ClipValues(GetCmykToRgbPipeMethod getPipe)
         {
@@ -227,6 +227,10 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
 
             double[] rgb = GetRgbChannels(getPipe);
             double lum = GetLuminosity(getPipe);
+            for (int i = 1; i < channels.Length; i++)
+            {
+                channels[i] = rgb[i - 1];
+            }
 
             double min = Math.Min(rgb[0], Math.Min(rgb[1], rgb[2]));
             double max = Math.Max(rgb[0], Math.Max(rgb[1], rgb[2]));
@@ -294,8 +298,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
                 // The middle channel keeps its place between min and max on the new scale.
                 channels[(mid >> 1) + 1] = (((rgb[mid >> 1] - rgb[min]) * sat) / (rgb[max] - rgb[min]));
                 channels[max + 1] = sat;
-                // Min keeps its old value instead of moving to 0.0.
-                channels[min + 1] = rgb[min];
+                // Min moves to 0.0.
+                channels[min + 1] = 0.0;
             }
             else
             {
