@@ -55,10 +55,10 @@ internal sealed class Glyphs : Element
 		string unicodeString = StringHelper.ReplaceInvalidXmlChars(UnicodeString);
 		if (unicodeString != null && unicodeString.Length > 0)
 		{
-			// A unicode string that starts with '{' is escaped with a backslash so it is not read
+			// A unicode string that starts with '{' is escaped with an empty brace pair so it is not read
 			// as a markup extension.
 			if (unicodeString[0] == '{')
-				xw.WriteAttributeString(MarkupStrings.UnicodeString, MarkupStrings.Backslash + unicodeString);
+				xw.WriteAttributeString(MarkupStrings.UnicodeString, "{}" + unicodeString);
 			else
 				xw.WriteAttributeString(MarkupStrings.UnicodeString, unicodeString);
 		}
@@ -67,7 +67,7 @@ internal sealed class Glyphs : Element
 			xw.WriteAttributeString(MarkupStrings.StyleSimulations, StyleSimulations.ToString());
 		string indicesString = GetIndicesString();
 		if (indicesString != null) xw.WriteAttributeString(MarkupStrings.Indices, indicesString);
-		if (IsSideways) xw.WriteAttributeString(MarkupStrings.BidiLevel, MarkupStrings.One);
+		if (IsSideways) xw.WriteAttributeString("IsSideways", "true");
 
 		// The fill is written as a resource reference when it has a key; otherwise it is written
 		// as a nested property element.

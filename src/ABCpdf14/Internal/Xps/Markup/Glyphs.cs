@@ -79,8 +79,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
             }
             if (IsSideways)
             {
-                // Sideways text is marked by BidiLevel 1.
-                xmlWriter.WriteAttributeString("BidiLevel", "1");
+                // Sideways text is marked by the IsSideways attribute.
+                xmlWriter.WriteAttributeString("IsSideways", "true");
             }
 
 
