@@ -70,6 +70,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		/// Internal Constructor
 		/// </summary>
 		internal Annotation(NIndirectObject inIndirectObject, ObjectSoup objects) : base(inIndirectObject, objects) {
+			AnnotationElement_set(new AnnotationElement(this));
         }
 
 		/// <summary>
@@ -475,7 +476,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 			// When a different XColor is assigned, the handler on the cached one is detached and
 			// the cache is cleared. Edits to the old object then stop writing back, and the next
 			// get re-reads the entry.
-			if (colorValue != null && colorMember != null && !ReferenceEquals(colorValue, colorMember))
+			if (colorMember != null && !ReferenceEquals(colorValue, colorMember))
 			{
 				colorMember.SetOnChangeHandler(null, null);
 				colorMember = null;
