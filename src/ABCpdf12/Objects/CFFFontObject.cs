@@ -77,7 +77,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 			if (fontFile == null) {
 				return null;
 			}
-			string fileType = Atom.GetName (font.Resolve (Atom.GetItem (fontFile.Atom, ams._Type)));
+			string fileType = Atom.GetName (font.Resolve (Atom.GetItem (fontFile.Atom, ams._Subtype)));
 			if (fileType != ams.FontFile3 && fileType != ams.CIDFontType0C) {
 				return null;
 			}
