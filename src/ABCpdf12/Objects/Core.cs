@@ -44,7 +44,7 @@ namespace WebAlvetor.ABCpdf12.Objects
                 }
                 else
                 {
-                    Atom.RemoveItem(Atom, "MetadataDelete");  // Remove from Catalog
+                    Atom.RemoveItem(Atom, "Metadata");  // Remove from Catalog
                 }
             }
         }
