@@ -28,6 +28,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		internal D3DAnnotation(NIndirectObject inIndirectObject, ObjectSoup objects)
 			: base(inIndirectObject, objects)
 		{
+			SetD3DElement(new D3DAnnotationElement(AnnotationElement.Object));
 
 		}
 
