@@ -203,5 +203,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.ThrowsAny<PDFException>(() => doc.Form.RunJS("throw new Error('no')", null));
 			}
 		}
+
+		[Fact]
+		public void OptionsSetAgainAreReadBackAsTheNewOnes()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				Field city = doc.Form.AddComboBoxField(XRect.FromSides(100, 300, 300, 330), "city");
+				city.Options = new[] { "Oslo", "Rome" };
+				Assert.Equal(new[] { "Oslo", "Rome" }, city.Options);
+				city.Options = new[] { "Paris" };
+				Assert.Equal(new[] { "Paris" }, city.Options);
+			}
+		}
 	}
 }

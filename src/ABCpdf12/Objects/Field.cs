@@ -84,7 +84,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		{
 			// The options are read once and cached for later calls.
 			get { if (mOptions == null) mOptions = GetOptions(); return mOptions; }
-			set { SetOptions(value, null); }
+			set { SetOptions(value, null); mOptions = null; }
 		}
 
 		/// <summary>
@@ -403,9 +403,9 @@ namespace WebAlvetor.ABCpdf12.Objects
 		]
 		public AlignmentType TextAlignment
 		{
-			// An empty inherited value means Left. Any other value must parse as an integer, or
+			// An empty or missing inherited value means Left. Any other value must parse as an integer, or
 			// int.Parse throws.
-			get { string value = GetInheritedValue(Doc, ID, am.bkh(-420758340)); return (value.Length <= 0) ? AlignmentType.Left : (AlignmentType)int.Parse(value); }
+			get { string value = GetInheritedValue(Doc, ID, am.bkh(-420758340)); return string.IsNullOrEmpty(value) ? AlignmentType.Left : (AlignmentType)int.Parse(value); }
 			set { Doc.SetInfo(ID, am.bkh(-420758354), ((int)value).ToString()); }
 		}
 

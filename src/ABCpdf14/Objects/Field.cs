@@ -263,8 +263,10 @@ namespace WebAlvetor.ABCpdf14.Objects
             }
             set
             {
-                // The selected indices entry is left as it is.
+                // The selected indices entry is left as it is. The cache is dropped so the next
+                // read gives the new options.
                 SetOptions(value, null);
+                mOptions = null;
             }
         }
 
