@@ -217,5 +217,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(new[] { "Paris" }, city.Options);
 			}
 		}
+
+		[Fact]
+		public void AKidThatCannotTakeTheOldOnesPlaceLeavesTheOldOneThere()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				doc.Form.AddTextField(XRect.FromSides(100, 600, 300, 630), "addr.city", "Oslo");
+				Fields kids = doc.Form["addr"].Kids;
+				Assert.Throws<ArgumentNullException>(() => kids[0] = null);
+				Assert.Single(kids);
+				Assert.Equal("Oslo", doc.Form["addr.city"].Value);
+			}
+		}
 	}
 }

@@ -208,8 +208,14 @@ namespace WebAlvetor.ABCpdf12.Objects
 				}
 				// Replacing is a remove then an insert, so the name and entry caches go through
 				// the same upkeep as any other edit.
+				Atom oldKid = array[index];
 				RemoveAt(index);
-				Insert(index, value);
+				try {
+					Insert(index, value);
+				} catch {
+					array.Insert(index, oldKid);
+					throw;
+				}
 			}
 		}
 		object IList.this[int index]
@@ -249,9 +255,11 @@ namespace WebAlvetor.ABCpdf12.Objects
 				}
 			}
 			mNames.Clear();
-			// Rebuild via the indexer: an entry that resolves to null makes PartialName throw
-			// here.
-			for (int i = array.Count, j = 0; j < i; j++) { mNames[this[j].PartialName] = j; }
+			// Rebuild from the kids array; an entry that resolves to no object is skipped.
+			for (int i = array.Count, j = 0; j < i; j++) {
+				Field kid = GetField(j, array);
+				if (kid != null) { mNames[kid.PartialName] = j; }
+			}
 			if (mNames.TryGetValue(name, out index)) { return GetField(index, array); }
 			return null;
 		}

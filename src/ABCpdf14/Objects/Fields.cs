@@ -248,9 +248,16 @@ namespace WebAlvetor.ABCpdf14.Objects
 				if (atms==null || index<0 || index>=atms.Count)
 					throw new System.ArgumentOutOfRangeException(am.bkh(-420736139));
 				// Setting an index is implemented as remove then insert, so the old field's name
-				// entry is dropped and the indices are shifted before the new one is placed.
+				// entry is dropped and the indices are shifted before the new one is placed. If the
+				// insert fails, the old kid is put back.
+				Atom oldKid = atms[index];
 				RemoveAt(index);
-				Insert(index, value);
+				try {
+					Insert(index, value);
+				} catch {
+					(GetKids() ?? atms).Insert(index, oldKid);
+					throw;
+				}
 			}
 		}
 
@@ -281,8 +288,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 			}
 			mNames.Clear();
 			int length = array.Count;
-			for (int i = 0; i<length; i++)
-				mNames[ this[i].PartialName ]=i;
+			// An entry that resolves to no object is skipped.
+			for (int i = 0; i<length; i++) {
+				Field kid = GetField(i, array);
+				if (kid!=null)
+					mNames[ kid.PartialName ]=i;
+			}
 			if (mNames.TryGetValue(name, out index)) {
 				return GetField(index, array);
 			}
