@@ -204,7 +204,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 			foreach (string platform in Platforms) {
 				if (path == null) { path = GetPath(platform); }
 				if (embeddedFile == null) { embeddedFile = GetEmbeddedFile(platform); }
-				if (embeddedFiles == null) { embeddedFiles = GetEmbeddedFiles(platform); }
+				if (embeddedFiles == null || embeddedFiles.Length == 0) { embeddedFiles = GetEmbeddedFiles(platform); }
 			}
 			foreach (string platform in Platforms) {
 				if (platform == am.bkh(-420757853) || platform == am.bkh(-420757864)) {
