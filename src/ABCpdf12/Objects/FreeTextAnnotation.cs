@@ -9,7 +9,7 @@ using WebAlvetor.ABCpdf14.Internal;
 namespace WebAlvetor.ABCpdf12.Objects
 {
     /// <summary>
-    /// A free text annotation whose element wrapper is only created by the public constructor.
+    /// A free text annotation whose element wrapper is created by each constructor.
     /// </summary>
     public class FreeTextAnnotation : Annotation
     {
@@ -24,11 +24,13 @@ namespace WebAlvetor.ABCpdf12.Objects
         }
 
         /// <summary>
-        /// Objects loaded this way leave FreeTextElement null.
+        /// Objects loaded this way wrap the existing annotation object in FreeTextElement.
         /// </summary>
         internal FreeTextAnnotation(NIndirectObject inIndirectObject, ObjectSoup objects)
             : base(inIndirectObject, objects)
-        { }
+        {
+            SetFreeTextElement(new FreeTextAnnotationElement(AnnotationElement.Object));
+        }
 
         public FreeTextAnnotationElement FreeTextElement
         {
