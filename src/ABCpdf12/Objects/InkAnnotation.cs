@@ -26,12 +26,12 @@ namespace WebAlvetor.ABCpdf12.Objects
 		}
 
 		/// <summary>
-		/// Objects wrapped from an existing document leave mInkElement unset, so InkElement returns
-		/// null for them.
+		/// Constructor for objects wrapped from an existing document.
 		/// </summary>
 		internal InkAnnotation(NIndirectObject inIndirectObject, ObjectSoup objects)
 			: base(inIndirectObject, objects)
 		{
+			mInkElement = new InkAnnotationElement(AnnotationElement.Object);
 		}
 
 		/// <summary>
