@@ -34,6 +34,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		internal LineAnnotation(NIndirectObject inIndirectObject, ObjectSoup objects)
 			: base(inIndirectObject, objects)
 		{
+			mLineElement = new LineAnnotationElement(AnnotationElement.Object);
 		}
 
 		/// <summary>
