@@ -400,6 +400,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 			}
 		}
 
+		[Fact]
+		public void APageMadeIntoAFormKeepsItsOwnBox()
+		{
+			using (Doc doc = new Doc())
+			{
+				int small = doc.AddPage();
+				doc.Page = doc.AddPage();
+				doc.SetInfo(small, "MediaBox", "[0 0 200 100]");
+				FormXObject form = ((Page)doc.ObjectSoup[small]).MakeFormXObject();
+				Assert.Equal("0 0 200 100", form.BBox.String);
+			}
+		}
+
 		private sealed class Tolerance : IEqualityComparer<double>
 		{
 			public bool Equals(double a, double b) { return Math.Abs(a - b) < 0.001; }

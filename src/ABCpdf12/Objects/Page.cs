@@ -781,7 +781,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		{
 			byte[] content = GetContentData();
 			var form = new FormXObject(Doc.ObjectSoup);
-			form.BBox = Doc.CropBox;
+			form.BBox = CropBox;
 			Atom resourceAtom = Atom.GetItem(this.Atom, "/Resources");
 			if (resourceAtom != null) Atom.SetItem(form.Atom, "/Resources", resourceAtom.Clone());
 			form.SetData(content);
@@ -851,10 +851,10 @@ namespace WebAlvetor.ABCpdf12.Objects
                     var bbox = form.BBox;
                     string name = entry.Key;
                     var matrix = form.Matrix;
-                    // Clips to the form's bounding box before applying its matrix, so the clip is
+                    // Applies the form's matrix before clipping to its bounding box, so the clip is
                     // in the form's own coordinate space. For example, a bbox of 0 0 100 50 gives
                     // "q 0 0 100 50 re W n".
-                    var setup = string.Format(matrix == null ? "q {0} {1} {2} {3} re W n\n" : "q {0} {1} {2} {3} re W n {4} cm\n",
+                    var setup = string.Format(matrix == null ? "q {0} {1} {2} {3} re W n\n" : "q {4} cm {0} {1} {2} {3} re W n\n",
                         NumAtom.Encode(bbox.Left), NumAtom.Encode(bbox.Bottom), NumAtom.Encode(bbox.Width), NumAtom.Encode(bbox.Height), matrix == null ? string.Empty : matrix.ToString());
                     var resetup = "\nQ\n";
                     int length = form.Length;
@@ -904,10 +904,10 @@ namespace WebAlvetor.ABCpdf12.Objects
                                 case "/XObject": locations = OpAtom.Find(tok, "Do"); break;
                                 case "/Pattern": locations = OpAtom.Find(tok, "SCN"); break;
                                 case "/Other": locations = OpAtom.Find(tok, "op1"); break;
-                                // For sh the name operand sits two tokens before the operator, not
+                                // For Tf the name operand sits two tokens before the operator, not
                                 // one.
-                                case "/Shading": locations = OpAtom.Find(tok, "sh"); opOffset = -2; break;
-                                case "/Font": locations = OpAtom.Find(tok, "Tf", "op2"); break;
+                                case "/Shading": locations = OpAtom.Find(tok, "sh"); break;
+                                case "/Font": locations = OpAtom.Find(tok, "Tf", "op2"); opOffset = -2; break;
                             }
                             foreach (var item in locations)
                             {

@@ -376,7 +376,7 @@ return map; }
 public FormXObject MakeFormXObject() {
 byte[] buf = GetContentData();
 var formXObject = new FormXObject(Doc.ObjectSoup);
-formXObject.BBox = Doc.CropBox;
+formXObject.BBox = CropBox;
 // The page's Group entry is copied as a clone, so the form and the page never share the atom.
 Atom attributes = Atom.GetItem(Atom,"Group"); if(attributes != null) Atom.SetItem(formXObject.Atom,"Group",attributes.Clone());
 formXObject.SetData(buf);
@@ -484,12 +484,11 @@ if(newName != originalName) {
     case "ColorSpace": foundOps = OpAtom.Find(formContent,"CS","cs"); break;
     case "XObject": foundOps = OpAtom.Find(formContent,"Do"); break;
     case "Pattern": foundOps = OpAtom.Find(formContent,"scn"); break;
-    // The Shading operand is two positions before sh. For the other operators it is the one just
-    // before.
-    case "Shading": foundOps = OpAtom.Find(formContent,"sh"); delta = -2; break;
+    case "Shading": foundOps = OpAtom.Find(formContent,"sh"); break;
     // "!Tf" is passed along with Tf, so the font search covers both forms that OpAtom.Find
-    // matches.
-    case "Font": foundOps = OpAtom.Find(formContent,"Tf","!Tf"); break;
+    // matches. The Font operand is two positions before Tf. For the other operators it is the
+    // one just before.
+    case "Font": foundOps = OpAtom.Find(formContent,"Tf","!Tf"); delta = -2; break;
     case "ExtGState": foundOps = OpAtom.Find(formContent,"gs"); break; }
     foreach(Tuple<string,int> opAndIndex in foundOps) {
     int index = opAndIndex.Item2 + delta;
