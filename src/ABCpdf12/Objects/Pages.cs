@@ -74,7 +74,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 			// The page id comes from a document-level cache keyed by the page number, so negative
 			// numbers count from the end; an unknown number yields an id that resolves to no Page
 			// and the cast returns null.
-			var pageId = Doc.GetInfoInt(ID, "/DocPageCache[" + pageNumber.ToString());
+			var pageId = Doc.GetInfoInt(ID, "/DocPageCache[" + pageNumber.ToString() + "]");
 			return (Doc.ObjectSoup[pageId] as Page);
 		}
 
