@@ -41,6 +41,7 @@ namespace WebAlvetor.ABCpdf12.Objects
         internal TextAnnotation(WebAlvetor.ABCpdf14.Internal.NIndirectObject inIndirectObject, ObjectSoup objects)
             : base(inIndirectObject, objects)
         {
+            TextElement = new TextAnnotationElement(AnnotationElement.Object);
         }
 
         /// <summary>
