@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -111,6 +112,26 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Null(widget.FieldBackgroundColor);
 				cached.String = "0 0 255";
 				Assert.Null(widget.FieldBackgroundColor);
+			}
+		}
+
+		[Fact]
+		public void QuadPointsAreReadTheSameInEveryCulture()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			try
+			{
+				CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+				using (Doc doc = new Doc())
+				{
+					doc.Page = doc.AddPage();
+					TextMarkupAnnotation mark = new TextMarkupAnnotation(doc, "10.5 80 110 80 10.5 60 110 60", TextMarkupType.Highlight, new XColor());
+					Assert.Equal(10.5, mark.TextMarkupElement.EntryQuadPoints[0]);
+				}
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
 			}
 		}
 	}

@@ -19,9 +19,9 @@ public class TextMarkupAnnotation : Annotation {
     ///</summary>
     public TextMarkupAnnotation(Doc doc, String quadPoints, TextMarkupType markupType, XColor color) : base(doc, markupType.ToString()) {
         SetTextMarkupElement(new TextMarkupAnnotationElement(AnnotationElement.Object));
-        // Values are space-separated; double.Parse uses the current culture and throws on empty
+        // Values are space-separated; double.Parse uses the invariant culture and throws on empty
         // tokens, so repeated spaces fail.
-        double[] ar = Array.ConvertAll(quadPoints.Split(' '), delegate (string n) { return double.Parse(n); });
+        double[] ar = Array.ConvertAll(quadPoints.Split(' '), delegate (string n) { return double.Parse(n, System.Globalization.CultureInfo.InvariantCulture); });
         // Each quad takes four x,y pairs, so the count must be a nonzero multiple of 8, e.g. 16
         // numbers for two quads.
         if (ar.Length == 0 || (ar.Length % 8) != 0)
