@@ -69,6 +69,13 @@ namespace WebAlvetor.ABCpdf12.Objects
 						}
 						else if((colAtom=midAtom as ArrayAtom)!=null) {
 							cnt=colAtom.Count;
+							for(int k=3;k<cnt;k+=3) {
+								FontObject.VerticalMetric itemMetric=default(FontObject.VerticalMetric);
+								itemMetric.Displacement.Y=Atom.GetInt(font.Resolve(colAtom[k]));
+								itemMetric.Position.X=k+1>=cnt? 0: Atom.GetInt(font.Resolve(colAtom[k+1]));
+								itemMetric.Position.Y=k+2>=cnt? 0: Atom.GetInt(font.Resolve(colAtom[k+2]));
+								mIndirectWidths.Add(new IndirectVerticalMetric(startVal+k/3,startVal+k/3,itemMetric));
+							}
 							pVal=0>=cnt? 0: Atom.GetInt(font.Resolve(colAtom[0]));
 							xVal=1>=cnt? 0: Atom.GetInt(font.Resolve(colAtom[1]));
 							yVal=2>=cnt? 0: Atom.GetInt(font.Resolve(colAtom[2]));

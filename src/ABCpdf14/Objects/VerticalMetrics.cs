@@ -77,11 +77,19 @@ internal sealed class VerticalMetrics {
                         b = (M >= count) ? 0 : Atom.GetInt(descendent.Resolve(wary[M++]));
                         c = (M >= count) ? 0 : Atom.GetInt(descendent.Resolve(wary[M++]));
                     } else {
-                        // Form "first [a b c ...]": only the first triple is read, and the range
-                        // covers the single code first.
+                        // Form "first [a b c ...]": each triple gives the metric of one code,
+                        // starting at first. The first triple is read below; each later one is a
+                        // range of its own.
                         ArrayAtom thar = next as ArrayAtom;
                         if (thar != null) {
                             ctl = thar.Count;
+                            for (int k = 3; k < ctl; k += 3) {
+                                FontObject.VerticalMetric item = default (FontObject.VerticalMetric);
+                                item.Displacement.Y = Atom.GetInt(descendent.Resolve(thar[k]));
+                                item.Position.X = k + 1 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[k + 1]));
+                                item.Position.Y = k + 2 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[k + 2]));
+                                mRanges.Add(new VM(min + k / 3, min + k / 3, item));
+                            }
                             a = 0 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[0]));
                             b = 1 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[1]));
                             c = 2 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[2]));
