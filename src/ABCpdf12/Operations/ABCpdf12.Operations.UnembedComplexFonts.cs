@@ -219,6 +219,7 @@ namespace WebAlvetor.ABCpdf12.Operations
                     sb.Append(' ');
                 }
                 sb.Append(DelimCodes.AryEnd);
+                sb.Append(DelimCodes.AryEnd);
 
                 // modifications are here
                 doc.SetInfo(curr.ID, Keys.CIDToGid, Names.CIDToGidIdentity);
@@ -419,18 +420,15 @@ namespace WebAlvetor.ABCpdf12.Operations
                     LanguageType lang = desired[i];
                     bool v = candidate.Font.IsVertical;
                     // Latin has no vertical writing mode, so vertical fonts skip it.
-                    if (lang == LanguageType.Latin && v)
-                    {
-                        continue;
-                    }
+                    bool skip = lang == LanguageType.Latin && v;
 
-                    IDictionary<int, char> map = ObjectUtils.GetUcs4Encoding(lang.ToString(), v);
+                    IDictionary<int, char> map = skip ? null : ObjectUtils.GetUcs4Encoding(lang.ToString(), v);
 
                     // All or nothing: a single code missing from the table rules the language out.
-                    bool ok = true;
+                    bool ok = !skip;
                     foreach (int cc in pair.Value)
                     {
-                        if (!map.ContainsKey(cc))
+                        if (!ok || !map.ContainsKey(cc))
                         {
                             ok = false;
                             break;
@@ -739,8 +737,8 @@ namespace WebAlvetor.ABCpdf12.Operations
                     // char, and a widths array.
                     case LanguageType.Latin:
                         doc.SetInfo(fontID, Keys.ToUnicode, Names.TrueType);
-                        doc.SetInfo(fontID, Keys.Encoding, Encodings.WinAnsi);
                         doc.SetInfo(fontID, Keys.Encoding, string.Empty);
+                        doc.SetInfo(fontID, Keys.Encoding, Encodings.WinAnsi);
                         doc.SetInfo(fontID, Keys.BaseFont, wiRes.BaseFont);
                         int descrWidth;
                         Utilities.TryParseInt32(doc.GetInfo(descID, Keys.MissingWidth), out descrWidth);
@@ -983,7 +981,12 @@ namespace WebAlvetor.ABCpdf12.Operations
                 }
             }
 
-            retVal.Append(inArray ? DelimCodes.AryEnd : DelimCodes.AryEnd);
+            if (inArray)
+            {
+                retVal.Append(DelimCodes.AryEnd);
+            }
+
+            retVal.Append(DelimCodes.AryEnd);
             return retVal.ToString();
         }
 
