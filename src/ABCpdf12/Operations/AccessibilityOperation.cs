@@ -561,12 +561,12 @@ namespace WebAlvetor.ABCpdf12.Operations
 							TextParagraph para = tb.GetTextParagraph();
 							TextBlock block = para != null ? para.Block : null;
 							int existingParent = -1;
-							blocksToParents.TryGetValue(block, out existingParent);
+							if (block == null || !blocksToParents.TryGetValue(block, out existingParent)) existingParent = -1;
 							int testList = theDoc.AddObject(am.bkh(-420788411));
 							theDoc.SetInfo(testList, am.bkh(-420775709), tb.Rect.ToString(null));
 							theDoc.SetInfo(testList, am.bkh(-420775723), tb.ListType.ToString());
 							int naturalLimit = ER;
-							blocksToNaturalParents.TryGetValue(block, out naturalLimit);
+							if (block == null || !blocksToNaturalParents.TryGetValue(block, out naturalLimit)) naturalLimit = ER;
 							// existingParent is used as the index within the natural parent, so
 							// the list takes the slot that its first block would have had.
 							SetParent(theDoc, naturalLimit, testList, level, existingParent);
@@ -615,11 +615,11 @@ namespace WebAlvetor.ABCpdf12.Operations
 								TextBlock block = para != null ? para.Block : null;
 
 								int existingParent = -1;
-								blocksToParents.TryGetValue(block, out existingParent);
+								if (block == null || !blocksToParents.TryGetValue(block, out existingParent)) existingParent = -1;
 								int table = theDoc.AddObject(am.bkh(-420775838));
 								theDoc.SetInfo(table, am.bkh(-420762319), ti.Rect.ToString(null));
 								int naturalLimit = ER;
-								blocksToNaturalParents.TryGetValue(block, out naturalLimit);
+								if (block == null || !blocksToNaturalParents.TryGetValue(block, out naturalLimit)) naturalLimit = ER;
 								SetParent(theDoc, naturalLimit, table, level, existingParent);
 
 								int tgroupHead = table;
