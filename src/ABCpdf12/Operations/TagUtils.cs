@@ -161,12 +161,12 @@ namespace WebAlvetor.ABCpdf12.Operations
                 {
                     if (!(text[i] == 'i' || text[i] == 'v' || text[i] == 'x'))
                     {
-                        // i > 1 means at least two numeral characters. "ii. x" gives "ii", but "i.
+                        // i > 1 means at least two numeral characters. "ii. x" gives "ii.", but "i.
                         // x" falls through and is read as lower alpha below.
                         if (i > 1 && text[i] == '.')
                         {
                             marker = TagUtils.ListType.LowerRoman;
-                            return text.Substring(0, i);
+                            return text.Substring(0, i + 1);
                         }
                         break;
                     }
@@ -178,7 +178,7 @@ namespace WebAlvetor.ABCpdf12.Operations
                         if (i > 1 && text[i] == '.')
                         {
                             marker = TagUtils.ListType.UpperRoman;
-                            return text.Substring(0, i);
+                            return text.Substring(0, i + 1);
                         }
                         break;
                     }

@@ -239,7 +239,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 						if (i > 1 && text[i] == '.')
 						{
 							marker = ListType.LowerRoman;
-							return text.Substring(0, i);
+							return text.Substring(0, i + 1);
 						}
 						break;
 					}
@@ -251,7 +251,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 						if (j > 1 && text[j] == '.')
 						{
 							marker = ListType.UpperRoman;
-							return text.Substring(0, j);
+							return text.Substring(0, j + 1);
 						}
 						break;
 					}
