@@ -564,7 +564,7 @@ namespace WebAlvetor.ABCpdf12.Operations
 		/// </summary>
 		private void GetDrawOperators(int pageId, PageContents.PageXmlData pageXml)
 		{
-			string TEXTOBJECTCOMMANDS = "BT,ET";
+			string TEXTOBJECTCOMMANDS = "BT,ET,w,J,j,M,d,ri,i,gs,CS,cs,SC,SCN,sc,scn,G,g,RG,rg,K,k,Tc,Tw,Tz,TL,Tf,Tr,Ts,Td,TD,Tm,T*,Tj,TJ,',\",MP,DP,BMC,BDC,EMC,BX,EX";
 			XmlReader reader = null;
 			TextReader textReader = null;
 			try
@@ -584,7 +584,7 @@ namespace WebAlvetor.ABCpdf12.Operations
 				XTransform transform = null;
 				TextObject textObject = null;
 				Stack<TextObject> textObjectStack = new Stack<TextObject>();
-				// BT and ET are the only commands allowed to continue an open text object. Any
+				// Only commands permitted inside a text object may continue an open one. Any
 				// other command closes it.
 				HashSet<string> textCommandSet = textObjects ? new HashSet<string>(TEXTOBJECTCOMMANDS.Split(new char[] { ',' }), StringComparer.Ordinal) : null;
 
@@ -720,8 +720,8 @@ namespace WebAlvetor.ABCpdf12.Operations
 									if (textObject != null && !isET)
 									{
 										string commandName = PageContents.GetCommand(command);
-										// Inside an open text object, any command other than BT or
-										// ET ends it implicitly.
+										// Inside an open text object, any command not in the set
+										// ends it implicitly.
 										isET = !textCommandSet.Contains(commandName);
 										isCloseTextObject = isET;
 									}
