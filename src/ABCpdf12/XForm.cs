@@ -706,14 +706,15 @@ namespace WebAlvetor.ABCpdf12
 		static void RemoveFromParent(Doc theDoc, int field)
 		{
 			ArrayAtom co = null;
-			// remove reference from parent kids or, for top level fields, the calculation order.
+			// remove reference from parent kids or, for top level fields, the fields and calculation order.
 			Catalog cat = theDoc.ObjectSoup.Catalog;
 			IndirectObject iobj = theDoc.ObjectSoup[field];
 			IndirectObject idad = cat.ResolveObj(Atom.GetItem(iobj.Atom, "Parent"));
-			// A field with no parent is taken out of the AcroForm CO array, not out of Fields.
+			// A field with no parent is taken out of the AcroForm Fields and CO arrays.
 			if (idad == null)
 			{
 				Atom adad = cat.Resolve(Atom.GetItem(cat.Atom, "AcroForm"));
+				Remove(cat.Resolve(Atom.GetItem(adad, "Fields")) as ArrayAtom, field);
 				co = cat.Resolve(Atom.GetItem(adad, "CO")) as ArrayAtom;
 			}
 			else co = idad.Resolve(Atom.GetItem(idad.Atom, "Kids")) as ArrayAtom;
@@ -779,6 +780,7 @@ namespace WebAlvetor.ABCpdf12
 			{
 				if (field == null) continue;
 				var name = field.EntryT;
+				if (name == null) continue;
 				// Fields are bucketed by title, and every title shared by more than one field
 				// becomes a new group.
 				if (!fieldsByName.ContainsKey(name)) fieldsByName[name] = new List<FieldElement>();

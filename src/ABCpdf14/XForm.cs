@@ -766,6 +766,7 @@ namespace WebAlvetor.ABCpdf14{
             foreach(FieldElement fe in fields){
                 if(fe!=null){
                     var name=fe.EntryT;
+                    if(name==null)continue;
                     if(!info.ContainsKey(name))info[name]=new List<FieldElement>();
                     info[name].Add(fe);
                 }

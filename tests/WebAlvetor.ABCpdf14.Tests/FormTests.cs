@@ -231,5 +231,18 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal("Oslo", doc.Form["addr.city"].Value);
 			}
 		}
+
+		[Fact]
+		public void FieldsWithoutANameAreLeftOutOfGrouping()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				Field pick = doc.Form.AddRadioButtonGroup(new[] { XRect.FromSides(100, 400, 120, 420), XRect.FromSides(150, 400, 170, 420) }, "pick", 0);
+				// The buttons of the group are kids without a name of their own.
+				Assert.False(doc.Form.MakeFieldIntoGroup(pick.Kids[0]));
+				Assert.Equal(2, pick.Kids.Count);
+			}
+		}
 	}
 }
