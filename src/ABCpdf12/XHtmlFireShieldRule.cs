@@ -41,7 +41,7 @@ namespace WebAlvetor.ABCpdf12
 			Rules.Add(new XHtmlFireShieldRule(@"%%USER.HOME%%/.config/AdobeAcroCef/", "*", XHtmlFireShieldRule.AccessType.Allow));
 			Rules.Add(new XHtmlFireShieldRule(@"%%APURE_PATH%%", "*", XHtmlFireShieldRule.AccessType.Allow));
 			Rules.Add(new XHtmlFireShieldRule(@"C:\Documents and Settings\%%USER.USERNAME%%\", "*", XHtmlFireShieldRule.AccessType.Deny));
-			Rules.Add(new XHtmlFireShieldRule(@"C:\Users\%%USER.USERNAME%%\", "AppData", XHtmlFireShieldRule.AccessType.Deny));
+			Rules.Add(new XHtmlFireShieldRule(@"C:\Users\%%USER.USERNAME%%\", "*", XHtmlFireShieldRule.AccessType.Deny));
 			Rules.Add(new XHtmlFireShieldRule(@"$HOME/Library/Application Support/Adobe/", "*", XHtmlFireShieldRule.AccessType.Deny));
 			Rules.Add(new XHtmlFireShieldRule(@"%%USER.HOME%%/.config/", "*", XHtmlFireShieldRule.AccessType.Deny));
 			Rules.Add(new XHtmlFireShieldRule(@"*", "*Application Data*", XHtmlFireShieldRule.AccessType.Allow));
