@@ -514,9 +514,9 @@ namespace WebAlvetor.ABCpdf13.Elements {
 				ValidationContext=validation;
 				validation.Start("Type");
 				{	string txt;
-				// Type must be present and exactly MetaDataGenerationParameters.
+				// Type must be present and exactly PaperMetaDataGenerationParameters.
 				if ((txt=EntryType)==null) validation.ReportMissingRequiredEntry();
-				else if (txt!="MetaDataGenerationParameters") validation.ReportIncorrectEntryValue(txt);}
+				else if (txt!="PaperMetaDataGenerationParameters") validation.ReportIncorrectEntryValue(txt);}
 				validation.Start("Version");
 				if (!EntryVersion.HasValue) validation.ReportMissingRequiredEntry();
 				validation.Start("Resolution");
