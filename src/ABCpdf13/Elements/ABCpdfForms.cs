@@ -497,7 +497,7 @@ public Element EntryN
 {
 get 
 { 
-// The resolved value decides the wrapper: a dictionary with a Type key is treated as a single form
+// The resolved value decides the wrapper: a dictionary with a Subtype or Type key (a form stream) is treated as a single form
 // XObject, any other dictionary as a map of state names to form XObjects. A value that does not
 // resolve to a dictionary gives null.
 if (mEntryN == null)
@@ -505,7 +505,7 @@ if (mEntryN == null)
 global::WebAlvetor.ABCpdf13.Atoms.Atom aN = DictAtom[@"N", false];
 global::WebAlvetor.ABCpdf13.Atoms.Atom aRN = Host.Resolve(aN);
 if (aRN == null || !(aRN is global::WebAlvetor.ABCpdf13.Atoms.DictAtom)) mEntryN = null;
-else if (((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Type")) mEntryN = GetElement<FormXObjectElement>(@"N", true, ElementFactories.AutodetectFactory);
+else if (((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Subtype") || ((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Type")) mEntryN = GetElement<FormXObjectElement>(@"N", true, ElementFactories.AutodetectFactory);
 else mEntryN = GetDictElement<FormXObjectElement>(@"N", true, ElementFactories.AutodetectFactory);
 } return mEntryN;
 }
@@ -529,7 +529,7 @@ if (mEntryR == null)
 global::WebAlvetor.ABCpdf13.Atoms.Atom aN = DictAtom[@"R", false];
 global::WebAlvetor.ABCpdf13.Atoms.Atom aRN = Host.Resolve(aN);
 if (aRN == null || !(aRN is global::WebAlvetor.ABCpdf13.Atoms.DictAtom)) mEntryR = null;
-else if (((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Type")) mEntryR = GetElement<FormXObjectElement>(@"R", true, ElementFactories.AutodetectFactory);
+else if (((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Subtype") || ((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Type")) mEntryR = GetElement<FormXObjectElement>(@"R", true, ElementFactories.AutodetectFactory);
 else mEntryR = GetDictElement<FormXObjectElement>(@"R", true, ElementFactories.AutodetectFactory);
 } return mEntryR;
 }
@@ -551,7 +551,7 @@ if (mEntryD == null)
 global::WebAlvetor.ABCpdf13.Atoms.Atom aN = DictAtom[@"D", false];
 global::WebAlvetor.ABCpdf13.Atoms.Atom aRN = Host.Resolve(aN);
 if (aRN == null || !(aRN is global::WebAlvetor.ABCpdf13.Atoms.DictAtom)) mEntryD = null;
-else if (((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Type")) mEntryD = GetElement<FormXObjectElement>(@"D", true, ElementFactories.AutodetectFactory);
+else if (((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Subtype") || ((global::WebAlvetor.ABCpdf13.Atoms.DictAtom)aRN).Contains(@"Type")) mEntryD = GetElement<FormXObjectElement>(@"D", true, ElementFactories.AutodetectFactory);
 else mEntryD = GetDictElement<FormXObjectElement>(@"D", true, ElementFactories.AutodetectFactory);
 } return mEntryD;
 }
