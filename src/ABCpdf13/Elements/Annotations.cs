@@ -251,9 +251,9 @@ namespace WebAlvetor.ABCpdf13.Elements {
 
 		internal override void GetRequiredEntries(List<String> entries) {
 			base.GetRequiredEntries(entries);
-			// Five entries are treated as required, including the ones behind EntryEncrypt and
-			// EntryID, even though Validate reports only EntrySize and EntryRoot as missing.
-			entries.AddRange(new string[] { @"DRQRQNS", @"DRQR@RK~L_IQLPTKRJL_D=", @"DRQR@RK~L_IQLPTKRJL_C=", @"BOC", @"IQGDKL?KQCG=" } );
+			// Only the entries behind EntrySize and EntryRoot are required, matching the two that
+			// Validate reports as missing.
+			entries.AddRange(new string[] { @"DRQRQNS", @"DRQR@RK~L_IQLPTKRJL_C=" } );
 		}
 
 		/// <summary>Gets the PDF version required to support the specified entry.</summary>

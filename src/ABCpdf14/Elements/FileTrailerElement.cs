@@ -147,7 +147,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new string[] { Keys.EntrySize, Keys.EntryPrev, Keys.EntryRoot, Keys.EntryEncrypt, Keys.EntryID, });
+			entries.AddRange(new string[] { Keys.EntrySize, Keys.EntryRoot, });
 		}
 
 		public override PDFVersion GetEntryVersion(string entry)
