@@ -153,7 +153,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 
                 validation.Start("Subtype");
                 string subtype = this.EntrySubtype;
-                if (subtype != "Header" && subtype != null)
+                if (subtype != "Header" && subtype != "Footer" && subtype != "Watermark" && subtype != "PageNum" && subtype != "Bates" && subtype != "LineNum" && subtype != "Redaction" && subtype != null)
                 {
                     validation.ReportIncorrectEntryValue(subtype);
                 }
