@@ -72,11 +72,11 @@ namespace WebAlvetor.ABCpdf13.Elements {
 
 				validation.Start("D");
 				var v1 = EntryDirection;
-				// Only L2R, R2L and T2B are accepted as directions; a missing D is not reported.
+				// Only H, V and N are accepted as directions; a missing D is not reported.
 				switch (v1) {
-					case "L2R":
-					case "R2L":
-					case "T2B":
+					case "H":
+					case "V":
+					case "N":
 					break;
 					default:
 					if (v1 != null)
