@@ -240,13 +240,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 			public const string LINEAR = "Linear";
 			public const string NONE = "None";
 			public const string OSCILLATING = "Oscillating";
-			public const string PAGEOPEN = "PageOpen";
-			public const string PAGEVISIBLE = "PageVisible";
 			public const string PATTERN = "Pattern";
-			public const string PENDULUM = "Pendulum";
 			public const string PLAYCOUNT = "PlayCount";
-			public const string PLAYONCE = "PlayOnce";
-			public const string POINTERVISIBLE = "PointerVisible";
 			public const string PRESENTATION = "Presentation";
 			public const string PROCSET = "ProcSet";
 			public const string PROPERTIES = "Properties";
@@ -318,15 +313,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 				public const string PS = "PS";
 				public const string Recipients = "Recipients";
 				public const string SubType = "Subtype";
-			}
-			/// <summary>Crypt filter methods.</summary>
-			public class CFM
-			{
-				public const string None = "None";
-				public const string V2 = "V2";
-				public const string AESV2 = "AESV2";
-				public const string AESV3 = "AESV3";
-				public const string PubSec = "PubSec";
 			}
 			/// <summary>Colour space names.</summary>
 			public class ColorSpace
