@@ -41,12 +41,12 @@ namespace WebAlvetor.ABCpdf13.Elements {
 		}
 		
 		/// <summary>
-		/// Opt is added to the base field's required entries.
+		/// I is added to the base field's required entries.
 		/// </summary>
 		internal override void GetRequiredEntries(List<String> entries) {
 			base.GetRequiredEntries(entries);
 			entries.AddRange(new[] {
-				"Opt",
+				"I",
 			});
 		}
 		public override PDFVersion GetEntryVersion(String entry) {
@@ -57,7 +57,7 @@ namespace WebAlvetor.ABCpdf13.Elements {
 				case "TI":
 				result = PDFVersion.PDF10;
 				break;
-				case "Opt":
+				case "I":
 				result = PDFVersion.PDF14;
 				break;
 				default: break;
@@ -75,9 +75,9 @@ namespace WebAlvetor.ABCpdf13.Elements {
 				validation.Start("TI");
 				var v0 = EntryTI;
 
-				validation.Start("Opt");
-				// Although EntryI is required under the name Opt, a missing one is not reported
-				// here, and only existing items are read to surface conversion errors.
+				validation.Start("I");
+				// Although EntryI is listed as required, a missing one is not reported here, and
+				// only existing items are read to surface conversion errors.
 				var v1 = EntryI;
 				if (v1 != null) {
 					var l = v1.Count;
@@ -107,7 +107,7 @@ namespace WebAlvetor.ABCpdf13.Elements {
 			set { SetNum("TI", value); }
 		}
 
-		// Opt
+		// I
 		//
 		// Entry type is array of integer.
 		public IList<int> EntryI {
@@ -115,11 +115,11 @@ namespace WebAlvetor.ABCpdf13.Elements {
 				if (mEntryI == null) {
 					// The false argument differs from the true passed for the collection sort
 					// arrays; the array is read as numbers and exposed as int.
-					mEntryI = GetAtomicArrayElement<int>("Opt", false, AtomicTypes.Numbers);
+					mEntryI = GetAtomicArrayElement<int>("I", false, AtomicTypes.Numbers);
 				}
 				return mEntryI;
 			}
-			set { mEntryI = SetAtomicArrayElement<int>("Opt", AtomicTypes.Numbers, mEntryI, value); }
+			set { mEntryI = SetAtomicArrayElement<int>("I", AtomicTypes.Numbers, mEntryI, value); }
 		}
 		public override void ClearCache() {
 			base.ClearCache();
