@@ -145,8 +145,8 @@ namespace WebAlvetor.ABCpdf13.Elements
 				case "Subtype":
 				case "3DA":
 				case "3DV":
-				// The Activation entry is exposed through the EntryMD5 property.
-				case "Activation":
+				// The MD5 entry is exposed through the EntryMD5 property.
+				case "MD5":
 					return PDFVersion.PDF10;
 				default:
 					return version;
@@ -177,11 +177,11 @@ namespace WebAlvetor.ABCpdf13.Elements
 				{
 					validation.ReportMissingRequiredEntry();
 				}
-				// Only the name 3DV is accepted here, while a missing Subtype is reported as
+				// Only the name 3DM is accepted here, while a missing Subtype is reported as
 				// missing instead.
 				switch ( pEntrySubtype )
 				{
-					case "3DV":
+					case "3DM":
 						break;
 					default:
 						if ( pEntrySubtype != null )
@@ -194,6 +194,10 @@ namespace WebAlvetor.ABCpdf13.Elements
 
 				validation.Start( "3DA" );
 				var entry3DA = Entry3DA;
+				if ( entry3DA == null )
+				{
+					validation.ReportMissingRequiredEntry();
+				}
 				// A string value is read only for its conversion; both string and annotation forms
 				// are validated below.
 				if ( entry3DA != null && entry3DA.Atom is StringAtom satom3DA )
@@ -207,7 +211,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 
 				validation.Start( "3DV" );
 				var entry3DV = Entry3DV;
-				// 3DV is the only entry here that is reported when missing, apart from Subtype.
+				// 3DV, like Subtype and 3DA, is reported when missing.
 				if ( entry3DV == null )
 				{
 					validation.ReportMissingRequiredEntry();
@@ -217,7 +221,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 					entry3DV.Validate( validation );
 				}
 
-				validation.Start( "Activation" );
+				validation.Start( "MD5" );
 				// Read only so that a conversion failure is caught and reported.
 				var pEntryMD5 = EntryMD5;
 			}
@@ -292,12 +296,12 @@ namespace WebAlvetor.ABCpdf13.Elements
 		}
 
 		/// <summary>
-		///     <see langword="Activation"/> entry.
+		///     <see langword="MD5"/> entry.
 		/// </summary>
 		public string EntryMD5
 		{
-			get => GetString( "Activation" );
-			set => SetString( "Activation", value );
+			get => GetString( "MD5" );
+			set => SetString( "MD5", value );
 		}
 
 		/// <summary>
