@@ -72,9 +72,9 @@ public class D3DRadialMeasurementElement : D3DMeasurementElement {
   /*+ Part of Element Internals - Don't use externally. */
   internal override void GetRequiredEntries(List<string> entries) {
     base.GetRequiredEntries(entries);
-    // The base entries come first and these are appended. "T3P" and "V3" are the stored keys
+    // The base entries come first and these are appended. "T3P" and "V" are the stored keys
     // behind EntryTP and EntryV, so this list must use the stored keys and not the property names.
-    entries.AddRange(new[] { "Subtype", "AP", "A1", "A2", "A3", "A4", "T3P", "TX", "TY", "V3", "U" });
+    entries.AddRange(new[] { "Subtype", "AP", "A1", "A2", "A3", "A4", "T3P", "TX", "TY", "V", "U" });
   }
 
   /// <include file='CodeDoc/D3DRadialMeasurementElement.xml' path='CodeDoc/Member[@name="M:WebAlvetor.ABCpdf13.Elements.D3DRadialMeasurementElement.GetEntryVersion(System.String)"]/*' />
@@ -180,8 +180,8 @@ public class D3DRadialMeasurementElement : D3DMeasurementElement {
       // C must have exactly 3 numbers, each in 0 to 1. For example [0.5, 1.2, 0] gives one value
       // error for 1.2. A wrong count is reported and the values are still checked.
       if (a13 != null) { var l = a13.Count; if (l != 3) validation.ReportIncorrectNumberOfEntries(3,l); try { mEntryC.ValidationContext = ValidationContext; for(int i=0; i<l; i++) { var item = a13[i]; if(item<0) validation.ReportIncorrectEntryValue(item.ToString()); if(item>1) validation.ReportIncorrectEntryValue(item.ToString()); } } finally { mEntryC.ValidationContext = null; } }
-      // The stored key is "V3", matching EntryV's getter.
-      validation.Start(           "V3");
+      // The stored key is "V", matching EntryV's getter.
+      validation.Start(           "V");
       var a14 = EntryV;
       if (a14 == null) validation.ReportMissingRequiredEntry();
       validation.Start(           "U");
@@ -310,9 +310,9 @@ public class D3DRadialMeasurementElement : D3DMeasurementElement {
   }
   /// <include file='CodeDoc/D3DRadialMeasurementElement.xml' path='CodeDoc/Member[@name="P:WebAlvetor.ABCpdf13.Elements.D3DRadialMeasurementElement.EntryV"]/*' />
   public double? EntryV {
-    // The stored key is "V3", not "V".
-    get => GetReal("V3");
-    set => SetReal("V3", value);
+    // The stored key is "V".
+    get => GetReal("V");
+    set => SetReal("V", value);
   } 
   /// <include file='CodeDoc/D3DRadialMeasurementElement.xml' path='CodeDoc/Member[@name="P:WebAlvetor.ABCpdf13.Elements.D3DRadialMeasurementElement.EntryU"]/*' />
   public string EntryU {
