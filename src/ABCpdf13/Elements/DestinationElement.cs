@@ -102,14 +102,17 @@ namespace WebAlvetor.ABCpdf13.Elements {
             }
             ArrayAtom.Add(refAtom);
             ArrayAtom.Add(new NameAtom(type.ToString()));
-            // The parameter count follows the type: XYZ and FitR get three zeros here, the H and V
-            // variants one zero, Fit and FitB none.
+            // The parameter count follows the type: XYZ gets three zeros here and FitR four, the H
+            // and V variants one zero, Fit and FitB none.
             switch (type) {
                 case DestinationType.XYZ:
                 case DestinationType.FitR:
                 ArrayAtom.Add(new NumAtom(0));
                 ArrayAtom.Add(new NumAtom(0));
                 ArrayAtom.Add(new NumAtom(0));
+                if (type == DestinationType.FitR) {
+                    ArrayAtom.Add(new NumAtom(0));
+                }
                 break;
                 case DestinationType.FitH:
                 case DestinationType.FitV:
