@@ -743,10 +743,8 @@ public class GraphicsStateParameterElement : Element {
 			if(value != null && value.Atom is NameAtom) {
 				mEntryTR = SetElement<Element>(am.bkh(-420795374), false, ElementFactories.AutodetectFactory, value);
 			} else if(value is FunctionElement) {
-				// The value is passed on through an 'as' cast to ArrayElement<FunctionElement>, so
-				// what is stored depends on that conversion rather than on the FunctionElement
-				// branch condition.
-				mEntryTR = SetArrayElement<FunctionElement>(am.bkh(-420795374), false, true, false, ElementFactories.AutodetectFactory, (value as ArrayElement<FunctionElement>));
+				// A single function is stored as a function element in its own right.
+				mEntryTR = SetElement<FunctionElement>(am.bkh(-420795374), false, ElementFactories.AutodetectFactory, (value as FunctionElement));
 			} else if(value != null) {
 				mEntryTR = SetElement<Element>(am.bkh(-420795374), false, ElementFactories.AutodetectFactory, value);
 			} else {
@@ -773,7 +771,7 @@ public class GraphicsStateParameterElement : Element {
 			if(value != null && value.Atom is NameAtom) {
 				mEntryTR2 = SetElement<Element>(am.bkh(-420795312), false, ElementFactories.AutodetectFactory, value);
 			} else if(value is FunctionElement) {
-				mEntryTR2 = SetArrayElement<FunctionElement>(am.bkh(-420795312), false, true, false, ElementFactories.AutodetectFactory, (value as ArrayElement<FunctionElement>));
+				mEntryTR2 = SetElement<FunctionElement>(am.bkh(-420795312), false, ElementFactories.AutodetectFactory, (value as FunctionElement));
 			} else if(value != null) {
 				mEntryTR2 = SetElement<Element>(am.bkh(-420795312), false, ElementFactories.AutodetectFactory, value);
 			} else {
