@@ -69,7 +69,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new []{ am.bkh(-420750033), am.bkh(-420770952) });
+			entries.AddRange(new []{ am.bkh(-420750033) });
 		}
 
 		public override PDFVersion GetEntryVersion(string entry)
