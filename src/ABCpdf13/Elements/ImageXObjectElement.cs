@@ -207,13 +207,13 @@ namespace WebAlvetor.ABCpdf13.Elements {
 				// Assumes StreamElement wraps a StreamObject. Any other object would throw, and
 				// the exception is reported by the catch.
 				Objects.CompressionType compressiontype=(StreamElement.Object as Objects.StreamObject).Compression;
-				// BitsPerComponent may be absent only when a Mask is present or the stream is
+				// BitsPerComponent may be absent only when ImageMask is true or the stream is
 				// JPX-compressed.
-				if(bits==null && temp_element==null && compressiontype!=Objects.CompressionType.Jpx) validation.ReportMissingRequiredEntry();
+				if(bits==null && temp_bool!=true && compressiontype!=Objects.CompressionType.Jpx) validation.ReportMissingRequiredEntry();
 				
-				// CCITT, JBIG2 or a present Mask require 1 bit. A missing value is shown as 0, so
-				// it is reported here as well as above.
-				if((compressiontype==Objects.CompressionType.Ccitt || compressiontype==Objects.CompressionType.Jbig2 || temp_element!=null) && bits!=1) validation.ReportIncorrectEntryValue((bits??0).ToString());
+				// CCITT, JBIG2 or ImageMask true require 1 bit. A missing value is shown as 0, so it
+				// is reported here as well as above, except for an image mask, where it may be absent.
+				if((compressiontype==Objects.CompressionType.Ccitt || compressiontype==Objects.CompressionType.Jbig2 || temp_bool==true) && bits!=1 && !(bits==null && temp_bool==true)) validation.ReportIncorrectEntryValue((bits??0).ToString());
 				// RunLength and JPEG streams require 8 bits.
 				if((compressiontype==Objects.CompressionType.RunLength || compressiontype==Objects.CompressionType.Jpeg) && bits!=8) validation.ReportIncorrectEntryValue((bits??0).ToString());
 				} catch(Exception ex) {
