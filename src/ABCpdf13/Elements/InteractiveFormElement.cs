@@ -107,9 +107,9 @@ namespace WebAlvetor.ABCpdf13.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// CO is listed as required here even though Validate only checks it when present and
-			// reports nothing when it is absent.
-			entries.AddRange(new string[] { Entries.Fields, Entries.AcroForm.CO });
+			// CO is optional; Validate only checks it when present and reports nothing when it is
+			// absent.
+			entries.AddRange(new string[] { Entries.Fields });
 		}
 
 		// min version
@@ -196,7 +196,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 				validation.Start(Entries.AcroForm.CO);
 				var co = EntryCO;
 				// Unlike Fields, a missing CO is not reported here, so absence passes validation
-				// even though it is listed as required.
+				// as the entry is optional.
 				if (co != null)
 				{
 					var count = co.Count;
