@@ -71,7 +71,7 @@ namespace WebAlvetor.ABCpdf13.Elements
     internal override void GetRequiredEntries(List<string> entries)
     {
       base.GetRequiredEntries(entries);
-      entries.AddRange(new string[] { "Subtype", "L", "LL" });
+      entries.AddRange(new string[] { "Subtype", "L" });
     }
 
     /// <summary>
@@ -242,9 +242,9 @@ namespace WebAlvetor.ABCpdf13.Elements
 
         // LL
         validation.Start("LL");
-        // LL must be nonzero and positive here, so a zero length is reported just like a negative
-        // one; absence is not reported even though LL is listed as required.
-        if (EntryLL is double ll && ll <= 0) validation.ReportIncorrectEntryValue(ll.ToString());
+        // Any LL value is acceptable, including zero and negative lengths; it is read only to
+        // surface a type error, and absence is not reported.
+        _ = EntryLL;
 
         // LLE
         validation.Start("LLE");
@@ -302,8 +302,8 @@ namespace WebAlvetor.ABCpdf13.Elements
 
         // CO
         validation.Start("CO");
-        // Every CO item must be strictly positive, so an offset of 0 is reported; the number of
-        // items is not checked.
+        // CO items may be zero or negative, so each is read only to surface type errors; the number
+        // of items is not checked.
         if (EntryCO is IList<double> co)
         {
           int count = co.Count;
@@ -312,8 +312,7 @@ namespace WebAlvetor.ABCpdf13.Elements
             mEntryCO.ValidationContext = ValidationContext;
             for (int i = 0; i < count; ++i)
             {
-              double cc = co[i];
-              if (cc <= 0) validation.ReportIncorrectEntryValue(cc.ToString());
+              _ = co[i];
             }
           }
           finally
