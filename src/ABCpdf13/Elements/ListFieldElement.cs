@@ -70,9 +70,11 @@ namespace WebAlvetor.ABCpdf13.Elements {
 		/// <exclude/>
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new string[]{ 
-				"I", // [array] The indices in the Opt array of the currently selected option or options.
-			});
+			if (((GetNum("Ff") ?? 0) & (1 << 21)) != 0) { // MultiSelect field flag (bit position 22)
+				entries.AddRange(new string[]{ 
+					"I", // [array] The indices in the Opt array of the currently selected option or options.
+				});
+			}
 		}
 		/// <exclude/>
 		public override PDFVersion GetEntryVersion(string entry) {
