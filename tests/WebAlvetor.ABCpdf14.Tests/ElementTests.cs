@@ -333,5 +333,23 @@ namespace WebAlvetor.ABCpdf14.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void AMatrixAssignedAnotherArrayReadsAndEditsThatArray()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				MatrixElement matrix = new MatrixElement(Atom.FromString("[1 0 0 1 0 0]"), host);
+				Assert.Equal(1, matrix.Elements[0]);
+				ArrayAtom other = (ArrayAtom)Atom.FromString("[2 0 0 2 5 5]");
+
+				matrix.Assign(other, host);
+				matrix.Elements[4] = 7;
+
+				Assert.Equal(new double[] { 2, 0, 0, 2, 7, 5 }, matrix.Elements.ToArray());
+				Assert.Equal("[2 0 0 2 7 5]", other.ToString());
+			}
+		}
 	}
 }

@@ -66,7 +66,14 @@ namespace WebAlvetor.ABCpdf13.Elements {
 		/// <inheritdoc/>
 		public override bool Assign(Atom atom, IndirectObject host) {
 			// Only array atoms are accepted, matching the list view exposed by Elements.
+			mLST = null;
 			return (base.Assign(atom, host) && (Atom as ArrayAtom) != null);
+		}
+
+		/// <inheritdoc/>
+		public override void ClearCache() {
+			base.ClearCache();
+			mLST = null;
 		}
 
 		/// <summary>
@@ -108,7 +115,7 @@ namespace WebAlvetor.ABCpdf13.Elements {
 		public IList<double> Elements {
 			get {
 				if (mLST == null) {
-					// The list view is created once over the same atom, so edits through it change
+					// The list view is created once per assigned atom, so edits through it change
 					// the underlying array directly.
 					mLST = new AtomicArrayElement<double>(Atom, Host);
 

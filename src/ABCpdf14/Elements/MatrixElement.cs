@@ -47,6 +47,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 		{
 			return base.Assign(atom, host) && Atom is ArrayAtom;
 		}
+		public override void ClearCache()
+		{
+			// Assign clears the cache too, so the list never wraps an atom the element has left.
+			base.ClearCache();
+			this.mElements = null;
+		}
 		public override void Validate(Validation validation)
 		{
 			try
