@@ -192,10 +192,9 @@ namespace WebAlvetor.ABCpdf13.Elements {
                     Atom linkAtom = DictAtom[EntryNames.D];
                     Atom targetAtom = Host.Resolve(linkAtom);
                     if (targetAtom != null) {
-                        // A dictionary without an F key is read as a file specification. Anything
-                        // else, including a stream or a dictionary that has F, is read as a form
-                        // XObject.
-                        if ((targetAtom is DictAtom) && ((DictAtom)targetAtom)[EntryNames.F] == null) {
+                        // A string, or a dictionary without a stream Length key (one with F
+                        // too), is read as a file specification; a stream as a form XObject.
+                        if (targetAtom is StringAtom || (targetAtom is DictAtom && ((DictAtom)targetAtom)["Length"] == null)) {
                             mEntryD = GetElement<FileSpecificationElement>(EntryNames.D, true, ElementFactories.FileSpecificationFactory);
                         } else {
                             mEntryD = GetElement<FormXObjectElement>(EntryNames.D, true, null);
