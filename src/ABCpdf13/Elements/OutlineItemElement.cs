@@ -124,9 +124,9 @@ namespace WebAlvetor.ABCpdf13.Elements
     internal override void GetRequiredEntries(List<string> entries)
     {
       base.GetRequiredEntries(entries);
-      // These keys are added on construction in the order listed. Dest, A, SE, C and F are
-      // optional and are left out.
-      entries.AddRange(new string[] { PDFName.Title, PDFName.Parent, PDFName.Prev, PDFName.Next, PDFName.First, PDFName.Last, PDFName.Count });
+      // These keys are added on construction in the order listed. Prev, Next, First, Last, Count,
+      // Dest, A, SE, C and F are optional and are left out.
+      entries.AddRange(new string[] { PDFName.Title, PDFName.Parent });
     }
 
     public override PDFVersion GetEntryVersion(string entry)
