@@ -110,9 +110,9 @@ namespace WebAlvetor.ABCpdf13.Elements
     internal override void GetRequiredEntries(List<string> entries)
     {
       base.GetRequiredEntries(entries);
-      // These keys are added on construction. Type, OutputCondition, RegistryName and
-      // DestOutputProfileRef are left out.
-      entries.AddRange(new string[] { PDFName.S, PDFName.OutputConditionIdentifier, PDFName.Info, PDFName.DestOutputProfile, PDFName.MixingHints, PDFName.SpectralData });
+      // These keys are added on construction. Type, OutputCondition, RegistryName, Info,
+      // DestOutputProfile, DestOutputProfileRef, MixingHints and SpectralData are left out.
+      entries.AddRange(new string[] { PDFName.S, PDFName.OutputConditionIdentifier });
     }
 
     public override PDFVersion GetEntryVersion(string entry)
