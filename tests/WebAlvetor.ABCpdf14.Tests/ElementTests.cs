@@ -351,5 +351,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal("[2 0 0 2 7 5]", other.ToString());
 			}
 		}
+
+		[Fact]
+		public void ANewRectangleTakesTheRectGivenToSetRect()
+		{
+			using (Doc doc = new Doc())
+			{
+				PageObjectElement page = new PageObjectElement(NewPage(doc));
+				RectangleElement rect = new RectangleElement(page);
+
+				rect.SetRect(new XRect { Left = 10, Bottom = 20, Right = 110, Top = 40 });
+
+				Assert.Equal(new double[] { 10, 20, 110, 40 }, rect.Elements.ToArray());
+			}
+		}
 	}
 }

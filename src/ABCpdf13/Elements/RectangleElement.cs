@@ -193,8 +193,13 @@ namespace WebAlvetor.ABCpdf13.Elements
 		public XRect SetRect(XRect rect)
 		{
 			IList<double> values = Elements;
-			// Values are assigned by index, so the array must already hold four numbers; an empty
-			// rectangle fails here.
+			// Values are assigned by index when the array already holds four numbers; a shorter
+			// array, such as a newly created empty rectangle, is filled with the four values.
+			if (values.Count < 4)
+			{
+				Elements = new double[] { rect.Left, rect.Bottom, rect.Right, rect.Top };
+				return rect;
+			}
 			values[0] = rect.Left;
 			values[1] = rect.Bottom;
 			values[2] = rect.Right;

@@ -119,11 +119,15 @@ namespace WebAlvetor.ABCpdf14.Elements {
 			};
 		}
 		/// <summary>
-		/// Writes into existing slots, so the array must already hold four elements; it is never
-		/// grown here.
+		/// Writes into existing slots when the array holds four elements; a shorter one, such as
+		/// a new empty rectangle, is filled with the four values.
 		/// </summary>
 		public XRect SetRect(XRect rect ) {
 			var array = Elements;
+			if (array.Count < 4) {
+				Elements = new double[] { rect.Left, rect.Bottom, rect.Right, rect.Top };
+				return rect;
+			}
 			array[0] = rect.Left;
 			array[1] = rect.Bottom;
 			array[2] = rect.Right;
