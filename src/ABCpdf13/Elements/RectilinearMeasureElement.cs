@@ -80,7 +80,6 @@ namespace WebAlvetor.ABCpdf13.Elements
 			entries.AddRange( new string[] {
 				DictKeyRectilinearMeasureElement.R,
 				DictKeyRectilinearMeasureElement.X,
-				DictKeyRectilinearMeasureElement.Y,
 				DictKeyRectilinearMeasureElement.D,
 				DictKeyRectilinearMeasureElement.A,
 			} );
