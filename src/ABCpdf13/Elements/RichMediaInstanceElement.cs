@@ -116,7 +116,7 @@ public override void Validate(Validation validation) {
 		string EntryType_ = EntryType;
 		// A missing entry is accepted because the entry is optional; only a present value that
 		// fails the test is reported.
-		if (EntryType_ != @"Div" && EntryType_ != null) validation.ReportIncorrectEntryValue(EntryType_);
+		if (EntryType_ != @"RichMediaInstance" && EntryType_ != null) validation.ReportIncorrectEntryValue(EntryType_);
 
 		// Subtype, required
 		validation.Start(am._("Khq?Gmj}Bz|L"));
