@@ -95,10 +95,10 @@ public override void Validate(Validation validation) {
 		// Only the three listed names are accepted; null passes because the entry is optional.
 		if (EntryHAlign_ != @"Left" && EntryHAlign_ != @"Center" && EntryHAlign_ != @"Right" && EntryHAlign_ != null) validation.ReportIncorrectEntryValue(EntryHAlign_);
 
-		// VAlign = Top, optional
+		// VAlign = Near, optional
 		validation.Start(am._("Khq?APv}APv}Al"));
 		string EntryVAlign_ = EntryVAlign;
-		if (EntryVAlign_ != @"Left" && EntryVAlign_ != @"Center" && EntryVAlign_ != @"Right" && EntryVAlign_ != null) validation.ReportIncorrectEntryValue(EntryVAlign_);
+		if (EntryVAlign_ != @"Near" && EntryVAlign_ != @"Center" && EntryVAlign_ != @"Far" && EntryVAlign_ != null) validation.ReportIncorrectEntryValue(EntryVAlign_);
 
 		// HOffset = 0, optional
 		validation.Start(am._("Khq?APv}HPfsyv"));
