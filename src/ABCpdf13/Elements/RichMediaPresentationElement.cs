@@ -87,10 +87,10 @@ public override void Validate(Validation validation) {
 		base.Validate(validation);
 		ValidationContext = validation;
 
-		// Type = RichMediaPres, optional
+		// Type = RichMediaPresentation, optional
 		validation.Start(am._("KhmAwQhx}m}"));
 		string EntryType_ = EntryType;
-		if (EntryType_ != @"RichMediaPres" && EntryType_ != null) validation.ReportIncorrectEntryValue(EntryType_);
+		if (EntryType_ != @"RichMediaPresentation" && EntryType_ != null) validation.ReportIncorrectEntryValue(EntryType_);
 
 		// Style = Embedded, optional
 		validation.Start(am._("Khq?Mu{BjqsyhjBvzBl"));
