@@ -83,10 +83,10 @@ public override void Validate(Validation validation) {
 		base.Validate(validation);
 		ValidationContext = validation;
 
-		// Type = RichMediaSetting, optional
+		// Type = RichMediaSettings, optional
 		validation.Start(am._("KhmAwQhx}m}"));
 		string EntryType_ = EntryType;
-		if (EntryType_ != @"RichMediaSetting" && EntryType_ != null) validation.ReportIncorrectEntryValue(EntryType_);
+		if (EntryType_ != @"RichMediaSettings" && EntryType_ != null) validation.ReportIncorrectEntryValue(EntryType_);
 
 		// Activation, optional
 		validation.Start(am._("Khq?G@l@ysv"));
