@@ -117,10 +117,10 @@ public class SignatureFieldLockElement : Element {
 			validation.Start(FromGlyphs("Type"));
 			string type = EntryType;
 			switch (type) {
-			case "Sig":
+			case "SigFieldLock":
 				break;
 			default:
-				// A missing Type is accepted; only a present value other than Sig is reported.
+				// A missing Type is accepted; only a present value other than SigFieldLock is reported.
 				if (type != null) validation.ReportIncorrectEntryValue(type);
 				break;
 			}
