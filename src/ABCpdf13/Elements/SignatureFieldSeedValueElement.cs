@@ -212,10 +212,10 @@ public class SignatureFieldSeedValueElement : Element {
 					mEntryDigestMethod.ValidationContext = ValidationContext;
 					for (int i = 0; i < count; i++) {
 						string item = digestMethod[i];
-						// SHA1 is not in this list, so it is reported as incorrect here, unlike in
+						// MD5 is not in this list, so it is reported as incorrect here, unlike in
 						// the signature reference dictionary.
 						switch (item) {
-						case "MD5":
+						case "SHA1":
 						case "SHA256":
 						case "SHA384":
 						case "SHA512":
