@@ -109,9 +109,8 @@ namespace WebAlvetor.ABCpdf13.Elements {
 		[SuppressMessage("Microsoft.Maintainability", "CA1502", Justification = "Cachec")]
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			// CRL and OCSP are listed as required here, matching their getters which pass true,
-			// while Cert is optional.
-			entries.AddRange(new string[] { "CRL", "OCSP" });
+			// Cert, CRL and OCSP are all optional, so no entries are listed as required here.
+			entries.AddRange(new string[] { });
 		}
 
 		/// <summary>Return a PDF Version for the <see cref="DictElement" /> dictionary entry.</summary>
