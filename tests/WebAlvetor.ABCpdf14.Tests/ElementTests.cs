@@ -365,5 +365,23 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(new double[] { 10, 20, 110, 40 }, rect.Elements.ToArray());
 			}
 		}
+
+		[Fact]
+		public void ValidatingAnALawSoundReportsNoIncorrectEncoding()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				StreamObject stream = new StreamObject(doc.ObjectSoup, new byte[] { 1, 2, 3 });
+				doc.SetInfo(stream.ID, "/Type", "/Sound");
+				doc.SetInfo(stream.ID, "/R", "8000");
+				doc.SetInfo(stream.ID, "/E", "/ALaw");
+				ReportList validation = new ReportList();
+
+				new SoundObjectStreamElement(stream).Validate(validation);
+
+				Assert.DoesNotContain("value E ALaw", validation.Reports);
+			}
+		}
 	}
 }

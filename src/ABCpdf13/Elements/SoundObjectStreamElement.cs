@@ -153,8 +153,8 @@ namespace WebAlvetor.ABCpdf13.Elements
         {
           validation.Start(Names.E);
           String entry = EntryE;
-          // E, the encoding, is optional. When present it must be Raw, Signed or muLaw.
-          if (entry != Names.Raw && entry != Names.Signed && entry != Names.muLaw && entry != null)
+          // E, the encoding, is optional. When present it must be Raw, Signed, muLaw or ALaw.
+          if (entry != Names.Raw && entry != Names.Signed && entry != Names.muLaw && entry != "ALaw" && entry != null)
             validation.ReportIncorrectEntryValue(entry);
         }
 

@@ -140,8 +140,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 				int? nill_vB = EntryB;
 				validation.Start(EntryNames.E); 
 				String vE = EntryE;
-				// E must be Signed, Unsigned or aLaw when present; an absent E passes.
-				if ((vE != EntryNames.Signed) && (vE != EntryNames.Unsigned) && (vE != EntryNames.aLaw) && (vE != null))
+				// E must be Raw, Signed, muLaw or ALaw when present; an absent E passes.
+				if ((vE != "Raw") && (vE != EntryNames.Signed) && (vE != "muLaw") && (vE != "ALaw") && (vE != null))
 					validation.ReportIncorrectEntryValue(vE);
 				validation.Start(EntryNames.CO); 
 				String nill_vCO = EntryCO;
@@ -238,8 +238,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 	/// <summary>
 	/// The encoding format for the sound data.
 	/// </summary>
-	 /// <para>Must be one of the following values. Signed, Unsigned, aLaw.</para>
-	 /// <para>Default: Unsigned.</para>
+	 /// <para>Must be one of the following values. Raw, Signed, muLaw, ALaw.</para>
+	 /// <para>Default: Raw.</para>
 	 /// <para>May be null.</para>
 	public string EntryE
 	{
