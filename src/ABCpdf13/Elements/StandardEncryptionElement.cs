@@ -89,9 +89,9 @@ namespace WebAlvetor.ABCpdf13.Elements {
 			if (r == null) validation.ReportMissingRequiredEntry();
 			if (r != null) {
 				int R = r.GetValueOrDefault();
-				// R is accepted only from 2 to 5 inclusive; a missing R is reported as missing,
+				// R is accepted only from 2 to 6 inclusive; a missing R is reported as missing,
 				// never also as incorrect, because this check runs only when a value is present.
-				if (R < 2 || R > 5) validation.ReportIncorrectEntryValue(r.ToString());
+				if (R < 2 || R > 6) validation.ReportIncorrectEntryValue(r.ToString());
 			}
 
 			validation.Start(XRef.SOriginal(-420747089));
