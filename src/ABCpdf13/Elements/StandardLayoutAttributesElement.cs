@@ -393,9 +393,9 @@ public class StandardLayoutAttributesElement : StandardStructureAttributesElemen
 					mEntryTPadding.ValidationContext = ValidationContext;
 					for (int it = 0; it < count; it++) {
 						int item = valTPadding[it];
-						// Each TPadding item must be at least 1, so 0 and negative values are
-						// reported.
-						if (item < 1) validation.ReportIncorrectEntryValue(item.ToString());
+						// Each TPadding item must not be negative, so 0 passes and negative values
+						// are reported.
+						if (item < 0) validation.ReportIncorrectEntryValue(item.ToString());
 					}
 				} finally {
 					mEntryTPadding.ValidationContext = null;
