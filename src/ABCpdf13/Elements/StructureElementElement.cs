@@ -350,10 +350,10 @@ namespace WebAlvetor.ABCpdf13.Elements
 				Atom atom = this.Host.Resolve(atomP);
 				if (atom != null)
 				{
-					// A parent whose Type is the name StructElem is wrapped as a structure
-					// element; anything else that resolves, including a dictionary with no Type,
-					// is wrapped as the structure tree root.
-					if (atom is DictAtom && (atom as DictAtom)["Type"] is NameAtom && ((atom as DictAtom)["Type"] as NameAtom).Text == "StructElem")
+					// A parent dictionary whose Type is the name StructElem, or which has no Type,
+					// is wrapped as a structure element; anything else that resolves is wrapped as
+					// the structure tree root.
+					if (atom is DictAtom && ((atom as DictAtom)["Type"] == null || ((atom as DictAtom)["Type"] is NameAtom && ((atom as DictAtom)["Type"] as NameAtom).Text == "StructElem")))
 					{
 						mEntryP = GetElement<StructureElementElement>("P", true);
 					}
