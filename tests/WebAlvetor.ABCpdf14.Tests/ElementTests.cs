@@ -383,5 +383,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.DoesNotContain("value E ALaw", validation.Reports);
 			}
 		}
+
+		[Fact]
+		public void ValidatingAThreadActionWithoutItsThreadReportsTheMissingEntry()
+		{
+			// The action's entry names are hidden strings; D is the thread to jump to.
+			string d = global::am.bkh(-420743909);
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int id = doc.AddObject("<</Type /Action /S /Thread>>");
+				ReportList validation = new ReportList();
+
+				new ThreadActionElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.Contains("missing " + d, validation.Reports);
+			}
+		}
 	}
 }

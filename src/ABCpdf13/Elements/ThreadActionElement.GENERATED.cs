@@ -100,6 +100,8 @@ namespace WebAlvetor.ABCpdf13.Elements
 				// 'D'
 				validation.Start(Names.Key_D);
 				Element _entryD = EntryD;
+				if (_entryD == null)
+					validation.ReportMissingRequiredEntry();
 				// D may be a number or a title string, so those forms are only read; any form is
 				// then validated as an element.
 				if (_entryD != null && _entryD.Atom is NumAtom)

@@ -132,6 +132,9 @@ namespace WebAlvetor.ABCpdf14.Elements {
 						// string branches only read the value, so any failure to read it surfaces
 						// through ReportException. Every form is then validated as an element.
 						Element entry = EntryD;
+						if (entry == null) {
+							validation.ReportMissingRequiredEntry();
+						}
 						if (entry != null && entry.Atom is NumAtom) {
 							double num = ((NumAtom) entry.Atom).Num;
 						}
