@@ -189,11 +189,9 @@ namespace WebAlvetor.ABCpdf13.Elements
 					var value = EntryBitsPerFlag;
 					if (value == null)
 						validation.ReportMissingRequiredEntry();
-					// Lifted comparisons are false for null, so a missing value is reported only
-					// once. Accepted range is 0 to 3 inclusive.
-					if (value < 0)
-						validation.ReportIncorrectEntryValue(value.ToString());
-					if (value > 3)
+					// A null value is skipped here, so a missing value is reported only
+					// once. Accepted values are 2, 4 and 8.
+					if (value != null && value != 2 && value != 4 && value != 8)
 						validation.ReportIncorrectEntryValue(value.ToString());
 				}
 			}
