@@ -81,15 +81,14 @@ namespace WebAlvetor.ABCpdf13.Elements
 			return Clone<FDFFieldElement>(this, Indirect);
 		}
 		/// <summary>
-		/// The two entries added here are the ones Validate reports as missing when absent.
+		/// The entry added here is the one Validate reports as missing when absent.
 		/// </summary>
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
 			entries.AddRange((IEnumerable<string>)new string[]
 			{
-				am.bkh(-420746848),
-				am.bkh(-420758183)
+				am.bkh(-420746848)
 			});
 		}
 		/// <summary>
@@ -327,12 +326,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 				}
 				validation.Start(am.bkh(-420758183));
 				ArrayElement<Element> entryOpt = EntryOpt;
-				// The missing entry is reported, and validation then goes on with the remaining
-				// entries instead of stopping.
-				if (entryOpt == null)
-				{
-					validation.ReportMissingRequiredEntry();
-				}
+				// The entry is optional, so an absent one is not reported.
 				if (entryOpt != null)
 				{
 					int count3 = entryOpt.Count;
