@@ -94,7 +94,7 @@ namespace WebAlvetor.ABCpdf13.Elements
         public override PDFVersion GetEntryVersion(string entry)
         {
             PDFVersion rc = base.GetEntryVersion(entry);
-            if (rc != WebAlvetor.ABCpdf13.PDFVersion.None)
+            if (rc != WebAlvetor.ABCpdf13.PDFVersion.Unknown)
             {
                 return rc;
             }
