@@ -48,7 +48,7 @@ namespace WebAlvetor.ABCpdf13.Objects
 				case "Widget":
 					objValue = new WidgetAnnotation(inIndirectObject, objects);
 					break;
-				case "Polyline":
+				case "PolyLine":
 					objValue = new PolylineAnnotation(inIndirectObject, objects);
 					break;
 				case "Polygon":
@@ -562,7 +562,7 @@ namespace WebAlvetor.ABCpdf13.Objects
 		private void SetFieldColor(string name, ref XColor cached, XColor color)
 		{
 			// remove change handler if necessary
-			if (color != null && cached != null && !ReferenceEquals(color, cached))
+			if (cached != null && !ReferenceEquals(color, cached))
 			{
 				cached.SetOnChangeHandler(null, null);
 				cached = null;
