@@ -202,6 +202,7 @@ namespace WebAlvetor.ABCpdf13.Objects
 			set
 			{
                 SetOptions(value, null);
+                mOptions = null;
             }
 		}
 
@@ -655,7 +656,7 @@ namespace WebAlvetor.ABCpdf13.Objects
                 string value = GetInheritedValue(Doc, ID, am.bkh(-420758340));
                 // No value anywhere in the chain means Left. A non-numeric value makes int.Parse
                 // throw.
-                if (value.Length <= 0)
+                if (string.IsNullOrEmpty(value))
                 {
                     return AlignmentType.Left;
                 }
