@@ -248,7 +248,11 @@ namespace WebAlvetor.ABCpdf13.Objects
 			int count = kids.Count;
 			for (int i = 0; i < count; i++)
 			{
-				mNames[this[i].PartialName] = i;
+				Field kid = Kid(i, kids);
+				if (kid != null)
+				{
+					mNames[kid.PartialName] = i;
+				}
 			}
 			if (mNames.TryGetValue(name, out value))
 			{
