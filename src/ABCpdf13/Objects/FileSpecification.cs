@@ -235,7 +235,7 @@ namespace WebAlvetor.ABCpdf13.Objects
                 {
                     file = GetEmbeddedFile(platform);
                 }
-                if (files == null)
+                if ((files == null) || (files.Length == 0))
                 {
                     files = GetEmbeddedFiles(platform);
                 }
