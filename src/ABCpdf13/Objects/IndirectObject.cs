@@ -795,7 +795,7 @@ namespace WebAlvetor.ABCpdf14.Objects
                 this.SetInfo(path + Keys.AsNull, string.Empty);
                 return;
             }
-            this.SetInfo(path + Keys.AsBinary, value);
+            this.SetInfo(path + Keys.AsText, value);
         }
 
         internal string GetNullableName(string path)
