@@ -345,9 +345,9 @@ namespace WebAlvetor.ABCpdf13.Objects
                 // The cached time is re-read from the document while unset. A stored time equal to
                 // MinValue is therefore read every time.
                 if (mTime == DateTime.MinValue || mTime == default(DateTime)) mTime = GetInfoDate(ABCInfo.INFO_TIME);
-                // The value is stamped as UTC without any conversion, so it assumes the stored
-                // time is already UTC.
-                return DateTime.SpecifyKind(mTime, DateTimeKind.Utc);
+                // A local time is converted to UTC. Any other value is stamped as UTC without
+                // conversion, so it assumes the stored time is already UTC.
+                return mTime.Kind == DateTimeKind.Local ? mTime.ToUniversalTime() : DateTime.SpecifyKind(mTime, DateTimeKind.Utc);
             }
             set
             {

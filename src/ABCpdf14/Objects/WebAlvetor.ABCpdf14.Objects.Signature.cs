@@ -1211,8 +1211,9 @@ namespace WebAlvetor.ABCpdf14.Objects
                     mSigningTime = GetInfoDate(kSigningTime);
                 }
 
-                // The value is always reported as UTC kind, whatever kind it was stored with.
-                return DateTime.SpecifyKind(mSigningTime, DateTimeKind.Utc);
+                // A local time is converted to UTC. Any other value is reported as UTC kind as it
+                // is.
+                return mSigningTime.Kind == DateTimeKind.Local ? mSigningTime.ToUniversalTime() : DateTime.SpecifyKind(mSigningTime, DateTimeKind.Utc);
             }
             set
             {
