@@ -55,7 +55,7 @@ namespace WebAlvetor.ABCpdf13.Objects {
             int posY = 0; int posX = 0, dispY=0;
 
             // A number here begins the range form: first, last, then three values shared by the
-            // whole range. Otherwise an array gives values for the single code code1 only.
+            // whole range. Otherwise an array gives one triple per code, starting at code1.
             NumAtom n = next as NumAtom;
             if (n != null) {
                code2 = n.Num;
@@ -69,6 +69,14 @@ namespace WebAlvetor.ABCpdf13.Objects {
                   posY = 0 >= count ? 0 : Atom.GetInt(font.Resolve(values[0]));
                   posX = 1 >= count ? 0 : Atom.GetInt(font.Resolve(values[1]));
                   dispY = 2 >= count ? 0 : Atom.GetInt(font.Resolve(values[2]));
+                  for (int k = 3; k < count; k += 3) {
+                     FontObject.VerticalMetric extra = new FontObject.VerticalMetric();
+                     extra.Displacement.X = 0;
+                     extra.Displacement.Y = Atom.GetInt(font.Resolve(values[k]));
+                     extra.Position.X = k + 1 >= count ? 0 : Atom.GetInt(font.Resolve(values[k + 1]));
+                     extra.Position.Y = k + 2 >= count ? 0 : Atom.GetInt(font.Resolve(values[k + 2]));
+                     mMap.Add(new VerticalMetric(code1 + k / 3, code1 + k / 3, extra));
+                  }
                }
             }
             FontObject.VerticalMetric vm = new FontObject.VerticalMetric();
