@@ -630,15 +630,21 @@ namespace WebAlvetor.ABCpdf13.Operations
 							// This gives -1 when the first block was not recorded, and then the
 							// list is appended at the end of the parent rather than at a fixed
 							// position.
-							blockTagParentIDs.TryGetValue(firstBlock, out topTagID);
+							if (firstBlock == null || !blockTagParentIDs.TryGetValue(firstBlock, out topTagID))
+							{
+								topTagID = -1;
+							}
 
 							int tagIDList = doc.AddObject(am.bkh(-420788411));
 							doc.SetInfo(tagIDList, am.bkh(-420775709), list.Rect.ToString(null));
 							doc.SetInfo(tagIDList, am.bkh(-420775723), list.ListType.ToString());
 							int listParentID = rootKidsTagID;
-							// TryGetValue sets listParentID to 0 when the lookup fails, which
-							// overwrites the rootKidsTagID default.
-							blockParentIDs.TryGetValue(firstBlock, out listParentID);
+							// TryGetValue sets listParentID to 0 when the lookup fails, so the
+							// rootKidsTagID default is restored in that case.
+							if (firstBlock == null || !blockParentIDs.TryGetValue(firstBlock, out listParentID))
+							{
+								listParentID = rootKidsTagID;
+							}
 							ConnectParentChild(doc, listParentID, tagIDList, pageID, topTagID);
 
 							for (int c = 0; c < list.Kids.Count; c++)
@@ -700,7 +706,10 @@ namespace WebAlvetor.ABCpdf13.Operations
 							int tagIDTable = doc.AddObject(am.bkh(-420775838));
 							doc.SetInfo(tagIDTable, am.bkh(-420762319), table.Rect.ToString(null));
 							int tableParentID = rootKidsTagID;
-							blockParentIDs.TryGetValue(firstBlock, out tableParentID);
+							if (!blockParentIDs.TryGetValue(firstBlock, out tableParentID))
+							{
+								tableParentID = rootKidsTagID;
+							}
 							ConnectParentChild(doc, tableParentID, tagIDTable, pageID, topTagID);
 
 							int tagIDTableHeader = tagIDTable;
