@@ -395,9 +395,9 @@ namespace WebAlvetor.ABCpdf13.Operations {
 				List<ValueRange> ranges = RangeMaps[bytes - 1];
 				int i = Utilities.BinarySearch(ranges, new ValueRange(code, code, 0), (x, y) => x.First - y.First);
 				if (i < 0)
-					i = ~i;
+					i = ~i - 1;
 
-				if (i >= ranges.Count)
+				if (i < 0 || i >= ranges.Count)
 					return 0;
 
 				ValueRange range = ranges[i];
