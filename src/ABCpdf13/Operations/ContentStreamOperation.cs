@@ -359,8 +359,8 @@ namespace WebAlvetor.ABCpdf13.Operations
 				if (patternRefNames.Count > 0) {
 					namedItems = new Dictionary<string, Atom>();
 					// Pattern names are looked up in the resources fetched under
-					// ResourceNames.Shading.
-					owner.GetResourcesByType(owner.ID, ResourceNames.Shading, false, false, false, true, new HashSet<int>(), null, namedItems);
+					// the Pattern resource type.
+					owner.GetResourcesByType(owner.ID, "Pattern", false, false, false, true, new HashSet<int>(), null, namedItems);
 					foreach (string name in patternRefNames) {
 						Atom refToForm;
 						namedItems.TryGetValue(name, out refToForm);
