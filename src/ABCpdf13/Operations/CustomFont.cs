@@ -231,7 +231,7 @@ namespace WebAlvetor.ABCpdf13.Operations {
 				BBox = bbox.Clone();
 				Image = image;
 			}
-			public string Name { get { return am.bkh(-420838857) + Unicode.ToString(am.bkh(-420743901)); } }
+			public string Name { get { return am.bkh(-420838857) + (Unicode != 0 ? Unicode : (int)Char).ToString(am.bkh(-420743901)); } }
 		}
 	}
 }
