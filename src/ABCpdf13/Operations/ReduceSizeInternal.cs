@@ -1371,8 +1371,8 @@ namespace WebAlvetor.ABCpdf13.Operations
 
 						if (compressionTask.PixMap != null && pix != null)
 						{
-							// Only the dictionary is restored; the stream data of any member that
-							// already ran stays changed.
+							// Both the stream data and the dictionary are restored from the copy.
+							compressionTask.PixMap.SetData(pix.GetData());
 							compressionTask.PixMap.Atom = pix.Atom;
 						}
 					}
