@@ -96,7 +96,9 @@ namespace WebAlvetor.ABCpdf13.Operations
             // FormXObject return null and are unchanged.
             if (io is FormXObject)
             {
-                (io as FormXObject).SetData(data, true);
+                byte[] part = new byte[count];
+                Array.Copy(data, index, part, 0, count);
+                (io as FormXObject).SetData(part, true);
                 (io as FormXObject).CompressFlate();
                 return io as FormXObject;
             }
