@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using WebAlvetor.ABCpdf13.Objects;
 using WebAlvetor.ABCpdf14.Internal.Drawing;
@@ -297,8 +298,8 @@ internal static class TagUtils
     public static void CssMakeFontSizeStyle(StringBuilder sb, double fontSizePoints)
     {
         sb.Append(" font-size:");
-        // Uses the current culture, so a comma decimal separator can appear in the CSS.
-        sb.Append(fontSizePoints.ToString());
+        // Uses the invariant culture, so the decimal separator is always a dot in the CSS.
+        sb.Append(fontSizePoints.ToString(CultureInfo.InvariantCulture));
         sb.Append("pt;");
     }
 
@@ -343,8 +344,21 @@ internal static class TagUtils
     {
         if (string.IsNullOrWhiteSpace(family)) return;
         sb.Append(" font-family:\"");
-        sb.Append(family);
+        sb.Append(CssEscapeString(family));
         sb.Append("\";");
+    }
+
+    private static string CssEscapeString(string s)
+    {
+        StringBuilder r = new StringBuilder(s.Length);
+        foreach (char c in s)
+        {
+            if (c == '"' || c == '\'' || c == '\\' || c == '<' || c == '>' || c == '&' || c < ' ')
+                r.Append('\\').Append(((int)c).ToString("x", CultureInfo.InvariantCulture)).Append(' ');
+            else
+                r.Append(c);
+        }
+        return r.ToString();
     }
 
     public static void CssMakeFontWeightStyle(StringBuilder sb, int weight, bool force)

@@ -402,9 +402,22 @@ namespace WebAlvetor.ABCpdf14.Operations
 			if (!string.IsNullOrWhiteSpace(family))
 			{
 				sb.Append(am.bkh(-420751526));
-				sb.Append(family);
+				sb.Append(CssEscapeString(family));
 				sb.Append(am.bkh(-420751538));
 			}
+		}
+
+		private static string CssEscapeString(string s)
+		{
+			StringBuilder r = new StringBuilder(s.Length);
+			foreach (char c in s)
+			{
+				if (c == '"' || c == '\'' || c == '\\' || c == '<' || c == '>' || c == '&' || c < ' ')
+					r.Append('\\').Append(((int)c).ToString("x", System.Globalization.CultureInfo.InvariantCulture)).Append(' ');
+				else
+					r.Append(c);
+			}
+			return r.ToString();
 		}
 
 		public static void CssMakeFontWeightStyle(StringBuilder sb, int weight, bool force)
