@@ -660,7 +660,7 @@ namespace WebAlvetor.ABCpdf13.Operations {
                                         bool b = command.EndsWith("BMC");
                                         bool emc = command.EndsWith("EMC");
                                         bool bdc = command.EndsWith("BDC");
-                                        if (b | emc) {
+                                        if (b | bdc) {
                                             bool artifact = command.StartsWith("/Artifact");
                                             bool obscured = artifact && command.Contains("/UnderText");
                                             xmlText.Push(new ExclusionParameters(artifact, obscured));
@@ -670,7 +670,7 @@ namespace WebAlvetor.ABCpdf13.Operations {
                                             if (obscured) {
                                                 skipOb++;
                                             }
-                                        } else if (bdc) {
+                                        } else if (emc) {
                                             if (xmlText.Count > 0) {
                                                 ExclusionParameters wasArtifact = xmlText.Pop();
                                                 if (wasArtifact.artifact) {
