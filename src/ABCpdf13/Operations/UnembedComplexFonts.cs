@@ -286,19 +286,19 @@ namespace WebAlvetor.ABCpdf13.Operations
 
 					// Shortcut : We can't subset single-byte fonts vertically
 					bool isVertical = fontCandidate.Font.IsVertical;
+					bool ok = true;
 					// Non-short-circuit & is harmless here because both operands are plain bools.
 					if (languageType == LanguageType.Latin & isVertical)
 					{
-						continue;
+						ok = false;
 					}
 
-					IDictionary<int, char> unicodeToGlyph = ObjectUtils.GetUcs4Encoding(languageType.ToString(), isVertical);
-					bool ok = true;
+					IDictionary<int, char> unicodeToGlyph = ok ? ObjectUtils.GetUcs4Encoding(languageType.ToString(), isVertical) : null;
 					// Every code point seen with this font on any page must be in the table; one
 					// miss rejects the language for the whole font.
 					foreach (int codePoint in pair.Value)
 					{
-						if (!unicodeToGlyph.ContainsKey(codePoint))
+						if (!ok || !unicodeToGlyph.ContainsKey(codePoint))
 						{
 							ok = false;
 							break;
@@ -887,7 +887,15 @@ namespace WebAlvetor.ABCpdf13.Operations
 			}
 			else
 			{
-				ObjectUtils.EncodeIntoPdfHexString(text, null, sb);
+				// The hex writer maps chars only, so the text is first put through the language's
+				// Unicode-to-code map.
+				IDictionary<int, char> encoding = _fontEncodings[fontId];
+				StringBuilder codes = new StringBuilder(text.Length);
+				foreach (char u in text)
+				{
+					codes.Append(encoding.TryGetValue(u, out char c) ? c : '?');
+				}
+				ObjectUtils.EncodeIntoPdfHexString(codes.ToString(), null, sb);
 			}
 		}
 
