@@ -300,8 +300,8 @@ namespace WebAlvetor.ABCpdf13.Operations
 						continue;
 					}
 	
-					// A non-null Alt equal to the previous non-null Alt blocks the merge.
-					if (pastAlt != null && kid.EntryAlt == pastAlt)
+					// A non-null Alt differing from the previous non-null Alt blocks the merge.
+					if (pastAlt != null && kid.EntryAlt != pastAlt)
 					{
 						allowAlt = false;
 					}
@@ -309,7 +309,7 @@ namespace WebAlvetor.ABCpdf13.Operations
 					pastAlt = kid.EntryAlt;
 				}
 	
-				// With no area, a repeated Alt, or no Alt at all, the parent is demoted to Div and
+				// With no area, differing Alts, or no Alt at all, the parent is demoted to Div and
 				// its kids are left unchanged.
 				if (!parBox.HasArea || !allowAlt || pastAlt == null)
 				{
