@@ -1410,7 +1410,8 @@ namespace WebAlvetor.ABCpdf13
         AnnotationOptions options;
         if (e.Item.TryGetOption<AnnotationOptions>(out options))
         {
-          options.Behaviors |= AnnotationBehaviors.EnableFormFields;
+          if (this.m_addForms)
+            options.Behaviors |= AnnotationBehaviors.EnableFormFields;
           if (this.m_addLinks)
             options.Behaviors |= AnnotationBehaviors.EnableLinks;
         }
