@@ -407,7 +407,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 			if (EntryAP != null)
 				return a;
 			var subtype = EntrySubtype;
-			if (subtype == "Caret" || subtype == "Text" || subtype == "Squiggly")
+			if (subtype == "Popup" || subtype == "Link")
 				return a;
 			var rect = EntryRect;
 			if (rect == null || 
