@@ -400,5 +400,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Contains("missing " + d, validation.Reports);
 			}
 		}
+
+		[Fact]
+		public void ValidatingACollectionOfTypeCollectionReportsNoIncorrectType()
+		{
+			using (Doc doc = new Doc())
+			{
+				int id = doc.AddObject("<</Type /Collection /View /D>>");
+				ReportList validation = new ReportList();
+
+				new CollectionElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.DoesNotContain("value Type Collection", validation.Reports);
+			}
+		}
 	}
 }

@@ -89,9 +89,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 				// Type
 				validation.Start("Type");
-				const string Type = "Type";
+				const string Type = "Collection";
 				String entry_type = EntryType;
-				// Absent Type is allowed; any name other than Type is reported.
+				// Absent Type is allowed; any name other than Collection is reported.
 				if (!(entry_type == Type || entry_type == null)) { validation.ReportIncorrectEntryValue(entry_type); }
 
 				// Schema
