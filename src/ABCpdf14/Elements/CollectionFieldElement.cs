@@ -79,7 +79,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 				// Type
 				validation.Start("Type");
-				const string Type = "Type";
+				const string Type = "CollectionField";
 				String entry_type = EntryType;
 				if (!(entry_type == Type || entry_type == null)) { validation.ReportIncorrectEntryValue(entry_type); }
 
