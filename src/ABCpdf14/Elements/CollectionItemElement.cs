@@ -71,7 +71,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 				// Type
 				validation.Start("Type");
-				const string CI = "CI";
+				const string CI = "CollectionItem";
 				String entry_type = EntryType;
 				// The expected Type here is CI, not Type; absence is also accepted.
 				if (!(entry_type == CI || entry_type == null)) { validation.ReportIncorrectEntryValue(entry_type); }
