@@ -119,7 +119,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new[] { "Type", "Size", "Prev", "W", "Root", "Encrypt", "ID" });
+			entries.AddRange(new[] { "Type", "Size", "W", "Root", "ID" });
 		}
 
 		/// <summary>
