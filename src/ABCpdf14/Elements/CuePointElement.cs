@@ -144,8 +144,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 				// Validate Subtype.
 				validation.Start("Subtype");
 				string subtype = EntrySubtype;
-				// Subtype is optional; only Visual and Audio are accepted.
-				if (subtype != "Visual" && subtype != "Audio" && subtype != null)
+				// Subtype is optional; only Navigation and Event are accepted.
+				if (subtype != "Navigation" && subtype != "Event" && subtype != null)
 				{
 					validation.ReportIncorrectEntryValue(subtype);
 				}
