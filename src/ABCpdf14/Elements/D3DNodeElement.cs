@@ -86,9 +86,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 		}
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			// N is required; Instance is added to this list as well although Validate treats it as
-			// optional.
-			entries.AddRange(new string[] {M.bkh(-420743424),M.bkh(-420792154)});
+			// N is required; Instance is optional, as Validate treats it, and is not listed.
+			entries.AddRange(new string[] {M.bkh(-420743424)});
 		}
 		/// <summary>
 		/// <para>Get the minimum version of PDF that supports a given entry name.</para>
