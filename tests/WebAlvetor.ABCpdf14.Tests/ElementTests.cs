@@ -414,5 +414,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.DoesNotContain("value Type Collection", validation.Reports);
 			}
 		}
+
+		[Fact]
+		public void ClearingTheAttributesOfADeviceNSpaceKeepsItsTintTransform()
+		{
+			using (Doc doc = new Doc())
+			{
+				int id = doc.AddObject("[/DeviceN [/Cyan /Spot] /DeviceCMYK <</FunctionType 2 /Domain [0 1] /C0 [0 0 0 0] /C1 [1 0 0 0] /N 1>> <</Subtype /NChannel>>]");
+				DeviceNColorSpaceElement space = new DeviceNColorSpaceElement(doc.ObjectSoup[id]);
+
+				space.EntryAttributes = null;
+
+				ArrayAtom array = (ArrayAtom)space.Atom;
+				Assert.Equal(4, array.Count);
+				Assert.IsType<DictAtom>(array[3]);
+			}
+		}
 	}
 }

@@ -170,8 +170,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 			{
 				if (value == null)
 				{
-					// Clearing trims the array back to three elements.
-					while (ArrayAtom.Count > 3)
+					// Clearing trims the array back to four elements.
+					while (ArrayAtom.Count > 4)
 						ArrayAtom.RemoveAt(ArrayAtom.Count - 1);
 					return;
 				}
