@@ -430,5 +430,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.IsType<DictAtom>(array[3]);
 			}
 		}
+
+		[Fact]
+		public void AProcessDictionaryIsReadFromItsColorSpaceAndComponents()
+		{
+			using (Doc doc = new Doc())
+			{
+				int id = doc.AddObject("<</ColorSpace /DeviceCMYK /Components [/Cyan /Magenta /Yellow /Black]>>");
+				DeviceNProcessElement process = new DeviceNProcessElement(doc.ObjectSoup[id]);
+				ReportList validation = new ReportList();
+
+				process.Validate(validation);
+
+				Assert.Equal(new[] { "Cyan", "Magenta", "Yellow", "Black" }, process.EntryComponents.ToArray());
+				Assert.NotNull(process.EntryColorSpace);
+				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("missing ") || r.StartsWith("unknown "));
+			}
+		}
 	}
 }

@@ -61,8 +61,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 		{
 			base.GetRequiredEntries(entries);
 			entries.AddRange(new string[] {
-				"Components",
-				"Colorants"
+				"ColorSpace",
+				"Components"
 			});
 		}
 		public override PDFVersion GetEntryVersion(string entry)
@@ -72,9 +72,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 			// come back as 0.
 			if (version != 0)
 				return version;
-            if (entry == "Components")
+            if (entry == "ColorSpace")
                 return PDFVersion.PDF10;
-            else if (entry == "Colorants")
+            else if (entry == "Components")
                 return PDFVersion.PDF10;
             return version;
 		}
@@ -86,13 +86,13 @@ namespace WebAlvetor.ABCpdf14.Elements
 					return;
 				base.Validate(validation);
 				ValidationContext = validation;
-				validation.Start("Components");
+				validation.Start("ColorSpace");
 				var entryColorSpace = EntryColorSpace;
 				if (entryColorSpace == null)
 					validation.ReportMissingRequiredEntry();
                 if (entryColorSpace != null)
                     entryColorSpace.Validate(validation);
-				validation.Start("Colorants");
+				validation.Start("Components");
 				var entryComponents = EntryComponents;
 				if (entryComponents == null)
 					validation.ReportMissingRequiredEntry();
@@ -136,13 +136,13 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 		public ColorSpaceElement EntryColorSpace
 		{
-			// Read from the "Components" entry once and cached until ClearCache or the setter
+			// Read from the "ColorSpace" entry once and cached until ClearCache or the setter
 			// replaces it.
 			get
 			{
 				if (mEntryColorSpace == null)
 					mEntryColorSpace = GetElement<ColorSpaceElement>(
-						"Components",
+						"ColorSpace",
 						false,
 						ElementFactories.ColorSpaceFactory);
 				return mEntryColorSpace;
@@ -150,7 +150,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 			set
 			{
 				mEntryColorSpace = SetElement(
-					"Components",
+					"ColorSpace",
 					false,
 					ElementFactories.ColorSpaceFactory,
 					value);
@@ -160,12 +160,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 		protected ColorSpaceElement mEntryColorSpace;
 		public IList<string> EntryComponents
 		{
-			// Names from the "Colorants" entry, cached the same way.
+			// Names from the "Components" entry, cached the same way.
 			get
 			{
 				if (mEntryComponents == null)
 					mEntryComponents = GetAtomicArrayElement<string>(
-						"Colorants",
+						"Components",
 						false,
 						AtomicTypes.Names);
 				return mEntryComponents;
@@ -174,7 +174,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 			{
 				// The current wrapper is passed in so the setter can reuse or replace it.
 				mEntryComponents = SetAtomicArrayElement(
-					"Colorants",
+					"Components",
 					AtomicTypes.Names,
 					mEntryComponents,
 					value);
