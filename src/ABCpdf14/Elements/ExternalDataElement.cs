@@ -139,8 +139,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 
                 validation.Start(am.bkh(-420772616));
                 // Subtype is read before the measurement entry because the next check depends on
-                // it, but it is not itself reported when missing.
+                // it, and it is reported when missing.
                 var vSubtype = EntrySubtype;
+                if (vSubtype == null) validation.ReportMissingRequiredEntry();
 
                 validation.Start(am.bkh(-420792632));
                 var o = EntryM3DREF;
