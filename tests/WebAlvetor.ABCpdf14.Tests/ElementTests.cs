@@ -447,5 +447,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("missing ") || r.StartsWith("unknown "));
 			}
 		}
+
+		[Fact]
+		public void ValidatingAnFDFFieldWithoutAnOptionListReportsNoMissingEntry()
+		{
+			using (Doc doc = new Doc())
+			{
+				int id = doc.AddObject("<</T (name) /V (value)>>");
+				ReportList validation = new ReportList();
+
+				new FDFFieldElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("missing "));
+			}
+		}
 	}
 }

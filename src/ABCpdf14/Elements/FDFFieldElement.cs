@@ -80,9 +80,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 		internal override void GetRequiredEntries( List<string> entries )
 		{
 			base.GetRequiredEntries( entries );
-			// Validate reports T and Opt when they are absent, so this list has to stay in step
+			// Validate reports T when it is absent, so this list has to stay in step
 			// with those checks.
-			entries.AddRange( new string[]{ "T", "Opt" } );
+			entries.AddRange( new string[]{ "T" } );
 		}
 
 		public override PDFVersion GetEntryVersion(string entry)
@@ -190,9 +190,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 				}
 				validation.Start("Opt");{
 					ArrayElement<Element> opt = EntryOpt;
-					// A missing Opt is reported, but an empty array passes.
-					if(opt==null)
-						validation.ReportMissingRequiredEntry();
+					// A missing Opt is allowed, and an empty array passes.
 					if(opt!=null){
 						int c = opt.Count;
 						try
