@@ -105,8 +105,8 @@ namespace WebAlvetor.ABCpdf14.Elements
                     validation.ReportMissingRequiredEntry();
                 switch (name)
                 {
-                    // S may only be C, F or T. Any other present name is reported as incorrect.
-                    case "C": break;
+                    // S may only be I, F or T. Any other present name is reported as incorrect.
+                    case "I": break;
                     case "F": break;
                     case "T": break;
                     default:
