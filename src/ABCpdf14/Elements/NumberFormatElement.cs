@@ -166,13 +166,13 @@ namespace WebAlvetor.ABCpdf14.Elements
 
                 //discover if we have an incorrect F entry
                 validation.Start("F");
-                // F must be one of D, F, S or K when present; anything else is reported.
+                // F must be one of D, F, R or T when present; anything else is reported.
                 switch (this.EntryF)
                 {
                     case "D": { break; }
                     case "F": { break; }
-                    case "S": { break; }
-                    case "K": { break; }
+                    case "R": { break; }
+                    case "T": { break; }
                     //null is allowed
                     case null: { break; }
                     //anything else is wrong
@@ -264,7 +264,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         #endregion
 
         #region F
-        /// <summary>Default: D<br/>(Required if RD is present; otherwise, optional) The decimal format of the number values; one of: D, F, S, K</summary>
+        /// <summary>Default: D<br/>(Required if RD is present; otherwise, optional) The decimal format of the number values; one of: D, F, R, T</summary>
         public string EntryF
         {
             get { return this.GetName(am.kill(-420757864)); }
