@@ -97,25 +97,25 @@ namespace WebAlvetor.ABCpdf14.Elements
 			{
 				// When Start declines this element, the finally block still calls Finish, so Start
 				// and Finish always pair.
-				if (!validation.Start(this)) {return;}
+				if (validation != null && !validation.Start(this)) {return;}
 				base.Validate(validation);
 				this.ValidationContext=validation;
 				
-				validation.Start(am.Text("min"));
+				validation?.Start(am.Text("min"));
 				// Both values are read only for their effect under the validation context; no
 				// range or ordering between min and max is checked here.
 				_ = this.EntryMin;
 				
-				validation.Start(am.Text("max"));
+				validation?.Start(am.Text("max"));
 				_ = this.EntryMax;
 			}
-			catch (Exception ex) {validation.ReportException(this, ex);}
+			catch (Exception ex) {validation?.ReportException(this, ex);}
 			finally
 			{
 				// Cleared in finally so a thrown exception cannot leave a stale context for later
 				// reads.
 				this.ValidationContext=null;
-				validation.Finish(this);
+				validation?.Finish(this);
 			}
 		}
 		
