@@ -116,8 +116,8 @@ namespace WebAlvetor.ABCpdf14.Elements
         internal override void GetRequiredEntries(List<string> entries)
         {
             base.GetRequiredEntries(entries);
-            // MediaBox is listed as required here even though pages may also inherit it.
-            entries.AddRange(new[] {"Type","Kids","Count","MediaBox"});
+            // MediaBox is not listed as required here because pages may also inherit it.
+            entries.AddRange(new[] {"Type","Kids","Count"});
         }
 
         /// <summary>
