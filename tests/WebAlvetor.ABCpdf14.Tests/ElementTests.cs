@@ -461,5 +461,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("missing "));
 			}
 		}
+
+		[Fact]
+		public void APolygonAnnotationsBorderEffectIsReadAndWrittenUnderBE()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				DictAtom dict = (DictAtom)Atom.FromString("<</Type /Annot /Subtype /Polygon /Rect [0 0 100 100] /Vertices [0 0 100 0 50 100] /BE <</S /C>> >>");
+				PolygonAnnotationElement polygon = new PolygonAnnotationElement(dict, host);
+
+				Assert.NotNull(polygon.EntryBE);
+
+				polygon.EntryBE = null;
+				Assert.Null(dict["BE"]);
+			}
+		}
 	}
 }

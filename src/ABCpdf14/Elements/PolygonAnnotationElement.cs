@@ -129,7 +129,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 								{
 									entryVersion = PDFVersion.PDF10;
 								}
-								else if ( entry == "BorderEffect" )
+								else if ( entry == "BE" )
 								{
 									entryVersion = PDFVersion.PDF10;
 								}
@@ -267,7 +267,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 						mEntryIC.ValidationContext = null;
 					}
 				}
-				validation.Start( "BorderEffect" );
+				validation.Start( "BE" );
 				BorderEffectElement b6 = EntryBE;
 				if ( b6 != null )
 				{
@@ -411,13 +411,13 @@ namespace WebAlvetor.ABCpdf14.Elements
 			{
 				if ( mEntryBE == null )
 				{
-					mEntryBE = GetElement<BorderEffectElement>( "BorderEffect", false );
+					mEntryBE = GetElement<BorderEffectElement>( "BE", false );
 				}
 				return mEntryBE;
 			}
 			set
 			{
-				mEntryBE = SetElement<BorderEffectElement>( "BorderEffect", false, null, value );
+				mEntryBE = SetElement<BorderEffectElement>( "BE", false, null, value );
 			}
 		}
 		/// <summary>
