@@ -107,7 +107,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				if ( value0 == null ) {
 					validation.ReportMissingRequiredEntry();
 				}
-				else if ( value0 != Enums.SubType.PDF10 && value0 != Enums.SubType.PDF17 ) {
+				else if ( value0 != "O" && value0 != "P" ) {
 					validation.ReportIncorrectEntryValue( value0 );
 				}
 				validation.Start( Enums.Keys.CS );
