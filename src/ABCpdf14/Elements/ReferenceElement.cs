@@ -77,7 +77,8 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 validation.Start(am.bkh(-420743838));
                 Element entryPage = EntryPage;
                 // Page is only read here, as a number or a string; a missing or other-typed Page
-                // is not reported although it is listed as required.
+                // is reported as a missing required entry.
+                if (entryPage == null) validation.ReportMissingRequiredEntry();
                 if (entryPage?.Atom is NumAtom) { int entryPage1As_NumAtom = ((NumAtom)entryPage.Atom).Num; }
                 if (entryPage?.Atom is StringAtom) { string entryPage1As_StringAtom = ((StringAtom)entryPage.Atom).Text; }
 
