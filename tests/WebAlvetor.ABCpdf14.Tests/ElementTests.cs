@@ -477,5 +477,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Null(dict["BE"]);
 			}
 		}
+
+		[Fact]
+		public void ValidatingAStampAnnotationReportsNoIncorrectSubtype()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int id = doc.AddObject("<</Type /Annot /Subtype /Stamp /Rect [10 10 110 60] /Name /Approved>>");
+				ReportList validation = new ReportList();
+
+				new RubberStampAnnotationElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("value Subtype"));
+			}
+		}
 	}
 }

@@ -127,7 +127,7 @@ namespace WebAlvetor.ABCpdf14.Elements
           validation.ReportMissingRequiredEntry();
         switch (entrySubtype)
         {
-          case "Undefined":
+          case "Stamp":
             break;
           default:
             if (entrySubtype != null)
