@@ -93,16 +93,14 @@ namespace WebAlvetor.ABCpdf14.Elements
     // return PDF version of entry value for features introduced after PDF 1.1
     public override PDFVersion GetEntryVersion(string entry)
     {
-      // The base version takes precedence, and every local entry is at PDF10.
-      PDFVersion result = base.GetEntryVersion(entry);
-      if (result != PDFVersion.PDF10)
-        return result;
+      // Every local entry is at PDF10, and other entries take the base version.
       if (entry == "Pages")
         return PDFVersion.PDF10;
       if (entry == "DeviceColorant")
         return PDFVersion.PDF10;
       if (entry == "ColorSpace")
         return PDFVersion.PDF10;
+      PDFVersion result = base.GetEntryVersion(entry);
       return result;
     }
     #endregion
@@ -155,6 +153,8 @@ namespace WebAlvetor.ABCpdf14.Elements
         validation.Start("DeviceColorant");
         // DeviceColorant may be either a name or a string, and both forms are accepted here.
         Element entryDeviceColorant = EntryDeviceColorant;
+        if (entryDeviceColorant == null)
+          validation.ReportMissingRequiredEntry();
         if (entryDeviceColorant != null && entryDeviceColorant.Atom is NameAtom)
         { var item = ((NameAtom)entryDeviceColorant.Atom).Text; }
         if (entryDeviceColorant != null && entryDeviceColorant.Atom is StringAtom)
