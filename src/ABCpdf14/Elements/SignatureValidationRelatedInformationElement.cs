@@ -82,9 +82,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new[] {
-				"CRL",
-				"OCSP",
+			entries.AddRange(new string[] {
 			});
 		}
 
