@@ -78,7 +78,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 
 		public override PDFVersion GetEntryVersion(string entry) {
 			PDFVersion ret = base.GetEntryVersion(entry);
-			if (ret != PDFVersion.PDF10) {
+			if (ret != PDFVersion.Unversioned) {
 				return ret;
 			}
 			switch (entry) {
