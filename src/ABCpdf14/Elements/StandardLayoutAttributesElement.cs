@@ -79,9 +79,9 @@ namespace WebAlvetor.ABCpdf14.Elements
         internal override void GetRequiredEntries(List<string> entries) {
             base.GetRequiredEntries(entries);
 
-            // BBox is added to whatever the base class requires, so validation treats its absence
-            // as a missing required entry.
-            entries.AddRange(new string[] { "BBox" });
+            // BBox is not added here: it is required only for certain structure types, which
+            // this dictionary alone does not identify.
+            entries.AddRange(new string[] { });
         }
         public override PDFVersion GetEntryVersion(string entry) {
             PDFVersion result = base.GetEntryVersion(entry);
@@ -987,8 +987,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                 return mEntryBBox;
             }
             set {
-                // Setting null goes through the same call and removes BBox, although validation
-                // requires it.
+                // Setting null goes through the same call and removes BBox.
                 mEntryBBox = this.SetElement<RectangleElement>("BBox", false, null, value);
             }
         }
