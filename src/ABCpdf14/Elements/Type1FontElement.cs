@@ -182,7 +182,6 @@ namespace WebAlvetor.ABCpdf14.Elements
                     case "Helvetica-BoldOblique":
                     case "Helvetica-Oblique":
                     case "Courier":
-                    case "Courier,Bold":
                     case "Courier-Bold":
                     case "Times-Roman":
                     case "Times-Bold":
