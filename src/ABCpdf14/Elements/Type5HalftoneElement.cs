@@ -89,7 +89,6 @@ namespace WebAlvetor.ABCpdf14.Elements
             // Default is required, while HalftoneName is optional and so not listed.
             entries.AddRange(new String[] {
                 "HalftoneType",
-                "HalftoneName",
                 "Default"});
         }
 
