@@ -335,6 +335,26 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void ValidatingAPatchMeshShadingAcceptsEightBitFlagsAndReportsThree()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				foreach (int bits in new[] { 8, 3 })
+				{
+					StreamObject stream = new StreamObject(doc.ObjectSoup, new byte[] { 0 });
+					doc.SetInfo(stream.ID, "/ShadingType", "6");
+					doc.SetInfo(stream.ID, "/BitsPerFlag", bits.ToString());
+					ReportList validation = new ReportList();
+
+					new Type6ShadingElement(stream).Validate(validation);
+
+					Assert.Equal(bits == 3, validation.Reports.Contains("value BitsPerFlag " + bits));
+				}
+			}
+		}
+
+		[Fact]
 		public void AMatrixAssignedAnotherArrayReadsAndEditsThatArray()
 		{
 			using (Doc doc = new Doc())

@@ -185,10 +185,9 @@ namespace WebAlvetor.ABCpdf14.Elements
                 {
                     int? bitsPerFlag = EntryBitsPerFlag;
                     if (bitsPerFlag == null) validation.ReportMissingRequiredEntry();
-                    // BitsPerFlag must be in the range 0 to 3; a null value fails both
-                    // comparisons, so the only report for it is the missing entry.
-                    if (bitsPerFlag < 0) validation.ReportIncorrectEntryValue(bitsPerFlag.ToString());
-                    if (bitsPerFlag > 3) validation.ReportIncorrectEntryValue(bitsPerFlag.ToString());
+                    // BitsPerFlag must be 2, 4 or 8; a null value is skipped by the check
+                    // below, so the only report for it is the missing entry.
+                    if (bitsPerFlag != null && bitsPerFlag != 2 && bitsPerFlag != 4 && bitsPerFlag != 8) validation.ReportIncorrectEntryValue(bitsPerFlag.ToString());
                 }
             }
             catch (Exception e) { validation.ReportException(this, e); }
