@@ -512,5 +512,23 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("value Subtype"));
 			}
 		}
+
+		[Fact]
+		public void ValidatingUsageRightsReportsNoValidFormPermission()
+		{
+			using (Doc doc = new Doc())
+			{
+				IndirectObject host = NewPage(doc);
+				Atom parameters = Atom.FromString("<</Type /TransformParams /Form [/Add /FillIn /BarcodePlaintext /Title /FF_A]>>");
+				ReportList validation = new ReportList();
+
+				new UrTransformParametersElement(parameters, host).Validate(validation);
+
+				Assert.DoesNotContain("value Form FillIn", validation.Reports);
+				Assert.DoesNotContain("value Form BarcodePlaintext", validation.Reports);
+				Assert.Contains("value Form Title", validation.Reports);
+				Assert.Contains("value Form FF_A", validation.Reports);
+			}
+		}
 	}
 }

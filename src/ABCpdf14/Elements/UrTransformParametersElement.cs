@@ -99,7 +99,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                             case 'F': if (entry == "Form")
                                 {
                                     // Form needs PDF15 on its own, and PDF16 if any element is
-                                    // BehaviourFa or Online; for example, [/Add /Online] gives
+                                    // BarcodePlaintext or Online; for example, [/Add /Online] gives
                                     // PDF16. The inner break stops the scan at the first match.
                                     version = PDFVersion.PDF15;
                                     IList<string> form = EntryForm;
@@ -109,7 +109,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                                         for (int index = 0; index < count; ++index)
                                         {
                                             string x = form[index];
-                                            if (x == "BehaviourFa" || x == "Online") { version = PDFVersion.PDF16; break; }
+                                            if (x == "BarcodePlaintext" || x == "Online") { version = PDFVersion.PDF16; break; }
                                         }
                                     }
                                     break;
@@ -258,9 +258,8 @@ namespace WebAlvetor.ABCpdf14.Elements
                                     if (form != null)
                                     {
                                         // Every non-null Form name that the cases here do not
-                                        // match is reported. The 3, 6 and 16 length cases also
-                                        // contain names whose length differs from their case, and
-                                        // those names can never match.
+                                        // match is reported. Each name stands under the case of
+                                        // its own length; Title under 3 never matches.
                                         switch (form.Length)
                                         {
                                             case 3:
@@ -275,7 +274,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                                                 {
                                                     case 'D': if (form == "Delete") continue; break;
                                                     case 'E': if (form == "Export") continue; break;
-                                                    case 'F': if (form == "FF_A") continue; break;
+                                                    case 'F': if (form == "FillIn") continue; break;
                                                     case 'I': if (form == "Import") continue; break;
                                                     case 'O': if (form == "Online") continue; break;
                                                 }
@@ -283,7 +282,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                                             case 16:
                                                 switch (form[0])
                                                 {
-                                                    case 'B': if (form == "BehaviourFa") continue; break;
+                                                    case 'B': if (form == "BarcodePlaintext") continue; break;
                                                     case 'S': if (form == "SubmitStandalone") continue; break;
                                                 }
                                                 break;
