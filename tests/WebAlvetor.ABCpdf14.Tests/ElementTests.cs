@@ -530,5 +530,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Contains("value Form FF_A", validation.Reports);
 			}
 		}
+
+		[Fact]
+		public void ValidatingA3DStreamWithItsTypeAndSubtypeReportsNoIncorrectValue()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				StreamObject stream = new StreamObject(doc.ObjectSoup, new byte[] { 1, 2, 3 });
+				D3DStreamElement artwork = new D3DStreamElement(stream) { EntryType = "3D", EntrySubtype = "U3D" };
+				ReportList validation = new ReportList();
+
+				artwork.Validate(validation);
+
+				Assert.DoesNotContain("value Type 3D", validation.Reports);
+				Assert.DoesNotContain("value Subtype U3D", validation.Reports);
+			}
+		}
 	}
 }

@@ -78,9 +78,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// Subtype and ColorSpace are added after the base list, so they follow whatever the
+			// Subtype is added after the base list, so it follows whatever the
 			// base already requires.
-			entries.AddRange(new[] { "Subtype", "ColorSpace" });
+			entries.AddRange(new[] { "Subtype" });
 		}
 
 		public override PDFVersion GetEntryVersion(string entry)
@@ -144,7 +144,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start("Type");
 				switch (EntryType)
 				{
-					case "XObject":
+					case "3D":
 					case null:
 						break;
 					default:
@@ -161,8 +161,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 					validation.ReportMissingRequiredEntry();
 				switch (text)
 				{
-					case "Form":
-					case "Image":
+					case "U3D":
+					case "PRC":
 						break;
 					default:
 						if (text != null)
