@@ -186,5 +186,15 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			Assert.Equal(encoded, NumAtom.Encode(value));
 		}
+
+		[Fact]
+		public void AnOperatorPutInAnArrayOfValuesIsStored()
+		{
+			ArrayAtom array = new ArrayAtom { new NumAtom(1), new NumAtom(2) };
+			array.Add(new OpAtom("g"));
+
+			Assert.Equal(3, array.Count);
+			Assert.Equal("g", ((OpAtom)array[2]).Text);
+		}
 	}
 }

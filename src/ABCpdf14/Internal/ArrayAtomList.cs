@@ -31,7 +31,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 				return new WTuple<Atom,NAtom>(x,y);
 			} else if (a.mAtom.PropInt32(AtomMethod.Detached)!=0) {
 				if (mListCache.IsContentStream ? a is NullAtom && a.mAtom.Type == AtomType.Op : a is OpAtom) {
-					a = null;
+					NAtom n = a.mAtom.PropAtom(AtomMethod.Copy,0);
+					GC.KeepAlive(a);
+					return new WTuple<Atom,NAtom>(null,n);
 				}
 				return new WTuple<Atom,NAtom>(a,a.mAtom);
 			} else {
@@ -51,7 +53,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public Atom this[int index] {
 			get {
 				if ((uint)index >= (uint)mListCache.Count) {
-					new ArgumentOutOfRangeException(s.à(214181663),index,s.à(214186043));
+					throw new ArgumentOutOfRangeException(s.à(214181663),index,s.à(214186043));
 				}
 				NAtom mem;
 				var ret = mListCache.GetItem(index,out mem);
@@ -68,7 +70,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 			set {
 				if ((uint)index >= (uint)mListCache.Count) {
-					new ArgumentOutOfRangeException(s.à(214181663),index,s.à(214186043));
+					throw new ArgumentOutOfRangeException(s.à(214181663),index,s.à(214186043));
 				}
 				// Assigning the same instance is a no-op. In a content stream, null counts as
 				// equal to a cached NullAtom, so that assignment is skipped too.
