@@ -565,6 +565,16 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.DoesNotContain("file_p_resource", ABCChromeWorker.GetFireShieldRules(true, HtmlEngine.Chrome, "http://example.test/", null, shield, "/opt/chrome", null, "/tmp/work"));
 			Assert.Equal(string.Empty, ABCChromeWorker.GetFireShieldRules(false, HtmlEngine.Chrome145, "file:///a.html", "/tmp/access.log", shield, "/opt/chrome", null, "/tmp/work"));
 		}
+		[Fact]
+		public void ChromeWorkerKeepsTheFireShieldUnlessItIsDisabled()
+		{
+			NHtmlOptions options = NewHtmlOptions();
+			options.DisableFireShield = false;
+			HtmlManagedOptions managed = new HtmlManagedOptions();
+			Assert.DoesNotContain("--disable-fire-shield", new ChromeWorkerCmd(options, managed).MakeCommandLine("/tmp/c.json", null, "", HtmlErrorLevel.None, 1, "READ-FILE (x)"));
+			options.DisableFireShield = true;
+			Assert.Contains("--disable-fire-shield", new ChromeWorkerCmd(options, managed).MakeCommandLine("/tmp/c.json", null, "", HtmlErrorLevel.None, 1, null));
+		}
 	}
 }
 

@@ -78,7 +78,10 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
 				AppendArg(cmdLine, "single-process", null);
 			}
 			AppendArg(cmdLine, "mask-canvas-fonts", null);
-			AppendArg(cmdLine, "disable-fire-shield", null);
+			if (DisableFireShield)
+			{
+				AppendArg(cmdLine, "disable-fire-shield", null);
+			}
 			if (!string.IsNullOrWhiteSpace(fireShieldRules))
 			{
 				AppendArg(cmdLine, "fire-shield-rules", fireShieldRules);
