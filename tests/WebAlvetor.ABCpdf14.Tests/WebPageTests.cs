@@ -199,5 +199,24 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal("400 500 450 600", referred.GetBBox().String);
 			}
 		}
+
+		[Fact]
+		public void ArtifactsInTheHeaderBandAreClosedAsOftenAsOpened()
+		{
+			WebPageOperation op = Operation();
+			op.HeaderHtml = "<div style=\"font-size:10px\">Header</div>";
+			using (Doc doc = op.Doc)
+			{
+				XRect rect = doc.Rect.Clone();
+				doc.Page = doc.AddPage();
+				doc.Rect.String = "36 750 576 780";
+				doc.AddText("Drawn text");
+				doc.Rect.SetRect(rect);
+				op.ReadHtml("<p>Body</p>");
+				string content = Encoding.ASCII.GetString(((Page)doc.ObjectSoup[doc.Page]).GetContentData());
+				Assert.Equal(1, CountOf(content, "/Artifact BMC"));
+				Assert.Equal(CountOf(content, "BMC") + CountOf(content, "BDC"), CountOf(content, "EMC"));
+			}
+		}
 	}
 }

@@ -180,7 +180,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 
 			const string BMC = "/Artifact BMC\n/Artifact<</Type /Pagination >>BDC\n";
 			const string BMC2 = "/Artifact BMC\n/Artifact<</Type /Layout >>BDC";
-			const string EMC = "EMC\n";
+			const string EMC = "EMC\nEMC\n";
 
 			// Inserting from the last range backwards keeps the earlier item indices valid;
 			// inserting EMC before the opening operators does the same within a range.
