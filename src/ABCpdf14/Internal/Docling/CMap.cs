@@ -23,6 +23,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 		public readonly List<List<ByteRange>> ByteRanges = new List<List<ByteRange>>(); // none of these should change after construction
 		public readonly List<Dictionary<int,int>> CharMaps = new List<Dictionary<int,int>>(); // one per bytes
 		public readonly List<List<ValueRange>> RangeMaps = new List<List<ValueRange>>(); // sorted
+		private readonly CMap usedCMap; // mappings of a usecmap CMap, consulted for codes this one leaves unmapped
 
 		private CMap(string name, string contents, List<string> errors)
 		{
@@ -46,8 +47,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 				if (trimmed.EndsWith("usecmap", StringSegment.ComparisonType.Ordinal))
 				{
 					// The name is taken from just after the first character up to the first space,
-					// e.g. "/Foo usecmap" gives "Foo". Only the code space ranges of the used CMap
-					// are inherited, not its mappings.
+					// e.g. "/Foo usecmap" gives "Foo". The code space ranges and mappings of the
+					// used CMap are inherited.
 					var indirect = Create
 					(
 						(string)trimmed.Subsegment(1, trimmed.IndexOf(' ') - 1),
@@ -66,6 +67,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 							ByteRanges[j].Add(br);
 						}
 					}
+
+					usedCMap = indirect;
 				}
 				else if (trimmed.EndsWith("begincodespacerange", StringSegment.ComparisonType.Ordinal))
 				{
@@ -472,9 +475,16 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 
 		/// <summary>
 		/// Single mappings win over ranges. Returns 0 when nothing matches, so 0 cannot be told
-		/// apart from an unmapped code.
+		/// apart from an unmapped code. Codes left unmapped go to the used CMap, so this CMap's
+		/// own mappings override the inherited ones.
 		/// </summary>
 		public int MapToCID(int code, int bytes)
+		{
+			var cid = MapToOwnCID(code, bytes);
+			return cid == 0 && usedCMap != null ? usedCMap.MapToCID(code, bytes) : cid;
+		}
+
+		private int MapToOwnCID(int code, int bytes)
 		{
 			if (bytes < 1)
 			{
