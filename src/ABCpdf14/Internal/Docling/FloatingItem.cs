@@ -26,6 +26,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 				_Captions?.Dispose();
 				_Footnotes?.Dispose();
 				_References?.Dispose();
+				_Image?.Dispose();
 			}
 			base.Dispose();
 		}
