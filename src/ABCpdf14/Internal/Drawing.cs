@@ -386,7 +386,7 @@ namespace WebAlvetor.ABCpdf14.Internal
         }
         public override Int32 CompareAdjacent(SByte v0, SByte v1)
         {
-            return v0 - v1;
+            return (SByte)(v0 - v1);
         }
         public override Int32 Subtract(SByte v0, SByte v1)
         {
