@@ -542,7 +542,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("canvasContext.lineCap = \"round\";", code);
 			Assert.Contains("canvasContext.lineJoin = \"bevel\";", code);
 			Assert.Contains("canvasContext.lineWidth = 4;", code);
-			Assert.Contains("<div id=\"oCanvas1\" style=\"position:absolute; overflow-y: hidden; overflow-x: hidden; left:10pt; top:20pt; width:30pt; height:40.5pt; z-index:7; \" width=\"40\" height=\"54\"> </div>", html.ToString());
+			Assert.Contains("<canvas id=\"oCanvas1\" style=\"position:absolute; overflow-y: hidden; overflow-x: hidden; left:10pt; top:20pt; width:30pt; height:40.5pt; z-index:7; \" width=\"40\" height=\"54\"> </canvas>", html.ToString());
 		}
 		[Fact]
 		public void ChromeFireShieldRulesComeInTheirOrder()

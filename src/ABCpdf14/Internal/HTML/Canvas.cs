@@ -91,7 +91,7 @@ namespace WebAlvetor.ABCpdf14.Internal.HTML
 			WriteLine(jsW, string.Empty);
 			mIndent--;
 
-			w.WriteStartElement("div");
+			w.WriteStartElement("canvas");
 			w.WriteAttributeString("id", uniquePrefix);
 			double roundedWidth = mRect.Width;
 			double roundedHeight = mRect.Height;
@@ -218,7 +218,7 @@ namespace WebAlvetor.ABCpdf14.Internal.HTML
 				WriteLine(inWriter, "var imgPattern = canvasContext;");
 				WriteLine(inWriter, string.Format(CultureInfo.InvariantCulture, "var image = new Image(); image.src = \"{0}\\\\{1}\";", mResourceFolder.Replace("\\", "\\\\"), htmlImage.File));
 				WriteBlockStart(inWriter, "image.onload = function()");
-				WriteLine(inWriter, "stroke = imgPattern.createPattern(image, \"repeat\");");
+				WriteLine(inWriter, "stroke = canvasContext.createPattern(image, \"repeat\");");
 				WriteLine(inWriter, "imgPattern = null;");
 				fProxy.HTMLCanvasWriteRegion(this, inWriter, inPathObj, false, true);
 				WriteBlockEnd(inWriter);
