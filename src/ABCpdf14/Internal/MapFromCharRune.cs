@@ -239,7 +239,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 
             public DictionaryEnumerator(IEnumerator<KeyValuePair<char, ValueT>> enumerator) => _enumerator = enumerator;
 
-            object IEnumerator.Current => _enumerator.Current;
+            object IEnumerator.Current => ((IDictionaryEnumerator)this).Entry;
             object IDictionaryEnumerator.Key => _enumerator.Current.Key;
             object? IDictionaryEnumerator.Value => _enumerator.Current.Value;
             /// <summary>
