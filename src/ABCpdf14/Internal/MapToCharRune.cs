@@ -126,20 +126,12 @@ namespace WebAlvetor.ABCpdf14.Internal
         }
 
         /// <summary>
-        /// A linear scan that uses the default key comparer, not the comparer of the underlying
-        /// map. It returns true for any stored key, even when the value has no single-char form.
+        /// A lookup in the underlying map, using that map's own key comparer. It returns true for
+        /// any stored key, even when the value has no single-char form.
         /// </summary>
         public bool ContainsKey(KeyT key)
         {
-            foreach (var pair in dictionary)
-            {
-                if (EqualityComparer<KeyT>.Default.Equals(pair.Key, key))
-                {
-                    return true;
-                }
-            }
-
-            return false;
+            return dictionary.ContainsKey(key);
         }
 
         /// <summary>
@@ -385,7 +377,7 @@ namespace WebAlvetor.ABCpdf14.Internal
                 this.enumerator = enumerator;
             }
 
-            public object Current => enumerator.Current;
+            public object Current => Entry;
 
             public object Key => enumerator.Current.Key;
 
