@@ -54,10 +54,10 @@ namespace WebAlvetor.ABCpdf14.Internal {
           encodings[i] = ObjectUtils.GetEncoding(languageType.ToString(), vertical, toUnicode);
 
           int j; bool readingSeries = false;
-          // Finds the first run of codes that map to themselves. Scanning to Count + 1 makes sure
-          // a run reaching the last key is closed. Only that first run is kept.
-          for (j = 0; j < encodings[i].Count + 1; ++j) {
-            if ((encodings[i].TryGetValue((char)j, out char c) && j == c)) {
+          // Finds the first run of codes that map to themselves. Scanning one past the last char
+          // code makes sure a run reaching the last code is closed. Only that first run is kept.
+          for (j = 0; j <= char.MaxValue + 1; ++j) {
+            if ((j <= char.MaxValue && encodings[i].TryGetValue((char)j, out char c) && j == c)) {
               if (!readingSeries) {
                 identities[i].Start = j; identities[i].End = j;
                 readingSeries = true;
