@@ -21,7 +21,7 @@ static internal partial class ObjectUtils {
   public const string CalGrayCS = "[/CalGray <</WhitePoint [0.9505 1.0000 1.0890] /Gamma 2.222>>]";
   public const string CalRGBCS = "[/CalRGB <</WhitePoint [0.9505 1.0000 1.0890] /Gamma [1.8000 1.8000 1.8000] /Matrix [0.4497 0.2446 0.0252 0.3163 0.6720 0.1412 0.1845 0.0833 0.9227]>>]";
   public const string ICCBasedCS = "[/ICCBased null]";
-  public const string LabCS = "[/Lab <</WhitePoint [0.9505 1.0000 1.0890] /Range [-128 127 -128 127]]>>]";
+  public const string LabCS = "[/Lab <</WhitePoint [0.9505 1.0000 1.0890] /Range [-128 127 -128 127]>>]";
   public const string IndexedCS = "[/Indexed /DeviceRGB 15 <000000 800000 008000 808000 000080 800080 008080 C0C0C0 808080 FF0000 00FF00 FFFF00 0000FF FF00FF 00FFFF FFFFFF>]";
   public const string PatternCS = "[/Pattern /DeviceRGB]";
   public const string SeparationCS = "[/Separation /None /DeviceCMYK null]";
@@ -201,13 +201,13 @@ static internal partial class ObjectUtils {
       default: {
         // Printable ASCII and Latin-1 above 160, except the soft hyphen 173, are written as they
         // are; all other characters become three-digit octal escapes such as \007.
-        if ((c >= 0x20 && c <= 0x7e) || (c >= 161 && c != 173))
+        if ((c >= 0x20 && c <= 0x7e) || (c >= 161 && c <= 0xff && c != 173))
           builder.Append(c);
         else {
           var s = Convert.ToString((int)c, 8); // convert to octal
-          // Values above 0777 do not fit a three-digit octal escape, so the escape character is
+          // Values above 0377 do not fit a one-byte octal escape, so the escape character is
           // written in their place.
-          if (s.Length > 3) {
+          if (s.Length > 3 || c > 0xff) {
             builder.Append(escape);
           } else {
             builder.Append('\\');
