@@ -80,9 +80,11 @@ namespace WebAlvetor.ABCpdf14.Internal.Office
 			iTransform	= new MatrixD( resScaleX, 0, 0, resScaleY, 0, 0 );
 			// When the cap shrank the page, the scale maps the full visible box onto the capped
 			// size. For example, a box 2000 wide becomes 1584 wide with a scale of 0.792.
-			if ( ( inRect.Width != iBadTwips.Width ) || ( inRect.Height != iBadTwips.Height ) )
+			double goodW	= ( iIsRot ? iBadTwips.Height : iBadTwips.Width );
+			double goodH	= ( iIsRot ? iBadTwips.Width : iBadTwips.Height );
+			if ( ( inRect.Width != goodW ) || ( inRect.Height != goodH ) )
 			{
-				iTransform.PostScale( iBadTwips.Width / inRect.Width, iBadTwips.Height / inRect.Height );
+				iTransform.PostScale( goodW / inRect.Width, goodH / inRect.Height );
 			}
 			// Copied before the page matrix is added, so ExternalTransform holds only the
 			// resolution and size scaling.
