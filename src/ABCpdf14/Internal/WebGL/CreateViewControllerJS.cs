@@ -159,13 +159,13 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
 		}
 
 		static private void keyPressed(StringBuilder sb, in Indent tabs) {
-			// The default action is cancelled for keyCode 40, 38 and 32, and charCode is recorded
+			// The default action is cancelled for the space key (32), and charCode is recorded
 			// only for other keys. keyCode, shift and control are recorded for every key that
 			// reaches this point. Ctrl and meta combinations are left to the browser.
 			sb.Append(tabs.String).Append("// Arrow and space keys must not scroll the page.").Append(tabs.String).Append("keyPressed(e)").Append(tabs.OpenBlock(1, '{'))
 				.Append(tabs.String).Append("if (e.ctrlKey || e.metaKey)").Append(tabs.More(1)).Append("return;").Append(tabs.Less(1, true))
-				.Append(tabs.String).Append("if (e.keyCode === 40)").Append(tabs.More(1)).Append("e.preventDefault(); ")
-				.Append(tabs.Less(1, false)).Append("else if (e.keyCode === 38)").Append(tabs.More(1)).Append("e.preventDefault(); ")
+				.Append(tabs.String).Append("if (e.key === 'ArrowDown')").Append(tabs.More(1)).Append("e.preventDefault(); ")
+				.Append(tabs.Less(1, false)).Append("else if (e.key === 'ArrowUp')").Append(tabs.More(1)).Append("e.preventDefault(); ")
 				.Append(tabs.Less(1, false)).Append("else if (e.keyCode === 32)").Append(tabs.More(1)).Append("e.preventDefault(); ")
 				.Append(tabs.Less(1, false)).Append("else").Append(tabs.More(1)).Append("this.inputs.charCode = e.charCode;").Append(tabs.Less(1, true))
 				.Append(tabs.String).Append("this.inputs.keyCode = e.keyCode;")
@@ -228,6 +228,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
 				.Append(tabs.Less(1, false)).Append("else if (e.keyCode === 17)").Append(tabs.More(1)).Append("this.inputs.keyControl = 1;")
 				.Append(tabs.Less(1, false)).Append("else if (e.metaKey)").Append(tabs.More(1)).Append("e.preventDefault(); ")
 				.Append(tabs.Less(1, false)).Append("else").Append(tabs.OpenBlock(1, '{'))
+				.Append(tabs.String).Append("if (e.keyCode === 38 || e.keyCode === 40) e.preventDefault();")
 				.Append(tabs.String).Append("this.processKeyCode(e.keyCode,1);")
 				.Append(tabs.String).Append("this.writeToInputData();")
 				.Append(tabs.CloseBlock(1, '}'))
