@@ -69,7 +69,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
             outstr.Append(indent.String).Append("uniform mat4 projectionMatrix").Append(";").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
             outstr.Append(indent.String).Append("void main(void)").Append(indent.LineDelimiter);
             outstr.Append(indent.OpenBlock(1, '{'));
-            outstr.Append(indent.String).Append("vertexColor_Viewport = vec4(1.0, 0.0, 0.0, 1.0);").Append(indent.LineDelimiter);
+            outstr.Append(indent.String).Append("vec4 vertexColor_Viewport = vec4(1.0, 0.0, 0.0, 1.0);").Append(indent.LineDelimiter);
             outstr.Append(indent.String).Append("mat4 modelViewProjection = ").Append(JS_UNIFORM_PROJECTION_MATRIX).Append(" * ").Append(JS_UNIFORM_VIEW_MATRIX).Append(" * ").Append(JS_UNIFORM_MODEL_MATRIX).Append(';').Append(indent.LineDelimiter);
             outstr.Append(indent.String).Append("gl_Position = projectionMatrix * viewMatrix * modelMatrix * ").Append("vertPos").Append(";").Append(indent.LineDelimiter);
             outstr.Append(indent.CloseBlock(1, '}'));
