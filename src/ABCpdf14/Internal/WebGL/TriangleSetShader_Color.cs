@@ -30,7 +30,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
       public override void GetFragmentShader(StringBuilder outstr, in Indent indent) {
          outstr.Append(indent.String).Append(DefaultPrecisionHigh).Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
-         outstr.Append(indent.String).Append("lowp vec4 vColor;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+         outstr.Append(indent.String).Append("varying lowp vec4 vColor;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
          outstr.Append(indent.String).Append("void main (void)").Append(indent.LineDelimiter);
          outstr.Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("gl_FragColor = vColor;").Append(indent.LineDelimiter);
