@@ -34,6 +34,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append("highp vec3 tNormal = normalize(Normal);").Append(indent.LineDelimiter);
          if (hasNormalMapping) {
             outstr.Append(indent.String).Append("highp vec3 tTangent = normalize(Tangent);").Append(indent.LineDelimiter);
+            outstr.Append(indent.String).Append("highp vec3 tBitangent = normalize(Bitangent);").Append(indent.LineDelimiter);
          }
          outstr.Append(indent.LineDelimiter);
 
@@ -41,11 +42,12 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append("vWorldPosition = (Position * Inverse).zyx;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
          if (hasNormalMapping) {
-            outstr.Append(indent.String).Append("vNormal = normalize(wn * tNormal);").Append(indent.LineDelimiter);
+            outstr.Append(indent.String).Append("highp vec3 normal = normalize(wn * tNormal);").Append(indent.LineDelimiter);
             outstr.Append(indent.String).Append("highp vec3 tangent = normalize(wn * tTangent);").Append(indent.LineDelimiter);
             outstr.Append(indent.String).Append("highp vec3 bitangent = normalize(wn * tBitangent);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
-            outstr.Append(indent.String).Append("vTBN = mat3(tangent, bitangent, vNormal);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+            outstr.Append(indent.String).Append("vTBN = mat3(tangent, bitangent, normal);").Append(indent.LineDelimiter);
+            outstr.Append(indent.String).Append("vTexCoord = NormalMapCoord;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
          } else {
             outstr.Append(indent.String).Append("vNormal = normalize(tNormal * wn);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
          }
@@ -85,16 +87,16 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
 
          outstr.Append(indent.String).Append("void main (void)").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{'));
 
-         outstr.Append(indent.String).Append("if (type == 0)").Append(indent.LineDelimiter);
+         outstr.Append(indent.String).Append("//if (type == 0)").Append(indent.LineDelimiter);
          outstr.Append(indent.More(1)).Append("//CameraD = normalize(Lights[i].Direction - u_goemetry.xyz); // normal camera at 0,0,0 in cameara space");
          outstr.Append(indent.Less(1, true)).Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+
+         outstr.Append(indent.String).Append("for (int i = 0; i < MaxLights; ++i)").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{'));
 
          outstr.Append(indent.String).Append("SpecularC = IlluminationId.z * Lights[i].SpecularColor;").Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append("DiffuseC = Lights[i].DiffuseColor;").Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append("AmbientC = Lights[i].AmbientColor * IlluminationId.y;").Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append("SpecularShine = Lights[i].LightInf0.x * IlluminationId.w;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
-
-         outstr.Append(indent.String).Append("for (int i = 0; i < MaxLights; ++i)").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{'));
 
          if (hasNormalMapping) { // adjust normal from texture
             outstr.Append(indent.String).Append("highp vec3 Normal = vTBN * normalize(2.0 * nmIntensity * texture2D(NormalMap, vTexCoord).xyz - 1.0);").Append(indent.LineDelimiter);
@@ -114,7 +116,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append("IlluminationColor += AmbientC + DiffuseC + SpecularC;").Append(indent.LineDelimiter);
          outstr.Append(indent.CloseBlock(1, '}'));
 
-         outstr.Append(indent.String).Append("else").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{'));
+         outstr.Append(indent.OpenBlock(1, '{'));
          outstr.Append(indent.String).Append("gl_FragColor = IlluminationColor * MaterialC;").Append(indent.LineDelimiter);
          outstr.Append(indent.CloseBlock(1, '}'));
 
