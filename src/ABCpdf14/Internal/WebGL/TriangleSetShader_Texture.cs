@@ -18,7 +18,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append(OUT).Append(" highp vec3 vPosition;").Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append(OUT).Append(" highp float fDepth;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
-         outstr.Append(indent.String).Append(IN).Append(" highp vec2 vTexCoord;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+         outstr.Append(indent.String).Append(OUT).Append(" highp vec2 vTexCoord;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
          outstr.Append(indent.String).Append("void main (void)").Append(indent.LineDelimiter);
          outstr.Append(indent.OpenBlock(1, '{'));
@@ -32,7 +32,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append(DefaultPrecisionHigh).Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
          outstr.Append(indent.String).Append("uniform highp sampler2D DiffuseTexture;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
-         outstr.Append(indent.String).Append(IN).Append(" highp vec2 vTexCoord;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+         outstr.Append(indent.String).Append(OUT).Append(" highp vec2 vTexCoord;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
          outstr.Append(indent.String).Append("void main (void)").Append(indent.LineDelimiter);
          outstr.Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("gl_FragColor = texture2D(DiffuseTexture, vTexCoord);").Append(indent.LineDelimiter);
