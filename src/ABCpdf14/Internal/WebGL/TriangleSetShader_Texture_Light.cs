@@ -128,7 +128,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
 
       outstr.Append(indent.String).Append("void main()").Append(indent.LineDelimiter);
       outstr.Append(indent.OpenBlock(1, '{'));
-      // The texture is sampled before the light test, but only the lit branch uses the sample.
+      // The texture is sampled before the light test, and both branches use the sample.
       outstr.Append(indent.String).Append("vec4 fragColor = texture2D(diffuseTex, vTexC);").Append(indent.LineDelimiter);
       //calculate view vectors
       outstr.Append(indent.More(1)).Append("mediump vec3 eyeVec = gl_FrontFacing ? vWorldVertPos : -vWorldVertPos;");
@@ -171,8 +171,8 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
       outstr.Append(indent.CloseBlock(1, '}'));
       outstr.Append(indent.String).Append("else").Append(indent.LineDelimiter);
       outstr.Append(indent.OpenBlock(1, '{'));
-      // When the light is off, every fragment is drawn opaque red.
-      outstr.Append(indent.String).Append("gl_FragColor = vec4(1.0, 0.0, 0.0, 1.0);").Append(indent.LineDelimiter);
+      // When the light is off, every fragment is drawn with the sampled texture colour.
+      outstr.Append(indent.String).Append("gl_FragColor = fragColor;").Append(indent.LineDelimiter);
       outstr.Append(indent.CloseBlock(1, '}'));
 
       outstr.Append(indent.CloseBlock(1, '}'));
