@@ -55,7 +55,12 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
       outstr.Append(indent.String).Append("mat3 transposedMat = mat;").Append(indent.LineDelimiter);
       outstr.Append(indent.More(3)).Append("transposedMat[0][1] = mat[1][0];").Append(indent.LineDelimiter);
       outstr.Append(indent.String).Append("transposedMat[0][2] = mat[2][0];").Append(indent.LineDelimiter);
+      outstr.Append(indent.String).Append("transposedMat[1][0] = mat[0][1];").Append(indent.LineDelimiter);
+      outstr.Append(indent.String).Append("transposedMat[1][2] = mat[2][1];").Append(indent.LineDelimiter);
+      outstr.Append(indent.String).Append("transposedMat[2][0] = mat[0][2];").Append(indent.LineDelimiter);
+      outstr.Append(indent.String).Append("transposedMat[2][1] = mat[1][2];").Append(indent.LineDelimiter);
       outstr.Append(indent.Less(3, true));
+      outstr.Append(indent.String).Append("return transposedMat;").Append(indent.LineDelimiter);
       outstr.Append(indent.CloseBlock(2, '}'));
     }
 
