@@ -575,6 +575,27 @@ namespace WebAlvetor.ABCpdf14.Tests
 			options.DisableFireShield = true;
 			Assert.Contains("--disable-fire-shield", new ChromeWorkerCmd(options, managed).MakeCommandLine("/tmp/c.json", null, "", HtmlErrorLevel.None, 1, null));
 		}
+
+		// Job: a keyed XPS brush is written once in the page resources and referred to by its key.
+		[Fact]
+		public void XpsKeyedBrushIsReferredToByTheKeyItIsStoredUnder()
+		{
+			// The string constructor, called without naming the WindowsBase Point overload.
+			LinearGradientBrush brush = (LinearGradientBrush)Activator.CreateInstance(typeof(LinearGradientBrush), "0,0", "10,0", Brush.EMappingMode.Absolute, new System.Collections.Generic.List<GradientStop>());
+			brush.Key = "b1";
+			XpsPageResourceDictionary dict = new XpsPageResourceDictionary();
+			dict.Add(brush);
+			Canvas canvas = new Canvas();
+			XpsPath path = new XpsPath();
+			path.AbbreviatedData = "M 0,0 L 10,10";
+			path.Fill = brush;
+			canvas.Elements.Add(path);
+
+			string xml = WriteXps(w => canvas.Add(new XpsDocumentResources(), w, dict));
+
+			Assert.Contains("x:Key=\"b1\"", xml);
+			Assert.Contains("=\"{StaticResource b1}\"", xml);
+		}
 	}
 }
 

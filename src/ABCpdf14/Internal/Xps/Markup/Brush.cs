@@ -46,9 +46,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
 		{
 			if (Key != null)
 			{
-				// The reference text is the key with an "m" prefix, so the resource entry must be
-				// defined under that same prefixed key.
-				xmlWriter.WriteAttributeString(attributeName, "m" + Key + " Resources");
+				// The reference names the same key that AddKey writes as x:Key on the resource.
+				xmlWriter.WriteAttributeString(attributeName, "{StaticResource " + Key + "}");
 				return true;
 			}
 			return false;
