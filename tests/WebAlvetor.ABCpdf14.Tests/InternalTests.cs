@@ -596,6 +596,18 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("x:Key=\"b1\"", xml);
 			Assert.Contains("=\"{StaticResource b1}\"", xml);
 		}
+
+		// Job: XPS markup for a gradient fill.
+		[Fact]
+		public void XpsGradientBrushWritesItsSettingsOnItsOwnElement()
+		{
+			LinearGradientBrush brush = (LinearGradientBrush)Activator.CreateInstance(typeof(LinearGradientBrush), "0,0", "10,0", Brush.EMappingMode.Absolute, new System.Collections.Generic.List<GradientStop>());
+			brush.SpreadMethod = GradientBrush.ESpreadMethod.Reflect;
+
+			string xml = WriteXps(w => brush.Add(new XpsDocumentResources(), w));
+
+			Assert.StartsWith("<LinearGradientBrush StartPoint=\"0,0\" EndPoint=\"10,0\" MappingMode=\"Absolute\" SpreadMethod=\"Reflect\"><LinearGradientBrush.GradientStops", xml);
+		}
 	}
 }
 

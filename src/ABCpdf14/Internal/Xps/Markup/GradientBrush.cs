@@ -17,8 +17,6 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
 
         public override void Add(XpsDocumentResources resources, XmlWriter xmlWriter)
         {
-            xmlWriter.WriteStartElement("GradientBrush");
-
             AddKey(resources, xmlWriter);
 
             if (Opacity != 1.0)
@@ -46,8 +44,6 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
             {
                 xmlWriter.WriteAttributeString("Transform", Transform.ToString());
             }
-            xmlWriter.WriteEndElement();
-            Element.WriteNewLine(xmlWriter);
         }
 
         public Brush.EMappingMode MappingMode
