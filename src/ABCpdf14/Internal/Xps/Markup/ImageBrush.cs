@@ -40,8 +40,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
             {
                 throw new System.InvalidCastException("unable to convert string to url");
             }
-            // With a profile, the image and profile URIs are written as a pair of named parts.
-            return "(ImageSource, " + baseUri + "), (ColorContextSource, " + profileUri + ")";
+            // With a profile, the image and profile URIs are written as a colour-converted bitmap.
+            return "{ColorConvertedBitmap " + baseUri + " " + profileUri + "}";
         }
 
         public override void Add(XpsDocumentResources resources, XmlWriter xmlWriter)
