@@ -222,6 +222,11 @@ namespace WebAlvetor.ABCpdf14.Objects
                         mWhitePoint = null;
                     }
                 }
+                else if (mWhitePoint != null)
+                {
+                    mWhitePoint.SetOnChangeHandler(null, null);
+                    mWhitePoint = null;
+                }
                 // Only an XYZ triple is written. Any other component count, like null, clears the
                 // entry.
                 if (value != null && value.Components.Count == 3)
@@ -273,6 +278,11 @@ namespace WebAlvetor.ABCpdf14.Objects
                         mBlackPoint.SetOnChangeHandler(null, null);
                         mBlackPoint = null;
                     }
+                }
+                else if (mBlackPoint != null)
+                {
+                    mBlackPoint.SetOnChangeHandler(null, null);
+                    mBlackPoint = null;
                 }
                 // Non-triples are stored as an empty entry rather than written out.
                 if (value != null && value.Components.Count == 3)
@@ -351,6 +361,13 @@ namespace WebAlvetor.ABCpdf14.Objects
                 // the type and re-running UpdateProfile.
                 if (object.Equals(value, this.IccProfile))
                 {
+                    return;
+                }
+                // Clearing the profile falls back to the family it reduces to, which drops the
+                // profile reference along with the rest of the definition.
+                if (value == null)
+                {
+                    this.ColorSpaceType = RootColorSpaceType;
                     return;
                 }
                 // A profile is referenced by object ID, so this color space must belong to a soup.
