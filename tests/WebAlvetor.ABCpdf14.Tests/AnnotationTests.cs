@@ -134,6 +134,18 @@ namespace WebAlvetor.ABCpdf14.Tests
 				CultureInfo.CurrentCulture = culture;
 			}
 		}
+
+		[Fact]
+		public void ARichMediaLinkKeepsTheEscapesOfItsQuery()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				RichMediaAnnotation media = new RichMediaAnnotation(doc, new XRect("10 10 210 160"), "http://example.test/movie.swf?title=a b12", "Flash");
+				string asset = media.RichMediaElement.EntryRichMediaSettings.EntryActivation.EntryConfiguration.EntryInstances[0].EntryAsset.Atom.ToString();
+				Assert.Contains("a%20b12", asset);
+			}
+		}
 	}
 
 	/// <summary>

@@ -155,7 +155,7 @@ namespace WebAlvetor.ABCpdf14.Objects
             // twice.
             for (int i = 0; (i = escapedQuery.IndexOf('%', i)) >= 0; i += 3)
             {
-                if ((((i + 4) < escapedQuery.Length) && IsHexDigit(escapedQuery[i + 3])) && IsHexDigit(escapedQuery[i + 4]))
+                if ((((i + 4) < escapedQuery.Length) && (escapedQuery[i + 1] == '2') && (escapedQuery[i + 2] == '5') && IsHexDigit(escapedQuery[i + 3])) && IsHexDigit(escapedQuery[i + 4]))
                 {
                     if (builder == null)
                     {
