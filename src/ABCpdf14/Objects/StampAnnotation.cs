@@ -185,6 +185,11 @@ namespace WebAlvetor.ABCpdf14.Objects
 				doc.Color.Alpha = alpha;
 				doc.TextStyle.HPos = hpos;
 				doc.TextStyle.VPos = vpos;
+				// The virtual page was only a drawing surface for the appearance, so it is removed.
+				if (virtualPageOperation != null)
+				{
+					doc.Delete(virtualPageOperation.Page);
+				}
 			}
 			return result;
 		}
