@@ -201,7 +201,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 			// The FontMatrix scales the BBox to one unit. For example, with BBox Right 8 and Top 8
 			// the scale is 0.125 in both directions.
 			XTransform xTransform = new XTransform(1.0 / BBox.Right, 0.0, 0.0, 1.0 / BBox.Top, 0.0, 0.0);
-			string text = string.Format("\x0003<</Type/Font/Subtype/Type3/FontName/MyBitmapFont/FontBBox[{0} {1} {2} {3}]/FontMatrix[{4}]/FirstChar {5}/LastChar {6}\r\n/Widths[{7}]\r\n/Encoding<</Type/Encoding/Differences{8}>>\r\n\x0001", BBox.Left, BBox.Bottom, BBox.Right, BBox.Top, xTransform, num, num2, stringBuilder, arrayAtom);
+			string text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "\x0003<</Type/Font/Subtype/Type3/FontName/MyBitmapFont/FontBBox[{0} {1} {2} {3}]/FontMatrix[{4}]/FirstChar {5}/LastChar {6}\r\n/Widths[{7}]\r\n/Encoding<</Type/Encoding/Differences{8}>>\r\n\x0001", BBox.Left, BBox.Bottom, BBox.Right, BBox.Top, xTransform, num, num2, stringBuilder, arrayAtom);
 			indirectObject = doc.ObjectSoup[doc.AddObject(text)];
 			DictAtom dictAtom = new DictAtom();
 			Atom.SetItem(indirectObject.Atom, "CharProcs", dictAtom);
@@ -219,11 +219,11 @@ namespace WebAlvetor.ABCpdf14.Operations
 				// glyph is then painted only in the current color.
 				if (color)
 				{
-					streamObject.SetData(Encoding.ASCII.GetBytes($"{num4} 0 d0\r\n/{glyph3.Name} Do"));
+					streamObject.SetData(Encoding.ASCII.GetBytes(FormattableString.Invariant($"{num4} 0 d0\r\n/{glyph3.Name} Do")));
 				}
 				else
 				{
-					streamObject.SetData(Encoding.ASCII.GetBytes($"{num4} 0 {rect.Left} {rect.Bottom} {rect.Right} {rect.Top} d1\r\n/{glyph3.Name} Do"));
+					streamObject.SetData(Encoding.ASCII.GetBytes(FormattableString.Invariant($"{num4} 0 {rect.Left} {rect.Bottom} {rect.Right} {rect.Top} d1\r\n/{glyph3.Name} Do")));
 				}
 				dictAtom[glyph3.Name] = new RefAtom(streamObject);
 				// For copied images the ID must be looked up in the subset's remap table, because
