@@ -413,6 +413,39 @@ namespace WebAlvetor.ABCpdf14.Tests
 			}
 		}
 
+		[Fact]
+		public void ReduceSizeOperation_TwoEqualImagesShareOneRecompressedImage()
+		{
+			string png = Path.GetTempFileName(), after = TempPdf();
+			using (Bitmap bitmap = new Bitmap(1200, 900, PixelFormat.Format24bppRgb))
+			{
+				using (Graphics g = Graphics.FromImage(bitmap))
+					g.FillRectangle(Brushes.Green, 0, 0, 1200, 900);
+				bitmap.Save(png, ImageFormat.Png);
+			}
+			using (Doc doc = new Doc())
+			{
+				foreach (int y in new[] { 100, 400 })
+				using (XImage image = new XImage())
+				{
+					image.SetFile(png);
+					doc.Rect.SetRect(100, y, 240, 180);
+					doc.AddImageObject(image, false);
+				}
+				ReduceSizeOperation op = new ReduceSizeOperation(doc);
+				op.RemoveUnusedImages = false;
+				op.RemoveUnusedFonts = false;
+				op.Compact(true);
+				doc.Save(after);
+			}
+			// Both draws now use the one kept image, and that image is recompressed.
+			string[] images = Encoding.ASCII.GetString(Run("pdfimages", "-list \"" + after + "\"")).Split('\n').Skip(2).Where(l => l.Trim().Length > 0).ToArray();
+			Assert.Equal(2, images.Length);
+			string[][] columns = images.Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+			Assert.All(columns, c => Assert.Equal("jpeg", c[8]));
+			Assert.Equal(columns[0][10], columns[1][10]);
+		}
+
 		private sealed class Tolerance : IEqualityComparer<double>
 		{
 			public bool Equals(double a, double b) { return Math.Abs(a - b) < 0.001; }

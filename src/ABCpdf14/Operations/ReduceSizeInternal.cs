@@ -310,7 +310,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                                     Page pageObj = soup[rend.PageID] as Page;
                                     if (pageObj != null)
                                     {
-                                        pageResrc = pageObj.GetResourcesByType("ProcSet", true, true, true, true, null);
+                                        pageResrc = pageObj.GetResourcesByType("XObject", true, true, true, true, null);
                                     }
                                     else
                                     {
@@ -1395,7 +1395,7 @@ namespace WebAlvetor.ABCpdf14.Operations
             {
                 if (this.mFinalized) { return; }
 
-                if (this.mBackups != null && this.mBackups.Count != this.Dependencies.Count)
+                if (this.mBackups != null && this.mBackups.Count == this.Dependencies.Count)
                 {
                     for (int i = 0; i < this.Dependencies.Count; i++)
                     {
@@ -1403,6 +1403,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                         PixMap backup = this.mBackups[i];
                         if (dependency.PixMap != null && backup != null)
                         {
+                            dependency.PixMap.SetData(backup.GetData());
                             dependency.PixMap.Atom = backup.Atom;
                         }
                     }
