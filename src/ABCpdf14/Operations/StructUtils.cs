@@ -31,7 +31,7 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			ArrayAtom kids = io.Resolve(Atom.GetItem(node, AB("傇偞傈焗牓瑁牌"))) as ArrayAtom;
 			if (kids != null)
 				foreach (Atom a in kids)
-					ReadNumberTree(io, a as DictAtom, result);
+					ReadNumberTree(io, io.Resolve(a) as DictAtom, result);
 			ArrayAtom nums = io.Resolve(Atom.GetItem(node, AB("傇偞傈環留"))) as ArrayAtom;
 			// Entries are read as key/value pairs, so each key must be a number atom. An odd count
 			// leaves a final key with no value, which is out of range.
@@ -101,7 +101,7 @@ namespace WebAlvetor.ABCpdf14.Operations {
 
 			FormXObject xo = io as FormXObject;
 			if (xo != null) {
-				xo.SetData(data, true);
+				xo.SetData(data.Skip(index).Take(count).ToArray(), true);
 				// Form XObject data is always stored flate-compressed.
 				xo.CompressFlate();
 				return xo;
