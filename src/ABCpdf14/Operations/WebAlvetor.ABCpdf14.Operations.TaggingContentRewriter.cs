@@ -25,6 +25,10 @@ namespace WebAlvetor.ABCpdf14.Operations
 
 		private bool wrapped;
 
+		private readonly Dictionary<int, bool> wrappedByStream = new Dictionary<int, bool>();
+
+		private readonly Dictionary<int, bool> illegalCmByStream = new Dictionary<int, bool>();
+
 		public TaggingContentRewriter(Operations.PageContents contents, HashSet<string> operatorsToSkip)
 			: base(contents, operatorsToSkip)
 		{
@@ -44,6 +48,8 @@ namespace WebAlvetor.ABCpdf14.Operations
 			{
 				IndentLevel--;
 				_ = StreamIDToPageOrXObjectID[oldID];
+				wrappedByStream[oldID] = wrapped;
+				illegalCmByStream[oldID] = activeHadIllegalCm;
 			}
 			if (newID != 0)
 			{
@@ -53,6 +59,8 @@ namespace WebAlvetor.ABCpdf14.Operations
 					StreamIDToPageOrXObjectID[newID] = newID;
 				}
 				StringBuilders.TryGetValue(newID, out active);
+				wrappedByStream.TryGetValue(newID, out wrapped);
+				illegalCmByStream.TryGetValue(newID, out activeHadIllegalCm);
 				if (active == null)
 				{
 					active = new StringBuilder();
