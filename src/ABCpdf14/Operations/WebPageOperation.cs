@@ -269,7 +269,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 					if (kid.EntryAlt != null) {
 						// multiple alts into one figure element suggests this figure is cut or composed on the page
 						// we don't want to set an alt structure element from these
-						if (lastAlt != null && kid.EntryAlt == lastAlt) {
+						if (lastAlt != null && kid.EntryAlt != lastAlt) {
 							addAlt = false;
 						}
 						lastAlt = kid.EntryAlt;
