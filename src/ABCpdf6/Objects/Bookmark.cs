@@ -246,8 +246,10 @@ namespace WebAlvetor.ABCpdf6.Objects
 				if (index < 0 || index >= mKids.Length) {
 					throw new ArgumentOutOfRangeException("Out of range");
 				}
-				// The setter inserts at the index rather than replacing, so the list grows by one.
+				// The setter inserts at the index and then removes the bookmark it displaced.
+				if (mKids[index] != null && mKids[index].Equals(value)) return;
 				this.Insert(index, value);
+				this.RemoveAt(index + 1);
 			}
 		}
 
