@@ -118,5 +118,26 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(Localization.Exception_NotOpenTag, e.Message);
 			}
 		}
+
+		[Fact]
+		public void ABookmarkSetAtAnIndexReplacesTheOneThere()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				Bookmark root = doc.Bookmark;
+				root.Add("A");
+				root.Add("B");
+				root[0].Add("C");
+				root[1] = root[0][0];
+				Assert.Equal(2, root.Count);
+				Assert.Equal("A", root[0].Title);
+				Assert.Equal("C", root[1].Title);
+				// Setting the bookmark that is already there changes nothing.
+				root[1] = root[1];
+				Assert.Equal(2, root.Count);
+				Assert.Equal("C", root[1].Title);
+			}
+		}
 	}
 }

@@ -254,9 +254,11 @@ namespace WebAlvetor.ABCpdf14.Objects
             {
                 if (mKids == null) Refresh();
                 if ((index < 0) || (index >= mKids.Length)) throw new ArgumentOutOfRangeException(am.bkh(-420789646));
-                // The setter inserts at index and shifts the existing item up; it does not replace
-                // it, so Count grows by one.
+                // The setter inserts at index, then removes the old item that now follows it, so
+                // Count stays the same.
+                if (mKids[index] != null && mKids[index].Equals(value)) return;
                 Insert(index, value);
+                RemoveAt(index + 1);
             }
         }
 

@@ -171,9 +171,11 @@ namespace WebAlvetor.ABCpdf7.Objects {
 			set {
 				if (mKids == null) Refresh();
 				if (index < 0 || index >= mKids.Length) throw new ArgumentOutOfRangeException(am.bkh(-420739974));
-				// Inserts at the index rather than replacing, so the setter makes the list one
-				// longer.
+				// Inserts the new item at the index, then removes the old one that now follows it,
+				// so the list keeps its length.
+				if (mKids[index] != null && mKids[index].Equals(value)) return;
 				Insert(index, value);
+				RemoveAt(index + 1);
 			}
 		}
 
