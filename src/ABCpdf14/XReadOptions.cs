@@ -1223,7 +1223,16 @@ namespace WebAlvetor.ABCpdf14
                     throw PDFException.Create("A file extension must be available when reading OpenXps or XAML.");
                 }
                 using (Internal.TempFile file = Internal.TempFile.FromStream(mFileExtension, stream))
-                    return NewImageFromXpsAnyFile(file.Path);
+                {
+                    // An XPS source is read in place, so its temp file passes to the image.
+                    var result4 = NewImageFromXpsAnyFile(file.Path);
+                    if (result4.mReadPath == file.Path)
+                    {
+                        result4.mReadPath = file.Detach();
+                        result4.mOwnPath = true;
+                    }
+                    return result4;
+                }
 
             case ReadModuleType.MSOffice:
                 Internal.FileUtils.EnsureGoodFileExtension(mFileExtension, "Bad file extension for image creation from data.");
@@ -1477,6 +1486,8 @@ namespace WebAlvetor.ABCpdf14
                     throw PDFException.Create(message);
                 }
             }
+            // Rewound again, because the stream is kept for the later import.
+            stream.Seek(0L, SeekOrigin.Begin);
             // The image carries only header facts: frame count, rate and bounds. The content
             // itself is imported later by AddImageObject.
             return new XImage

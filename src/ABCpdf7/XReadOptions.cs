@@ -613,8 +613,14 @@ namespace WebAlvetor.ABCpdf7
 					if (mOperation != null && !(mOperation is XpsImportOperation))
 						throw PDFException.Create(G.S043);
 					if (mFileExtension == null) throw PDFException.Create(G.S005);
-					using (var tf = TempFile.FromData(mFileExtension, data))
-						return ReadFromPathAny(tf.Path);
+					using (var tf = TempFile.FromData(mFileExtension, data)) {
+						XImage anyImage = ReadFromPathAny(tf.Path);
+						if (anyImage.mReadPath == tf.Path) {
+							anyImage.mReadPath = tf.Detach();
+							anyImage.mOwnPath = true;
+						}
+						return anyImage;
+					}
 
 				case ReadModuleType.OpenOffice:
 					FileUtils.EnsureGoodFileExtension(mFileExtension, G.S031);
@@ -671,8 +677,14 @@ namespace WebAlvetor.ABCpdf7
 					if (mOperation != null && !(mOperation is XpsImportOperation))
 						throw PDFException.Create(G.S043);
 					if (mFileExtension == null) throw PDFException.Create(G.S005);
-					using (var tf = TempFile.FromStream(mFileExtension, stream))
-						return ReadFromPathAny(tf.Path);
+					using (var tf = TempFile.FromStream(mFileExtension, stream)) {
+						XImage anyImage = ReadFromPathAny(tf.Path);
+						if (anyImage.mReadPath == tf.Path) {
+							anyImage.mReadPath = tf.Detach();
+							anyImage.mOwnPath = true;
+						}
+						return anyImage;
+					}
 
 				case ReadModuleType.OpenOffice:
 					FileUtils.EnsureGoodFileExtension(mFileExtension, G.S031);
@@ -776,6 +788,7 @@ namespace WebAlvetor.ABCpdf7
 				if (error != null)
 					throw PDFException.Create(error);
 			}
+			stream.Seek(0, SeekOrigin.Begin);
 			return new XImage() {
 				mReadOptions = this,
 				mFrameCount = header.FrameCount,
