@@ -156,9 +156,9 @@ namespace WebAlvetor.ABCpdf8.Objects
 		[Category("Settings"),Description("Gets or sets the Bookmark at the specified index.")]
 		public Bookmark this[int index] {
 			get { if (mKids == null) Refresh(); if ((index < 0) || (index >= mKids.Length)) throw new ArgumentOutOfRangeException("index"); return mKids[index]; }
-			// The setter inserts at index rather than replacing, so Count grows by one and the old
-			// item moves up.
-			set { if (mKids == null) Refresh(); if ((index < 0) || (index >= mKids.Length)) throw new ArgumentOutOfRangeException("index"); Insert(index, value); }
+			// The setter removes the item at index and inserts the new one in its place, so Count
+			// stays the same.
+			set { if (mKids == null) Refresh(); if ((index < 0) || (index >= mKids.Length)) throw new ArgumentOutOfRangeException("index"); if ((mKids[index] != null) && mKids[index].Equals(value)) return; RemoveAt(index); Insert(index, value); }
 		}
 
 		[Category("Settings"),Description("Add a Bookmark to the end of the list.")]
