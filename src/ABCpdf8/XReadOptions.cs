@@ -639,9 +639,14 @@ namespace WebAlvetor.ABCpdf8 {
 						throw WebAlvetor.ABCpdf14.PDFException.Create(XException.ExceptionXpsExtension);
 					}
 					using (WebAlvetor.ABCpdf14.Internal.TempFile tff = WebAlvetor.ABCpdf14.Internal.TempFile.FromData(mFileExtension,data)) {
-						// NewXpsAnyImage makes and owns its own XPS temp file, so the source temp
-						// file can be deleted when this block ends.
-						return NewXpsAnyImage(tff.Path);
+						// NewXpsAnyImage makes and owns its own XPS temp file for non-XPS sources.
+						// An XPS source is read in place, so its temp file passes to the image.
+						XImage outw = NewXpsAnyImage(tff.Path);
+						if (outw.mReadPath == tff.Path) {
+							outw.mReadPath = tff.Detach(); // transfer ownership of file to returned XImage
+							outw.mOwnPath = true;
+						}
+						return outw;
 					}
 				}
 				case ReadModuleType.MSOffice :
