@@ -243,9 +243,9 @@ namespace WebAlvetor.ABCpdf9.Operations
         public static void CssMakeFontSizeStyle(StringBuilder sb, double fontSizePoints)
         {
             sb.Append("  font-size:");
-            // The number is formatted with the current culture, which can produce a comma decimal
-            // separator.
-            sb.Append(fontSizePoints.ToString());
+            // The number is formatted with the invariant culture, so the decimal separator is
+            // always a dot.
+            sb.Append(fontSizePoints.ToString(System.Globalization.CultureInfo.InvariantCulture));
             sb.Append("pt;\n");
         }
 
