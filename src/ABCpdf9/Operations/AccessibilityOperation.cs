@@ -302,9 +302,9 @@ namespace WebAlvetor.ABCpdf9.Operations
 						parentTreeNumsArrayRefs[index].Add(objID);
 					}
 
-					// Each call overwrites K on the root, so the root references only the last
+					// Each call appends to K on the root, so the root references every
 					// element written.
-					doc.SetInfo(structTreeId, "K", objID);
+					doc.SetInfo(structTreeId, "K[]/Ref", objID);
 					// the address in the string builder is the K value we wish to set this structure element to
 					doc.SetInfo(objID, "K", sb.ToString());
 					doc.SetInfo(objID, "P", structTreeId);
