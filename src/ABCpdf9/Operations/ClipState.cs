@@ -36,7 +36,9 @@ namespace WebAlvetor.ABCpdf9.Operations
 						_Region = new Region();
 					else
 						_Region = Parent.Region.Clone();
-					_Region.Intersect(ClipPath.GraphicsPath);
+					GraphicsPath path = ClipPath.GraphicsPath;
+					if (path != null)
+						_Region.Intersect(path);
 				}
 				return _Region;
 			}
