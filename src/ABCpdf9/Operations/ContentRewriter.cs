@@ -133,10 +133,6 @@ namespace WebAlvetor.ABCpdf14.Operations
 				string op = PageContents.GetCommand(_Ops[i]);
 				if (CommandsToSkip != null && CommandsToSkip.Contains(op))
 					continue;
-				// Decremented before the rewrite so a closing command sits at the level of its
-				// opening one.
-				if (IndentLeftCommands != null && IndentLeftCommands.Contains(op))
-					IndentLevel--;
 
 				string stream = _Streams[i];
 				if (stream != _LastStream) // when the stream changes
@@ -161,6 +157,11 @@ namespace WebAlvetor.ABCpdf14.Operations
 					if (!_IndexLastGoodParse.TryGetValue(_LastStream, out _LastOp))
 						_LastOp = -1;
 				}
+
+				// Decremented before the rewrite so a closing command sits at the level of its
+				// opening one.
+				if (IndentLeftCommands != null && IndentLeftCommands.Contains(op))
+					IndentLevel--;
 
 				// Ops at or below the stored index were already rewritten on an earlier visit to
 				// this stream.
