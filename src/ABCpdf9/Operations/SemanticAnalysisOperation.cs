@@ -538,7 +538,7 @@ namespace WebAlvetor.ABCpdf9.Operations
             bool bigOpen = line.FontItalic != para.FontItalic || line.FontOblique != para.FontOblique || line.FontWeight != para.FontWeight || line.FontColor != para.FontColor;
             if (bigOpen)
             {
-              html.Append(nameof(html));
+              html.Append("<span style=\"");
 
               if (line.FontItalic != para.FontItalic || line.FontOblique != para.FontOblique)
                 TagUtils.CssMakeFontStyleStyle(html, line.FontItalic, line.FontOblique, true);
@@ -552,7 +552,7 @@ namespace WebAlvetor.ABCpdf9.Operations
             html.Append(HttpUtils.HtmlEncode(prefix, false));
             html.Append(HttpUtils.HtmlEncode(text, false));
             if (bigOpen)
-              html.Append(nameof(html));
+              html.Append("</span>");
             html.AppendLine("<br />");
           }
 
