@@ -136,19 +136,19 @@ namespace WebAlvetor.ABCpdf9.Operations {
                             int[] widths = new int[lastChar - firstChwar + 1];
                             // This builds a W array with a single run that starts at FirstChar.
                             // For example, FirstChar 32 with widths 250 and 333 gives "[32[250 333
-                            // ]".
+                            // ]]".
                             StringBuilder sb = new StringBuilder("[" + firstChwar.ToString() + "[");
                             //
                             for ( int j = 0; j < widths.Length; j++ ) {
-                                int width = doc.GetInfoInt(font.ID, "Widths" + j.ToString() + "]");
+                                int width = doc.GetInfoInt(font.ID, "Widths[" + j.ToString() + "]");
                                 sb.Append(width.ToString());
                                 sb.Append(' ');
                             }
-                            sb.Append("]");
+                            sb.Append("]]");
                             //
                             //  Change the type string if necessary
                             //
-                            doc.SetInfo(font.ID, "Type0", "0");
+                            doc.SetInfo(font.ID, "Type", "Type0");
                             doc.SetInfo(font.ID, "Encoding", "Identity-H");
                             //
                             doc.SetInfo(font.ID, "W", sb.ToString());
@@ -298,16 +298,14 @@ namespace WebAlvetor.ABCpdf9.Operations {
                     //
                     //  Skip stupid combinations
                     //
-                    if ( (int)lang == (int)LanguageType.Latin && vertical == true ) {
-                        continue;
-                    }
+                    bool skip = (int)lang == (int)LanguageType.Latin && vertical == true;
                     //
                     //  Select the right encoding and see if the text all matches
                     //
-                    IDictionary<int, char> encoding = ObjectUtils.GetUcs4Encoding(lang.ToString(), vertical);
-                    bool valid = true;
+                    IDictionary<int, char> encoding = skip ? null : ObjectUtils.GetUcs4Encoding(lang.ToString(), vertical);
+                    bool valid = !skip;
                     foreach ( int code in kvp.Value ) {
-                        if ( encoding.ContainsKey(code) == false ) {
+                        if ( skip || encoding.ContainsKey(code) == false ) {
                             valid = false;
                             break;
                         }
@@ -733,7 +731,7 @@ namespace WebAlvetor.ABCpdf9.Operations {
                             mem.Write(bytes, offset, change.Offset - offset);
                             offset = change.Offset + change.Length;
                             //
-                            bool array = change.Closer == ")TJ";
+                            bool array = change.Closer == ")TJ" || change.Closer == ">TJ";
                             StringBuilder sb = new StringBuilder((array) ? "[" : string.Empty);
                             int i = 0;
                             for ( ; i < change.Texts.Length; i++ ) {
@@ -783,7 +781,14 @@ namespace WebAlvetor.ABCpdf9.Operations {
                 ObjectUtils.EncodeIntoPdfString(text, fontEncodings[fontId], sb);
             }
             else {
-                ObjectUtils.EncodeIntoPdfHexString(text, null, sb);
+                // The hex writer maps chars only, so the text is first put through the language's
+                // Unicode-to-code map.
+                IDictionary<int, char> encoding = fontEncodings[fontId];
+                StringBuilder codes = new StringBuilder(text.Length);
+                foreach ( char u in text ) {
+                    codes.Append(encoding.TryGetValue(u, out char c) ? c : '?');
+                }
+                ObjectUtils.EncodeIntoPdfHexString(codes.ToString(), null, sb);
             }
         }
 
