@@ -547,5 +547,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.DoesNotContain("value Subtype U3D", validation.Reports);
 			}
 		}
+
+		[Fact]
+		public void ValidatingALineAnnotationWithANegativeLeaderLineLengthReportsNoIncorrectValue()
+		{
+			string fLL = global::am.bkh(-420798323), fLLE = global::am.bkh(-420798221);
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int id = doc.AddObject("<</Type /Annot /Subtype /Line /Rect [0 0 100 100] /L [10 10 90 90] /" + fLL + " -12 /" + fLLE + " -1>>");
+				ReportList validation = new ReportList();
+
+				new LineAnnotationElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.DoesNotContain("value " + fLL + " -12", validation.Reports);
+				Assert.Contains("value " + fLLE + " -1", validation.Reports);
+			}
+		}
 	}
 }

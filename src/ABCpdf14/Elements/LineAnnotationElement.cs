@@ -205,10 +205,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 				}
 				validation.Start(am.bkh(-420798323));
 				double? EntryLL = this.EntryLL;
-				// With a null value the lifted comparison is false, so an absent entry is not
-				// reported; a negative value is reported.
-				if(EntryLL < 0.0)
-					validation.ReportIncorrectEntryValue(EntryLL.ToString());
+				// An absent entry is not reported, and any value is accepted: a negative length
+				// only turns the leader lines the other way.
 				validation.Start(am.bkh(-420798221));
 				double? EntryLLE = this.EntryLLE;
 				// Zero is allowed here, as above, and only negative values are reported.
