@@ -924,7 +924,16 @@ namespace WebAlvetor.ABCpdf14
                     throw PDFException.Create("A file extension must be available when reading OpenXps or XAML.");
                 }
                 using (Internal.TempFile file = Internal.TempFile.FromData(mFileExtension, data))
-                    return NewImageFromXpsAnyFile(file.Path);
+                {
+                    // An XPS source is read in place, so its temp file passes to the image.
+                    var result4 = NewImageFromXpsAnyFile(file.Path);
+                    if (result4.mReadPath == file.Path)
+                    {
+                        result4.mReadPath = file.Detach();
+                        result4.mOwnPath = true;
+                    }
+                    return result4;
+                }
 
             case ReadModuleType.MSOffice:
                 Internal.FileUtils.EnsureGoodFileExtension(mFileExtension, "Bad file extension for image creation from data.");
@@ -2726,13 +2735,13 @@ namespace WebAlvetor.ABCpdf14
 				&& Object.Equals(mDefaultFont, other.mDefaultFont)
 				&& Object.Equals(mDefaultRect, other.mDefaultRect)
 				&& mFrame == other.mFrame && mEnableMSOfficeMacros == other.mEnableMSOfficeMacros
-				&& Object.Equals(mOtherParameters, other.mOtherParameters)
+				&& DictionaryEquals(mOtherParameters, other.mOtherParameters)
 				&& Object.Equals(mErrorHandling, other.mErrorHandling)
 				&& mRepair == other.mRepair && Object.Equals(mFileExtension, other.mFileExtension)
 				&& Object.Equals(importLog, other.importLog)
                 && Object.Equals(mMakeFieldNamesUnique, other.MakeFieldNamesUnique)
-                && Object.Equals(mOpenOfficeParameters, other.mOpenOfficeParameters)
-				&& Object.Equals(mMSOfficeParameters, other.mMSOfficeParameters)
+                && DictionaryEquals(mOpenOfficeParameters, other.mOpenOfficeParameters)
+				&& DictionaryEquals(mMSOfficeParameters, other.mMSOfficeParameters)
 				&& Object.Equals(mOperation, other.mOperation)
 				&& Object.Equals(mPassword, other.mPassword)
 				&& Object.Equals(mPreserveTransparency, other.mPreserveTransparency)
@@ -2750,6 +2759,21 @@ namespace WebAlvetor.ABCpdf14
 		{
 			// A non-XReadOptions argument becomes null and compares false.
 			return Equals(obj as XReadOptions);
+		}
+
+		// Dictionaries are equal when they hold the same keys with equal values.
+		private static bool DictionaryEquals(System.Collections.IDictionary a, System.Collections.IDictionary b)
+		{
+			if (ReferenceEquals(a, b))
+				return true;
+			if (a == null || b == null || a.Count != b.Count)
+				return false;
+			foreach (System.Collections.DictionaryEntry entry in a)
+			{
+				if (!b.Contains(entry.Key) || !Object.Equals(entry.Value, b[entry.Key]))
+					return false;
+			}
+			return true;
 		}
 
 		/// <summary>
@@ -2770,14 +2794,14 @@ namespace WebAlvetor.ABCpdf14
 			Internal.Utilities.CombineHash(ref hash, (mDefaultRect == null) ? 0 : mDefaultRect.GetHashCode());
 			Internal.Utilities.CombineHash(ref hash, mFrame.GetHashCode());
 			Internal.Utilities.CombineHash(ref hash, mEnableMSOfficeMacros.GetHashCode());
-			Internal.Utilities.CombineHash(ref hash, (mOtherParameters == null) ? 0 : mOtherParameters.GetHashCode());
+			Internal.Utilities.CombineHash(ref hash, (mOtherParameters == null) ? 0 : mOtherParameters.Count);
 			Internal.Utilities.CombineHash(ref hash, mErrorHandling.GetHashCode());
 			Internal.Utilities.CombineHash(ref hash, mRepair.GetHashCode());
 			Internal.Utilities.CombineHash(ref hash, (mFileExtension == null) ? 0 : mFileExtension.GetHashCode());
 			Internal.Utilities.CombineHash(ref hash, (importLog == null) ? 0 : importLog.GetHashCode());
             Internal.Utilities.CombineHash(ref hash, mMakeFieldNamesUnique.GetHashCode());
-            Internal.Utilities.CombineHash(ref hash, (mOpenOfficeParameters == null) ? 0 : mOpenOfficeParameters.GetHashCode());
-			Internal.Utilities.CombineHash(ref hash, (mMSOfficeParameters == null) ? 0 : mMSOfficeParameters.GetHashCode());
+            Internal.Utilities.CombineHash(ref hash, (mOpenOfficeParameters == null) ? 0 : mOpenOfficeParameters.Count);
+			Internal.Utilities.CombineHash(ref hash, (mMSOfficeParameters == null) ? 0 : mMSOfficeParameters.Count);
 			Internal.Utilities.CombineHash(ref hash, (mOperation == null) ? 0 : mOperation.GetHashCode());
 			Internal.Utilities.CombineHash(ref hash, (mPassword == null) ? 0 : mPassword.GetHashCode());
 			Internal.Utilities.CombineHash(ref hash, mPreserveTransparency.GetHashCode());
@@ -2845,6 +2869,8 @@ namespace WebAlvetor.ABCpdf14
             other.mVersionsToSkipBack = mVersionsToSkipBack;
 			other.mOpenPortfolios = mOpenPortfolios;
 			other.mDotsPerInch = mDotsPerInch;
+			other.mRichConversion = mRichConversion;
+			other.mShrinkToFit = mShrinkToFit;
 			other.mTimeout = mTimeout;
 			return other;
 		}

@@ -462,5 +462,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal("a.txt", Assert.Single(spec.EmbeddedFiles).Item1);
 			}
 		}
+
+		[Fact]
+		public void ReadOptionsEqualTheirCloneWhichKeepsEverySetting()
+		{
+			XReadOptions options = new XReadOptions();
+			Assert.True(options.Equals(new XReadOptions()));
+			options.RichConversion = false;
+			options.ShrinkToFit = false;
+			options.MSOfficeParameters["Pages"] = "1-2";
+			XReadOptions copy = options.Clone();
+			Assert.False(copy.RichConversion);
+			Assert.False(copy.ShrinkToFit);
+			Assert.True(options.Equals(copy));
+			Assert.Equal(options.GetHashCode(), copy.GetHashCode());
+		}
 }
 }
