@@ -146,6 +146,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Contains("a%20b12", asset);
 			}
 		}
+
+		[Fact]
+		public void AFieldRotationIsReadBack()
+		{
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				Field name = doc.Form.AddTextField(XRect.FromSides(100, 600, 300, 630), "name", "Alice");
+				Annotation widget = Assert.Single(name.GetAnnotations());
+				widget.FieldRotation = 90;
+				Assert.Equal(90, widget.FieldRotation);
+			}
+		}
 	}
 
 	/// <summary>

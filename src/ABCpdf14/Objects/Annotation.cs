@@ -415,7 +415,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		[Description("The rotation of the annotation in degrees counterclockwise to the page - a multiple of 90.")]
 		public int FieldRotation {
 			get {
-				return GetInfoInt("FF");
+				return GetInfoInt("Rot");
 			}
 			set {
 				// Negative multiples pass as well, because -90 % 90 is 0.
