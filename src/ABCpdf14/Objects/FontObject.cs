@@ -661,7 +661,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 					if (lInternal || lSubset) {
 						lID = lCoreFont != null ? this.Doc.EmbedFont(lCoreFont, LanguageType.Latin) : 0;
 						if (lID != 0) {
-							Doc.SetInfo(ID, "BaseFont", Doc.GetInfo(lID, "Flags"));
+							Doc.SetInfo(ID, "BaseFont", Doc.GetInfo(lID, "BaseFont"));
 							Doc.SetInfo(ID, "Encoding", Doc.GetInfo(lID, "Encoding"));
 							// Widths, box and subset data are copied only for a font that was not
 							// a subset, since a subset keeps its own.
