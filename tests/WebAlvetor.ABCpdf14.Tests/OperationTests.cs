@@ -451,5 +451,23 @@ namespace WebAlvetor.ABCpdf14.Tests
 			public bool Equals(double a, double b) { return Math.Abs(a - b) < 0.001; }
 			public int GetHashCode(double a) { return 0; }
 		}
+
+		[Fact]
+		public void AFormStampedIntoItsPageKeepsItsFirstOperator()
+		{
+			using (Doc other = new Doc())
+			using (Doc doc = new Doc())
+			{
+				other.Page = other.AddPage();
+				other.AddOval(true);
+				doc.Page = doc.AddPage();
+				doc.AddImageDoc(other, 1, null);
+				Page page = (Page)doc.ObjectSoup[doc.Page];
+				Assert.Equal(1, page.StampFormXObjects(true, 1));
+				string[] ops = Encoding.ASCII.GetString(page.GetContentData()).Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+				// The form's own content, which begins with q, follows the clip that wraps it.
+				Assert.Contains("re W n q", string.Join(" ", ops));
+			}
+		}
 	}
 }

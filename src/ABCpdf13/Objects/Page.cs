@@ -444,7 +444,7 @@ if(!formXObject.Decompress()) { if(throwOnErrors) throw new Exception("Unable to
 XRect r = formXObject.BBox; XTransform t = formXObject.Matrix;
 // Each inlined form is wrapped in q … Q and clipped to its BBox. When the form has a matrix, it is
 // applied with cm before the clip, matching how a Do would place it.
-string containerStart = string.Format(t == null ? "q {0} {1} {2} {3} re W n" : "q {4} cm {0} {1} {2} {3} re W n"
+string containerStart = string.Format(t == null ? "q {0} {1} {2} {3} re W n " : "q {4} cm {0} {1} {2} {3} re W n "
 ,NumAtom.Encode(r.Left),NumAtom.Encode(r.Bottom),NumAtom.Encode(r.Width),NumAtom.Encode(r.Height),t == null ? string.Empty : t.ToString());
 string containerEnd = "Q ";
 int formLength = formXObject.Length;
