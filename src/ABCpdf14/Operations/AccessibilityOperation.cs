@@ -752,7 +752,7 @@ namespace WebAlvetor.ABCpdf14.Operations{
 								// Each Insert shifts the later atoms right by one, so the source
 								// atom now sits one further on and RemoveAt takes lCmPos+lIndex+1
 								// to delete the copy left behind.
-								aArray.Insert(lSavePos+lIndex,aArray[lCmPos+lIndex]);
+								aArray.Insert(lSavePos+1+lIndex,aArray[lCmPos+lIndex]);
 								aArray.RemoveAt(lCmPos+lIndex+1);
 							}
 						}
