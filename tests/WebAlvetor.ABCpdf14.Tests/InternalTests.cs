@@ -122,7 +122,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 			resources["font1"] = "/Resources/font1.odttf";
 			string xml = WriteXps(w => glyphs.Add(resources, w));
-			Assert.Contains("Fonturi=\"/Resources/font1.odttf\"", xml);
+			Assert.Contains("FontUri=\"/Resources/font1.odttf\"", xml);
 			Assert.Contains("FontRenderingEmSize=\"12\"", xml);
 		}
 		// Job: a conversion request goes to the Chrome worker through its message file and the

@@ -42,7 +42,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
             {
                 xmlWriter.WriteAttributeString("RenderTransform", RenderTransform.ToString());
             }
-            xmlWriter.WriteAttributeString("Fonturi", fontId);
+            xmlWriter.WriteAttributeString("FontUri", fontId);
             xmlWriter.WriteAttributeString("FontRenderingEmSize", StringHelper.MakeString(FontSize));
             xmlWriter.WriteAttributeString("OriginX", StringHelper.MakeString(Origin.X));
             xmlWriter.WriteAttributeString("OriginY", StringHelper.MakeString(Origin.Y));
