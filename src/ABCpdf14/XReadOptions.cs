@@ -924,16 +924,7 @@ namespace WebAlvetor.ABCpdf14
                     throw PDFException.Create("A file extension must be available when reading OpenXps or XAML.");
                 }
                 using (Internal.TempFile file = Internal.TempFile.FromData(mFileExtension, data))
-                {
-                    // An XPS source is read in place, so its temp file passes to the image.
-                    var result4 = NewImageFromXpsAnyFile(file.Path);
-                    if (result4.mReadPath == file.Path)
-                    {
-                        result4.mReadPath = file.Detach();
-                        result4.mOwnPath = true;
-                    }
-                    return result4;
-                }
+                    return NewImageFromXpsAnyTempFile(file);
 
             case ReadModuleType.MSOffice:
                 Internal.FileUtils.EnsureGoodFileExtension(mFileExtension, "Bad file extension for image creation from data.");
@@ -1232,16 +1223,7 @@ namespace WebAlvetor.ABCpdf14
                     throw PDFException.Create("A file extension must be available when reading OpenXps or XAML.");
                 }
                 using (Internal.TempFile file = Internal.TempFile.FromStream(mFileExtension, stream))
-                {
-                    // An XPS source is read in place, so its temp file passes to the image.
-                    var result4 = NewImageFromXpsAnyFile(file.Path);
-                    if (result4.mReadPath == file.Path)
-                    {
-                        result4.mReadPath = file.Detach();
-                        result4.mOwnPath = true;
-                    }
-                    return result4;
-                }
+                    return NewImageFromXpsAnyTempFile(file);
 
             case ReadModuleType.MSOffice:
                 Internal.FileUtils.EnsureGoodFileExtension(mFileExtension, "Bad file extension for image creation from data.");
@@ -1559,6 +1541,18 @@ namespace WebAlvetor.ABCpdf14
             img.mReadOptions = this;
             img.mReadPath = path;
             return img;
+        }
+
+        // An XPS source is read in place, so its temp file passes to the image.
+        private XImage NewImageFromXpsAnyTempFile(Internal.TempFile file)
+        {
+            XImage image = NewImageFromXpsAnyFile(file.Path);
+            if (image.mReadPath == file.Path)
+            {
+                image.mReadPath = file.Detach();
+                image.mOwnPath = true;
+            }
+            return image;
         }
 
         /// <summary>

@@ -580,8 +580,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void XpsKeyedBrushIsReferredToByTheKeyItIsStoredUnder()
 		{
-			// The string constructor, called without naming the WindowsBase Point overload.
-			LinearGradientBrush brush = (LinearGradientBrush)Activator.CreateInstance(typeof(LinearGradientBrush), "0,0", "10,0", Brush.EMappingMode.Absolute, new System.Collections.Generic.List<GradientStop>());
+			LinearGradientBrush brush = new LinearGradientBrush("0,0", "10,0", Brush.EMappingMode.Absolute, new System.Collections.Generic.List<GradientStop>());
 			brush.Key = "b1";
 			XpsPageResourceDictionary dict = new XpsPageResourceDictionary();
 			dict.Add(brush);
@@ -601,7 +600,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		[Fact]
 		public void XpsGradientBrushWritesItsSettingsOnItsOwnElement()
 		{
-			LinearGradientBrush brush = (LinearGradientBrush)Activator.CreateInstance(typeof(LinearGradientBrush), "0,0", "10,0", Brush.EMappingMode.Absolute, new System.Collections.Generic.List<GradientStop>());
+			LinearGradientBrush brush = new LinearGradientBrush("0,0", "10,0", Brush.EMappingMode.Absolute, new System.Collections.Generic.List<GradientStop>());
 			brush.SpreadMethod = GradientBrush.ESpreadMethod.Reflect;
 
 			string xml = WriteXps(w => brush.Add(new XpsDocumentResources(), w));

@@ -67,7 +67,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         public override PDFVersion GetEntryVersion(string entry)
         {
             PDFVersion version = base.GetEntryVersion(entry);
-            if (version != PDFVersion.None && version != PDFVersion.PDF10) return version;
+            if (version != PDFVersion.PDF10) return version;
             if (entry == am.bkh(-420805212))
                 return PDFVersion.PDF10;
             if (entry == am.bkh(-420791264))

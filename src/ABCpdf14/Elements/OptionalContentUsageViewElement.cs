@@ -113,21 +113,21 @@ namespace WebAlvetor.ABCpdf14.Elements
 				base.Validate(validation);
 				this.ValidationContext=validation;
 				
-				if (validation!=null) {validation.Start(am.Text("ViewState"));}
+				validation?.Start(am.Text("ViewState"));
 				string val_EntryViewState=this.EntryViewState;
-				if (val_EntryViewState==null && validation!=null) {validation.ReportMissingRequiredEntry();}
+				if (val_EntryViewState==null) {validation?.ReportMissingRequiredEntry();}
 				// Only a present name other than ON or OFF is reported; a missing entry is
 				// reported only by the check above.
-				if (val_EntryViewState!=am.Text("OFF") && val_EntryViewState!=am.Text("ON") && val_EntryViewState!=null && validation!=null) {validation.ReportIncorrectEntryValue(val_EntryViewState);}
+				if (val_EntryViewState!=am.Text("OFF") && val_EntryViewState!=am.Text("ON") && val_EntryViewState!=null) {validation?.ReportIncorrectEntryValue(val_EntryViewState);}
 				
 			}
-			catch (Exception ex) {if (validation!=null) {validation.ReportException(this, ex);}}
+			catch (Exception ex) {validation?.ReportException(this, ex);}
 			finally
 			{
 				// Cleared in finally so a thrown exception cannot leave a stale context for later
 				// reads.
 				this.ValidationContext=null;
-				if (validation!=null) {validation.Finish(this);}
+				validation?.Finish(this);
 			}
 		}
 		

@@ -46,12 +46,12 @@ namespace WebAlvetor.ABCpdf14.Elements {
 			entries.AddRange(new string[]{am.bkh(-420744002), am.bkh(-420792778)});
 		}
 		/// <summary>
-		/// A version other than Unknown or PDF10 from the base class wins outright; only then do the entries
+		/// A version other than PDF10 from the base class wins outright; only then do the entries
 		/// of this dictionary set their own version.
 		/// </summary>
 		public override PDFVersion GetEntryVersion(string entry) {
 			PDFVersion v = base.GetEntryVersion(entry);
-			if (v != PDFVersion.Unknown && v != PDFVersion.PDF10)
+			if (v != PDFVersion.PDF10)
 				return v;
 			if (entry == am.bkh(-420760090)) {
 				v = PDFVersion.PDF10;

@@ -82,8 +82,6 @@ namespace WebAlvetor.ABCpdf14.Elements {
 
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new string[] {
-			});
 		}
 
 		public override PDFVersion GetEntryVersion(string entry) {

@@ -81,7 +81,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 
             // BBox is not added here: it is required only for certain structure types, which
             // this dictionary alone does not identify.
-            entries.AddRange(new string[] { });
         }
         public override PDFVersion GetEntryVersion(string entry) {
             PDFVersion result = base.GetEntryVersion(entry);

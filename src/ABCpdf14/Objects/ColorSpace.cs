@@ -214,15 +214,10 @@ namespace WebAlvetor.ABCpdf14.Objects
                     {
                         throw new System.ArgumentException(am.bkh(-420772391));
                     }
-                    // Detach the old cached point so its change handler no longer writes into this
-                    // color space. It is dropped so the getter re-reads the newly stored value.
-                    if (mWhitePoint != null && value != mWhitePoint)
-                    {
-                        mWhitePoint.SetOnChangeHandler(null, null);
-                        mWhitePoint = null;
-                    }
                 }
-                else if (mWhitePoint != null)
+                // Detach the old cached point so its change handler no longer writes into this
+                // color space. It is dropped so the getter re-reads the newly stored value.
+                if (mWhitePoint != null && value != mWhitePoint)
                 {
                     mWhitePoint.SetOnChangeHandler(null, null);
                     mWhitePoint = null;
@@ -271,15 +266,10 @@ namespace WebAlvetor.ABCpdf14.Objects
                     {
                         throw new System.ArgumentException(am.bkh(-420772525));
                     }
-                    // Detach the old cached point so it stops updating this object, then drop the
-                    // cache so the next read re-parses the stored text.
-                    if (mBlackPoint != null && value != mBlackPoint)
-                    {
-                        mBlackPoint.SetOnChangeHandler(null, null);
-                        mBlackPoint = null;
-                    }
                 }
-                else if (mBlackPoint != null)
+                // Detach the old cached point so it stops updating this object, then drop the
+                // cache so the next read re-parses the stored text.
+                if (mBlackPoint != null && value != mBlackPoint)
                 {
                     mBlackPoint.SetOnChangeHandler(null, null);
                     mBlackPoint = null;
