@@ -411,7 +411,7 @@ namespace WebAlvetor.FlashEngine
 				{
 					if ((result = data._ToString(context, out var list)) != null)
 					{
-						return result;
+						return context.PushUndefinedIfSilent(result);
 					}
 
 					propertyNameList = list.Split(',');
