@@ -261,11 +261,14 @@ abstract partial class SwfData
 
 		SwfData __Round(SwfContext context, ref CallArgs args)
 		{
-			// Math.Round rounds halves to even, so 2.5 gives 2 and 3.5 gives 4.
+			// Math.Round rounds halves to even, so 2.5 gives 2 and 3.5 gives 4; a half that went
+			// down is moved up, so halves always round toward positive infinity.
 			var rv = __GetArgDouble(context, ref args, out var arg);
-			return rv != null
-				? context.PushNaNIfSilent(rv)
-				: context.Push(Math.Round(arg));
+			if (rv != null) {
+				return context.PushNaNIfSilent(rv);
+			}
+			var r = Math.Round(arg);
+			return context.Push(r - arg == -0.5 ? r + 1 : r);
 		}
 
 		SwfData __Sin(SwfContext context, ref CallArgs args)

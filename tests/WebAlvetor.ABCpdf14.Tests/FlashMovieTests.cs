@@ -673,5 +673,16 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal("done", trace.Last());
 			Assert.Equal(new[] { "a", "b" }, trace.Take(2).OrderBy(s => s, StringComparer.Ordinal));
 		}
+
+		[Fact]
+		public void ScriptMathRoundTakesHalvesTowardPositiveInfinity()
+		{
+			Script script = new Script(8);
+			SwfData.Object math = script.GlobalMember("Math");
+			Assert.Equal("3", Text(script, script.Call(math, "round", Num(2.5))));
+			Assert.Equal("4", Text(script, script.Call(math, "round", Num(3.5))));
+			Assert.Equal("-2", Text(script, script.Call(math, "round", Num(-2.5))));
+			Assert.Equal("-3", Text(script, script.Call(math, "round", Num(-3.5))));
+		}
 	}
 }
