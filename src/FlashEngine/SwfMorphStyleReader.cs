@@ -210,7 +210,7 @@ namespace WebAlvetor.FlashEngine
 		}
 
 		/// <summary>
-		/// Each stroke style is at least 6 bytes. A miter limit follows only when Join is 0, and
+		/// Each stroke style is at least 6 bytes. A miter limit follows only when Join is 2 (miter), and
 		/// then either a whole fill style or a pair of colours.
 		/// </summary>
 		private static string ReadStrokeStyleArray(
@@ -244,9 +244,9 @@ namespace WebAlvetor.FlashEngine
 				lineStyle.Width.Value1 = BitStream.ToUInt16(buffer, 2);
 
 				lineStyle.StrokeFlags.RawUInt16 = BitStream.ToUInt16(buffer, 4);
-				// When Join is not 0 no miter limit is stored, so a default is set and no bytes
+				// When Join is not 2 (miter) no miter limit is stored, so a default is set and no bytes
 				// are counted.
-				if (lineStyle.StrokeFlags.Join != 0)
+				if (lineStyle.StrokeFlags.Join != 2)
 				{
 					lineStyle.MiterLimit.FromUInt(3);
 				}

@@ -306,9 +306,9 @@ namespace WebAlvetor.FlashEngine {
 				style.Width = BitStream.ToUInt16(buffer, 0);
 				style.StrokeFlags.RawUInt16 = BitStream.ToUInt16(buffer, 2);
 
-				// The miter limit is only stored in the stream when the join flag is zero; any
+				// The miter limit is only stored in the stream when the join is miter (2); any
 				// other join gets the fixed value 3.
-				if (style.StrokeFlags.Join != 0) {
+				if (style.StrokeFlags.Join != 2) {
 					style.MiterLimit.FromUInt(3);
 				}
 				else {

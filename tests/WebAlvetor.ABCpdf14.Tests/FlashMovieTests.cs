@@ -566,6 +566,16 @@ namespace WebAlvetor.ABCpdf14.Tests
 			}
 			return -1;
 		}
+
+		/// <summary>A version 8 movie with the given tags put in front of its frame script.</summary>
+		private static byte[] MovieWith(params byte[][] tags)
+		{
+			byte[] movieBytes = Movie(8, Push("x"));
+			int scriptTag = FindTag(movieBytes, 12);
+			byte[] data = movieBytes.Take(scriptTag).Concat(tags.SelectMany(t => t)).Concat(movieBytes.Skip(scriptTag)).ToArray();
+			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
+			return data;
+		}
 			private static byte[] SquareEdges(int size, bool withStyle)
 		{
 			Bits bits = new Bits();
@@ -683,6 +693,29 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal("4", Text(script, script.Call(math, "round", Num(3.5))));
 			Assert.Equal("-2", Text(script, script.Call(math, "round", Num(-2.5))));
 			Assert.Equal("-3", Text(script, script.Call(math, "round", Num(-3.5))));
+		}
+
+		[Fact]
+		public void SwfMovieReadsTheMiterLimitOnlyForMiterJoins()
+		{
+			// DefineShape4 with two LINESTYLE2 lines: a round join (no miter limit stored), then a
+			// miter join with a miter limit of 5, drawn by a line in the second style
+			byte[] lines = Concat(B(2),
+				U16(20), new Bits().U(2, 0).U(2, 0).U(4, 0).U(5, 0).U(1, 0).U(2, 0).ToArray(), B(255, 0, 0, 255),
+				U16(40), new Bits().U(2, 0).U(2, 2).U(4, 0).U(5, 0).U(1, 0).U(2, 0).ToArray(), U16(5 << 8), B(0, 0, 255, 255));
+			byte[] edges = new Bits()
+				.U(1, 0).U(5, 0x09).U(5, 1).S(1, 0).S(1, 0).U(2, 2)          // move to (0,0), line style 2
+				.U(1, 1).U(1, 1).U(4, 10).U(1, 0).U(1, 0).S(12, 2000)        // line right
+				.U(1, 0).U(5, 0)
+				.ToArray();
+			byte[] shape = Tag(83, U16(4), Rect(0, 2000, 0, 40, 13), Rect(0, 2000, 0, 0, 13), B(0), B(0), lines, B(0x02), edges);
+			SwfMovie movie = Read(MovieWith(shape));
+			SwfDefineShape4Tag tag = Assert.IsType<SwfDefineShape4Tag>(movie.GetDefinition(4));
+			SwfStrokeStyle line = Assert.IsType<SwfStrokeStyle>(Assert.Single(tag.Paths).Style.LineStyle);
+			Assert.Equal(40, line.Width);
+			Assert.Equal(2, line.StrokeFlags.Join);
+			Assert.Equal(5 << 8, line.MiterLimit.RawUInt16);
+			Assert.Equal(255, Assert.IsType<SwfSolidFillStyle>(line.FillStyle).Color.B);
 		}
 	}
 }
