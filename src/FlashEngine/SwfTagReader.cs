@@ -1455,6 +1455,9 @@ namespace WebAlvetor.FlashEngine {
 				return NoTag;
 			}
 			var tDefineFontTag = a.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfDefineFontTag;
+			if (tDefineFontTag == null) {
+				return Error.InvalidFormat;
+			}
 			var tInfoTag = new SwfDefineFontTag.FontInfoTag();
 			if (buffer[2] > 0 && !a.ReadFixedString(ref tInfoTag.FontName, buffer[2])) {
 				return NoTag;

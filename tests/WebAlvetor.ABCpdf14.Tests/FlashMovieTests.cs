@@ -717,5 +717,15 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal(5 << 8, line.MiterLimit.RawUInt16);
 			Assert.Equal(255, Assert.IsType<SwfSolidFillStyle>(line.FillStyle).Color.B);
 		}
+
+		[Fact]
+		public void SwfMovieRejectsFontInfoForAMissingFont()
+		{
+			// DefineFontInfo for font 9, which the movie does not define
+			byte[] info = Tag(13, U16(9), B(0), B(0));
+			string error;
+			Assert.Null(SwfMovie.FromStream(new MemoryStream(MovieWith(info)), null, out error));
+			Assert.Equal(WebAlvetor.FlashEngine.Error.InvalidFormat, error);
+		}
 	}
 }
