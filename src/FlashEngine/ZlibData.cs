@@ -36,14 +36,22 @@ sealed class ZlibData
                 throw new InvalidDataException("Invalid Deflate block header.");
         }
         
-        // The caller gives the expected size; on return length holds the bytes read by a single
-        // Read, which can be fewer.
+        // The caller gives the expected size; on return length holds the total bytes read, which
+        // can be fewer if the stream ends early.
         var result = new byte[length];
         // The two header bytes are skipped because DeflateStream expects raw deflate data.
         DeflateStream ds = new PositionDeflateStream(new MemoryStream(compressedData, 2, compressedData.Length - 2), CompressionMode.Decompress);
         try
         {
-            length = ds.Read(result, 0, length);
+            int total = 0;
+            while (total < length)
+            {
+                int read = ds.Read(result, total, length - total);
+                if (read == 0)
+                    break;
+                total += read;
+            }
+            length = total;
         }
         finally
         {
