@@ -773,7 +773,11 @@ namespace WebAlvetor.FlashEngine {
                 return _parent;
             }
             if (name == "_root") {
-                return this;
+                SwfDisplayContainerObject root = this;
+                while (root._parent is SwfDisplayContainerObject) {
+                    root = (SwfDisplayContainerObject)root._parent;
+                }
+                return root;
             }
             return null;
         }

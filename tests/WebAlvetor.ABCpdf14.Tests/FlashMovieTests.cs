@@ -727,5 +727,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Null(SwfMovie.FromStream(new MemoryStream(MovieWith(info)), null, out error));
 			Assert.Equal(WebAlvetor.FlashEngine.Error.InvalidFormat, error);
 		}
+
+		[Fact]
+		public void SwfMovieClipsResolveRootToTheMovieRoot()
+		{
+			// a sprite placed as "clip" whose first frame sets _root.seen = "yes"
+			byte[] inner = Concat(Push("_root"), GetVariable, Push("seen", "yes"), 0x4F);
+			byte[] sprite = Tag(39, U16(2), U16(1), Tag(12, inner, B(0)), Tag(1), Tag(0));
+			byte[] place = Tag(26, B(0x22), U16(2), U16(2), Cstr("clip"));
+			SwfMovie movie = Read(MovieWith(sprite, place));
+			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
+			SwfSprite root = movie.Start(context);
+			Assert.Null(root.ActionObject.Get(context, root.ActionObject, "seen", out SwfData seen, out SwfData.Object holder));
+			Assert.Equal("yes", Text(new Script(8), seen));
+			SwfSprite clip = Assert.IsType<SwfSprite>(root.GetChild("clip"));
+			Assert.Same(root, clip.GetChild("_root"));
+		}
 	}
 }
