@@ -217,9 +217,9 @@ namespace WebAlvetor.TaskGarden.Launcher
 				using (ScopedSetThreadDesktop scopedSetThreadDesktop = new ScopedSetThreadDesktop(hdesk))
 				{
 					EventWaitHandleSecurity pulseSecurity = new EventWaitHandleSecurity();
-					// Everyone gets Modify so that clients under other accounts can signal the
-					// pulse.
-					pulseSecurity.AddAccessRule(new EventWaitHandleAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), EventWaitHandleRights.Modify, AccessControlType.Allow));
+					// Everyone gets Modify and Synchronize so that clients under other accounts can
+					// open and signal the pulse.
+					pulseSecurity.AddAccessRule(new EventWaitHandleAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), EventWaitHandleRights.Modify | EventWaitHandleRights.Synchronize, AccessControlType.Allow));
 
 					bool created;
 					_pulse = NewEventWaitHandle(false, EventResetMode.AutoReset, GetPulseName(_name), out created, pulseSecurity);
