@@ -256,6 +256,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
 			sb.Append(indent.String).Append("if (geometry.indexCount === undefined)").Append(indent.OpenBlock(1, '{'))
 				.Append(indent.String).Append("gl.drawArrays(geometry.drawType, 0, geometry.vertexCount);")
 				.Append(indent.String).Append("gl.useProgram(null);")
+				.Append(indent.String).Append("shaderControl.activeShader = -1;")
 				.Append(indent.String).Append("return;").Append(indent.CloseBlock(1, '}'));
 			sb.Append(indent.String).Append("gl.drawElements(geometry.drawType, geometry.indexCount, gl.UNSIGNED_SHORT, 0);");
 			sb.Append(indent.CloseBlock(2, '}'));

@@ -607,6 +607,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 
 			Assert.StartsWith("<LinearGradientBrush StartPoint=\"0,0\" EndPoint=\"10,0\" MappingMode=\"Absolute\" SpreadMethod=\"Reflect\"><LinearGradientBrush.GradientStops", xml);
 		}
+
+		[Fact]
+		public void WebGLScriptForgetsTheActiveShaderWhenItUnbindsTheProgram()
+		{
+			WebGLShaderManager manager = new WebGLShaderManager();
+			manager.GetCreateShaderForType(ShaderBase.ShaderType.Pointset_Color);
+			StringBuilder sb = new StringBuilder();
+			manager.AddAllShaderHelperFunctions(sb, new Indent(0, ""), true);
+			// every block that unbinds the program also clears activeShader, so the next
+			// switchShader to the same shader binds its program again
+			string[] unbinding = Array.FindAll(sb.ToString().Split('}'), b => b.Contains("gl.useProgram(null);"));
+			Assert.Equal(2, unbinding.Length);
+			Assert.All(unbinding, b => Assert.Contains("shaderControl.activeShader = -1;", b));
+		}
 	}
 }
 
