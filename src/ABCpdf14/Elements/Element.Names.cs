@@ -221,9 +221,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 			public const string Synchronous = "Synchronous";
 			public const string TS = "TS";
 			public const string Type = "Type";
-			public const string Unsigned = "Unsigned";
 			public const string Volume = "Volume";
-			public const string aLaw = "aLaw";
 		}
 
 		/// <summary>Entry names and values, for elements that name them through <c>PDFName</c>.</summary>
@@ -337,12 +335,6 @@ namespace WebAlvetor.ABCpdf14.Elements
 				public const string Square = "Square";
 				public const string Tent = "Tent";
 				public const string TruncatedTent = "TruncatedTent";
-			}
-			/// <summary>Values of the Subtype entry.</summary>
-			public class SubType
-			{
-				public const string PDF10 = "O";
-				public const string PDF17 = "P";
 			}
 		}
 	}
