@@ -602,8 +602,6 @@ namespace WebAlvetor.ABCpdf14.Elements
       {
         if (value != null && value.Atom is NameAtom)
           mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
-        else if (value is FunctionElement)
-          mEntryTR = SetElement<FunctionElement>("TR", false, ElementFactories.AutodetectFactory, value as FunctionElement);
         else if (value != null)
           mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
         else
@@ -633,8 +631,6 @@ namespace WebAlvetor.ABCpdf14.Elements
       {
         if (value != null && value.Atom is NameAtom)
           mEntryTR2 = SetElement<Element>("TR2", false, ElementFactories.AutodetectFactory, value);
-        else if (value is FunctionElement)
-          mEntryTR2 = SetElement<FunctionElement>("TR2", false, ElementFactories.AutodetectFactory, value as FunctionElement);
         else if (value != null)
           mEntryTR2 = SetElement<Element>("TR2", false, ElementFactories.AutodetectFactory, value);
         else
