@@ -73,7 +73,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start("Type");
 				const string CI = "CollectionItem";
 				String entry_type = EntryType;
-				// The expected Type here is CI, not Type; absence is also accepted.
+				// The expected Type here is CollectionItem; absence is also accepted.
 				if (!(entry_type == CI || entry_type == null)) { validation.ReportIncorrectEntryValue(entry_type); }
 			}
 			catch (Exception e)
