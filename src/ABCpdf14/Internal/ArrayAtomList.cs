@@ -29,17 +29,14 @@ namespace WebAlvetor.ABCpdf14.Internal
 				Atom x = null;
 				NAtom y = NAtom.NewFromType(AtomType.Null);
 				return new WTuple<Atom,NAtom>(x,y);
-			} else if (a.mAtom.PropInt32(AtomMethod.Detached)!=0) {
-				if (mListCache.IsContentStream ? a is NullAtom && a.mAtom.Type == AtomType.Op : a is OpAtom) {
-					NAtom n = a.mAtom.PropAtom(AtomMethod.Copy,0);
-					GC.KeepAlive(a);
-					return new WTuple<Atom,NAtom>(null,n);
-				}
+			} else if (a.mAtom.PropInt32(AtomMethod.Detached)!=0
+					&& !(mListCache.IsContentStream ? a is NullAtom && a.mAtom.Type == AtomType.Op : a is OpAtom)) {
 				return new WTuple<Atom,NAtom>(a,a.mAtom);
 			} else {
-				// An attached atom belongs to another container, so only a copy of its native data
-				// is stored. KeepAlive stops the wrapper from being finalized, which would free
-				// its native object while the copy is still being made.
+				// An attached atom belongs to another container, and a detached op atom is not
+				// adopted either, so only a copy of its native data is stored. KeepAlive stops the
+				// wrapper from being finalized, which would free its native object while the copy
+				// is still being made.
 				NAtom n = a.mAtom.PropAtom(AtomMethod.Copy,0);
 				GC.KeepAlive(a);
 				Atom x = null;
