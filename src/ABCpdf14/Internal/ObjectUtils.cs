@@ -207,7 +207,7 @@ static internal partial class ObjectUtils {
           var s = Convert.ToString((int)c, 8); // convert to octal
           // Values above 0377 do not fit a one-byte octal escape, so the escape character is
           // written in their place.
-          if (s.Length > 3 || c > 0xff) {
+          if (c > 0xff) {
             builder.Append(escape);
           } else {
             builder.Append('\\');
