@@ -101,7 +101,7 @@ namespace WebAlvetor.ABCpdf14.Operations {
 
 			FormXObject xo = io as FormXObject;
 			if (xo != null) {
-				xo.SetData(data.Skip(index).Take(count).ToArray(), true);
+				xo.SetData(data, index, count, true);
 				// Form XObject data is always stored flate-compressed.
 				xo.CompressFlate();
 				return xo;
