@@ -215,11 +215,9 @@ namespace WebAlvetor.ABCpdf14.Internal.HTML
 				HTMLImage htmlImage = (HTMLImage)inPathObj.StrokePattern;
 				// Unlike the fill path, the stroke pattern never gets a helper canvas, so the
 				// image is tiled at its loaded pixel size.
-				WriteLine(inWriter, "var imgPattern = canvasContext;");
 				WriteLine(inWriter, string.Format(CultureInfo.InvariantCulture, "var image = new Image(); image.src = \"{0}\\\\{1}\";", mResourceFolder.Replace("\\", "\\\\"), htmlImage.File));
 				WriteBlockStart(inWriter, "image.onload = function()");
 				WriteLine(inWriter, "stroke = canvasContext.createPattern(image, \"repeat\");");
-				WriteLine(inWriter, "imgPattern = null;");
 				fProxy.HTMLCanvasWriteRegion(this, inWriter, inPathObj, false, true);
 				WriteBlockEnd(inWriter);
 				return;
