@@ -164,9 +164,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
 			// reaches this point. Ctrl and meta combinations are left to the browser.
 			sb.Append(tabs.String).Append("// Arrow and space keys must not scroll the page.").Append(tabs.String).Append("keyPressed(e)").Append(tabs.OpenBlock(1, '{'))
 				.Append(tabs.String).Append("if (e.ctrlKey || e.metaKey)").Append(tabs.More(1)).Append("return;").Append(tabs.Less(1, true))
-				.Append(tabs.String).Append("if (e.key === 'ArrowDown')").Append(tabs.More(1)).Append("e.preventDefault(); ")
-				.Append(tabs.Less(1, false)).Append("else if (e.key === 'ArrowUp')").Append(tabs.More(1)).Append("e.preventDefault(); ")
-				.Append(tabs.Less(1, false)).Append("else if (e.keyCode === 32)").Append(tabs.More(1)).Append("e.preventDefault(); ")
+				.Append(tabs.String).Append("if (e.keyCode === 32)").Append(tabs.More(1)).Append("e.preventDefault(); ")
 				.Append(tabs.Less(1, false)).Append("else").Append(tabs.More(1)).Append("this.inputs.charCode = e.charCode;").Append(tabs.Less(1, true))
 				.Append(tabs.String).Append("this.inputs.keyCode = e.keyCode;")
 				.Append(tabs.String).Append("this.inputs.keyShift = e.shiftKey ? 1 : 0;")
