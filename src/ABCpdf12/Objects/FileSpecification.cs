@@ -204,7 +204,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 			foreach (string platform in Platforms) {
 				if (path == null) { path = GetPath(platform); }
 				if (embeddedFile == null) { embeddedFile = GetEmbeddedFile(platform); }
-				if (embeddedFiles == null || embeddedFiles.Length == 0) { embeddedFiles = GetEmbeddedFiles(platform); }
+				if (embeddedFiles == null) { embeddedFiles = GetEmbeddedFiles(platform); }
 			}
 			foreach (string platform in Platforms) {
 				if (platform == am.bkh(-420757853) || platform == am.bkh(-420757864)) {
@@ -286,8 +286,10 @@ namespace WebAlvetor.ABCpdf12.Objects
 	        List<Tuple<string, EmbeddedFile>> ret = null;
 			DictAtom eff = Resolve(Atom.GetItem(Atom, am.bkh(-420757978))) as DictAtom;
 			if (eff != null) {
-				ret = new List<Tuple<string, EmbeddedFile>>();
 				ArrayAtom array = Resolve(Atom.GetItem(eff, platform)) as ArrayAtom;
+				// A dictionary without this platform gives null, not an empty array, so EmbeddedFiles
+				// and Rationalize go on to the next key.
+				ret = array != null ? new List<Tuple<string, EmbeddedFile>>() : null;
 				int length = array != null ? array.Count / 2 : 0;
 				for (int i = 0; i < length; ++i) {
 					StringAtom name = Resolve(array[i*2]) as StringAtom;
