@@ -48,8 +48,6 @@ namespace WebAlvetor.ABCpdf11.Elements {
 		/// </summary>
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new string[] {
-			});
 		}
 		#region Entries
 

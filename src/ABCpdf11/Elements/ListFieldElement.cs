@@ -61,7 +61,6 @@ namespace WebAlvetor.ABCpdf11.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			entries.AddRange(new string[0]);
 		}
 		/// <summary>
 		/// Returns the required version for the specified entry.

@@ -108,7 +108,6 @@ namespace WebAlvetor.ABCpdf12.Elements
 			base.GetRequiredEntries(entries);
 			// EncryptionRevision is optional, like the getter treats it, so it is not listed as
 			// required.
-			entries.AddRange(new string[] { });
 		}
 
 		/// <summary>

@@ -176,7 +176,6 @@ public class RichMediaParamsElement : Element {
 	internal override void GetRequiredEntries(List<String> entries) {
 		base.GetRequiredEntries (entries);
 		// No entry of this dictionary is required; Validate reports none when missing.
-		entries.AddRange(new String[] {});
 	}
 	/// <summary>
 	/// <para>Minimal PDF spesification version required to use this element.
