@@ -174,10 +174,8 @@ public override void Validate(Validation validation) {
     validation.Start(am.bkh(-420786901));
     int? entryBitsPerFlag=EntryBitsPerFlag;
     if(entryBitsPerFlag==null) validation.ReportMissingRequiredEntry();
-    // A null value fails both comparisons, so it is reported only as missing. For example, 2, 4
-    // and 8 pass, and 3 is reported.
-    if(entryBitsPerFlag<2 || entryBitsPerFlag==3) validation.ReportIncorrectEntryValue(entryBitsPerFlag.ToString());
-    if(entryBitsPerFlag>4 && entryBitsPerFlag!=8) validation.ReportIncorrectEntryValue(entryBitsPerFlag.ToString());
+    // BitsPerFlag must be 2, 4 or 8; a null value is reported only as missing.
+    if(entryBitsPerFlag!=null && entryBitsPerFlag!=2 && entryBitsPerFlag!=4 && entryBitsPerFlag!=8) validation.ReportIncorrectEntryValue(entryBitsPerFlag.ToString());
   } catch(Exception ex) { validation.ReportException(this,ex); } finally { ValidationContext=null; validation.Finish(this); }
 } // Validate
 /// <summary>
