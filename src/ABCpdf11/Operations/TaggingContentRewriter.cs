@@ -232,13 +232,8 @@ namespace WebAlvetor.ABCpdf11.Operations {
 
 						AppendLine("] TJ");
 
-						if (op0.Mcid < 0) {
-							AppendLine("EMC");
-						}
-
-						if (op0.Mcid >= 0) {
-							AppendLine("EMC");
-						}
+						// Closes the Span or the Artifact section opened above.
+						AppendLine("EMC");
 					} else {
 						if (op0.Mcid >= 0) {
 							AppendLine(string.Format("/Span <</MCID {0}>>BDC", op0.Mcid));
