@@ -37,12 +37,9 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
             // surface direction is passed in both cases.
             if (useNormalMaps)
             {
-                sb.Append(indent.String).Append("varying vec3 v_tangent;").Append(indent.LineDelimiter).Append(indent.String).Append("varying vec3 v_bitangent;").Append(indent.LineDelimiter).Append(indent.String).Append("varying vec3 v_eyeCoordSurface;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+                sb.Append(indent.String).Append("varying vec3 v_tangent;").Append(indent.LineDelimiter).Append(indent.String).Append("varying vec3 v_bitangent;").Append(indent.LineDelimiter);
             }
-            else
-            {
-                sb.Append(indent.String).Append("varying vec3 v_eyeCoordSurface;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
-            }
+            sb.Append(indent.String).Append("varying vec3 v_eyeCoordSurface;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
             sb.Append(indent.String).Append("void main()").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("v_texCoord = texCoord;").Append(indent.LineDelimiter);
             
@@ -58,16 +55,14 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
             // scale; a non-uniform scale such as (2, 1, 1) tilts them.
             sb.Append(indent.LineDelimiter).Append(indent.String).Append("vec4 eyeCoordSurface = u_modelViewMatrix * position;").Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.String).Append("mat3 normalMatrix = mat3(").Append("u_modelViewMatrix[0][0], u_modelViewMatrix[0][1], u_modelViewMatrix[0][2], ").Append("u_modelViewMatrix[1][0], u_modelViewMatrix[1][1], u_modelViewMatrix[1][2], ").Append("u_modelViewMatrix[2][0], u_modelViewMatrix[2][1], u_modelViewMatrix[2][2]").Append(");").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
             
+            sb.Append(indent.String).Append("v_normal = normalize(normalMatrix * normal);").Append(indent.LineDelimiter);
             if (useNormalMaps)
             {
                 // The tangent, bitangent and normal are normalized separately and are not
                 // re-orthogonalized against each other.
-                sb.Append(indent.String).Append("v_normal = normalize(normalMatrix * normal);").Append(indent.LineDelimiter).Append(indent.String).Append("v_tangent = normalize(normalMatrix * tangent);").Append(indent.LineDelimiter).Append(indent.String).Append("v_bitangent = normalize(normalMatrix * bitangent);").Append(indent.LineDelimiter).Append(indent.LineDelimiter).Append(indent.String).Append("v_eyeCoordSurface = normalize(eyeCoordSurface.xyz);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+                sb.Append(indent.String).Append("v_tangent = normalize(normalMatrix * tangent);").Append(indent.LineDelimiter).Append(indent.String).Append("v_bitangent = normalize(normalMatrix * bitangent);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
             }
-            else
-            {
-                sb.Append(indent.String).Append("v_normal = normalize(normalMatrix * normal);").Append(indent.LineDelimiter).Append(indent.String).Append("v_eyeCoordSurface = normalize(eyeCoordSurface.xyz);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
-            }
+            sb.Append(indent.String).Append("v_eyeCoordSurface = normalize(eyeCoordSurface.xyz);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
 
             // Clip position is the projection applied to the same eye-space point used for
             // lighting, so both agree on one model-view.
