@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using WebAlvetor.ABCpdf12.Elements;
+using WebAlvetor.ABCpdf14.Internal;
 namespace WebAlvetor.ABCpdf12.Objects
 {
 	/// <summary>
@@ -19,7 +19,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 			// before quad points, rect or color are set.
 			this.TextMarkupElement = new TextMarkupAnnotationElement(AnnotationElement.Object);
 			//convert string values into double array
-			double[] r = Array.ConvertAll(quadPoints.Split(' '), delegate (string s) { double val; bool isDouble = (double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val)); return isDouble ? val : 0; });
+			double[] r = Array.ConvertAll(quadPoints.Split(' '), delegate (string s) { double val; bool isDouble = (Utilities.TryParseDouble(s, out val)); return isDouble ? val : 0; });
 			// Each quadrilateral takes eight numbers, four x,y pairs; an empty string still splits
 			// to one token, so the zero check alone never fires for it.
 			if (r.Length == 0 || r.Length % 8 != 0)
