@@ -66,7 +66,6 @@ namespace WebAlvetor.ABCpdf13.Elements {
 		/// <inheritdoc/>
 		public override bool Assign(Atom atom, IndirectObject host) {
 			// Only array atoms are accepted, matching the list view exposed by Elements.
-			mLST = null;
 			return (base.Assign(atom, host) && (Atom as ArrayAtom) != null);
 		}
 
