@@ -110,7 +110,6 @@ namespace WebAlvetor.ABCpdf13.Elements {
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
 			// Cert, CRL and OCSP are all optional, so no entries are listed as required here.
-			entries.AddRange(new string[] { });
 		}
 
 		/// <summary>Return a PDF Version for the <see cref="DictElement" /> dictionary entry.</summary>
