@@ -96,9 +96,7 @@ namespace WebAlvetor.ABCpdf13.Operations
             // FormXObject return null and are unchanged.
             if (io is FormXObject)
             {
-                byte[] part = new byte[count];
-                Array.Copy(data, index, part, 0, count);
-                (io as FormXObject).SetData(part, true);
+                (io as FormXObject).SetData(data, index, count, true);
                 (io as FormXObject).CompressFlate();
                 return io as FormXObject;
             }
