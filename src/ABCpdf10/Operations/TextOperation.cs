@@ -823,7 +823,7 @@ namespace WebAlvetor.ABCpdf10.Operations
         }
 
         /// <summary>
-        /// Starts a new group at every LineEnd join. The first fragment always starts a group, so
+        /// Starts a new group at every LineEnd join. The first fragment's join is LineEnd, so
         /// result is never empty when a later fragment is appended.
         /// </summary>
         public IList<TextGroup> Group(IList<TextFragment> fragments)
@@ -832,9 +832,9 @@ namespace WebAlvetor.ABCpdf10.Operations
             TextFragment? tfLast = null;
             foreach (TextFragment tf in fragments)
             {
-                TextFragment.JoinType join = tfLast is null ? TextFragment.JoinType.LineStart
+                TextFragment.JoinType join = tfLast is null ? TextFragment.JoinType.LineEnd
                     : TextFragment.GetJoin(tfLast, tf, affinity, tabAffinity, tabChar);
-                if (tfLast is null || join == TextFragment.JoinType.LineEnd)
+                if (join == TextFragment.JoinType.LineEnd)
                 {
                     TextGroup tg = new TextGroup();
                     tg.AddTextFragment(TextFragment.JoinType.None, tf, tabChar);
