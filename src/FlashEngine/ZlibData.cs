@@ -43,15 +43,7 @@ sealed class ZlibData
         DeflateStream ds = new PositionDeflateStream(new MemoryStream(compressedData, 2, compressedData.Length - 2), CompressionMode.Decompress);
         try
         {
-            int total = 0;
-            while (total < length)
-            {
-                int read = ds.Read(result, total, length - total);
-                if (read == 0)
-                    break;
-                total += read;
-            }
-            length = total;
+            length = new BitStream(ds).Read(result, 0, length);
         }
         finally
         {
