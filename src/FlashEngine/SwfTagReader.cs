@@ -1471,7 +1471,7 @@ namespace WebAlvetor.FlashEngine {
 			if (!a.ReadSwfCodeTable(ref tInfoTag.CodeTable, tDefineFontTag.Shapes.Length, tInfoTag.FontInfoFlags.WideCode)) {
 				return NoTag;
 			}
-			if (tDefineFontTag != null && tDefineFontTag.FontInfo == null) {
+			if (tDefineFontTag.FontInfo == null) {
 				tDefineFontTag.FontInfo = tInfoTag;
 			}
 			outTag = tInfoTag;
