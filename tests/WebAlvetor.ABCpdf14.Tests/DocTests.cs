@@ -437,17 +437,6 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
-		public void ReadOptionsCloneKeepsPortfolioAndResolutionSettings()
-		{
-			XReadOptions options = new XReadOptions();
-			options.OpenPortfolios = false;
-			options.DotsPerInch = 150;
-			XReadOptions copy = options.Clone();
-			Assert.False(copy.OpenPortfolios);
-			Assert.Equal(150, copy.DotsPerInch);
-		}
-
-		[Fact]
 		public void RelatedFilesKeptForAnotherPlatformOutliveRationalize()
 		{
 			using (Doc doc = new Doc())
@@ -470,10 +459,14 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.True(options.Equals(new XReadOptions()));
 			options.RichConversion = false;
 			options.ShrinkToFit = false;
+			options.OpenPortfolios = false;
+			options.DotsPerInch = 150;
 			options.MSOfficeParameters["Pages"] = "1-2";
 			XReadOptions copy = options.Clone();
 			Assert.False(copy.RichConversion);
 			Assert.False(copy.ShrinkToFit);
+			Assert.False(copy.OpenPortfolios);
+			Assert.Equal(150, copy.DotsPerInch);
 			Assert.True(options.Equals(copy));
 			Assert.Equal(options.GetHashCode(), copy.GetHashCode());
 		}
