@@ -531,12 +531,8 @@ namespace WebAlvetor.ABCpdf14.Tests
 			byte[] place = Tag(26, B(0x26), U16(2), U16(2), matrix, Cstr("clip"));
 			// the root's script reads clip.v
 			byte[] script = Concat(Push("clip"), GetVariable, Push("v"), 0x4E, Trace);
-			byte[] movieBytes = Movie(8, script);
 			// put the sprite and its placement in front of the root's frame script (after the shape)
-			int scriptTag = FindTag(movieBytes, 12);
-			byte[] data = movieBytes.Take(scriptTag).Concat(sprite).Concat(place).Concat(movieBytes.Skip(scriptTag)).ToArray();
-			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
-			SwfMovie movie = Read(data);
+			SwfMovie movie = Read(MovieWith(script, sprite, place));
 			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
 			SwfSprite root = movie.Start(context);
 			Assert.Equal(new[] { "inner", "1" }, context.TraceLog);
@@ -568,9 +564,9 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		/// <summary>A version 8 movie with the given tags put in front of its frame script.</summary>
-		private static byte[] MovieWith(params byte[][] tags)
+		private static byte[] MovieWith(byte[] script, params byte[][] tags)
 		{
-			byte[] movieBytes = Movie(8, Push("x"));
+			byte[] movieBytes = Movie(8, script);
 			int scriptTag = FindTag(movieBytes, 12);
 			byte[] data = movieBytes.Take(scriptTag).Concat(tags.SelectMany(t => t)).Concat(movieBytes.Skip(scriptTag)).ToArray();
 			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
@@ -601,11 +597,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			byte[] endEdges = Concat(B(0x10), SquareEdges(2000, false));
 			byte[] morph = Tag(46, U16(3), Rect(0, 1000, 0, 1000, 13), Rect(0, 2000, 0, 2000, 13),
 				BitConverter.GetBytes(styles.Length + startEdges.Length), styles, startEdges, endEdges);
-			byte[] movieBytes = Movie(8, Push("x"));
-			int scriptTag = FindTag(movieBytes, 12);
-			byte[] data = movieBytes.Take(scriptTag).Concat(morph).Concat(movieBytes.Skip(scriptTag)).ToArray();
-			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
-			SwfMovie movie = Read(data);
+			SwfMovie movie = Read(MovieWith(Push("x"), morph));
 			SwfDefineMorphShapeTag tag = Assert.IsType<SwfDefineMorphShapeTag>(movie.GetDefinition(3));
 			SwfMorphPath path = Assert.Single(tag.Paths);
 			Assert.Equal(4, path.Edges.Count);
@@ -632,9 +624,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			byte[] sprite = Tag(39, U16(2), U16(1), Tag(1), Tag(0));
 			byte[] export = Tag(56, U16(1), U16(2), Cstr("Ball"));
 			byte[] place = Tag(26, B(0x22), U16(3), U16(2), Cstr("b"));
-			byte[] movieBytes = Movie(8, script);
-			int scriptTag = FindTag(movieBytes, 12);
-			byte[] data = movieBytes.Take(scriptTag).Concat(sprite).Concat(export).Concat(movieBytes.Skip(scriptTag)).ToArray();
+			byte[] data = MovieWith(script, sprite, export);
 			int secondFrame = FindTag(data, 1) + 2;
 			data = data.Take(secondFrame).Concat(place).Concat(data.Skip(secondFrame)).ToArray();
 			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
@@ -655,11 +645,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 		{
 			byte[] sprite = Tag(39, U16(2), U16(1), Tag(1), Tag(0));
 			byte[] init = Tag(59, U16(2), Concat(Push("init"), Trace), B(0));
-			byte[] movieBytes = Movie(8, Concat(Push("frame"), Trace));
-			int scriptTag = FindTag(movieBytes, 12);
-			byte[] data = movieBytes.Take(scriptTag).Concat(sprite).Concat(init).Concat(movieBytes.Skip(scriptTag)).ToArray();
-			BitConverter.GetBytes(data.Length).CopyTo(data, 4);
-			SwfMovie movie = Read(data);
+			SwfMovie movie = Read(MovieWith(Concat(Push("frame"), Trace), sprite, init));
 			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
 			SwfSprite root = movie.Start(context);
 			root.Advance(context);
@@ -709,7 +695,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				.U(1, 0).U(5, 0)
 				.ToArray();
 			byte[] shape = Tag(83, U16(4), Rect(0, 2000, 0, 40, 13), Rect(0, 2000, 0, 0, 13), B(0), B(0), lines, B(0x02), edges);
-			SwfMovie movie = Read(MovieWith(shape));
+			SwfMovie movie = Read(MovieWith(Push("x"), shape));
 			SwfDefineShape4Tag tag = Assert.IsType<SwfDefineShape4Tag>(movie.GetDefinition(4));
 			SwfStrokeStyle line = Assert.IsType<SwfStrokeStyle>(Assert.Single(tag.Paths).Style.LineStyle);
 			Assert.Equal(40, line.Width);
@@ -724,7 +710,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			// DefineFontInfo for font 9, which the movie does not define
 			byte[] info = Tag(13, U16(9), B(0), B(0));
 			string error;
-			Assert.Null(SwfMovie.FromStream(new MemoryStream(MovieWith(info)), null, out error));
+			Assert.Null(SwfMovie.FromStream(new MemoryStream(MovieWith(Push("x"), info)), null, out error));
 			Assert.Equal(WebAlvetor.FlashEngine.Error.InvalidFormat, error);
 		}
 
@@ -735,7 +721,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			byte[] inner = Concat(Push("_root"), GetVariable, Push("seen", "yes"), 0x4F);
 			byte[] sprite = Tag(39, U16(2), U16(1), Tag(12, inner, B(0)), Tag(1), Tag(0));
 			byte[] place = Tag(26, B(0x22), U16(2), U16(2), Cstr("clip"));
-			SwfMovie movie = Read(MovieWith(sprite, place));
+			SwfMovie movie = Read(MovieWith(Push("x"), sprite, place));
 			SwfContext context = new SwfContext(new SwfData.GlobalObject(movie), null);
 			SwfSprite root = movie.Start(context);
 			Assert.Null(root.ActionObject.Get(context, root.ActionObject, "seen", out SwfData seen, out SwfData.Object holder));
