@@ -1,5 +1,0 @@
-namespace WebAlvetor.FlashEngine;
-
-abstract partial class SwfData : SwfFreeData
-{
-}
