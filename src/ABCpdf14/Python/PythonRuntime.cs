@@ -4,8 +4,7 @@ using System.IO;
 using System.Text;
 using WebAlvetor.ABCpdf14.Internal;
 using static WebAlvetor.ABCpdf14.Internal.PythonCore;
-using s = WebAlvetor.PythonNet.Runtime;
-using p = WebAlvetor.PythonNet.Runtime.Py;
+using WebAlvetor.PythonNet.Runtime;
 
 namespace WebAlvetor.ABCpdf14.Python {
 	/// <summary>
@@ -15,7 +14,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 	public sealed class PythonRuntime : IDisposable {
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		p.GILState gil;
+		Py.GILState gil;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		readonly PythonEnvironment env;
 
@@ -32,7 +31,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		int actions;
 
-		internal PythonRuntime(PythonEnvironment env, p.GILState gil) {
+		internal PythonRuntime(PythonEnvironment env, Py.GILState gil) {
 			this.gil = gil;
 			this.env = env;
 		}
@@ -104,7 +103,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 			// The message names Env because the lock checked here belongs to the environment's
 			// current hold.
 			if (gil.IsDisposed) throw new ObjectDisposedException(nameof(PythonEnvironment) + "." + nameof(Env));
-			return new PythonScope(this, name == null ? p.CreateScope() : p.CreateScope(name));
+			return new PythonScope(this, name == null ? Py.CreateScope() : Py.CreateScope(name));
 		}
 
 		/// <summary>

@@ -2,8 +2,7 @@ using System;
 using System.Diagnostics;
 using WebAlvetor.ABCpdf14.Internal;
 using static WebAlvetor.ABCpdf14.Internal.PythonCore;
-using s = WebAlvetor.PythonNet.Runtime;
-using p = WebAlvetor.PythonNet.Runtime.Py;
+using WebAlvetor.PythonNet.Runtime;
 
 namespace WebAlvetor.ABCpdf14.Python {
 	/// <summary>
@@ -16,9 +15,9 @@ namespace WebAlvetor.ABCpdf14.Python {
 		PythonRuntime runtime;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		internal readonly s.PyModule Module;
+		internal readonly PyModule Module;
 
-		internal PythonScope(PythonRuntime runtime, s.PyModule module) {
+		internal PythonScope(PythonRuntime runtime, PyModule module) {
 			this.runtime = runtime;
 			this.Module = module;
 		}
@@ -133,7 +132,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 			if (!PythonCore.IdentifierIsOK(name, true)) throw name == null ? new ArgumentNullException(nameof(name)) : new ArgumentException(Resources.ERR_BadIdentifier, nameof(name));
 			// The error is rethrown inside the try so the reference is disposed on every path,
 			// including failure.
-			s.NewReference res = options.V.Eval(nameof(PythonScope), (evalScope ?? this).Module, expr, out Exception? err);
+			NewReference res = options.V.Eval(nameof(PythonScope), (evalScope ?? this).Module, expr, out Exception? err);
 			try {
 				if (err != null) throw err;
 				// BorrowNullable lets a failed evaluation with a null result reach SetPyValue
@@ -146,7 +145,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 
 		public string? EvalString(string expr, in PythonRunOptions options = default) {
 			if (Module.Reference.IsNull) throw new ObjectDisposedException(nameof(PythonScope));
-			s.NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
+			NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
 			try {
 				// The same err variable carries both the evaluation error and the conversion
 				// error, so one throw covers both cases.
@@ -165,7 +164,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 		}
 		public bool EvalBoolean(string expr, in PythonRunOptions options = default) {
 			if (Module.Reference.IsNull) throw new ObjectDisposedException(nameof(PythonScope));
-			s.NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
+			NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
 			try {
 				if (err == null) {
 					bool res = PythonCore.AsBool(PythonCore.BorrowNullable(in temp), out err);
@@ -178,7 +177,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 		}
 		public int EvalInt32(string expr, in PythonRunOptions options = default) {
 			if (Module.Reference.IsNull) throw new ObjectDisposedException(nameof(PythonScope));
-			s.NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
+			NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
 			try {
 				if (err == null) {
 					int res = PythonCore.AsInt32(PythonCore.BorrowNullable(in temp), out err);
@@ -191,7 +190,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 		}
 		public long EvalInt64(string expr, in PythonRunOptions options = default) {
 			if (Module.Reference.IsNull) throw new ObjectDisposedException(nameof(PythonScope));
-			s.NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
+			NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
 			try {
 				if (err == null) {
 					long res = PythonCore.AsInt64(PythonCore.BorrowNullable(in temp), out err);
@@ -205,7 +204,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 		[CLSCompliant(false)]
 		public ulong EvalUInt64(string expr, in PythonRunOptions options = default) {
 			if (Module.Reference.IsNull) throw new ObjectDisposedException(nameof(PythonScope));
-			s.NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
+			NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
 			try {
 				if (err == null) {
 					ulong res = PythonCore.AsUInt64(PythonCore.BorrowNullable(in temp), out err);
@@ -218,7 +217,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 		}
 		public double EvalDouble(string expr, in PythonRunOptions options = default) {
 			if (Module.Reference.IsNull) throw new ObjectDisposedException(nameof(PythonScope));
-			s.NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
+			NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
 			try {
 				if (err == null) {
 					double res = PythonCore.AsDouble(PythonCore.BorrowNullable(in temp), out err);
@@ -235,7 +234,7 @@ namespace WebAlvetor.ABCpdf14.Python {
 		/// </summary>
 		public string? EvalToString(string expr, in PythonRunOptions options = default) {
 			if (Module.Reference.IsNull) throw new ObjectDisposedException(nameof(PythonScope));
-			s.NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
+			NewReference temp = options.V.Eval(nameof(PythonScope), Module, expr, out Exception? err);
 			try {
 				if (err == null) {
 					string? res = PythonCore.ToString(PythonCore.BorrowNullable(in temp), out err);
