@@ -144,14 +144,13 @@ namespace WebAlvetor.ABCpdf14.Python {
 				errSink = core.StdErrSink;
 				actions |= 2;
 			}
-			TextSink? tmp;
 			if (stdout != null) {
 				// Stored in both places: the core writes to it, and asInScope keeps it so Dispose
 				// can restore the original and mark it disposed.
-				asInScope.StdOutSink = core.StdOutSink = tmp = stdout;
+				asInScope.StdOutSink = core.StdOutSink = stdout;
 			}
 			if (stderr != null) {
-				asInScope.StdErrSink = core.StdErrSink = tmp = stderr;
+				asInScope.StdErrSink = core.StdErrSink = stderr;
 			}
 			return true;
 		}
