@@ -39,12 +39,12 @@ namespace WebAlvetor.ABCpdf14.Python
 
 		#region SetNoSiteFlag
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private bool SetNoSiteFlag_backing;
+        private bool m_setNoSiteFlag;
 
 		public bool SetNoSiteFlag
 		{
-			get { return SetNoSiteFlag_backing; }
-			set { SetNoSiteFlag_backing = value; }
+			get { return m_setNoSiteFlag; }
+			set { m_setNoSiteFlag = value; }
 		}
 		#endregion
 
