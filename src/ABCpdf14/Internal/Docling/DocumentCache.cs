@@ -96,12 +96,12 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 		/// Returns a borrowed view of the owned reference, or a null borrow when it is empty; the
 		/// owner keeps the count.
 		/// </summary>
-		static BorrowedReference IfNull(in NewReference a) => a.BorrowNullable();
+		static BorrowedReference IfNull(in NewReference reference) => reference.BorrowNullable();
 		/// <summary>
 		/// Like IfNull, but a null reference raises the pending Python error as a CLR exception
 		/// instead of handing back a null borrow.
 		/// </summary>
-		static BorrowedReference IfNullOrThrow(in NewReference a) => a.BorrowOrThrow();
+		static BorrowedReference IfNullOrThrow(in NewReference reference) => reference.BorrowOrThrow();
 		/// <summary>
 		/// Looks up an attribute of a module once and keeps it in dictRef; later calls return the
 		/// cached reference without touching Python. The module is imported only when its reference
