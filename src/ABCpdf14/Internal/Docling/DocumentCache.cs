@@ -112,14 +112,14 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 		{
 			if (dictRef.IsNull())
 			{
-				BorrowedReference excp;
+				BorrowedReference borrowedModule;
 				if (module.IsNull())
 				{
 					var tempModule = PyImport_ImportModule(name);
-					excp = IfNullOrThrow(tempModule);
+					borrowedModule = IfNullOrThrow(tempModule);
 					// A successful import that yields something other than a module is rejected
 					// here, before its dictionary is read.
-					if (!PyModule.IsModule(excp))
+					if (!PyModule.IsModule(borrowedModule))
 						throw new InvalidCastException(am.bkh(-420937379));
 					module = tempModule;
 				}
@@ -127,11 +127,11 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 				{
 					// The module was imported by an earlier call, so it is reused rather than
 					// imported again.
-					excp = IfNull(module);
+					borrowedModule = IfNull(module);
 				}
 				// The module dictionary comes back as a borrowed reference owned by the module, so
 				// it is not disposed here.
-				var dict = PyModule_GetDict(excp);
+				var dict = PyModule_GetDict(borrowedModule);
 				using var pAttr = PyString_FromString(attr);
 				// A missing attribute leaves dictRef null, which turns into a Python error raised
 				// as a CLR exception; the next call will try the lookup again.
