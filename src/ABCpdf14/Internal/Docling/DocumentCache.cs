@@ -86,8 +86,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 			_AnyUrlClass.Dispose();
 			_PathClass.Dispose();
 			// The module references are released after every attribute taken from them.
-			_runString.Dispose();
-			_modString.Dispose();
+			_doclingModule.Dispose();
+			_anyUrlModule.Dispose();
 			// PythonCache is released last, after all class references held by this cache.
 			PythonCache?.Dispose();
 		}
@@ -159,14 +159,14 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 			}
 		}
 		/// <summary>
-		/// Shares the cached module in _modString, so all attributes from that module cost one
+		/// Shares the cached module in _anyUrlModule, so all attributes from that module cost one
 		/// import in total.
 		/// </summary>
-		BorrowedReference Import(ref NewReference dictRef, string attr) => Import(ref _modString, am.bkh(-420937407), ref dictRef, attr);
+		BorrowedReference Import(ref NewReference dictRef, string attr) => Import(ref _anyUrlModule, am.bkh(-420937407), ref dictRef, attr);
 		/// <summary>
-		/// Same as Import, but against the module cached in _runString.
+		/// Same as Import, but against the module cached in _doclingModule.
 		/// </summary>
-		BorrowedReference ImportRun(ref NewReference dictRef, string attr) => Import(ref _runString, am.bkh(-420937047), ref dictRef, attr);
+		BorrowedReference ImportRun(ref NewReference dictRef, string attr) => Import(ref _doclingModule, am.bkh(-420937047), ref dictRef, attr);
 		/// <summary>
 		/// Uses the non-caching overload, so the module is imported again only while _PathClass is
 		/// still null.
@@ -262,8 +262,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Docling
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]NewReference _FormItemClass;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]NewReference _PageItemClass;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]NewReference _DoclingDocumentClass;
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]NewReference _modString;
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]NewReference _runString;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]NewReference _anyUrlModule;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]NewReference _doclingModule;
 		#endregion
 	}
 }
