@@ -3,7 +3,7 @@
 // fields, a field's full name, type, value and options, building a widget's appearance streams
 // from its field, and stamping a widget (its normal appearance drawn into the page at its
 // rectangle, and the widget taken off the page). An entry is looked up under the key the library's
-// own form code writes (a hidden-string token, see PLAN.md "Hidden strings") and then under its
+// own form code writes (a hidden-string token, see README, "Stand-ins") and then under its
 // standard PDF name, so forms written by the library and forms read from files are both found;
 // it writes under the token. It does not format values or run field scripts.
 using System;

@@ -1,5 +1,5 @@
-// Stand-in for the library's CFF font subsetter (see README, "Stand-ins"), which the first commit
-// does not hold. Font subsetting is not rebuilt (PLAN.md): this stand-in reads nothing from the
+// Stand-in for the library's CFF font subsetter (see README, "Stand-ins"), which is not here.
+// Font subsetting is not rebuilt: this stand-in reads nothing from the
 // font program, finds no glyph names, and gives back the font program unchanged, so
 // CFFFontObject.Subset reports that nothing changed and the embedded font stays whole.
 using System.Collections.Generic;
