@@ -21,14 +21,14 @@ namespace WebAlvetor.TaskGarden
         throw new ArgumentException(am.bkh(-421367161));
       // SyncRoot is set to this wrapper before the proxy is built, so the base and its proxy lock
       // on the same object from the start.
-      b.SyncRoot = (object) this;
+      b.SyncRoot = this;
       this._base = b;
-      WebAlvetor.TaskGarden.Core.Proxy proxy = WebAlvetor.TaskGarden.Core.Proxy.Create<TInterface>((WebAlvetor.TaskGarden.Core.InstanceDef) this._base);
+      WebAlvetor.TaskGarden.Core.Proxy proxy = WebAlvetor.TaskGarden.Core.Proxy.Create<TInterface>(this._base);
       this._target = (TInterface) proxy.GetTransparentProxy();
       // The base and the proxy both keep the transparent proxy as their target, so identity checks
       // in ToRun can compare against _target.
-      this._base.Target = proxy.Target = (object) this._target;
-      this._base.ValidateMethod((WebAlvetor.TaskGarden.Core.IMethodValidity) null, this._base.Factory.Target, this._base.Factory.Method, false);
+      this._base.Target = proxy.Target = this._target;
+      this._base.ValidateMethod(null, this._base.Factory.Target, this._base.Factory.Method, false);
     }
 
     internal static Pool<TInterface> Create<TTarget>(
@@ -154,14 +154,14 @@ namespace WebAlvetor.TaskGarden
     public TDelegate ToRun<TDelegate>(TDelegate method) where TDelegate : class
     {
       Delegate @delegate = (object) method as Delegate;
-      if (@delegate == (Delegate) null)
-        throw (object) method == null ? (Exception) new ArgumentNullException(am.bkh(-421366414)) : (Exception) new ArgumentException(am.bkh(-421367093), am.bkh(-421367255));
-      if (@delegate.Target == (object) this._target)
+      if (@delegate == null)
+        throw method == null ? new ArgumentNullException(am.bkh(-421366414)) : new ArgumentException(am.bkh(-421367093), am.bkh(-421367255));
+      if (@delegate.Target == this._target)
         return method;
-      if (@delegate.Target != null && (WebAlvetor.TaskGarden.Core.Proxy.GetRealProxy(@delegate.Target) is WebAlvetor.TaskGarden.Core.Proxy realProxy3 && (object) realProxy3.Def == (object) this._base))
+      if (@delegate.Target != null && (WebAlvetor.TaskGarden.Core.Proxy.GetRealProxy(@delegate.Target) is WebAlvetor.TaskGarden.Core.Proxy realProxy && realProxy.Def == this._base))
         return method;
-      WebAlvetor.TaskGarden.Core.DelegateProxy target = @delegate.Target as WebAlvetor.TaskGarden.Core.DelegateProxy;
-      if (target != null && (object) target.Def == (object) this._base)
+      WebAlvetor.TaskGarden.Core.DelegateProxy delegateProxy = @delegate.Target as WebAlvetor.TaskGarden.Core.DelegateProxy;
+      if (delegateProxy != null && delegateProxy.Def == this._base)
         return method;
       // Only methods on MarshalByRef types can be rebound to a proxy target, so other delegates
       // are rejected here.
@@ -169,17 +169,17 @@ namespace WebAlvetor.TaskGarden
         throw new ArgumentException(am.bkh(-421367279), am.bkh(-421366423));
       // A DelegateProxy from another pool is unwrapped to its own target and method, so the new
       // proxy calls the real method and not the foreign proxy.
-      if (target != null)
+      if (delegateProxy != null)
       {
-        WebAlvetor.TaskGarden.Core.Proxy proxy = WebAlvetor.TaskGarden.Core.Proxy.Create(target.Method.ReflectedType, (WebAlvetor.TaskGarden.Core.InstanceDef) this._base);
-        proxy.Target = target.Target;
-        proxy.ValidateMethod(target.Method);
-        return (TDelegate) (object) Delegate.CreateDelegate(typeof (TDelegate), proxy.GetTransparentProxy(), target.Method);
+        WebAlvetor.TaskGarden.Core.Proxy unwrappedProxy = WebAlvetor.TaskGarden.Core.Proxy.Create(delegateProxy.Method.ReflectedType, this._base);
+        unwrappedProxy.Target = delegateProxy.Target;
+        unwrappedProxy.ValidateMethod(delegateProxy.Method);
+        return (TDelegate) (object) Delegate.CreateDelegate(typeof (TDelegate), unwrappedProxy.GetTransparentProxy(), delegateProxy.Method);
       }
-      WebAlvetor.TaskGarden.Core.Proxy proxy1 = WebAlvetor.TaskGarden.Core.Proxy.Create(@delegate.Method.ReflectedType, (WebAlvetor.TaskGarden.Core.InstanceDef) this._base);
-      proxy1.Target = @delegate.Target;
-      proxy1.ValidateMethod(@delegate.Method);
-      return (TDelegate) (object) Delegate.CreateDelegate(typeof (TDelegate), proxy1.GetTransparentProxy(), @delegate.Method);
+      WebAlvetor.TaskGarden.Core.Proxy proxy = WebAlvetor.TaskGarden.Core.Proxy.Create(@delegate.Method.ReflectedType, this._base);
+      proxy.Target = @delegate.Target;
+      proxy.ValidateMethod(@delegate.Method);
+      return (TDelegate) (object) Delegate.CreateDelegate(typeof (TDelegate), proxy.GetTransparentProxy(), @delegate.Method);
     }
 
     /// <summary>
@@ -191,17 +191,17 @@ namespace WebAlvetor.TaskGarden
     {
       if (method == null)
         throw new ArgumentNullException(am.bkh(-421366428));
-      Delegate @delegate = (Delegate) method;
-      if (@delegate.Target == (object) this._target)
+      Delegate @delegate = method;
+      if (@delegate.Target == this._target)
         return method;
-      if (@delegate.Target != null && (WebAlvetor.TaskGarden.Core.Proxy.GetRealProxy(@delegate.Target) is WebAlvetor.TaskGarden.Core.Proxy realProxy2 && (object) realProxy2.Def == (object) this._base))
+      if (@delegate.Target != null && (WebAlvetor.TaskGarden.Core.Proxy.GetRealProxy(@delegate.Target) is WebAlvetor.TaskGarden.Core.Proxy realProxy && realProxy.Def == this._base))
         return method;
-      WebAlvetor.TaskGarden.Core.DelegateProxy target = @delegate.Target as WebAlvetor.TaskGarden.Core.DelegateProxy;
-      if (target != null)
+      WebAlvetor.TaskGarden.Core.DelegateProxy delegateProxy = @delegate.Target as WebAlvetor.TaskGarden.Core.DelegateProxy;
+      if (delegateProxy != null)
       {
-        if ((object) target.Def == (object) this._base)
+        if (delegateProxy.Def == this._base)
           return method;
-        return new Func<T1, T2, T3, TResult>(new WebAlvetor.TaskGarden.Core.DelegateProxy(this._base, target.Target, target.Method).DoFunc<T1, T2, T3, TResult>);
+        return new Func<T1, T2, T3, TResult>(new WebAlvetor.TaskGarden.Core.DelegateProxy(this._base, delegateProxy.Target, delegateProxy.Method).DoFunc<T1, T2, T3, TResult>);
       }
       return new Func<T1, T2, T3, TResult>(new WebAlvetor.TaskGarden.Core.DelegateProxy(this._base, @delegate.Target, @delegate.Method).DoFunc<T1, T2, T3, TResult>);
     }
