@@ -51,7 +51,7 @@ namespace WebAlvetor.TaskGarden
 
     private static Exception NewFileNameException(string fileName)
     {
-      return fileName != null ? (Exception) new ArgumentException(am.bkh(-421370774)) : (Exception) new ArgumentNullException(am.bkh(-421370800));
+      return fileName != null ? new ArgumentException(am.bkh(-421370774)) : new ArgumentNullException(am.bkh(-421370800));
     }
 
     private void Init(
@@ -61,7 +61,7 @@ namespace WebAlvetor.TaskGarden
     {
       this._loadingStrategy = loadingStrategy;
       // The setup runs through ClassicAspLiberator rather than being called directly.
-      ClassicAspLiberator.Run((Action) (() => this.InitImpl(platform, framework)));
+      ClassicAspLiberator.Run(() => this.InitImpl(platform, framework));
     }
 
     /// <summary>
@@ -70,41 +70,41 @@ namespace WebAlvetor.TaskGarden
     /// </summary>
     private void InitImpl(Platform platform, Framework framework)
     {
-      FileStream destination = (FileStream) null;
-      string str = (string) null;
-      bool flag = false;
+      FileStream destination = null;
+      string tempFile = null;
+      bool deleteTempFile = false;
       try
       {
         if (this._fileName != null)
           destination = File.Open(this._fileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
-        str = Path.GetTempFileName();
-        flag = true;
-        ProcessGenerator.GenerateLocalInvoker(new Action<int, Func<System.Collections.Generic.Dictionary<string, Assembly>>, string[]>(RpcWorker.EnterServer).Method, str, platform, framework, this._loadingStrategy);
+        tempFile = Path.GetTempFileName();
+        deleteTempFile = true;
+        ProcessGenerator.GenerateLocalInvoker(new Action<int, Func<System.Collections.Generic.Dictionary<string, Assembly>>, string[]>(RpcWorker.EnterServer).Method, tempFile, platform, framework, this._loadingStrategy);
         if (destination != null)
-          Utils.FileToStream(str, destination);
+          Utils.FileToStream(tempFile, destination);
         // The read handle stays open for the template's lifetime. Sharing is ReadWrite, so other
         // handles can still open the file.
-        this._stream = File.Open(this._fileName ?? str, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+        this._stream = File.Open(this._fileName ?? tempFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         if (destination == null)
         {
-          this._fileName = str;
+          this._fileName = tempFile;
           // Clearing the flag keeps the finally block from deleting the temp file that is now the
           // template.
-          flag = false;
+          deleteTempFile = false;
         }
       }
       finally
       {
         if (destination != null)
           destination.Dispose();
-        if (flag)
-          EnvironmentInfo.DeleteFileSilently(str);
+        if (deleteTempFile)
+          EnvironmentInfo.DeleteFileSilently(tempFile);
       }
     }
 
     string ITemplate.FileName => this._fileName;
 
-    string ITemplate.Arguments => (string) null;
+    string ITemplate.Arguments => null;
 
     bool ITemplate.DeleteFileOnExit => true;
 
@@ -113,7 +113,7 @@ namespace WebAlvetor.TaskGarden
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
 
     ~Template() => this.Dispose(false);
