@@ -53,11 +53,11 @@ namespace WebAlvetor.TaskGarden.Windows
     /// </summary>
     public static void DeleteWithDelay(string path, int numSeconds)
     {
-      string str1;
-      string workingDirectory = (string) null;
+      string command;
+      string workingDirectory = null;
       if (File.Exists(path))
       {
-        str1 = string.Format((IFormatProvider) CultureInfo.InvariantCulture, am.bkh(-421370813), (object) path);
+        command = string.Format(CultureInfo.InvariantCulture, am.bkh(-421370813), path);
       }
       else
       {
@@ -66,34 +66,34 @@ namespace WebAlvetor.TaskGarden.Windows
         string directoryName = Path.GetDirectoryName(path);
         string fileName;
         string tempPath;
-        int num1 = 0;
+        int tries = 0;
         // Tries up to 5 random GUID names next to the folder. After 5 tries the last name is used
         // even if it exists.
         do
         {
           fileName = Guid.NewGuid().ToString();
           tempPath = Path.Combine(directoryName, fileName);
-          num1 = num1 + 1;
+          tries = tries + 1;
         }
-        while (num1 < 5 && (File.Exists(tempPath) || Directory.Exists(tempPath)));
-        str1 = string.Format((IFormatProvider) CultureInfo.InvariantCulture, am.bkh(-421370442), (object) path, (object) fileName, (object) tempPath);
+        while (tries < 5 && (File.Exists(tempPath) || Directory.Exists(tempPath)));
+        command = string.Format(CultureInfo.InvariantCulture, am.bkh(-421370442), path, fileName, tempPath);
         path = Utils.GetFullPath(path);
         string currentDirectory = Environment.CurrentDirectory;
         // If the current directory is inside the folder being deleted, the child process starts in
         // the parent folder so that it does not hold the folder open.
-        if (currentDirectory.StartsWith(path, StringComparison.OrdinalIgnoreCase) && (currentDirectory.Length <= path.Length || (int) currentDirectory[path.Length] == (int) Path.DirectorySeparatorChar))
+        if (currentDirectory.StartsWith(path, StringComparison.OrdinalIgnoreCase) && (currentDirectory.Length <= path.Length || currentDirectory[path.Length] == Path.DirectorySeparatorChar))
           workingDirectory = directoryName;
       }
-      string environmentVariable = SafeUtils.GetEnvironmentVariable(am.bkh(-421370395));
+      string programPath = SafeUtils.GetEnvironmentVariable(am.bkh(-421370395));
       // Support is probed once per process: 1 means the probe exited with code 0 within 5 seconds,
       // and 2 means it failed. CompareExchange keeps the first result when threads race.
       if (FileDeleter._supportsTimeout == 0)
       {
-        Process process = (Process) null;
+        Process process = null;
         try
         {
           process = new Process();
-          process.StartInfo.FileName = environmentVariable;
+          process.StartInfo.FileName = programPath;
           process.StartInfo.Arguments = am.bkh(-421370409);
           process.StartInfo.UseShellExecute = false;
           process.StartInfo.CreateNoWindow = true;
@@ -125,23 +125,23 @@ namespace WebAlvetor.TaskGarden.Windows
         }
       }
       // The command format is chosen by the probe result.
-      string str2 = string.Format((IFormatProvider) CultureInfo.InvariantCulture, FileDeleter._supportsTimeout == 1 ? am.bkh(-421370501) : am.bkh(-421370569), (object) numSeconds, (object) str1);
-      Process process1 = new Process();
+      string arguments = string.Format(CultureInfo.InvariantCulture, FileDeleter._supportsTimeout == 1 ? am.bkh(-421370501) : am.bkh(-421370569), numSeconds, command);
+      Process deleteProcess = new Process();
       try
       {
-        process1.StartInfo.FileName = environmentVariable;
-        process1.StartInfo.Arguments = str2;
+        deleteProcess.StartInfo.FileName = programPath;
+        deleteProcess.StartInfo.Arguments = arguments;
         if (workingDirectory != null)
-          process1.StartInfo.WorkingDirectory = workingDirectory;
-        process1.StartInfo.UseShellExecute = false;
-        process1.StartInfo.CreateNoWindow = true;
-        process1.Start();
+          deleteProcess.StartInfo.WorkingDirectory = workingDirectory;
+        deleteProcess.StartInfo.UseShellExecute = false;
+        deleteProcess.StartInfo.CreateNoWindow = true;
+        deleteProcess.Start();
         // The child process is not waited for; it performs the deletion on its own.
-        process1.Close();
+        deleteProcess.Close();
       }
       finally
       {
-        process1.Dispose();
+        deleteProcess.Dispose();
       }
     }
   }
