@@ -29,7 +29,7 @@ namespace WebAlvetor.TaskGarden.Windows
         if (Ipc._nulHandle.IsInvalid)
           throw new Exception(am.bkh(-421370557));
         if (!SafePInvoke.SetStdHandle(SafePInvoke.StdHandle.STD_OUTPUT_HANDLE, Ipc._nulHandle))
-          throw new Exception(am.bkh(-421370201), (Exception) new Win32Exception());
+          throw new Exception(am.bkh(-421370201), new Win32Exception());
       }
       catch
       {
@@ -37,7 +37,7 @@ namespace WebAlvetor.TaskGarden.Windows
         if (Ipc._nulHandle != null)
         {
           Ipc._nulHandle.Close();
-          Ipc._nulHandle = (SafeFileHandle) null;
+          Ipc._nulHandle = null;
         }
         throw;
       }
