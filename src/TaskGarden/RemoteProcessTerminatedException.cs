@@ -13,7 +13,7 @@ namespace WebAlvetor.TaskGarden
   internal class RemoteProcessTerminatedException : Exception
   {
     public RemoteProcessTerminatedException()
-      : this((Exception) null)
+      : this(null)
     {
     }
 
