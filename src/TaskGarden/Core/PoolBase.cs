@@ -106,8 +106,8 @@ namespace WebAlvetor.TaskGarden.Core {
 					}
 
 					InstanceRecord idle = null;
-					int nullIdx = -1, idleIdx = -1;
-					InstanceRecord lideIdle = null;
+					int nullIdx = -1, leastBusyIdx = -1;
+					InstanceRecord leastBusy = null;
 					if (_parent._count > 0) {
 						if (_parent._pointer >= _parent._count) _parent._pointer = 0;
 						_index = _parent._pointer;
@@ -128,9 +128,9 @@ namespace WebAlvetor.TaskGarden.Core {
 
 								// Keeps the best busy fallback: the lowest recycle flag first,
 								// then the fewest references.
-								if (lideIdle == null || idle.RecycleOnIdle < lideIdle.RecycleOnIdle || (idle.RefCount < lideIdle.RefCount && idle.RecycleOnIdle <= lideIdle.RecycleOnIdle)) {
-									lideIdle = idle;
-									idleIdx  = _index;
+								if (leastBusy == null || idle.RecycleOnIdle < leastBusy.RecycleOnIdle || (idle.RefCount < leastBusy.RefCount && idle.RecycleOnIdle <= leastBusy.RecycleOnIdle)) {
+									leastBusy = idle;
+									leastBusyIdx = _index;
 								}
 							}
 
@@ -142,13 +142,13 @@ namespace WebAlvetor.TaskGarden.Core {
 
 						// Empty slots and spare capacity come before sharing a busy record; -1
 						// means grow the pool.
-						_index = nullIdx >= 0 || _parent._count < _parent._pool.Length ? nullIdx : idleIdx;
+						_index = nullIdx >= 0 || _parent._count < _parent._pool.Length ? nullIdx : leastBusyIdx;
 						if (_index < 0) {
 							_index = _parent.AddNewInstance();
 						} else if (_index == nullIdx) {
 							_parent._pool[_index] = _parent.NewInstanceRecord();
 						} else {
-							_index = idleIdx;
+							_index = leastBusyIdx;
 						}
 						idle = _parent._pool[_index];
 					}
@@ -160,7 +160,7 @@ namespace WebAlvetor.TaskGarden.Core {
 
 					// A reused busy record gets a fresh access time; a new or idle record keeps
 					// the time as it was.
-					idle.AccessTime = _index == idleIdx ? Stopwatch.GetTimestamp() : idle.CreateTime;
+					idle.AccessTime = _index == leastBusyIdx ? Stopwatch.GetTimestamp() : idle.CreateTime;
 					idle.RefCount++;
 					
 					return idle;
@@ -280,17 +280,17 @@ namespace WebAlvetor.TaskGarden.Core {
 				int c = 0;
 
 				lock (SyncRoot) {
-					int eu = 0;
+					int usedEnd = 0;
 
 					int i;
 					for (i = 0; i < _count; i++) {
 						if (_pool[i] != null) {
 							c++;
-							eu = i + 1;
+							usedEnd = i + 1;
 						}
 					}
 
-					_count = eu;
+					_count = usedEnd;
 				}
 				
 				return c;
@@ -302,17 +302,17 @@ namespace WebAlvetor.TaskGarden.Core {
 				int c = 0;
 
 				lock (SyncRoot) {
-					int eu = 0;
+					int usedEnd = 0;
 
 					int i;
 					for (i = 0; i < _count; i++) {
 						if (_pool[i] != null) {
 							if (_pool[i].Instance.Started) c++;
-							eu = i + 1;
+							usedEnd = i + 1;
 						}
 					}
 
-					_count = eu;
+					_count = usedEnd;
 				}
 				
 				return c;
@@ -417,13 +417,13 @@ namespace WebAlvetor.TaskGarden.Core {
 			lock (SyncRoot) {
 				int i;
 				bool hasInstance = false;
-				long na = Stopwatch.GetTimestamp();
+				long now = Stopwatch.GetTimestamp();
 				for (i = 0; i < _count; i++) {
 					InstanceRecord r = _pool[i];
 					if (r != null) {
 						_idleRetireEmptyTries = 0;
 						hasInstance = true;
-						if (r.RefCount == 0 && _idleTimeout >= 0 && na - r.AccessTime > _idleTimeout) {
+						if (r.RefCount == 0 && _idleTimeout >= 0 && now - r.AccessTime > _idleTimeout) {
 							RecycleInternal(i, r);
 						}
 					}
@@ -469,38 +469,38 @@ namespace WebAlvetor.TaskGarden.Core {
 		public override object Call(IMethodValidity validity, object target, System.Reflection.MethodBase method, object[] args, out int outArgCount) {
 			CollectiveException ce = null;
 
-			var callV = InstanceBase.ValidateCall(validity, this, Target, method, args);
+			var callValidity = InstanceBase.ValidateCall(validity, this, Target, method, args);
 
 			using (var inst = new InstanceAcquisition(this)) {
 				InstanceRecord r = null;
-				object[] a = args;
+				object[] callerArgs = args;
 				bool retrying = false;
 				try {
 					for (int j = 0; j <= _retryCount; j++) {
 						if (j != 0) {	// retrying
 							retrying = true;
-							callV.OnRetry(method, a);
+							callValidity.OnRetry(method, callerArgs);
 							retrying = false;
 						}
 
 						r = inst.Acquire();
 
 						// making backup
-						if (j < _retryCount && a != null && a.Length > 0) {
+						if (j < _retryCount && callerArgs != null && callerArgs.Length > 0) {
 							// Arguments may be changed by a failed call, so a copy is kept to
 							// restore them before each retry.
-							if (args == a) args = new object[a.Length];
-							Array.Copy(a, args, a.Length);
+							if (args == callerArgs) args = new object[callerArgs.Length];
+							Array.Copy(callerArgs, args, callerArgs.Length);
 						}
 
 						try {
 							r.Instance.Timeout = Timeout;
 							if (!_sequential) {
-								return r.Instance.Call(callV, Target, target, method, args, a, out outArgCount);
+								return r.Instance.Call(callValidity, Target, target, method, args, callerArgs, out outArgCount);
 							} else {
 								// Locking the record serialises calls that share one instance.
 								lock (r) { // this lock ensures the call to be sequential
-									return r.Instance.Call(callV, Target, target, method, args, a, out outArgCount);
+									return r.Instance.Call(callValidity, Target, target, method, args, callerArgs, out outArgCount);
 								}
 							}
 						} catch (Exception ex) {
