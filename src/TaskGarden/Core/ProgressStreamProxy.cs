@@ -54,9 +54,9 @@ namespace WebAlvetor.TaskGarden.Core {
             if (ex != null) throw ex;
 
             // This overload never passes ownership of the buffer on.
-            bool whatever = true;
+            bool owned = true;
 
-            if (_resp.WriteProgress(buffer, offset, count, ref whatever) == RpcProgressResult.TimedOut) throw new OperationTimedOutException();
+            if (_resp.WriteProgress(buffer, offset, count, ref owned) == RpcProgressResult.TimedOut) throw new OperationTimedOutException();
         }
     }
 }
