@@ -154,10 +154,10 @@ namespace WebAlvetor.ABCpdf.Crypto
         /// </summary>
         private bool _ValidateCertTime(X509Certificate2 certificate, DateTime signedTime)
         {
-            DateTime universalTime = signedTime.ToUniversalTime();
-            DateTime universalTime2 = certificate.NotBefore.ToUniversalTime();
-            DateTime universalTime3 = certificate.NotAfter.ToUniversalTime();
-            return universalTime.CompareTo(universalTime2) >= 0 && universalTime.CompareTo(universalTime3) <= 0;
+            DateTime signedUtc = signedTime.ToUniversalTime();
+            DateTime notBeforeUtc = certificate.NotBefore.ToUniversalTime();
+            DateTime notAfterUtc = certificate.NotAfter.ToUniversalTime();
+            return signedUtc.CompareTo(notBeforeUtc) >= 0 && signedUtc.CompareTo(notAfterUtc) <= 0;
         }
         private void CheckCmsSignature()
         {
