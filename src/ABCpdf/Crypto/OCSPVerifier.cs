@@ -157,20 +157,20 @@ namespace WebAlvetor.ABCpdf.Crypto
 				}
 				
 				// check ocsp time validity
-				bool cvf = false;
+				bool notCovered = false;
 				DateTime ocspThisUpdate = resp.ThisUpdate.ToUniversalTime();
 				if (referenceTime.AddMinutes(0) < ocspThisUpdate)
 				{
 					Log.AppendLine(string.Format(@"-time check fail ( OCSP ThisUpdate time > reference time - {0} > {1} )", referenceTime, ocspThisUpdate));
-					cvf = true;
+					notCovered = true;
 				}
 				DateTime? ocspNextUpdate = resp.NextUpdate != null ? (DateTime?)resp.NextUpdate.Value.ToUniversalTime() : null;
 				if (ocspNextUpdate != null && referenceTime.AddMinutes(0) > ocspNextUpdate)
 				{
 					Log.AppendLine(string.Format(@"-time check fail ( OCSP NextUpdate time < reference time - {0} < {1} )", referenceTime, ocspNextUpdate));
-					cvf = true;
+					notCovered = true;
 				}
-				if (cvf)
+				if (notCovered)
 					Log.AppendLine(@"-OCSP response doesn't cover validation time (no revocation check)");
 
 				//check cert revocation status
@@ -264,17 +264,17 @@ namespace WebAlvetor.ABCpdf.Crypto
 		protected byte[] CreateOCSPRequestData(X509Certificate cert, X509Certificate issuingCert)
 		{
 			// request generation
-			OcspReqGenerator omm = new OcspReqGenerator();
-			omm.AddRequest(new CertificateID(CertificateID.HashSha1, issuingCert, cert.SerialNumber));
+			OcspReqGenerator generator = new OcspReqGenerator();
+			generator.AddRequest(new CertificateID(CertificateID.HashSha1, issuingCert, cert.SerialNumber));
 
 			//nonce generation
 			Guid guid = Guid.NewGuid();
-			var dest = new Hashtable();
-			dest[Org.BouncyCastle.Asn1.Ocsp.OcspObjectIdentifiers.PkixOcspNonce] = new X509Extension(false, new DerOctetString(
+			var extensionTable = new Hashtable();
+			extensionTable[Org.BouncyCastle.Asn1.Ocsp.OcspObjectIdentifiers.PkixOcspNonce] = new X509Extension(false, new DerOctetString(
 				new DerOctetString(guid.ToByteArray()).GetEncoded()));
-			X509Extensions req = new X509Extensions(dest);
-			omm.SetRequestExtensions(req);
-			return omm.Generate().GetEncoded();
+			X509Extensions requestExtensions = new X509Extensions(extensionTable);
+			generator.SetRequestExtensions(requestExtensions);
+			return generator.Generate().GetEncoded();
 		}
 
         private HttpWebResponse doHttpRequest(string url, byte[] data, string method)
