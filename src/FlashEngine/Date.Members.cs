@@ -97,7 +97,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>toString: the local date and time, as "Mon Dec 14 02:03:04 GMT+0000 2026".</summary>
-			static SwfData qdp(SwfContext context, ref CallArgs args)
+			static SwfData DateToString(SwfContext context, ref CallArgs args)
 			{
 				var date = GetNativeObject<Date>(args.Object);
 				if (date == null)
@@ -110,52 +110,52 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>valueOf: the time.</summary>
-			static SwfData qdq(SwfContext context, ref CallArgs args)
+			static SwfData ValueOf(SwfContext context, ref CallArgs args)
 			{
 				var date = GetNativeObject<Date>(args.Object);
 				return date == null ? context.NewTypeErrorInMember(true, "Date", "valueOf") : context.Push(date.Time);
 			}
 
-			static SwfData qdr(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Year); }
-			static SwfData qds(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Year - 1900); }
-			static SwfData qdt(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Month - 1); }
-			static SwfData qdu(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Day); }
-			static SwfData qdv(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => (int)v.DayOfWeek); }
-			static SwfData qdw(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Hour); }
-			static SwfData qdx(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Minute); }
-			static SwfData qdy(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Second); }
-			static SwfData qdz(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Millisecond); }
-			static SwfData qea(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Year); }
-			static SwfData qeb(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Year - 1900); }
-			static SwfData qec(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Month - 1); }
-			static SwfData qed(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Day); }
-			static SwfData qee(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => (int)v.DayOfWeek); }
-			static SwfData qef(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Hour); }
-			static SwfData qeg(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Minute); }
-			static SwfData qeh(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Second); }
-			static SwfData qei(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Millisecond); }
+			static SwfData GetFullYear(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Year); }
+			static SwfData GetYear(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Year - 1900); }
+			static SwfData GetMonth(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Month - 1); }
+			static SwfData GetDate(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Day); }
+			static SwfData GetDay(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => (int)v.DayOfWeek); }
+			static SwfData GetHours(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Hour); }
+			static SwfData GetMinutes(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Minute); }
+			static SwfData GetSeconds(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Second); }
+			static SwfData GetMilliseconds(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, false, v => v.Millisecond); }
+			static SwfData GetUTCFullYear(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Year); }
+			static SwfData GetUTCYear(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Year - 1900); }
+			static SwfData GetUTCMonth(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Month - 1); }
+			static SwfData GetUTCDate(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Day); }
+			static SwfData GetUTCDay(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => (int)v.DayOfWeek); }
+			static SwfData GetUTCHours(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Hour); }
+			static SwfData GetUTCMinutes(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Minute); }
+			static SwfData GetUTCSeconds(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Second); }
+			static SwfData GetUTCMilliseconds(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => v.Millisecond); }
 			/// <summary>getTime.</summary>
-			static SwfData qej(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => (v - Epoch).TotalMilliseconds); }
+			static SwfData GetTime(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => (v - Epoch).TotalMilliseconds); }
 			/// <summary>getTimezoneOffset: minutes to add to local time to get UTC.</summary>
-			static SwfData qek(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => -TimeZoneInfo.Local.GetUtcOffset(v).TotalMinutes); }
+			static SwfData GetTimezoneOffset(SwfContext c, ref CallArgs a) { return GetPart(c, ref a, true, v => -TimeZoneInfo.Local.GetUtcOffset(v).TotalMinutes); }
 
-			static SwfData qel(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => With(v, n, v.Month - 1, v.Day)); }
-			static SwfData qem(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => With(v, n >= 0 && n <= 99 ? 1900 + n : n, v.Month - 1, v.Day)); }
-			static SwfData qen(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => With(v, v.Year, n, v.Day)); }
-			static SwfData qeo(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => With(v, v.Year, v.Month - 1, n)); }
-			static SwfData qep(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => v.Date.AddHours(n).AddMinutes(v.Minute).AddSeconds(v.Second).AddMilliseconds(v.Millisecond)); }
-			static SwfData qeq(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(n).AddSeconds(v.Second).AddMilliseconds(v.Millisecond)); }
-			static SwfData qer(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(v.Minute).AddSeconds(n).AddMilliseconds(v.Millisecond)); }
-			static SwfData qes(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(v.Minute).AddSeconds(v.Second).AddMilliseconds(n)); }
+			static SwfData SetFullYear(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => With(v, n, v.Month - 1, v.Day)); }
+			static SwfData SetYear(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => With(v, n >= 0 && n <= 99 ? 1900 + n : n, v.Month - 1, v.Day)); }
+			static SwfData SetMonth(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => With(v, v.Year, n, v.Day)); }
+			static SwfData SetDate(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => With(v, v.Year, v.Month - 1, n)); }
+			static SwfData SetHours(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => v.Date.AddHours(n).AddMinutes(v.Minute).AddSeconds(v.Second).AddMilliseconds(v.Millisecond)); }
+			static SwfData SetMinutes(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(n).AddSeconds(v.Second).AddMilliseconds(v.Millisecond)); }
+			static SwfData SetSeconds(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(v.Minute).AddSeconds(n).AddMilliseconds(v.Millisecond)); }
+			static SwfData SetMilliseconds(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, false, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(v.Minute).AddSeconds(v.Second).AddMilliseconds(n)); }
 			/// <summary>setTime.</summary>
-			static SwfData qet(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => Epoch.AddMilliseconds(n)); }
-			static SwfData qeu(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => With(v, n, v.Month - 1, v.Day)); }
-			static SwfData qev(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => With(v, v.Year, n, v.Day)); }
-			static SwfData qew(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => With(v, v.Year, v.Month - 1, n)); }
-			static SwfData qex(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => v.Date.AddHours(n).AddMinutes(v.Minute).AddSeconds(v.Second).AddMilliseconds(v.Millisecond)); }
-			static SwfData qey(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(n).AddSeconds(v.Second).AddMilliseconds(v.Millisecond)); }
-			static SwfData qez(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(v.Minute).AddSeconds(n).AddMilliseconds(v.Millisecond)); }
-			static SwfData qfa(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(v.Minute).AddSeconds(v.Second).AddMilliseconds(n)); }
+			static SwfData SetTime(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => Epoch.AddMilliseconds(n)); }
+			static SwfData SetUTCFullYear(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => With(v, n, v.Month - 1, v.Day)); }
+			static SwfData SetUTCMonth(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => With(v, v.Year, n, v.Day)); }
+			static SwfData SetUTCDate(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => With(v, v.Year, v.Month - 1, n)); }
+			static SwfData SetUTCHours(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => v.Date.AddHours(n).AddMinutes(v.Minute).AddSeconds(v.Second).AddMilliseconds(v.Millisecond)); }
+			static SwfData SetUTCMinutes(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(n).AddSeconds(v.Second).AddMilliseconds(v.Millisecond)); }
+			static SwfData SetUTCSeconds(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(v.Minute).AddSeconds(n).AddMilliseconds(v.Millisecond)); }
+			static SwfData SetUTCMilliseconds(SwfContext c, ref CallArgs a) { return SetPart(c, ref a, true, (v, n) => v.Date.AddHours(v.Hour).AddMinutes(v.Minute).AddSeconds(v.Second).AddMilliseconds(n)); }
 		}
 	}
 }

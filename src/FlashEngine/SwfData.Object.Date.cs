@@ -23,48 +23,48 @@ namespace WebAlvetor.FlashEngine
 					// The first two entries are registered as DontEnum. All later entries use
 					// Hidden. Keep the attribute with its entry if entries are reordered, because
 					// the two groups hide differently.
-					AddProperty(am.bkh(-420727113), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdp), 0)	   , PropertyAttributes.DontEnum);
-					AddProperty(am.bkh(-420727051), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdq), 0)	   , PropertyAttributes.DontEnum);
-					// From here through the qek entry, the trailing count passed to
+					AddProperty(am.bkh(-420727113), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(DateToString), 0)	   , PropertyAttributes.DontEnum);
+					AddProperty(am.bkh(-420727051), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(ValueOf), 0)	   , PropertyAttributes.DontEnum);
+					// From here through the GetTimezoneOffset entry, the trailing count passed to
 					// DelegateFunction is 0.
-					AddProperty(am.bkh(-420727252), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdr), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420727266), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qds), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420727285), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdt), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420727175), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdu), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420727192), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdv), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420727214), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdw), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420727229), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdx), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726862), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdy), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726877), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qdz), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726883), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qea), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726907), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qeb), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726806), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qec), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726822), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qed), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726833), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qee), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726979), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qef), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420727014), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qeg), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420727026), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qeh), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726916), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qei), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726944), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qej), 0)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420726959), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qek), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727252), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetFullYear), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727266), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetYear), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727285), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetMonth), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727175), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetDate), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727192), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetDay), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727214), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetHours), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727229), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetMinutes), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726862), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetSeconds), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726877), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetMilliseconds), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726883), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCFullYear), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726907), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCYear), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726806), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCMonth), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726822), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCDate), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726833), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCDay), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726979), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCHours), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727014), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCMinutes), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420727026), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCSeconds), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726916), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetUTCMilliseconds), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726944), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetTime), 0)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726959), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(GetTimezoneOffset), 0)	   , PropertyAttributes.Hidden);
 					// From this entry on, the trailing count is 1. An entry moved between the two
 					// groups must have its count changed to match.
-					AddProperty(am.bkh(-420726973), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qel), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730691), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qem), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730717), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qen), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730734), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qeo), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730748), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qep), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730635), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qeq), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730652), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qer), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730667), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qes), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730681), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qet), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730828), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qeu), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730855), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qev), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730865), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qew), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730764), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qex), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730792), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qey), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730802), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qez), 1)	   , PropertyAttributes.Hidden);
-					AddProperty(am.bkh(-420730446), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(qfa), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420726973), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetFullYear), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730691), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetYear), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730717), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetMonth), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730734), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetDate), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730748), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetHours), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730635), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetMinutes), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730652), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetSeconds), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730667), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetMilliseconds), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730681), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetTime), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730828), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetUTCFullYear), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730855), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetUTCMonth), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730865), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetUTCDate), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730764), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetUTCHours), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730792), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetUTCMinutes), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730802), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetUTCSeconds), 1)	   , PropertyAttributes.Hidden);
+					AddProperty(am.bkh(-420730446), new Function.DelegateFunction(ci, prototypeFunction, new Function.CallMethod(SetUTCMilliseconds), 1)	   , PropertyAttributes.Hidden);
 				}
 			}
 		}
