@@ -13,7 +13,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>_highquality setter: 0, 1 or 2.</summary>
-			private static SwfData qgl(SwfContext context, ref CallArgs args)
+			private static SwfData SetHighQuality(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -26,7 +26,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>_quality getter ("LOW", "MEDIUM", "HIGH", "BEST").</summary>
-			private static SwfData qgq(SwfContext context, ref CallArgs args)
+			private static SwfData GetQuality(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -34,7 +34,7 @@ namespace WebAlvetor.FlashEngine
 				return context.Push(displayObject.Property_Quality);
 			}
 
-			private static SwfData qgr(SwfContext context, ref CallArgs args)
+			private static SwfData SetQuality(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -47,33 +47,33 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>_xmouse: the mouse is never over the movie here, so it reads 0; it cannot be set.</summary>
-			private static SwfData qgs(SwfContext context, ref CallArgs args)
+			private static SwfData GetXMouse(SwfContext context, ref CallArgs args)
 			{
 				if (GetDisplayObject(args.Object) == null)
 					return NoDisplayObject(context, "_xmouse");
 				return context.Push(0);
 			}
 
-			private static SwfData qgt(SwfContext context, ref CallArgs args)
+			private static SwfData SetXMouse(SwfContext context, ref CallArgs args)
 			{
 				return context.PushUndefined();
 			}
 
 			/// <summary>_ymouse: as _xmouse.</summary>
-			private static SwfData qgu(SwfContext context, ref CallArgs args)
+			private static SwfData GetYMouse(SwfContext context, ref CallArgs args)
 			{
 				if (GetDisplayObject(args.Object) == null)
 					return NoDisplayObject(context, "_ymouse");
 				return context.Push(0);
 			}
 
-			private static SwfData qgv(SwfContext context, ref CallArgs args)
+			private static SwfData SetYMouse(SwfContext context, ref CallArgs args)
 			{
 				return context.PushUndefined();
 			}
 
 			/// <summary>_focusrect.</summary>
-			private static SwfData qgm(SwfContext context, ref CallArgs args)
+			private static SwfData GetFocusRect(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -83,7 +83,7 @@ namespace WebAlvetor.FlashEngine
 				return context.Push(displayObject.Property_FocusRect);
 			}
 
-			private static SwfData qgn(SwfContext context, ref CallArgs args)
+			private static SwfData SetFocusRect(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -96,7 +96,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>_soundbuftime.</summary>
-			private static SwfData qgo(SwfContext context, ref CallArgs args)
+			private static SwfData GetSoundBufTime(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -106,7 +106,7 @@ namespace WebAlvetor.FlashEngine
 				return context.Push(displayObject.Property_SoundBufTime);
 			}
 
-			private static SwfData qgp(SwfContext context, ref CallArgs args)
+			private static SwfData SetSoundBufTime(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -119,7 +119,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>blendMode.</summary>
-			private static SwfData qgw(SwfContext context, ref CallArgs args)
+			private static SwfData GetBlendMode(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -129,7 +129,7 @@ namespace WebAlvetor.FlashEngine
 				return context.Push(displayObject.Property_BlendMode);
 			}
 
-			private static SwfData qgx(SwfContext context, ref CallArgs args)
+			private static SwfData SetBlendMode(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -142,7 +142,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>filters: an array of the filter count (the filter objects are not rebuilt for script).</summary>
-			private static SwfData qgy(SwfContext context, ref CallArgs args)
+			private static SwfData GetFilters(SwfContext context, ref CallArgs args)
 			{
 				var displayObject = GetDisplayObject(args.Object);
 				if (displayObject == null)
@@ -158,7 +158,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>Setting filters from script is not supported: the placement keeps its filters.</summary>
-			private static SwfData qgz(SwfContext context, ref CallArgs args)
+			private static SwfData SetFilters(SwfContext context, ref CallArgs args)
 			{
 				if (GetDisplayObject(args.Object) == null)
 					return NoDisplayObject(context, "filters");

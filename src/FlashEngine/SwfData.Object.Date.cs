@@ -90,10 +90,10 @@ namespace WebAlvetor.FlashEngine
 					new ayq(am.bkh(-420730525), new Function.CallMethod(GetTarget), new Function.CallMethod(SetTarget)),
 					new ayq(am.bkh(-420730531), new Function.CallMethod(GetName), new Function.CallMethod(SetName)),
 					new ayq(am.bkh(-420730551), new Function.CallMethod(GetUrl), new Function.CallMethod(SetUrl)),
-					new ayq(am.bkh(-420730556), new Function.CallMethod(GetHighQuality), new Function.CallMethod(qgl)),
-					new ayq(am.bkh(-420730197), new Function.CallMethod(qgq), new Function.CallMethod(qgr)),
-					new ayq(am.bkh(-420730214), new Function.CallMethod(qgs), new Function.CallMethod(qgt)),
-					new ayq(am.bkh(-420730220), new Function.CallMethod(qgu), new Function.CallMethod(qgv))
+					new ayq(am.bkh(-420730556), new Function.CallMethod(GetHighQuality), new Function.CallMethod(SetHighQuality)),
+					new ayq(am.bkh(-420730197), new Function.CallMethod(GetQuality), new Function.CallMethod(SetQuality)),
+					new ayq(am.bkh(-420730214), new Function.CallMethod(GetXMouse), new Function.CallMethod(SetXMouse)),
+					new ayq(am.bkh(-420730220), new Function.CallMethod(GetYMouse), new Function.CallMethod(SetYMouse))
 				};
 			/// <summary>
 			/// Extra accessors installed only by AddContainerPropertiesTo and
@@ -101,10 +101,10 @@ namespace WebAlvetor.FlashEngine
 			/// </summary>
 			private static readonly ayq[] ContainerProperties = new ayq[]
 				{
-					new ayq(am.bkh(-420730234), new Function.CallMethod(qgm), new Function.CallMethod(qgn)),
-					new ayq(am.bkh(-420730121), new Function.CallMethod(qgo), new Function.CallMethod(qgp)),
-					new ayq(am.bkh(-420730149), new Function.CallMethod(qgw), new Function.CallMethod(qgx)),
-					new ayq(am.bkh(-420730165), new Function.CallMethod(qgy), new Function.CallMethod(qgz))
+					new ayq(am.bkh(-420730234), new Function.CallMethod(GetFocusRect), new Function.CallMethod(SetFocusRect)),
+					new ayq(am.bkh(-420730121), new Function.CallMethod(GetSoundBufTime), new Function.CallMethod(SetSoundBufTime)),
+					new ayq(am.bkh(-420730149), new Function.CallMethod(GetBlendMode), new Function.CallMethod(SetBlendMode)),
+					new ayq(am.bkh(-420730165), new Function.CallMethod(GetFilters), new Function.CallMethod(SetFilters))
 				};
 			/// <summary>
 			/// Accessors installed only by AddMovieClipPropertiesTo, after the common and container
@@ -690,7 +690,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>
-			/// Getter for the quality flag. Its setter is the separate qgl registered alongside it
+			/// Getter for the quality flag. Its setter is the separate SetHighQuality registered alongside it
 			/// in CommonProperties.
 			/// </summary>
 			private static SwfData GetHighQuality(Execution.SwfContext context, ref CallArgs args)
