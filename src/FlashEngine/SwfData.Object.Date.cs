@@ -76,46 +76,46 @@ namespace WebAlvetor.FlashEngine
 			/// and a setter. The list is always installed first, and ContainerProperties and
 			/// MovieClipProperties are only ever added after it.
 			/// </summary>
-			private static readonly ayq[] CommonProperties = new ayq[]
+			private static readonly DisplayPropertyAccessor[] CommonProperties = new DisplayPropertyAccessor[]
 				{
-					new ayq(am.bkh(-420730402), new Function.CallMethod(GetX), new Function.CallMethod(SetX)),
-					new ayq(am.bkh(-420730409), new Function.CallMethod(GetY), new Function.CallMethod(SetY)),
-					new ayq(am.bkh(-420730420), new Function.CallMethod(GetXScale), new Function.CallMethod(SetXScale)),
-					new ayq(am.bkh(-420730562), new Function.CallMethod(GetYScale), new Function.CallMethod(SetYScale)),
-					new ayq(am.bkh(-420730584), new Function.CallMethod(GetAlpha), new Function.CallMethod(SetAlpha)),
-					new ayq(am.bkh(-420730587), new Function.CallMethod(GetVisible), new Function.CallMethod(SetVisible)),
-					new ayq(am.bkh(-420730604), new Function.CallMethod(GetWidth), new Function.CallMethod(SetWidth)),
-					new ayq(am.bkh(-420730623), new Function.CallMethod(GetHeight), new Function.CallMethod(SetHeight)),
-					new ayq(am.bkh(-420730509), new Function.CallMethod(GetRotation), new Function.CallMethod(SetRotation)),
-					new ayq(am.bkh(-420730525), new Function.CallMethod(GetTarget), new Function.CallMethod(SetTarget)),
-					new ayq(am.bkh(-420730531), new Function.CallMethod(GetName), new Function.CallMethod(SetName)),
-					new ayq(am.bkh(-420730551), new Function.CallMethod(GetUrl), new Function.CallMethod(SetUrl)),
-					new ayq(am.bkh(-420730556), new Function.CallMethod(GetHighQuality), new Function.CallMethod(SetHighQuality)),
-					new ayq(am.bkh(-420730197), new Function.CallMethod(GetQuality), new Function.CallMethod(SetQuality)),
-					new ayq(am.bkh(-420730214), new Function.CallMethod(GetXMouse), new Function.CallMethod(SetXMouse)),
-					new ayq(am.bkh(-420730220), new Function.CallMethod(GetYMouse), new Function.CallMethod(SetYMouse))
+					new DisplayPropertyAccessor(am.bkh(-420730402), new Function.CallMethod(GetX), new Function.CallMethod(SetX)),
+					new DisplayPropertyAccessor(am.bkh(-420730409), new Function.CallMethod(GetY), new Function.CallMethod(SetY)),
+					new DisplayPropertyAccessor(am.bkh(-420730420), new Function.CallMethod(GetXScale), new Function.CallMethod(SetXScale)),
+					new DisplayPropertyAccessor(am.bkh(-420730562), new Function.CallMethod(GetYScale), new Function.CallMethod(SetYScale)),
+					new DisplayPropertyAccessor(am.bkh(-420730584), new Function.CallMethod(GetAlpha), new Function.CallMethod(SetAlpha)),
+					new DisplayPropertyAccessor(am.bkh(-420730587), new Function.CallMethod(GetVisible), new Function.CallMethod(SetVisible)),
+					new DisplayPropertyAccessor(am.bkh(-420730604), new Function.CallMethod(GetWidth), new Function.CallMethod(SetWidth)),
+					new DisplayPropertyAccessor(am.bkh(-420730623), new Function.CallMethod(GetHeight), new Function.CallMethod(SetHeight)),
+					new DisplayPropertyAccessor(am.bkh(-420730509), new Function.CallMethod(GetRotation), new Function.CallMethod(SetRotation)),
+					new DisplayPropertyAccessor(am.bkh(-420730525), new Function.CallMethod(GetTarget), new Function.CallMethod(SetTarget)),
+					new DisplayPropertyAccessor(am.bkh(-420730531), new Function.CallMethod(GetName), new Function.CallMethod(SetName)),
+					new DisplayPropertyAccessor(am.bkh(-420730551), new Function.CallMethod(GetUrl), new Function.CallMethod(SetUrl)),
+					new DisplayPropertyAccessor(am.bkh(-420730556), new Function.CallMethod(GetHighQuality), new Function.CallMethod(SetHighQuality)),
+					new DisplayPropertyAccessor(am.bkh(-420730197), new Function.CallMethod(GetQuality), new Function.CallMethod(SetQuality)),
+					new DisplayPropertyAccessor(am.bkh(-420730214), new Function.CallMethod(GetXMouse), new Function.CallMethod(SetXMouse)),
+					new DisplayPropertyAccessor(am.bkh(-420730220), new Function.CallMethod(GetYMouse), new Function.CallMethod(SetYMouse))
 				};
 			/// <summary>
 			/// Extra accessors installed only by AddContainerPropertiesTo and
 			/// AddMovieClipPropertiesTo, and always after CommonProperties.
 			/// </summary>
-			private static readonly ayq[] ContainerProperties = new ayq[]
+			private static readonly DisplayPropertyAccessor[] ContainerProperties = new DisplayPropertyAccessor[]
 				{
-					new ayq(am.bkh(-420730234), new Function.CallMethod(GetFocusRect), new Function.CallMethod(SetFocusRect)),
-					new ayq(am.bkh(-420730121), new Function.CallMethod(GetSoundBufTime), new Function.CallMethod(SetSoundBufTime)),
-					new ayq(am.bkh(-420730149), new Function.CallMethod(GetBlendMode), new Function.CallMethod(SetBlendMode)),
-					new ayq(am.bkh(-420730165), new Function.CallMethod(GetFilters), new Function.CallMethod(SetFilters))
+					new DisplayPropertyAccessor(am.bkh(-420730234), new Function.CallMethod(GetFocusRect), new Function.CallMethod(SetFocusRect)),
+					new DisplayPropertyAccessor(am.bkh(-420730121), new Function.CallMethod(GetSoundBufTime), new Function.CallMethod(SetSoundBufTime)),
+					new DisplayPropertyAccessor(am.bkh(-420730149), new Function.CallMethod(GetBlendMode), new Function.CallMethod(SetBlendMode)),
+					new DisplayPropertyAccessor(am.bkh(-420730165), new Function.CallMethod(GetFilters), new Function.CallMethod(SetFilters))
 				};
 			/// <summary>
 			/// Accessors installed only by AddMovieClipPropertiesTo, after the common and container
 			/// lists.
 			/// </summary>
-			private static readonly ayq[] MovieClipProperties = new ayq[]
+			private static readonly DisplayPropertyAccessor[] MovieClipProperties = new DisplayPropertyAccessor[]
 				{
-					new ayq(am.bkh(-420730171), new Function.CallMethod(GetCurrentFrame), new Function.CallMethod(SetCurrentFrame)),
-					new ayq(am.bkh(-420730327), new Function.CallMethod(GetTotalFrames), new Function.CallMethod(SetTotalFrames)),
-					new ayq(am.bkh(-420730340), new Function.CallMethod(GetFramesLoaded), new Function.CallMethod(SetFramesLoaded)),
-					new ayq(am.bkh(-420730368), new Function.CallMethod(GetDropTarget), new Function.CallMethod(SetDropTarget))
+					new DisplayPropertyAccessor(am.bkh(-420730171), new Function.CallMethod(GetCurrentFrame), new Function.CallMethod(SetCurrentFrame)),
+					new DisplayPropertyAccessor(am.bkh(-420730327), new Function.CallMethod(GetTotalFrames), new Function.CallMethod(SetTotalFrames)),
+					new DisplayPropertyAccessor(am.bkh(-420730340), new Function.CallMethod(GetFramesLoaded), new Function.CallMethod(SetFramesLoaded)),
+					new DisplayPropertyAccessor(am.bkh(-420730368), new Function.CallMethod(GetDropTarget), new Function.CallMethod(SetDropTarget))
 				};
 
 			/// <summary>
@@ -170,10 +170,10 @@ namespace WebAlvetor.FlashEngine
 			/// Each accessor is added as DontDelete and DontEnum. Scripts cannot remove it, and
 			/// enumeration of the object does not list it. The accessors are added in array order.
 			/// </summary>
-			private static void AddProperties(ConstructInfoT info, Function funcPrototype, Object obj, ayq[] properties)
+			private static void AddProperties(ConstructInfoT info, Function funcPrototype, Object obj, DisplayPropertyAccessor[] properties)
 			{
 				for (var i = 0; i < properties.Length; i++)
-					obj.AddProperty(properties[i].qha, new SwfMemberData.Property(info, funcPrototype, properties[i].qhb, properties[i].qhc), Object.PropertyAttributes.DontDelete |
+					obj.AddProperty(properties[i].Name, new SwfMemberData.Property(info, funcPrototype, properties[i].Getter, properties[i].Setter), Object.PropertyAttributes.DontDelete |
 					                                                                               Object.PropertyAttributes.DontEnum);
 			}
 

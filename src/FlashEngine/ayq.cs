@@ -1,17 +1,16 @@
 namespace WebAlvetor.FlashEngine {
 	/// <summary>
-	/// One accessor property of the display-object classes: its name (qha), getter (qhb) and
-	/// setter (qhc).
+	/// One accessor property of the display-object classes: its name, getter and setter.
 	/// </summary>
-	internal struct ayq {
-		public readonly string qha;
-		public readonly SwfData.Function.CallMethod qhb;
-		public readonly SwfData.Function.CallMethod qhc;
+	internal struct DisplayPropertyAccessor {
+		public readonly string Name;
+		public readonly SwfData.Function.CallMethod Getter;
+		public readonly SwfData.Function.CallMethod Setter;
 
-		public ayq(string name, SwfData.Function.CallMethod getter, SwfData.Function.CallMethod setter) {
-			qha = name;
-			qhb = getter;
-			qhc = setter;
+		public DisplayPropertyAccessor(string name, SwfData.Function.CallMethod getter, SwfData.Function.CallMethod setter) {
+			Name = name;
+			Getter = getter;
+			Setter = setter;
 		}
 	}
 }
