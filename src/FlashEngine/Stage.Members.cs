@@ -8,11 +8,11 @@ abstract partial class SwfData
 	public sealed partial class Stage
 	{
 		/// <summary>The scale mode (Stage.scaleMode).</summary>
-		ScaleMode qtj;
+		ScaleMode scaleMode;
 		/// <summary>The alignment flag (Stage.align).</summary>
-		bool qtk;
+		bool align;
 		/// <summary>The listener objects added with Stage.addListener.</summary>
-		List<Object> qtl;
+		List<Object> listeners;
 
 		readonly SwfMovie movie;
 

@@ -15,7 +15,7 @@ abstract partial class SwfData
 		/// </summary>
 		SwfData __GetScaleMode(SwfContext context, ref CallArgs args)
 		{
-			var mode_str = qtj switch
+			var mode_str = scaleMode switch
 			{
 				ScaleMode.NoBorder => VM2Strings.NoBorder,
 				ScaleMode.ExactFit => VM2Strings.ExactFit,
@@ -42,42 +42,42 @@ abstract partial class SwfData
 			switch (strV)
 			{
 			case VM2Strings.ShowAll:
-				qtj = ScaleMode.ShowAll;
+				scaleMode = ScaleMode.ShowAll;
 				break;
 
 			case VM2Strings.NoBorder:
-				qtj = ScaleMode.NoBorder;
+				scaleMode = ScaleMode.NoBorder;
 				break;
 
 			case VM2Strings.ExactFit:
-				qtj = ScaleMode.ExactFit;
+				scaleMode = ScaleMode.ExactFit;
 				break;
 
 			case VM2Strings.NoScale:
-				qtj = ScaleMode.NoScale;
+				scaleMode = ScaleMode.NoScale;
 				break;
 
 			default:
 				// Strings longer than eight characters cannot match any lowercased name below, so
 				// they fall straight to ShowAll without lowercasing.
 				if (strV.Length > 8) {
-					qtj = ScaleMode.ShowAll;
+					scaleMode = ScaleMode.ShowAll;
 				} else {
 					// Case-insensitive fallback; anything unrecognised, including the empty
 					// string, selects ShowAll rather than leaving the mode unchanged.
 					switch (strV.ToLowerInvariant())
 					{
 					case VM2Data.ExactFit:
-						qtj = ScaleMode.ExactFit;
+						scaleMode = ScaleMode.ExactFit;
 						break;
 					case VM2Data.NoBorder:
-						qtj = ScaleMode.NoBorder;
+						scaleMode = ScaleMode.NoBorder;
 						break;
 					case VM2Data.NoScale:
-						qtj = ScaleMode.NoScale;
+						scaleMode = ScaleMode.NoScale;
 						break;
 					default:
-						qtj = ScaleMode.ShowAll;
+						scaleMode = ScaleMode.ShowAll;
 						break;
 					}
 				}
@@ -88,7 +88,7 @@ abstract partial class SwfData
 
 		SwfData __GetAlign(SwfContext context, ref CallArgs args)
 		{
-			return context.Push(qtk);
+			return context.Push(align);
 		}
 
 		SwfData __SetAlign(SwfContext context, ref CallArgs args)
@@ -96,15 +96,14 @@ abstract partial class SwfData
 			if (args.Length <= 0) {
 				// With no argument the flag takes the boolean value of undefined, so a bare call
 				// resets it rather than keeping the old value.
-				qtk = Undefined.Instance.ToBoolean();
+				align = Undefined.Instance.ToBoolean();
 				return context.PushUndefined();
 			}
 			var rv = args.Get(context, 0, out var sw);
 			if (rv != null) {
 				return context.PushUndefinedIfSilent(rv);
 			}
-			var bV = sw.ToBoolean();
-			qtk = bV;
+			align = sw.ToBoolean();
 			return context.PushUndefined();
 		}
 
@@ -124,11 +123,11 @@ abstract partial class SwfData
 			}
 			// The list is created lazily on the first listener, so it stays null for stages that
 			// never register any.
-			if (qtl == null) {
-				qtl = new List<Object>(1);
+			if (listeners == null) {
+				listeners = new List<Object>(1);
 			}
 			// Duplicates are not checked, so adding the same object twice stores it twice.
-			qtl.Add(vObj);
+			listeners.Add(vObj);
 			return context.PushUndefined();
 		}
 
@@ -148,8 +147,8 @@ abstract partial class SwfData
 			var rObj = sw as Object;
 			// Remove takes out only the first matching entry, so a listener added twice needs two
 			// removals.
-			return qtl != null && qtl.Count > 0 && rObj != null
-				? context.Push(qtl.Remove(rObj))
+			return listeners != null && listeners.Count > 0 && rObj != null
+				? context.Push(listeners.Remove(rObj))
 				: context.Push(false);
 		}
 	}
