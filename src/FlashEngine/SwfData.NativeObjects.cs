@@ -19,9 +19,9 @@ namespace WebAlvetor.FlashEngine
 
             {
 
-                qvh = message;
+                ErrorMessage = message;
 
-                qvi = name;
+                ErrorName = name;
 
                 AddProperty(__("\x03wyhmcacwt", 5325173), new String(message), PropertyAttributes.DontEnum);
 
@@ -32,7 +32,7 @@ namespace WebAlvetor.FlashEngine
 
             {
 
-                return string.Format(__("LBFYHM]\x03Ss}", 5325176), qvi, qvh);
+                return string.Format(__("LBFYHM]\x03Ss}", 5325176), ErrorName, ErrorMessage);
 
             }
         }

@@ -5,9 +5,9 @@ namespace WebAlvetor.FlashEngine {
 	/// </summary>
 	internal abstract partial class SwfFreeData : SwfMemberData {
 		/// <summary>The message of a native error.</summary>
-		public string qvh { get; set; }
+		public string ErrorMessage { get; set; }
 		/// <summary>The name of a native error.</summary>
-		public string qvi { get; set; }
+		public string ErrorName { get; set; }
 
 		/// <summary>
 		/// A hidden string: hands on to the library's hidden-string helper by id; the first
