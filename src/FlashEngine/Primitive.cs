@@ -28,7 +28,7 @@ abstract partial class SwfData
 
 		public virtual int ToInt32()
 		{
-			return SwfContext.DoubleToInt32(ToDouble((GlobalObject)null));
+			return SwfContext.DoubleToInt32(ToDouble(null));
 		}
 
 		public virtual uint ToUInt32()
@@ -43,12 +43,12 @@ abstract partial class SwfData
 
 		public virtual bool TryToInteger(out int outV)
 		{
-			return SwfContext.TryDoubleToInteger(ToDouble((GlobalObject)null), out outV);
+			return SwfContext.TryDoubleToInteger(ToDouble(null), out outV);
 		}
 
 		public virtual bool TryTruncateToInt32(out int outV)
 		{
-			return SwfContext.TryTruncateDoubleToInt32(ToDouble((GlobalObject)null), out outV);
+			return SwfContext.TryTruncateDoubleToInt32(ToDouble(null), out outV);
 		}
 
 		public override SwfData? _ToString(SwfContext context, out string outV)
@@ -65,7 +65,7 @@ abstract partial class SwfData
 
 		public override string ToString()
 		{
-			return _ToString((GlobalObject)null);
+			return _ToString(null);
 		}
 	}
 }

@@ -540,7 +540,7 @@ namespace WebAlvetor.FlashEngine {
 				return Strings.FlashMalformed;
 			ushort bodylength = BitStream.ToUInt16(og, 0);
 			SwfStoreRegisterAction action = new SwfStoreRegisterAction();
-			action.RegisterIndex = (byte)og[2];
+			action.RegisterIndex = og[2];
 			outV = action;
 			// Read what we need.
 			return actionReader.ReadGenericSkipIfNeeded(1, bodylength);
@@ -582,7 +582,7 @@ namespace WebAlvetor.FlashEngine {
 				return Strings.FlashMalformed;
 			ushort bodylength = BitStream.ToUInt16(og, 0);
 			SwfStrictModeAction action = new SwfStrictModeAction();
-			action.Mode = (byte)og[2];
+			action.Mode = og[2];
 			outV = action;
 			// Read what we need.
 			return actionReader.ReadGenericSkipIfNeeded(1, bodylength);
@@ -595,7 +595,7 @@ namespace WebAlvetor.FlashEngine {
 			var bodyLength = BitStream.ToUInt16(og, 0);
 			SwfWaitForFrameAction action = new SwfWaitForFrameAction();
 			action.FrameIndex = BitStream.ToUInt16(og, 2);
-			action.SkippedActionCount = (byte)og[4];
+			action.SkippedActionCount = og[4];
 			outV = action;
 			return actionReader.ReadGenericSkipIfNeeded(3, bodyLength);
 		}
@@ -635,7 +635,7 @@ namespace WebAlvetor.FlashEngine {
 				return Strings.FlashMalformed;
 			ushort bodylength = BitStream.ToUInt16(og, 0);
 			SwfWaitForFrame2Action action = new SwfWaitForFrame2Action();
-			action.SkippedActionCount = (byte)og[2];
+			action.SkippedActionCount = og[2];
 			outV = action;
 			// Read what we need.
 			return actionReader.ReadGenericSkipIfNeeded(1, bodylength);
@@ -660,7 +660,7 @@ namespace WebAlvetor.FlashEngine {
 				return Strings.FlashMalformed;
 			// Five bytes hold a 16-bit argument count, a register count and 16-bit flags.
 			ushort arg_count = BitStream.ToUInt16(og, 0);
-			action.RegisterCount = (byte)og[2];
+			action.RegisterCount = og[2];
 			action.ActionFlags.RawUInt16 = BitStream.ToUInt16(og, 3);
 			// Read function parameters
 			var r = new byte[arg_count];

@@ -26,7 +26,7 @@ namespace WebAlvetor.FlashEngine {
 				error = b.ToInt32(context, out y);
 			if (error != null)
 				return context.PushUndefinedIfSilent(error);
-			return context.Push((double)((uint)x >> (y & 31)));
+			return context.Push((uint)x >> (y & 31));
 		}
 	}
 }

@@ -129,7 +129,7 @@ namespace WebAlvetor.FlashEngine
 					buffer = tagReader.Buffer;
 				if (!tagReader.BaseStream.Skip(
 					ref buffer,
-					(UInt32)(endEdgesOffset - this.base_.ByteCount)))
+					endEdgesOffset - this.base_.ByteCount))
 					return SR.PrematureEndOfFile;
 				// Skip may replace the buffer through its ref argument, so the reader's buffer is
 				// set again to keep the two the same.
@@ -405,7 +405,7 @@ namespace WebAlvetor.FlashEngine
 					SwfAntiAliasedBitmapTileMorphFillStyle bitmapFillStyle =
 						new SwfAntiAliasedBitmapTileMorphFillStyle();
 					string errMsg =
-						ReadFillStyleArray(reader, (SwfBitmapMorphFillStyle)bitmapFillStyle, ref outByteCount);
+						ReadFillStyleArray(reader, bitmapFillStyle, ref outByteCount);
 					if (errMsg != null)
 						return errMsg;
 					outV = bitmapFillStyle;
@@ -415,7 +415,7 @@ namespace WebAlvetor.FlashEngine
 				{
 					SwfAntiAliasedBitmapMorphFillStyle bitmapFillStyle = new SwfAntiAliasedBitmapMorphFillStyle();
 					string errMsg =
-						ReadFillStyleArray(reader, (SwfBitmapMorphFillStyle)bitmapFillStyle, ref outByteCount);
+						ReadFillStyleArray(reader, bitmapFillStyle, ref outByteCount);
 					if (errMsg != null)
 						return errMsg;
 					outV = bitmapFillStyle;
@@ -426,7 +426,7 @@ namespace WebAlvetor.FlashEngine
 					SwfAliasedBitmapTileMorphFillStyle bitmapFillStyle =
 						new SwfAliasedBitmapTileMorphFillStyle();
 					string errMsg =
-						ReadFillStyleArray(reader, (SwfBitmapMorphFillStyle)bitmapFillStyle, ref outByteCount);
+						ReadFillStyleArray(reader, bitmapFillStyle, ref outByteCount);
 					if (errMsg != null)
 						return errMsg;
 					outV = bitmapFillStyle;
@@ -436,7 +436,7 @@ namespace WebAlvetor.FlashEngine
 				{
 					SwfAliasedBitmapMorphFillStyle bitmapFillStyle = new SwfAliasedBitmapMorphFillStyle();
 					string errMsg =
-						ReadFillStyleArray(reader, (SwfBitmapMorphFillStyle)bitmapFillStyle, ref outByteCount);
+						ReadFillStyleArray(reader, bitmapFillStyle, ref outByteCount);
 					if (errMsg != null)
 						return errMsg;
 					outV = bitmapFillStyle;
@@ -629,7 +629,7 @@ namespace WebAlvetor.FlashEngine
 					lineCurve.EndPoint.Value0 = edge.EndPoint.Value0;
 					lineCurve.ControlPoint1 = controlPoint;
 					lineCurve.EndPoint.Value1 = this.endPoint = endPoint;
-					edges[this.edgeCount] = (SwfMorphPath.Edge)lineCurve;
+					edges[this.edgeCount] = lineCurve;
 				}
 				this.startPoint = edge.EndPoint.Value0;
 				++this.edgeCount;

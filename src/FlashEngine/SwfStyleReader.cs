@@ -240,7 +240,7 @@ namespace WebAlvetor.FlashEngine {
 			while (true) {
 				// A short read means the data is truncated, and the whole array fails rather than
 				// returning a partial list.
-				if (stream.Read(buffer, 0, byteCount) != (int)byteCount) {
+				if (stream.Read(buffer, 0, byteCount) != byteCount) {
 					return am.bkh(-0x1913CDF7);
 				}
 
@@ -526,8 +526,8 @@ namespace WebAlvetor.FlashEngine {
 			else {
 				// Each gradient record is a one-byte ratio plus a colour, so 4 RGB records take 16
 				// bytes.
-				var itemSize = 1 + (int)condReader.ColorByteCount;
-				var byteCount = itemSize * (int)count;
+				var itemSize = 1 + condReader.ColorByteCount;
+				var byteCount = itemSize * count;
 
 				// Validate pool item is adequate
 				if (buffer.Length < byteCount) {

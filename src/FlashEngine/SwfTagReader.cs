@@ -1647,7 +1647,7 @@ namespace WebAlvetor.FlashEngine {
 
 					if (outTag.FontFlags.WideCode) {
 						const int arrayLength = 4095 / 3;
-						var arraySize = 6 * (kerningCount < arrayLength ? (ushort)kerningCount : (ushort)arrayLength);
+						var arraySize = 6 * (kerningCount < arrayLength ? kerningCount : (ushort)arrayLength);
 
 						if (m_buffer.Length < arraySize) {
 							m_buffer = new byte[arraySize];
@@ -1679,7 +1679,7 @@ namespace WebAlvetor.FlashEngine {
 					}
 					else {
 						const int arrayLength = 2048;
-						var arraySize = 4 * (kerningCount < arrayLength ? (ushort)kerningCount : (ushort)arrayLength);
+						var arraySize = 4 * (kerningCount < arrayLength ? kerningCount : (ushort)arrayLength);
 
 						if (m_buffer.Length < arraySize) {
 							m_buffer = new byte[arraySize];
