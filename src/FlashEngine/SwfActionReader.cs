@@ -508,12 +508,12 @@ namespace WebAlvetor.FlashEngine {
 		}
 		private static string ReadGoToFrame(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader stream = actionReader.reader;
-			byte[] og = stream.Buffer;
-			if (stream.BaseStream.Read(og, 0, (sizeof(ushort) + sizeof(ushort))) != (sizeof(ushort) + sizeof(ushort)))
+			byte[] buffer = stream.Buffer;
+			if (stream.BaseStream.Read(buffer, 0, (sizeof(ushort) + sizeof(ushort))) != (sizeof(ushort) + sizeof(ushort)))
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			SwfGoToFrameAction action = new SwfGoToFrameAction();
-			action.FrameIndex = BitStream.ToUInt16(og, 2);
+			action.FrameIndex = BitStream.ToUInt16(buffer, 2);
 			outV = action;
 			// Read what we need.
 			return actionReader.ReadGenericSkipIfNeeded(2, bodylength);
@@ -535,26 +535,26 @@ namespace WebAlvetor.FlashEngine {
 		}
 		private static string ReadStoreRegister(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader stream = actionReader.reader;
-			byte[] og = stream.Buffer;
-			if (stream.BaseStream.Read(og, 0, (sizeof(ushort) + 1)) != (sizeof(ushort) + 1))
+			byte[] buffer = stream.Buffer;
+			if (stream.BaseStream.Read(buffer, 0, (sizeof(ushort) + 1)) != (sizeof(ushort) + 1))
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			SwfStoreRegisterAction action = new SwfStoreRegisterAction();
-			action.RegisterIndex = og[2];
+			action.RegisterIndex = buffer[2];
 			outV = action;
 			// Read what we need.
 			return actionReader.ReadGenericSkipIfNeeded(1, bodylength);
 		}
 		private static string ReadConstantPool(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader reader = actionReader.reader;
-			byte[] og = reader.Buffer;
-			if (reader.BaseStream.Read(og, 0, sizeof(ushort) + 2) != (sizeof(ushort) + 2))
+			byte[] buffer = reader.Buffer;
+			if (reader.BaseStream.Read(buffer, 0, sizeof(ushort) + 2) != (sizeof(ushort) + 2))
 				return Strings.FlashMalformed;
-			var bodyLength = BitStream.ToUInt16(og, 0);
+			var bodyLength = BitStream.ToUInt16(buffer, 0);
 			int bodyLengthRead = 2;
 			// The loop body always returns, so it runs once; the count comes from the two bytes
 			// after the length.
-			for (var constants = new string[BitStream.ToUInt16(og, 2)];;) {
+			for (var constants = new string[BitStream.ToUInt16(buffer, 2)];;) {
 				int i = 0, l = constants.Length;
 				// Save constants for later reading.
 				for (; i < l; ++i) {
@@ -577,25 +577,25 @@ namespace WebAlvetor.FlashEngine {
 		}
 		private static string ReadStrictMode(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader stream = actionReader.reader;
-			byte[] og = stream.Buffer;
-			if (stream.BaseStream.Read(og, 0, (sizeof(ushort) + 1)) != (sizeof(ushort) + 1))
+			byte[] buffer = stream.Buffer;
+			if (stream.BaseStream.Read(buffer, 0, (sizeof(ushort) + 1)) != (sizeof(ushort) + 1))
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			SwfStrictModeAction action = new SwfStrictModeAction();
-			action.Mode = og[2];
+			action.Mode = buffer[2];
 			outV = action;
 			// Read what we need.
 			return actionReader.ReadGenericSkipIfNeeded(1, bodylength);
 		}
 		private static string ReadWaitForFrame(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader reader = actionReader.reader;
-			byte[] og = reader.Buffer;
-			if (reader.BaseStream.Read(og, 0, sizeof(ushort) + sizeof(ushort) + 1) != (sizeof(ushort) + sizeof(ushort) + 1))
+			byte[] buffer = reader.Buffer;
+			if (reader.BaseStream.Read(buffer, 0, sizeof(ushort) + sizeof(ushort) + 1) != (sizeof(ushort) + sizeof(ushort) + 1))
 				return Strings.FlashMalformed;
-			var bodyLength = BitStream.ToUInt16(og, 0);
+			var bodyLength = BitStream.ToUInt16(buffer, 0);
 			SwfWaitForFrameAction action = new SwfWaitForFrameAction();
-			action.FrameIndex = BitStream.ToUInt16(og, 2);
-			action.SkippedActionCount = og[4];
+			action.FrameIndex = BitStream.ToUInt16(buffer, 2);
+			action.SkippedActionCount = buffer[4];
 			outV = action;
 			return actionReader.ReadGenericSkipIfNeeded(3, bodyLength);
 		}
@@ -630,38 +630,38 @@ namespace WebAlvetor.FlashEngine {
 		}
 		private static string ReadWaitForFrame2(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader stream = actionReader.reader;
-			byte[] og = stream.Buffer;
-			if (stream.BaseStream.Read(og, 0, (sizeof(ushort) + 1)) != (sizeof(ushort) + 1))
+			byte[] buffer = stream.Buffer;
+			if (stream.BaseStream.Read(buffer, 0, (sizeof(ushort) + 1)) != (sizeof(ushort) + 1))
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			SwfWaitForFrame2Action action = new SwfWaitForFrame2Action();
-			action.SkippedActionCount = og[2];
+			action.SkippedActionCount = buffer[2];
 			outV = action;
 			// Read what we need.
 			return actionReader.ReadGenericSkipIfNeeded(1, bodylength);
 		}
 		private static string ReadDefineFunction2(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
-			byte[] og;
+			byte[] buffer;
 			SwfTagReader reader = actionReader.reader;
 			int pos, i;
 			// Read action length
 			BitStream stream = reader.BaseStream;
-			og = reader.Buffer;
-			if (stream.Read(og, 0, sizeof(ushort)) != (sizeof(ushort)))
+			buffer = reader.Buffer;
+			if (stream.Read(buffer, 0, sizeof(ushort)) != (sizeof(ushort)))
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			pos = 0;
 			// Read function name
 			var action = new SwfDefineFunction2Action();
 			if (!reader.ReadString(ref action.FunctionName, ref pos))
 				return Strings.FlashMalformed;
 			// Read function pararameter count, local register count, and flags
-			if (stream.Read(og, 0, 5) != 5)
+			if (stream.Read(buffer, 0, 5) != 5)
 				return Strings.FlashMalformed;
 			// Five bytes hold a 16-bit argument count, a register count and 16-bit flags.
-			ushort arg_count = BitStream.ToUInt16(og, 0);
-			action.RegisterCount = og[2];
-			action.ActionFlags.RawUInt16 = BitStream.ToUInt16(og, 3);
+			ushort arg_count = BitStream.ToUInt16(buffer, 0);
+			action.RegisterCount = buffer[2];
+			action.ActionFlags.RawUInt16 = BitStream.ToUInt16(buffer, 3);
 			// Read function parameters
 			var r = new byte[arg_count];
 			var s = new string[arg_count];
@@ -674,9 +674,9 @@ namespace WebAlvetor.FlashEngine {
 			action.RegisterIndices = r;
 			action.Parameters = s;
 			// Read function code size
-			if (stream.Read(og, 0, sizeof(ushort)) != sizeof(ushort))
+			if (stream.Read(buffer, 0, sizeof(ushort)) != sizeof(ushort))
 				return Strings.FlashMalformed;
-			var codeLength = BitStream.ToUInt16(og, 0);
+			var codeLength = BitStream.ToUInt16(buffer, 0);
 			// Seven covers the argument count, register count, flags and code size, plus one
 			// register byte for each argument.
 			pos += 7 + arg_count;
@@ -693,21 +693,21 @@ namespace WebAlvetor.FlashEngine {
 		}
 		private static string ReadTry(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader reader = actionReader.reader;
-			byte[] og = reader.Buffer;
-			if (reader.BaseStream.Read(og, 0, 9) != 9)
+			byte[] buffer = reader.Buffer;
+			if (reader.BaseStream.Read(buffer, 0, 9) != 9)
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			SwfTryAction action = new SwfTryAction();
-			action.ActionFlags.RawByte = og[2];
+			action.ActionFlags.RawByte = buffer[2];
 			// Read action parameters.
 			if (!new TryBlockReader(actionReader, action) {
 				// The try body starts right after this record; the other block offsets follow from
 				// it and the sizes.
 				outsideReadOffset = actionReader.bytesRead + 3u + bodylength,
 				initialOffset = actionReader.InitialOffset,
-				trySize = BitStream.ToUInt16(og, 3),
-				catchSize = BitStream.ToUInt16(og, 5),
-				finallySize = BitStream.ToUInt16(og, 7)
+				trySize = BitStream.ToUInt16(buffer, 3),
+				catchSize = BitStream.ToUInt16(buffer, 5),
+				finallySize = BitStream.ToUInt16(buffer, 7)
 			}.Evaluate())
 				return Strings.FlashInvalid;
 			int pos;
@@ -728,12 +728,12 @@ namespace WebAlvetor.FlashEngine {
 		}
 		private static string ReadWith(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader stream = actionReader.reader;
-			byte[] og = stream.Buffer;
-			if (stream.BaseStream.Read(og, 0, sizeof(ushort) + sizeof(ushort)) != (sizeof(ushort) + sizeof(ushort)))
+			byte[] buffer = stream.Buffer;
+			if (stream.BaseStream.Read(buffer, 0, sizeof(ushort) + sizeof(ushort)) != (sizeof(ushort) + sizeof(ushort)))
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			var action = new SwfWithAction();
-			var jumpOffset = BitStream.ToUInt16(og, 2);
+			var jumpOffset = BitStream.ToUInt16(buffer, 2);
 			if (jumpOffset > 0) {
 				// The With body follows this record, so its end is handled like a forward target.
 				var result = actionReader.TryBackReadOffset(actionReader.bytesRead + 3u + bodylength + jumpOffset, actionReader.InitialOffset, action.ReadActionArray);
@@ -822,11 +822,11 @@ namespace WebAlvetor.FlashEngine {
 		/// </summary>
 		private string ReadBranchAction(ref SwfAction outV, SwfActionType cleanedActionType, SwfBranchAction action) {
 			SwfTagReader stream = reader;
-			byte[] og = stream.Buffer;
-			if (stream.BaseStream.Read(og, 0, sizeof(ushort) + sizeof(ushort)) != (sizeof(ushort) + sizeof(ushort)))
+			byte[] buffer = stream.Buffer;
+			if (stream.BaseStream.Read(buffer, 0, sizeof(ushort) + sizeof(ushort)) != (sizeof(ushort) + sizeof(ushort)))
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
-			short jumpOffset = BitStream.ToInt16(og, 2);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
+			short jumpOffset = BitStream.ToInt16(buffer, 2);
 			// The offset is relative to the end of this record, so the target is bytesRead + 3 +
 			// body length + offset.
 			if (jumpOffset > 0) {
@@ -853,12 +853,12 @@ namespace WebAlvetor.FlashEngine {
 		}
 		private static string ReadGetUrl2(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader stream = actionReader.reader;
-			byte[] og = stream.Buffer;
-			if (stream.BaseStream.Read(og, 0, sizeof(ushort) + 1) != (sizeof(ushort) + 1))
+			byte[] buffer = stream.Buffer;
+			if (stream.BaseStream.Read(buffer, 0, sizeof(ushort) + 1) != (sizeof(ushort) + 1))
 				return Strings.FlashMalformed;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			SwfGetUrl2Action action = new SwfGetUrl2Action();
-			action.ActionFlags.RawByte = og[2];
+			action.ActionFlags.RawByte = buffer[2];
 			outV = action;
 			// Read what we need.
 			return actionReader.ReadGenericSkipIfNeeded(1, bodylength);
@@ -866,8 +866,8 @@ namespace WebAlvetor.FlashEngine {
 		private static string ReadDefineFunction(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader reader = actionReader.reader;
 			int i, pos;
-			ushort s = 0;
-			if (!reader.ReadUInt16(ref s))
+			ushort bodyLength = 0;
+			if (!reader.ReadUInt16(ref bodyLength))
 				return Strings.FlashMalformed;
 			pos = 0;
 			var action = new SwfDefineFunctionAction();
@@ -882,45 +882,45 @@ namespace WebAlvetor.FlashEngine {
 					return Strings.FlashMalformed;
 			}
 			action.Parameters = actionParams;
-			ushort a = 0;
-			if (!reader.ReadUInt16(ref a))
+			ushort codeLength = 0;
+			if (!reader.ReadUInt16(ref codeLength))
 				return Strings.FlashMalformed;
 			// Four covers the parameter count and the code size fields.
 			pos += 4;
-			if (a > 0) {
-				// The function body follows this record; its length a is measured from the end of
+			if (codeLength > 0) {
+				// The function body follows this record; its length is measured from the end of
 				// the record.
-				if (!actionReader.TryBackReadOffset(actionReader.bytesRead + 3u + s + a, actionReader.InitialOffset, action.ReadActionArray))
+				if (!actionReader.TryBackReadOffset(actionReader.bytesRead + 3u + bodyLength + codeLength, actionReader.InitialOffset, action.ReadActionArray))
 					return Strings.FlashInvalid;
 			} else
 				action.ActionCount = 0;
 			outV = action;
-			return actionReader.ReadGenericSkipIfNeeded(pos, s);
+			return actionReader.ReadGenericSkipIfNeeded(pos, bodyLength);
 		}
 		private static string ReadCall(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
-			ushort s = 0;
+			ushort bodyLength = 0;
 			SwfTagReader stream = actionReader.reader;
-			if (!stream.ReadUInt16(ref s))
+			if (!stream.ReadUInt16(ref bodyLength))
 				return Strings.FlashMalformed;
 			// Only allocate a single call action, all state, data, and parameters are handled at run-time; the size must be read to parse but is not used.
 			if (actionReader.callAction == null)
 				actionReader.callAction = new SwfCallAction();
 			outV = actionReader.callAction;
-			return actionReader.ReadGenericSkipIfNeeded(0, s);
+			return actionReader.ReadGenericSkipIfNeeded(0, bodyLength);
 		}
 		private static string ReadGoToFrame2(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
-			SwfTagReader pageReader = actionReader.reader;
-			byte[] og = pageReader.Buffer;
-			if (pageReader.BaseStream.Read(og, 0, sizeof(ushort) + 1) != (sizeof(ushort) + 1))
+			SwfTagReader reader = actionReader.reader;
+			byte[] buffer = reader.Buffer;
+			if (reader.BaseStream.Read(buffer, 0, sizeof(ushort) + 1) != (sizeof(ushort) + 1))
 				return Strings.FlashMalformed;
 			int pos;
-			ushort bodylength = BitStream.ToUInt16(og, 0);
+			ushort bodylength = BitStream.ToUInt16(buffer, 0);
 			// pos counts the flags byte; a scene bias adds two more.
 			pos = 0 + 1;
 			var action = new SwfGoToFrame2Action();
-			action.ActionFlags.RawByte = og[2];
+			action.ActionFlags.RawByte = buffer[2];
 			if (action.ActionFlags.HasSceneBias) {
-				if (!pageReader.ReadUInt16(ref action.SceneBias))
+				if (!reader.ReadUInt16(ref action.SceneBias))
 					return Strings.FlashMalformed;
 				pos += 2;
 			}
