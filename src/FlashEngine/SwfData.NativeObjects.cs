@@ -797,7 +797,7 @@ namespace WebAlvetor.FlashEngine
 
                         info, functionPrototype,
 
-                        NodeName2Get, null
+                        LocalNameGet, null
 
                     ), PropertyAttributes.DefaultMethod);
 
@@ -805,7 +805,7 @@ namespace WebAlvetor.FlashEngine
 
                         info, functionPrototype,
 
-                        NodeValue2Get, NodeValue2Set
+                        InnerTextGet, InnerTextSet
 
                     ), PropertyAttributes.All);
 
@@ -813,7 +813,7 @@ namespace WebAlvetor.FlashEngine
 
                         info, functionPrototype,
 
-                        NodeValue3Get, null
+                        AttributesGet, null
 
                     ), PropertyAttributes.DefaultMethod);
 

@@ -104,20 +104,20 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>localName: the name without its prefix.</summary>
-			static SwfData NodeName2Get(SwfContext context, ref CallArgs args)
+			static SwfData LocalNameGet(SwfContext context, ref CallArgs args)
 			{
 				var node = ThisNode(ref args);
 				return node == null ? context.Push(Null.Instance) : context.Push(node.LocalName);
 			}
 
 			/// <summary>The node's whole text, which can also be set.</summary>
-			static SwfData NodeValue2Get(SwfContext context, ref CallArgs args)
+			static SwfData InnerTextGet(SwfContext context, ref CallArgs args)
 			{
 				var node = ThisNode(ref args);
 				return node == null ? context.Push(Null.Instance) : context.Push(node.InnerText);
 			}
 
-			static SwfData NodeValue2Set(SwfContext context, ref CallArgs args)
+			static SwfData InnerTextSet(SwfContext context, ref CallArgs args)
 			{
 				var node = ThisNode(ref args);
 				if (node == null || args.Length <= 0)
@@ -133,7 +133,7 @@ namespace WebAlvetor.FlashEngine
 			}
 
 			/// <summary>attributes: an object whose properties are the element's attributes.</summary>
-			static SwfData NodeValue3Get(SwfContext context, ref CallArgs args)
+			static SwfData AttributesGet(SwfContext context, ref CallArgs args)
 			{
 				var node = ThisNode(ref args);
 				if (node == null)
