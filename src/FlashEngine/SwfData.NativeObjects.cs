@@ -502,12 +502,12 @@ namespace WebAlvetor.FlashEngine
                 // not.
                 this.loadError = true;
 
-                Object ownee;
+                Object holder;
 
                 // onLoad is looked up through the normal property chain, so a handler defined on
                 // the prototype is found too. If the value is not a Function, the method returns
                 // null and no callback is made.
-                error = Get(context, this, __("YRIM\x03Ss}", 5324791), out referenceArg, out ownee);
+                error = Get(context, this, __("YRIM\x03Ss}", 5324791), out referenceArg, out holder);
 
                 if (error != null)
 
@@ -532,7 +532,7 @@ namespace WebAlvetor.FlashEngine
                 // the receiver.
                 CallArgs onLoadArgs = new CallArgs(
 
-                    new Invocation(ownee.Prototype, this), new InternalArguments(new SwfData[] { Boolean.From(this.loadType == LoadType.Success) }, 0)
+                    new Invocation(holder.Prototype, this), new InternalArguments(new SwfData[] { Boolean.From(this.loadType == LoadType.Success) }, 0)
 
                 );
 
