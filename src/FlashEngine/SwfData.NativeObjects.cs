@@ -220,15 +220,15 @@ namespace WebAlvetor.FlashEngine
 
                 SwfData referenceValue;
 
-                var value = args.Get(sc, 0, out referenceValue);
+                var error = args.Get(sc, 0, out referenceValue);
 
                 // A non-null result from Get means fetching the argument failed. The stored value
                 // is then left as it was, and the error is returned in place of a normal result.
-                if (value != null)
+                if (error != null)
 
                 {
 
-                    return sc.PushUndefinedIfSilent(value);
+                    return sc.PushUndefinedIfSilent(error);
 
                 }
 
@@ -260,13 +260,13 @@ namespace WebAlvetor.FlashEngine
 
                 SwfData referenceValue;
 
-                var value = args.Get(sc, 0, out referenceValue);
+                var error = args.Get(sc, 0, out referenceValue);
 
-                if (value != null)
+                if (error != null)
 
                 {
 
-                    return sc.PushUndefinedIfSilent(value);
+                    return sc.PushUndefinedIfSilent(error);
 
                 }
 
