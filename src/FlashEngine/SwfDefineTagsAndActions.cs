@@ -201,23 +201,23 @@ namespace WebAlvetor.FlashEngine {
 
         public override SwfData Execute(WebAlvetor.FlashEngine.Execution.SwfContext context) {
             SwfData res;
-            SwfData v1, v2;
+            SwfData nameData, value;
 
-            // v1 is the name and v2 the value, in the order PopTwo returns them; the name is
+            // PopTwo returns the name first and the value second; the name is
             // converted to a string before the define.
-            res = context.PopTwo(out v1, out v2);
+            res = context.PopTwo(out nameData, out value);
             if (res != null) {
                 return res;
             }
 
-            string v3;
+            string name;
 
-            res = v1._ToString(context, out v3);
+            res = nameData._ToString(context, out name);
             if (res != null) {
                 return res;
             }
 
-            return context.DefineLocalVariable(v3, v2);
+            return context.DefineLocalVariable(name, value);
         }
     }
 }
@@ -492,33 +492,33 @@ namespace WebAlvetor.FlashEngine {
 
         public override SwfData Execute(WebAlvetor.FlashEngine.Execution.SwfContext context) {
             SwfData res;
-            SwfData v1, v2;
+            SwfData target, nameData;
 
-            res = context.PopTwo(out v1, out v2);
+            res = context.PopTwo(out target, out nameData);
             if (res != null) {
                 return context.PushUndefinedIfSilent(res);
             }
 
             // An undefined target means the global object; any other non-object target reports
             // true without deleting.
-            SwfData.Object actionObj = v1 as SwfData.Object;
+            SwfData.Object actionObj = target as SwfData.Object;
             if (actionObj == null) {
-                if (v1 != SwfData.Undefined.Instance) {
+                if (target != SwfData.Undefined.Instance) {
                     return context.Push(true);
                 }
                 actionObj = context.GlobalObject;
             }
 
-            string v4;
+            string name;
 
             // The target is resolved before the name is converted, so a non-object target pushes
             // true without converting the name.
-            res = v2._ToString(context, out v4);
+            res = nameData._ToString(context, out name);
             if (res != null) {
                 return context.PushUndefinedIfSilent(res);
             }
 
-            return context.Push(actionObj.Delete(v4));
+            return context.Push(actionObj.Delete(name));
         }
     }
 }
