@@ -130,8 +130,8 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDoActionTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var actionReader = new SwfActionReader(a);
+		private static string ReadDoActionTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var actionReader = new SwfActionReader(tagReader);
 			var doActionTag = new SwfDoActionTag();
 			var err = actionReader.ReadActionArray(ref doActionTag.Actions);
 			if (err != null) {
@@ -142,14 +142,14 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDoInitActionTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDoInitActionTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			ushort spriteId = 0;
-			if (!a.ReadUInt16(ref spriteId)) {
+			if (!tagReader.ReadUInt16(ref spriteId)) {
 				return NoTag;
 			}
 			var doInitActionTag = new SwfDoInitActionTag();
-			doInitActionTag.Character = a.m_mapDefinitionProc(spriteId) as SwfDefineSpriteTag;
-			var actionReader = new SwfActionReader(a);
+			doInitActionTag.Character = tagReader.m_mapDefinitionProc(spriteId) as SwfDefineSpriteTag;
+			var actionReader = new SwfActionReader(tagReader);
 			var err = actionReader.ReadActionArray(ref doInitActionTag.Actions);
 			if (err != null) {
 				return err;
@@ -159,9 +159,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineButtonTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineButtonTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 3) != 3) {
 				return NoTag;
 			}
@@ -179,10 +179,10 @@ namespace WebAlvetor.FlashEngine {
 					if (stream.Read(buffer, 0, 4) != 4) {
 						return NoTag;
 					}
-					buttonItem.Character = a.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfVisualTag;
+					buttonItem.Character = tagReader.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfVisualTag;
 					buttonItem.Depth = BitStream.ToUInt16(buffer, 2);
 
-					if (!a.ReadSwfMatrix(ref buttonItem.Matrix)) {
+					if (!tagReader.ReadSwfMatrix(ref buttonItem.Matrix)) {
 						return NoTag;
 					}
 					items.Add(buttonItem);
@@ -195,25 +195,25 @@ namespace WebAlvetor.FlashEngine {
 			}
 			defineButtonTag.Records = items;
 
-			var actionReader = new SwfActionReader(a);
+			var actionReader = new SwfActionReader(tagReader);
 			var err = actionReader.ReadActionArray(ref defineButtonTag.Actions);
 			if (err != null) {
 				return err;
 			}
 			defineButtonTag.Actions.TrimExcess();
-			defineButtonTag.Movie = a.m_movie;
+			defineButtonTag.Movie = tagReader.m_movie;
 			outTag = defineButtonTag;
 			return null;
 		}
 
-		private static string ReadButtonColorTransform(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var array = a.m_buffer;
-			if (a.m_stream.Read(array, 0, 2) != 2) {
+		private static string ReadButtonColorTransform(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var array = tagReader.m_buffer;
+			if (tagReader.m_stream.Read(array, 0, 2) != 2) {
 				return NoTag;
 			}
-			var tag = a.m_mapDefinitionProc(BitStream.ToUInt16(array, 0)) as SwfDefineButtonTag;
+			var tag = tagReader.m_mapDefinitionProc(BitStream.ToUInt16(array, 0)) as SwfDefineButtonTag;
 			var ctTag = new SwfDefineButtonTag.ButtonColorTransformTag();
-			if (!a.ReadSwfRgbTransform(ref ctTag.ColorTransform)) {
+			if (!tagReader.ReadSwfRgbTransform(ref ctTag.ColorTransform)) {
 				return NoTag;
 			}
 			if (tag != null && tag.ColorTransform == null) {
@@ -223,9 +223,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineButton2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineButton2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 6) != 6) {
 				return NoTag;
 			}
@@ -251,17 +251,17 @@ namespace WebAlvetor.FlashEngine {
 						return NoTag;
 					}
 					position += 4;
-					buttonItem.Character = a.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfVisualTag;
+					buttonItem.Character = tagReader.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfVisualTag;
 					buttonItem.Depth = BitStream.ToUInt16(buffer, 2);
 
-					if (!a.ReadSwfMatrix(ref buttonItem.Matrix, ref position)) {
+					if (!tagReader.ReadSwfMatrix(ref buttonItem.Matrix, ref position)) {
 						return NoTag;
 					}
-					if (!a.ReadSwfRgbaTransform(ref buttonItem.ColorTransform, ref position)) {
+					if (!tagReader.ReadSwfRgbaTransform(ref buttonItem.ColorTransform, ref position)) {
 						return NoTag;
 					}
 					if (buttonItem.RecordFlags.HasFilters) {
-						var error = a.ProcessFilterList(ref buttonItem.Filters, ref position);
+						var error = tagReader.ProcessFilterList(ref buttonItem.Filters, ref position);
 						if (error != null) {
 							return error;
 						}
@@ -294,10 +294,10 @@ namespace WebAlvetor.FlashEngine {
 					}
 					else {
 						buffer = null;
-						if (!stream.Skip(ref a.m_buffer, (uint)(conditionBlockOffset - position))) {
+						if (!stream.Skip(ref tagReader.m_buffer, (uint)(conditionBlockOffset - position))) {
 							return NoTag;
 						}
-						buffer = a.m_buffer;
+						buffer = tagReader.m_buffer;
 					}
 				}
 				if (!stream.ReadUInt16(buffer, ref conditionBlockOffset)) {
@@ -307,7 +307,7 @@ namespace WebAlvetor.FlashEngine {
 				var actions = new List<SwfEventAction>[10];
 
 				// read action item
-				var reader = new SwfActionReader(a);
+				var reader = new SwfActionReader(tagReader);
 				var endFlags = new SwfButtonEventFlags();
 				do {
 					if (stream.Read(buffer, 0, 2) != 2) {
@@ -354,10 +354,10 @@ namespace WebAlvetor.FlashEngine {
 						}
 						else {
 							buffer = null;
-							if (!stream.Skip(ref a.m_buffer, conditionBlockOffset - reader.ByteCount)) {
+							if (!stream.Skip(ref tagReader.m_buffer, conditionBlockOffset - reader.ByteCount)) {
 								return NoTag;
 							}
-							buffer = a.m_buffer;
+							buffer = tagReader.m_buffer;
 						}
 					}
 					if (!stream.ReadUInt16(buffer, ref conditionBlockOffset)) {
@@ -372,7 +372,7 @@ namespace WebAlvetor.FlashEngine {
 				}
 				defineButton2Tag.EventActions = actions;
 			}
-			defineButton2Tag.Movie = a.m_movie;
+			defineButton2Tag.Movie = tagReader.m_movie;
 			outTag = defineButton2Tag;
 			return null;
 		}
@@ -1051,28 +1051,28 @@ namespace WebAlvetor.FlashEngine {
 			return true;
 		}
 
-		private static string ReadDefinePlaceObjectTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefinePlaceObjectTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			var byteCount = 4;
 			if (stream.Read(buffer, 0, 4) != 4) {
 				return NoTag;
 			}
 			var tag = new SwfPlaceObjectTag();
 			// character
-			tag.Character = a.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfVisualTag;
+			tag.Character = tagReader.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfVisualTag;
 			// depth
 			tag.Depth = BitStream.ToUInt16(buffer, 2);
 			// matrix
 			var matrix = new SwfMatrix();
-			if (!a.ReadSwfMatrix(ref matrix, ref byteCount)) {
+			if (!tagReader.ReadSwfMatrix(ref matrix, ref byteCount)) {
 				return NoTag;
 			}
 			tag.Matrix = matrix;
 			// color transform
 			if (length > byteCount) {
 				var rgbTransform = new SwfRgbTransform();
-				if (!a.ReadSwfRgbTransform(ref rgbTransform)) {
+				if (!tagReader.ReadSwfRgbTransform(ref rgbTransform)) {
 					return NoTag;
 				}
 				tag.ColorTransform = rgbTransform;
@@ -1081,9 +1081,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefinePlaceObject2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefinePlaceObject2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 3) != 3) {
 				return NoTag;
 			}
@@ -1093,13 +1093,13 @@ namespace WebAlvetor.FlashEngine {
 			// depth
 			tag.Depth = BitStream.ToUInt16(buffer, 1);
 			// content
-			var err = a.ProcessPo2BaseTag(tag, length <= 3 ? 0 : length - 3);
+			var err = tagReader.ProcessPo2BaseTag(tag, length <= 3 ? 0 : length - 3);
 			if (err != null) {
 				return err;
 			}
 			// clip action
 			if (tag.PlacementFlags.HasClipActions) {
-				err = a.ProcessClipActions(ref tag.ClipActions);
+				err = tagReader.ProcessClipActions(ref tag.ClipActions);
 				if (err != null) {
 					return err;
 				}
@@ -1108,9 +1108,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefinePlaceObject3Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefinePlaceObject3Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 4) != 4) {
 				return NoTag;
 			}
@@ -1122,20 +1122,20 @@ namespace WebAlvetor.FlashEngine {
 
 			// class name
 			if (tag.PlacementFlags.HasClassName || (tag.PlacementFlags.HasImage && tag.PlacementFlags.HasCharacter)) {
-				if (!a.ReadString(ref tag.ClassName)) {
+				if (!tagReader.ReadString(ref tag.ClassName)) {
 					return NoTag;
 				}
 			}
 
 			// content
-			var error = a.ProcessPo2BaseTag(tag, length <= 4 ? 0 : length - 4);
+			var error = tagReader.ProcessPo2BaseTag(tag, length <= 4 ? 0 : length - 4);
 			if (error != null) {
 				return error;
 			}
 
 			// filter
 			if (tag.PlacementFlags.HasFilters) {
-				error = a.ProcessFilterList(ref tag.Filters);
+				error = tagReader.ProcessFilterList(ref tag.Filters);
 				if (error != null) {
 					return error;
 				}
@@ -1150,13 +1150,13 @@ namespace WebAlvetor.FlashEngine {
 			}
 
 			// opaque bitmap
-			if (tag.PlacementFlags.HasCacheAsBitmap && !a.ReadByte(ref tag.CacheAsBitmap)) {
+			if (tag.PlacementFlags.HasCacheAsBitmap && !tagReader.ReadByte(ref tag.CacheAsBitmap)) {
 				return NoTag;
 			}
 
 			// clip action
 			if (tag.PlacementFlags.HasClipActions) {
-				error = a.ProcessClipActions(ref tag.ClipActions);
+				error = tagReader.ProcessClipActions(ref tag.ClipActions);
 				if (error != null) {
 					return error;
 				}
@@ -1388,31 +1388,31 @@ namespace WebAlvetor.FlashEngine {
 			return true;
 		}
 
-		private static string ReadRemoveObjectTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadRemoveObjectTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 4) != 4) {
 				return NoTag;
 			}
 			var tag = new SwfRemoveObjectTag();
-			tag.Character = a.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfVisualTag;
+			tag.Character = tagReader.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfVisualTag;
 			tag.Depth = BitStream.ToUInt16(buffer, 2);
 			outTag = tag;
 			return null;
 		}
 
-		private static string ReadRemoveObject2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadRemoveObject2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfRemoveObject2Tag();
-			if (!a.ReadUInt16(ref tag.Depth)) {
+			if (!tagReader.ReadUInt16(ref tag.Depth)) {
 				return NoTag;
 			}
 			outTag = tag;
 			return null;
 		}
 
-		private static string ReadDefineFontTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineFontTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 4) != 4) {
 				return NoTag;
 			}
@@ -1432,7 +1432,7 @@ namespace WebAlvetor.FlashEngine {
 				}
 				try {
 					for (var i = 0; i < shapeCount; i++) {
-						var error = a.m_styleReader.ReadShape(ref defineFontTag.Shapes[i], a.m_styleReader.DefineShapeConditionalReader);
+						var error = tagReader.m_styleReader.ReadShape(ref defineFontTag.Shapes[i], tagReader.m_styleReader.DefineShapeConditionalReader);
 						if (error != null) {
 							return error;
 						}
@@ -1440,26 +1440,26 @@ namespace WebAlvetor.FlashEngine {
 					}
 				}
 				finally {
-					a.m_styleReader.Clear();
+					tagReader.m_styleReader.Clear();
 				}
 			}
 			outTag = defineFontTag;
 			return null;
 		}
 
-		private static string ReadDefineFontInfoTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineFontInfoTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 3) != 3) {
 				return NoTag;
 			}
-			var tDefineFontTag = a.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfDefineFontTag;
+			var tDefineFontTag = tagReader.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfDefineFontTag;
 			if (tDefineFontTag == null) {
 				return Error.InvalidFormat;
 			}
 			var tInfoTag = new SwfDefineFontTag.FontInfoTag();
-			if (buffer[2] > 0 && !a.ReadFixedString(ref tInfoTag.FontName, buffer[2])) {
+			if (buffer[2] > 0 && !tagReader.ReadFixedString(ref tInfoTag.FontName, buffer[2])) {
 				return NoTag;
 			}
 
@@ -1468,7 +1468,7 @@ namespace WebAlvetor.FlashEngine {
 			}
 			tInfoTag.FontInfoFlags.RawByte = buffer[0];
 
-			if (!a.ReadSwfCodeTable(ref tInfoTag.CodeTable, tDefineFontTag.Shapes.Length, tInfoTag.FontInfoFlags.WideCode)) {
+			if (!tagReader.ReadSwfCodeTable(ref tInfoTag.CodeTable, tDefineFontTag.Shapes.Length, tInfoTag.FontInfoFlags.WideCode)) {
 				return NoTag;
 			}
 			if (tDefineFontTag.FontInfo == null) {
@@ -1478,18 +1478,18 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineFontInfo2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineFontInfo2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 3) != 3) {
 				return NoTag;
 			}
-			var fontTag = a.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfDefineFontTag;
+			var fontTag = tagReader.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfDefineFontTag;
 			if (fontTag == null) {
 				return Error.InvalidFormat;
 			}
 			var infoTag = new SwfDefineFontTag.FontInfo2Tag();
-			if (buffer[2] > 0 && !a.ReadFixedString(ref infoTag.FontName, buffer[2])) {
+			if (buffer[2] > 0 && !tagReader.ReadFixedString(ref infoTag.FontName, buffer[2])) {
 				return NoTag;
 			}
 
@@ -1499,7 +1499,7 @@ namespace WebAlvetor.FlashEngine {
 			infoTag.FontInfoFlags.RawByte = buffer[0];
 			infoTag.LanguageCode = buffer[1];
 
-			if (!a.ReadSwfCodeTable(ref infoTag.CodeTable, fontTag.Shapes.Length, infoTag.FontInfoFlags.WideCode)) {
+			if (!tagReader.ReadSwfCodeTable(ref infoTag.CodeTable, fontTag.Shapes.Length, infoTag.FontInfoFlags.WideCode)) {
 				return NoTag;
 			}
 			fontTag.FontInfo = infoTag;
@@ -1507,9 +1507,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineFont2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineFont2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var fontTag = new SwfDefineFont2Tag();
-			var err = a.ProcessDefineFontTag(fontTag, length, a.m_styleReader.DefineShape3ConditionalReader);
+			var err = tagReader.ProcessDefineFontTag(fontTag, length, tagReader.m_styleReader.DefineShape3ConditionalReader);
 			if (err != null) {
 				return err;
 			}
@@ -1517,9 +1517,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineFont3Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineFont3Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var fontTag = new SwfDefineFont3Tag();
-			var err = a.ProcessDefineFontTag(fontTag, length, a.m_styleReader.DefineShape4ConditionalReader);
+			var err = tagReader.ProcessDefineFontTag(fontTag, length, tagReader.m_styleReader.DefineShape4ConditionalReader);
 			if (err != null) {
 				return err;
 			}
@@ -1716,9 +1716,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineTextTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineTextTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfDefineTextTag();
-			var err = a.ProcessDefineTextTag(tag, length, a.m_styleReader.DefineShapeConditionalReader);
+			var err = tagReader.ProcessDefineTextTag(tag, length, tagReader.m_styleReader.DefineShapeConditionalReader);
 			if (err != null) {
 				return err;
 			}
@@ -1726,9 +1726,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineText2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineText2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfDefineText2Tag();
-			var err = a.ProcessDefineTextTag(tag, length, a.m_styleReader.DefineShape3ConditionalReader);
+			var err = tagReader.ProcessDefineTextTag(tag, length, tagReader.m_styleReader.DefineShape3ConditionalReader);
 			if (err != null) {
 				return err;
 			}
@@ -1905,15 +1905,15 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineEditTextTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineEditTextTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 2) != 2) {
 				return NoTag;
 			}
 			var tag = new SwfDefineEditTextTag();
 			tag.CharacterId = BitStream.ToUInt16(buffer, 0);
-			if (!a.ReadSwfRectangle(ref tag.Bounds)) {
+			if (!tagReader.ReadSwfRectangle(ref tag.Bounds)) {
 				return NoTag;
 			}
 
@@ -1941,7 +1941,7 @@ namespace WebAlvetor.FlashEngine {
 
 			var offset = 0;
 			if (tag.EditTextFlags.HasFont) {
-				tag.Font = a.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfDefineFont2BaseTag;
+				tag.Font = tagReader.m_mapDefinitionProc(BitStream.ToUInt16(buffer, 0)) as SwfDefineFont2BaseTag;
 				tag.FontHeight = BitStream.ToUInt16(buffer, 2);
 				offset = 4;
 			}
@@ -1963,13 +1963,13 @@ namespace WebAlvetor.FlashEngine {
 				tag.Indent = BitStream.ToUInt16(buffer, offset += 2);
 				tag.Leading = BitStream.ToInt16(buffer, offset += 2);
 			}
-			if (!a.ReadString(ref tag.VariableName)) {
+			if (!tagReader.ReadString(ref tag.VariableName)) {
 				return NoTag;
 			}
-			if (tag.EditTextFlags.HasText && !a.ReadString(ref tag.InitialText)) {
+			if (tag.EditTextFlags.HasText && !tagReader.ReadString(ref tag.InitialText)) {
 				return NoTag;
 			}
-			tag.Movie = a.m_movie;
+			tag.Movie = tagReader.m_movie;
 			outTag = tag;
 			return null;
 		}
@@ -2310,36 +2310,36 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadEndTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			return a.ReadUnknownTag(ref outTag, length, SwfEndTag.Instance);
+		private static string ReadEndTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			return tagReader.ReadUnknownTag(ref outTag, length, SwfEndTag.Instance);
 		}
 
-		private static string ReadShowFrameTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			return a.ReadUnknownTag(ref outTag, length, SwfShowFrameTag.Instance);
+		private static string ReadShowFrameTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			return tagReader.ReadUnknownTag(ref outTag, length, SwfShowFrameTag.Instance);
 		}
 
-		private static string ReadSetBackgroundColorTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadSetBackgroundColorTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfSetBackgroundColorTag();
-			if (!a.ReadRgb(ref tag.Color)) {
+			if (!tagReader.ReadRgb(ref tag.Color)) {
 				return NoTag;
 			}
 			outTag = tag;
 			return null;
 		}
 
-		private static string ReadDefineShapeTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineShapeTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfDefineShapeTag();
-			return a.ProcessDefineShapeTag(ref outTag, length, tag, a.m_styleReader.DefineShapeConditionalReader);
+			return tagReader.ProcessDefineShapeTag(ref outTag, length, tag, tagReader.m_styleReader.DefineShapeConditionalReader);
 		}
 
-		private static string ReadDefineShape2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineShape2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfDefineShape2Tag();
-			return a.ProcessDefineShapeTag(ref outTag, length, tag, a.m_styleReader.DefineShape2ConditionalReader);
+			return tagReader.ProcessDefineShapeTag(ref outTag, length, tag, tagReader.m_styleReader.DefineShape2ConditionalReader);
 		}
 
-		private static string ReadDefineShape3Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineShape3Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfDefineShape3Tag();
-			return a.ProcessDefineShapeTag(ref outTag, length, tag, a.m_styleReader.DefineShape3ConditionalReader);
+			return tagReader.ProcessDefineShapeTag(ref outTag, length, tag, tagReader.m_styleReader.DefineShape3ConditionalReader);
 		}
 
 		private string ProcessDefineShapeTag(ref SwfTag outTag, uint bodyLength, SwfDefineShapeBaseTag definitionTag, SwfStyleReader.ConditionalReader reader) {
@@ -2363,64 +2363,64 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineShape4Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineShape4Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var defTag = new SwfDefineShape4Tag();
-			if (!a.ReadUInt16(ref defTag.CharacterId)) {
+			if (!tagReader.ReadUInt16(ref defTag.CharacterId)) {
 				return NoTag;
 			}
-			if (!a.ReadSwfRectangle(ref defTag.Bounds)) {
+			if (!tagReader.ReadSwfRectangle(ref defTag.Bounds)) {
 				return NoTag;
 			}
-			if (!a.ReadSwfRectangle(ref defTag.NonStrokeBounds)) {
+			if (!tagReader.ReadSwfRectangle(ref defTag.NonStrokeBounds)) {
 				return NoTag;
 			}
 
 			// shape flags
 			byte shapeFlags = 0;
-			if (!a.ReadByte(ref shapeFlags)) {
+			if (!tagReader.ReadByte(ref shapeFlags)) {
 				return NoTag;
 			}
 			defTag.StrokeInfoFlags.RawByte = shapeFlags;
 
 			// path list
 			try {
-				var error = a.m_styleReader.ReadShapeWithStyle(ref defTag.Paths, a.m_styleReader.DefineShape4ConditionalReader);
+				var error = tagReader.m_styleReader.ReadShapeWithStyle(ref defTag.Paths, tagReader.m_styleReader.DefineShape4ConditionalReader);
 				if (error != null) {
 					return error;
 				}
 			}
 			finally {
-				a.m_styleReader.Clear();
+				tagReader.m_styleReader.Clear();
 			}
 			defTag.Paths.TrimExcess();
 			outTag = defTag;
 			return null;
 		}
 
-		private static string ReadDefineMorphShapeTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineMorphShapeTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var defTag = new SwfDefineMorphShapeTag();
-			if (!a.ReadUInt16(ref defTag.CharacterId)) {
+			if (!tagReader.ReadUInt16(ref defTag.CharacterId)) {
 				return NoTag;
 			}
-			if (!a.ReadSwfRectangle(ref defTag.StartBounds)) {
+			if (!tagReader.ReadSwfRectangle(ref defTag.StartBounds)) {
 				return NoTag;
 			}
-			if (!a.ReadSwfRectangle(ref defTag.EndBounds)) {
+			if (!tagReader.ReadSwfRectangle(ref defTag.EndBounds)) {
 				return NoTag;
 			}
 			uint outputOffset = 0;
-			if (!a.ReadUInt32(ref outputOffset)) {
+			if (!tagReader.ReadUInt32(ref outputOffset)) {
 				return NoTag;
 			}
 
 			try {
-				var error = a.m_morphStyleReader.ReadShapeWithStyle(ref defTag.Paths, outputOffset, a.m_morphStyleReader.DefineMorphShapeConditionalReader);
+				var error = tagReader.m_morphStyleReader.ReadShapeWithStyle(ref defTag.Paths, outputOffset, tagReader.m_morphStyleReader.DefineMorphShapeConditionalReader);
 				if (error != null) {
 					return error;
 				}
 			}
 			finally {
-				a.m_morphStyleReader.Clear();
+				tagReader.m_morphStyleReader.Clear();
 			}
 			if (defTag.Paths != null) {
 				defTag.Paths.TrimExcess();
@@ -2429,44 +2429,44 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineMorphShape2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineMorphShape2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var defTag = new SwfDefineMorphShape2Tag();
-			if (!a.ReadUInt16(ref defTag.CharacterId)) {
+			if (!tagReader.ReadUInt16(ref defTag.CharacterId)) {
 				return NoTag;
 			}
-			if (!a.ReadSwfRectangle(ref defTag.StartBounds)) {
+			if (!tagReader.ReadSwfRectangle(ref defTag.StartBounds)) {
 				return NoTag;
 			}
-			if (!a.ReadSwfRectangle(ref defTag.EndBounds)) {
+			if (!tagReader.ReadSwfRectangle(ref defTag.EndBounds)) {
 				return NoTag;
 			}
-			if (!a.ReadSwfRectangle(ref defTag.StartNonStrokeBounds)) {
+			if (!tagReader.ReadSwfRectangle(ref defTag.StartNonStrokeBounds)) {
 				return NoTag;
 			}
-			if (!a.ReadSwfRectangle(ref defTag.EndNonStrokeBounds)) {
+			if (!tagReader.ReadSwfRectangle(ref defTag.EndNonStrokeBounds)) {
 				return NoTag;
 			}
 
 			// shape flags
 			byte shapeFlags = 0;
-			if (!a.ReadByte(ref shapeFlags)) {
+			if (!tagReader.ReadByte(ref shapeFlags)) {
 				return NoTag;
 			}
 			defTag.StrokeInfoFlags.RawByte = shapeFlags;
 			// 32 bit relative offset to start of edge data for end shape.
 			uint outputOffset = 0;
-			if (!a.ReadUInt32(ref outputOffset)) {
+			if (!tagReader.ReadUInt32(ref outputOffset)) {
 				return NoTag;
 			}
 
 			try {
-				var error = a.m_morphStyleReader.ReadShapeWithStyle(ref defTag.Paths, outputOffset, a.m_morphStyleReader.DefineMorphShape2ConditionalReader);
+				var error = tagReader.m_morphStyleReader.ReadShapeWithStyle(ref defTag.Paths, outputOffset, tagReader.m_morphStyleReader.DefineMorphShape2ConditionalReader);
 				if (error != null) {
 					return error;
 				}
 			}
 			finally {
-				a.m_morphStyleReader.Clear();
+				tagReader.m_morphStyleReader.Clear();
 			}
 			if (defTag.Paths != null) {
 				defTag.Paths.TrimExcess();
@@ -2475,28 +2475,28 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineSpriteTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineSpriteTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 4) != 4) {
 				return NoTag;
 			}
 			var tag = new SwfDefineSpriteTag();
 			tag.CharacterId = BitStream.ToUInt16(buffer, 0);
 			int frameCount = BitStream.ToUInt16(buffer, 2);
-			var error = a.m_readControlTagListProc(ref tag.FrameControlList, ref frameCount, length <= 4 ? 0 : length - 4);
+			var error = tagReader.m_readControlTagListProc(ref tag.FrameControlList, ref frameCount, length <= 4 ? 0 : length - 4);
 			if (error != null) {
 				return error;
 			}
 			tag.FrameControlList.ControlList.TrimExcess();
-			tag.Movie = a.m_movie;
+			tag.Movie = tagReader.m_movie;
 			outTag = tag;
 			return null;
 		}
 
-		private static string ReadDefineBitsJpegTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineBitsJpegTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfDefineBitsJpegTag();
-			if (!a.ReadUInt16(ref tag.CharacterId)) {
+			if (!tagReader.ReadUInt16(ref tag.CharacterId)) {
 				return NoTag;
 			}
 			var dataSize = (int)length - 2;
@@ -2504,22 +2504,22 @@ namespace WebAlvetor.FlashEngine {
 				return Error.InvalidFormat;
 			}
 			var data = new byte[dataSize];
-			if (a.m_stream.Read(data, 0, dataSize) != dataSize) {
+			if (tagReader.m_stream.Read(data, 0, dataSize) != dataSize) {
 				return NoTag;
 			}
 			tag.JpegData = data;
-			tag.TablesTag = a.Movie.UniqueTags.JpegTablesTag;
+			tag.TablesTag = tagReader.Movie.UniqueTags.JpegTablesTag;
 			outTag = tag;
 			return null;
 		}
 
-		private static string ReadJpegTablesTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadJpegTablesTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var length2 = (int)length;
 			if (length2 < 0) {
 				return Error.InvalidFormat;
 			}
 			var data = new byte[length2];
-			if (length2 > 0 && a.m_stream.Read(data, 0, length2) != length2) {
+			if (length2 > 0 && tagReader.m_stream.Read(data, 0, length2) != length2) {
 				return NoTag;
 			}
 
@@ -2529,9 +2529,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineBitsJpeg2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadDefineBitsJpeg2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var tag = new SwfDefineBitsJpeg2Tag();
-			if (!a.ReadUInt16(ref tag.CharacterId)) {
+			if (!tagReader.ReadUInt16(ref tag.CharacterId)) {
 				return NoTag;
 			}
 			var dataSize = (int)length - 2;
@@ -2539,7 +2539,7 @@ namespace WebAlvetor.FlashEngine {
 				return Error.InvalidFormat;
 			}
 			var data = new byte[dataSize];
-			if (a.m_stream.Read(data, 0, dataSize) != dataSize) {
+			if (tagReader.m_stream.Read(data, 0, dataSize) != dataSize) {
 				return NoTag;
 			}
 			tag.JpegData = data;
@@ -2547,9 +2547,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineBitsJpeg3Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineBitsJpeg3Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 6) != 6) {
 				return NoTag;
 			}
@@ -2560,7 +2560,7 @@ namespace WebAlvetor.FlashEngine {
 				return Error.InvalidFormat;
 			}
 			var data = new byte[dataSize];
-			if (a.m_stream.Read(data, 0, dataSize) != dataSize) {
+			if (tagReader.m_stream.Read(data, 0, dataSize) != dataSize) {
 				return NoTag;
 			}
 			tag.JpegData = data;
@@ -2575,7 +2575,7 @@ namespace WebAlvetor.FlashEngine {
 					return Error.InvalidFormat;
 				}
 				data = new byte[dataSize];
-				if (a.m_stream.Read(data, 0, dataSize) != dataSize) {
+				if (tagReader.m_stream.Read(data, 0, dataSize) != dataSize) {
 					return NoTag;
 				}
 				tag.AlphaData = new ZlibData(data);
@@ -2585,9 +2585,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineBitsJpeg4Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineBitsJpeg4Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 8) != 8) {
 				return NoTag;
 			}
@@ -2599,7 +2599,7 @@ namespace WebAlvetor.FlashEngine {
 			}
 			tag.DeblockParam.RawUInt16 = BitStream.ToUInt16(buffer, 6);
 			var data = new byte[dataSize];
-			if (a.m_stream.Read(data, 0, dataSize) != dataSize) {
+			if (tagReader.m_stream.Read(data, 0, dataSize) != dataSize) {
 				return NoTag;
 			}
 			tag.JpegData = data;
@@ -2614,7 +2614,7 @@ namespace WebAlvetor.FlashEngine {
 					return Error.InvalidFormat;
 				}
 				data = new byte[dataSize];
-				if (a.m_stream.Read(data, 0, dataSize) != dataSize) {
+				if (tagReader.m_stream.Read(data, 0, dataSize) != dataSize) {
 					return NoTag;
 				}
 				tag.AlphaData = new ZlibData(data);
@@ -2624,9 +2624,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineBitsLossLessTag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineBitsLossLessTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 7) != 7) {
 				return NoTag;
 			}
@@ -2640,7 +2640,7 @@ namespace WebAlvetor.FlashEngine {
 			if (tag.PixelFormat == SwfDefineBitsLossLessTag.OpaquePixelFormat.Format8bppIndexed) {
 				// Argb[one less than count][template]
 				byte limit = 0;
-				if (!a.ReadByte(ref limit)) {
+				if (!tagReader.ReadByte(ref limit)) {
 					return NoTag;
 				}
 				tag.Palette = new Argb[limit + 1];
@@ -2652,7 +2652,7 @@ namespace WebAlvetor.FlashEngine {
 				return Error.InvalidFormat;
 			}
 			var data = new byte[imageSize]; // max array length = 16,776,015 Byte
-			if (a.m_stream.Read(data, 0, imageSize) != imageSize) {
+			if (tagReader.m_stream.Read(data, 0, imageSize) != imageSize) {
 				return NoTag;
 			}
 			tag.Data = new ZlibData(data);
@@ -2660,9 +2660,9 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadDefineBitsLossLess2Tag(SwfTagReader a, ref SwfTag outTag, uint length) {
-			var stream = a.m_stream;
-			var buffer = a.m_buffer;
+		private static string ReadDefineBitsLossLess2Tag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
+			var stream = tagReader.m_stream;
+			var buffer = tagReader.m_buffer;
 			if (stream.Read(buffer, 0, 7) != 7) {
 				return NoTag;
 			}
@@ -2677,7 +2677,7 @@ namespace WebAlvetor.FlashEngine {
 				// Argb[one less than count][template]
 				// one less than count is written into SWF.
 				byte limit = 0;
-				if (!a.ReadByte(ref limit)) {
+				if (!tagReader.ReadByte(ref limit)) {
 					return NoTag;
 				}
 				tag.Palette = new Argb[limit + 1];
@@ -2689,7 +2689,7 @@ namespace WebAlvetor.FlashEngine {
 				return Error.InvalidFormat;
 			}
 			var data = new byte[imageSize]; // max array length = 16,776,015 Byte
-			if (a.m_stream.Read(data, 0, imageSize) != imageSize) {
+			if (tagReader.m_stream.Read(data, 0, imageSize) != imageSize) {
 				return NoTag;
 			}
 			tag.Data = new ZlibData(data);
@@ -2697,15 +2697,15 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadFrameLabelTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadFrameLabelTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			var byteCount = 0;
 			var tag = new SwfFrameLabelTag();
-			if (!a.ReadString(ref tag.Label, ref byteCount)) {
+			if (!tagReader.ReadString(ref tag.Label, ref byteCount)) {
 				return NoTag;
 			}
 			if (byteCount < length) {
 				byte type = 0;
-				if (!a.ReadByte(ref type)) {
+				if (!tagReader.ReadByte(ref type)) {
 					return NoTag;
 				}
 				tag.IsAnchor = type != 0;
@@ -2714,18 +2714,18 @@ namespace WebAlvetor.FlashEngine {
 			return null;
 		}
 
-		private static string ReadExportAssetsTag(SwfTagReader a, ref SwfTag outTag, uint length) {
+		private static string ReadExportAssetsTag(SwfTagReader tagReader, ref SwfTag outTag, uint length) {
 			ushort count = 0;
-			if (!a.ReadUInt16(ref count)) {
+			if (!tagReader.ReadUInt16(ref count)) {
 				return NoTag;
 			}
 
 			var items = new SwfAsset[count];
 			for (ushort i = 0; i < count; i++) {
-				if (!a.ReadUInt16(ref items[i].CharacterId)) {
+				if (!tagReader.ReadUInt16(ref items[i].CharacterId)) {
 					return NoTag;
 				}
-				if (!a.ReadString(ref items[i].Name)) {
+				if (!tagReader.ReadString(ref items[i].Name)) {
 					return NoTag;
 				}
 			}
