@@ -6,7 +6,7 @@ namespace WebAlvetor.FlashEngine {
 
 		/// <summary>The value at the ratio (0 start, 65535 end).</summary>
 		public double Interpolate(ushort ratio) {
-			return Value0 + (Value1 - Value0) * (ratio / 65535.0);
+			return Value0 + (Value1 - Value0) * (ratio / RatioMath.MaxRatio);
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace WebAlvetor.FlashEngine {
 		}
 
 		SwfMatrix Interpolate(ushort ratio) {
-			double t = ratio / 65535.0;
+			double t = ratio / RatioMath.MaxRatio;
 			var a = Matrix.Value0;
 			var b = Matrix.Value1;
 			var m = new SwfMatrix();
