@@ -255,16 +255,16 @@ sealed class ZlibCompressStream : Stream
         
         while (count >= ChunkSize)
         {
-            int numberOfBytesRead = 0;
+            int producedByteCount = 0;
             // Large input is compressed straight from the caller's buffer in place of being
-            // copied; numberOfBytesRead here is the output byte count.
-            int numberOfBytesRequiringWrite = converter.Convert(0, buffer, offset, count, workBuffer, 0, BufferSize, out numberOfBytesRead);
-            if (numberOfBytesRequiringWrite < 0  ||  numberOfBytesRequiringWrite > count)
+            // copied.
+            int consumedByteCount = converter.Convert(0, buffer, offset, count, workBuffer, 0, BufferSize, out producedByteCount);
+            if (consumedByteCount < 0  ||  consumedByteCount > count)
                 throw PDFException.Create("zlibError");
-            if (numberOfBytesRead > 0)
-                baseStream.Write(workBuffer, 0, numberOfBytesRead);
-            offset += numberOfBytesRequiringWrite;
-            count -= numberOfBytesRequiringWrite;
+            if (producedByteCount > 0)
+                baseStream.Write(workBuffer, 0, producedByteCount);
+            offset += consumedByteCount;
+            count -= consumedByteCount;
         }
         GC.KeepAlive(this);
         
@@ -319,13 +319,13 @@ sealed class ZlibCompressStream : Stream
         
         while (buffer.Length >= ChunkSize)
         {
-            var numberOfBytesRead = 0;
-            var remain = converter.Convert(0, buffer, workBuffer, out numberOfBytesRead);
-            if (remain < 0  ||  remain > buffer.Length)
+            var producedByteCount = 0;
+            var consumedByteCount = converter.Convert(0, buffer, workBuffer, out producedByteCount);
+            if (consumedByteCount < 0  ||  consumedByteCount > buffer.Length)
                 throw PDFException.Create("zlibError");
-            if (numberOfBytesRead > 0)
-                baseStream.Write(workBuffer, 0, numberOfBytesRead);
-            buffer = buffer.Slice(remain);
+            if (producedByteCount > 0)
+                baseStream.Write(workBuffer, 0, producedByteCount);
+            buffer = buffer.Slice(consumedByteCount);
         }
         GC.KeepAlive(this);
 
