@@ -367,14 +367,14 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL
 			writer.WriteAttributeString(WebGLExportConstants.XML_SCRIPT_ID, shader.FragmentShaderName);
 			writer.WriteAttributeString(WebGLExportConstants.XML_SCRIPT_TYPE, WebGLExportConstants.XML_SCRIPT_TYPE_X_GPU_FRAGMENT);
 
-			StringBuilder vertexValues = new StringBuilder();
-			vertexValues.Append('\n');
+			StringBuilder fragmentValues = new StringBuilder();
+			fragmentValues.Append('\n');
 
 			Indent indent = new Indent(4, "		 ");
 			indent.More(2);
-			shader.GetFragmentShader(vertexValues, indent);
+			shader.GetFragmentShader(fragmentValues, indent);
 
-			writer.WriteRaw(vertexValues.ToString());
+			writer.WriteRaw(fragmentValues.ToString());
 
 			writer.WriteFullEndElement();
 		}
