@@ -664,11 +664,11 @@ namespace WebAlvetor.FlashEngine {
 		}
 
 		public int BinarySearchForKeyRangeEnd(TKey key) {
-			int i, _;
-			i = BinarySearchForKeyRange(key, out _, 1);
+			int i, count;
+			i = BinarySearchForKeyRange(key, out count, 1);
 			// Mode 1 keeps the start at the probe, so the start plus the count is one past the
 			// last equal key.
-			return i < 0 ? i : i + _;
+			return i < 0 ? i : i + count;
 		}
 
 		/// <summary>
