@@ -291,7 +291,7 @@ namespace WebAlvetor.FlashEngine {
 
 			byte[] buffer = reader.Buffer;
 			const uint fixedByteCount = 4;
-			uint resTocolorByteCount = (uint)condReader.ColorByteCount;
+			uint colorByteCount = (uint)condReader.ColorByteCount;
 
 			for (int i = 0; i < count; ++i) {
 
@@ -328,7 +328,7 @@ namespace WebAlvetor.FlashEngine {
 					if (!condReader.ReadColor(reader, ref fillStyle.Color)) {
 						return am.bkh(-0x1913CDF7);
 					}
-					outByteCount += resTocolorByteCount;
+					outByteCount += colorByteCount;
 
 					style.FillStyle = fillStyle;
 				}
