@@ -38,12 +38,12 @@ abstract partial class SwfData
 		/// </summary>
 		public static StringObject NewStringPrototype(ConstructInfoT info, Function funcPrototype, Object objectPrototype)
 		{
-			return new _p(info, funcPrototype, objectPrototype);
+			return new StringPrototype(info, funcPrototype, objectPrototype);
 		}
 
-		sealed class _p : StringObject
+		sealed class StringPrototype : StringObject
 		{
-			public _p(ConstructInfoT info, Function funcPrototype, Object objectPrototype) : base(info, objectPrototype, null)
+			public StringPrototype(ConstructInfoT info, Function funcPrototype, Object objectPrototype) : base(info, objectPrototype, null)
 			{
 				// Methods are non-enumerable but, unlike the maths and colour ones, stay writable
 				// and deletable, so scripts may replace them.

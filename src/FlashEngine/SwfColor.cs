@@ -32,12 +32,12 @@ abstract partial class SwfData
 		/// </summary>
 		public static SwfColor NewSwfColorPrototype(ConstructInfoT info, Function funcPrototype, Object objectPrototype)
 		{
-			return new _p(info, funcPrototype, objectPrototype);
+			return new SwfColorPrototype(info, funcPrototype, objectPrototype);
 		}
 
-		sealed class _p : SwfColor
+		sealed class SwfColorPrototype : SwfColor
 		{
-			public _p(ConstructInfoT info, Function funcPrototype, Object objectPrototype) : base(info, objectPrototype, null)
+			public SwfColorPrototype(ConstructInfoT info, Function funcPrototype, Object objectPrototype) : base(info, objectPrototype, null)
 			{
 				AddProperty(VM2Data.SwfColor_getRGB, new Function.DelegateFunction(info, funcPrototype, __GetRGB, 0), PropertyAttributes.DontEnum | PropertyAttributes.DontDelete | PropertyAttributes.ReadOnly);
 				AddProperty(VM2Data.SwfColor_setRGB, new Function.DelegateFunction(info, funcPrototype, __SetRGB, 1), PropertyAttributes.DontEnum | PropertyAttributes.DontDelete | PropertyAttributes.ReadOnly);

@@ -22,12 +22,12 @@ abstract partial class SwfData
 
 		public static SwfError NewSwfErrorPrototype(ConstructInfoT info, Function funcPrototype, Object objectPrototype)
 		{
-			return new _p(info, funcPrototype, objectPrototype);
+			return new SwfErrorPrototype(info, funcPrototype, objectPrototype);
 		}
 
-		sealed class _p : SwfError
+		sealed class SwfErrorPrototype : SwfError
 		{
-			public _p(ConstructInfoT info, Function funcPrototype, Object objectPrototype) : base(info, objectPrototype, null)
+			public SwfErrorPrototype(ConstructInfoT info, Function funcPrototype, Object objectPrototype) : base(info, objectPrototype, null)
 			{
 				// Name and message both default to the same error text and stay writable, so
 				// scripts can override them per prototype.
