@@ -748,7 +748,7 @@ namespace WebAlvetor.FlashEngine {
 		private static string ReadPush(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			SwfTagReader reader = actionReader.reader;
 			// Local var stack stuff to facilitate garbage collection.
-			ushort l;
+			ushort bodyLength;
 			int pos = 0;
 			// These are read as we go.
 			List<SwfFreeData> list;
@@ -757,20 +757,20 @@ namespace WebAlvetor.FlashEngine {
 			// Read header.
 			BitStream stream = reader.BaseStream;
 			buf = reader.Buffer;
-			// Only need l and first sign of bt.
+			// Only need the body length and the first data type.
 			if (stream.Read(buf, 0, sizeof(ushort) + 1) != (sizeof(ushort) + 1))
 				return Strings.FlashMalformed;
-			l = BitStream.ToUInt16(buf, 0);
+			bodyLength = BitStream.ToUInt16(buf, 0);
 			// pos counts the type byte already read.
 			pos = 1;
-			SwfDataType bt = (SwfDataType)buf[2];
+			SwfDataType dataType = (SwfDataType)buf[2];
 			SwfFreeData item = null;
 			// ReadSwfData after byte.
-			string ret = actionReader.ReadSwfData(ref item, bt, ref pos, l);
+			string ret = actionReader.ReadSwfData(ref item, dataType, ref pos, bodyLength);
 			if (ret != null)
 				return ret;
 			// Handle first value as single push.
-			if (pos >= l) {
+			if (pos >= bodyLength) {
 				if (item is SwfFreeData.Unknown) {
 					var once = new SwfPushAction.UnknownOne();
 					once.Data = (SwfFreeData.Unknown)item;
@@ -780,7 +780,7 @@ namespace WebAlvetor.FlashEngine {
 					once.Value = item;
 					outV = once;
 				}
-				return actionReader.ReadGenericSkipIfNeeded(pos, l);
+				return actionReader.ReadGenericSkipIfNeeded(pos, bodyLength);
 			}
 			// Read remaining as list.
 			list = new List<SwfFreeData>();
@@ -789,8 +789,8 @@ namespace WebAlvetor.FlashEngine {
 				if (stream.Read(buf, 0, sizeof(byte)) != sizeof(byte))
 					return Strings.FlashMalformed;
 				pos += 1;
-				bt = (SwfDataType)buf[0];
-				ret = actionReader.ReadSwfData(ref item, bt, ref pos, l);
+				dataType = (SwfDataType)buf[0];
+				ret = actionReader.ReadSwfData(ref item, dataType, ref pos, bodyLength);
 				if (ret != null)
 					return ret;
 				list.Add(item);
@@ -800,15 +800,15 @@ namespace WebAlvetor.FlashEngine {
 					var many = new SwfPushAction.UnknownMany();
 					many.DataList = list;
 					outV = many;
-					return actionReader.ReadGenericSkipIfNeeded(pos, l);
+					return actionReader.ReadGenericSkipIfNeeded(pos, bodyLength);
 				}
-			} while (pos < l);
+			} while (pos < bodyLength);
 			list.TrimExcess();
 			var multi = new SwfPushAction.Many();
 			multi.ValueList = list;
 			outV = multi;
 			// Read what we need.
-			return actionReader.ReadGenericSkipIfNeeded(pos, l);
+			return actionReader.ReadGenericSkipIfNeeded(pos, bodyLength);
 		}
 		private static string ReadJump(SwfActionReader actionReader, ref SwfAction outV, SwfActionType cleanedActionType) {
 			return actionReader.ReadBranchAction(ref outV, cleanedActionType, new SwfJumpAction());
