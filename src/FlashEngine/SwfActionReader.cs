@@ -246,8 +246,8 @@ namespace WebAlvetor.FlashEngine {
 					// Each count is the current action index minus the index of the action that
 					// asked for it.
 					for (int j = 0; j < i; ++j) {
-						DelayedActionToRead l = queueValues[j];
-						if (!l.callback((ushort)(InitialOffset - l.readOffset)))
+						DelayedActionToRead delayed = queueValues[j];
+						if (!delayed.callback((ushort)(InitialOffset - delayed.readOffset)))
 							return Strings.FlashInvalid;
 					}
 					// Resolved entries are removed only after every callback has succeeded.
@@ -663,16 +663,16 @@ namespace WebAlvetor.FlashEngine {
 			action.RegisterCount = buffer[2];
 			action.ActionFlags.RawUInt16 = BitStream.ToUInt16(buffer, 3);
 			// Read function parameters
-			var r = new byte[arg_count];
-			var s = new string[arg_count];
+			var registerIndices = new byte[arg_count];
+			var parameters = new string[arg_count];
 			for (i = 0; i < arg_count; i++) {
-				if (!reader.ReadByte(ref r[i]))
+				if (!reader.ReadByte(ref registerIndices[i]))
 					return Strings.FlashMalformed;
-				if (!reader.ReadString(ref s[i], ref pos))
+				if (!reader.ReadString(ref parameters[i], ref pos))
 					return Strings.FlashMalformed;
 			}
-			action.RegisterIndices = r;
-			action.Parameters = s;
+			action.RegisterIndices = registerIndices;
+			action.Parameters = parameters;
 			// Read function code size
 			if (stream.Read(buffer, 0, sizeof(ushort)) != sizeof(ushort))
 				return Strings.FlashMalformed;
