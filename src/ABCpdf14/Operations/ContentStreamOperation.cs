@@ -19,7 +19,7 @@ namespace WebAlvetor.ABCpdf14.Operations {
 		[Description("Contents constructor.")]
 		public ContentStreamOperation(Doc doc) {
 			if (doc == null) { throw PDFException.Transcode(new ArgumentNullException(am.bkh(-420764200)), true); }
-			this.doc(doc);
+			this.setDoc(doc);
 			this.ExternalizeImages = false;
 			this.Preflight = true;
 			this.IncludeAnnotations = true;
@@ -28,57 +28,57 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			this.IncludePatterns = true;
 		}
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Doc ngb;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Doc mDoc;
 
 		/// <summary>Get the <see cref="Doc"/> associated with this operation</summary>
 		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-		internal Doc Doc { get { return this.ngb; } }
-		private void doc(Doc a) { this.ngb = a; }
+		internal Doc Doc { get { return this.mDoc; } }
+		private void setDoc(Doc doc) { this.mDoc = doc; }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool ngc;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool mExternalizeImages;
 
 		/// <summary>Externalize embedded images</summary>
-		public bool ExternalizeImages { get { return this.ngc; } set { this.ngc = value;} }
+		public bool ExternalizeImages { get { return this.mExternalizeImages; } set { this.mExternalizeImages = value;} }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool ngd;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool mPreflight;
 
 		/// <summary>Perform document preflighting and apply any special processing required</summary>
-		public bool Preflight { get { return this.ngd; } set { this.ngd = value;} }
+		public bool Preflight { get { return this.mPreflight; } set { this.mPreflight = value;} }
 
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool nge;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool mIncludeAnnotations;
 
 		/// <summary>Add Annotation content streams to the common content.</summary>
 		/// <seealso cref="UpdateAnnotationAppearances"/>
-		public bool IncludeAnnotations { get { return this.nge; } set { this.nge = value;} }
+		public bool IncludeAnnotations { get { return this.mIncludeAnnotations; } set { this.mIncludeAnnotations = value;} }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool ngf;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool mUpdateAnnotationAppearances;
 
 		/// <summary>Get or set whether missing annotation appearances should be generated before they are extracted.</summary>
 		/// <seealso cref="IncludeAnnotations"/>
-		public bool UpdateAnnotationAppearances { get { return this.ngf; } set { this.ngf = value;} }
+		public bool UpdateAnnotationAppearances { get { return this.mUpdateAnnotationAppearances; } set { this.mUpdateAnnotationAppearances = value;} }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool ngg;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool mIncludeFormXObjects;
 
 		/// <summary>Include form XObject content streams to the common content.</summary>
-		public bool IncludeFormXObjects { get { return this.ngg; } set { this.ngg = value;} }
+		public bool IncludeFormXObjects { get { return this.mIncludeFormXObjects; } set { this.mIncludeFormXObjects = value;} }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool ngh;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool mIncludePatterns;
 
 		/// <summary>Include pattern content streams to the common content.</summary>
-		public bool IncludePatterns { get { return this.ngh; } set { this.ngh = value;} }
+		public bool IncludePatterns { get { return this.mIncludePatterns; } set { this.mIncludePatterns = value;} }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool ngi;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool mIncludeOffsets;
 
 		/// <summary>Get or set whether the extracted content should include a array of stream boundary offsets.</summary>
 		/// <seealso cref="GetPositionAndLength"/>
-		public bool IncludeOffsets { get { return this.ngi; } set { this.ngi = value;} }
+		public bool IncludeOffsets { get { return this.mIncludeOffsets; } set { this.mIncludeOffsets = value;} }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Dictionary<IndirectObject, ArrayAtom> nfx = new Dictionary<IndirectObject, ArrayAtom>();
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Dictionary<IndirectObject, ArrayAtom> mArrayAtoms = new Dictionary<IndirectObject, ArrayAtom>();
 
 		/// <summary>Get the Array contents collected by this operation.</summary>
 		/// <seealso cref="ContentStreamOperation.GetPositionAndLength"/>
-		public IDictionary<IndirectObject, ArrayAtom> ArrayAtoms { get { return this.nfx; } }
+		public IDictionary<IndirectObject, ArrayAtom> ArrayAtoms { get { return this.mArrayAtoms; } }
 
 		/// <summary>
 		/// The owner is dropped from the collected arrays, from the per-owner sequences and from
@@ -86,68 +86,68 @@ namespace WebAlvetor.ABCpdf14.Operations {
 		/// </summary>
 		internal void RemoveOwner(IndirectObject owner) {
 			this.ArrayAtoms.Remove(owner);
-			this.nfy.Remove(owner);
-			if (this.nfz != null && this.nfz.Owner == owner) { this.nfz = null; }
+			this.mSequences.Remove(owner);
+			if (this.mLastSequence != null && this.mLastSequence.Owner == owner) { this.mLastSequence = null; }
 		}
 
 		internal class Sequence {
 			public Sequence() { }
-			[NonSerialized] private IndirectObject ngo;
+			[NonSerialized] private IndirectObject mOwner;
 
 			/// <summary>Owner for this instance of Sequence</summary>
-			public IndirectObject Owner { get { return this.ngo; } set { this.ngo = value;} }
+			public IndirectObject Owner { get { return this.mOwner; } set { this.mOwner = value;} }
 
-			[NonSerialized] private ArrayAtom ngp;
+			[NonSerialized] private ArrayAtom mArray;
 
 			/// <summary>Array corresponding to the Owner.</summary>
-			public ArrayAtom Array { get { return this.ngp; } set { this.ngp = value;} }
+			public ArrayAtom Array { get { return this.mArray; } set { this.mArray = value;} }
 
-			[NonSerialized] private IList<int> ngq;
+			[NonSerialized] private IList<int> mOffsets;
 
 			/// <summary>Array of offsets corresponding to the Owner.</summary>
-			public IList<int> Offsets { get { return this.ngq; } set { this.ngq = value;} }
+			public IList<int> Offsets { get { return this.mOffsets; } set { this.mOffsets = value;} }
 
-			[NonSerialized] private StreamObject[] ngr;
+			[NonSerialized] private StreamObject[] mLayers;
 
 			/// <summary>Content streams corresponding to the array.</summary>
-			public StreamObject[] Layers { get { return this.ngr; } set { this.ngr = value;} }
+			public StreamObject[] Layers { get { return this.mLayers; } set { this.mLayers = value;} }
 
-			[NonSerialized] private int[] ngs;
+			[NonSerialized] private int[] mLengths;
 
 			/// <summary>Lengths of the content streams corresponding to the array.</summary>
-			public int[] Lengths { get { return this.ngs; } set { this.ngs = value;} }
+			public int[] Lengths { get { return this.mLengths; } set { this.mLengths = value;} }
 		}
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool nfu;
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Sequence nfz;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private bool mPreflightDone;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Sequence mLastSequence;
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Dictionary<IndirectObject, Sequence> nfy = new Dictionary<IndirectObject, Sequence>();
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Dictionary<IndirectObject, Sequence> mSequences = new Dictionary<IndirectObject, Sequence>();
 		/// <summary>
-		/// The most recently used sequence is cached in nfz so repeated lookups for the same owner
+		/// The most recently used sequence is cached in mLastSequence so repeated lookups for the same owner
 		/// skip the dictionary. Any removal of an owner must also clear that cache, which
 		/// RemoveOwner does.
 		/// </summary>
 		private Sequence getOwnerSequence(IndirectObject owner) {
-			if (this.nfz != null && this.nfz.Owner == owner) { return this.nfz; }
+			if (this.mLastSequence != null && this.mLastSequence.Owner == owner) { return this.mLastSequence; }
 			Sequence r = null;
-			this.nfy.TryGetValue(owner, out r);
-			if (r == null) { r = new Sequence(); r.Owner = owner; this.nfy[owner] = r; }
-			this.nfz = r;
+			this.mSequences.TryGetValue(owner, out r);
+			if (r == null) { r = new Sequence(); r.Owner = owner; this.mSequences[owner] = r; }
+			this.mLastSequence = r;
 			return r;
 		}
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private HashSet<int> nfv = new HashSet<int>();
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Dictionary<Annotation, List<StreamObject>> nga = new Dictionary<Annotation, List<StreamObject>>();
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private HashSet<int> mSeen = new HashSet<int>();
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private Dictionary<Annotation, List<StreamObject>> mAnnotationAPs = new Dictionary<Annotation, List<StreamObject>>();
 
 		/// <summary>Get a dictionary of annotation stream objects by associated annotation</summary>
-		public IDictionary<Annotation, List<StreamObject>> AnnotationAPs { get { return this.nga; } }
+		public IDictionary<Annotation, List<StreamObject>> AnnotationAPs { get { return this.mAnnotationAPs; } }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private string[] ngj = new string[] { am.bkh(-420743424), am.bkh(-420750981), am.bkh(-420743909) };
-		internal string[] AppearanceTypes { get { return this.ngj; } set { this.ngj = value; } }
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private string[] mAppearanceTypes = new string[] { am.bkh(-420743424), am.bkh(-420750981), am.bkh(-420743909) };
+		internal string[] AppearanceTypes { get { return this.mAppearanceTypes; } set { this.mAppearanceTypes = value; } }
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private StringBuilder ngk;
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private StringBuilder mLog;
 
 		/// <summary>Get or set the log of problems encountered by the operation.</summary>
-		public StringBuilder Log { get { return this.ngk; }set { this.ngk = value;} }
+		public StringBuilder Log { get { return this.mLog; }set { this.mLog = value;} }
 
 		/// <summary>Collect the content streams of all pages of the current document.</summary>
 		public void AddPages() { int pageCount = this.Doc.PageCount; if (pageCount > 0) { this.AddPages(1, pageCount); } }
@@ -180,7 +180,7 @@ namespace WebAlvetor.ABCpdf14.Operations {
 
 		/// <summary>Check to see if an <see cref="IndirectObject"/> has already been seen by this <see cref="ContentStreamOperation"/></summary>
 		/// <param name="io">Object to check against all previously checked objects.</param>
-		public bool Seen(IndirectObject io) { return this.nfv.Contains(io.ID); }
+		public bool Seen(IndirectObject io) { return this.mSeen.Contains(io.ID); }
 
 		/// <summary>Process any content stream</summary>
 		/// <param name="stream">Stream to be examined.</param>
@@ -235,7 +235,7 @@ namespace WebAlvetor.ABCpdf14.Operations {
 		private void addPages(int startPageNumber, int endPageNumber, StreamObject[] layers) {
 			// Preflight runs at most once per operation, on the first page collection that asks
 			// for it, however many times pages are added.
-			if (this.Preflight && !this.nfu) { this.nfu = true; PageContentUtilities.DoPreflight(this.Doc); }
+			if (this.Preflight && !this.mPreflightDone) { this.mPreflightDone = true; PageContentUtilities.DoPreflight(this.Doc); }
 			for (int pageNumber = startPageNumber; pageNumber <= endPageNumber; pageNumber ++) {
 				this.Doc.PageNumber = pageNumber;
 				addPage((Page)this.Doc.ObjectSoup[this.Doc.Page], layers);
@@ -246,11 +246,11 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			// Page, annotation and stream IDs all share one seen-set, so each object is collected
 			// once even when several pages or forms refer to it, and reference cycles among forms
 			// end.
-			if (page == null || this.nfv.Contains(page.ID)) { return; }
-			this.nfv.Add(page.ID);
+			if (page == null || this.mSeen.Contains(page.ID)) { return; }
+			this.mSeen.Add(page.ID);
 			// Images are de-inlined before the content is parsed so that the collected arrays
 			// reflect the de-inlined content.
-			if (this.ExternalizeImages && PageContentUtilities.PageNeedsDeInline(page, this.IncludeAnnotations, this.nfw)) { page.DeInline(true); }
+			if (this.ExternalizeImages && PageContentUtilities.PageNeedsDeInline(page, this.IncludeAnnotations, this.mDeInlineChecked)) { page.DeInline(true); }
 			try {
 				// Caller-supplied layers take precedence; otherwise the page's own layers are
 				// used.
@@ -269,12 +269,12 @@ namespace WebAlvetor.ABCpdf14.Operations {
 		}
 
 		private void addAnnotation(Annotation annotation) {
-			if (annotation == null || this.nfv.Contains(annotation.ID)) { return; }
-			this.nfv.Add(annotation.ID);
+			if (annotation == null || this.mSeen.Contains(annotation.ID)) { return; }
+			this.mSeen.Add(annotation.ID);
 			List<StreamObject> s = new List<StreamObject>();
 			// The entry is registered before appearance lookup, so an annotation with no
 			// appearance still appears with an empty list.
-			this.nga[annotation] = s;
+			this.mAnnotationAPs[annotation] = s;
 			Atom ap = annotation.Resolve(Atom.GetItem(annotation.Atom, am.bkh(-420760789)));
 			// Appearances are generated only when missing and when enabled, then the appearance
 			// entry is read again.
@@ -310,12 +310,12 @@ namespace WebAlvetor.ABCpdf14.Operations {
 		private void addContentStream(StreamObject stream) {
 			// Null streams and streams already seen are ignored, which also stops recursion
 			// through self-referencing forms or patterns.
-			if (stream == null || this.nfv.Contains(stream.ID)) { return; }
-			this.nfv.Add(stream.ID);
+			if (stream == null || this.mSeen.Contains(stream.ID)) { return; }
+			this.mSeen.Add(stream.ID);
 			this.addContent(stream, stream, null);
 		}
 
-		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private HashSet<int> nfw = new HashSet<int>();
+		[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)][NonSerialized] private HashSet<int> mDeInlineChecked = new HashSet<int>();
 		private void addContent(IndirectObject owner, StreamObject contentStream, StreamObject[] contentLayers) {
 			IList<int> offsets = null;
 			ArrayAtom content;
@@ -330,7 +330,7 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			Sequence ownerSequence = this.getOwnerSequence(owner);
 			// The array and its offsets are stored before nested forms and patterns are visited,
 			// so the owner's entry exists even if nested processing logs problems.
-			nfx[owner] = content; ownerSequence.Array = content; ownerSequence.Offsets = offsets;
+			mArrayAtoms[owner] = content; ownerSequence.Array = content; ownerSequence.Offsets = offsets;
 			if (this.IncludeFormXObjects) {
 				// Names are gathered into a set so that a resource used many times is resolved and
 				// visited only once.
