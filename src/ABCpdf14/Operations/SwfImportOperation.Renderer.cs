@@ -62,19 +62,19 @@ namespace WebAlvetor.ABCpdf14.Operations
 		private partial struct MovieRenderer
 		{
 			/// <summary>The movie.</summary>
-			internal WebAlvetor.FlashEngine.SwfMovie pmc()
+			internal WebAlvetor.FlashEngine.SwfMovie GetMovie()
 			{
 				return this.renderCore.Movie;
 			}
 
 			/// <summary>The machine the movie plays in.</summary>
-			internal WebAlvetor.FlashEngine.SwfMachine pmd()
+			internal WebAlvetor.FlashEngine.SwfMachine GetMachine()
 			{
 				return this.renderCore.Machine;
 			}
 
 			/// <summary>The background colour of the frames.</summary>
-			internal WebAlvetor.FlashEngine.Argb pmf()
+			internal WebAlvetor.FlashEngine.Argb GetBackgroundColor()
 			{
 				return this.renderCore.BackgroundColor;
 			}
@@ -83,13 +83,13 @@ namespace WebAlvetor.ABCpdf14.Operations
 			/// Plays to a frame (from one), or to the frame a handler asked for with SetExactFrame;
 			/// false when the movie has no such frame.
 			/// </summary>
-			internal bool pmc(long frameNumber)
+			internal bool GoToFrame(long frameNumber)
 			{
 				return this.renderCore.GoToFrame(frameNumber);
 			}
 
 			/// <summary>Attaches the frame's info for a render; null detaches it.</summary>
-			internal void pmc(ProcessingInfo info)
+			internal void SetInfo(ProcessingInfo info)
 			{
 				this.renderCore.Info = new InfoAdapter(info);
 			}
@@ -98,7 +98,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 			/// Renders the current frame for a document (one PDF renderer a document); the drawing's
 			/// ID becomes the operation's Root at the next GetPropertyInt.
 			/// </summary>
-			internal IndirectObject pmc(Doc doc, WebAlvetor.FlashEngine.RefRectD background, WebAlvetor.FlashEngine.RefRectD clip, int targetID, ObjectType objectType, StreamObject stream, IndirectObject target, XRect rect, XTransform transform, SwfImportOptions options, ref SwfPreRenderData preRender)
+			internal IndirectObject Render(Doc doc, WebAlvetor.FlashEngine.RefRectD background, WebAlvetor.FlashEngine.RefRectD clip, int targetID, ObjectType objectType, StreamObject stream, IndirectObject target, XRect rect, XTransform transform, SwfImportOptions options, ref SwfPreRenderData preRender)
 			{
 				WebAlvetor.FlashEngine.SwfPdfRenderer renderer = null;
 				for (int i = 0; i < this.renderers.Count; i++)

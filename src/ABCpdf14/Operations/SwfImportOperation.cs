@@ -332,7 +332,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                 if (this.resetRegions)
                 {
                     #pragma warning disable 618
-                    WebAlvetor.FlashEngine.RefRectD bounds = renderer.pmd().StageBounds;
+                    WebAlvetor.FlashEngine.RefRectD bounds = renderer.GetMachine().StageBounds;
                     #pragma warning restore 618
                     #pragma warning disable 618
                     this.backgroundRegion = SwfImportOperation.ToXRect(bounds);
@@ -372,7 +372,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                         #pragma warning restore 618
                         {
                             #pragma warning disable 618
-                            this.parameters.ApplyTo(renderer.pmd());
+                            this.parameters.ApplyTo(renderer.GetMachine());
                             #pragma warning restore 618
                         }
                     }
@@ -382,7 +382,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                     #pragma warning disable 618
                     // Only frames the renderer reports as reachable are imported. Otherwise
                     // ProcessedObject is still raised, with a null object and success false.
-                    if (renderer.pmc(info.FrameNumber.Value))
+                    if (renderer.GoToFrame(info.FrameNumber.Value))
                     #pragma warning restore 618
                     {
                         #pragma warning disable 618
@@ -418,7 +418,7 @@ namespace WebAlvetor.ABCpdf14.Operations
             info.SetFrameNumber(1);
             #pragma warning restore 618
             #pragma warning disable 618
-            WebAlvetor.FlashEngine.SwfMovie movie = renderer.pmc();
+            WebAlvetor.FlashEngine.SwfMovie movie = renderer.GetMovie();
             #pragma warning restore 618
             #pragma warning disable 618
             info.SetFrameCount(movie.FrameCount);
@@ -427,7 +427,7 @@ namespace WebAlvetor.ABCpdf14.Operations
             info.SetFrameRate(movie.FrameRate.Float);
             #pragma warning restore 618
             #pragma warning disable 618
-            WebAlvetor.FlashEngine.RefRectD bounds = renderer.pmd().StageBounds;
+            WebAlvetor.FlashEngine.RefRectD bounds = renderer.GetMachine().StageBounds;
             #pragma warning restore 618
             #pragma warning disable 618
             info.SetX(bounds.X);
@@ -458,7 +458,7 @@ namespace WebAlvetor.ABCpdf14.Operations
             if (this.resetRegions)
             {
                 #pragma warning disable 618
-                WebAlvetor.FlashEngine.RefRectD bounds = renderer.pmd().StageBounds;
+                WebAlvetor.FlashEngine.RefRectD bounds = renderer.GetMachine().StageBounds;
                 #pragma warning restore 618
                 #pragma warning disable 618
                 this.backgroundRegion = SwfImportOperation.ToXRect(bounds);
@@ -479,7 +479,7 @@ namespace WebAlvetor.ABCpdf14.Operations
             info.SetHandled(false);
             #pragma warning restore 618
             #pragma warning disable 618
-            info.SetBackgroundColor(WebAlvetor.ABCpdf14.Internal.XUtils.ToXColorString(renderer.pmf()));
+            info.SetBackgroundColor(WebAlvetor.ABCpdf14.Internal.XUtils.ToXColorString(renderer.GetBackgroundColor()));
             #pragma warning restore 618
             #pragma warning disable 618
             ProcessingObjectEventArgs processingArgs = new ProcessingObjectEventArgs(null, info);
@@ -506,7 +506,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                     #pragma warning disable 618
                     // The frame info stays attached to the renderer only for this render. The
                     // finally block detaches it even when rendering throws.
-                    renderer.pmc(info);
+                    renderer.SetInfo(info);
                     #pragma warning restore 618
                     #pragma warning disable 618
                     // When no target rect is given, the doc's Rect and Transform are used
@@ -617,7 +617,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                         }
                     }
                     #pragma warning disable 618
-                    result = renderer.pmc(this.doc, SwfImportOperation.ToRefRect(backgroundRegion), SwfImportOperation.ToRefRect(clipRegion), targetID, objectType, stream, target, rect, transform, options, ref preRender);
+                    result = renderer.Render(this.doc, SwfImportOperation.ToRefRect(backgroundRegion), SwfImportOperation.ToRefRect(clipRegion), targetID, objectType, stream, target, rect, transform, options, ref preRender);
                     #pragma warning restore 618
                     #pragma warning disable 618
                     // The six entries go in PDF order, a b c d e f, which is Matrix00, Matrix01,
@@ -654,7 +654,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                 finally
                 {
                     #pragma warning disable 618
-                    renderer.pmc(null);
+                    renderer.SetInfo(null);
                     #pragma warning restore 618
                 }
                 #pragma warning disable 618
