@@ -807,7 +807,7 @@ namespace WebAlvetor.ABCpdf14.Operations
                 public InfoAdapter NewProcessingInfo(WebAlvetor.ABCpdf14.Operations.ProcessingSourceType sourceType, InfoAdapter parent)
                 {
                     // A null parent info starts a fresh root info rather than deriving one.
-                    return new InfoAdapter((parent.Info == null) ? new ProcessingInfo((ProcessingSourceType)sourceType) : new ProcessingInfo((ProcessingSourceType)sourceType, parent.Info));
+                    return new InfoAdapter((parent.Info == null) ? new ProcessingInfo(sourceType) : new ProcessingInfo(sourceType, parent.Info));
                 }
                 #endregion
             }
