@@ -42,7 +42,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 			{
 				throw new Exception("Cannot use an empty document to create CustomFont");
 			}
-			Dictionary<int, int> dictionary = new Dictionary<int, int>();
+			Dictionary<int, int> pageUnicodes = new Dictionary<int, int>();
 			// A bookmark titled "0x" plus hex digits gives the Unicode value for its page; titles
 			// that fail to parse are ignored and the page keeps Unicode 0.
 			if (icons.Bookmark != null)
@@ -54,7 +54,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 						int result = 0;
 						if (int.TryParse(item.Title.Substring(2), System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out result))
 						{
-							dictionary[item.PageID] = result;
+							pageUnicodes[item.PageID] = result;
 						}
 					}
 				}
@@ -68,13 +68,13 @@ namespace WebAlvetor.ABCpdf14.Operations
 				BBox.Union(icons.MediaBox);
 				WebAlvetor.ABCpdf14.Objects.Page page = (WebAlvetor.ABCpdf14.Objects.Page)icons.ObjectSoup[icons.Page];
 				WebAlvetor.ABCpdf14.Objects.FormXObject image = page.MakeFormXObject();
-				int value = 0;
+				int unicode = 0;
 				// A page with no matching bookmark gets 0, which Glyph treats as "use Char".
-				dictionary.TryGetValue(page.ID, out value);
+				pageUnicodes.TryGetValue(page.ID, out unicode);
 				// The post-increment maps successive pages to successive character codes starting
 				// at first.
-				CustomFont.Glyph item2 = new CustomFont.Glyph(first++, value, icons.MediaBox, image);
-				Glyphs.Add(item2);
+				CustomFont.Glyph glyph = new CustomFont.Glyph(first++, unicode, icons.MediaBox, image);
+				Glyphs.Add(glyph);
 			}
 		}
 		/// <summary>
@@ -131,140 +131,139 @@ namespace WebAlvetor.ABCpdf14.Operations
 			{
 				throw new Exception("Cannot build a CustomFont without a BBox");
 			}
-			IndirectObject indirectObject = null;
+			IndirectObject font = null;
 			// The lowest and highest character codes become FirstChar and LastChar; the Widths
 			// array must hold exactly one entry per code between them.
-			int num = int.MaxValue;
-			int num2 = int.MinValue;
-			Dictionary<char, Glyph> dictionary = new Dictionary<char, Glyph>();
+			int firstChar = int.MaxValue;
+			int lastChar = int.MinValue;
+			Dictionary<char, Glyph> glyphsByChar = new Dictionary<char, Glyph>();
 			foreach (Glyph glyph in Glyphs)
 			{
-				num = Math.Min(num, (int)glyph.Char);
-				num2 = Math.Max(num2, (int)glyph.Char);
+				firstChar = Math.Min(firstChar, (int)glyph.Char);
+				lastChar = Math.Max(lastChar, (int)glyph.Char);
 				// On duplicate Char values the later glyph replaces the earlier one here, though
 				// both stay in Glyphs.
-				dictionary[glyph.Char] = glyph;
+				glyphsByChar[glyph.Char] = glyph;
 			}
-			Dictionary<ObjectSoup, ObjectSoupSubset> dictionary2 = new Dictionary<ObjectSoup, ObjectSoupSubset>();
-			foreach (Glyph glyph2 in Glyphs)
+			Dictionary<ObjectSoup, ObjectSoupSubset> subsets = new Dictionary<ObjectSoup, ObjectSoupSubset>();
+			foreach (Glyph glyph in Glyphs)
 			{
 				// Glyph images from another document must be copied into doc; images already in
 				// doc are used as they are.
-				if (glyph2.Image.Soup != doc.ObjectSoup)
+				if (glyph.Image.Soup != doc.ObjectSoup)
 				{
-					ObjectSoupSubset value = null;
+					ObjectSoupSubset subset = null;
 					// One subset per source soup, so glyphs sharing a source document are copied
 					// together in a single CopyTo.
-					dictionary2.TryGetValue(glyph2.Image.Soup, out value);
-					if (value == null)
+					subsets.TryGetValue(glyph.Image.Soup, out subset);
+					if (subset == null)
 					{
-						value = new ObjectSoupSubset(glyph2.Image.Soup);
-						dictionary2[glyph2.Image.Soup] = value;
+						subset = new ObjectSoupSubset(glyph.Image.Soup);
+						subsets[glyph.Image.Soup] = subset;
 					}
-					value.AddFamily(glyph2.Image);
+					subset.AddFamily(glyph.Image);
 				}
 			}
-			foreach (ObjectSoupSubset value2 in dictionary2.Values)
+			foreach (ObjectSoupSubset subset in subsets.Values)
 			{
-				value2.CopyTo(doc.ObjectSoup);
+				subset.CopyTo(doc.ObjectSoup);
 			}
-			StringBuilder stringBuilder = new StringBuilder();
+			StringBuilder widths = new StringBuilder();
 			// Gaps in the code range take the font BBox width. For example, with BBox.Right 8 and
 			// spacing 0.25, a missing code gets width 10.
-			for (int num3 = num; num3 <= num2; num3++)
+			for (int code = firstChar; code <= lastChar; code++)
 			{
-				dictionary.TryGetValue((char)num3, out Glyph value3);
-				double x = ((value3 != null) ? value3.BBox : BBox).Right * (1.0 + spacing);
-				if (stringBuilder.Length > 0)
+				glyphsByChar.TryGetValue((char)code, out Glyph glyph);
+				double x = ((glyph != null) ? glyph.BBox : BBox).Right * (1.0 + spacing);
+				if (widths.Length > 0)
 				{
-					stringBuilder.Append(' ');
+					widths.Append(' ');
 				}
-				stringBuilder.Append(NumAtom.Encode(x));
+				widths.Append(NumAtom.Encode(x));
 			}
-			ArrayAtom arrayAtom = new ArrayAtom();
+			ArrayAtom differences = new ArrayAtom();
 			// Sorting by code keeps the Differences array and the ToUnicode entries in ascending
 			// order.
 			Glyphs.Sort((Glyph a, Glyph b) => a.Char - b.Char);
 			IDictionary<char, char> encoding = FontObject.GetEncoding(LanguageType.Latin, false);
 			foreach (Glyph item in Glyphs)
 			{
-				char value4 = '\0';
+				char code = '\0';
 				// Each character must have an entry in the Latin encoding table; codes without one
 				// make the whole embed fail.
-				if (!encoding.TryGetValue(item.Char, out value4))
+				if (!encoding.TryGetValue(item.Char, out code))
 				{
 					throw new Exception(string.Format("Char {0} shold be mappable to WinAnsi encoding.", (int)item.Char));
 				}
-				arrayAtom.Add(new NumAtom((int)value4));
-				arrayAtom.Add(new NameAtom(item.Name));
+				differences.Add(new NumAtom((int)code));
+				differences.Add(new NameAtom(item.Name));
 			}
 			// The FontMatrix scales the BBox to one unit. For example, with BBox Right 8 and Top 8
 			// the scale is 0.125 in both directions.
 			XTransform xTransform = new XTransform(1.0 / BBox.Right, 0.0, 0.0, 1.0 / BBox.Top, 0.0, 0.0);
-			string text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "\x0003<</Type/Font/Subtype/Type3/FontName/MyBitmapFont/FontBBox[{0} {1} {2} {3}]/FontMatrix[{4}]/FirstChar {5}/LastChar {6}\r\n/Widths[{7}]\r\n/Encoding<</Type/Encoding/Differences{8}>>\r\n\x0001", BBox.Left, BBox.Bottom, BBox.Right, BBox.Top, xTransform, num, num2, stringBuilder, arrayAtom);
-			indirectObject = doc.ObjectSoup[doc.AddObject(text)];
-			DictAtom dictAtom = new DictAtom();
-			Atom.SetItem(indirectObject.Atom, "CharProcs", dictAtom);
-			DictAtom dictAtom2 = new DictAtom();
-			Atom.SetItem(indirectObject.Atom, "Resources", dictAtom2);
-			DictAtom dictAtom3 = new DictAtom();
-			Atom.SetItem(dictAtom2, "XObject", dictAtom3);
-			foreach (Glyph item2 in Glyphs)
+			string text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "\x0003<</Type/Font/Subtype/Type3/FontName/MyBitmapFont/FontBBox[{0} {1} {2} {3}]/FontMatrix[{4}]/FirstChar {5}/LastChar {6}\r\n/Widths[{7}]\r\n/Encoding<</Type/Encoding/Differences{8}>>\r\n\x0001", BBox.Left, BBox.Bottom, BBox.Right, BBox.Top, xTransform, firstChar, lastChar, widths, differences);
+			font = doc.ObjectSoup[doc.AddObject(text)];
+			DictAtom charProcs = new DictAtom();
+			Atom.SetItem(font.Atom, "CharProcs", charProcs);
+			DictAtom resources = new DictAtom();
+			Atom.SetItem(font.Atom, "Resources", resources);
+			DictAtom xObjects = new DictAtom();
+			Atom.SetItem(resources, "XObject", xObjects);
+			foreach (Glyph glyph in Glyphs)
 			{
 				StreamObject streamObject = new StreamObject(doc.ObjectSoup);
-				Glyph glyph3 = item2;
-				XRect rect = glyph3.BBox;
-				double num4 = rect.Right * (1.0 + spacing);
+				XRect rect = glyph.BBox;
+				double width = rect.Right * (1.0 + spacing);
 				// d0 lets the glyph carry its own colors; d1 declares a bounding box, and the
 				// glyph is then painted only in the current color.
 				if (color)
 				{
-					streamObject.SetData(Encoding.ASCII.GetBytes(FormattableString.Invariant($"{num4} 0 d0\r\n/{glyph3.Name} Do")));
+					streamObject.SetData(Encoding.ASCII.GetBytes(FormattableString.Invariant($"{width} 0 d0\r\n/{glyph.Name} Do")));
 				}
 				else
 				{
-					streamObject.SetData(Encoding.ASCII.GetBytes(FormattableString.Invariant($"{num4} 0 {rect.Left} {rect.Bottom} {rect.Right} {rect.Top} d1\r\n/{glyph3.Name} Do")));
+					streamObject.SetData(Encoding.ASCII.GetBytes(FormattableString.Invariant($"{width} 0 {rect.Left} {rect.Bottom} {rect.Right} {rect.Top} d1\r\n/{glyph.Name} Do")));
 				}
-				dictAtom[glyph3.Name] = new RefAtom(streamObject);
+				charProcs[glyph.Name] = new RefAtom(streamObject);
 				// For copied images the ID must be looked up in the subset's remap table, because
 				// IDs change on copy.
-				int num5 = (glyph3.Image.Soup == doc.ObjectSoup) ? glyph3.Image.ID : dictionary2[glyph3.Image.Soup].RemapIDs[glyph3.Image.ID];
-				FormXObject obj = (FormXObject)doc.ObjectSoup[num5];
-				dictAtom3.Add(glyph3.Name, new RefAtom(obj));
+				int imageID = (glyph.Image.Soup == doc.ObjectSoup) ? glyph.Image.ID : subsets[glyph.Image.Soup].RemapIDs[glyph.Image.ID];
+				FormXObject obj = (FormXObject)doc.ObjectSoup[imageID];
+				xObjects.Add(glyph.Name, new RefAtom(obj));
 			}
-			StringBuilder stringBuilder2 = new StringBuilder("/CIDInit/ProcSet findresource begin\r\n");
-			stringBuilder2.AppendLine("12 dict begin");
-			stringBuilder2.AppendLine("begincmap");
-			stringBuilder2.AppendLine("/CIDSystemInfo <<\r\n  /Registry (Adobe)\r\n  /Ordering (UCS)\r\n  /Supplement 0\r\n>> def");
-			stringBuilder2.AppendLine("/CMapName /Adobe-Identity-UCS def");
-			stringBuilder2.AppendLine("/CMapType 2 def");
-			stringBuilder2.AppendLine("1 begincodespacerange");
+			StringBuilder toUnicode = new StringBuilder("/CIDInit/ProcSet findresource begin\r\n");
+			toUnicode.AppendLine("12 dict begin");
+			toUnicode.AppendLine("begincmap");
+			toUnicode.AppendLine("/CIDSystemInfo <<\r\n  /Registry (Adobe)\r\n  /Ordering (UCS)\r\n  /Supplement 0\r\n>> def");
+			toUnicode.AppendLine("/CMapName /Adobe-Identity-UCS def");
+			toUnicode.AppendLine("/CMapType 2 def");
+			toUnicode.AppendLine("1 begincodespacerange");
 			// A one-byte codespace, so every Char written below must lie in 00 to FF.
-			stringBuilder2.AppendLine("<00> <FF>");
-			stringBuilder2.AppendLine("endcodespacerange");
-			stringBuilder2.AppendLine($"{Glyphs.Count} beginbfchar");
-			foreach (Glyph glyph4 in Glyphs)
+			toUnicode.AppendLine("<00> <FF>");
+			toUnicode.AppendLine("endcodespacerange");
+			toUnicode.AppendLine($"{Glyphs.Count} beginbfchar");
+			foreach (Glyph glyph in Glyphs)
 			{
-				AppendHex(stringBuilder2, glyph4.Char.ToString(), "X2");
-				stringBuilder2.Append(' ');
+				AppendHex(toUnicode, glyph.Char.ToString(), "X2");
+				toUnicode.Append(' ');
 				// Uses the bookmark Unicode when one is set, otherwise the character code itself.
-				AppendHex(stringBuilder2, char.ConvertFromUtf32((glyph4.Unicode != 0) ? glyph4.Unicode : glyph4.Char), "X4");
-				stringBuilder2.AppendLine();
+				AppendHex(toUnicode, char.ConvertFromUtf32((glyph.Unicode != 0) ? glyph.Unicode : glyph.Char), "X4");
+				toUnicode.AppendLine();
 			}
-			stringBuilder2.AppendLine("endbfchar");
-			stringBuilder2.AppendLine("endcmap");
-			stringBuilder2.AppendLine("CMapName currentdict /CMap defineresource pop");
-			stringBuilder2.AppendLine("end");
-			stringBuilder2.AppendLine("end");
-			StreamObject streamObject2 = new StreamObject(doc.ObjectSoup);
-			streamObject2.SetText(stringBuilder2.ToString());
-			Atom.SetItem(indirectObject.Atom, "ToUnicode", new RefAtom(streamObject2));
+			toUnicode.AppendLine("endbfchar");
+			toUnicode.AppendLine("endcmap");
+			toUnicode.AppendLine("CMapName currentdict /CMap defineresource pop");
+			toUnicode.AppendLine("end");
+			toUnicode.AppendLine("end");
+			StreamObject toUnicodeStream = new StreamObject(doc.ObjectSoup);
+			toUnicodeStream.SetText(toUnicode.ToString());
+			Atom.SetItem(font.Atom, "ToUnicode", new RefAtom(toUnicodeStream));
 			// The descriptor is created after the font so its own ID can go into the Subtype name.
-			int num6 = doc.AddObject("<</Type/FontDescriptor/FontName/MyBitmapFont/StemV 80/Flags 32>>");
-			IndirectObject indirectObject2 = doc.ObjectSoup[num6];
-			Atom.SetItem(indirectObject2.Atom, "Subtype", new NameAtom($"F{indirectObject2.ID}"));
-			Atom.SetItem(indirectObject.Atom, "FontDescriptor", new RefAtom(indirectObject2));
-			return indirectObject.ID;
+			int descriptorID = doc.AddObject("<</Type/FontDescriptor/FontName/MyBitmapFont/StemV 80/Flags 32>>");
+			IndirectObject descriptor = doc.ObjectSoup[descriptorID];
+			Atom.SetItem(descriptor.Atom, "Subtype", new NameAtom($"F{descriptor.ID}"));
+			Atom.SetItem(font.Atom, "FontDescriptor", new RefAtom(descriptor));
+			return font.ID;
 
 			void AppendHex(StringBuilder builder, string chars, string format)
 			{
