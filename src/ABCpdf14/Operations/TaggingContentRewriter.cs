@@ -32,10 +32,10 @@ namespace WebAlvetor.ABCpdf14.Operations
 		public TaggingContentRewriter(Operations.PageContents contents, HashSet<string> operatorsToSkip)
 			: base(contents, operatorsToSkip)
 		{
-			string text = am.bkh(-420754903);
-			string bkh = am.bkh(-420754917);
-			IndentRightCommands = new HashSet<string>(bkh.Split(','));
-			IndentLeftCommands = new HashSet<string>(text.Split(','));
+			string indentLeft = am.bkh(-420754903);
+			string indentRight = am.bkh(-420754917);
+			IndentRightCommands = new HashSet<string>(indentRight.Split(','));
+			IndentLeftCommands = new HashSet<string>(indentLeft.Split(','));
 		}
 
 		/// <summary>
@@ -122,13 +122,13 @@ namespace WebAlvetor.ABCpdf14.Operations
 				// no reset in between.
 				TextBlocksContainingIllegalCm.Add(id);
 			}
-			bool flag = op == am.bkh(-420770980) || op == am.bkh(-420770640) || op == am.bkh(-420770584) || op == am.bkh(-420770573) || op == am.bkh(-420754547) || op == am.bkh(-420754555);
-			if (flag)
+			bool wrapAlone = op == am.bkh(-420770980) || op == am.bkh(-420770640) || op == am.bkh(-420770584) || op == am.bkh(-420770573) || op == am.bkh(-420754547) || op == am.bkh(-420754555);
+			if (wrapAlone)
 			{
 				WriteLine(am.bkh(-420754851));
 			}
 			WriteLine(command);
-			if (flag)
+			if (wrapAlone)
 			{
 				WriteLine(am.bkh(-420770691));
 			}
@@ -141,19 +141,19 @@ namespace WebAlvetor.ABCpdf14.Operations
 		/// </summary>
 		private void Write(string command, List<TaggedTextItem> items)
 		{
-			double num = 0.0;
-			double[] array = null;
-			bool[] array2 = null;
-			string text = null;
+			double totalWidth = 0.0;
+			double[] widths = null;
+			bool[] isString = null;
+			string openTag = null;
 			foreach (TaggedTextItem item in items)
 			{
 				if (!(item is PartialDrawTextOperator partialDrawTextOperator))
 				{
 					continue;
 				}
-				if (partialDrawTextOperator.CustomTag != text)
+				if (partialDrawTextOperator.CustomTag != openTag)
 				{
-					if (text != null)
+					if (openTag != null)
 					{
 						WriteLine(am.bkh(-420770691));
 					}
@@ -161,7 +161,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 					{
 						WriteLine(partialDrawTextOperator.CustomTag);
 					}
-					text = partialDrawTextOperator.CustomTag;
+					openTag = partialDrawTextOperator.CustomTag;
 				}
 				if (!partialDrawTextOperator.IsPartialOperator)
 				{
@@ -181,65 +181,65 @@ namespace WebAlvetor.ABCpdf14.Operations
 					WriteLine(string.Format(am.bkh(-420754435), partialDrawTextOperator.Mcid));
 				}
 				Write(am.bkh(-420771717));
-				List<string> list = ExtractPDFEntities(command);
+				List<string> entities = ExtractPDFEntities(command);
 				// Widths are measured once, on the first partial item, and reused for the items
 				// that follow.
-				if (array == null)
+				if (widths == null)
 				{
-					array = new double[list.Count];
-					array2 = new bool[list.Count];
-					int num2 = 0;
-					for (int i = 0; i < list.Count; i++)
+					widths = new double[entities.Count];
+					isString = new bool[entities.Count];
+					int widthSpanIndex = 0;
+					for (int i = 0; i < entities.Count; i++)
 					{
-						string text2 = list[i];
-						array2[i] = text2[0] == '(' || text2[0] == '<';
-						if (array2[i])
+						string entity = entities[i];
+						isString[i] = entity[0] == '(' || entity[0] == '<';
+						if (isString[i])
 						{
-							DrawTextOperator drawTextOperator = partialDrawTextOperator.TextSpan[num2++];
-							array[i] = drawTextOperator.GetTextWidth(0, drawTextOperator.RawText.Length);
+							DrawTextOperator drawTextOperator = partialDrawTextOperator.TextSpan[widthSpanIndex++];
+							widths[i] = drawTextOperator.GetTextWidth(0, drawTextOperator.RawText.Length);
 						}
 						else
 						{
 							double result = 0.0;
-							Internal.Utilities.TryParseDouble(text2, out result);
+							Internal.Utilities.TryParseDouble(entity, out result);
 							// Array numbers are kerning adjustments in thousandths that move the
 							// text backwards, so they are negated to add to the advance.
-							array[i] = result * -1.0;
+							widths[i] = result * -1.0;
 						}
-						num += array[i];
+						totalWidth += widths[i];
 					}
 				}
 				else
 				{
 					// Later partial items start with the full run width so they begin from the
 					// same origin as the first.
-					Write(Atoms.NumAtom.Encode(num));
+					Write(Atoms.NumAtom.Encode(totalWidth));
 					Write(am.bkh(-420750288));
 				}
 				int textSpanIndex = partialDrawTextOperator.TextSpanIndex;
-				int num3 = textSpanIndex + partialDrawTextOperator.Fragments.Count - 1;
-				int num4 = 0;
-				for (int j = 0; j < list.Count; j++)
+				int lastSpanIndex = textSpanIndex + partialDrawTextOperator.Fragments.Count - 1;
+				int spanIndex = 0;
+				for (int j = 0; j < entities.Count; j++)
 				{
-					string text3 = list[j];
-					if (array2[j])
+					string entity = entities[j];
+					if (isString[j])
 					{
-						DrawTextOperator drawTextOperator2 = partialDrawTextOperator.TextSpan[num4];
+						DrawTextOperator drawTextOperator = partialDrawTextOperator.TextSpan[spanIndex];
 						// Strings outside this item's fragment range are replaced by spacing equal
 						// to their width, so they take up room but are not drawn.
-						if (drawTextOperator2.TextSpanIndex >= textSpanIndex && drawTextOperator2.TextSpanIndex <= num3)
+						if (drawTextOperator.TextSpanIndex >= textSpanIndex && drawTextOperator.TextSpanIndex <= lastSpanIndex)
 						{
-							Write(text3);
+							Write(entity);
 						}
 						else
 						{
-							Write(Atoms.NumAtom.Encode(-array[j]));
+							Write(Atoms.NumAtom.Encode(-widths[j]));
 						}
-						num4++;
+						spanIndex++;
 					}
 					else
 					{
-						Write(Atoms.NumAtom.Encode(-array[j]));
+						Write(Atoms.NumAtom.Encode(-widths[j]));
 					}
 					Write(am.bkh(-420750288));
 				}
@@ -249,7 +249,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 					WriteLine(am.bkh(-420770691));
 				}
 			}
-			if (text != null)
+			if (openTag != null)
 			{
 				WriteLine(am.bkh(-420770691));
 			}
@@ -257,8 +257,8 @@ namespace WebAlvetor.ABCpdf14.Operations
 
 		private IndirectObject GetIndirectObjectFromDictionary(Doc doc, string command, int pageId)
 		{
-			string text = command.Substring(1, command.Length - 3).Trim();
-			Tuple<IndirectObject, Atoms.Atom> resourceFromPage = PageContents.GetResourceFromPage(doc.Page, pageId, am.bkh(-420770560), text);
+			string name = command.Substring(1, command.Length - 3).Trim();
+			Tuple<IndirectObject, Atoms.Atom> resourceFromPage = PageContents.GetResourceFromPage(doc.Page, pageId, am.bkh(-420770560), name);
 			if (resourceFromPage == null)
 			{
 				return null;
@@ -293,67 +293,67 @@ namespace WebAlvetor.ABCpdf14.Operations
 		/// </summary>
 		private static List<string> ExtractPDFEntities(string s)
 		{
-			List<string> list = new List<string>();
+			List<string> entities = new List<string>();
 			for (int i = 0; i < s.Length; i++)
 			{
-				int num = -1;
+				int end = -1;
 				if (s[i] == '(')
 				{
-					num = ExtractContentForStringCommandArgumentFinder(i, s);
-					if (num < i)
+					end = ExtractContentForStringCommandArgumentFinder(i, s);
+					if (end < i)
 					{
 						break;
 					}
 				}
 				else if (s[i] == '<')
 				{
-					num = ExtractContentForHexCommandArgumentFinder(i, s);
-					if (num < i)
+					end = ExtractContentForHexCommandArgumentFinder(i, s);
+					if (end < i)
 					{
 						break;
 					}
 				}
 				else if ((s[i] >= '0' && s[i] <= '9') || s[i] == '.' || s[i] == '-')
 				{
-					num = ExtractContentForNumericalCommandArgumentsFinder(i, s);
-					if (num < i)
+					end = ExtractContentForNumericalCommandArgumentsFinder(i, s);
+					if (end < i)
 					{
 						break;
 					}
 				}
-				if (num >= 0 && num >= i)
+				if (end >= 0 && end >= i)
 				{
-					list.Add(s.Substring(i, num - i + 1));
-					i = num;
+					entities.Add(s.Substring(i, end - i + 1));
+					i = end;
 				}
 			}
-			return list;
+			return entities;
 		}
 
 		private static int ExtractContentForStringCommandArgumentFinder(int startIndex, string s)
 		{
-			int num = 1;
-			int num2 = startIndex + 1;
-			while (num2 < s.Length)
+			int depth = 1;
+			int index = startIndex + 1;
+			while (index < s.Length)
 			{
-				switch (s[num2])
+				switch (s[index])
 				{
 				case '(':
-					num++;
+					depth++;
 					break;
 				case ')':
 					// Nested parentheses are balanced and a backslash skips the next character, so
 					// escaped parentheses do not end the string.
-					if (--num <= 0)
+					if (--depth <= 0)
 					{
-						return num2;
+						return index;
 					}
 					break;
 				case '\\':
-					num2++;
+					index++;
 					break;
 				}
-				num2++;
+				index++;
 			}
 			// 0 means the string is not closed; since it is less than the start index, the caller
 			// stops.
