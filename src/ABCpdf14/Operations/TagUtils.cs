@@ -85,7 +85,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 
 		public static int CountWhiteSpaceAtStart(string text)
 		{
-			int num = 0;
+			int count = 0;
 			for (int i = 0; i < text.Length; i++)
 			{
 				char c = text[i];
@@ -93,9 +93,9 @@ namespace WebAlvetor.ABCpdf14.Operations
 				{
 					break;
 				}
-				num++;
+				count++;
 			}
-			return num;
+			return count;
 		}
 
 		/// <summary>
@@ -104,19 +104,19 @@ namespace WebAlvetor.ABCpdf14.Operations
 		/// </summary>
 		public static int CountWhiteSpaceAtEnd(string text, int minimum)
 		{
-			int num = 0;
-			int num2 = text.Length - 1;
-			while (num2 >= minimum)
+			int count = 0;
+			int index = text.Length - 1;
+			while (index >= minimum)
 			{
-				char c = text[num2];
+				char c = text[index];
 				if (!IsWhiteSpace(c))
 				{
 					break;
 				}
-				num++;
-				num2--;
+				count++;
+				index--;
 			}
-			return num;
+			return count;
 		}
 
 		/// <summary>
@@ -184,10 +184,10 @@ namespace WebAlvetor.ABCpdf14.Operations
 		{
 			ListType marker = ListType.None;
 			string symbol = null;
-			int num = (trim ? CountWhiteSpaceAtStart(text) : 0);
-			if (num > 0)
+			int leading = (trim ? CountWhiteSpaceAtStart(text) : 0);
+			if (leading > 0)
 			{
-				text = text.Substring(num);
+				text = text.Substring(leading);
 			}
 			return GetListSymbol(text, ref symbol, ref marker);
 		}
@@ -231,8 +231,8 @@ namespace WebAlvetor.ABCpdf14.Operations
 			// alpha test.
 			if (text.Length > 3)
 			{
-				int num = Math.Min(text.Length, 6);
-				for (int i = 0; i < num - 1; i++)
+				int limit = Math.Min(text.Length, 6);
+				for (int i = 0; i < limit - 1; i++)
 				{
 					if (text[i] != 'i' && text[i] != 'v' && text[i] != 'x')
 					{
@@ -244,7 +244,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 						break;
 					}
 				}
-				for (int j = 0; j < num - 1; j++)
+				for (int j = 0; j < limit - 1; j++)
 				{
 					if (text[j] != 'I' && text[j] != 'V' && text[j] != 'X')
 					{
@@ -300,20 +300,20 @@ namespace WebAlvetor.ABCpdf14.Operations
 			italic = (oblique = false);
 			// 400 is the CSS normal weight and stays the default when nothing else matches.
 			weight = 400;
-			XFont[] value = null;
-			if (!fontCache.TryGetValue(fontName, out value))
+			XFont[] fonts = null;
+			if (!fontCache.TryGetValue(fontName, out fonts))
 			{
-				value = XFont.FindByName(fontName);
-				fontCache[fontName] = value;
+				fonts = XFont.FindByName(fontName);
+				fontCache[fontName] = fonts;
 			}
-			if (value.Length != 0)
+			if (fonts.Length != 0)
 			{
-				fontFamily = value[0].FamilyName;
-				if (value[0].Italic)
+				fontFamily = fonts[0].FamilyName;
+				if (fonts[0].Italic)
 				{
 					italic = true;
 				}
-				weight = value[0].Weight;
+				weight = fonts[0].Weight;
 			}
 			else
 			{
@@ -324,29 +324,28 @@ namespace WebAlvetor.ABCpdf14.Operations
 				{
 					return;
 				}
-				int num = fontName.LastIndexOf('-');
-				string text = ((num > 0) ? fontName.Substring(num) : string.Empty);
-				string text2 = ((num > 0) ? fontName.Substring(0, num) : fontName);
-				fontFamily = text2;
-				if (text.Contains(am.bkh(-420751435)))
+				int hyphen = fontName.LastIndexOf('-');
+				string suffix = ((hyphen > 0) ? fontName.Substring(hyphen) : string.Empty);
+				fontFamily = ((hyphen > 0) ? fontName.Substring(0, hyphen) : fontName);
+				if (suffix.Contains(am.bkh(-420751435)))
 				{
 					italic = true;
 				}
-				if (text.Contains(am.bkh(-420751450)))
+				if (suffix.Contains(am.bkh(-420751450)))
 				{
 					oblique = true;
 				}
 				// The tests run in order and a later match overrides an earlier weight, so a
 				// suffix matching several gives the last one that matches.
-				if (text.Contains(am.bkh(-420751472)))
+				if (suffix.Contains(am.bkh(-420751472)))
 				{
 					weight = 700;
 				}
-				if (text.Contains(am.bkh(-420751473)))
+				if (suffix.Contains(am.bkh(-420751473)))
 				{
 					weight = 600;
 				}
-				if (text.Contains(am.bkh(-420751366)))
+				if (suffix.Contains(am.bkh(-420751366)))
 				{
 					weight = 300;
 				}
@@ -445,40 +444,40 @@ namespace WebAlvetor.ABCpdf14.Operations
 
 		public static void CssMakeTextBoxStyle1(StringBuilder sb, XRect rect, double pageHeight, int rotation)
 		{
-			string text = string.Empty;
+			string rotate = string.Empty;
 			switch (rotation)
 			{
 			case 90:
-				text = am.bkh(-420755298);
+				rotate = am.bkh(-420755298);
 				break;
 			case 180:
-				text = am.bkh(-420755206);
+				rotate = am.bkh(-420755206);
 				break;
 			case 270:
-				text = am.bkh(-420755226);
+				rotate = am.bkh(-420755226);
 				break;
 			}
 			// PDF y runs upward from the bottom, so the top edge becomes pageHeight minus Top for
 			// a top-down CSS box; for example, Top 700 on a 792 page gives 92.
-			sb.Append(string.Format(am.bkh(-420755262), (int)rect.Left, (int)(pageHeight - rect.Top), text));
+			sb.Append(string.Format(am.bkh(-420755262), (int)rect.Left, (int)(pageHeight - rect.Top), rotate));
 		}
 
 		public static void CssMakeTextBoxStyle2(StringBuilder sb, XRect rect, double pageHeight, int rotation)
 		{
-			string text = string.Empty;
+			string rotate = string.Empty;
 			switch (rotation)
 			{
 			case 90:
-				text = am.bkh(-420755298);
+				rotate = am.bkh(-420755298);
 				break;
 			case 180:
-				text = am.bkh(-420755206);
+				rotate = am.bkh(-420755206);
 				break;
 			case 270:
-				text = am.bkh(-420755226);
+				rotate = am.bkh(-420755226);
 				break;
 			}
-			sb.Append(string.Format(am.bkh(-420755434), (int)rect.Left, (int)(pageHeight - rect.Top), (int)rect.Width, (int)rect.Height, text));
+			sb.Append(string.Format(am.bkh(-420755434), (int)rect.Left, (int)(pageHeight - rect.Top), (int)rect.Width, (int)rect.Height, rotate));
 		}
 
 		/// <summary>
@@ -487,7 +486,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 		/// </summary>
 		public static void MakeHtmlOutlines(StringBuilder sb, TextBlock block, double pageHeight, int depth, int maxDepth)
 		{
-			List<int> list = new List<int>();
+			List<int> paraIDs = new List<int>();
 			if (block.Kids != null)
 			{
 				foreach (TextBlock kid in block.Kids)
@@ -495,20 +494,20 @@ namespace WebAlvetor.ABCpdf14.Operations
 					MakeHtmlOutlines(sb, kid, pageHeight, depth + 1, maxDepth);
 					if (kid.Para != null)
 					{
-						list.Add(kid.Para.ParaID);
+						paraIDs.Add(kid.Para.ParaID);
 					}
 				}
 			}
-			string[] array = am.bkh(-420755047).Split(',');
+			string[] colors = am.bkh(-420755047).Split(',');
 			// The outline colour cycles through the list by depth.
-			string text = array[depth % array.Length];
-			string text2 = ((block.Para != null) ? am.bkh(-420754956) : (block.IsColumn ? am.bkh(-420754951) : am.bkh(-420755070))) + block.BlockID + am.bkh(-420771717) + string.Join(am.bkh(-420754973), list) + am.bkh(-420771725);
-			string value = string.Format(am.bkh(-420754984), text, text2);
+			string color = colors[depth % colors.Length];
+			string label = ((block.Para != null) ? am.bkh(-420754956) : (block.IsColumn ? am.bkh(-420754951) : am.bkh(-420755070))) + block.BlockID + am.bkh(-420771717) + string.Join(am.bkh(-420754973), paraIDs) + am.bkh(-420771725);
+			string value = string.Format(am.bkh(-420754984), color, label);
 			RectV rectV = new RectV(block.Rect.Left, pageHeight - block.Rect.Top, block.Rect.Width, block.Rect.Height);
 			// Shallower blocks are inflated more, so a parent's outline stays outside its
 			// children's; at depth equal to maxDepth the inflation is 1.
 			rectV.Inflate(maxDepth - depth + 1, maxDepth - depth + 1);
-			sb.AppendLine(string.Format(am.bkh(-420755114), rectV.X, rectV.Y, rectV.Width, rectV.Height, text, 1, value));
+			sb.AppendLine(string.Format(am.bkh(-420755114), rectV.X, rectV.Y, rectV.Width, rectV.Height, color, 1, value));
 		}
 
 		public static bool IsFormXObject(Doc doc, int id)
