@@ -182,21 +182,21 @@ namespace WebAlvetor.ABCpdf14.Operations
 			_LastStream = null;
 		}
 
-		private void streamChange(string oldOffsetStr, string newOffsetStr)
+		private void streamChange(string oldIDStr, string newIDStr)
 		{
-			int oldOffset = 0, newOffset = 0;
-			if (oldOffsetStr != null)
-				Int32.TryParse(oldOffsetStr, out oldOffset);
-			if (newOffsetStr != null)
-				Int32.TryParse(newOffsetStr, out newOffset);
-			StreamChanging(oldOffset, newOffset);
+			int oldID = 0, newID = 0;
+			if (oldIDStr != null)
+				Int32.TryParse(oldIDStr, out oldID);
+			if (newIDStr != null)
+				Int32.TryParse(newIDStr, out newID);
+			StreamChanging(oldID, newID);
 		}
 
 		//should be overridden by derived class
 		public virtual void StreamChanging(int oldID, int newID) { ; }
 
 		//should be overridden by derived class
-		public virtual void Rewrite(Doc doc, string command, string op, string id, string offset, string length)
+		public virtual void Rewrite(Doc doc, string op, string command, string id, string offset, string length)
 		{
 			int iOffsetTemp = 0;
 			int iLengthTemp = 0;
@@ -204,7 +204,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 			Int32.TryParse(id, out iIDTemp);
 			Int32.TryParse(offset, out iOffsetTemp);
 			Int32.TryParse(length, out iLengthTemp);
-			Rewrite(doc, op, command, iIDTemp, iOffsetTemp, iLengthTemp);
+			Rewrite(doc, command, op, iIDTemp, iOffsetTemp, iLengthTemp);
 		}
 
 		//should be overridden by derived class
