@@ -85,7 +85,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 				rh = xmlStr.NewTextReader(); 
 				XmlReaderSettings rs = new XmlReaderSettings();
 				// Fragment conformance lets the page XML have several top-level elements.
-				rs.ConformanceLevel = ConformanceLevel.Fragment; /* ABC-12585 */
+				rs.ConformanceLevel = ConformanceLevel.Fragment;
 				rs.IgnoreWhitespace = true;
 				rs.IgnoreComments = true;
 				r = XmlReader.Create(rh, rs);
