@@ -237,11 +237,11 @@ namespace WebAlvetor.ABCpdf14.Operations
 			RootTag = null;
 			StructureElementElement newStructTreeRoot = null;
 			// A null rect means the whole source page is drawn.
-			int num = AddImageDocUtilities.AddImageDoc(Destination, Source, Source.PageNumber, UseSourceRect ? Source.Rect : null, CopyAnnotations, CopyTags, Alpha, false, mState, out newStructTreeRoot);
+			int id = AddImageDocUtilities.AddImageDoc(Destination, Source, Source.PageNumber, UseSourceRect ? Source.Rect : null, CopyAnnotations, CopyTags, Alpha, false, mState, out newStructTreeRoot);
 			// An ID of 0 means no structure root was created.
-			int iD = newStructTreeRoot?.Object.ID ?? 0;
-			RootTag = ((iD != 0) ? Destination.ObjectSoup[iD] : null);
-			return num;
+			int rootID = newStructTreeRoot?.Object.ID ?? 0;
+			RootTag = ((rootID != 0) ? Destination.ObjectSoup[rootID] : null);
+			return id;
 		}
 	}
 }
