@@ -205,7 +205,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 			}
 			if (Outline) {
 				// The walked set stops recursion if bookmarks refer back to one already visited.
-				ColorMark(Doc, Doc.Bookmark, new HashSet<int>());
+				FixBookmarkParents(Doc, Doc.Bookmark, new HashSet<int>());
 			}
 			if (mArtifactMargins == null) {
 				return;
@@ -246,12 +246,12 @@ namespace WebAlvetor.ABCpdf14.Operations
 				// Only a Figure whose parent is also a Figure with kids is processed.
 				if (figure.EntryS != "/Figure")
 					continue;
-				StructureElementElement paragraph = figure.EntryP as StructureElementElement;
-				if (paragraph == null)
+				StructureElementElement parent = figure.EntryP as StructureElementElement;
+				if (parent == null)
 					continue;
-				if (paragraph.EntryS != "/Figure")
+				if (parent.EntryS != "/Figure")
 					continue;
-				if (paragraph.EntryK == null)
+				if (parent.EntryK == null)
 					continue;
 				XRect rect = new XRect();
 				bool addAlt = true;
@@ -259,7 +259,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 				List<StructureElementElement> figKids = new List<StructureElementElement>();
 				// Non-structure-element kids are dropped so only those add to the bounding box and
 				// alt text.
-				foreach (Element ele in paragraph.EntryK) {
+				foreach (Element ele in parent.EntryK) {
 					StructureElementElement kid = ele as StructureElementElement;
 					if (kid != null)
 						figKids.Add(kid);
@@ -279,8 +279,8 @@ namespace WebAlvetor.ABCpdf14.Operations
 				// the alt; kid Figures become Code and kid Code becomes Span. Otherwise the parent
 				// itself becomes Code.
 				if (rect.HasArea & addAlt && lastAlt != null) {
-					paragraph.SetBBox(rect).EntryPlacement = "/Block";
-					paragraph.EntryAlt = lastAlt;
+					parent.SetBBox(rect).EntryPlacement = "/Block";
+					parent.EntryAlt = lastAlt;
 					foreach (StructureElementElement kid in figKids) {
 						kid.EntryAlt = null;
 						if (kid.EntryS == "/Figure") {
@@ -292,12 +292,12 @@ namespace WebAlvetor.ABCpdf14.Operations
 					}
 				}
 				else {
-					paragraph.EntryS = "/Code";
+					parent.EntryS = "/Code";
 				}
 			}
 		}
 
-		private void ColorMark(Doc doc, Bookmark bmark, HashSet<int> walked) {
+		private void FixBookmarkParents(Doc doc, Bookmark bmark, HashSet<int> walked) {
 			if (bmark != null && !walked.Contains(bmark.ID)) {
 				walked.Add(bmark.ID);
 				foreach (Bookmark bk in bmark) {
@@ -306,7 +306,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 						// to point at it.
 						Atom.SetItem(bk.Atom, "Parent", new RefAtom(bmark));
 					}
-					ColorMark(doc, bk, walked);
+					FixBookmarkParents(doc, bk, walked);
 				}
 			}
 		}
