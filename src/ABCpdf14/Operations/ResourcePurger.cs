@@ -37,9 +37,9 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			if (rezInfo == null) {
 				// Owner chain runs nearest first: this object, then its callers up to the page;
 				// resource lookup searches it in that order.
-				List<IndirectObject> howners = new List<IndirectObject>(owners.Count + 1);
-				howners.Add(io); howners.AddRange(owners);
-				rezInfo = new RezInfo(page,io,howners,PurgeFonts);
+				List<IndirectObject> chain = new List<IndirectObject>(owners.Count + 1);
+				chain.Add(io); chain.AddRange(owners);
+				rezInfo = new RezInfo(page,io,chain,PurgeFonts);
 				_infos[io.ID] = rezInfo;
 			}
 			// A form first recorded under another page keeps that page's owner chain, so it is not
@@ -56,15 +56,15 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			ArrayAtom op = ArrayAtom.FromContentStream(data);
 
 			#region gather references
-			foreach (Tuple<string,int> xxx in OpAtom.Find(op, new string[]{ "Do"})) {
-				NameAtom na = OpAtom.GetParameter(op, xxx.Item2) as NameAtom;
+			foreach (Tuple<string,int> found in OpAtom.Find(op, new string[]{ "Do"})) {
+				NameAtom na = OpAtom.GetParameter(op, found.Item2) as NameAtom;
 				// Names are gathered first with null values and resolved below, so each name is
 				// looked up once however often it is drawn.
 				if (na != null) rezInfo.XObjs[na.Text] = null;
 			}
 			if (rezInfo.Fonts != null) {
-				foreach (Tuple<string,int> xxx in OpAtom.Find(op, new string[]{ "Tf"})) {
-					Atom [] p = OpAtom.GetParameters(op, xxx.Item2);
+				foreach (Tuple<string,int> found in OpAtom.Find(op, new string[]{ "Tf"})) {
+					Atom [] p = OpAtom.GetParameters(op, found.Item2);
 					if (p != null) {
 						// Assumes the first Tf operand is the font name; a non-name operand throws
 						// InvalidCastException.
@@ -89,9 +89,9 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			if (rezInfo.Fonts != null) {
 				Dictionary <string, AtomAndObject> fonts = new Dictionary <string, AtomAndObject>();
 				foreach (KeyValuePair<string, AtomAndObject> x in rezInfo.Fonts) {
-					AtomAndObject fo2 = _resorcerer.GetResource (rezInfo.Owners,ResourceType.Font,x.Key);
-					if (fo2 == null) throw new Exception(string.Format("{0:#}R: couldn't find Font '{1}' referenced in content",io.ID,x.Key));
-					fonts[x.Key] = fo2;
+					AtomAndObject font = _resorcerer.GetResource (rezInfo.Owners,ResourceType.Font,x.Key);
+					if (font == null) throw new Exception(string.Format("{0:#}R: couldn't find Font '{1}' referenced in content",io.ID,x.Key));
+					fonts[x.Key] = font;
 				}
 				rezInfo.Fonts = fonts;
 			}
