@@ -300,27 +300,27 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			foreach (var v in process.DSS.VRI) {
 				DictAtom val = new DictAtom();
 
-				ArrayAtom arr1 = GetCryptographicReferences(v.Value.Cert, process.DSS);
-				if (arr1 != null) {
+				ArrayAtom certs = GetCryptographicReferences(v.Value.Cert, process.DSS);
+				if (certs != null) {
 					if (certRefs == null)
 						GetOptionalArray(documentSecurityStore, AB("燛听戆柄殬"), out certRefs);
-					certRefs.AddRange(arr1);
+					certRefs.AddRange(certs);
 					if (vri != null)
-						val[AB("燛听戆柀殖")] = ConvertAtomToIndirectRef(arr1);
+						val[AB("燛听戆柀殖")] = ConvertAtomToIndirectRef(certs);
 				}
-				ArrayAtom arr2 = GetCryptographicReferences(v.Value.OCSP, process.DSS);
-				if (arr2 != null) {
+				ArrayAtom ocsps = GetCryptographicReferences(v.Value.OCSP, process.DSS);
+				if (ocsps != null) {
 					if (ocspRefs == null)
 						GetOptionalArray(documentSecurityStore, AB("燛听戆柄殢"), out ocspRefs);
-					ocspRefs.AddRange(arr2);
+					ocspRefs.AddRange(ocsps);
 					if (vri != null)
-						val[AB("燛听戆鿝燇")] = ConvertAtomToIndirectRef(arr2);
+						val[AB("燛听戆鿝燇")] = ConvertAtomToIndirectRef(ocsps);
 				}
-				ArrayAtom arr3 = GetCryptographicReferences(v.Value.CRL, process.DSS);
-				if (arr3 != null) {
+				ArrayAtom crls = GetCryptographicReferences(v.Value.CRL, process.DSS);
+				if (crls != null) {
 					if (crlRefs == null) GetOptionalArray(documentSecurityStore, AB("燛听戆杄殖"), out crlRefs);
-					crlRefs.AddRange(arr3);
-					if (vri != null) val[AB("燛听戆鿝燙")] = ConvertAtomToIndirectRef(arr3);
+					crlRefs.AddRange(crls);
+					if (vri != null) val[AB("燛听戆鿝燙")] = ConvertAtomToIndirectRef(crls);
 				}
 				
 				// the 'VRI' entry might be emitted as an indirect ref for a lot of reasons (like it's already in the file as a direct)
