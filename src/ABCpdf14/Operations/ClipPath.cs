@@ -54,28 +54,28 @@ internal sealed class ClipPath
 		if (svgPath != null && svgPath.Length > 0)
 		{
 			bool lastLine;
-			int indexOf2;
+			int nextIndex;
 			PointV last;
 			TransformAttribute transform = !string.IsNullOrEmpty(svgTransform) ? new TransformAttribute(svgTransform) : null;
 			MatrixD matrix = transform != null && !transform.Matrix.IsIdentity ? transform.Matrix : null;
 			path = new GraphicsPath();
-			int indexOf1 = 0;
+			int searchFrom = 0;
 			last = default(PointV);
 			lastLine = false;
 			char[] ids = new char[] { 'M', 'L', 'C', 'Z' };
 			while (true)
 			{
-				// indexOf1 always moves forward, so the loop ends even when a command has no
+				// searchFrom always moves forward, so the loop ends even when a command has no
 				// operands.
-				index = indexOf1 < svgPath.Length ? svgPath.IndexOfAny(ids, indexOf1) : -1;
+				index = searchFrom < svgPath.Length ? svgPath.IndexOfAny(ids, searchFrom) : -1;
 				if (index >= 0)
 				{
-					indexOf2 = index + 1 < svgPath.Length ? svgPath.IndexOfAny(ids, index + 1) : -1;
-					if (indexOf2 < 0)
+					nextIndex = index + 1 < svgPath.Length ? svgPath.IndexOfAny(ids, index + 1) : -1;
+					if (nextIndex < 0)
 					{
-						indexOf2 = svgPath.Length;
+						nextIndex = svgPath.Length;
 					}
-					points = DrawingUtils.StringParamToPointVArray(indexOf2 > index ? svgPath.Substring(index + 1, indexOf2 - index - 1) : string.Empty);
+					points = DrawingUtils.StringParamToPointVArray(nextIndex > index ? svgPath.Substring(index + 1, nextIndex - index - 1) : string.Empty);
 					if (points.Length != 0)
 					{
 						if (matrix != null)
@@ -118,7 +118,7 @@ internal sealed class ClipPath
 							lastLine = false;
 							break;
 					}
-					indexOf1 = indexOf2 > index ? indexOf2 : (index + 1);
+					searchFrom = nextIndex > index ? nextIndex : (index + 1);
 					continue;
 				}
 				break;
