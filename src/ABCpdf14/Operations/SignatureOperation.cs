@@ -425,8 +425,7 @@ namespace WebAlvetor.ABCpdf14.Operations {
 			int io_id = _Doc.ObjectSoup.Add(io);
 			io.Atom = atom;
 			if (io_id == 0) throw new Exception(AB("令㯮旱渳鼵曷瞹肻䠼ቾ"));
-			RefAtom result = new RefAtom() { ID = io_id };
-			return result;
+			return new RefAtom() { ID = io_id };
 		}
 
 		List<Signature> GetSignatures() {
