@@ -139,8 +139,8 @@ namespace WebAlvetor.ABCpdf14.Operations
 			Dictionary<char, Glyph> glyphsByChar = new Dictionary<char, Glyph>();
 			foreach (Glyph glyph in Glyphs)
 			{
-				firstChar = Math.Min(firstChar, (int)glyph.Char);
-				lastChar = Math.Max(lastChar, (int)glyph.Char);
+				firstChar = Math.Min(firstChar, glyph.Char);
+				lastChar = Math.Max(lastChar, glyph.Char);
 				// On duplicate Char values the later glyph replaces the earlier one here, though
 				// both stay in Glyphs.
 				glyphsByChar[glyph.Char] = glyph;
@@ -195,7 +195,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 				{
 					throw new Exception(string.Format("Char {0} shold be mappable to WinAnsi encoding.", (int)item.Char));
 				}
-				differences.Add(new NumAtom((int)code));
+				differences.Add(new NumAtom(code));
 				differences.Add(new NameAtom(item.Name));
 			}
 			// The FontMatrix scales the BBox to one unit. For example, with BBox Right 8 and Top 8

@@ -70,7 +70,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 		{
 			get
 			{
-				return NEffect.GetNames().Split((char)'\t');
+				return NEffect.GetNames().Split('\t');
 			}
 		}
 

@@ -319,7 +319,7 @@ namespace WebAlvetor.ABCpdf14.Operations
             // A count of zero or below is sent as 64 (0x40). The Type0SampleCount setter already
             // keeps the operation's own value between 64 and 1000.
             p.Add((type0SampleCount <= 0 ? 0x40 : type0SampleCount).ToString());
-            p.Add(((int)recolorSimilarSpace).ToString());
+            p.Add(recolorSimilarSpace.ToString());
             // False is sent as an empty field rather than "0".
             p.Add(convertAnnotations ? "1" : "");
             p.Add(allowIntentChanges ? "1" : "");
@@ -338,8 +338,8 @@ namespace WebAlvetor.ABCpdf14.Operations
             p.Add(EscapeIfNotNull(iccRGB, ref escArr));
             p.Add(EscapeIfNotNull(iccCMYK, ref escArr));
             p.Add(EscapeIfNotNull(iccOutput, ref escArr));
-            p.Add(((int)intent).ToString());
-            p.Add(((int)preserveK).ToString());
+            p.Add(intent.ToString());
+            p.Add(preserveK.ToString());
             return String.Join("`", p.ToArray());
         }
         /// <summary>

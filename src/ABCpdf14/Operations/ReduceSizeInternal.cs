@@ -1127,7 +1127,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 
                             // The atom is cloned so that disposing the clone does not share its
                             // dictionary with the live image.
-                            this.PixMap.Atom = (Atom)clone.Atom.Clone();
+                            this.PixMap.Atom = clone.Atom.Clone();
                             this.PixMap.SetData(clone);
 
                             return true;
