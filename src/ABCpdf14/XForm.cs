@@ -31,13 +31,13 @@ namespace WebAlvetor.ABCpdf14{
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal Fields mFields;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private FormXObjectElement obm;
+        private FormXObjectElement mYesCheckBoxAppearance;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private FormXObjectElement obn;
+        private FormXObjectElement mOffCheckBoxAppearance;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private FormXObjectElement obo;
+        private FormXObjectElement mYesRadioBtnAppearance;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private FormXObjectElement obp;
+        private FormXObjectElement mOffRadioBtnAppearance;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal string[] mAllNames;
 
@@ -303,7 +303,7 @@ namespace WebAlvetor.ABCpdf14{
         internal FormXObjectElement YesRadioBtnAppearance{
             get{
                 SetupRadioButtonAppearances();
-                return obo;
+                return mYesRadioBtnAppearance;
             }
         }
 
@@ -311,7 +311,7 @@ namespace WebAlvetor.ABCpdf14{
         internal FormXObjectElement OffRadioBtnAppearance{
             get{
                 SetupRadioButtonAppearances();
-                return obp;
+                return mOffRadioBtnAppearance;
             }
         }
 
@@ -319,14 +319,14 @@ namespace WebAlvetor.ABCpdf14{
         internal FormXObjectElement YesCheckBoxAppearance{
             get{
                 SetupCheckBoxAppearances();
-                return obm;
+                return mYesCheckBoxAppearance;
             }
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FormXObjectElement OffCheckBoxAppearance{
             get{
                 SetupCheckBoxAppearances();
-                return obn;
+                return mOffCheckBoxAppearance;
             }
         }
 
@@ -335,16 +335,16 @@ namespace WebAlvetor.ABCpdf14{
             // The two check box appearances are built together and then reused on later calls. The
             // "off" state differs from the "on" state only in the glyph drawn with ZaDb: "8" in
             // place of YesCheckBoxCharacter.
-            if(obm==null || obn==null){
+            if(mYesCheckBoxAppearance==null || mOffCheckBoxAppearance==null){
                 int font=mDoc.AddFont(C2.Font_ZapfDingbats);
-                obm=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,"ZaDb",font,string.Format("2 w q 1 J 1 j 0 0 0 0 k 3.6 4 m 9.2 4 l 11.8 15.2 l 16.48 18.32 l 14.96 14.16 l 15.76 14.8 l 14.96 14.16 l 5.28 4 l 2 4 l 7.2 7.68 l 7.04 10.8 l 3.119999 11.36 l 7.44 9.84 l Q"+Environment.NewLine+" q 0.1 w BT /ZaDb 20 Tf {0} Tj ET Q",YesCheckBoxCharacter));
-                obn=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,"ZaDb",font,string.Format("2 w q 1 J 1 j 0 0 0 0 k 3.6 4 m 9.2 4 l 11.8 15.2 l 16.48 18.32 l 14.96 14.16 l 15.76 14.8 l 14.96 14.16 l 5.28 4 l 2 4 l 7.2 7.68 l 7.04 10.8 l 3.119999 11.36 l 7.44 9.84 l Q"+Environment.NewLine+" q 0.1 w BT /ZaDb 20 Tf {0} Tj ET Q","8"));
+                mYesCheckBoxAppearance=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,"ZaDb",font,string.Format("2 w q 1 J 1 j 0 0 0 0 k 3.6 4 m 9.2 4 l 11.8 15.2 l 16.48 18.32 l 14.96 14.16 l 15.76 14.8 l 14.96 14.16 l 5.28 4 l 2 4 l 7.2 7.68 l 7.04 10.8 l 3.119999 11.36 l 7.44 9.84 l Q"+Environment.NewLine+" q 0.1 w BT /ZaDb 20 Tf {0} Tj ET Q",YesCheckBoxCharacter));
+                mOffCheckBoxAppearance=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,"ZaDb",font,string.Format("2 w q 1 J 1 j 0 0 0 0 k 3.6 4 m 9.2 4 l 11.8 15.2 l 16.48 18.32 l 14.96 14.16 l 15.76 14.8 l 14.96 14.16 l 5.28 4 l 2 4 l 7.2 7.68 l 7.04 10.8 l 3.119999 11.36 l 7.44 9.84 l Q"+Environment.NewLine+" q 0.1 w BT /ZaDb 20 Tf {0} Tj ET Q","8"));
             }
         }
 
         private void SetupRadioButtonAppearances()
         {
-            if(obo==null || obp==null){
+            if(mYesRadioBtnAppearance==null || mOffRadioBtnAppearance==null){
                 // The document's current Rect and Color are borrowed to draw the ovals, so both
                 // are saved here and restored before the method returns. The temporary oval
                 // objects are deleted once their streams have been copied.
@@ -366,8 +366,8 @@ namespace WebAlvetor.ABCpdf14{
                 mDoc.Rect.String=rect;
                 // The "on" radio appearance is the outer ring followed by the filled inner dot.
                 // The "off" appearance is the ring alone.
-                obo=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,null,0,app1+app2);
-                obp=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,null,0,app1);
+                mYesRadioBtnAppearance=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,null,0,app1+app2);
+                mOffRadioBtnAppearance=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,null,0,app1);
             }
         }
 
