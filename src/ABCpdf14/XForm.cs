@@ -418,14 +418,14 @@ namespace WebAlvetor.ABCpdf14{
             if(root.EntryAcroForm.EntryFields.Ref!=null)root.EntryAcroForm.EntryFields=root.EntryAcroForm.EntryFields;
         }
 
-        private void SetupParent(IndirectObject io,List<IndirectObject> jbolist)
+        private void SetupParent(IndirectObject io,List<IndirectObject> kids)
         {
             FieldElement feNode=new FieldElement(io);
             int feNodeID=feNode.Object.ID;
             // With no kids, or with the parent listed as its only kid, the node is left as a plain
             // field with Kids cleared. A parent that is itself in the list is never added to its
             // own Kids, which would make a cycle.
-            if(jbolist.Count==0 || (jbolist.Count==1 && jbolist[0].ID==feNodeID)){
+            if(kids.Count==0 || (kids.Count==1 && kids[0].ID==feNodeID)){
                 feNode.EntryKids=null;
                 return;
             }
@@ -437,7 +437,7 @@ namespace WebAlvetor.ABCpdf14{
             // FT and DV are taken from the first kid that has them, while FT, V and DV are
             // stripped from every kid, including the parent when it appears in the list. A
             // kid-level value would override the group value that callers set after this.
-            foreach(IndirectObject obj in jbolist){
+            foreach(IndirectObject obj in kids){
                 FieldElement theKid=new FieldElement(obj);
                 if(theKid.Object.ID!=feNodeID){
                     theKid.EntryParent=feNode;
@@ -606,19 +606,19 @@ namespace WebAlvetor.ABCpdf14{
 
             int id3=mDoc.AddObject("/Annot");
             WidgetAnnotationElement widget=new WidgetAnnotationElement(mDoc.ObjectSoup[id3]);
-            SignatureFieldElement whiteKnight=(SignatureFieldElement)widget.FieldElement;
+            SignatureFieldElement sigField=(SignatureFieldElement)widget.FieldElement;
 
             // Minimal signatures get no /Sig value dictionary.
             if(!minimal){
                 int id1=mDoc.AddObject("/Sig");
                 SignatureElement elm=new SignatureElement(mDoc.ObjectSoup[id1]);
-                whiteKnight.EntryV=elm;
+                sigField.EntryV=elm;
             }
 
             Signature sig=(Signature)Field.Create(id3,mDoc.ObjectSoup);
             this[name]=sig;
             sig.Rect=rect;
-            ((WidgetAnnotation)whiteKnight.Object).Page=mDoc.ObjectSoup[mDoc.Page] as Page;
+            ((WidgetAnnotation)sigField.Object).Page=mDoc.ObjectSoup[mDoc.Page] as Page;
 
             return sig;
         }
@@ -652,11 +652,11 @@ namespace WebAlvetor.ABCpdf14{
 
             int id3=mDoc.AddObject("/Annot");
             WidgetAnnotationElement widget=new WidgetAnnotationElement(mDoc.ObjectSoup[id3]);
-            SignatureFieldElement whiteKnight=(SignatureFieldElement)widget.FieldElement;
+            SignatureFieldElement sigField=(SignatureFieldElement)widget.FieldElement;
 
             int id1=mDoc.AddObject("/Sig");
             SignatureElement elm=new SignatureElement(mDoc.ObjectSoup[id1]);
-            whiteKnight.EntryV=elm;
+            sigField.EntryV=elm;
 
             Signature sig=(Signature)Field.Create(id3,mDoc.ObjectSoup);
             this[name]=sig;
