@@ -476,8 +476,8 @@ namespace WebAlvetor.ABCpdf14{
 
             FieldElement fe=new FieldElement(obj);
             fe.EntryFT="Ch";
-            // 131072 is the combo flag bit in Ff. List boxes leave Ff at 0.
-            fe.EntryFf=type=="Ch" ? 131072 : 0;
+            // List boxes leave Ff at 0.
+            fe.EntryFf=type=="Ch" ? (int)Field.FieldFlags.Combo : 0;
             fe.EntryDA=C2.Widget_DAVal;
 
             // the new object has no options
@@ -515,8 +515,8 @@ namespace WebAlvetor.ABCpdf14{
 
             FieldElement fe=new FieldElement(obj);
             fe.EntryFT="Tx";
-            // 4096 is the multiline flag bit in Ff. Q = 1 centres the text.
-            fe.EntryFf=4096;
+            // Q = 1 centres the text.
+            fe.EntryFf=(int)Field.FieldFlags.Multiline;
             fe.EntryQ=1;
             fe.EntryDA=C2.Widget_DAVal;
 
@@ -536,8 +536,7 @@ namespace WebAlvetor.ABCpdf14{
 
             FieldElement fe=new FieldElement(obj);
             fe.EntryFT="Btn";
-            // 65536 is the push-button flag bit in Ff.
-            fe.EntryFf=65536;
+            fe.EntryFf=(int)Field.FieldFlags.Pushbutton;
             fe.EntryDA="/Helv 12 Tf 0 g";
 
             return obj;
@@ -578,8 +577,7 @@ namespace WebAlvetor.ABCpdf14{
             SetupParent(obj,kids);
             FieldElement feSelf=new FieldElement(obj);
             feSelf.EntryFT="Btn";
-            // 32768 is the radio flag bit in Ff.
-            feSelf.EntryFf=32768;
+            feSelf.EntryFf=(int)Field.FieldFlags.Radio;
             feSelf.EntryV=new Element(new NameAtom(selected.ToString()),feSelf.Host);
 
             return obj;

@@ -165,7 +165,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 
 		[Description("Copy the decompressed binary content of the stream into a byte array.")]
 		[Category("Settings")]
-		public int CopyDecompressedData(byte[] destination = null, int startIndex = 0, int maxLength = 2147483647)
+		public int CopyDecompressedData(byte[] destination = null, int startIndex = 0, int maxLength = int.MaxValue)
 		{
 			int result;
 			using (DecompressedStream streamRawData = this.GetStreamRawData(false))
@@ -180,7 +180,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 				uint num = (streamRawData.Data == IntPtr.Zero) ? 0U : streamRawData.Size;
 				// Sizes above int.MaxValue throw because the count is returned as an int and
 				// copied into a managed array.
-				if (num > 2147483647U)
+				if (num > int.MaxValue)
 				{
 					throw new ArgumentException(am.bkh(-420762667) + this.ID.ToString() + am.bkh(-420762822));
 				}
