@@ -27,12 +27,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 			FullFileSpecificationElement fileSpec = new FullFileSpecificationElement(FileAttachmentElement, CreationOptions.Default);
 			fileSpec.EntryType = am.bkh(-420790514);
 				// Only the bare file name, without its directory, is stored as the displayed name
-				// in both the F and UF entries. The file's contents are embedded through mul.
+				// in both the F and UF entries. The file's contents are embedded through CreateEmbeddedFile.
 				FileInfo f = new System.IO.FileInfo(filePath);
 			fileSpec.EntryF=f.Name;
 			fileSpec.EntryUF=f.Name;
 			fileSpec.EntryEF = new EmbeddedFileSetElement(FileAttachmentElement, CreationOptions.Default);
-			fileSpec.EntryEF.EntryF = mul(f);
+			fileSpec.EntryEF.EntryF = CreateEmbeddedFile(f);
 			FileAttachmentElement.EntryFS = fileSpec;
 		}
 
@@ -48,7 +48,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 			fileSpec.EntryEF = new EmbeddedFileSetElement(FileAttachmentElement, CreationOptions.Default);
 			// The caller supplies the bytes, name and both dates here instead of reading them from
 			// disk. The same fileName fills both name entries.
-			fileSpec.EntryEF.EntryF = mul(data, fileName, modDate, creationDate);
+			fileSpec.EntryEF.EntryF = CreateEmbeddedFile(data, fileName, modDate, creationDate);
 			FileAttachmentElement.EntryFS = fileSpec;
 		}
 		

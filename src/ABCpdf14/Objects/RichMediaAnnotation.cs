@@ -40,7 +40,7 @@ namespace WebAlvetor.ABCpdf14.Objects
             {
                 FileInfo fileInfo = new FileInfo(filePathOrUrl);
                 fileSpec.EntryEF = new EmbeddedFileSetElement(this.RichMediaElement, CreationOptions.Default);
-                fileSpec.EntryEF.EntryF = this.mul(fileInfo);
+                fileSpec.EntryEF.EntryF = this.CreateEmbeddedFile(fileInfo);
                 assetName = MakeAssetName(fileInfo.Name);
             }
             // F, UF and the asset name-tree key use the same string so the instance can find its

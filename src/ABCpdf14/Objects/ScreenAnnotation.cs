@@ -35,7 +35,7 @@ namespace WebAlvetor.ABCpdf14.Objects
                 {
                     count = filePathOrUrl.Length;
                 }
-                contentType = Annotation.mul(filePathOrUrl, count);
+                contentType = Annotation.GetMimeType(filePathOrUrl, count);
                 // Without a content type the clip cannot be described, so construction stops here.
                 if (contentType == null)
                 {
@@ -59,7 +59,7 @@ namespace WebAlvetor.ABCpdf14.Objects
                 fileSpec.EntryF = fileInfo.Name;
                 fileSpec.EntryUF = fileInfo.Name;
                 fileSpec.EntryEF = new EmbeddedFileSetElement(this.ScreenElement, CreationOptions.Default);
-                fileSpec.EntryEF.EntryF = this.mul(fileInfo);
+                fileSpec.EntryEF.EntryF = this.CreateEmbeddedFile(fileInfo);
             }
             MediaClipDataElement clipData = new MediaClipDataElement(this.ScreenElement, CreationOptions.Indirect);
             clipData.EntryS = "MCD";
