@@ -12,14 +12,14 @@ namespace WebAlvetor.ABCpdf14.Objects
 	public class InkAnnotation : Annotation
 	{
 	  [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-	  private InkAnnotationElement InkEl;
+	  private InkAnnotationElement mInkElement;
 
 		public InkAnnotation(Doc doc, XRect rect)
 		: base(doc,PdfName.ink)
 		{
       // A new annotation builds its element on the base's AnnotationElement object; a loaded one
       // wraps this object directly.
-      Ink(new InkAnnotationElement(AnnotationElement.Object));
+      SetInkElement(new InkAnnotationElement(AnnotationElement.Object));
 			// The rect is written only after the element exists, since EntryRect is set through
 			// it.
 			InkElement.EntryRect = new RectangleElement(ArrayAtom.FromXRect(rect),this);
@@ -27,19 +27,19 @@ namespace WebAlvetor.ABCpdf14.Objects
 		internal InkAnnotation(NIndirectObject inIndirectObject, ObjectSoup objects) 
       : base(inIndirectObject, objects)
 		{
-			Ink(new InkAnnotationElement(this));
+			SetInkElement(new InkAnnotationElement(this));
 		}
 
     public InkAnnotationElement InkElement
     {
       get {
-        return InkEl;
+        return mInkElement;
       }
     }
 
-    private void Ink(InkAnnotationElement value) {
+    private void SetInkElement(InkAnnotationElement value) {
 
-      InkEl = value;
+      mInkElement = value;
     }
 	}
 }

@@ -11,12 +11,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 	public class LineAnnotation : Annotation
 	{
 	  [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-	  private LineAnnotationElement LineEl;
+	  private LineAnnotationElement mLineElement;
 
 		public LineAnnotation(Doc doc, XPoint p1, XPoint p2,XColor color)
 		: base(doc,PdfName.Line)
 		{
-      Line(new LineAnnotationElement(AnnotationElement.Object));
+      SetLineElement(new LineAnnotationElement(AnnotationElement.Object));
 			// The rect is the bounding box of the two end points. For example, (10,50) and (30,20)
 			// give left 10, bottom 20, width 20, height 30.
 			LineElement.EntryRect = new RectangleElement(Atoms.ArrayAtom.FromXRect(XRect.FromPoints(new XPoint[]{p1,p2})),this);
@@ -27,19 +27,19 @@ namespace WebAlvetor.ABCpdf14.Objects
 		internal LineAnnotation(NIndirectObject inIndirectObject, ObjectSoup objects) 
       : base(inIndirectObject, objects)
 		{
-      Line(new LineAnnotationElement(this));
+      SetLineElement(new LineAnnotationElement(this));
 		}
 
     public LineAnnotationElement LineElement
     {
       get {
-        return LineEl;
+        return mLineElement;
       }
     }
 
-    private void Line(LineAnnotationElement value) {
+    private void SetLineElement(LineAnnotationElement value) {
 
-      LineEl = value;
+      mLineElement = value;
     }
 
 		/// <summary>

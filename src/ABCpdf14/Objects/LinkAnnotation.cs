@@ -12,32 +12,32 @@ namespace WebAlvetor.ABCpdf14.Objects
 	public class LinkAnnotation : Annotation
 	{
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private LinkAnnotationElement LinkEl;
+    private LinkAnnotationElement mLinkElement;
 
 		public LinkAnnotation(Doc doc, XRect rect)
 		: base(doc,PdfName.Link)
 		{
 			// Builds the element on the base's AnnotationElement object before the rect is written
 			// through it.
-			Link(new LinkAnnotationElement(AnnotationElement.Object));
+			SetLinkElement(new LinkAnnotationElement(AnnotationElement.Object));
 			LinkElement.EntryRect = new RectangleElement(ArrayAtom.FromXRect(rect),this);
 		}
 		internal LinkAnnotation(NIndirectObject inIndirectObject, ObjectSoup objects) 
       : base(inIndirectObject, objects)
 		{
-			Link(new LinkAnnotationElement(this));
+			SetLinkElement(new LinkAnnotationElement(this));
 		}
 
     public LinkAnnotationElement LinkElement
     {
       get {
-        return LinkEl;
+        return mLinkElement;
       }
     }
 
-    private void Link(LinkAnnotationElement value) {
+    private void SetLinkElement(LinkAnnotationElement value) {
 
-      LinkEl = value;
+      mLinkElement = value;
     }
 	}
 }
