@@ -15,7 +15,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 	  private InkAnnotationElement mInkElement;
 
 		public InkAnnotation(Doc doc, XRect rect)
-		: base(doc,PdfName.ink)
+		: base(doc,PdfName.Ink)
 		{
       // A new annotation builds its element on the base's AnnotationElement object; a loaded one
       // wraps this object directly.

@@ -8,7 +8,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 	{
 		public const string Line = "Line";
 		public const string Link = "Link";
-		public const string ink = "Ink";
+		public const string Ink = "Ink";
 		public const string Metadata = "Metadata";
 		public const string Title = "Title";
 		public const string Author = "Author";
