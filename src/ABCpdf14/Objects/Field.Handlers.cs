@@ -5,7 +5,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 		/// <summary>
 		/// Writes a change of the cached text color back into the default appearance.
 		/// </summary>
-		private void StaticHandler(XColor color)
+		private void TextColorChanged(XColor color)
 		{
 			TextColor = color;
 		}

@@ -647,7 +647,7 @@ namespace WebAlvetor.ABCpdf14.Objects
                     if (mTextColor == null) mTextColor = XColor.FromGray(0);
 
                     // Assign a change handler.
-                    mTextColor.SetOnChangeHandler(StaticHandler, this);
+                    mTextColor.SetOnChangeHandler(TextColorChanged, this);
                 }
                 return mTextColor;
             }
@@ -783,14 +783,14 @@ namespace WebAlvetor.ABCpdf14.Objects
         internal static FieldType GetFieldType(Internal.NIndirectObject inIndirectObject)
         {
             string str = inIndirectObject.get_PropString(ObjectMethod.FieldType, 0);
-            FieldType @enum = FieldType.Unknown;
+            FieldType type = FieldType.Unknown;
             // A null or unrecognised type gives Unknown.
-            if (str == am.bkh(-420758265)) @enum = FieldType.Text; else if (str == am.bkh(-420758158)) @enum = FieldType.List;
-            else if (str == am.bkh(-420758241)) @enum = FieldType.Radio; else if (str == am.bkh(-420758261)) @enum = FieldType.Combo;
-            else if (str == am.bkh(-420758228)) @enum = FieldType.Checkbox;
-            else if (str == am.bkh(-420758167)) @enum = FieldType.Signature;
-            else if (str == am.bkh(-420758209)) @enum = FieldType.Pushbutton;
-            return @enum;
+            if (str == am.bkh(-420758265)) type = FieldType.Text; else if (str == am.bkh(-420758158)) type = FieldType.List;
+            else if (str == am.bkh(-420758241)) type = FieldType.Radio; else if (str == am.bkh(-420758261)) type = FieldType.Combo;
+            else if (str == am.bkh(-420758228)) type = FieldType.Checkbox;
+            else if (str == am.bkh(-420758167)) type = FieldType.Signature;
+            else if (str == am.bkh(-420758209)) type = FieldType.Pushbutton;
+            return type;
         }
 
         internal bool StampSelf()
