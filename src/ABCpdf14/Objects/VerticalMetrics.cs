@@ -42,65 +42,65 @@ internal sealed class VerticalMetrics {
         FontObject descendent = mFont.Doc.ObjectSoup[mFont.Descendent] as FontObject;
         if (descendent == null)
             return;
-        int M;
+        int index;
         // Used when DW2 is absent; a DW2 with fewer than two entries sets the missing parts to 0,
         // not to these values.
         mDefault.Position.Y = 880.0;
         mDefault.Displacement.Y = -1000.0;
-        Atom att = descendent.Atom;
-        ArrayAtom defv = descendent.Resolve(Atom.GetItem(att, "DW2")) as ArrayAtom;
-        int ctl;
-        if (defv != null) {
-            ctl = defv.Count;
-            mDefault.Position.Y = (0 >= ctl) ? 0 : Atom.GetInt(descendent.Resolve(defv[0]));
-            mDefault.Displacement.Y = (1 >= ctl) ? 0 : Atom.GetInt(descendent.Resolve(defv[1]));
+        Atom fontDict = descendent.Atom;
+        ArrayAtom dw2 = descendent.Resolve(Atom.GetItem(fontDict, "DW2")) as ArrayAtom;
+        int length;
+        if (dw2 != null) {
+            length = dw2.Count;
+            mDefault.Position.Y = (0 >= length) ? 0 : Atom.GetInt(descendent.Resolve(dw2[0]));
+            mDefault.Displacement.Y = (1 >= length) ? 0 : Atom.GetInt(descendent.Resolve(dw2[1]));
         }
-        ArrayAtom wary = descendent.Resolve(Atom.GetItem(att, "W2")) as ArrayAtom;
-        int count = (wary == null) ? 0 : wary.Count;
+        ArrayAtom w2 = descendent.Resolve(Atom.GetItem(fontDict, "W2")) as ArrayAtom;
+        int count = (w2 == null) ? 0 : w2.Count;
         if (count > 0) {
             mRanges = new List < VM > ();
-            M = 0;
-            while (M < count) {
+            index = 0;
+            while (index < count) {
                 // A non-numeric entry where a range start is expected is skipped and the scan
                 // moves on.
-                NumAtom onne = descendent.Resolve(wary[M++]) as NumAtom;
-                if (onne != null) {
-                    int min = onne.Num, max = min;
-                    Atom next = (M >= count) ? null : descendent.Resolve(wary[M++]);
+                NumAtom first = descendent.Resolve(w2[index++]) as NumAtom;
+                if (first != null) {
+                    int min = first.Num, max = min;
+                    Atom next = (index >= count) ? null : descendent.Resolve(w2[index++]);
                     int a = 0, b = 0, c = 0;
-                    NumAtom ntwo = next as NumAtom;
+                    NumAtom last = next as NumAtom;
                     // Form "first last a b c": one metric for every code in first..last; items
                     // missing at the end count as 0.
-                    if (ntwo != null) {
-                        max = ntwo.Num;
-                        a = (M >= count) ? 0 : Atom.GetInt(descendent.Resolve(wary[M++]));
-                        b = (M >= count) ? 0 : Atom.GetInt(descendent.Resolve(wary[M++]));
-                        c = (M >= count) ? 0 : Atom.GetInt(descendent.Resolve(wary[M++]));
+                    if (last != null) {
+                        max = last.Num;
+                        a = (index >= count) ? 0 : Atom.GetInt(descendent.Resolve(w2[index++]));
+                        b = (index >= count) ? 0 : Atom.GetInt(descendent.Resolve(w2[index++]));
+                        c = (index >= count) ? 0 : Atom.GetInt(descendent.Resolve(w2[index++]));
                     } else {
                         // Form "first [a b c ...]": each triple gives the metric of one code,
                         // starting at first. The first triple is read below; each later one is a
                         // range of its own.
-                        ArrayAtom thar = next as ArrayAtom;
-                        if (thar != null) {
-                            ctl = thar.Count;
-                            for (int k = 3; k < ctl; k += 3) {
+                        ArrayAtom metrics = next as ArrayAtom;
+                        if (metrics != null) {
+                            length = metrics.Count;
+                            for (int k = 3; k < length; k += 3) {
                                 FontObject.VerticalMetric item = default (FontObject.VerticalMetric);
-                                item.Displacement.Y = Atom.GetInt(descendent.Resolve(thar[k]));
-                                item.Position.X = k + 1 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[k + 1]));
-                                item.Position.Y = k + 2 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[k + 2]));
+                                item.Displacement.Y = Atom.GetInt(descendent.Resolve(metrics[k]));
+                                item.Position.X = k + 1 >= length ? 0 : Atom.GetInt(descendent.Resolve(metrics[k + 1]));
+                                item.Position.Y = k + 2 >= length ? 0 : Atom.GetInt(descendent.Resolve(metrics[k + 2]));
                                 mRanges.Add(new VM(min + k / 3, min + k / 3, item));
                             }
-                            a = 0 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[0]));
-                            b = 1 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[1]));
-                            c = 2 >= ctl ? 0 : Atom.GetInt(descendent.Resolve(thar[2]));
+                            a = 0 >= length ? 0 : Atom.GetInt(descendent.Resolve(metrics[0]));
+                            b = 1 >= length ? 0 : Atom.GetInt(descendent.Resolve(metrics[1]));
+                            c = 2 >= length ? 0 : Atom.GetInt(descendent.Resolve(metrics[2]));
                         }
                     }
-                    FontObject.VerticalMetric vmdo = default (FontObject.VerticalMetric);
-                    vmdo.Displacement.X = 0.0;
-                    vmdo.Displacement.Y = a;
-                    vmdo.Position.X = b;
-                    vmdo.Position.Y = c;
-                    mRanges.Add(new VM(min, max, vmdo));
+                    FontObject.VerticalMetric metric = default (FontObject.VerticalMetric);
+                    metric.Displacement.X = 0.0;
+                    metric.Displacement.Y = a;
+                    metric.Position.X = b;
+                    metric.Position.Y = c;
+                    mRanges.Add(new VM(min, max, metric));
                 }
             }
             // Sorted by Min so GetMetric can binary-search; overlapping ranges are not merged.
@@ -115,29 +115,29 @@ internal sealed class VerticalMetrics {
     ///Glyph specifier.
     ///</param>
     public FontObject.VerticalMetric GetMetric(int code) {
-        int M, tap;
-        VM elf, uvm;
+        int index, width;
+        VM range;
         if (mRanges != null) {
-            VM tvm = new VM(code, code, default (FontObject.VerticalMetric));
+            VM probe = new VM(code, code, default (FontObject.VerticalMetric));
             // An exact hit on a range start returns that range at once.
-            M = mRanges.BinarySearch(tvm);
-            if (M >= 0)
-                return mRanges[M].Metric;
-            if (~M > 0) {
+            index = mRanges.BinarySearch(probe);
+            if (index >= 0)
+                return mRanges[index].Metric;
+            if (~index > 0) {
                 // Otherwise the nearest range starting below the code is checked for containment,
                 // e.g. code 15 against range 10..20.
-                M = ~M - 1;
-                uvm = mRanges[M];
-                if (code >= uvm.Min && code <= uvm.Max)
-                    return uvm.Metric;
+                index = ~index - 1;
+                range = mRanges[index];
+                if (code >= range.Min && code <= range.Max)
+                    return range.Metric;
             }
         }
-        if (!mFont.NativeWidths.TryGetValue(code, out tap))
-            tap = mFont.DefaultWidth;
+        if (!mFont.NativeWidths.TryGetValue(code, out width))
+            width = mFont.DefaultWidth;
         FontObject.VerticalMetric result = mDefault;
         // Horizontal position is half the glyph width using integer division, e.g. width 1001
         // gives 500.
-        result.Position.X = tap / 2;
+        result.Position.X = width / 2;
         return result;
     }
 }
