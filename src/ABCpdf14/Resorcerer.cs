@@ -34,9 +34,7 @@ namespace WebAlvetor.ABCpdf14 {
 			public int GetHashCode(CacheKey key) {
 				// Combines as ((391 + id) * 23 + type hash) * 23 + name hash, wrapping on
 				// overflow. For owner 5 that starts at (396 * 23 + type hash).
-				int num = 0x187;
-				int num2 = key.OwnerID;
-				return ((num + num2.GetHashCode()) * 0x17 + key.Type.GetHashCode()) * 0x17 + key.Name.GetHashCode();
+				return ((0x187 + key.OwnerID.GetHashCode()) * 0x17 + key.Type.GetHashCode()) * 0x17 + key.Name.GetHashCode();
 			}
 
 			public override bool Equals(object obj) {

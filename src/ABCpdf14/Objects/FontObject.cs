@@ -171,8 +171,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		[Description("Encode text for use with PDF text operators.")]
 		public string EncodeText(string text, EncodingSupport support) {
 			int lIDCount;
-			string res = EncodeText(text, support, out lIDCount);
-			return res;
+			return EncodeText(text, support, out lIDCount);
 		}
 
 		/// <summary>
