@@ -268,7 +268,7 @@ namespace WebAlvetor.ABCpdf14{
         [Description("Make fields unique across pages, duplicating fields if necessary.")]
         public void MakeFieldsUnique()
         {
-            MakeFieldsUnique((string)null);
+            MakeFieldsUnique(null);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace WebAlvetor.ABCpdf14.Objects
         [System.ComponentModel.Description("Test whether the two Bookmarks are the same.")]
         public bool Equals(Bookmark other)
         {
-            return base.Equals((IndirectObject)other);
+            return base.Equals(other);
         }
 
         /// <summary>

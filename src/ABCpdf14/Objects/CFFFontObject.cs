@@ -154,11 +154,11 @@ namespace WebAlvetor.ABCpdf14.Objects
 					names = new HashSet<string> ();
 					for (int j = 0; j < txt.Length; j++) {
 						char code = txt[j];
-						string name = (differences != null && code < differences.Length) ? differences[(int)code] : null;
+						string name = (differences != null && code < differences.Length) ? differences[code] : null;
 						if (!string.IsNullOrEmpty (name)) {
 							names.Add (name);
 						} else if (code < glyphNames.Length) {
-							names.Add (glyphNames[(int)code]);
+							names.Add (glyphNames[code]);
 						}
 					}
 				}

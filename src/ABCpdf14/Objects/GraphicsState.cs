@@ -17,7 +17,7 @@ namespace WebAlvetor.ABCpdf14.Objects
         /// <summary>Test whether the two GraphicsStates are the same.</summary>
         [Category("Settings"),
         Description("Test whether the two GraphicsStates are the same.")]
-        public bool Equals(GraphicsState other) => base.Equals((IndirectObject)other);
+        public bool Equals(GraphicsState other) => base.Equals(other);
         /// <summary>
         /// Wraps each ID in the array as a GraphicsState from the given soup.
         /// </summary>

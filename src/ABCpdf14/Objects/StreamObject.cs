@@ -65,7 +65,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 		[Description("Test whether the two StreamObjects are the same.")]
 		public bool Equals(StreamObject other)
 		{
-			return base.Equals((IndirectObject)other);
+			return base.Equals(other);
 		}
 
 		/// <summary>
