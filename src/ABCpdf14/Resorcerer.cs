@@ -119,12 +119,12 @@ namespace WebAlvetor.ABCpdf14 {
 			return GetRez( page, type, name );
 			}
 
-		internal static Atom GetRez( IndirectObject owner, string type, string name1 ) {
+		internal static Atom GetRez( IndirectObject owner, string type, string name ) {
 			IndirectObject initialOwner = owner;
 			while( owner != null ) {
 				DictAtom resources = owner.Resolve( Atom.GetItem( owner.Atom, am.bkh( -420760626 ) ) ) as DictAtom;
 				DictAtom dictAtom = owner.Resolve( Atom.GetItem( resources, type ) ) as DictAtom;
-				Atom rez = Atom.GetItem( dictAtom, name1 );
+				Atom rez = Atom.GetItem( dictAtom, name );
 				if( rez != null ) {
 					// For this one type, an inline dictionary is moved into a new indirect object
 					// and replaced by a reference. A lookup can therefore change the document, and
@@ -132,7 +132,7 @@ namespace WebAlvetor.ABCpdf14 {
 					if( type == am.bkh( -420770329 ) && rez is DictAtom ) {
 						int index = owner.Doc.AddObject( rez.ToString() );
 						IndirectObject io = owner.Doc.ObjectSoup[ index ];
-						rez = Atom.SetItem( dictAtom, name1, new RefAtom( io ) );
+						rez = Atom.SetItem( dictAtom, name, new RefAtom( io ) );
 					}
 					return rez;
 				}
