@@ -299,9 +299,9 @@ namespace WebAlvetor.ABCpdf14
 			return e;
 		}
 
-		private static Exception GetExceptionForHR(int a)
+		private static Exception GetExceptionForHR(int hresult)
 		{
-			Exception exc = SafeUtils.Marshal_GetExceptionForHR(a);
+			Exception exc = SafeUtils.Marshal_GetExceptionForHR(hresult);
 			// A COMException is treated as carrying no specific meaning, so no inner exception is
 			// attached.
 			if (exc is System.Runtime.InteropServices.COMException)
@@ -309,24 +309,24 @@ namespace WebAlvetor.ABCpdf14
 			return exc;
 		}
 
-		private static Exception GetExceptionForErrorText(string a)
+		private static Exception GetExceptionForErrorText(string text)
 		{
-			if (String.IsNullOrEmpty(a))
+			if (String.IsNullOrEmpty(text))
 				return null;
 
-			int e = a.IndexOf(".. Internal (api) error @ ", StringComparison.Ordinal);
-			if (e < 0)
+			int start = text.IndexOf(".. Internal (api) error @ ", StringComparison.Ordinal);
+			if (start < 0)
 				return null;
 			Regex regex = new Regex(am.bkh(-420739041));
-			Match m = regex.Match(a, e);
+			Match m = regex.Match(text, start);
 			if (!m.Success || m.Groups.Count < 3)
 				return null;
-			int z;
+			int code;
 			// A code of zero, or one that cannot be parsed, gives no inner exception.
-			if (!Int32.TryParse(m.Groups[2].Value, out z) || z == 0)
+			if (!Int32.TryParse(m.Groups[2].Value, out code) || code == 0)
 				return null;
 
-			return GetExceptionForHR(Internal.HResult.FromWin32(z));
+			return GetExceptionForHR(Internal.HResult.FromWin32(code));
 		}
 
 		private static Exception CloneWithInner(Exception inner, string message, Exception ex)
