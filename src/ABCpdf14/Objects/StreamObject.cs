@@ -155,9 +155,9 @@ namespace WebAlvetor.ABCpdf14.Objects
 			}
 			// The first call with no destination only measures the decompressed size; the second
 			// copies exactly that many bytes.
-			int num = this.CopyDecompressedData(null, 0, int.MaxValue);
-			byte[] array = new byte[num];
-			this.CopyDecompressedData(array, 0, num);
+			int length = this.CopyDecompressedData(null, 0, int.MaxValue);
+			byte[] array = new byte[length];
+			this.CopyDecompressedData(array, 0, length);
 			// The decompressed copy is dropped after use, so a later call decompresses again.
 			this.ClearCachedDecompressed();
 			return array;
@@ -177,21 +177,21 @@ namespace WebAlvetor.ABCpdf14.Objects
 				}
 				// A null data pointer counts as zero bytes, so an empty stream returns 0 without
 				// copying.
-				uint num = (streamRawData.Data == IntPtr.Zero) ? 0U : streamRawData.Size;
+				uint size = (streamRawData.Data == IntPtr.Zero) ? 0U : streamRawData.Size;
 				// Sizes above int.MaxValue throw because the count is returned as an int and
 				// copied into a managed array.
-				if (num > int.MaxValue)
+				if (size > int.MaxValue)
 				{
 					throw new ArgumentException(am.bkh(-420762667) + this.ID.ToString() + am.bkh(-420762822));
 				}
-				int num2 = Math.Min((int)num, maxLength);
+				int count = Math.Min((int)size, maxLength);
 				// The copy starts at startIndex in destination, so the array must hold startIndex
 				// plus the returned count.
-				if (num > 0U && destination != null)
+				if (size > 0U && destination != null)
 				{
-					SafeUtils.Marshal_Copy(streamRawData.Data, destination, startIndex, num2);
+					SafeUtils.Marshal_Copy(streamRawData.Data, destination, startIndex, count);
 				}
-				result = num2;
+				result = count;
 			}
 			return result;
 		}
