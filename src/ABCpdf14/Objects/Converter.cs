@@ -62,7 +62,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 			int value = 0;
 			// A null atom is never dereferenced; it gives false here and so null below. A null
 			// Soup is not checked in the indexed and keyed overloads, so it throws here.
-			bool d = ((atom != null)
+			bool found = ((atom != null)
 				? atom.mAtom.GetItemInt32(mObjectSoup.mSoup, -2147483647, index, ref value)
 				: false);
 			// Keeps the soup and the atom reachable until the native call has returned, so the
@@ -70,7 +70,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 			GC.KeepAlive(Soup);
 			GC.KeepAlive(atom);
 			// Any non-zero native value counts as true, so 1 and 2 both give true.
-			return d? new bool?(value != 0) : null;
+			return found? new bool?(value != 0) : null;
 		}
 		/// <summary>
 		/// Convert a (possibly dereferenced) atom to an int if possible.
@@ -84,12 +84,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 			// The array overloads pass a large negative selector while the matching keyed
 			// overloads pass a small positive one, such as 2 for a number. The two sets must stay
 			// paired for each result type.
-			bool d = ((atom != null)
+			bool found = ((atom != null)
 				? atom.mAtom.GetItemInt32(mObjectSoup.mSoup, -2147483646, index, ref value)
 				: false);
 			GC.KeepAlive(Soup);
 			GC.KeepAlive(atom);
-			return d? new int?(value) : null;
+			return found? new int?(value) : null;
 		}
 		/// <summary>
 		/// Convert a (possibly dereferenced) atom to an double if possible.
@@ -102,12 +102,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 			double value = 0.0;
 			// Uses the same selector as ToInt32, so either overload can read the same numeric item
 			// as an int or as a double.
-			bool d = ((atom != null)
+			bool found = ((atom != null)
 				? atom.mAtom.GetItemDouble(mObjectSoup.mSoup, -2147483646, index, ref value)
 				: false);
 			GC.KeepAlive(Soup);
 			GC.KeepAlive(atom);
-			return d? new double?(value) : null;
+			return found? new double?(value) : null;
 		}
 		/// <summary>
 		/// Convert a (possibly dereferenced) atom to a C# string if possible.
@@ -153,14 +153,14 @@ namespace WebAlvetor.ABCpdf14.Objects
 		{
 			int value = 0;
 			// The native call yields an object number, which is then looked up in the soup.
-			bool d = ((atom != null)
+			bool found = ((atom != null)
 				? atom.mAtom.GetItemInt32(mObjectSoup.mSoup, -2147483392, index, ref value)
 				: false);
 			GC.KeepAlive(Soup);
 			GC.KeepAlive(atom);
 			// Resolves the object number through the soup indexer, so the result belongs to this
 			// converter's soup.
-			return d? Soup[value] : null;
+			return found? Soup[value] : null;
 		}
 		/// <summary>
 		/// Convert a (possibly dereferenced) atom to an array of ints if possible.
@@ -235,12 +235,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 			int value = 0;
 			// A key lookup uses the same selector numbers as the whole-atom overloads below, so
 			// both resolve an item the same way.
-			bool d = ((atom != null)
+			bool found = ((atom != null)
 				? atom.mAtom.GetItemInt32(mObjectSoup.mSoup, 1, key, ref value)
 				: false);
 			GC.KeepAlive(Soup);
 			GC.KeepAlive(atom);
-			return d? new bool?(value != 0) : null;
+			return found? new bool?(value != 0) : null;
 		}
 		/// <summary>
 		/// Convert a (possibly dereferenced) atom to an int if possible.
@@ -251,12 +251,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 		public int? ToInt32(Atom atom, string key)
 		{
 			int value = 0;
-			bool d = ((atom != null)
+			bool found = ((atom != null)
 				? atom.mAtom.GetItemInt32(mObjectSoup.mSoup, 2, key, ref value)
 				: false);
 			GC.KeepAlive(Soup);
 			GC.KeepAlive(atom);
-			return d? new int?(value) : null;
+			return found? new int?(value) : null;
 		}
 		/// <summary>
 		/// Convert a (possibly dereferenced) atom to an double if possible.
@@ -267,12 +267,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 		public double? ToDouble(Atom atom, string key)
 		{
 			double value = 0.0;
-			bool d = ((atom != null)
+			bool found = ((atom != null)
 				? atom.mAtom.GetItemDouble(mObjectSoup.mSoup, 2, key, ref value)
 				: false);
 			GC.KeepAlive(Soup);
 			GC.KeepAlive(atom);
-			return d? new double?(value) : null;
+			return found? new double?(value) : null;
 		}
 		/// <summary>
 		/// Convert a (possibly dereferenced) atom to a C# string if possible.
@@ -315,12 +315,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 			int value = 0;
 			// The selector 256 is also used by the whole-atom ToIndirectObject, so both read a
 			// reference the same way.
-			bool d = ((atom != null)
+			bool found = ((atom != null)
 				? atom.mAtom.GetItemInt32(mObjectSoup.mSoup, 256, key, ref value)
 				: false);
 			GC.KeepAlive(Soup);
 			GC.KeepAlive(atom);
-			return d? Soup[value] : null;
+			return found? Soup[value] : null;
 		}
 		/// <summary>
 		/// Convert a (possibly dereferenced) atom to a dictionary of ints if possible.
@@ -394,11 +394,11 @@ namespace WebAlvetor.ABCpdf14.Objects
 			if ((atom is RefAtom) && Soup != null)
 			{
 				int value = 0;
-				bool d = atom.mAtom.GetInt32(
+				bool found = atom.mAtom.GetInt32(
 					Soup.mSoup, 1, ref value);
 				GC.KeepAlive(Soup);
 				GC.KeepAlive(atom);
-				return d? new bool?(value != 0) : null;
+				return found? new bool?(value != 0) : null;
 			}
 			// A direct atom of any other kind gives null; there is no cross-type conversion in
 			// this path.
@@ -415,11 +415,11 @@ namespace WebAlvetor.ABCpdf14.Objects
 			if ((atom is RefAtom) && Soup != null)
 			{
 				int value = 0;
-				bool d = atom.mAtom.GetInt32(
+				bool found = atom.mAtom.GetInt32(
 					Soup.mSoup, 2, ref value);
 				GC.KeepAlive(Soup);
 				GC.KeepAlive(atom);
-				return d? new int?(value) : null;
+				return found? new int?(value) : null;
 			}
 			NumAtom numAtom = atom as NumAtom;
 			// Returns NumAtom.Num, so any rounding of a real number is whatever Num does.
@@ -435,11 +435,11 @@ namespace WebAlvetor.ABCpdf14.Objects
 			if ((atom is RefAtom) && Soup != null)
 			{
 				double value = 0.0;
-				bool d = atom.mAtom.GetDouble(
+				bool found = atom.mAtom.GetDouble(
 					Soup.mSoup, 2, ref value);
 				GC.KeepAlive(Soup);
 				GC.KeepAlive(atom);
-				return d? new double?(value) : null;
+				return found? new double?(value) : null;
 			}
 			NumAtom numAtom = atom as NumAtom;
 			return (numAtom != null)? new double?(numAtom.Real) : null;
@@ -494,11 +494,11 @@ namespace WebAlvetor.ABCpdf14.Objects
 			if ((atom is RefAtom) && Soup != null)
 			{
 				int value = 0;
-				bool d = atom.mAtom.GetInt32(
+				bool found = atom.mAtom.GetInt32(
 					Soup.mSoup, 256, ref value);
 				GC.KeepAlive(Soup);
 				GC.KeepAlive(atom);
-				return d? Soup[value] : null;
+				return found? Soup[value] : null;
 			}
 			return null;
 		}
