@@ -34,8 +34,8 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		[CategoryAttribute("Settings"), DescriptionAttribute("PixMap static constructor.")]
 		public static PixMap FromXImage(ObjectSoup soup, XImage image) {
 			// Transparency is kept only when read options exist and ask for it.
-			int signature = soup.Doc.AddImageObj(image, image.mReadOptions != null && image.mReadOptions.PreserveTransparency, false, true);
-			return soup.Doc.ObjectSoup[signature] as PixMap;
+			int id = soup.Doc.AddImageObj(image, image.mReadOptions != null && image.mReadOptions.PreserveTransparency, false, true);
+			return soup.Doc.ObjectSoup[id] as PixMap;
 		}
 
 		/// <summary>
@@ -139,18 +139,18 @@ namespace WebAlvetor.ABCpdf14.Objects {
 					if (mObjects == null)
 						throw PDFException.Create("M_PixMap_ObjectSoupRequired");
 
-					int signature;
+					int colorSpaceID;
 					if (!mObjects.Contains(value))
-						signature = mObjects.Add(value);
+						colorSpaceID = mObjects.Add(value);
 					else
-						signature = value.ID;
+						colorSpaceID = value.ID;
 
 					// The new space must have as many components as the pixel data. The check runs
 					// after the space may already have been added to the soup.
 					if (value.Components != Components)
 						throw PDFException.Create("M_PixMap_InvalidColorSpace");
 						
-					NativePixMap().SetColorSpaceID(signature);
+					NativePixMap().SetColorSpaceID(colorSpaceID);
 					GC.KeepAlive(this);
 				}
 			}
