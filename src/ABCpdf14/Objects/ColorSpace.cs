@@ -365,21 +365,21 @@ namespace WebAlvetor.ABCpdf14.Objects
                 {
                     throw PDFException.Create(am.bkh(-420771850));
                 }
-                int item;
+                int profileID;
                 // A profile not yet in the soup is added, and the new ID is used. One that is
                 // already there is referenced by its existing ID.
                 if (!mObjects.Contains(value))
                 {
-                    item = mObjects.Add(value);
+                    profileID = mObjects.Add(value);
                 }
                 else
                 {
-                    item = value.ID;
+                    profileID = value.ID;
                 }
                 // Switching to ICCBased first replaces the whole definition atom. The profile
                 // reference is attached only after that, so the reset does not wipe it.
                 this.ColorSpaceType = ColorSpaceType.ICCBased;
-                mIndirectObject.set_PropInt32(ObjectMethod.ICCProfile, 0, item);
+                mIndirectObject.set_PropInt32(ObjectMethod.ICCProfile, 0, profileID);
                 // A profile that cannot be updated raises an exception. The type and the reference
                 // set above are not rolled back.
                 if (!this.IccProfile.UpdateProfile())
@@ -583,18 +583,18 @@ namespace WebAlvetor.ABCpdf14.Objects
             int r;
             // Components the Range array does not cover stay at zero, so a missing or short Range
             // gives an all-zero initial color.
-            double[] sh = new double[count];
+            double[] color = new double[count];
             space = io.Resolve(space);
-            string sn = Atom.GetName(io.Resolve(Atom.GetItem(space, 0)));
-            Atom si = io.Resolve(Atom.GetItem(space, 1));
+            string spaceName = Atom.GetName(io.Resolve(Atom.GetItem(space, 0)));
+            Atom parameters = io.Resolve(Atom.GetItem(space, 1));
 
-            ArrayAtom range = io.Resolve(Atom.GetItem(si, am.bkh(-420795453))) as ArrayAtom;
+            ArrayAtom range = io.Resolve(Atom.GetItem(parameters, am.bkh(-420795453))) as ArrayAtom;
             if (range != null)
             {
                 // Lab gets no range for its first component, so it stays at zero. Range pair 0
                 // then applies to component 1. For example, with count 3, components 1 and 2 take
                 // pairs (0,1) and (2,3).
-                int start = sn == am.bkh(-420758828) ? 1 : 0;
+                int start = spaceName == am.bkh(-420758828) ? 1 : 0;
                 for (r = start; r < count; ++r)
                 {
                     int n = 2 * (r - start);
@@ -609,11 +609,11 @@ namespace WebAlvetor.ABCpdf14.Objects
                     }
                     // The value is 0 raised to min, then capped at max. If min is above max, max
                     // wins. If max is negative, the result is negative.
-                    sh[r] = System.Math.Min(System.Math.Max(0, Atom.GetDouble(min)), Atom.GetDouble(max));
+                    color[r] = System.Math.Min(System.Math.Max(0, Atom.GetDouble(min)), Atom.GetDouble(max));
                 }
             }
 
-            return sh;
+            return color;
         }
 
         internal static int GetIccComponentCount(IndirectObject io, Atom space)
