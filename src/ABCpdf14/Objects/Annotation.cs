@@ -456,16 +456,16 @@ namespace WebAlvetor.ABCpdf14.Objects {
 			}
 		}
 
-		private void SetColor(string key, ref XColor color, XColor color1){
+		private void SetColor(string key, ref XColor color, XColor newColor){
 			// A different color object, or null, replaces the cached one. The old one's change
 			// handler is cleared so later edits to it no longer write to this annotation.
-			if (color != null && !ReferenceEquals(color1, color)){
+			if (color != null && !ReferenceEquals(newColor, color)){
 				color.SetOnChangeHandler(null, null);
 				color = null;
 			}
 			// Null or a None color space is stored as an empty array, which GetColor reads back as
 			// null.
-			switch ((color1 == null ? ColorSpaceType.None : color1.ColorSpace)) {
+			switch ((newColor == null ? ColorSpaceType.None : newColor.ColorSpace)) {
 				case ColorSpaceType.None:
 					SetInfo(key, "[]");
 					return;
@@ -473,7 +473,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 				case ColorSpaceType.Gray:
 				case ColorSpaceType.RGB:
 				case ColorSpaceType.CMYK:
-					SetInfo(key, color1.ToArrayAtom().ToString());
+					SetInfo(key, newColor.ToArrayAtom().ToString());
 					return;
 
 				default:
@@ -567,17 +567,17 @@ namespace WebAlvetor.ABCpdf14.Objects {
 					DictAtom.SetItem(Atom, "P", new RefAtom(value));
 					Atom valueAtom = DictAtom.GetItem(value.Atom, "Annots");
 
-					ArrayAtom page = Resolve(valueAtom) as ArrayAtom;
+					ArrayAtom newAnnots = Resolve(valueAtom) as ArrayAtom;
 					// An empty Annots array held by reference may be shared with other pages, so a
 					// fresh direct array is set instead of adding to it; a non-empty one is reused
 					// as is.
-					if (page != null && page.Count == 0 && valueAtom is RefAtom) {
-						page = null;
+					if (newAnnots != null && newAnnots.Count == 0 && valueAtom is RefAtom) {
+						newAnnots = null;
 					}
-					if (page == null){
-						page = (ArrayAtom)DictAtom.SetItem(value.Atom, "Annots", new ArrayAtom());
+					if (newAnnots == null){
+						newAnnots = (ArrayAtom)DictAtom.SetItem(value.Atom, "Annots", new ArrayAtom());
 					}
-					page.Add(new RefAtom(this));
+					newAnnots.Add(new RefAtom(this));
 				}
 			}
 		}
