@@ -650,7 +650,7 @@ if(mMediaBox == null) mMediaBox = new XRect(new DocToXRectSynchonizer(this,"GetM
 return mMediaBox.UpdateXRectFromDoc(); }
 // Reading the property first makes sure mMediaBox exists and is current before the new value is
 // pushed.
-set { if(value == null) throw new NullReferenceException(); var time = MediaBox; mMediaBox.UpdateDocFromXRect(value); }}
+set { if(value == null) throw new NullReferenceException(); var current = MediaBox; mMediaBox.UpdateDocFromXRect(value); }}
 
 /// <summary>
 /// <para>The CropBox for the page.</para>
@@ -666,7 +666,7 @@ return mCropBox;
 }
 if(mCropBox == null) mCropBox = new XRect(new DocToXRectSynchonizer(this,"GetCropBox","SetCropBox"));
 return mCropBox.UpdateXRectFromDoc(); }
-set { if(value == null) throw new NullReferenceException(); var time = CropBox; mCropBox.UpdateDocFromXRect(value); }}
+set { if(value == null) throw new NullReferenceException(); var current = CropBox; mCropBox.UpdateDocFromXRect(value); }}
 
 /// <summary>
 /// <para>The TrimBox for the page.</para>
@@ -682,7 +682,7 @@ return mTrimBox;
 }
 if(mTrimBox == null) mTrimBox = new XRect(new DocToXRectSynchonizer(this,"GetTrimBox",null));
 return mTrimBox.UpdateXRectFromDoc(); }
-set { var time = TrimBox; mTrimBox.UpdateDocFromXRect(value);}}
+set { var current = TrimBox; mTrimBox.UpdateDocFromXRect(value);}}
 
 /// <summary>
 /// <para>The ArtBox for the page.</para>
@@ -698,7 +698,7 @@ return mArtBox;
 }
 if(mArtBox == null) mArtBox = new XRect(new DocToXRectSynchonizer(this,"GetArtBox",null));
 return mArtBox.UpdateXRectFromDoc(); }
-set { var time = ArtBox; mArtBox.UpdateDocFromXRect(value);}}
+set { var current = ArtBox; mArtBox.UpdateDocFromXRect(value);}}
 
 /// <summary>
 /// <para>The BleedBox for the page.</para>
@@ -714,7 +714,7 @@ return mBleedBox;
 }
 if(mBleedBox == null) mBleedBox = new XRect(new DocToXRectSynchonizer(this,"GetBleedBox",null));
 return mBleedBox.UpdateXRectFromDoc(); }
-set { var time = BleedBox; mBleedBox.UpdateDocFromXRect(value);}}
+set { var current = BleedBox; mBleedBox.UpdateDocFromXRect(value);}}
 
 /// <summary>
 /// <para>The Thumbnail for the page.</para>
