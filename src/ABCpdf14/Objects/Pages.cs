@@ -52,9 +52,9 @@ namespace WebAlvetor.ABCpdf14.Objects
 		public Page GetPage(int pageNumber) {
 			// The lookup goes through the document's info query by page number rather than walking
 			// the tree.
-			int ID = Doc.GetInfoInt(this.ID, "Page." + pageNumber.ToString());
+			int id = Doc.GetInfoInt(this.ID, "Page." + pageNumber.ToString());
 
-			return Doc.ObjectSoup[ID] as Page;
+			return Doc.ObjectSoup[id] as Page;
 		}
 
 		/// <summary>
@@ -150,25 +150,25 @@ namespace WebAlvetor.ABCpdf14.Objects
 				page.Recolor(newSpace, convertAnnotations, true, out int[] pageBuffer);
 				buffer.AddRange(pageBuffer);
 			}
-			int[] inlineObjects = buffer.ToArray();
+			int[] pixMapIDs = buffer.ToArray();
 			buffer.Clear();
 			// The ids from every page are sorted and duplicates are dropped, so an image shared by
 			// several pages is reported once. For example, 7, 3, 7 becomes 3, 7.
-			if (inlineObjects.Length > 1) {
-				Array.Sort(inlineObjects);
-				int obj = inlineObjects[0];
-				buffer.Add(obj);
-				for (int i = 1; i < inlineObjects.Length; ++i) {
-					if (inlineObjects[i] != obj) {
-						obj = inlineObjects[i];
-						buffer.Add(obj);
+			if (pixMapIDs.Length > 1) {
+				Array.Sort(pixMapIDs);
+				int lastID = pixMapIDs[0];
+				buffer.Add(lastID);
+				for (int i = 1; i < pixMapIDs.Length; ++i) {
+					if (pixMapIDs[i] != lastID) {
+						lastID = pixMapIDs[i];
+						buffer.Add(lastID);
 					}
 				}
-				inlineObjects = buffer.ToArray();
+				pixMapIDs = buffer.ToArray();
 				buffer.Clear();
 			}
 			// With zero or one id the sort is skipped and the array is used as collected.
-			recoloredPixMaps = PixMap.MakeArray(inlineObjects, mObjects);
+			recoloredPixMaps = PixMap.MakeArray(pixMapIDs, mObjects);
 		}
 	}
 }
