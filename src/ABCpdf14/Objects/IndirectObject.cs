@@ -762,11 +762,11 @@ namespace WebAlvetor.ABCpdf14.Objects
 
         internal IndirectObject GetIndirectObject(string path)
         {
-            int pageID;
+            int id;
             // Null when the stored reference is not an integer.
-            if (Utilities.TryParseInt32(GetInfo(path + Keys.AsRef), out pageID))
+            if (Utilities.TryParseInt32(GetInfo(path + Keys.AsRef), out id))
             {
-                return mObjects[pageID];
+                return mObjects[id];
             }
             return null;
         }
