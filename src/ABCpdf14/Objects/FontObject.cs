@@ -229,20 +229,20 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		public bool Subset() {
 			// The native subset is tried first; only when it fails is the font treated as CFF and
 			// subset from the text already encoded, using encodings rather than Unicode.
-			bool lVictory = XUtils.KeepAlive(this, mIndirectObject.InvokeMethod(ObjectMethod.Subset, 0, 0, null)) == "true";
+			bool lSuccess = XUtils.KeepAlive(this, mIndirectObject.InvokeMethod(ObjectMethod.Subset, 0, 0, null)) == "true";
 			string lChars = null;
-			if (!lVictory) {
+			if (!lSuccess) {
 				CFFFontObject lCFF = CFFFontObject.FromFont(this);
 				if (lCFF != null) {
 					lChars = this.Doc.GetInfo(ID, "Text");
-					lVictory = lCFF.Subset(lChars, CFFFontObject.TextType.Encodings);
+					lSuccess = lCFF.Subset(lChars, CFFFontObject.TextType.Encodings);
 				}
 			}
 			// The ToUnicode map is always rebuilt after subsetting, even if subsetting failed;
 			// lChars stays null unless the CFF branch ran, in which case SubsetToUnicode fetches
 			// the text itself.
 			SubsetToUnicode(lChars);
-			return lVictory;
+			return lSuccess;
 		}
 
 		/// <summary>
@@ -255,14 +255,14 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		public bool Subset(string characters) {
 			// Mode 1 tells the native subset to use the given Unicode characters; the CFF fallback
 			// is given the same characters as Unicode text.
-			bool lVictory = XUtils.KeepAlive(this, mIndirectObject.InvokeMethod(ObjectMethod.Subset, 0, 1, characters)) == "true";
+			bool lSuccess = XUtils.KeepAlive(this, mIndirectObject.InvokeMethod(ObjectMethod.Subset, 0, 1, characters)) == "true";
 
-			if (!lVictory) {
+			if (!lSuccess) {
 				CFFFontObject lCFF = CFFFontObject.FromFont(this);
 				if (lCFF != null)
-					lVictory = lCFF.Subset(characters, CFFFontObject.TextType.Unicode);
+					lSuccess = lCFF.Subset(characters, CFFFontObject.TextType.Unicode);
 			}
-			return lVictory;
+			return lSuccess;
 		}
 
 		/// <summary>
@@ -275,13 +275,13 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		public bool Subset(int[] glyphs) {
 			// Glyph IDs are sent as one space-separated list, for example { 3, 17, 42 } becomes "3
 			// 17 42", under mode 2.
-			StringBuilder lG = new StringBuilder();
+			StringBuilder lGlyphs = new StringBuilder();
 			foreach (int id in glyphs) {
-				if (lG.Length > 0)
-					lG.Append(' ');
-				lG.Append(id.ToString());
+				if (lGlyphs.Length > 0)
+					lGlyphs.Append(' ');
+				lGlyphs.Append(id.ToString());
 			}
-			return XUtils.KeepAlive(this, mIndirectObject.InvokeMethod(ObjectMethod.Subset, 0, 2, lG.ToString())) == "true";
+			return XUtils.KeepAlive(this, mIndirectObject.InvokeMethod(ObjectMethod.Subset, 0, 2, lGlyphs.ToString())) == "true";
 		}
 
 		/// <summary>
