@@ -694,9 +694,9 @@ namespace WebAlvetor.ABCpdf14
                 {
                     // This is the header-only SWF overload. The path is recorded afterwards
                     // because AddImageObject imports from mReadPath when it is set.
-                    var result2 = NewImageFromStream(stream);
-                    result2.mReadPath = path;
-                    return result2;
+                    var swfImage = NewImageFromStream(stream);
+                    swfImage.mReadPath = path;
+                    return swfImage;
                 }
 
             case ReadModuleType.Xps:
@@ -883,18 +883,18 @@ namespace WebAlvetor.ABCpdf14
                 // The memory stream is not disposed on success because the image keeps it in
                 // mReadStream for the later import. It is disposed only if header parsing fails.
                 MemoryStream stream = new MemoryStream(data, false);
-                XImage result2;
+                XImage swfImage;
                 try
                 {
-                    result2 = NewImageFromStream(stream);
+                    swfImage = NewImageFromStream(stream);
                 }
                 catch
                 {
                     stream.Dispose();
                     throw;
                 }
-                result2.mReadStream = stream;
-                return result2;
+                swfImage.mReadStream = stream;
+                return swfImage;
 
             case ReadModuleType.Xps:
                 if (mOperation != null && !(mOperation is XpsImportOperation))
@@ -906,10 +906,10 @@ namespace WebAlvetor.ABCpdf14
                 // image as responsible for it.
                 using (Internal.TempFile file = Internal.TempFile.FromData("abcpdfimage.oxps", data))
                 {
-                    var result3 = NewImageFromXpsFile(file.Path);
-                    result3.mReadPath = file.Detach();
-                    result3.mOwnPath = true;
-                    return result3;
+                    var xpsImage = NewImageFromXpsFile(file.Path);
+                    xpsImage.mReadPath = file.Detach();
+                    xpsImage.mOwnPath = true;
+                    return xpsImage;
                 }
 
             case ReadModuleType.XpsAny:
@@ -1001,12 +1001,12 @@ namespace WebAlvetor.ABCpdf14
                     stream = copyStream;
                 }
                 long position = stream.Position;
-                long num2 = stream.Length - position;
+                long remaining = stream.Length - position;
                 // Sniff at most the first 256 bytes, never more than what remains after the
                 // current position, and zero when nothing remains or the length is inconsistent.
                 // For example, 100 bytes left gives a 100-byte buffer, and 10,000 bytes left gives
                 // 256.
-                data = new byte[(num2 < 0x100) ? ((num2 <= 0) ? 0 : ((int) num2)) : 0x100];
+                data = new byte[(remaining < 0x100) ? ((remaining <= 0) ? 0 : ((int) remaining)) : 0x100];
                 stream.Read(data, 0, data.Length);
                 // Put the position back so the chosen module sees the source from where the caller
                 // left it, not from the end of the sniffed bytes.
@@ -1176,9 +1176,9 @@ namespace WebAlvetor.ABCpdf14
                     stream = copyStream;
                 }
                 long position = stream.Position;
-                long num2 = stream.Length - position;
+                long remaining = stream.Length - position;
                 // Same rule as the read path: at most 256 bytes, zero when nothing remains.
-                data = new byte[(num2 < 0x100) ? ((num2 <= 0) ? 0 : ((int)num2)) : 0x100];
+                data = new byte[(remaining < 0x100) ? ((remaining <= 0) ? 0 : ((int)remaining)) : 0x100];
                 stream.Read(data, 0, data.Length);
                 stream.Position = position;
                 readModule = GetReadModule(null, data, stream, true, true, result);
@@ -1194,9 +1194,9 @@ namespace WebAlvetor.ABCpdf14
                 }
                 // The caller's stream, or the seekable copy, is stored on the image, so it must
                 // stay open until the image has been added to a doc.
-                var result2 = NewImageFromStream(stream);
-                result2.mReadStream = stream;
-                return result2;
+                var swfImage = NewImageFromStream(stream);
+                swfImage.mReadStream = stream;
+                return swfImage;
 
             case ReadModuleType.Xps:
                 if (mOperation != null && !(mOperation is XpsImportOperation))
@@ -1207,10 +1207,10 @@ namespace WebAlvetor.ABCpdf14
                 // AddImageObject re-imports from mReadPath.
                 using (Internal.TempFile file = Internal.TempFile.FromStream("abcpdfimage.oxps", stream))
                 {
-                    var result3 = NewImageFromXpsFile(file.Path);
-                    result3.mReadPath = file.Detach();
-                    result3.mOwnPath = true;
-                    return result3;
+                    var xpsImage = NewImageFromXpsFile(file.Path);
+                    xpsImage.mReadPath = file.Detach();
+                    xpsImage.mOwnPath = true;
+                    return xpsImage;
                 }
 
             case ReadModuleType.XpsAny:
@@ -2560,11 +2560,11 @@ namespace WebAlvetor.ABCpdf14
                         else if (stream != null && stream.CanSeek)
                         {
                             long position = stream.Position;
-                            long num2 = stream.Length - position;
+                            long remaining = stream.Length - position;
                             // 0x186a0 is 100,000. The wider scan reads up to that many bytes, or
                             // fewer when less remains. For example, 30,000 bytes left gives n =
                             // 30,000.
-                            int n = (num2 < 0x186a0) ? ((num2 <= 0) ? 0 : ((int)num2)) : 0x186a0;
+                            int n = (remaining < 0x186a0) ? ((remaining <= 0) ? 0 : ((int)remaining)) : 0x186a0;
                             int length = data == null ? 0 : data.Length;
                             // Only extend when the bytes already sniffed are fewer than the
                             // target. The existing prefix is kept and only the rest is read from
