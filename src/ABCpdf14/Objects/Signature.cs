@@ -1176,7 +1176,7 @@ namespace WebAlvetor.ABCpdf14.Objects
             }
         }
 
-        private string mName;
+        private string mSignerName;
 
         [Category("Settings")]
         [Description("The name of the person signing.")]
@@ -1186,13 +1186,13 @@ namespace WebAlvetor.ABCpdf14.Objects
             {
                 // A name cached from signing or validation takes precedence over the stored /Name
                 // entry.
-                return !string.IsNullOrWhiteSpace(mName) ? mName : GetInfo(kName);
+                return !string.IsNullOrWhiteSpace(mSignerName) ? mSignerName : GetInfo(kName);
             }
             set
             {
-                mName = value;
+                mSignerName = value;
 
-                SetInfo(kName, mName);
+                SetInfo(kName, mSignerName);
             }
         }
 
@@ -1424,7 +1424,7 @@ namespace WebAlvetor.ABCpdf14.Objects
                     .Validate(strict);
 
                     Validity                = new ValidationInfo(sigProperties);
-                    mName                   = sigProperties.Name;
+                    mSignerName             = sigProperties.Name;
                     mSigningTime            = sigProperties.SigningTime;
                     mPadesLevel             = (PadesLevel)sigProperties.Compliance;
                     // Marks the LTV data as present, which stops PartialCommit from adding LTV
