@@ -201,14 +201,14 @@ public class TextLayer : Layer, IEquatable<TextLayer> {
             // the last 2 fields are ignored.
             for (int i = 0; i < tagData.Length / 4; i++) {
                 p = i * 4;
-                string id = tagData[p++], s1 = tagData[p++], tag = tagData[p++], s2 = tagData[p++];
+                string id = tagData[p++], mcidText = tagData[p++], tag = tagData[p++], posText = tagData[p++];
                 int mcid = 0;
                 // Text that does not parse becomes -1, which the constructor call below turns into
                 // a null MCID.
-                if (!int.TryParse(s1, out mcid)) mcid = -1;
+                if (!int.TryParse(mcidText, out mcid)) mcid = -1;
                 long pos = 0;
                 // A position that does not parse is stored as -1 rather than as null.
-                if (!long.TryParse(s2, out pos)) pos = -1;
+                if (!long.TryParse(posText, out pos)) pos = -1;
                 // A repeated id overwrites the earlier entry, so the last one wins.
                 ret[id] = new TextInfo((mcid >=0) ? mcid : new int? (), tag, pos);
             }
