@@ -129,9 +129,9 @@ namespace WebAlvetor.ABCpdf14.Objects
 			int page = doc.Page;
 			VirtualPageOperation virtualPageOperation = null;
 			DirectRect rectSafe = doc.Rect.DirectRect;
-			string @string = rectSafe.String;
+			string savedRect = rectSafe.String;
 			double width = doc.Width;
-			string @string2 = doc.Color.String;
+			string savedColor = doc.Color.String;
 			int font = doc.Font;
 			int fontSize = doc.FontSize;
 			double charSpacing = doc.TextStyle.CharSpacing;
@@ -176,9 +176,9 @@ namespace WebAlvetor.ABCpdf14.Objects
 			finally
 			{
 				doc.Page = page;
-				rectSafe.String = @string;
+				rectSafe.String = savedRect;
 				doc.Width = width;
-				doc.Color.String = @string2;
+				doc.Color.String = savedColor;
 				doc.FontSize = fontSize;
 				doc.Font = font;
 				doc.TextStyle.CharSpacing = charSpacing;
