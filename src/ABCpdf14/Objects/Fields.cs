@@ -282,9 +282,9 @@ namespace WebAlvetor.ABCpdf14.Objects
 				// The cached index is trusted only if it is still in range and the field there
 				// still carries the requested name. Otherwise the whole name cache is rebuilt by a
 				// full scan.
-				Field filed = index<Count ? GetField(index, array) : null;
-				if (filed!=null && filed.PartialName==name)
-					return filed;
+				Field cachedField = index<Count ? GetField(index, array) : null;
+				if (cachedField!=null && cachedField.PartialName==name)
+					return cachedField;
 			}
 			mNames.Clear();
 			int length = array.Count;
