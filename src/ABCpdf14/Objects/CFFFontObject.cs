@@ -126,8 +126,8 @@ namespace WebAlvetor.ABCpdf14.Objects
 							codes.Add (keyValuePair.Key);
 						}
 					}
-					foreach (KeyValuePair<char, string> keyValuePair2 in Font.EncodingToString) {
-						codes.Add (keyValuePair2.Key);
+					foreach (KeyValuePair<char, string> keyValuePair in Font.EncodingToString) {
+						codes.Add (keyValuePair.Key);
 					}
 				} else {
 					codes = new HashSet<uint> ();
