@@ -148,8 +148,8 @@ namespace WebAlvetor.ABCpdf14.Objects
 		[Category("Settings"), Description("Gets all the embedded files in this document.")]
 		public IDictionary<string, FileSpecification> GetEmbeddedFiles()
 		{
-			Atom catalog = Resolve(Atom.GetItem(Atom, am.bkh(-420772438)));
-			Atom dict = Resolve(Atom.GetItem(catalog, am.bkh(-420772442)));
+			Atom names = Resolve(Atom.GetItem(Atom, am.bkh(-420772438)));
+			Atom dict = Resolve(Atom.GetItem(names, am.bkh(-420772442)));
 			Dictionary<string, FileSpecification> files = new Dictionary<string, FileSpecification>();
 			// A missing name-tree root resolves to null, and the recursive helper then adds
 			// nothing, so the result is an empty dictionary.
