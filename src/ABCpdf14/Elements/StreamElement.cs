@@ -140,37 +140,37 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				validation.Start(am.bkh(-420792930) /*@"Filter"*/);
 				var EntryFilter_ = EntryFilter;
 				if (EntryFilter_ != null) {
-					int len0 = EntryFilter_.Count;
+					int count = EntryFilter_.Count;
 					try {
 						mEntryFilter.ValidationContext = ValidationContext;
-						for (int i = 0; i < len0; ++i) {
-							var str1 = EntryFilter_[i];
+						for (int i = 0; i < count; ++i) {
+							var filterName = EntryFilter_[i];
 							// Dispatch on length, then first character, narrows each name to one
 							// candidate before the full string comparison; a match continues to
 							// the next item, anything else falls through to the report below.
-							if (str1 != null) switch (str1.Length) {
+							if (filterName != null) switch (filterName.Length) {
 								case 14:
-									switch (str1[0]) {
-									case 'A': if (str1 == am.bkh(-420788071)) continue; break;
-									case 'C': if (str1 == am.bkh(-420788094) /*@"CCITTFaxDecode"*/) continue; break;
+									switch (filterName[0]) {
+									case 'A': if (filterName == am.bkh(-420788071)) continue; break;
+									case 'C': if (filterName == am.bkh(-420788094) /*@"CCITTFaxDecode"*/) continue; break;
 								} break;
 								case 9:
-									switch (str1[0]) {
-									case 'D': if (str1 == am.bkh(-420788021) /*@"DCTDecode"*/) continue; break;
-									case 'J': if (str1 == am.bkh(-420788165)) continue; break;
-									case 'L': if (str1 == am.bkh(-420788005) /*@"LZWDecode"*/) continue; break;
+									switch (filterName[0]) {
+									case 'D': if (filterName == am.bkh(-420788021) /*@"DCTDecode"*/) continue; break;
+									case 'J': if (filterName == am.bkh(-420788165)) continue; break;
+									case 'L': if (filterName == am.bkh(-420788005) /*@"LZWDecode"*/) continue; break;
 								} break;
 								case 11:
-									switch (str1[0]) {
-									case 'F': if (str1 == am.bkh(-420788181) /*@"FlateDecode"*/) continue; break;
-									case 'J': if (str1 == am.bkh(-420788199) /*@"JBIG2Decode"*/) continue; break;
+									switch (filterName[0]) {
+									case 'F': if (filterName == am.bkh(-420788181) /*@"FlateDecode"*/) continue; break;
+									case 'J': if (filterName == am.bkh(-420788199) /*@"JBIG2Decode"*/) continue; break;
 								} break;
-								case 13: if (str1 == am.bkh(-420787977)) continue; break;
-								case 15: if (str1 == am.bkh(-420788209)) continue; break;
-								case 5: if (str1 == am.bkh(-420788111)) continue; break;
+								case 13: if (filterName == am.bkh(-420787977)) continue; break;
+								case 15: if (filterName == am.bkh(-420788209)) continue; break;
+								case 5: if (filterName == am.bkh(-420788111)) continue; break;
 							}
 							// Null items are skipped and not reported.
-							if (str1 != null) validation.ReportIncorrectEntryValue(str1);
+							if (filterName != null) validation.ReportIncorrectEntryValue(filterName);
 						}
 					} finally {
 						mEntryFilter.ValidationContext = null;
@@ -180,14 +180,14 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				validation.Start(am.bkh(-420784291) /*@"DecodeParms"*/);
 				var EntryDecodeParms_ = EntryDecodeParms;
 				if (EntryDecodeParms_ != null) {
-					int len1 = EntryDecodeParms_.Count;
+					int count = EntryDecodeParms_.Count;
 					try {
 						mEntryDecodeParms.ValidationContext = ValidationContext;
-						for (int i = 0; i < len1; ++i) {
-							var element2 = EntryDecodeParms_[i];
+						for (int i = 0; i < count; ++i) {
+							var parameters = EntryDecodeParms_[i];
 							// Items for which CreateDecodeParameters returned null are skipped;
 							// the others validate themselves against this same validation.
-							if (element2 != null && element2 != null) element2.Validate(validation);
+							if (parameters != null && parameters != null) parameters.Validate(validation);
 						}
 					} finally {
 						mEntryDecodeParms.ValidationContext = null;
@@ -195,41 +195,41 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				}
 
 				validation.Start(am.bkh(-420757864) /*@"F"*/);
-				var junkfsIsIndirecht = EntryF;
+				var fileSpec = EntryF;
 				// F is optional; when present the file specification validates itself.
-				junkfsIsIndirecht?.Validate(validation);
+				fileSpec?.Validate(validation);
 
 				validation.Start(am.bkh(-420784317) /*@"FFilter"*/);
 				var EntryFFilter_ = EntryFFilter;
 				if (EntryFFilter_ != null) {
-					int len3 = EntryFFilter_.Count;
+					int count = EntryFFilter_.Count;
 					try {
 						mEntryFFilter.ValidationContext = ValidationContext;
-						for (int i = 0; i < len3; ++i) {
-							var str4 = EntryFFilter_[i];
+						for (int i = 0; i < count; ++i) {
+							var filterName = EntryFFilter_[i];
 							// FFilter accepts exactly the same filter names as Filter above.
-							if (str4 != null) switch (str4.Length) {
+							if (filterName != null) switch (filterName.Length) {
 								case 14:
-									switch (str4[0]) {
-									case 'A': if (str4 == am.bkh(-420788071)) continue; break;
-									case 'C': if (str4 == am.bkh(-420788094) /*@"CCITTFaxDecode"*/) continue; break;
+									switch (filterName[0]) {
+									case 'A': if (filterName == am.bkh(-420788071)) continue; break;
+									case 'C': if (filterName == am.bkh(-420788094) /*@"CCITTFaxDecode"*/) continue; break;
 								} break;
 								case 9:
-									switch (str4[0]) {
-									case 'D': if (str4 == am.bkh(-420788021) /*@"DCTDecode"*/) continue; break;
-									case 'J': if (str4 == am.bkh(-420788165)) continue; break;
-									case 'L': if (str4 == am.bkh(-420788005) /*@"LZWDecode"*/) continue; break;
+									switch (filterName[0]) {
+									case 'D': if (filterName == am.bkh(-420788021) /*@"DCTDecode"*/) continue; break;
+									case 'J': if (filterName == am.bkh(-420788165)) continue; break;
+									case 'L': if (filterName == am.bkh(-420788005) /*@"LZWDecode"*/) continue; break;
 								} break;
 								case 11:
-									switch (str4[0]) {
-									case 'F': if (str4 == am.bkh(-420788181) /*@"FlateDecode"*/) continue; break;
-									case 'J': if (str4 == am.bkh(-420788199) /*@"JBIG2Decode"*/) continue; break;
+									switch (filterName[0]) {
+									case 'F': if (filterName == am.bkh(-420788181) /*@"FlateDecode"*/) continue; break;
+									case 'J': if (filterName == am.bkh(-420788199) /*@"JBIG2Decode"*/) continue; break;
 								} break;
-								case 13: if (str4 == am.bkh(-420787977)) continue; break;
-								case 15: if (str4 == am.bkh(-420788209)) continue; break;
-								case 5: if (str4 == am.bkh(-420788111)) continue; break;
+								case 13: if (filterName == am.bkh(-420787977)) continue; break;
+								case 15: if (filterName == am.bkh(-420788209)) continue; break;
+								case 5: if (filterName == am.bkh(-420788111)) continue; break;
 							}
-							if (str4 != null) validation.ReportIncorrectEntryValue(str4);
+							if (filterName != null) validation.ReportIncorrectEntryValue(filterName);
 						}
 					} finally {
 						mEntryFFilter.ValidationContext = null;
@@ -239,14 +239,14 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				validation.Start(am.bkh(-420788035) /*@"FDecodeParms"*/);
 				var EntryFDecodeParms_ = EntryFDecodeParms;
 				if (EntryFDecodeParms_ != null) {
-					int len5 = EntryFDecodeParms_.Count;
+					int count = EntryFDecodeParms_.Count;
 					try {
 						mEntryFDecodeParms.ValidationContext = ValidationContext;
-						for (int i = 0; i < len5; ++i) {
-							var element6 = EntryFDecodeParms_[i];
+						for (int i = 0; i < count; ++i) {
+							var parameters = EntryFDecodeParms_[i];
 							// FDecodeParms items are validated the same way as DecodeParms items,
 							// paired with FFilter instead of Filter.
-							if (element6 != null) element6.Validate(validation);
+							if (parameters != null) parameters.Validate(validation);
 						}
 					} finally {
 						mEntryFDecodeParms.ValidationContext = null;
@@ -296,48 +296,48 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		/// As CreateDecodeParameters, for an FDecodeParms item and the FFilter name at its position.
 		/// </summary>
 		private ParameterElement CreateFDecodeParameters(Atom atom, IndirectObject host, object context) { return CreateDecodeParameters(atom, host, context, EntryFFilter); }
-		private ParameterElement CreateDecodeParameters(Atom atom, IndirectObject host, object context, IList<string> array0) {
-			string str1;
+		private ParameterElement CreateDecodeParameters(Atom atom, IndirectObject host, object context, IList<string> filterNames) {
+			string filterName;
 
-			var atom0 = host.Resolve(atom);
+			var resolved = host.Resolve(atom);
 			// A null item keeps its place in the array as a plain ParameterElement, so later items
 			// stay aligned with their filters.
-			if (atom0 is NullAtom) return new ParameterElement(atom, host);
-			if (atom0 is DictAtom) {
+			if (resolved is NullAtom) return new ParameterElement(atom, host);
+			if (resolved is DictAtom) {
 				// Context carries the item's index in the array; for example item 2 pairs with
 				// Filter entry 2.
 				int index = (int) context;
-				int len0 = array0 == null ? 0 : array0.Count;
+				int filterCount = filterNames == null ? 0 : filterNames.Count;
 				// More parameter items than filters is an error; for example index 3 with two
 				// filters reports that 4 entries were needed against 2 present, and the item gets
 				// no element.
-				if (index >= len0) {
-					if (ValidationContext != null) ValidationContext.ReportIncorrectNumberOfEntries(index + 1, len0);
+				if (index >= filterCount) {
+					if (ValidationContext != null) ValidationContext.ReportIncorrectNumberOfEntries(index + 1, filterCount);
 					return null;
 				}
-				str1 = array0[index];
+				filterName = filterNames[index];
 				// The same names as in Validate map to their parameter types; filters that have no
 				// specific type get a plain ParameterElement.
-				if (str1 != null) switch (str1.Length) {
+				if (filterName != null) switch (filterName.Length) {
 					case 14:
-						switch (str1[0]) {
-						case 'A': if (str1 == am.bkh(-420788071)) return new ParameterElement(atom, host); break;
-						case 'C': if (str1 == am.bkh(-420788094) /*@"CCITTFaxDecode"*/) return new CcittParametersElement(atom, host); break;
+						switch (filterName[0]) {
+						case 'A': if (filterName == am.bkh(-420788071)) return new ParameterElement(atom, host); break;
+						case 'C': if (filterName == am.bkh(-420788094) /*@"CCITTFaxDecode"*/) return new CcittParametersElement(atom, host); break;
 					} break;
 					case 9:
-						switch (str1[0]) {
-						case 'D': if (str1 == am.bkh(-420788021) /*@"DCTDecode"*/) return new DctParametersElement(atom, host); break;
-						case 'J': if (str1 == am.bkh(-420788165)) return new ParameterElement(atom, host); break;
-						case 'L': if (str1 == am.bkh(-420788005) /*@"LZWDecode"*/) return new LzwParametersElement(atom, host); break;
+						switch (filterName[0]) {
+						case 'D': if (filterName == am.bkh(-420788021) /*@"DCTDecode"*/) return new DctParametersElement(atom, host); break;
+						case 'J': if (filterName == am.bkh(-420788165)) return new ParameterElement(atom, host); break;
+						case 'L': if (filterName == am.bkh(-420788005) /*@"LZWDecode"*/) return new LzwParametersElement(atom, host); break;
 					} break;
 					case 11:
-						switch (str1[0]) {
-						case 'F': if (str1 == am.bkh(-420788181) /*@"FlateDecode"*/) return new FlateParametersElement(atom, host); break;
-						case 'J': if (str1 == am.bkh(-420788199) /*@"JBIG2Decode"*/) return new Jbig2ParametersElement(atom, host); break;
+						switch (filterName[0]) {
+						case 'F': if (filterName == am.bkh(-420788181) /*@"FlateDecode"*/) return new FlateParametersElement(atom, host); break;
+						case 'J': if (filterName == am.bkh(-420788199) /*@"JBIG2Decode"*/) return new Jbig2ParametersElement(atom, host); break;
 					} break;
-					case 13: if (str1 == am.bkh(-420787977)) return new ParameterElement(atom, host); break;
-					case 15: if (str1 == am.bkh(-420788209)) return new ParameterElement(atom, host); break;
-					case 5: if (str1 == am.bkh(-420788111)) return new CryptParametersElement(atom, host); break;
+					case 13: if (filterName == am.bkh(-420787977)) return new ParameterElement(atom, host); break;
+					case 15: if (filterName == am.bkh(-420788209)) return new ParameterElement(atom, host); break;
+					case 5: if (filterName == am.bkh(-420788111)) return new CryptParametersElement(atom, host); break;
 				}
 			}
 
