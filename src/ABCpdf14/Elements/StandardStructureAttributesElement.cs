@@ -134,11 +134,11 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				validation.Start(am.bkh(-420784578) /*@"ContinuedList"*/);
 				// The value is read but not checked; reading it is enough to let the getter report
 				// a wrong type while the ContinuedList entry is current in the validation.
-				var junkboolIsIndirecht = EntryContinuedList;
+				var continuedList = EntryContinuedList;
 
 				validation.Start(am.bkh(-420784606) /*@"ContinuedFrom"*/);
 				// Read only so the getter can report problems under the ContinuedFrom entry.
-				var junkstringIsIndirecht = EntryContinuedFrom;
+				var continuedFrom = EntryContinuedFrom;
 
 				validation.Start(am.bkh(-420784618) /*@"Role"*/);
 				var EntryRole_ = EntryRole;
@@ -171,27 +171,27 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				validation.Start(am.bkh(-420745454) /*@"Desc"*/);
 				// Desc, RowSpan and ColSpan are read only so that type problems are reported under
 				// each entry's name; their values are not range checked.
-				var junkstringDescIsIndirecht = EntryDesc;
+				var desc = EntryDesc;
 
 				validation.Start(am.bkh(-420784549) /*@"RowSpan"*/);
-				var junkRowSpan = EntryRowSpan;
+				var rowSpan = EntryRowSpan;
 
 				validation.Start(am.bkh(-420784535) /*@"ColSpan"*/);
-				var junkColSpan = EntryColSpan;
+				var colSpan = EntryColSpan;
 
 				validation.Start(am.bkh(-420784555) /*@"Headers"*/);
 				var EntryHeaders_ = EntryHeaders;
 				// A missing Headers array is allowed.
 				if (EntryHeaders_ != null) {
-					int len5 = EntryHeaders_.Count;
+					int count = EntryHeaders_.Count;
 					try {
 						// The cached array needs the context while each item is read so that bad
 						// items are reported; the finally block clears it even if reading throws.
 						mEntryHeaders.ValidationContext = ValidationContext;
-						for (int i = 0; i < len5; ++i) {
+						for (int i = 0; i < count; ++i) {
 							// Reading each item is what triggers the per item checks; the value
 							// itself is discarded.
-							var junkString2IsIndirecht = EntryHeaders_[i];
+							var header = EntryHeaders_[i];
 						}
 					} finally {
 						mEntryHeaders.ValidationContext = null;
@@ -207,10 +207,10 @@ namespace WebAlvetor.ABCpdf14.Elements {
 					validation.ReportIncorrectEntryValue(EntryScope_);
 
 				validation.Start(am.bkh(-420784569) /*@"Summary"*/);
-				var junkstringSummaryIsIndirecht = EntrySummary;
+				var summary = EntrySummary;
 
 				validation.Start(am.bkh(-420784211) /*@"Short"*/);
-				var junkstringShortIsIndirecht = EntryShort;
+				var shortText = EntryShort;
 			} catch (Exception ex) { validation.ReportException(this, ex); } finally { ValidationContext = null; validation.Finish(this); }
 		}
 		/// <summary>
