@@ -148,10 +148,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 				{
 					validation.ReportMissingRequiredEntry();
 				}
-				int? mtmp_1 = _EntryID;
 				// The HasValue test keeps a missing ID, already reported above, from being
 				// reported again as a bad value of 0.
-				if ((mtmp_1.GetValueOrDefault() < 0) && mtmp_1.HasValue)
+				if ((_EntryID.GetValueOrDefault() < 0) && _EntryID.HasValue)
 				{
 					validation.ReportIncorrectEntryValue(_EntryID.ToString());
 				}
