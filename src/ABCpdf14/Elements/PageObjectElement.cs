@@ -159,14 +159,14 @@ public override void Validate(Validation validation) { try {
 	if(valueResources==null)
 	{
 		var parentPo=valueParent;
-		var safet = new HashSet<int>();
+		var visited = new HashSet<int>();
 		// Walks up the Parent chain for an inherited value. Nodes are tracked by object ID so a
 		// cycle in the chain ends the walk instead of looping forever.
 		while(parentPo!=null && parentPo.Object!=null)
 		{
 			var objid = parentPo.Object.ID;
-			if(safet.Contains(objid)) break;
-			safet.Add(objid);
+			if(visited.Contains(objid)) break;
+			visited.Add(objid);
 			valueResources=parentPo.EntryResources;
 			if(valueResources!=null)break;
 			parentPo=parentPo.EntryParent;
@@ -186,14 +186,14 @@ public override void Validate(Validation validation) { try {
 	if(valueMediaBox==null)
 	{
 		var parentPo=valueParent;
-		var safet = new HashSet<int>();
+		var visited = new HashSet<int>();
 		// Same inheritance walk as for Resources: nearest ancestor first, stopping at the first
 		// node with a MediaBox, a repeated object ID, or a node without an underlying object.
 		while(parentPo!=null && parentPo.Object!=null)
 		{
 			var objid = parentPo.Object.ID;
-			if(safet.Contains(objid)) break;
-			safet.Add(objid);
+			if(visited.Contains(objid)) break;
+			visited.Add(objid);
 			valueMediaBox=parentPo.EntryMediaBox;
 			if(valueMediaBox!=null)break;
 			parentPo=parentPo.EntryParent;
