@@ -229,12 +229,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 				{
 					// Index holds pairs of first object number and count, so its length must be
 					// even.
-					int oneover = index.Count;
-					if (oneover % 2 != 0)
+					int entryCount = index.Count;
+					if (entryCount % 2 != 0)
 					{
 						// The decrement drops a trailing unpaired number, so the loop below reads
 						// only whole pairs. A length of 5 becomes 4 and reads indices 0 to 3.
-						validation.ReportIncorrectNumberOfEntries(oneover + 1, oneover--);
+						validation.ReportIncorrectNumberOfEntries(entryCount + 1, entryCount--);
 					}
 					try
 					{
@@ -246,7 +246,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 						// first pair ends at 4 and the second starts at 10, so both pass, and
 						// lastEnd becomes 12.
 						int lastEnd = -1;
-						for (int i = 0; i < oneover; i += 2)
+						for (int i = 0; i < entryCount; i += 2)
 						{
 							int objNum = index[i];
 							int objCount = index[i + 1];
