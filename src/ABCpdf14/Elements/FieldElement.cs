@@ -282,13 +282,13 @@ namespace WebAlvetor.ABCpdf14.Elements
 				// type check picks out the text-list form of V.
 				if (entryV != null && entryV.GetType().IsGenericType && entryV.GetType().GetGenericTypeDefinition() == typeof(AtomicArrayElement<>))
 				{
-					IList<string> list2 = (IList<string>)entryV;
-					if (list2 != null)
+					IList<string> values = (IList<string>)entryV;
+					if (values != null)
 					{
-						int num2 = list2.Count;
-						for (int i = 0; i < num2; i++)
+						int count = values.Count;
+						for (int i = 0; i < count; i++)
 						{
-							string text2 = list2[i];
+							string value = values[i];
 						}
 					}
 				}
@@ -300,17 +300,17 @@ namespace WebAlvetor.ABCpdf14.Elements
 				Element entryDV = this.EntryDV;
 				if (entryDV != null && entryDV.Atom is NameAtom)
 				{
-					string text3 = ((NameAtom)entryDV.Atom).Text;
+					string defaultName = ((NameAtom)entryDV.Atom).Text;
 				}
 				if (entryDV != null && entryDV.GetType().IsGenericType && entryDV.GetType().GetGenericTypeDefinition() == typeof(AtomicArrayElement<>))
 				{
-					IList<string> list3 = (IList<string>)entryDV;
-					if (list3 != null)
+					IList<string> defaultValues = (IList<string>)entryDV;
+					if (defaultValues != null)
 					{
-						int num3 = list3.Count;
-						for (int i = 0; i < num3; i++)
+						int count = defaultValues.Count;
+						for (int i = 0; i < count; i++)
 						{
-							string text4 = list3[i];
+							string value = defaultValues[i];
 						}
 					}
 				}
@@ -325,7 +325,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 					entryAA.Validate(validation);
 				}
 				validation.Start(am.bkh(-420792561));
-				string text5 = this.EntryDA;
+				string defaultAppearance = this.EntryDA;
 				validation.Start(am.bkh(-420792463));
 				int? entryQ = this.EntryQ;
 				int? num4 = entryQ;
@@ -343,12 +343,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 					validation.ReportIncorrectEntryValue(entryQ.ToString());
 				}
 				validation.Start(am.bkh(-420791083));
-				string text6 = this.EntryDS;
+				string defaultStyle = this.EntryDS;
 				validation.Start(am.bkh(-420792410));
 				Element entryRV = this.EntryRV;
 				if (entryRV != null && entryRV.Atom is StringAtom)
 				{
-					string text7 = ((StringAtom)entryRV.Atom).Text;
+					string richValue = ((StringAtom)entryRV.Atom).Text;
 				}
 				if (entryRV != null && entryRV != null)
 				{
@@ -358,11 +358,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 				ArrayElement<Element> entryOpt = this.EntryOpt;
 				if (entryOpt != null)
 				{
-					int num6 = entryOpt.Count;
+					int count = entryOpt.Count;
 					try
 					{
 						this.mEntryOpt.ValidationContext = base.ValidationContext;
-						for (int i = 0; i < num6; i++)
+						for (int i = 0; i < count; i++)
 						{
 							Element element = entryOpt[i];
 							if (element != null)
@@ -523,26 +523,26 @@ namespace WebAlvetor.ABCpdf14.Elements
 				if(mEntryV == null)
 				{
 					Atom atom = DictAtom[am.bkh(-420746856)];
-					Atom atom2 = Host.Resolve(atom);
-					if(atom2 != null)
+					Atom resolved = Host.Resolve(atom);
+					if(resolved != null)
 					{
-						if(atom2 is NameAtom)
+						if(resolved is NameAtom)
 						{
 							// The element wraps the unresolved atom, so an indirect reference
 							// stays a reference.
 							mEntryV = new Element(atom, Host);
 						}
-						else if(atom2 is ArrayAtom || atom2 is StringAtom)
+						else if(resolved is ArrayAtom || resolved is StringAtom)
 						{
 							mEntryV = GetAtomicArrayElement<string>(am.bkh(-420746856), true, AtomicTypes.Strings);
 						}
-						else if(atom2 is NullAtom)
+						else if(resolved is NullAtom)
 						{
 							// An explicit null value is treated the same as no entry, and nothing
 							// is cached, so the entry is resolved again on the next read.
 							mEntryV = null;
 						}
-						else if(atom2 is DictAtom && ((((DictAtom)atom2)[am.bkh(-420743852)] != null) || (((DictAtom)atom2)[am.bkh(-420792684)] != null) || (((DictAtom)atom2)[am.bkh(-420792333)] != null)))
+						else if(resolved is DictAtom && ((((DictAtom)resolved)[am.bkh(-420743852)] != null) || (((DictAtom)resolved)[am.bkh(-420792684)] != null) || (((DictAtom)resolved)[am.bkh(-420792333)] != null)))
 						{
 							mEntryV = GetElement<SignatureElement>(am.bkh(-420746856), false, null);
 						}
@@ -599,22 +599,22 @@ namespace WebAlvetor.ABCpdf14.Elements
 				if(mEntryDV == null)
 				{
 					Atom atom = DictAtom[am.bkh(-420792278)];
-					Atom atom2 = Host.Resolve(atom);
-					if(atom2 != null)
+					Atom resolved = Host.Resolve(atom);
+					if(resolved != null)
 					{
-						if(atom2 is NameAtom)
+						if(resolved is NameAtom)
 						{
 							mEntryDV = new Element(atom, Host);
 						}
-						else if(atom2 is ArrayAtom || atom2 is StringAtom)
+						else if(resolved is ArrayAtom || resolved is StringAtom)
 						{
 							mEntryDV = GetAtomicArrayElement<string>(am.bkh(-420792278), true, AtomicTypes.Strings);
 						}
-						else if(atom2 is NullAtom)
+						else if(resolved is NullAtom)
 						{
 							mEntryDV = null;
 						}
-						else if(atom2 is DictAtom && ((((DictAtom)atom2)[am.bkh(-420743852)] != null) || (((DictAtom)atom2)[am.bkh(-420792684)] != null) || (((DictAtom)atom2)[am.bkh(-420792333)] != null)))
+						else if(resolved is DictAtom && ((((DictAtom)resolved)[am.bkh(-420743852)] != null) || (((DictAtom)resolved)[am.bkh(-420792684)] != null) || (((DictAtom)resolved)[am.bkh(-420792333)] != null)))
 						{
 							mEntryDV = GetElement<SignatureElement>(am.bkh(-420792278), false, null);
 						}
@@ -752,12 +752,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 				if(mEntryRV == null)
 				{
 					Atom atom = DictAtom[am.bkh(-420792410)];
-					Atom atom2 = Host.Resolve(atom);
-					if(atom2 != null)
+					Atom resolved = Host.Resolve(atom);
+					if(resolved != null)
 					{
 						// A string RV stays a direct string element; anything else is read as a
 						// text stream.
-						if(atom2 is StringAtom)
+						if(resolved is StringAtom)
 						{
 							mEntryRV = new Element(atom, Host);
 						}
