@@ -328,17 +328,13 @@ namespace WebAlvetor.ABCpdf14.Elements
 				string defaultAppearance = this.EntryDA;
 				validation.Start(am.bkh(-420792463));
 				int? entryQ = this.EntryQ;
-				int? num4 = entryQ;
-				int num5 = 0;
 				// Q must lie in 0 to 2; for example 3 or -1 is reported, while a missing Q passes
 				// both checks.
-				if (((num4.GetValueOrDefault() < num5) & (num4 != null)))
+				if (((entryQ.GetValueOrDefault() < 0) & (entryQ != null)))
 				{
 					validation.ReportIncorrectEntryValue(entryQ.ToString());
 				}
-				num4 = entryQ;
-				num5 = 2;
-				if (((num4.GetValueOrDefault() > num5) & (num4 != null)))
+				if (((entryQ.GetValueOrDefault() > 2) & (entryQ != null)))
 				{
 					validation.ReportIncorrectEntryValue(entryQ.ToString());
 				}
