@@ -254,12 +254,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 					// as a plain Element over the original atom, and anything else is loaded as a
 					// text stream.
 					Atom atom = DictAtom[am.bkh(-420743223)];
-					Atom atom2 = Host.Resolve(atom);
+					Atom resolved = Host.Resolve(atom);
 					// If the key is absent or does not resolve, nothing is cached, so the next
 					// read tries again.
-					if (atom2 != null)
+					if (resolved != null)
 					{
-						if (atom2 is StringAtom)
+						if (resolved is StringAtom)
 						{
 							this.mEntryRC = new Element(atom, Host);
 						}

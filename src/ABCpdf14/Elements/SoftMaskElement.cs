@@ -284,10 +284,10 @@ namespace WebAlvetor.ABCpdf14.Elements {
 					// The atom is resolved only to test its kind. The wrapper keeps the unresolved
 					// atom, so a reference stays a reference.
 					var atom = DictAtom["TR"];
-					var atom2 = Host.Resolve(atom);
+					var resolved = Host.Resolve(atom);
 					// When TR is absent, the cache stays null and the next read looks again.
-					if (atom2 != null) {
-						if (atom2 is NameAtom) {
+					if (resolved != null) {
+						if (resolved is NameAtom) {
 							mEntryTR = new Element(atom, Host);
 						} else {
 							mEntryTR = GetElement<FunctionElement>("TR", false, (Factory)ElementFactories.AutodetectFactory);

@@ -193,14 +193,14 @@ namespace WebAlvetor.ABCpdf14.Elements
                     // reference. Resolved values other than numbers or strings leave the cache
                     // null, so such an entry reads back as absent.
                     Atom atom = DictAtom[am.bkh(-420773322)];
-                    Atom atom2 = Host.Resolve(atom);
-                    if (atom2 != null)
+                    Atom resolved = Host.Resolve(atom);
+                    if (resolved != null)
                     {
-                        if (atom2 is NumAtom)
+                        if (resolved is NumAtom)
                         {
                             mEntryP = new Element(atom, Host);
                         }
-                        else if (atom2 is StringAtom)
+                        else if (resolved is StringAtom)
                         {
                             mEntryP = new Element(atom, Host);
                         }
@@ -238,14 +238,14 @@ namespace WebAlvetor.ABCpdf14.Elements
                 if (mEntryA == null)
                 {
                     Atom atom = DictAtom[am.bkh(-420750951)];
-                    Atom atom2 = Host.Resolve(atom);
-                    if (atom2 != null)
+                    Atom resolved = Host.Resolve(atom);
+                    if (resolved != null)
                     {
-                        if (atom2 is NumAtom)
+                        if (resolved is NumAtom)
                         {
                             mEntryA = new Element(atom, Host);
                         }
-                        else if (atom2 is StringAtom)
+                        else if (resolved is StringAtom)
                         {
                             mEntryA = new Element(atom, Host);
                         }

@@ -278,16 +278,16 @@ namespace WebAlvetor.ABCpdf14.Elements
                 // underlying dictionary is seen again.
                 if (mEntryTransferFunction == null)
                 {
-                    var atom1 = DictAtom["TransferFunction"];
+                    var atom = DictAtom["TransferFunction"];
                     // Resolved so that a reference to a name is detected as a name, while the
                     // unresolved atom is kept for the wrapper.
-                    var atom2 = Host.Resolve(atom1);
+                    var resolved = Host.Resolve(atom);
 
                     // An absent entry leaves the cache null, so every get repeats the lookup until
                     // a value exists.
-                    if (atom2 != null)
+                    if (resolved != null)
                     {
-                        if (atom2 is NameAtom) mEntryTransferFunction = new Element(atom1, Host);
+                        if (resolved is NameAtom) mEntryTransferFunction = new Element(atom, Host);
                         else mEntryTransferFunction = GetElement<FunctionElement>("TransferFunction", false, ElementFactories.AutodetectFactory);
                     }
                 }

@@ -303,15 +303,15 @@ namespace WebAlvetor.ABCpdf14.Elements
             {
                 if (mEntryTransferFunction == null)
                 {
-                    var atom1 = DictAtom["TransferFunction"];
+                    var atom = DictAtom["TransferFunction"];
                     // Resolved so that an indirect reference to a name is still treated as a name.
-                    var atom2 = Host.Resolve(atom1);
+                    var resolved = Host.Resolve(atom);
 
                     // An absent entry leaves the cache null, so the lookup repeats until a value
                     // exists.
-                    if (atom2 != null)
+                    if (resolved != null)
                     {
-                        if (atom2 is NameAtom) mEntryTransferFunction = new Element(atom1, Host);
+                        if (resolved is NameAtom) mEntryTransferFunction = new Element(atom, Host);
                         else mEntryTransferFunction = GetElement<FunctionElement>("TransferFunction", false, ElementFactories.AutodetectFactory);
                     }
                 }

@@ -465,16 +465,16 @@ namespace WebAlvetor.ABCpdf14.Elements
                 // Cached after the first lookup; ClearCache resets it.
                 if (mEntryEncoding == null)
                 {
-                    var atom1 = DictAtom["Encoding"];
+                    var atom = DictAtom["Encoding"];
                     // Resolved so that a reference to a name is still treated as a name, while the
                     // unresolved atom is kept for the wrapper.
-                    var atom2 = Host.Resolve(atom1);
+                    var resolved = Host.Resolve(atom);
 
-                    if (atom2 != null)
+                    if (resolved != null)
                     {
                         // A name value is wrapped as a plain Element and any other value is read
                         // as an EncodingElement.
-                        if (atom2 is NameAtom) mEntryEncoding = new Element(atom1, Host);
+                        if (resolved is NameAtom) mEntryEncoding = new Element(atom, Host);
                         else mEntryEncoding = GetElement<EncodingElement>("Encoding", false, null);
                     }
                 }
