@@ -285,10 +285,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 						mEntryNA.ValidationContext = base.ValidationContext;
 						for (int l = 0; l < count; l++)
 						{
-							D3DNodeElement item2 = entryNA[l];
-							if (item2 != null)
+							D3DNodeElement node = entryNA[l];
+							if (node != null)
 							{
-								item2.Validate(validation);
+								node.Validate(validation);
 							}
 						}
 					}
@@ -315,10 +315,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 						mEntryMA.ValidationContext = base.ValidationContext;
 						for (int m = 0; m < count; m++)
 						{
-							D3DMeasurementElement item3 = entryMA[m];
-							if (item3 != null)
+							D3DMeasurementElement measurement = entryMA[m];
+							if (measurement != null)
 							{
-								item3.Validate(validation);
+								measurement.Validate(validation);
 							}
 						}
 					}
@@ -347,10 +347,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 						mEntryParams.ValidationContext = base.ValidationContext;
 						for (int n = 0; n < count; n++)
 						{
-							ViewParamsElement item4 = entryParams[n];
-							if (item4 != null)
+							ViewParamsElement viewParams = entryParams[n];
+							if (viewParams != null)
 							{
-								item4.Validate(validation);
+								viewParams.Validate(validation);
 							}
 						}
 					}

@@ -238,12 +238,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 				ArrayElement<FileSpecificationElement> entryAF = EntryAF;
 				if ( entryAF != null )
 				{
-					int count2 = entryAF.Count;
+					int count = entryAF.Count;
 					try
 					{
 						mEntryAF.ValidationContext = ValidationContext;
 						int j = 0;
-						while ( j < count2 )
+						while ( j < count )
 						{
 							FileSpecificationElement fileSpecificationElement = entryAF[ j ];
 							if ( fileSpecificationElement != null )

@@ -114,14 +114,14 @@ namespace WebAlvetor.ABCpdf14.Elements
         var entryD = EntryD;
         // D may be a name, a string, or a destination. Name and string values are only read here,
         // and any non-null D is then validated.
-        if (entryD != null && entryD.Atom is NameAtom nameAtom2)
+        if (entryD != null && entryD.Atom is NameAtom nameAtom)
         {
-          var text = nameAtom2.Text;
+          var text = nameAtom.Text;
         }
 
-        if (entryD != null && entryD.Atom is StringAtom stringAtom2)
+        if (entryD != null && entryD.Atom is StringAtom stringAtom)
         {
-          var text = stringAtom2.Text;
+          var text = stringAtom.Text;
         }
 
         if (entryD != null && entryD != null)
@@ -168,14 +168,14 @@ namespace WebAlvetor.ABCpdf14.Elements
       {
         if (mEntryD == null)
         {
-          var entry1 = DictAtom[am.bkh(-420743909)];
-          var entry2 = Host.Resolve(entry1);
-          if (entry2 != null)
+          var atom = DictAtom[am.bkh(-420743909)];
+          var resolved = Host.Resolve(atom);
+          if (resolved != null)
           {
-            if (entry2 is NameAtom)
-              mEntryD = new Element(entry1, Host);
-            else if (entry2 is StringAtom)
-              mEntryD = new Element(entry1, Host);
+            if (resolved is NameAtom)
+              mEntryD = new Element(atom, Host);
+            else if (resolved is StringAtom)
+              mEntryD = new Element(atom, Host);
             else
               mEntryD = GetElement<DestinationElement>(am.bkh(-420743909), false, ElementFactories.AutodetectFactory);
           }

@@ -195,11 +195,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start(am.bkh(-420798053));
 				string entrySubj = EntrySubj;
 				validation.Start(am.bkh(-420796262));
-				string text2 = EntryRT;
+				string entryRT = EntryRT;
 				// Only two name values are accepted; an absent value passes.
-				if (text2 != am.bkh(-420750981) && text2 != am.bkh(-420790510) && text2 != null)
+				if (entryRT != am.bkh(-420750981) && entryRT != am.bkh(-420790510) && entryRT != null)
 				{
-					validation.ReportIncorrectEntryValue(text2);
+					validation.ReportIncorrectEntryValue(entryRT);
 				}
 				validation.Start(am.bkh(-420792635));
 				ExternalDataElement entryExData = EntryExData;

@@ -87,12 +87,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 					validation.ReportIncorrectEntryValue(text);
 				}
 				validation.Start(am.bkh(-420772616));
-				string text2 = EntrySubtype;
+				string subtype = EntrySubtype;
 				// The subtype may take either of two name values; an absent subtype is not
 				// reported.
-				if (text2 != am.bkh(-420793625) && text2 != am.bkh(-420805052) && text2 != null)
+				if (subtype != am.bkh(-420793625) && subtype != am.bkh(-420805052) && subtype != null)
 				{
-					validation.ReportIncorrectEntryValue(text2);
+					validation.ReportIncorrectEntryValue(subtype);
 				}
 			}
 			catch (Exception ex)

@@ -267,11 +267,11 @@ namespace WebAlvetor.ABCpdf14.Elements
                 ArrayElement<NamespaceElement> entryNamespaces = EntryNamespaces;
                 if (entryNamespaces != null)
                 {
-                    int count2 = entryNamespaces.Count;
+                    int count = entryNamespaces.Count;
                     try
                     {
                         mEntryNamespaces.ValidationContext = ValidationContext;
-                        for (int j = 0; j < count2; j++)
+                        for (int j = 0; j < count; j++)
                         {
                             NamespaceElement namespaceElement = entryNamespaces[j];
                             if (namespaceElement != null)
@@ -289,11 +289,11 @@ namespace WebAlvetor.ABCpdf14.Elements
                 ArrayElement<FileSpecificationElement> entryPronunciationLexicon = EntryPronunciationLexicon;
                 if (entryPronunciationLexicon != null)
                 {
-                    int count3 = entryPronunciationLexicon.Count;
+                    int count = entryPronunciationLexicon.Count;
                     try
                     {
                         mEntryPronunciationLexicon.ValidationContext = ValidationContext;
-                        for (int k = 0; k < count3; k++)
+                        for (int k = 0; k < count; k++)
                         {
                             FileSpecificationElement fileSpecificationElement = entryPronunciationLexicon[k];
                             if (fileSpecificationElement != null)
@@ -311,16 +311,16 @@ namespace WebAlvetor.ABCpdf14.Elements
                 ArrayElement<FileSpecificationElement> entryAF = EntryAF;
                 if (entryAF != null)
                 {
-                    int count4 = entryAF.Count;
+                    int count = entryAF.Count;
                     try
                     {
                         mEntryAF.ValidationContext = ValidationContext;
-                        for (int l = 0; l < count4; l++)
+                        for (int l = 0; l < count; l++)
                         {
-                            FileSpecificationElement fileSpecificationElement2 = entryAF[l];
-                            if (fileSpecificationElement2 != null)
+                            FileSpecificationElement fileSpecificationElement = entryAF[l];
+                            if (fileSpecificationElement != null)
                             {
-                                fileSpecificationElement2.Validate(validation);
+                                fileSpecificationElement.Validate(validation);
                             }
                         }
                     }

@@ -241,12 +241,12 @@ namespace WebAlvetor.ABCpdf14.Elements
                 }
                 validation.Start("Encoding");
 
-                var element2 = this.EntryEncoding;
+                var encoding = this.EntryEncoding;
                 // A name value must be one of the three listed names; a dictionary value is only
                 // validated by the call below.
-                if (element2 != null && element2.Atom is NameAtom)
+                if (encoding != null && encoding.Atom is NameAtom)
                 {
-                    var entryValue8 = ((NameAtom)element2.Atom).Text;
+                    var entryValue8 = ((NameAtom)encoding.Atom).Text;
                     switch (entryValue8)
                     {
                         case "MacRomanEncoding":
@@ -267,7 +267,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                     }
                 }
                 // Runs for both name and dictionary forms after the name check.
-                if (element2 != null && element2 != null) element2.Validate(validation);
+                if (encoding != null && encoding != null) encoding.Validate(validation);
                 validation.Start("ToUnicode");
 
                 var stream = this.EntryToUnicode;
