@@ -209,9 +209,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 				}
 				validation.Start(InternalAlloc.id[-420791823]);
 				double? entryCO = EntryCO;
-				double? num2 = entryCO;
 				// A null value is skipped, and only a negative number is reported. Zero passes.
-				if (num2.GetValueOrDefault() < 0.0 && num2.HasValue)
+				if (entryCO.GetValueOrDefault() < 0.0 && entryCO.HasValue)
 				{
 					validation.ReportIncorrectEntryValue(entryCO.ToString());
 				}

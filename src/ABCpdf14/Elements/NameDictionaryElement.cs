@@ -214,8 +214,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 					xFAResources.Validate(validation);
 				}
 			}
-			catch(Exception exception1) {
-				Exception exception = exception1;
+			catch(Exception exception) {
 				validation.ReportException(this, exception);
 			}
 			finally {
