@@ -448,7 +448,7 @@ namespace WebAlvetor.ABCpdf14.Elements
       {
         // The three flags and the factory are passed unchanged to the setter; keep both calls in
         // step.
-        if (mEntryD == null) mEntryD = GetArrayElement<Element>("D", false, false, false, (Element.Factory)ElementFactories.AutodetectFactory);
+        if (mEntryD == null) mEntryD = GetArrayElement<Element>("D", false, false, false, ElementFactories.AutodetectFactory);
         return mEntryD;
       }
       set { mEntryD = SetArrayElement<Element>("D", false, false, false, ElementFactories.AutodetectFactory, value); }
@@ -483,7 +483,7 @@ namespace WebAlvetor.ABCpdf14.Elements
       get
       {
         // Font differs from D only in its first flag being true.
-        if (mEntryFont == null) mEntryFont = GetArrayElement<Element>("Font", true, false, false, (Element.Factory)ElementFactories.AutodetectFactory);
+        if (mEntryFont == null) mEntryFont = GetArrayElement<Element>("Font", true, false, false, ElementFactories.AutodetectFactory);
         return mEntryFont;
       }
       set { mEntryFont = SetArrayElement<Element>("Font", true, false, false, ElementFactories.AutodetectFactory, value); }
@@ -493,7 +493,7 @@ namespace WebAlvetor.ABCpdf14.Elements
     {
       get
       {
-        if (mEntryBG == null) mEntryBG = GetElement<FunctionElement>("BG", false, (Element.Factory)ElementFactories.AutodetectFactory);
+        if (mEntryBG == null) mEntryBG = GetElement<FunctionElement>("BG", false, ElementFactories.AutodetectFactory);
         return mEntryBG;
       }
       set { mEntryBG = SetElement<FunctionElement>("BG", false, ElementFactories.AutodetectFactory, value); }
@@ -517,7 +517,7 @@ namespace WebAlvetor.ABCpdf14.Elements
             if (cacheBG2 is NameAtom)
               mEntryBG2 = new Element(atomBG2, Host);
             else
-              mEntryBG2 = GetElement<FunctionElement>("BG2", false, (Element.Factory)ElementFactories.AutodetectFactory);
+              mEntryBG2 = GetElement<FunctionElement>("BG2", false, ElementFactories.AutodetectFactory);
           }
         }
         return mEntryBG2;
@@ -541,7 +541,7 @@ namespace WebAlvetor.ABCpdf14.Elements
     {
       get
       {
-        if (mEntryUCR == null) mEntryUCR = GetElement<FunctionElement>("UCR", false, (Element.Factory)ElementFactories.AutodetectFactory);
+        if (mEntryUCR == null) mEntryUCR = GetElement<FunctionElement>("UCR", false, ElementFactories.AutodetectFactory);
         return mEntryUCR;
       }
       set { mEntryUCR = SetElement<FunctionElement>("UCR", false, ElementFactories.AutodetectFactory, value); }
@@ -560,7 +560,7 @@ namespace WebAlvetor.ABCpdf14.Elements
             if (cacheUCR2 is NameAtom)
               mEntryUCR2 = new Element(atomUCR2, Host);
             else
-              mEntryUCR2 = GetElement<FunctionElement>("UCR2", false, (Element.Factory)ElementFactories.AutodetectFactory);
+              mEntryUCR2 = GetElement<FunctionElement>("UCR2", false, ElementFactories.AutodetectFactory);
           }
         }
         return mEntryUCR2;
@@ -593,7 +593,7 @@ namespace WebAlvetor.ABCpdf14.Elements
             if (cacheTR is NameAtom)
               mEntryTR = new Element(atomTR, Host);
             else if (cacheTR is ArrayAtom)
-              mEntryTR = GetArrayElement<FunctionElement>("TR", false, true, false, (Element.Factory)ElementFactories.AutodetectFactory);
+              mEntryTR = GetArrayElement<FunctionElement>("TR", false, true, false, ElementFactories.AutodetectFactory);
           }
         }
         return mEntryTR;
@@ -622,7 +622,7 @@ namespace WebAlvetor.ABCpdf14.Elements
             if (cacheTR2 is NameAtom)
               mEntryTR2 = new Element(atomTR2, Host);
             else if (cacheTR2 is ArrayAtom)
-              mEntryTR2 = GetArrayElement<FunctionElement>("TR2", false, true, false, (Element.Factory)ElementFactories.AutodetectFactory);
+              mEntryTR2 = GetArrayElement<FunctionElement>("TR2", false, true, false, ElementFactories.AutodetectFactory);
           }
         }
         return mEntryTR2;
@@ -651,7 +651,7 @@ namespace WebAlvetor.ABCpdf14.Elements
             if (cacheHT is NameAtom)
               mEntryHT = new Element(atomHT, Host);
             else
-              mEntryHT = GetElement<HalftoneElement>("HT", false, (Element.Factory)ElementFactories.AutodetectFactory);
+              mEntryHT = GetElement<HalftoneElement>("HT", false, ElementFactories.AutodetectFactory);
           }
         }
         return mEntryHT;

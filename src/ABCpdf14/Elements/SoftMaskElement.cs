@@ -255,13 +255,13 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		public XObjectElement EntryG {
 			get {
 				if (mEntryG == null) {
-					mEntryG = GetElement<XObjectElement>("G", true, (Factory)ElementFactories.AutodetectFactory);
+					mEntryG = GetElement<XObjectElement>("G", true, ElementFactories.AutodetectFactory);
 				}
 				return mEntryG;
 			}
 
 			set {
-				mEntryG = SetElement<XObjectElement>("G", true, (Factory)ElementFactories.AutodetectFactory, value);
+				mEntryG = SetElement<XObjectElement>("G", true, ElementFactories.AutodetectFactory, value);
 			}
 		}
 
@@ -290,7 +290,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 						if (resolved is NameAtom) {
 							mEntryTR = new Element(atom, Host);
 						} else {
-							mEntryTR = GetElement<FunctionElement>("TR", false, (Factory)ElementFactories.AutodetectFactory);
+							mEntryTR = GetElement<FunctionElement>("TR", false, ElementFactories.AutodetectFactory);
 						}
 					}
 				}
@@ -301,11 +301,11 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				// The order matters. A name is stored first, then a function, then any other
 				// element. Null removes the entry.
 				if ((value != null) && value.Atom is NameAtom) {
-					mEntryTR = SetElement<Element>("TR", false, (Factory)ElementFactories.AutodetectFactory, value);
+					mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
 				} else if (value is FunctionElement) {
-					mEntryTR = SetElement<FunctionElement>("TR", false, (Factory)ElementFactories.AutodetectFactory, value as FunctionElement);
+					mEntryTR = SetElement<FunctionElement>("TR", false, ElementFactories.AutodetectFactory, value as FunctionElement);
 				} else if (value != null) {
-					mEntryTR = SetElement<Element>("TR", false, (Factory)ElementFactories.AutodetectFactory, value);
+					mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
 				} else {
 					mEntryTR = SetElement<Element>("TR", false, null, null);
 				}
