@@ -208,9 +208,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start ("Q");
 				int? entry_Q = this.EntryQ;
 				// Q must lie from 0 to 2 inclusive; for example 3 or -1 is reported and 1 passes.
-				if (entry_Q.HasValue && entry_Q < (int)0)
+				if (entry_Q.HasValue && entry_Q < 0)
 					validation.ReportIncorrectEntryValue (entry_Q.ToString ());
-				if (entry_Q.HasValue && entry_Q > (int)2)
+				if (entry_Q.HasValue && entry_Q > 2)
 					validation.ReportIncorrectEntryValue (entry_Q.ToString ());
 				
 				validation.Start ("DS");

@@ -149,7 +149,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 			try {
 				// A false Start means this element is not to be validated this time, so the method
 				// returns before any entry is checked.
-				if(!validation.Start((Element)this))
+				if(!validation.Start(this))
 					return;
 				base.Validate(validation);
 				// Set for the duration of the child checks and always cleared in the finally, so a

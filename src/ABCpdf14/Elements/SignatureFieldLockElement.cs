@@ -72,7 +72,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 			try {
 				// Start returning false ends validation of this element early, though the finally
 				// block still calls Finish.
-				if (!validation.Start((Element)this))
+				if (!validation.Start(this))
 					return;
 				// test the base class
 				base.Validate(validation);

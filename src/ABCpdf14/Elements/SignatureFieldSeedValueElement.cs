@@ -90,7 +90,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		/// </summary>
 		public override void Validate(Validation validation) {
 			try {
-				if (!validation.Start((Element)this))
+				if (!validation.Start(this))
 					return;
 				// test the base class
 				base.Validate(validation);
