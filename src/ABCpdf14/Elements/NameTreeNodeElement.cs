@@ -139,16 +139,16 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		public ArrayElement<NameTreeNodeElement<T>> EntryKids {
 			get {
 				if (this.mEntryKids == null)
-					this.mEntryKids = this.GetArrayElement<NameTreeNodeElement<T>>(Names.Kids, false, false, false, Factory);
+					this.mEntryKids = this.GetArrayElement<NameTreeNodeElement<T>>(Names.Kids, false, false, false, KidsFactory);
 				return this.mEntryKids;
 			}
-			set { this.mEntryKids = this.SetArrayElement<NameTreeNodeElement<T>>(Names.Kids, false, false, false, Factory, value); }
+			set { this.mEntryKids = this.SetArrayElement<NameTreeNodeElement<T>>(Names.Kids, false, false, false, KidsFactory, value); }
 		}
 		/// <summary>
 		/// Builds kids as nodes of the same T and passes on this node's factory so the whole
 		/// subtree decodes values the same way.
 		/// </summary>
-		private Element Factory(Atoms.Atom atom, Objects.IndirectObject host, object tag) {
+		private Element KidsFactory(Atoms.Atom atom, Objects.IndirectObject host, object tag) {
 			host.Resolve(atom);
 			NameTreeNodeElement<T> element = new NameTreeNodeElement<T>();
 			if (element.Assign(atom, host)) {
@@ -161,16 +161,16 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		public ArrayElement<Element> EntryNames {
 			get {
 				if (this.mEntryNames == null)
-					this.mEntryNames = this.GetArrayElement<Element>(Names.Names, false, false, false, Factory2);
+					this.mEntryNames = this.GetArrayElement<Element>(Names.Names, false, false, false, NamesFactory);
 				return this.mEntryNames;
 			}
-			set { this.mEntryNames = this.SetArrayElement<Element>(Names.Names, false, false, false, Factory2, value); }
+			set { this.mEntryNames = this.SetArrayElement<Element>(Names.Names, false, false, false, NamesFactory, value); }
 		}
 		/// <summary>
 		/// The tag is the item index: even indexes are keys and become plain elements, odd ones are
 		/// values.
 		/// </summary>
-		private Element Factory2(Atoms.Atom atom, Objects.IndirectObject host, object tag) {
+		private Element NamesFactory(Atoms.Atom atom, Objects.IndirectObject host, object tag) {
 			if ((int)tag % 2 == 0)
 				return new Element(atom, host);
 			// use the factory for building name tree nodes if provided
