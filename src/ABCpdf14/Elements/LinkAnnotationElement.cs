@@ -136,66 +136,66 @@ namespace WebAlvetor.ABCpdf14.Elements
 				// Required - should be present.
 
 				validation.Start("Subtype");
-				string s0 = EntrySubtype;
-				if(s0 == null) validation.ReportMissingRequiredEntry();
-				else switch(s0) {
+				string subtype = EntrySubtype;
+				if(subtype == null) validation.ReportMissingRequiredEntry();
+				else switch(subtype) {
 					// Subtype must be exactly the name Link; any other value is reported but
 					// validation of the remaining entries continues.
 					case "Link": break;
-					default: validation.ReportIncorrectEntryValue(s0); break;
+					default: validation.ReportIncorrectEntryValue(subtype); break;
 
 				}
 
 				validation.Start("A");
-				ActionElement v0 = EntryA;
-				if(v0 != null) v0.Validate(validation);
+				ActionElement action = EntryA;
+				if(action != null) action.Validate(validation);
 				
 				validation.Start("Dest");
-				Element e1 = EntryDest;
+				Element dest = EntryDest;
 				// A Dest may be a name, a string or a destination array, so the atom type is
 				// inspected before the element is validated.
-				if(e1 != null) {
-					if(e1.Atom is NameAtom) {
-						String t1 = ((NameAtom)(e1.Atom)).Text;
+				if(dest != null) {
+					if(dest.Atom is NameAtom) {
+						String text = ((NameAtom)(dest.Atom)).Text;
 					}
-					if(e1.Atom is StringAtom) {
-						String t1 = ((StringAtom)(e1.Atom)).Text;
+					if(dest.Atom is StringAtom) {
+						String text = ((StringAtom)(dest.Atom)).Text;
 					}
-					if(e1 != null) e1.Validate(validation);
+					if(dest != null) dest.Validate(validation);
 				}
 				
 				validation.Start("H");
-				string s1 = EntryH;
+				string highlighting = EntryH;
 				// H is optional, and when present only N, I, O and P are accepted.
-				if(s1 != null) switch(s1) {
+				if(highlighting != null) switch(highlighting) {
 					case "N": break;
 					case "I": break;
 					case "O": break;
 					case "P": break;
-					default: validation.ReportIncorrectEntryValue(s1); break;
+					default: validation.ReportIncorrectEntryValue(highlighting); break;
 
 				}
 
 				validation.Start("PA");
-				UriActionElement v1 = EntryPA;
-				if(v1 != null) v1.Validate(validation);
+				UriActionElement uriAction = EntryPA;
+				if(uriAction != null) uriAction.Validate(validation);
 				
 				validation.Start("QuadPoints");
-				IList<Double> a2 = EntryQuadPoints;
-				if(a2 != null) try {
-					int c2 = a2.Count;
+				IList<Double> quadPoints = EntryQuadPoints;
+				if(quadPoints != null) try {
+					int count = quadPoints.Count;
 					// The array element is given this element's context for the loop and has it
 					// removed afterwards even if reading an item throws.
 					mEntryQuadPoints.ValidationContext = ValidationContext;
-					for(int ix = 0; ix < c2; ix++) {
-						Double d = a2[ix];
+					for(int ix = 0; ix < count; ix++) {
+						Double d = quadPoints[ix];
 					}
 				}
 				finally { mEntryQuadPoints.ValidationContext = null; }
 				
 				validation.Start("BS");
-				BorderStyleElement v2 = EntryBS;
-				if(v2 != null) v2.Validate(validation);
+				BorderStyleElement borderStyle = EntryBS;
+				if(borderStyle != null) borderStyle.Validate(validation);
 				
 			} // try
 			catch(Exception ex) {

@@ -139,22 +139,22 @@ namespace WebAlvetor.ABCpdf14.Elements
 				}
 				// Each name must be LAT, LON or ALT; the list's length and order are not checked here.
 				validation.Start( "Names" );
-				IList<string> s0 = EntryNames;
-				if ( s0 == null )
+				IList<string> names = EntryNames;
+				if ( names == null )
 				{
 					validation.ReportMissingRequiredEntry();
 				}
-				if ( s0 != null )
+				if ( names != null )
 				{
-					int c1 = s0.Count;
+					int count = names.Count;
 					try
 					{
 						// The getter above has filled mEntryNames, so the context is attached to
 						// the same cached array being read.
 						mEntryNames.ValidationContext = ValidationContext;
-						for ( int i1 = 0; i1 < c1; ++i1 )
+						for ( int i = 0; i < count; ++i )
 						{
-							s = s0[i1];
+							s = names[i];
 							if ( s != "LAT" && s != "LON" && s != "ALT" && s != null )
 							{
 								validation.ReportIncorrectEntryValue( s );
@@ -169,25 +169,25 @@ namespace WebAlvetor.ABCpdf14.Elements
 					}
 				}
 				validation.Start( "XPTS" );
-				ArrayElement<Element> a2 = EntryXPTS;
-				if ( a2 == null )
+				ArrayElement<Element> points = EntryXPTS;
+				if ( points == null )
 				{
 					validation.ReportMissingRequiredEntry();
 				}
-				if ( a2 != null )
+				if ( points != null )
 				{
-					int c3 = a2.Count;
+					int count = points.Count;
 					try
 					{
 						mEntryXPTS.ValidationContext = ValidationContext;
-						for ( int i3 = 0; i3 < c3; ++i3 )
+						for ( int i = 0; i < count; ++i )
 						{
 							// Null items are skipped; each non-null point entry validates itself
 							// against the same validation.
-							Element e3 = a2[i3];
-							if ( e3 != null )
+							Element point = points[i];
+							if ( point != null )
 							{
-								e3.Validate( validation );
+								point.Validate( validation );
 							}
 						}
 					}

@@ -188,22 +188,22 @@ namespace WebAlvetor.ABCpdf14.Elements
 					validation.ReportIncorrectEntryValue( s );
 				}
 				validation.Start( "Vertices" );
-				IList<double> d1 = EntryVertices;
-				if ( d1 == null )
+				IList<double> vertices = EntryVertices;
+				if ( vertices == null )
 				{
 					validation.ReportMissingRequiredEntry();
 				}
-				if ( d1 != null )
+				if ( vertices != null )
 				{
-					int c1 = d1.Count;
+					int count = vertices.Count;
 					try
 					{
 						mEntryVertices.ValidationContext = ValidationContext;
 						// Vertices are only read, not range checked; any count of numbers passes
 						// here.
-						for ( int i1 = 0; i1 < c1; ++i1 )
+						for ( int i = 0; i < count; ++i )
 						{
-							double d = d1[i1];
+							double d = vertices[i];
 						}
 					}
 					finally
@@ -212,19 +212,19 @@ namespace WebAlvetor.ABCpdf14.Elements
 					}
 				}
 				validation.Start( "LE" );
-				ArrayElement<Element> a3 = EntryLE;
-				if ( a3 != null )
+				ArrayElement<Element> lineEndings = EntryLE;
+				if ( lineEndings != null )
 				{
-					int c3 = a3.Count;
+					int count = lineEndings.Count;
 					try
 					{
 						mEntryLE.ValidationContext = ValidationContext;
-						for ( int i3 = 0; i3 < c3; ++i3 )
+						for ( int i = 0; i < count; ++i )
 						{
-							Element e3 = a3[i3];
-							if ( e3 != null )
+							Element lineEnding = lineEndings[i];
+							if ( lineEnding != null )
 							{
-								e3.Validate( validation );
+								lineEnding.Validate( validation );
 							}
 						}
 					}
@@ -234,22 +234,22 @@ namespace WebAlvetor.ABCpdf14.Elements
 					}
 				}
 				validation.Start( "BS" );
-				BorderStyleElement b4 = EntryBS;
-				if ( b4 != null )
+				BorderStyleElement borderStyle = EntryBS;
+				if ( borderStyle != null )
 				{
-					b4.Validate( validation );
+					borderStyle.Validate( validation );
 				}
 				validation.Start( "IC" );
-				IList<double> d2 = EntryIC;
-				if ( d2 != null )
+				IList<double> interiorColor = EntryIC;
+				if ( interiorColor != null )
 				{
-					int c5 = d2.Count;
+					int count = interiorColor.Count;
 					try
 					{
 						mEntryIC.ValidationContext = ValidationContext;
-						for ( int i5 = 0; i5 < c5; ++i5 )
+						for ( int i = 0; i < count; ++i )
 						{
-							double d = d2[i5];
+							double d = interiorColor[i];
 							// Each interior colour component must lie in 0 to 1; a value outside
 							// is reported but the loop continues with the rest.
 							if ( d < 0 )
@@ -268,10 +268,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 					}
 				}
 				validation.Start( "BE" );
-				BorderEffectElement b6 = EntryBE;
-				if ( b6 != null )
+				BorderEffectElement borderEffect = EntryBE;
+				if ( borderEffect != null )
 				{
-					b6.Validate( validation );
+					borderEffect.Validate( validation );
 				}
 				validation.Start( "IT" );
 				s = EntryIT;
@@ -282,25 +282,25 @@ namespace WebAlvetor.ABCpdf14.Elements
 					validation.ReportIncorrectEntryValue( s );
 				}
 				validation.Start( "Measure" );
-				MeasureElement a7 = EntryMeasure;
-				if ( a7 != null )
+				MeasureElement measure = EntryMeasure;
+				if ( measure != null )
 				{
-					a7.Validate( validation );
+					measure.Validate( validation );
 				}
 				validation.Start( "Path" );
-				ArrayElement<Element> a8 = EntryPath;
-				if ( a8 != null )
+				ArrayElement<Element> path = EntryPath;
+				if ( path != null )
 				{
-					int c8 = a8.Count;
+					int count = path.Count;
 					try
 					{
 						mEntryPath.ValidationContext = ValidationContext;
-						for ( int i8 = 0; i8 < c8; ++i8 )
+						for ( int i = 0; i < count; ++i )
 						{
-							Element e8 = a8[i8];
-							if ( e8 != null )
+							Element pathItem = path[i];
+							if ( pathItem != null )
 							{
-								e8.Validate( validation );
+								pathItem.Validate( validation );
 							}
 						}
 					}
