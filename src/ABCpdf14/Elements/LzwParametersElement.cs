@@ -101,10 +101,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 				ValidationContext = validation;
 
 				validation.Start("Predictor");
-				int? n0 = EntryPredictor;
+				int? predictor = EntryPredictor;
 				// Only predictors 1, 2 and 10 through 15 are accepted; a missing Predictor is not
 				// reported.
-				if(n0 != null) switch(n0.GetValueOrDefault()) {
+				if(predictor != null) switch(predictor.GetValueOrDefault()) {
 					case 1: break;
 					case 2: break;
 					case 10: break;
@@ -113,39 +113,39 @@ namespace WebAlvetor.ABCpdf14.Elements
 					case 13: break;
 					case 14: break;
 					case 15: break;
-					default: validation.ReportIncorrectEntryValue(n0.ToString()); break;
+					default: validation.ReportIncorrectEntryValue(predictor.ToString()); break;
 				}
 
 				validation.Start("Colors");
-				int? n1 = EntryColors;
+				int? colors = EntryColors;
 				// Colors must be at least 1 when present; for example 0 is reported.
-				if(n1 != null && n1.GetValueOrDefault() < 1) validation.ReportIncorrectEntryValue(n1.ToString());
+				if(colors != null && colors.GetValueOrDefault() < 1) validation.ReportIncorrectEntryValue(colors.ToString());
 				
 				validation.Start("BitsPerComponent");
-				int? n2 = EntryBitsPerComponent;
-				if(n2 != null) switch(n2.GetValueOrDefault()) {
+				int? bitsPerComponent = EntryBitsPerComponent;
+				if(bitsPerComponent != null) switch(bitsPerComponent.GetValueOrDefault()) {
 					// Each accepted bit depth is still reported when Predictor is absent or at
-					// most 1, since n0 defaults to 0; for example Predictor 12 with 8 bits passes,
-					// Predictor 1 with 8 bits is reported.
-					case 1: if(n0.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(n2.ToString()); break;
-					case 2: if(n0.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(n2.ToString()); break;
-					case 4: if(n0.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(n2.ToString()); break;
-					case 8: if(n0.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(n2.ToString()); break;
-					case 16: if(n0.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(n2.ToString()); break;
+					// most 1, since predictor defaults to 0; for example Predictor 12 with 8 bits
+					// passes, Predictor 1 with 8 bits is reported.
+					case 1: if(predictor.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(bitsPerComponent.ToString()); break;
+					case 2: if(predictor.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(bitsPerComponent.ToString()); break;
+					case 4: if(predictor.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(bitsPerComponent.ToString()); break;
+					case 8: if(predictor.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(bitsPerComponent.ToString()); break;
+					case 16: if(predictor.GetValueOrDefault() <= 1) validation.ReportIncorrectEntryValue(bitsPerComponent.ToString()); break;
 					// Bit depths other than 1, 2, 4, 8 and 16 are always reported, whatever the
 					// predictor.
-					default: validation.ReportIncorrectEntryValue(n2.ToString()); break;
+					default: validation.ReportIncorrectEntryValue(bitsPerComponent.ToString()); break;
 				}
 
 				validation.Start("Columns");
-				int? n3 = EntryColumns;
+				int? columns = EntryColumns;
 				// Columns may be zero but not negative.
-				if(n3 != null && n3.GetValueOrDefault() < 0) validation.ReportIncorrectEntryValue(n3.ToString());
+				if(columns != null && columns.GetValueOrDefault() < 0) validation.ReportIncorrectEntryValue(columns.ToString());
 				
 				validation.Start("EarlyChange");
-				int? n4 = EntryEarlyChange;
+				int? earlyChange = EntryEarlyChange;
 				// EarlyChange must be 0 or 1 when present; for example 2 or -1 is reported.
-				if(n4 != null && (n4.GetValueOrDefault() < 0 || n4.GetValueOrDefault() > 1)) validation.ReportIncorrectEntryValue(n4.ToString());
+				if(earlyChange != null && (earlyChange.GetValueOrDefault() < 0 || earlyChange.GetValueOrDefault() > 1)) validation.ReportIncorrectEntryValue(earlyChange.ToString());
 				
 			} // try
 			catch(Exception ex) {
