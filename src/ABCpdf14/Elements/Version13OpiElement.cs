@@ -198,17 +198,17 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 if (entrySize == null)
                     validation.ReportMissingRequiredEntry();
                 else {
-                    int count0 = entrySize.Count;
+                    int count = entrySize.Count;
                     // Size must hold exactly two values, width and height. A wrong count is
                     // reported, but every value present is still read.
-                    if (count0 != 2)
-                        validation.ReportIncorrectNumberOfEntries(2, count0);
+                    if (count != 2)
+                        validation.ReportIncorrectNumberOfEntries(2, count);
                     // The per-item reads below may run type checks inside the array, so the array
                     // is given this element's validation context before they run and always has it
                     // cleared afterwards, even when a read throws.
                     mEntrySize.ValidationContext = ValidationContext;
                     try {
-                        for (int i = 0; i < count0; i++) {
+                        for (int i = 0; i < count; i++) {
                             int value = entrySize[i];
                         }
                     } finally { mEntrySize.ValidationContext = null; }
@@ -222,14 +222,14 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 validation.Start(am.bkh(-420786179));
                 IList<double> entryCropFixed = EntryCropFixed;
                 if (entryCropFixed != null) {
-                    int count1 = entryCropFixed.Count;
+                    int count = entryCropFixed.Count;
                     // CropFixed is optional, but when it is present it must hold four border
                     // values, in the order left, top, right, bottom.
-                    if (count1 != 4)
-                        validation.ReportIncorrectNumberOfEntries(4, count1);
+                    if (count != 4)
+                        validation.ReportIncorrectNumberOfEntries(4, count);
                     mEntryCropFixed.ValidationContext = ValidationContext;
                     try {
-                        for (int i = 0; i < count1; i++) {
+                        for (int i = 0; i < count; i++) {
                             double value = entryCropFixed[i];
                         }
                     } finally { mEntryCropFixed.ValidationContext = null; }
@@ -239,14 +239,14 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 if (entryPosition == null)
                     validation.ReportMissingRequiredEntry();
                 else {
-                    int count2 = entryPosition.Count;
+                    int count = entryPosition.Count;
                     // Position must hold eight numbers, four x,y corner pairs; for example [0 0
                     // 612 0 612 792 0 792] covers a 612 by 792 page.
-                    if (count2 != 8)
-                        validation.ReportIncorrectNumberOfEntries(8, count2);
+                    if (count != 8)
+                        validation.ReportIncorrectNumberOfEntries(8, count);
                     mEntryPosition.ValidationContext = ValidationContext;
                     try {
-                        for (int i = 0; i < count2; i++) {
+                        for (int i = 0; i < count; i++) {
                             double value = entryPosition[i];
                         }
                     } finally { mEntryPosition.ValidationContext = null; }
@@ -254,14 +254,14 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 validation.Start(am.bkh(-420783498));
                 IList<double> entryResolution = EntryResolution;
                 if (entryResolution != null) {
-                    int count3 = entryResolution.Count;
+                    int count = entryResolution.Count;
                     // When Resolution is present it must hold two values, one horizontal and one
                     // vertical.
-                    if (count3 != 2)
-                        validation.ReportIncorrectNumberOfEntries(2, count3);
+                    if (count != 2)
+                        validation.ReportIncorrectNumberOfEntries(2, count);
                     mEntryResolution.ValidationContext = ValidationContext;
                     try {
-                        for (int i = 0; i < count3; i++) {
+                        for (int i = 0; i < count; i++) {
                             double value = entryResolution[i];
                         }
                     } finally { mEntryResolution.ValidationContext = null; }
@@ -280,10 +280,10 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 // Color has no fixed length, since it depends on how many components the sample
                 // data holds. Null items are skipped, and other items are validated in place.
                 if (entryColor != null) {
-                    int count4 = entryColor.Count;
+                    int count = entryColor.Count;
                     mEntryColor.ValidationContext = ValidationContext;
                     try {
-                        for (int i = 0; i < count4; i++) {
+                        for (int i = 0; i < count; i++) {
                             Element value = entryColor[i];
                             if (value != null)
                                 value.Validate(validation);
@@ -303,14 +303,14 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 validation.Start(am.bkh(-420786227));
                 IList<int> entryImageType = EntryImageType;
                 if (entryImageType != null) {
-                    int count5 = entryImageType.Count;
+                    int count = entryImageType.Count;
                     // When ImageType is present it must hold two values, the sample size and the
                     // image type.
-                    if (count5 != 2)
-                        validation.ReportIncorrectNumberOfEntries(2, count5);
+                    if (count != 2)
+                        validation.ReportIncorrectNumberOfEntries(2, count);
                     mEntryImageType.ValidationContext = ValidationContext;
                     try {
-                        for (int i = 0; i < count5; i++) {
+                        for (int i = 0; i < count; i++) {
                             int value = entryImageType[i];
                         }
                     } finally { mEntryImageType.ValidationContext = null; }
@@ -320,10 +320,10 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 if (entryGrayMap != null) {
                     // GrayMap has no length check here, so only reading each value can raise an
                     // error.
-                    int count6 = entryGrayMap.Count;
+                    int count = entryGrayMap.Count;
                     mEntryGrayMap.ValidationContext = ValidationContext;
                     try {
-                        for (int i = 0; i < count6; i++) {
+                        for (int i = 0; i < count; i++) {
                             int value = entryGrayMap[i];
                         }
                     } finally { mEntryGrayMap.ValidationContext = null; }
@@ -334,10 +334,10 @@ namespace WebAlvetor.ABCpdf14.Elements {
                 ArrayElement<Element> entryTags = EntryTags;
                 // Tags has no fixed length, and each non-null item is validated in turn.
                 if (entryTags != null) {
-                    int count7 = entryTags.Count;
+                    int count = entryTags.Count;
                     mEntryTags.ValidationContext = ValidationContext;
                     try {
-                        for (int i = 0; i < count7; i++) {
+                        for (int i = 0; i < count; i++) {
                             Element value = entryTags[i];
                             if (value != null)
                                 value.Validate(validation);
