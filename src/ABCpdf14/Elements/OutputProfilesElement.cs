@@ -93,21 +93,21 @@ namespace WebAlvetor.ABCpdf14.Elements
                 // Reading the property is the check itself; the value is not otherwise used.
                 var entrycheck_sum = EntryCheckSum;
                 validation.Start(am.bkh(-420783653));
-                var arrayCount0 = EntryColorantTable;
+                var colorantTable = EntryColorantTable;
                 // An absent array is null and is skipped without a report.
-                if (arrayCount0 != null)
+                if (colorantTable != null)
                 {
-                    var n0 = arrayCount0.Count;
+                    var count = colorantTable.Count;
                     try
                     {
                         // The array gets the shared context only while its items are read; finally
                         // clears it even if a read throws.
                         this.mEntryColorantTable.ValidationContext = ValidationContext;
-                        for (Int32 off0 = 0; off0 < n0; off0++)
+                        for (Int32 i = 0; i < count; i++)
                         {
                             // Indexing reads each name so a bad item surfaces while the context is
                             // set.
-                            var i0 = arrayCount0[off0];
+                            var colorant = colorantTable[i];
                         }
                     }
                     finally
@@ -122,19 +122,19 @@ namespace WebAlvetor.ABCpdf14.Elements
                 validation.Start(am.bkh(-420783828));
                 var entryprofile_name = EntryProfileName;
                 validation.Start(am.bkh(-420783854));
-                var arrayCount1 = EntryURLs;
+                var urls = EntryURLs;
                 // Same pattern as the colorant table, but each non-null file specification is
                 // validated in turn.
-                if (arrayCount1 != null)
+                if (urls != null)
                 {
-                    var n1 = arrayCount1.Count;
+                    var count = urls.Count;
                     try
                     {
                         this.mEntryURLs.ValidationContext = ValidationContext;
-                        for (Int32 off1 = 0; off1 < n1; off1++)
+                        for (Int32 i = 0; i < count; i++)
                         {
-                            var i1_all = arrayCount1[off1];
-                            if (i1_all != null) i1_all.Validate(validation);
+                            var url = urls[i];
+                            if (url != null) url.Validate(validation);
                         }
                     }
                     finally
