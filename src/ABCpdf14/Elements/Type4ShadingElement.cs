@@ -193,22 +193,22 @@ namespace WebAlvetor.ABCpdf14.Elements
 
                 validation.Start("Decode");
                 {
-                    IList<double> lsLs = EntryDecode;
-                    if (lsLs == null) validation.ReportMissingRequiredEntry();
-                    if (lsLs != null)
+                    IList<double> decode = EntryDecode;
+                    if (decode == null) validation.ReportMissingRequiredEntry();
+                    if (decode != null)
                     {
-                        int i0;
-                        int i1 = lsLs.Count;
+                        int i;
+                        int count = decode.Count;
                         try
                         {
                             // The array wrapper borrows this element's context so that anything it
                             // reports is tied to this shading.
                             mEntryDecode.ValidationContext = ValidationContext;
-                            for (i0 = 0; i0 < i1; i0++)
+                            for (i = 0; i < count; i++)
                             {
                                 // Reading each item only forces conversion of the entries; no
                                 // range is checked against the bit depths.
-                                double? x1 = lsLs[i0];
+                                double? value = decode[i];
                             }
                         }
                         finally { mEntryDecode.ValidationContext = null; }
@@ -217,21 +217,21 @@ namespace WebAlvetor.ABCpdf14.Elements
 
                 validation.Start("Function");
                 {
-                    ArrayElement<FunctionElement> lsLs = EntryFunction;
+                    ArrayElement<FunctionElement> functions = EntryFunction;
                     // A missing Function array is allowed and reports nothing.
-                    if (lsLs != null)
+                    if (functions != null)
                     {
-                        int i1 = lsLs.Count;
+                        int count = functions.Count;
                         try
                         {
-                            int i0;
+                            int i;
                             mEntryFunction.ValidationContext = ValidationContext;
-                            for (i0 = 0; i0 < i1; i0++)
+                            for (i = 0; i < count; i++)
                             {
-                                FunctionElement x1 = lsLs[i0];
+                                FunctionElement function = functions[i];
                                 // Null slots are skipped, and each function uses the same
                                 // Validation so repeated functions are checked only once.
-                                if (x1 != null) x1.Validate(validation);
+                                if (function != null) function.Validate(validation);
                             }
                         }
                         finally { mEntryFunction.ValidationContext = null; }

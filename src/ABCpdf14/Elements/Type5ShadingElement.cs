@@ -170,18 +170,18 @@ namespace WebAlvetor.ABCpdf14.Elements
 
                 validation.Start("Decode");
                 {
-                    IList<double> lsLs = EntryDecode;
-                    if (lsLs == null) validation.ReportMissingRequiredEntry();
-                    if (lsLs != null)
+                    IList<double> decode = EntryDecode;
+                    if (decode == null) validation.ReportMissingRequiredEntry();
+                    if (decode != null)
                     {
-                        int i0;
-                        int i1 = lsLs.Count;
+                        int i;
+                        int count = decode.Count;
                         try
                         {
                             mEntryDecode.ValidationContext = ValidationContext;
-                            for (i0 = 0; i0 < i1; i0++)
+                            for (i = 0; i < count; i++)
                             {
-                                double? x1 = lsLs[i0];
+                                double? value = decode[i];
                             }
                         }
                         finally { mEntryDecode.ValidationContext = null; }
@@ -190,18 +190,18 @@ namespace WebAlvetor.ABCpdf14.Elements
 
                 validation.Start("Function");
                 {
-                    ArrayElement<FunctionElement> lsLs = EntryFunction;
-                    if (lsLs != null)
+                    ArrayElement<FunctionElement> functions = EntryFunction;
+                    if (functions != null)
                     {
-                        int i1 = lsLs.Count;
+                        int count = functions.Count;
                         try
                         {
-                            int i0;
+                            int i;
                             mEntryFunction.ValidationContext = ValidationContext;
-                            for (i0 = 0; i0 < i1; i0++)
+                            for (i = 0; i < count; i++)
                             {
-                                FunctionElement x1 = lsLs[i0];
-                                if (x1 != null) x1.Validate(validation);
+                                FunctionElement function = functions[i];
+                                if (function != null) function.Validate(validation);
                             }
                         }
                         finally { mEntryFunction.ValidationContext = null; }
