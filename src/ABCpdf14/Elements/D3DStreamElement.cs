@@ -132,12 +132,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 				string text;
 				int ii;
 
-				var streamself = StreamElement;
-				if (streamself != null)
-					streamself.Validate(validation);
+				var stream = StreamElement;
+				if (stream != null)
+					stream.Validate(validation);
 				// A missing stream is reported against the object itself, before any per-entry
 				// Start call.
-				if (streamself == null)
+				if (stream == null)
 					validation.ReportMissingRequiredEntry();
 
 				// optional Type

@@ -119,10 +119,10 @@ namespace WebAlvetor.ABCpdf14.Elements
         {
             PDFVersion result = base.GetEntryVersion(entry);
             if (result != PDFVersion.PDF10) return result;
-            StreamElement seE = StreamElement;
-            if (seE != null)
+            StreamElement stream = StreamElement;
+            if (stream != null)
             {
-                result = seE.GetEntryVersion(entry);
+                result = stream.GetEntryVersion(entry);
                 if (result != PDFVersion.PDF10) return result;
             }
             //check for optionaly removed entries:
@@ -149,12 +149,12 @@ namespace WebAlvetor.ABCpdf14.Elements
     			if (!validation.Start(this)) return;
                 base.Validate(validation);
     			ValidationContext = validation;
-                StreamElement seE;
+                StreamElement stream;
                 int? x0;
 
-                seE = StreamElement;
-                if (seE != null) seE.Validate(validation);
-                if (seE == null) validation.ReportMissingRequiredEntry();
+                stream = StreamElement;
+                if (stream != null) stream.Validate(validation);
+                if (stream == null) validation.ReportMissingRequiredEntry();
 
 
                 validation.Start("ShadingType");
