@@ -122,11 +122,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 			switch (NameOf(dict, host, "FT"))
 			{
 				case "Btn":
-					if ((flags & (1 << 16)) != 0) return Make("PushbuttonFieldElement", atom, host);
-					if ((flags & (1 << 15)) != 0) return Make("RadioFieldElement", atom, host);
+					if ((flags & (int)Field.FieldFlags.Pushbutton) != 0) return Make("PushbuttonFieldElement", atom, host);
+					if ((flags & (int)Field.FieldFlags.Radio) != 0) return Make("RadioFieldElement", atom, host);
 					return Make("CheckboxFieldElement", atom, host);
 				case "Tx": return Make("TextFieldElement", atom, host);
-				case "Ch": return Make((flags & (1 << 17)) != 0 ? "ComboFieldElement" : "ListFieldElement", atom, host);
+				case "Ch": return Make((flags & (int)Field.FieldFlags.Combo) != 0 ? "ComboFieldElement" : "ListFieldElement", atom, host);
 				case "Sig": return Make("SignatureFieldElement", atom, host);
 			}
 			return Make("FieldElement", atom, host);
