@@ -105,10 +105,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 
         public override PDFVersion GetEntryVersion(string entry)
         {
-            var vv = base.GetEntryVersion(entry);
+            var version = base.GetEntryVersion(entry);
             // Entries known to the base class take precedence; this class only answers for its own
             // keys.
-            if (vv != PDFVersion.None) return vv;
+            if (version != PDFVersion.None) return version;
 
             if (entry == am.bkh(-420760090)) return PDFVersion.PDF10;
             if (entry == am.bkh(-420793016)) return PDFVersion.PDF10;

@@ -99,9 +99,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 
         public override PDFVersion GetEntryVersion(string entry)
         {
-            var vv = base.GetEntryVersion(entry);
+            var version = base.GetEntryVersion(entry);
             // Base-class versions win; all three local keys map to PDF 2.0.
-            if (vv != PDFVersion.None) return vv;
+            if (version != PDFVersion.None) return version;
 
             if (entry == am.bkh(-420760090)) return PDFVersion.PDF20;
             if (entry == am.bkh(-420772616)) return PDFVersion.PDF20;

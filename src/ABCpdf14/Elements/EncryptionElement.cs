@@ -165,8 +165,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 
         public override PDFVersion GetEntryVersion(string entry)
         {
-            var vv = base.GetEntryVersion(entry);
-            if (vv != PDFVersion.None) return vv;
+            var version = base.GetEntryVersion(entry);
+            if (version != PDFVersion.None) return version;
 
             if (entry == am.bkh(-420792930)) return PDFVersion.PDF10;
             if (entry == am.bkh(-420792684)) return PDFVersion.PDF13;

@@ -95,10 +95,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 
         public override PDFVersion GetEntryVersion(string entry)
         {
-            var vv = base.GetEntryVersion(entry);
+            var version = base.GetEntryVersion(entry);
             // Base versions come first; the developer key is dated to the 1.7 extension level 3
             // flag.
-            if (vv != PDFVersion.None) return vv;
+            if (version != PDFVersion.None) return version;
 
             if (entry == am.bkh(-420760090)) return PDFVersion.PDF10;
             if (entry == am.bkh(-420792611)) return PDFVersion.PDF17Extension3;

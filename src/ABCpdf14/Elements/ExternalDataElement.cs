@@ -109,8 +109,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 
         public override PDFVersion GetEntryVersion(string entry)
         {
-            var vv = base.GetEntryVersion(entry);
-            if (vv != PDFVersion.None) return vv;
+            var version = base.GetEntryVersion(entry);
+            if (version != PDFVersion.None) return version;
 
             if (entry == am.bkh(-420760090)) return PDFVersion.PDF10;
             if (entry == am.bkh(-420772616)) return PDFVersion.PDF10;
