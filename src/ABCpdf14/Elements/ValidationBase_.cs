@@ -1,8 +1,8 @@
-using system=global::System;
-using diagnostics=global::System.Diagnostics;
-using collectionsgeneric=global::System.Collections.Generic;
-using Atoms=global::WebAlvetor.ABCpdf14.Atoms;
-using Internal=global::WebAlvetor.ABCpdf14.Internal;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using WebAlvetor.ABCpdf14.Atoms;
+using WebAlvetor.ABCpdf14.Internal;
 using EncodedStrings=global::WebAlvetor.ABCpdf14.bkh.aif;
 namespace WebAlvetor.ABCpdf14.Elements
 {
@@ -18,23 +18,23 @@ namespace WebAlvetor.ABCpdf14.Elements
         /// <summary>
         /// Returns a new copy on each call, so callers may change it freely.
         /// </summary>
-        public static collectionsgeneric::HashSet<string> AllTypes { get {return new collectionsgeneric::HashSet<string>(Constants.sClassNames);}}
-        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
-        private collectionsgeneric::HashSet<string> mCoverage;
-        public collectionsgeneric::HashSet<string> Coverage { get { return mCoverage;} set{ mCoverage=value;}}
-        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
-        private collectionsgeneric::Stack<ValidationStackNode> mStack;
-        public collectionsgeneric::Stack<ValidationStackNode> Stack { get { return mStack;} set{ mStack=value;}}
-        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
-        private collectionsgeneric::Dictionary<int,int> mSeenCounts = new collectionsgeneric::Dictionary<int,int>();
-        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
-        private collectionsgeneric::Dictionary<int,Element> mSeenElements = new collectionsgeneric::Dictionary<int,Element>();
+        public static HashSet<string> AllTypes { get {return new HashSet<string>(Constants.sClassNames);}}
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+        private HashSet<string> mCoverage;
+        public HashSet<string> Coverage { get { return mCoverage;} set{ mCoverage=value;}}
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+        private Stack<ValidationStackNode> mStack;
+        public Stack<ValidationStackNode> Stack { get { return mStack;} set{ mStack=value;}}
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+        private Dictionary<int,int> mSeenCounts = new Dictionary<int,int>();
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+        private Dictionary<int,Element> mSeenElements = new Dictionary<int,Element>();
         /// <summary>
         /// Builds a snapshot of the ids seen so far. Later walks do not change it.
         /// </summary>
-        public collectionsgeneric::HashSet<int> Done { get {return new collectionsgeneric::HashSet<int>(mSeenCounts.Keys);}}
-        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
-        private collectionsgeneric::Dictionary<system::IntPtr,AtomUsage> mActiveAtoms = new collectionsgeneric::Dictionary<system::IntPtr,AtomUsage>(new Internal::IntPtrComparer());
+        public HashSet<int> Done { get {return new HashSet<int>(mSeenCounts.Keys);}}
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
+        private Dictionary<IntPtr,AtomUsage> mActiveAtoms = new Dictionary<IntPtr,AtomUsage>(new IntPtrComparer());
         /// <summary>
         /// The stack push and the depth increment happen before any early return, because Finish
         /// always undoes both.
@@ -51,11 +51,11 @@ namespace WebAlvetor.ABCpdf14.Elements
             }
             if (element.Owner!=null)
             {
-                Atoms::Atom atom = element.Atom;
+                Atom atom = element.Atom;
                 // Recursion is tracked only for containers. Scalars cannot contain themselves.
-                if (atom is Atoms::DictAtom||atom is Atoms::ArrayAtom)
+                if (atom is DictAtom||atom is ArrayAtom)
                 {
-                    system::IntPtr key = Element.GetUnwrappedAtom(atom);
+                    IntPtr key = Element.GetUnwrappedAtom(atom);
                     AtomUsage usage = null;
                     mActiveAtoms.TryGetValue(key,out usage);
                                     // Circular only when a different element reaches an atom that
@@ -78,7 +78,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                 }
             }
             int count = 0;
-            Atoms::RefAtom refAtom = element.Ref;
+            RefAtom refAtom = element.Ref;
             if (refAtom!=null)
             {
                 mSeenCounts.TryGetValue(refAtom.ID,out count);
@@ -109,10 +109,10 @@ namespace WebAlvetor.ABCpdf14.Elements
         {
             if (element.Owner!=null)
             {
-                Atoms::Atom atom = element.Atom;
-                if (atom is Atoms::DictAtom||atom is Atoms::ArrayAtom)
+                Atom atom = element.Atom;
+                if (atom is DictAtom||atom is ArrayAtom)
                 {
-                    system::IntPtr key = Element.GetUnwrappedAtom(atom);
+                    IntPtr key = Element.GetUnwrappedAtom(atom);
                     AtomUsage usage = null;
                     mActiveAtoms.TryGetValue(key,out usage);
                     // Post-decrement: a depth of 1 means this was the last active use. Storing
@@ -150,7 +150,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         /// <summary>
         /// Counts every sighting, e.g. three references to one id leave a count of 3.
         /// </summary>
-        public override void Seen(Atoms::RefAtom refAtom)
+        public override void Seen(RefAtom refAtom)
         {
             if (refAtom!=null)
             {
@@ -164,11 +164,11 @@ namespace WebAlvetor.ABCpdf14.Elements
         /// A reference of the wrong type still counts as seen, so its target is not reported as
         /// unreferenced.
         /// </summary>
-        public override void ReportIncorrectItemType(string expectedType,string actualType,Atoms::Atom atom)
+        public override void ReportIncorrectItemType(string expectedType,string actualType,Atom atom)
         {
-            if (atom is Atoms::RefAtom)
+            if (atom is RefAtom)
             {
-                Seen((Atoms::RefAtom)atom);
+                Seen((RefAtom)atom);
             }
         }
         /// <summary>
@@ -222,14 +222,14 @@ namespace WebAlvetor.ABCpdf14.Elements
     /// </summary>
     public class ValidationStackNode
     {
-        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
         private Element mElement;
         public Element Element { get { return mElement;} }
         private void SetElement(Element element) {mElement = element;}
-        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
         private string mEntry;
         public string Entry { get { return mEntry;} set{ mEntry=value;}}
-        [diagnostics::DebuggerBrowsableAttribute(diagnostics::DebuggerBrowsableState.Never)]
+        [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
         private int mIndex;
         public int Index { get { return mIndex;} set{ mIndex=value;}}
         public ValidationStackNode(Element element)
