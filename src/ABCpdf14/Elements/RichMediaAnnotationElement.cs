@@ -81,9 +81,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         public override object Clone()
 		{
             // The copy keeps the same indirect setting as this element.
-            RichMediaAnnotationElement retVal = Element.Clone<RichMediaAnnotationElement>(this, this.Indirect);
-
-			return retVal;
+            return Element.Clone<RichMediaAnnotationElement>(this, this.Indirect);
 		}
 
         /// <summary>

@@ -85,9 +85,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         public override object Clone()
 		{
             // The copy keeps the same indirect setting as this element.
-            RichMediaConfigElement retVal = Element.Clone<RichMediaConfigElement>(this, this.Indirect);
-
-			return retVal;
+            return Element.Clone<RichMediaConfigElement>(this, this.Indirect);
 		}
 
 		/// <summary>

@@ -89,9 +89,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         public override object Clone()
 		{
             // The copy keeps the same indirect setting as this element.
-            RichMediaContentElement retVal = Element.Clone<RichMediaContentElement>(this, this.Indirect);
-
-			return retVal;
+            return Element.Clone<RichMediaContentElement>(this, this.Indirect);
 		}
 
 		/// <summary>

@@ -73,9 +73,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         public override object Clone()
 		{
             // The copy keeps the same indirect setting as this element.
-            RichMediaDeactivationElement retVal = Element.Clone<RichMediaDeactivationElement>(this, this.Indirect);
-
-			return retVal;
+            return Element.Clone<RichMediaDeactivationElement>(this, this.Indirect);
 		}
 
 		/// <summary>

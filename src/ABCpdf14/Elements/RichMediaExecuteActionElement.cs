@@ -77,9 +77,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         public override object Clone()
 		{
             // The copy keeps the same indirect setting as this element.
-            RichMediaExecuteActionElement retVal = Element.Clone<RichMediaExecuteActionElement>(this, this.Indirect);
-
-			return retVal;
+            return Element.Clone<RichMediaExecuteActionElement>(this, this.Indirect);
 		}
 
         /// <summary>

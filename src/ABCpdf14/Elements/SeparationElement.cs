@@ -100,8 +100,7 @@ namespace WebAlvetor.ABCpdf14.Elements
         return PDFVersion.PDF10;
       if (entry == "ColorSpace")
         return PDFVersion.PDF10;
-      PDFVersion result = base.GetEntryVersion(entry);
-      return result;
+      return base.GetEntryVersion(entry);
     }
     #endregion
     #region Validation -----------------------------------------------------
