@@ -167,11 +167,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 
                 validation.Start("FunctionType");
-                int? x0;
-                x0 = EntryFunctionType;
-                if (!x0.HasValue) validation.ReportMissingRequiredEntry();
+                int? functionType;
+                functionType = EntryFunctionType;
+                if (!functionType.HasValue) validation.ReportMissingRequiredEntry();
                 // Any FunctionType other than 4 is reported, for example a value of 2 reports "2".
-                if (x0.HasValue && x0 != 4) validation.ReportIncorrectEntryValue(x0.ToString());
+                if (functionType.HasValue && functionType != 4) validation.ReportIncorrectEntryValue(functionType.ToString());
 
             }
             catch (Exception e) { validation.ReportException(this, e); }

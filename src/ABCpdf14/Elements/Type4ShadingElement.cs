@@ -172,7 +172,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                 base.Validate(validation);
     			ValidationContext = validation;
                 StreamElement stream;
-                int? x0;
+                int? shadingType;
 
                 stream = StreamElement;
                 if (stream != null) stream.Validate(validation);
@@ -180,10 +180,10 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 
                 validation.Start("ShadingType");
-                x0 = EntryShadingType;
-                if (!x0.HasValue) validation.ReportMissingRequiredEntry();
+                shadingType = EntryShadingType;
+                if (!shadingType.HasValue) validation.ReportMissingRequiredEntry();
                 // A ShadingType of, say, 5 on this class is reported as an incorrect value, "5".
-                if (x0.HasValue && x0 != 4) validation.ReportIncorrectEntryValue(x0.ToString());
+                if (shadingType.HasValue && shadingType != 4) validation.ReportIncorrectEntryValue(shadingType.ToString());
 
                 validation.Start("BitsPerCoordinate");
                 if (!EntryBitsPerCoordinate.HasValue) validation.ReportMissingRequiredEntry();

@@ -125,54 +125,54 @@ namespace WebAlvetor.ABCpdf14.Elements
     			if (!validation.Start(this)) return;
                 base.Validate(validation);
     			ValidationContext = validation;
-                String x0;
-                String x1;
-                int? x2;
-                HalftoneElement x3;
-                HalftoneElement x4;
+                String key;
+                String halftoneName;
+                int? halftoneType;
+                HalftoneElement defaultHalftone;
+                HalftoneElement colorantHalftone;
 
                 validation.Start("Type");
                 {
                     String reqValue = "Halftone";
-                    String x5 = EntryType;
+                    String type = EntryType;
                     // A missing Type is allowed; only a value present and not equal to Halftone is
                     // reported.
-                    if (x5 != null && x5 != reqValue) validation.ReportIncorrectEntryValue(x5);
+                    if (type != null && type != reqValue) validation.ReportIncorrectEntryValue(type);
                 }
 
                 validation.Start("HalftoneType");
-                x2 = EntryHalftoneType;
-                if (!x2.HasValue) validation.ReportMissingRequiredEntry();
+                halftoneType = EntryHalftoneType;
+                if (!halftoneType.HasValue) validation.ReportMissingRequiredEntry();
                 // A HalftoneType other than 5, for example 1, is reported as "1".
-                if (x2.HasValue && x2 != 5) validation.ReportIncorrectEntryValue(x2.ToString());
+                if (halftoneType.HasValue && halftoneType != 5) validation.ReportIncorrectEntryValue(halftoneType.ToString());
 
                 validation.Start("HalftoneName");
                 // The name is only read, so any string or an absent name passes.
-                x1 = EntryHalftoneName;
+                halftoneName = EntryHalftoneName;
 
                 validation.Start("Default");
-                x3 = EntryDefault;
-                if (x3 == null) validation.ReportMissingRequiredEntry();
+                defaultHalftone = EntryDefault;
+                if (defaultHalftone == null) validation.ReportMissingRequiredEntry();
                 // The Default halftone is validated with the same context, so one shared halftone
                 // is checked only once.
-                if (x3 != null) x3.Validate(validation);
+                if (defaultHalftone != null) defaultHalftone.Validate(validation);
 
                 //validate any unknown entries that are included in this dictionary
                 {
                     // Every dictionary key gets its own Start, so reports for colorant halftones
                     // are tied to their key name.
-                    foreach (KeyValuePair<String, Atom> k1 in DictAtom)
+                    foreach (KeyValuePair<String, Atom> entry in DictAtom)
                     {
-                        validation.Start(k1.Key);
-                        x0 = k1.Key;
+                        validation.Start(entry.Key);
+                        key = entry.Key;
                         // The four known keys are already handled above and are left out here so
                         // they are not validated twice.
-                        if (x0 != "Type" && x0 != "HalftoneType" && x0 != "HalftoneName" && x0 != "Default")
+                        if (key != "Type" && key != "HalftoneType" && key != "HalftoneName" && key != "Default")
                         {
                             // Values that do not resolve to a halftone come back null and are
                             // skipped without any report.
-                            x4 = Element.FromAtom<HalftoneElement>(ElementFactories.AutodetectFactory, k1.Value, Host, k1.Key);
-                            if (x4 != null) x4.Validate(validation);
+                            colorantHalftone = Element.FromAtom<HalftoneElement>(ElementFactories.AutodetectFactory, entry.Value, Host, entry.Key);
+                            if (colorantHalftone != null) colorantHalftone.Validate(validation);
                         }
                     }
                 }

@@ -150,7 +150,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                 base.Validate(validation);
     			ValidationContext = validation;
                 StreamElement stream;
-                int? x0;
+                int? shadingType;
 
                 stream = StreamElement;
                 if (stream != null) stream.Validate(validation);
@@ -158,9 +158,9 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 
                 validation.Start("ShadingType");
-                x0 = EntryShadingType;
-                if (!x0.HasValue) validation.ReportMissingRequiredEntry();
-                if (x0.HasValue && x0 != 5) validation.ReportIncorrectEntryValue(x0.ToString());
+                shadingType = EntryShadingType;
+                if (!shadingType.HasValue) validation.ReportMissingRequiredEntry();
+                if (shadingType.HasValue && shadingType != 5) validation.ReportIncorrectEntryValue(shadingType.ToString());
 
                 validation.Start("BitsPerCoordinate");
                 if (!EntryBitsPerCoordinate.HasValue) validation.ReportMissingRequiredEntry();

@@ -123,26 +123,26 @@ namespace WebAlvetor.ABCpdf14.Elements
     			if (!validation.Start(this)) return;
                 base.Validate(validation);
     			ValidationContext = validation;
-                String x2;
-                int? x3;
-                Element x6;
+                String halftoneName;
+                int? halftoneType;
+                Element transferFunction;
 
                 validation.Start("Type");
                 {
                     String reqValue = "Halftone";
-                    String x7 = EntryType;
+                    String type = EntryType;
                     // An absent Type is accepted; only a value other than Halftone is flagged.
-                    if (x7 != null && x7 != reqValue) validation.ReportIncorrectEntryValue(x7);
+                    if (type != null && type != reqValue) validation.ReportIncorrectEntryValue(type);
                 }
 
                 validation.Start("HalftoneType");
-                x3 = EntryHalftoneType;
-                if (!x3.HasValue) validation.ReportMissingRequiredEntry();
+                halftoneType = EntryHalftoneType;
+                if (!halftoneType.HasValue) validation.ReportMissingRequiredEntry();
                 // A HalftoneType other than 6 is reported with its number as text.
-                if (x3.HasValue && x3 != 6) validation.ReportIncorrectEntryValue(x3.ToString());
+                if (halftoneType.HasValue && halftoneType != 6) validation.ReportIncorrectEntryValue(halftoneType.ToString());
 
                 validation.Start("HalftoneName");
-                x2 = EntryHalftoneName;
+                halftoneName = EntryHalftoneName;
 
                 validation.Start("Width");
                 // Width and Height are only checked for presence; zero or negative values pass.
@@ -152,17 +152,17 @@ namespace WebAlvetor.ABCpdf14.Elements
                 if (!EntryHeight.HasValue) validation.ReportMissingRequiredEntry();
 
                 validation.Start("TransferFunction");
-                x6 = EntryTransferFunction;
+                transferFunction = EntryTransferFunction;
                 // A name value is checked by text: only Identity is accepted, so any other name is
                 // reported.
-                if (x6 != null && x6.Atom is NameAtom)
+                if (transferFunction != null && transferFunction.Atom is NameAtom)
                 {
-                    String x8 = ((NameAtom)x6.Atom).Text;
-                    if (x8 != "Identity" && x8 != null)
-                        validation.ReportIncorrectEntryValue(x8);
+                    String name = ((NameAtom)transferFunction.Atom).Text;
+                    if (name != "Identity" && name != null)
+                        validation.ReportIncorrectEntryValue(name);
                 }
                 // Name-valued entries are also passed to Validate, as plain Element wrappers.
-                if (x6 != null && (object)x6 != null) x6.Validate(validation);
+                if (transferFunction != null && (object)transferFunction != null) transferFunction.Validate(validation);
             }
             catch (Exception e) { validation.ReportException(this, e); }
             finally
