@@ -1,7 +1,7 @@
 namespace WebAlvetor.ABCpdf14.Internal
 {
 	/// <summary>
-	/// Keys of hidden strings that XUtils.Mask gives (see PLAN.md "Hidden strings").
+	/// Keys of hidden strings that XUtils.Mask gives.
 	/// </summary>
 	internal enum XBrandNew
 	{

@@ -3,7 +3,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal static partial class XUtils
 	{
 		/// <summary>
-		/// The hidden string for a key and a mask (see PLAN.md "Hidden strings"): the token
+		/// The hidden string for a key and a mask: the token
 		/// am.bkh gives for the id they make together.
 		/// </summary>
 		internal static string Mask(XBrandNew key, long mask)
