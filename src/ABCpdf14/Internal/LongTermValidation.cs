@@ -60,7 +60,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
 				}
 				else if (refCerts is System.Collections.IEnumerable) {
 					_refCerts = new X509Certificate2Collection();
-					foreach (var item in (System.Collections.IEnumerable)refCerts) {
+					foreach (var item in refCerts) {
 						var cert = item as X509Certificate2;
 						if (cert != null) {
 							_refCerts.Add(cert);
@@ -263,7 +263,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
 			// they take no part in revocation checks.
 			var tsaUri = X509CertificateInfo.GetTSAUri(new X509CertificateParser().ReadCertificate(signingCertBytes));
 			if(tsaUri != null) {
-				var tsaChain = new TimeStampCryptography(tsaUri, (Oid)null).GetTSACertificates();
+				var tsaChain = new TimeStampCryptography(tsaUri, null).GetTSACertificates();
 
 				// Not used for LTV, but signatures can include TSA specific chain information, store it to keep it with the file.
 				foreach (X509Certificate cert in tsaChain) {

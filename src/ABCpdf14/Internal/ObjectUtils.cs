@@ -192,9 +192,9 @@ static internal partial class ObjectUtils {
       case (char)12:
         builder.Append(QC.knd);
         break;
-      case (char)'(':
-      case (char)')':
-      case (char)'\\':
+      case '(':
+      case ')':
+      case '\\':
         builder.Append('\\');
         builder.Append(c);
         break;
@@ -404,7 +404,7 @@ static internal partial class ObjectUtils {
 
   public static NAtomData GetAtomListData<AtomT, ArrayAtomT>(IArrayAtomList<AtomT, ArrayAtomT> list, NAtom item, out int index, int itemsPerLine, bool isContentStream, bool inBrackets)
     where AtomT : INPtrCapsule<NAtom> where ArrayAtomT : INPtrCapsule<NAtom>, IList<AtomT> {
-    return GetAtomListData<AtomT, ArrayAtomT>((IList<AtomT>)list.ArrayAtomForRead, item, out index, itemsPerLine, isContentStream, inBrackets);
+    return GetAtomListData<AtomT, ArrayAtomT>(list.ArrayAtomForRead, item, out index, itemsPerLine, isContentStream, inBrackets);
   }
 
   public static NAtomData GetAtomListData<AtomT, ArrayAtomT>(IList<AtomT> list, NAtom item, out int index, int itemsPerLine, bool isContentStream, bool inBrackets)
@@ -483,7 +483,7 @@ static internal partial class ObjectUtils {
 
   public static IList<WTuple<string, int>> FindOpAtomsW<AtomT, ArrayAtomT>(IArrayAtomList<AtomT, ArrayAtomT> list, IEnumerable<string> matches)
     where AtomT : INPtrCapsule<NAtom> where ArrayAtomT : INPtrCapsule<NAtom>, IList<AtomT> {
-    return FindOpAtomsW<AtomT, ArrayAtomT>((IList<AtomT>)list.ArrayAtomForRead, matches);
+    return FindOpAtomsW<AtomT, ArrayAtomT>(list.ArrayAtomForRead, matches);
   }
 
   public static IList<WTuple<string, int>> FindOpAtomsW<AtomT, ArrayAtomT>(IList<AtomT> list, IEnumerable<string> matches)

@@ -36,7 +36,7 @@ namespace WebAlvetor.ABCpdf14.Internal.CMS
 		/// TimeStampToken the token itself).
 		/// </summary>
 		public TimeStampCryptography(Func<byte[], int, byte[]> signer, SigningDelegateArgumentType argType, Oid hashAlgorithm)
-			: this((Uri)null, hashAlgorithm)
+			: this(null, hashAlgorithm)
 		{
 			mDelegate = signer;
 			mArgType = argType;

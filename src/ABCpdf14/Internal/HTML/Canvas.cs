@@ -189,7 +189,7 @@ namespace WebAlvetor.ABCpdf14.Internal.HTML
 			// With no pattern, FillColor must have a value, or Value throws. The shared path
 			// opacity becomes the alpha.
 			Argb fillColor = inPathObj.FillColor.Value;
-			WriteLine(inWriter, string.Format(CultureInfo.InvariantCulture, "fill = \"rgba({0},{1},{2},{3})\";", UserNumUtils.MakeString((int)fillColor.R), UserNumUtils.MakeString((int)fillColor.G), UserNumUtils.MakeString((int)fillColor.B), UserNumUtils.MakeString(inPathObj.Opacity)));
+			WriteLine(inWriter, string.Format(CultureInfo.InvariantCulture, "fill = \"rgba({0},{1},{2},{3})\";", UserNumUtils.MakeString(fillColor.R), UserNumUtils.MakeString(fillColor.G), UserNumUtils.MakeString(fillColor.B), UserNumUtils.MakeString(inPathObj.Opacity)));
 			fProxy.HTMLCanvasWriteRegion(this, inWriter, inPathObj, true, false);
 		}
 		void WriteStroke(ProxyFactoryT fProxy, TextWriter inWriter, PathObject<ProxyFactoryT, PathT> inPathObj)
@@ -225,7 +225,7 @@ namespace WebAlvetor.ABCpdf14.Internal.HTML
 
 			// With no pattern, StrokeColor must have a value.
 			Argb strokeColor = inPathObj.StrokeColor.Value;
-			WriteLine(inWriter, string.Format(CultureInfo.InvariantCulture, "stroke = \"rgba({0},{1},{2},{3})\";", UserNumUtils.MakeString((int)strokeColor.R), UserNumUtils.MakeString((int)strokeColor.G), UserNumUtils.MakeString((int)strokeColor.B), UserNumUtils.MakeString(inPathObj.Opacity)));
+			WriteLine(inWriter, string.Format(CultureInfo.InvariantCulture, "stroke = \"rgba({0},{1},{2},{3})\";", UserNumUtils.MakeString(strokeColor.R), UserNumUtils.MakeString(strokeColor.G), UserNumUtils.MakeString(strokeColor.B), UserNumUtils.MakeString(inPathObj.Opacity)));
 			fProxy.HTMLCanvasWriteRegion(this, inWriter, inPathObj, false, true);
 		}
 		static string GetCanvasLineCap(PathObject<ProxyFactoryT, PathT> inPathObj)
