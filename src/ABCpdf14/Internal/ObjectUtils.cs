@@ -712,9 +712,9 @@ static internal partial class ObjectUtils {
     try {
       resultBitmap = new Bitmap(iWidth, iHeight, pixelFormat);
 
-      // The 0x10000 bit marks indexed pixel formats, which need a palette filled in before pixels
-      // are written.
-      if (((int)pixelFormat & 0x10000) != 0) {
+      // The PixelFormat.Indexed bit marks indexed pixel formats, which need a palette filled in
+      // before pixels are written.
+      if (((int)pixelFormat & (int)PixelFormat.Indexed) != 0) {
         ColorPalette cp = resultBitmap.Palette;
         switch (pixelFormat) {
           case PixelFormat.Format1bppIndexed:
