@@ -415,9 +415,9 @@ static internal partial class ObjectUtils {
     int options = (isContentStream ? 2 : 0) | (inBrackets ? 4 : 0);
 
     if (list is IArrayAtomList<AtomT, ArrayAtomT> || list is ArrayAtomT) {
-      ArrayAtomT almt = list is IArrayAtomList<AtomT, ArrayAtomT> ? ((IArrayAtomList<AtomT, ArrayAtomT>)list).ArrayAtomForRead : (ArrayAtomT)list;
-      almt.NPtr.GetArrayData(options, 0, list.Count, itemsPerLine, ref resultNPtr, ref resultLength, ref index);
-      GC.KeepAlive(almt);
+      ArrayAtomT arrayAtom = list is IArrayAtomList<AtomT, ArrayAtomT> ? ((IArrayAtomList<AtomT, ArrayAtomT>)list).ArrayAtomForRead : (ArrayAtomT)list;
+      arrayAtom.NPtr.GetArrayData(options, 0, list.Count, itemsPerLine, ref resultNPtr, ref resultLength, ref index);
+      GC.KeepAlive(arrayAtom);
     } else {
       NAtom.GetListData(list.Count, new OperationCallbackDelegate(((g, p) => {
         if (p == NPtr.Zero || g.IsNull)
@@ -488,15 +488,15 @@ static internal partial class ObjectUtils {
 
   public static IList<WTuple<string, int>> FindOpAtomsW<AtomT, ArrayAtomT>(IList<AtomT> list, IEnumerable<string> matches)
     where AtomT : INPtrCapsule<NAtom> where ArrayAtomT : INPtrCapsule<NAtom>, IList<AtomT> {
-    string fm = matches is string[] ? string.Join(",", (string[])matches) : matches == null ? null : string.Join(",", matches);
+    string joinedMatches = matches is string[] ? string.Join(",", (string[])matches) : matches == null ? null : string.Join(",", matches);
 
     var result = new List<WTuple<string, int>>();
 
     int ptrSize = Marshal.SizeOf(typeof(NPtr)), indexSize = Marshal.SizeOf(typeof(int));
 
-    bool isAL = list is IArrayAtomList<AtomT, ArrayAtomT> || list is ArrayAtomT;
+    bool isArrayAtomList = list is IArrayAtomList<AtomT, ArrayAtomT> || list is ArrayAtomT;
     OperationCallbackDelegate opCallback = (g, p) => {
-      if (p == NPtr.Zero || !isAL && g.IsNull)
+      if (p == NPtr.Zero || !isArrayAtomList && g.IsNull)
         return;
 
       // First the found results are taken in as pairs of pointers: a UTF-8 name pointer followed
@@ -510,15 +510,15 @@ static internal partial class ObjectUtils {
           remaining = 0;
 
         for (int i = 0; i < remaining; ++i) {
-          NPtr s1 = SafeUtils.Marshal_ReadIntPtr(arrPtr, i * (ptrSize * 2));
-          int p2 = SafeUtils.Marshal_ReadIntPtr(arrPtr, i * (ptrSize * 2) + ptrSize).ToInt32();
-          result.Add(new WTuple<string, int>(Utilities.PtrToStringUTF8(s1), p2));
+          NPtr namePtr = SafeUtils.Marshal_ReadIntPtr(arrPtr, i * (ptrSize * 2));
+          int page = SafeUtils.Marshal_ReadIntPtr(arrPtr, i * (ptrSize * 2) + ptrSize).ToInt32();
+          result.Add(new WTuple<string, int>(Utilities.PtrToStringUTF8(namePtr), page));
         }
       }
 
       // Array-backed lists are read natively, so only plain lists need their atom pointers
       // supplied through the second request in the block.
-      remaining = isAL ? 0 : SafeUtils.Marshal_ReadInt32(p, ptrSize * 3 + indexSize * 2);
+      remaining = isArrayAtomList ? 0 : SafeUtils.Marshal_ReadInt32(p, ptrSize * 3 + indexSize * 2);
       if (remaining <= 0)
         return;
 
@@ -537,12 +537,12 @@ static internal partial class ObjectUtils {
       NDoc.GenericCallback(g, p);
     };
 
-    if (isAL) {
-      ArrayAtomT almt = list is IArrayAtomList<AtomT, ArrayAtomT> ? ((IArrayAtomList<AtomT, ArrayAtomT>)list).ArrayAtomForRead : (ArrayAtomT)list;
-      almt.NPtr.FindArrayOpAtoms(0, list.Count, opCallback, NPtr.Zero, fm);
-      GC.KeepAlive(almt);
+    if (isArrayAtomList) {
+      ArrayAtomT arrayAtom = list is IArrayAtomList<AtomT, ArrayAtomT> ? ((IArrayAtomList<AtomT, ArrayAtomT>)list).ArrayAtomForRead : (ArrayAtomT)list;
+      arrayAtom.NPtr.FindArrayOpAtoms(0, list.Count, opCallback, NPtr.Zero, joinedMatches);
+      GC.KeepAlive(arrayAtom);
     } else {
-      NAtom.FindListOpAtoms(list.Count, opCallback, NPtr.Zero, fm);
+      NAtom.FindListOpAtoms(list.Count, opCallback, NPtr.Zero, joinedMatches);
       GC.KeepAlive(list);
     }
 
@@ -743,11 +743,11 @@ static internal partial class ObjectUtils {
       // (10 + 7) / 8 = 2 bytes. Rows are copied one by one because the bitmap stride is padded to
       // 4 bytes and may exceed this.
       int lenOut = (iWidth * iComponents * bpc + 7) / 8;
-      int i2 = bmpData.Stride;
+      int stride = bmpData.Stride;
       for (int i = 0; i < iHeight; ++i) {
         SafeUtils.Marshal_Copy(data, readPos, new NPtr(ptr), lenOut);
         readPos += lenOut;
-        ptr += i2;
+        ptr += stride;
       }
     } finally {
       if (bmpData != null)
@@ -765,13 +765,13 @@ static internal partial class ObjectUtils {
       if (color != null && color.Length > 0)
         handle = SafeUtils.GCHandle_Alloc(color, GCHandleType.Pinned);
 
-      string ix = string.Format(CultureInfo.InvariantCulture
+      string parameters = string.Format(CultureInfo.InvariantCulture
         , QC.kop
         , resourceDict.AddressString, intent, colorSpace.AddressString
         , Utilities.GetAddressString(!handle.IsAllocated ? NPtr.Zero : SafeUtils.GCHandle_AddrOfPinnedObject(ref handle))
         , color == null ? 0 : color.Length, patternObj.AddressString, patternAtom.AddressString
         , dpiX, dpiY, rect.AddressString);
-      string err = page.InvokeMethod(ObjectMethod.RenderPatternRGB8, 0, flags, ix);
+      string err = page.InvokeMethod(ObjectMethod.RenderPatternRGB8, 0, flags, parameters);
       return ParseRenderResult(err, QC.koq, out outWidth, out outHeight, out outHasAlpha
         , out outData, out outTable, out outTableMax, out outDeleteTable);
     } finally {
@@ -783,11 +783,11 @@ static internal partial class ObjectUtils {
   public static string RenderShadingRGB8(NIndirectObject page, int flags, NAtom resourceDict, int intent
     , NIndirectObject shadingObj, NAtom shadingAtom
     , double dpiX, double dpiY, NRect rect, out int outWidth, out int outHeight, out bool outHasAlpha, out NPtr outData, out NPtr outTable, out int outTableMax, out bool outDeleteTable) {
-    string ix = string.Format(CultureInfo.InvariantCulture
+    string parameters = string.Format(CultureInfo.InvariantCulture
       , QC.kor
       , resourceDict.AddressString, intent, shadingObj.AddressString, shadingAtom.AddressString
       , dpiX, dpiY, rect.AddressString);
-    string err = page.InvokeMethod(ObjectMethod.RenderShadingRGB8, 0, flags, ix);
+    string err = page.InvokeMethod(ObjectMethod.RenderShadingRGB8, 0, flags, parameters);
     return ParseRenderResult(err, QC.kos, out outWidth, out outHeight, out outHasAlpha
       , out outData, out outTable, out outTableMax, out outDeleteTable);
   }
@@ -883,10 +883,10 @@ static internal partial class ObjectUtils {
 
         ABCpdf14.Objects.IndirectObject o = rd.ObjectSoup[imageId];
         // An image layer is resolved to its pixmap, so the mask is attached to the pixmap itself.
-        ABCpdf14.Objects.PixMap pm2 = o is ABCpdf14.Objects.ImageLayer il ? il.PixMap : o as ABCpdf14.Objects.PixMap;
-        if (pm2 == null)
+        ABCpdf14.Objects.PixMap imagePixMap = o is ABCpdf14.Objects.ImageLayer imageLayer ? imageLayer.PixMap : o as ABCpdf14.Objects.PixMap;
+        if (imagePixMap == null)
           throw new Exception(QC.koy);
-        rd.SetInfo(pm2.ID, QC.kox, pm.ID);
+        rd.SetInfo(imagePixMap.ID, QC.kox, pm.ID);
         return pm.ID;
       }
     } catch (Exception ex) {
@@ -899,15 +899,15 @@ static internal partial class ObjectUtils {
 
   public static string ReadFromStream(PdfValidator validator, string incorrectValue, NIndirectObject page, int method, int flags
     , NPtr data, uint length, ref uint pos, out NPtr outV) {
-    var delegateMe = validator?.InvokeDelegate;
+    var invokeDelegate = validator?.InvokeDelegate;
     string s = string.Format(QC.kpd
-      , Utilities.GetFuncPtrString(delegateMe)
+      , Utilities.GetFuncPtrString(invokeDelegate)
       , Utilities.GetAddressString(data), length, pos);
     string result = page.InvokeMethod(method, 0, flags, s);
 
     // Keeps the delegate alive until the native call, which holds its function pointer, has
     // returned.
-    GC.KeepAlive(delegateMe);
+    GC.KeepAlive(invokeDelegate);
 
     string val = ParseReadResult(result, incorrectValue, ref pos, out outV, out var objIndex);
     // Only a value from the first object is accepted here; anything else gives incorrectValue.
@@ -916,16 +916,16 @@ static internal partial class ObjectUtils {
 
   public static string ReadFromStream(PdfValidator validator, string incorrectValue, NIndirectObject page, int method, int flags
     , NPtr[] objList, ref uint pos, out NPtr outV, out int outObjIndex) {
-    var delegateMe = validator?.InvokeDelegate;
+    var invokeDelegate = validator?.InvokeDelegate;
     string result;
     GCHandle handle = default(GCHandle);
     try {
       handle = SafeUtils.GCHandle_Alloc(objList, GCHandleType.Pinned);
       string s = string.Format(QC.kpd
-        , Utilities.GetFuncPtrString(delegateMe)
+        , Utilities.GetFuncPtrString(invokeDelegate)
         , Utilities.GetAddressString(SafeUtils.GCHandle_AddrOfPinnedObject(ref handle)), objList.Length, pos);
       result = page.InvokeMethod(method, 0, flags, s);
-      GC.KeepAlive(delegateMe);
+      GC.KeepAlive(invokeDelegate);
     } finally {
       if (handle.IsAllocated)
         SafeUtils.GCHandle_Free(ref handle);
@@ -963,11 +963,11 @@ static internal partial class ObjectUtils {
     , out int outWidth, out int outHeight, out bool outIsMask, out bool outHasAlpha
     , out NPtr outData, out NPtr outTable, out int outTableMax
     , out bool outDeleteData, out bool outDeleteTable) {
-    string ix = fillColor == null ? string.Format(CultureInfo.InvariantCulture
+    string parameters = fillColor == null ? string.Format(CultureInfo.InvariantCulture
       , QC.koa, page.AddressString, pipeMap.AddressString, intent)
       : string.Format(CultureInfo.InvariantCulture, QC.kob
       , page.AddressString, pipeMap.AddressString, intent, fillColor.Value.R, fillColor.Value.G, fillColor.Value.B);
-    string err = pixmap.InvokeMethod(ObjectMethod.GetRgb8, 0, flags, ix);
+    string err = pixmap.InvokeMethod(ObjectMethod.GetRgb8, 0, flags, parameters);
     outWidth = 0; outHeight = 0; outIsMask = false; outHasAlpha = false;
     outData = NPtr.Zero; outTable = NPtr.Zero; outTableMax = 0;
     outDeleteData = false; outDeleteTable = false;
