@@ -334,8 +334,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 			// Fast path. Entries are copied natively from the source array in one call, and both
 			// arrays are kept alive until that call returns.
 			if (collection is ArrayAtomList || collection is ArrayAtom) {
-				var src = collection is ArrayAtomList aali ? aali.mListCache.Arr : (ArrayAtom)collection;
-				count = collection is ArrayAtomList aa2 ? aa2.Count : src.Count;
+				var src = collection is ArrayAtomList sourceList ? sourceList.mListCache.Arr : (ArrayAtom)collection;
+				count = collection is ArrayAtomList countedList ? countedList.Count : src.Count;
 				if (count<=0) {
 					return;
 				}
@@ -355,7 +355,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 					}
 				}
 			} else {
-				var pacache = mListCache.Cache;
+				var cache = mListCache.Cache;
 				count = mListCache.InsertRangeIntoCache(index,collection);
 				if (count<=0) {
 					return;
@@ -365,10 +365,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 					// A single item uses a native Insert. Larger batches allocate all the slots
 					// once and then fill each one with Item.
 					if (count==1) {
-						var a = pacache[index]; // already pre-constructed in cache
+						var a = cache[index]; // already pre-constructed in cache
 						nat = AtomToNAtom(a);
 						if (nat.Item1!=a) {
-							pacache[index] = nat.Item1;
+							cache[index] = nat.Item1;
 						}
 						mListCache.Arr.mAtom.PropAtom(AtomMethod.Insert,index,nat.Item2);
 						GC.KeepAlive(nat.Item1);
@@ -382,10 +382,10 @@ namespace WebAlvetor.ABCpdf14.Internal
 					} else if (mListCache.Arr.mAtom.AllocateRange(index,count) == index+count) {
 						errDone=1;
 						for (j=0; j<count; j++) {
-							var a = pacache[index+j]; // already pre-constructed in cache
+							var a = cache[index+j]; // already pre-constructed in cache
 							nat = AtomToNAtom(a);
 							if (nat.Item1!=a) {
-								pacache[index+j] = nat.Item1;
+								cache[index+j] = nat.Item1;
 							}
 							mListCache.Arr.mAtom.PropAtom(AtomMethod.Item,index+j,nat.Item2);
 							GC.KeepAlive(nat.Item1);
@@ -408,7 +408,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 							// before the cache slots are removed.
 							mListCache.Arr.mAtom.PropInt32(AtomMethod.RemoveRange,index,count);
 						}
-						pacache.RemoveRange(index,count);
+						cache.RemoveRange(index,count);
 					}
 				}
 				GC.KeepAlive(mListCache.Arr);
