@@ -275,17 +275,17 @@ namespace WebAlvetor.ABCpdf14.Internal {
 			// verifiers can use it.
 			_certChain = new List<X509Certificate>();
 			// Start at the bottom and work our way back up (UCD -> CA Root)
-			for (int icer = 0; icer < chainElements.Count; ++icer) {
-				if (chainElements[icer] == null) {
+			for (int certIndex = 0; certIndex < chainElements.Count; ++certIndex) {
+				if (chainElements[certIndex] == null) {
 					throw new Exception("chainElements contains a null element.");
 				}
 
-				var cer = chainElements[icer].Certificate;
-				if (cer == null) {
+				var elementCert = chainElements[certIndex].Certificate;
+				if (elementCert == null) {
 					throw new Exception("Certificate in chain is null.");
 				}
 
-				var certBytes = cer.GetRawCertData();
+				var certBytes = elementCert.GetRawCertData();
 				if (certBytes == null) {
 					throw new Exception("Raw certificate data is null.");
 				}
@@ -301,15 +301,13 @@ namespace WebAlvetor.ABCpdf14.Internal {
 			// A chain ending in a certificate that is not self-signed did not reach a root; Fail
 			// throws with the signer's bytes attached, Skip stores nothing more, and any other
 			// policy goes on with the partial chain.
-			var hasChain = new X509CertificateInfo(_certChain[_certChain.Count - 1]);
-			if (!hasChain.IsSelfSigned()) {
+			var topCertInfo = new X509CertificateInfo(_certChain[_certChain.Count - 1]);
+			if (!topCertInfo.IsSelfSigned()) {
 				// we only have the partial chain.
 				if (Chains == PartialChainPolicy.Fail) {
-					var failex = new Exception("The certificate chain is unable to be fully built.") { 
+					throw new Exception("The certificate chain is unable to be fully built.") { 
 						Data = { ["cert"] = signingCertBytes }
 					};
-
-					throw failex;
 				}
 				else if (Chains == PartialChainPolicy.Skip) {
 					// Do not attempt to add more certificates to the VRI store.
@@ -319,22 +317,22 @@ namespace WebAlvetor.ABCpdf14.Internal {
 
 			// Each certificate is checked against the next one up as its issuer; the last has no
 			// issuer in the chain and is only stored.
-			for (int icer = 0; icer < _certChain.Count; ++icer) {
-				//  chain.ChainElements[icer] is the same certificate as _certChain[icer].
-				var originalCert = chain.ChainElements[icer].Certificate;
+			for (int certIndex = 0; certIndex < _certChain.Count; ++certIndex) {
+				//  chain.ChainElements[certIndex] is the same certificate as _certChain[certIndex].
+				var originalCert = chain.ChainElements[certIndex].Certificate;
 				// Skip if already saved
 				if (!found.Contains(originalCert)) {
 					found.Add(originalCert);
 
-					var chainedCert = _certChain[icer];
+					var chainedCert = _certChain[certIndex];
 					DSS.AddCertificate(SignatureHash, chainedCert.GetEncoded());
 
 					// Final certificate being root CA, nothing to do here
-					if (icer == _certChain.Count - 1) {
+					if (certIndex == _certChain.Count - 1) {
 						break;
 					}
 
-					var rootCert = _certChain[icer + 1];
+					var rootCert = _certChain[certIndex + 1];
 					var certInfo = new X509CertificateInfo(chainedCert);
 
 					try {
@@ -373,7 +371,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
 						}
 					}
 					catch (Exception e) {
-						var certProblem = $"Cert {icer + 1}/{_certChain.Count}";
+						var certProblem = $"Cert {certIndex + 1}/{_certChain.Count}";
 						throw new Exception("Revocation verification failed. (" + certProblem + ": 0xABC)", e);
 					}
 				}
@@ -641,7 +639,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
 			_ocspChain = chainBuilder.GetChain();
 			// Stored on the signature properties even when the build fails, so callers can see the
 			// partial chain.
-			_sigInfo.LTVCertificatesChain = _converttoX509CertificateList();
+			_sigInfo.LTVCertificatesChain = _convertToX509CertificateList();
 			if (!chainBuilt) {
 				Log.AppendLine("Cert chain build failed.");
 				return false;
@@ -730,7 +728,7 @@ namespace WebAlvetor.ABCpdf14.Internal {
 
 
 		//  Extract just the cert from the Chain for the dss data structure to be signed.
-		private List<X509Certificate2> _converttoX509CertificateList() {
+		private List<X509Certificate2> _convertToX509CertificateList() {
 			var certList = new List<X509Certificate2>();
 			foreach (var bCert in _ocspChain) {
 				certList.Add(X509.MakeX509Certificate2(bCert.GetEncoded()));
