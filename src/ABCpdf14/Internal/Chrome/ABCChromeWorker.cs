@@ -92,8 +92,8 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
                 if (m_process == null) {
                     try {
                         m_messenger = new ABCChromeMessenger(m_commPath);
-                        string msg = m_workerCmd.MakeCommandLine(m_commPath, m_userDataPath, m_cefLogFilePath, CEFLogSeverity, MaxProcesses, fireShieldRules);
-                        m_process = ABCChromePool.Instance.StartProcess(engine, chromeExe, msg);
+                        string commandLine = m_workerCmd.MakeCommandLine(m_commPath, m_userDataPath, m_cefLogFilePath, CEFLogSeverity, MaxProcesses, fireShieldRules);
+                        m_process = ABCChromePool.Instance.StartProcess(engine, chromeExe, commandLine);
                         m_stdErrorThread = ErrorCollector(m_process, m_stdErrorBuffer);
                     } catch (Exception ex) {
                         throw new Exception("Could not startup ABCChrome worker process.", ex);
@@ -177,7 +177,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
         /// Only allocates when a replacement is needed. For example, "a\r\nb" becomes "a  b", with
         /// one space for each of the two characters.
         /// </summary>
-        private static string ParentNewlinesIntoSingleLine(string str)
+        private static string NewlinesIntoSingleLine(string str)
         {// Any whitespace other than a plain space (line breaks, tabs) is replaced by a space.
             StringBuilder sb = null;
             int offset = 0;
@@ -294,9 +294,9 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
                 info.Set(true, ABCChromeMessage.Field.USE_SCRIPT, Convert.ToInt32(options.UseScript).ToString());
                 // OnLoadScript and JsonPreferences are dereferenced directly, so they must not be
                 // null.
-                info.Set(false, ABCChromeMessage.Field.ON_LOAD_SCRIPT, ConvertToHexString(ParentNewlinesIntoSingleLine(options.OnLoadScript.Trim())));
+                info.Set(false, ABCChromeMessage.Field.ON_LOAD_SCRIPT, ConvertToHexString(NewlinesIntoSingleLine(options.OnLoadScript.Trim())));
                 info.Set(true, ABCChromeMessage.Field.INITIAL_WIDTH, options.InitialWidth.ToString());
-                info.Set(false, ABCChromeMessage.Field.CHROME_PREFS_JSON, ConvertToHexString(ParentNewlinesIntoSingleLine(options.JsonPreferences.Trim())));
+                info.Set(false, ABCChromeMessage.Field.CHROME_PREFS_JSON, ConvertToHexString(NewlinesIntoSingleLine(options.JsonPreferences.Trim())));
                 info.Set(false, ABCChromeMessage.Field.ACCESS_RULES, ConvertToHexString(fireShieldRules.ToString().Trim()));
 
                 Stopwatch stopWatch = new Stopwatch();
@@ -533,14 +533,13 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
         private static void Add(StringBuilder sb, string path)
         {
             if (string.IsNullOrWhiteSpace(path)) return;
-            var converthexToDec = path;
             // Get directory path of the URL
-            var parentDir = Path.GetDirectoryName(converthexToDec);
+            var parentDir = Path.GetDirectoryName(path);
             // When the parent already ends in a separator, as for a root such as "C:\", the rule
             // gets a trailing backslash.
             bool withTrailingSlash = parentDir != null && parentDir.EndsWith(Path.DirectorySeparatorChar.ToString());
 
-            sb.AppendLine(withTrailingSlash ? @"READ-FILE (" + converthexToDec + @"\)" : @"READ-FILE (" + converthexToDec + @")" );
+            sb.AppendLine(withTrailingSlash ? @"READ-FILE (" + path + @"\)" : @"READ-FILE (" + path + @")" );
         }
         private WebPageResult Error(string message)
         {
@@ -588,14 +587,14 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
 
             if (stderrStream == null) return null;
 
-            Thread secoth = new Thread(delegate ()
+            Thread collectorThread = new Thread(delegate ()
             {
                 try { ErrorCollector(stderrStream,errors); } catch { }
             });
-            secoth.IsBackground = true;
-            secoth.Name = "ABCChrome synchronous stderr error collection thread";
-            secoth.Start();
-            return secoth;
+            collectorThread.IsBackground = true;
+            collectorThread.Name = "ABCChrome synchronous stderr error collection thread";
+            collectorThread.Start();
+            return collectorThread;
         }
         private uint exitCode()
         {
