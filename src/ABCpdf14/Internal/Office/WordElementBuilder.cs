@@ -18,10 +18,9 @@ namespace WebAlvetor.ABCpdf14.Internal.Office
 				factory.NewParam("o:allowincell", 
 				am.FalseValue), factory.NewParam("o:allowoverlap", am.FalseValue),
 				factory.NewParam(am.AttStyle, styleAttr));
-			XmlElement txbxcontent2 =  factory.NewElementWithAttributes(doc, inner, factory.NewParam(am.TagOfficeTextBox, null, am.WordDrawingNS),
+			XmlElement textBox =  factory.NewElementWithAttributes(doc, inner, factory.NewParam(am.TagOfficeTextBox, null, am.WordDrawingNS),
 				factory.NewParam(am.AttInset, am.ZeroInsetValue));
-			XmlElement txbxcontent = factory.NewElement(doc, txbxcontent2, factory.NewParam(am.TagTxbxContent, null, am.WordNS));
-			return txbxcontent;
+			return factory.NewElement(doc, textBox, factory.NewParam(am.TagTxbxContent, null, am.WordNS));
 		}
 		public static XmlElement CreateTextBoxWithTopAlignHack(OpenXmlFactory factory, XmlDocument doc, XmlElement parent, string styleAttr)
 		{
