@@ -101,8 +101,8 @@ namespace WebAlvetor.ABCpdf14.Internal
                 _matrix.GetRectBounds(_bounds, out bounds.X, out bounds.Y, out bounds.Width, out bounds.Height);
             Double width, height;
             Double scaleX, scaleY;
-            Double divider;
-            Double height2;
+            Double pixelScaleX;
+            Double pixelScaleY;
             ProxyFactoryT factory = new ProxyFactoryT();
             // The clip is moved into drawing space first so that the containment test compares
             // like with like.
@@ -205,17 +205,17 @@ namespace WebAlvetor.ABCpdf14.Internal
                 // 0.996.
                 if (pixelWidth != bounds.Width || pixelHeight != bounds.Height)
                 {
-                    divider = pixelWidth / bounds.Width;
-                    height2 = pixelHeight / bounds.Height;
+                    pixelScaleX = pixelWidth / bounds.Width;
+                    pixelScaleY = pixelHeight / bounds.Height;
                     if (Object.ReferenceEquals(matrix, _matrix))
                         matrix = matrix.Clone();
-                    matrix.PostScale(divider, height2);
+                    matrix.PostScale(pixelScaleX, pixelScaleY);
                     if (factory.HasValue(clip))
                     {
                         if (extraClipMatrix == null)
-                            extraClipMatrix = new MatrixD(divider, 0, 0, height2, 0, 0);
+                            extraClipMatrix = new MatrixD(pixelScaleX, 0, 0, pixelScaleY, 0, 0);
                         else
-                            extraClipMatrix.PostScale(divider, height2);
+                            extraClipMatrix.PostScale(pixelScaleX, pixelScaleY);
                     }
                 }
                 if (extraClipMatrix != null)
