@@ -6,9 +6,9 @@ namespace WebAlvetor.ABCpdf14.Internal
 	internal static class XShared
 	{
 		/// <summary>The subtype of a CIDFont holding a CFF font program (the sibling of CIDFontType2).</summary>
-		public const string APR0 = "CIDFontType0";
+		public const string CIDFontType0 = "CIDFontType0";
 
 		/// <summary>The message of the exception thrown when the engine returns no result.</summary>
-		public const string ONSTR = "The engine returned no result: out of memory.";
+		public const string NoResultMessage = "The engine returned no result: out of memory.";
 	}
 }

@@ -201,7 +201,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 			// A null result from the native call is treated as an allocation failure, not as empty
 			// output.
 			if (lRes == null)
-				throw new OutOfMemoryException(XShared.ONSTR);
+				throw new OutOfMemoryException(XShared.NoResultMessage);
 			// The native result is expected as a count, a space, then a bracketed string such as
 			// "5 (hello)"; the count is parsed from before the first space.
 			int lPos = lRes.IndexOf(' ');
@@ -546,7 +546,7 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		public bool IsDescendent {
 			get {
 				string lSubType = Atom.GetName(Resolve(Atom.GetItem(Atom, "Subtype")));
-				return lSubType == XShared.APR0 || lSubType == "CIDFontType2";
+				return lSubType == XShared.CIDFontType0 || lSubType == "CIDFontType2";
 			}
 		}
 
