@@ -16,7 +16,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 		public const string Widths = "Widths";
 		public const string Type1 = "Type1";
 		public const string MMType1 = "MMType1";
-		public const string FontFile3 = "Type1C";
+		public const string Type1C = "Type1C";
 		public const string CIDFontType0C = "CIDFontType0C";
 	}
 }

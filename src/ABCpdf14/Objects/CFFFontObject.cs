@@ -78,7 +78,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 				return null;
 			}
 			string fileType = Atom.GetName (font.Resolve (Atom.GetItem (fontFile.Atom, ams._Subtype)));
-			if (fileType != ams.FontFile3 && fileType != ams.CIDFontType0C) {
+			if (fileType != ams.Type1C && fileType != ams.CIDFontType0C) {
 				return null;
 			}
 
