@@ -17,9 +17,9 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
 			string path = System.IO.Path.Combine(targetFolder, Filename);
 
 			Indent tabs = Indent.Default;
-			StringBuilder array = new StringBuilder();
-			Generate(array, tabs);
-			File.WriteAllText(path, array.ToString());
+			StringBuilder script = new StringBuilder();
+			Generate(script, tabs);
+			File.WriteAllText(path, script.ToString());
 			return true;
 		}
 
