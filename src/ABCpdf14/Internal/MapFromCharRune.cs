@@ -196,14 +196,14 @@ namespace WebAlvetor.ABCpdf14.Internal
             // left untouched.
             if (index < 0 || array.Length - index < Count) { throw new ArgumentOutOfRangeException(nameof(index), index, Res.CopyToNotEnoughSpace); }
             int arrayPosition = index;
-            if (array is DictionaryEntry[] array2)
+            if (array is DictionaryEntry[] dictEntryArray)
             {
                 // 经过优化的 DictionaryEntry[] 版本
                 foreach (KeyValuePair<RuneT, ValueT> item in _map)
                 {
                     if (_runeConvert.RuneToChar(item.Key, out char c))
                     {
-                        array2[arrayPosition++] = new DictionaryEntry(c, item.Value);
+                        dictEntryArray[arrayPosition++] = new DictionaryEntry(c, item.Value);
                     }
                 }
             }
