@@ -54,12 +54,12 @@ namespace WebAlvetor.ABCpdf14.Internal.SVG.Attributes {
 		SolidColor _solidColor = null;
 		SVGElement _parent = null;
 		InheritedAttributes _inherited = null;
-		String _attr = null;
+		String _attributeName = null;
 	
 		public ColorAttribute(SVGElement parent, InheritedAttributes inherited, String s, String attributeName) {
 			_parent = parent;
 			_inherited = inherited;
-			_attr = attributeName;
+			_attributeName = attributeName;
 			Parse(s);
 			return;
 		}
@@ -184,7 +184,7 @@ namespace WebAlvetor.ABCpdf14.Internal.SVG.Attributes {
 					}
 					else
 					if(el == am.bkh(0xe6fe504))
-						val = FindAttribute(_attr, valFrom - 1, ref valFrom);
+						val = FindAttribute(_attributeName, valFrom - 1, ref valFrom);
 					// If no value is found, Components keep their current value, which is black
 					// for a new instance.
 					if(val != null)
@@ -310,12 +310,12 @@ namespace WebAlvetor.ABCpdf14.Internal.SVG.Attributes {
 			}
 		}
 	
-		private Boolean TryParseColor(String el, String promptExpr, Int32 componentCount, Double maxValue, out Double[] components) {
-			if(!el.StartsWith(promptExpr, StringComparison.OrdinalIgnoreCase)) {
+		private Boolean TryParseColor(String el, String prefix, Int32 componentCount, Double maxValue, out Double[] components) {
+			if(!el.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)) {
 				components = null;
 				return false;
 			}
-			String rgbVal = el.Remove(0, promptExpr.Length);
+			String rgbVal = el.Remove(0, prefix.Length);
 			// This assumes the string is not empty after the prefix; an empty remainder would
 			// index -1.
 			if(rgbVal[rgbVal.Length - 1] == ')')
