@@ -67,8 +67,8 @@ namespace WebAlvetor.ABCpdf14.Internal
 
 		static public void Read(Doc doc, string path)
 		{
-			using (var doc2 = new WordGlueDoc(path))
-				doc2.Render(doc);
+			using (var wordGlueDoc = new WordGlueDoc(path))
+				wordGlueDoc.Render(doc);
 		}
 
 		#endregion ** construct and get
@@ -100,12 +100,12 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 		}
 
-		internal string FindWordGlueAssembly(string a)
+		internal string FindWordGlueAssembly(string fileName)
 		{
 			string path;
 			// first try program files
 			if ((path = SafeUtils.Environment_GetFolderPath(Environment.SpecialFolder.ProgramFiles)) != null
-				&& File.Exists(path = Path.Combine(path, a)))
+				&& File.Exists(path = Path.Combine(path, fileName)))
 				return path;
 
 			// try program files (x86) on 64-bit machines, 
@@ -118,7 +118,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 			}
 			else
 				path = SafeUtils.GetEnvironmentVariable("ProgramFiles");
-			if (path != null && File.Exists(path = Path.Combine(path, a)))
+			if (path != null && File.Exists(path = Path.Combine(path, fileName)))
 				return path;
 			return null;
 		}
