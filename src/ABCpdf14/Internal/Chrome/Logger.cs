@@ -42,10 +42,10 @@ namespace WebAlvetor.ABCpdf14.Internal.Chrome
 				{
 					File.Delete(logFile);
 				}
-				string msg2 = string.Format(format, msg.Serialize());
+				string line = string.Format(format, msg.Serialize());
 				using (StreamWriter sw = File.AppendText(logFile))
 				{
-					sw.WriteLine(msg2);
+					sw.WriteLine(line);
 				}
 			}
 		}
