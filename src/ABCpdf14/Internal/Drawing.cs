@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using WebAlvetor.FlashEngine;
-using am = WebAlvetor.ABCpdf14.Objects;
 
 namespace WebAlvetor.ABCpdf14.Internal
 {

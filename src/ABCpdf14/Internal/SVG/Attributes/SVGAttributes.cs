@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using WebAlvetor.ABCpdf14.Internal.SVG.Elements;
-using am = WebAlvetor.ABCpdf14.Objects;
 
 namespace WebAlvetor.ABCpdf14.Internal.SVG.Attributes {
 	internal class CSSStyleAttribute {
