@@ -336,7 +336,7 @@ namespace WebAlvetor.ABCpdf14{
             // "off" state differs from the "on" state only in the glyph drawn with ZaDb: "8" in
             // place of YesCheckBoxCharacter.
             if(mYesCheckBoxAppearance==null || mOffCheckBoxAppearance==null){
-                int font=mDoc.AddFont(C2.Font_ZapfDingbats);
+                int font=mDoc.AddFont(FormDefaults.Font_ZapfDingbats);
                 mYesCheckBoxAppearance=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,"ZaDb",font,string.Format("2 w q 1 J 1 j 0 0 0 0 k 3.6 4 m 9.2 4 l 11.8 15.2 l 16.48 18.32 l 14.96 14.16 l 15.76 14.8 l 14.96 14.16 l 5.28 4 l 2 4 l 7.2 7.68 l 7.04 10.8 l 3.119999 11.36 l 7.44 9.84 l Q"+Environment.NewLine+" q 0.1 w BT /ZaDb 20 Tf {0} Tj ET Q",YesCheckBoxCharacter));
                 mOffCheckBoxAppearance=MakeFormXObjectElement(XRect.FromSides(0,0,20,20),null,0,"ZaDb",font,string.Format("2 w q 1 J 1 j 0 0 0 0 k 3.6 4 m 9.2 4 l 11.8 15.2 l 16.48 18.32 l 14.96 14.16 l 15.76 14.8 l 14.96 14.16 l 5.28 4 l 2 4 l 7.2 7.68 l 7.04 10.8 l 3.119999 11.36 l 7.44 9.84 l Q"+Environment.NewLine+" q 0.1 w BT /ZaDb 20 Tf {0} Tj ET Q","8"));
             }
@@ -407,9 +407,9 @@ namespace WebAlvetor.ABCpdf14{
             if(root.EntryAcroForm.EntryDR.EntryFont==null)root.EntryAcroForm.EntryDR.EntryFont=new DictElement<FontElement>(root,CreationOptions.Default);
 
             DictAtom dict=root.EntryAcroForm.EntryDR.EntryFont.DictAtom;
-            if(!dict.Contains("Cour"))AddResource(mDoc.ObjectSoup[mDoc.AddFont(C2.Font_Courier,LanguageType.Latin)],"Font","Cour");
-            if(!dict.Contains("Helv"))AddResource(mDoc.ObjectSoup[mDoc.AddFont(C2.Font_Helvetica,LanguageType.Latin)],"Font","Helv");
-            if(!dict.Contains("ZaDb"))AddResource(mDoc.ObjectSoup[mDoc.AddFont(C2.Font_ZapfDingbats,LanguageType.Latin)],"Font","ZaDb");
+            if(!dict.Contains("Cour"))AddResource(mDoc.ObjectSoup[mDoc.AddFont(FormDefaults.Font_Courier,LanguageType.Latin)],"Font","Cour");
+            if(!dict.Contains("Helv"))AddResource(mDoc.ObjectSoup[mDoc.AddFont(FormDefaults.Font_Helvetica,LanguageType.Latin)],"Font","Helv");
+            if(!dict.Contains("ZaDb"))AddResource(mDoc.ObjectSoup[mDoc.AddFont(FormDefaults.Font_ZapfDingbats,LanguageType.Latin)],"Font","ZaDb");
 
             // Assigning EntryFields to itself runs only when the array is already a reference;
             // re-assigning through the setter lets the element rewrite how the array is held.
@@ -478,7 +478,7 @@ namespace WebAlvetor.ABCpdf14{
             fe.EntryFT="Ch";
             // List boxes leave Ff at 0.
             fe.EntryFf=type=="Ch" ? (int)Field.FieldFlags.Combo : 0;
-            fe.EntryDA=C2.Widget_DAVal;
+            fe.EntryDA=FormDefaults.Widget_DAVal;
 
             // the new object has no options
             obj.SetOptions(new string[]{},new int[]{0});
@@ -518,7 +518,7 @@ namespace WebAlvetor.ABCpdf14{
             // Q = 1 centres the text.
             fe.EntryFf=(int)Field.FieldFlags.Multiline;
             fe.EntryQ=1;
-            fe.EntryDA=C2.Widget_DAVal;
+            fe.EntryDA=FormDefaults.Widget_DAVal;
 
             if(text!=null)fe.EntryV=new Element(new StringAtom(text),obj);
 

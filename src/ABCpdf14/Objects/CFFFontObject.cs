@@ -41,12 +41,12 @@ namespace WebAlvetor.ABCpdf14.Objects
 			if (font == null) {
 				return null;
 			}
-			string nm_SimpleFont = Atom.GetName (font.Resolve (Atom.GetItem (font.Atom, ams._Subtype)));
+			string nm_SimpleFont = Atom.GetName (font.Resolve (Atom.GetItem (font.Atom, FontNames._Subtype)));
 			IndirectObject descriptor;
 			StreamObject fontFile;
 			// Type1 and MMType1 fonts are matched by character code; every other subtype must not
 			// be flagged Symbolic.
-			bool nonSymbolic = nm_SimpleFont != null && (nm_SimpleFont == ams.Type1 || nm_SimpleFont == ams.MMType1);
+			bool nonSymbolic = nm_SimpleFont != null && (nm_SimpleFont == FontNames.Type1 || nm_SimpleFont == FontNames.MMType1);
 			if (!nonSymbolic && (font.Flags & FontObject.FontFlags.Symbolic) == FontObject.FontFlags.Symbolic) {
 				return null;
 			}
@@ -54,31 +54,31 @@ namespace WebAlvetor.ABCpdf14.Objects
 			// Composite fonts keep their descriptor on the first descendant; simple fonts use
 			// themselves as the descendant.
 			if (font.IsComposite) {
-				var ar_DescendentFonts = font.Resolve (Atom.GetItem (font.Atom, ams._DescendantFonts));
+				var ar_DescendentFonts = font.Resolve (Atom.GetItem (font.Atom, FontNames._DescendantFonts));
 				descendentFont = font.ResolveObj (Atom.GetItem (ar_DescendentFonts, 0)) as FontObject;
 				if (descendentFont == null) {
 					return null;
 				}
 			} else {
-				string fontType = Atom.GetName (font.Resolve (Atom.GetItem (font.Atom, ams._Type)));
-				if (fontType != ams.Font && fontType != ams.Widths) {
+				string fontType = Atom.GetName (font.Resolve (Atom.GetItem (font.Atom, FontNames._Type)));
+				if (fontType != FontNames.Font && fontType != FontNames.Widths) {
 					return null;
 				}
 				descendentFont = font;
 			}
 
 
-			descriptor = font.ResolveObj (Atom.GetItem (descendentFont.Atom, ams._FontDescriptor));
+			descriptor = font.ResolveObj (Atom.GetItem (descendentFont.Atom, FontNames._FontDescriptor));
 			if (descriptor == null) {
 				return null;
 			}
 			// Only a FontFile3 stream is handled; any other embedding yields null.
-			fontFile = font.ResolveObj (Atom.GetItem (descriptor.Atom, ams._FontFile3)) as StreamObject;
+			fontFile = font.ResolveObj (Atom.GetItem (descriptor.Atom, FontNames._FontFile3)) as StreamObject;
 			if (fontFile == null) {
 				return null;
 			}
-			string fileType = Atom.GetName (font.Resolve (Atom.GetItem (fontFile.Atom, ams._Subtype)));
-			if (fileType != ams.Type1C && fileType != ams.CIDFontType0C) {
+			string fileType = Atom.GetName (font.Resolve (Atom.GetItem (fontFile.Atom, FontNames._Subtype)));
+			if (fileType != FontNames.Type1C && fileType != FontNames.CIDFontType0C) {
 				return null;
 			}
 
@@ -189,13 +189,13 @@ namespace WebAlvetor.ABCpdf14.Objects
 					// FontFile3 reference reaches only this font.
 					FontDescriptor = FontDescriptor.Clone ();
 					Font.Soup.Add (FontDescriptor);
-					Atom.RemoveItem (FontDescriptor.Atom, ams._FontFile);
+					Atom.RemoveItem (FontDescriptor.Atom, FontNames._FontFile);
 					if (separateDescendent) {
 						DescendentFont.FontDescriptor = FontDescriptor.ID;
 					} else {
 						Font.FontDescriptor = FontDescriptor.ID;
 					}
-					Atom.SetItem (FontDescriptor.Atom, ams._FontFile3, new RefAtom (FontFile));
+					Atom.SetItem (FontDescriptor.Atom, FontNames._FontFile3, new RefAtom (FontFile));
 				}
 			}
 			FontFileData = (changed ? subsetData : FontFileData);

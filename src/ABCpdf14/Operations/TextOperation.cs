@@ -33,31 +33,31 @@ namespace WebAlvetor.ABCpdf14.Operations
 			// Every typographic quote, dash and ligature maps to its plain form. Substitute checks
 			// each char against the lowest and highest key before doing any replacing, so adding a
 			// key outside the current range widens that pre-check for all text.
-			_substitutions.Add(SingleQuotes1, St.SingleQuotes);
-			_substitutions.Add(SingleQuotes2, St.SingleQuotes);
-			_substitutions.Add(SingleQuotes3, St.SingleQuotes);
-			_substitutions.Add(SingleQuotes4, St.SingleQuotes);
-			_substitutions.Add(SingleQuotes5, St.SingleQuotes);
-			_substitutions.Add(SingleQuotes6, St.SingleQuotes);
-			_substitutions.Add(DoubleQuotes1, St.DoubleQuotes);
-			_substitutions.Add(DoubleQuotes2, St.DoubleQuotes);
-			_substitutions.Add(DoubleQuotes3, St.DoubleQuotes);
-			_substitutions.Add(DoubleQuotes4, St.DoubleQuotes);
-			_substitutions.Add(DoubleQuotes5, St.DoubleQuotes);
-			_substitutions.Add(DoubleQuotes6, St.DoubleQuotes);
-			_substitutions.Add(Hyphens1, St.Hyphens);
-			_substitutions.Add(Hyphens2, St.Hyphens);
-			_substitutions.Add(Hyphens3, St.Hyphens);
-			_substitutions.Add(Hyphens4, St.Hyphens);
-			_substitutions.Add(Hyphens5, St.Hyphens);
-			_substitutions.Add(Hyphens6, St.Hyphens);
-			_substitutions.Add('ﬀ', St.ff);
-			_substitutions.Add('ﬁ', St.fi);
-			_substitutions.Add('ﬂ', St.fl);
-			_substitutions.Add('ﬃ', St.ffi);
-			_substitutions.Add('ﬄ', St.ffl);
-			_substitutions.Add('ﬅ', St.st);
-			_substitutions.Add('ﬆ', St.st);
+			_substitutions.Add(SingleQuotes1, PlainForms.SingleQuotes);
+			_substitutions.Add(SingleQuotes2, PlainForms.SingleQuotes);
+			_substitutions.Add(SingleQuotes3, PlainForms.SingleQuotes);
+			_substitutions.Add(SingleQuotes4, PlainForms.SingleQuotes);
+			_substitutions.Add(SingleQuotes5, PlainForms.SingleQuotes);
+			_substitutions.Add(SingleQuotes6, PlainForms.SingleQuotes);
+			_substitutions.Add(DoubleQuotes1, PlainForms.DoubleQuotes);
+			_substitutions.Add(DoubleQuotes2, PlainForms.DoubleQuotes);
+			_substitutions.Add(DoubleQuotes3, PlainForms.DoubleQuotes);
+			_substitutions.Add(DoubleQuotes4, PlainForms.DoubleQuotes);
+			_substitutions.Add(DoubleQuotes5, PlainForms.DoubleQuotes);
+			_substitutions.Add(DoubleQuotes6, PlainForms.DoubleQuotes);
+			_substitutions.Add(Hyphens1, PlainForms.Hyphens);
+			_substitutions.Add(Hyphens2, PlainForms.Hyphens);
+			_substitutions.Add(Hyphens3, PlainForms.Hyphens);
+			_substitutions.Add(Hyphens4, PlainForms.Hyphens);
+			_substitutions.Add(Hyphens5, PlainForms.Hyphens);
+			_substitutions.Add(Hyphens6, PlainForms.Hyphens);
+			_substitutions.Add('ﬀ', PlainForms.ff);
+			_substitutions.Add('ﬁ', PlainForms.fi);
+			_substitutions.Add('ﬂ', PlainForms.fl);
+			_substitutions.Add('ﬃ', PlainForms.ffi);
+			_substitutions.Add('ﬄ', PlainForms.ffl);
+			_substitutions.Add('ﬅ', PlainForms.st);
+			_substitutions.Add('ﬆ', PlainForms.st);
 		}
 
 		/// <summary>

@@ -4,7 +4,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 	/// Fixed names and values the form code writes into new fields: the standard fonts it adds
 	/// to the form's default resources and the default appearance of new widgets.
 	/// </summary>
-	internal static class C2
+	internal static class FormDefaults
 	{
 		/// <summary>The standard Courier font, added to the form resources as /Cour.</summary>
 		public const string Font_Courier = "Courier";

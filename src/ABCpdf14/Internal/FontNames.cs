@@ -4,7 +4,7 @@ namespace WebAlvetor.ABCpdf14.Internal
 	/// PDF names the font code uses: a name starting with '_' is a dictionary key (written
 	/// without the underscore), the others are name values.
 	/// </summary>
-	internal static class ams
+	internal static class FontNames
 	{
 		public const string _Type = "Type";
 		public const string _Subtype = "Subtype";

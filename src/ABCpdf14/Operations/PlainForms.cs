@@ -4,7 +4,7 @@ namespace WebAlvetor.ABCpdf14.Operations
 	/// The plain forms that typographic quotes, dashes and ligatures are normalized to when text is
 	/// extracted; each field is named for what it holds.
 	/// </summary>
-	internal static class St
+	internal static class PlainForms
 	{
 		public const string SingleQuotes = "'";
 		public const string DoubleQuotes = "\"";
