@@ -6,10 +6,10 @@ using System.Security.Cryptography.X509Certificates;
 using WebAlvetor.ABCpdf;
 using WebAlvetor.ABCpdf.Crypto;
 using WebAlvetor.ABCpdf12.Internal.CMS;
-using WebAlvetor.Org.BouncyCastle.X509;
+using Org.BouncyCastle.X509;
 using System.Text;
 using System.Security.Cryptography.Pkcs;
-using X509Certificate = WebAlvetor.Org.BouncyCastle.X509.X509Certificate;
+using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 
 namespace WebAlvetor.ABCpdf12.Internal
 {
