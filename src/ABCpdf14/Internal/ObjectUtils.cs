@@ -500,7 +500,7 @@ static internal partial class ObjectUtils {
         return;
 
       // First the found results are taken in as pairs of pointers: a UTF-8 name pointer followed
-      // by a pointer-sized page number.
+      // by the operator's index in the array, pointer-sized.
       int remaining = SafeUtils.Marshal_ReadInt32(p, ptrSize * 2);
       NPtr arrPtr = new NPtr();
 
@@ -511,8 +511,8 @@ static internal partial class ObjectUtils {
 
         for (int i = 0; i < remaining; ++i) {
           NPtr namePtr = SafeUtils.Marshal_ReadIntPtr(arrPtr, i * (ptrSize * 2));
-          int page = SafeUtils.Marshal_ReadIntPtr(arrPtr, i * (ptrSize * 2) + ptrSize).ToInt32();
-          result.Add(new WTuple<string, int>(Utilities.PtrToStringUTF8(namePtr), page));
+          int index = SafeUtils.Marshal_ReadIntPtr(arrPtr, i * (ptrSize * 2) + ptrSize).ToInt32();
+          result.Add(new WTuple<string, int>(Utilities.PtrToStringUTF8(namePtr), index));
         }
       }
 
