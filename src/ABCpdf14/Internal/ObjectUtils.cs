@@ -455,12 +455,12 @@ static internal partial class ObjectUtils {
     string s = arr.get_NamedString(AtomMethod.OpAtoms, matches is string[] ? string.Join(",", (string[])matches) : matches == null ? null: string.Join(",", matches));
     var result = new List<Tuple<string, int>>();
     for (int i = 0; i < s.Length; ) {
-      // The result string is a list of "page,name" pairs joined by commas; a pair with no comma is
+      // The result string is a list of "index,name" pairs joined by commas; a pair with no comma is
       // an error.
       int j = s.IndexOf(',', i); if (j < 0) throw new IndexOutOfRangeException(QC.knl);
       int k = s.IndexOf(',', j + 1); if (k < 0) k = s.Length;
-      Utilities.TryParseInt32(s.AsSpan(i, j - i), out var page);
-      result.Add(new Tuple<string, int>(s.Substring(j + 1, k - (j + 1)), page));
+      Utilities.TryParseInt32(s.AsSpan(i, j - i), out var index);
+      result.Add(new Tuple<string, int>(s.Substring(j + 1, k - (j + 1)), index));
       // Steps past the comma that separates pairs; on the last pair it stops at the end of the
       // string.
       i = k < s.Length ? k + 1 : k;
@@ -474,8 +474,8 @@ static internal partial class ObjectUtils {
     for (int i = 0; i < s.Length; ) {
       int j = s.IndexOf(',', i); if (j < 0) throw new IndexOutOfRangeException(QC.knl);
       int k = s.IndexOf(',', j + 1); if (k < 0) k = s.Length;
-      Utilities.TryParseInt32(s.AsSpan(i, j - i), out var page);
-      result.Add(new WTuple<string, int>(s.Substring(j + 1, k - (j + 1)), page));
+      Utilities.TryParseInt32(s.AsSpan(i, j - i), out var index);
+      result.Add(new WTuple<string, int>(s.Substring(j + 1, k - (j + 1)), index));
       i = k < s.Length ? k + 1 : k;
     }
     return result;
