@@ -129,27 +129,27 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 				#region Type
 				validation.Start("Type");
-				string mEntryType = EntryType;
+				string _EntryType = EntryType;
 				// A missing "Type" passes, since only a present value other than "FWParams" is
 				// reported.
-				if ((mEntryType != "FWParams") && (mEntryType != null))
+				if ((_EntryType != "FWParams") && (_EntryType != null))
 				{
-					validation.ReportIncorrectEntryValue(mEntryType);
+					validation.ReportIncorrectEntryValue(_EntryType);
 				}
 				#endregion
 
 				#region D
 				validation.Start("D");
-				IList<int> mEntryD = EntryD;
+				IList<int> _EntryD = EntryD;
 				// A missing "D" is reported, but the array checks below are skipped for it.
-				if (mEntryD == null)
+				if (_EntryD == null)
 				{
 					validation.ReportMissingRequiredEntry();
 				}
-				if (mEntryD != null)
+				if (_EntryD != null)
 				{
 					int i, Count;
-					Count = mEntryD.Count;
+					Count = _EntryD.Count;
 					// A wrong count is reported without stopping the loop, so the items that are
 					// present are still checked for negatives.
 					if (Count != 2)
@@ -164,7 +164,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 						this.mEntryD.ValidationContext = ValidationContext;
 						for (i = 0; i < Count; i++)
 						{
-							int o = mEntryD[i];
+							int o = _EntryD[i];
 							if (o < 0)
 							{
 								validation.ReportIncorrectEntryValue(o.ToString());

@@ -133,11 +133,11 @@ namespace WebAlvetor.ABCpdf14.Elements
 
 				#region Type
 				validation.Start("Type");
-				string mEntryType = EntryType;
+				string _EntryType = EntryType;
 				// An absent "Type" is accepted; only a value other than "Folder" is reported.
-				if ((mEntryType != "Folder") && (mEntryType != null))
+				if ((_EntryType != "Folder") && (_EntryType != null))
 				{
-					validation.ReportIncorrectEntryValue(mEntryType);
+					validation.ReportIncorrectEntryValue(_EntryType);
 				}
 				#endregion
 
