@@ -207,15 +207,15 @@ namespace WebAlvetor.ABCpdf14.Elements
             }
             set { this.kids = this.SetArrayElement<NumberTreeNodeElement<T>>(am.kill(-420772470), false, false, false, this.kidsFactory, value); }
         }
-        private Element kidsFactory(Atom a, Objects.IndirectObject b, object c)
+        private Element kidsFactory(Atom atom, Objects.IndirectObject host, object tag)
         {
             // The child reference is resolved before assignment so the new node wraps the
             // dictionary rather than the reference.
-            b.Resolve(a);
-            NumberTreeNodeElement<T> r = new NumberTreeNodeElement<T>();
+            host.Resolve(atom);
+            NumberTreeNodeElement<T> node = new NumberTreeNodeElement<T>();
             // Each child inherits this node's factory, so the same value construction rule applies
             // down the whole tree.
-            if (r.Assign(a, b)) { r.ElementFactory = this.ElementFactory; return r; }
+            if (node.Assign(atom, host)) { node.ElementFactory = this.ElementFactory; return node; }
             return null;
         }
         #endregion
@@ -234,36 +234,36 @@ namespace WebAlvetor.ABCpdf14.Elements
             }
             set { this.nums = this.SetArrayElement<Element>(am.kill(-420796914), false, false, false, this.numsFactory, value); }
         }
-        private Element numsFactory(Atom a, Objects.IndirectObject b, object c)
+        private Element numsFactory(Atom atom, Objects.IndirectObject host, object tag)
         {
             //keys at even positions get plain elements
-            if ((int)c % 2 == 0) { return new Element(a, b); }
+            if ((int)tag % 2 == 0) { return new Element(atom, host); }
             // A custom factory takes precedence over every built-in choice for values.
-            if (this.ElementFactory != null) { return this.ElementFactory(a, b, c); }
+            if (this.ElementFactory != null) { return this.ElementFactory(atom, host, tag); }
 
             //interleaved types are attempted first, then the type's default construction
             if (typeof(T) == typeof(FileSpecificationElement))
             {
                 // Value types that can appear in several forms go through dedicated or
                 // autodetecting factories instead of plain construction.
-                return ElementFactories.FileSpecificationFactory(a, b, c);
+                return ElementFactories.FileSpecificationFactory(atom, host, tag);
             }
             if (typeof(T) == typeof(RenditionElement))
             {
-                return ElementFactories.AutodetectFactory(a, b, c);
+                return ElementFactories.AutodetectFactory(atom, host, tag);
             }
             if (typeof(T) == typeof(WebCaptureContentSetElement))
             {
-                return ElementFactories.AutodetectFactory(a, b, c);
+                return ElementFactories.AutodetectFactory(atom, host, tag);
             }
             if (typeof(T) == typeof(Element))
             {
-                return ElementFactories.AutodetectFactory(a, b, c);
+                return ElementFactories.AutodetectFactory(atom, host, tag);
             }
-            T o = new T();
+            T value = new T();
             // When the value cannot be assigned to T, null is returned so the entry reads as
             // missing.
-            return (o.Assign(a, b)) ? o : default(T);
+            return (value.Assign(atom, host)) ? value : default(T);
         }
         #endregion
 
