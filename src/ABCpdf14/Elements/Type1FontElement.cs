@@ -123,11 +123,11 @@ namespace WebAlvetor.ABCpdf14.Elements
                 ValidationContext = validation;
                 validation.Start("Type");
 
-                var entryValue = this.EntryType;
+                var type = this.EntryType;
                 // Unlike the halftone types, a missing Type is reported here, and the switch then
                 // ignores the null.
-                if (entryValue == null) validation.ReportMissingRequiredEntry();
-                switch (entryValue)
+                if (type == null) validation.ReportMissingRequiredEntry();
+                switch (type)
                 {
                     case "Font":
                         break;
@@ -136,15 +136,15 @@ namespace WebAlvetor.ABCpdf14.Elements
                         break;
 
                     default:
-                        validation.ReportIncorrectEntryValue(entryValue);
+                        validation.ReportIncorrectEntryValue(type);
                         break;
                 }
                 validation.Start("Subtype");
 
-                var entryValue2 = this.EntrySubtype;
-                if (entryValue2 == null) validation.ReportMissingRequiredEntry();
+                var subtype = this.EntrySubtype;
+                if (subtype == null) validation.ReportMissingRequiredEntry();
                 // Both Type1 and MMType1 are accepted; any other present subtype is reported.
-                switch (entryValue2)
+                switch (subtype)
                 {
                     case "Type1":
                         break;
@@ -156,24 +156,24 @@ namespace WebAlvetor.ABCpdf14.Elements
                         break;
 
                     default:
-                        validation.ReportIncorrectEntryValue(entryValue2);
+                        validation.ReportIncorrectEntryValue(subtype);
                         break;
                 }
                 validation.Start("Name");
 
                 // Read only to run the getter inside its scope; Name is neither required nor
                 // checked.
-                var entryValue3 = this.EntryName;
+                var name = this.EntryName;
                 validation.Start("BaseFont");
 
-                var entryValue4 = this.EntryBaseFont;
-                if (entryValue4 == null) validation.ReportMissingRequiredEntry();
+                var baseFont = this.EntryBaseFont;
+                if (baseFont == null) validation.ReportMissingRequiredEntry();
                 // Set when BaseFont matches one of the names below, which turns off the missing
                 // entry reports for FirstChar, LastChar, Widths and FontDescriptor.
                 bool exclude = false; //excluding the standard fonts;
                 // The match is exact and case sensitive, so any other spelling of a font name
                 // still gets the full checks.
-                switch (entryValue4)
+                switch (baseFont)
                 {
                     case "Courier-Oblique":
                     case "Courier-BoldOblique":
@@ -194,13 +194,13 @@ namespace WebAlvetor.ABCpdf14.Elements
                 }
                 validation.Start("FirstChar");
 
-                var entryValue5 = this.EntryFirstChar;
+                var firstChar = this.EntryFirstChar;
                 // A standard font with no FirstChar produces no report.
-                if (entryValue5 == null && !exclude) validation.ReportMissingRequiredEntry();
+                if (firstChar == null && !exclude) validation.ReportMissingRequiredEntry();
                 validation.Start("LastChar");
 
-                var entryValue6 = this.EntryLastChar;
-                if (entryValue6 == null && !exclude) validation.ReportMissingRequiredEntry();
+                var lastChar = this.EntryLastChar;
+                if (lastChar == null && !exclude) validation.ReportMissingRequiredEntry();
                 validation.Start("Widths");
 
                 var list = this.EntryWidths;
@@ -219,7 +219,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 
                         for (var i = 0; i < count; i++)
                         {
-                            var entryValue7 = list[i];
+                            var width = list[i];
                         }
                     }
                     finally
@@ -246,8 +246,8 @@ namespace WebAlvetor.ABCpdf14.Elements
                 // validated by the call below.
                 if (encoding != null && encoding.Atom is NameAtom)
                 {
-                    var entryValue8 = ((NameAtom)encoding.Atom).Text;
-                    switch (entryValue8)
+                    var encodingName = ((NameAtom)encoding.Atom).Text;
+                    switch (encodingName)
                     {
                         case "MacRomanEncoding":
                             break;
@@ -262,7 +262,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                             break;
 
                         default:
-                            validation.ReportIncorrectEntryValue(entryValue8);
+                            validation.ReportIncorrectEntryValue(encodingName);
                             break;
                     }
                 }
