@@ -49,8 +49,8 @@ namespace WebAlvetor.ABCpdf14.Objects
 		{
 			// The views are hosted on the page that is current in the document when this runs, not
 			// on a page fixed to the annotation.
-			PageObjectElement cat = new PageObjectElement(Soup[Soup.Doc.Page]);
-			D3DViewElement d3DViewElement1 = new D3DViewElement(cat, CreationOptions.Default);
+			PageObjectElement page = new PageObjectElement(Soup[Soup.Doc.Page]);
+			D3DViewElement d3DViewElement1 = new D3DViewElement(page, CreationOptions.Default);
 			d3DViewElement1.EntryType = am.bkh(-420792036);
 			d3DViewElement1.EntryXN = am.bkh(-420778990);
 			d3DViewElement1.EntryIN = am.bkh(-420778890);
@@ -93,7 +93,7 @@ namespace WebAlvetor.ABCpdf14.Objects
 				4
 			};
 			d3DViewElement1.EntryMS = am.bkh(-420743540);
-			D3DViewElement d3DViewElement2 = new D3DViewElement(cat, CreationOptions.Default);
+			D3DViewElement d3DViewElement2 = new D3DViewElement(page, CreationOptions.Default);
 			d3DViewElement2.EntryType = am.bkh(-420792036);
 			d3DViewElement2.EntryXN = am.bkh(-420778915);
 			d3DViewElement2.EntryIN = am.bkh(-420778939);
@@ -139,13 +139,13 @@ namespace WebAlvetor.ABCpdf14.Objects
 			// annotation is replaced.
 			external.SetFile3D(path);
 			D3DStreamElement d3DStreamElement = new D3DStreamElement(external);
-			d3DStreamElement.EntryVA = new ArrayElement<D3DViewElement>(cat, CreationOptions.Default);
+			d3DStreamElement.EntryVA = new ArrayElement<D3DViewElement>(page, CreationOptions.Default);
 			d3DStreamElement.EntryVA.Add(d3DViewElement1);
 			d3DStreamElement.EntryVA.Add(d3DViewElement2);
 			// The default view is named with the same string as the first view's IN entry, so that
 			// view opens first.
 			d3DStreamElement.EntryDV = new Element(
-				new StringAtom(am.bkh(-420778890)), cat.Host);
+				new StringAtom(am.bkh(-420778890)), page.Host);
 			D3DElement.Entry3DD = d3DStreamElement;
 		}
 		/// <summary>
