@@ -363,7 +363,7 @@ namespace WebAlvetor.ABCpdf14
 		public int GetNamespaceVersion()
 		{
 			const string prefix = "WebAlvetor.ABCpdf";
-			const string rogue = "WebAlvetor.ABCpdfCore";
+			const string corePrefix = "WebAlvetor.ABCpdfCore";
 			StackFrame[] frames = (new StackTrace(false)).GetFrames();
 			foreach (StackFrame frame in frames)
 			{
@@ -374,7 +374,7 @@ namespace WebAlvetor.ABCpdf14
 					if (t != null)
 					{
 						string tn = t.FullName;
-						if (tn != null && !tn.StartsWith(rogue) && tn.StartsWith(prefix))
+						if (tn != null && !tn.StartsWith(corePrefix) && tn.StartsWith(prefix))
 						{
 							tn = tn.Substring(prefix.Length);
 							int p = tn.IndexOf('.');
