@@ -37,15 +37,15 @@ namespace WebAlvetor.ABCpdf14.Elements
         base.Validate(validation);
         ValidationContext = validation;
         validation.Start(am.bkh(-420750033));
-        string value0 = EntryS;
+        string effect = EntryS;
         // Only two names are accepted. An absent entry (null) is not reported.
-        if (value0 != am.bkh(-420750033) && value0 != am.bkh(-420743548) && value0 != null) validation.ReportIncorrectEntryValue(value0);
+        if (effect != am.bkh(-420750033) && effect != am.bkh(-420743548) && effect != null) validation.ReportIncorrectEntryValue(effect);
         validation.Start(am.bkh(-420743416));
-        Nullable<double> value1 = EntryI;
+        Nullable<double> intensity = EntryI;
         // Comparisons with a null Nullable<double> are false, so a missing intensity passes. A
         // present value must lie in 0 to 2 inclusive, e.g. 2.5 is reported.
-        if (value1 < 0) validation.ReportIncorrectEntryValue(value1.ToString());
-        if (value1 > 2) validation.ReportIncorrectEntryValue(value1.ToString());
+        if (intensity < 0) validation.ReportIncorrectEntryValue(intensity.ToString());
+        if (intensity > 2) validation.ReportIncorrectEntryValue(intensity.ToString());
       }
       catch (Exception e) { validation.ReportException(this, e); }
       finally { ValidationContext = null; validation.Finish(this); }

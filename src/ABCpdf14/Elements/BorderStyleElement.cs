@@ -40,18 +40,18 @@ namespace WebAlvetor.ABCpdf14.Elements
         ValidationContext = validation;
         int iEntryD;
         validation.Start(am.bkh(-420760090));
-        string value0 = EntryType;
+        string type = EntryType;
         // Type may be absent. If present, it must equal the single accepted name.
-        if (value0 != am.bkh(-420773168) && value0 != null) validation.ReportIncorrectEntryValue(value0);
+        if (type != am.bkh(-420773168) && type != null) validation.ReportIncorrectEntryValue(type);
         validation.Start(am.bkh(-420754843));
         // The width is read so that it is checked under its own entry, but no range is applied. A
         // value of 0 is valid and means no border.
-        Nullable<double> value1 = EntryW;
+        Nullable<double> width = EntryW;
         validation.Start(am.bkh(-420750033));
-        string value2 = EntryS;
+        string style = EntryS;
         // Five style names are accepted. Anything else is reported, but validation continues with
         // the dash array.
-        if (value2 != am.bkh(-420750033) && value2 != am.bkh(-420743909) && value2 != am.bkh(-420754515) && value2 != am.bkh(-420743416) && value2 != am.bkh(-420743917) && value2 != null) validation.ReportIncorrectEntryValue(value2);
+        if (style != am.bkh(-420750033) && style != am.bkh(-420743909) && style != am.bkh(-420754515) && style != am.bkh(-420743416) && style != am.bkh(-420743917) && style != null) validation.ReportIncorrectEntryValue(style);
         validation.Start(am.bkh(-420743909));
         ArrayElement<Element> valueD = EntryD;
         // The getter has just filled mEntryD, so the context set here applies to the same array.

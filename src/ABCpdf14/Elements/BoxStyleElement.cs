@@ -47,11 +47,11 @@ namespace WebAlvetor.ABCpdf14.Elements
         { int count = valueC.Count; if (count != 3) validation.ReportIncorrectNumberOfEntries(3, count); try { mEntryC.ValidationContext = ValidationContext; for (iC = 0; iC < count; iC++) { Double value = valueC[iC]; if (value < 0.0f) validation.ReportIncorrectEntryValue(value.ToString()); if (value > 1.0f) validation.ReportIncorrectEntryValue(value.ToString()); } } finally { mEntryC.ValidationContext = null; } }
         validation.Start(am.bkh(-420754843));
         // Read for the entry trace only. No bound is checked on the width.
-        Nullable<double> value1 = EntryW;
+        Nullable<double> width = EntryW;
         validation.Start(am.bkh(-420750033));
-        string value2 = EntryS;
+        string style = EntryS;
         // Only two style names are accepted here, fewer than for border styles. Null passes.
-        if (value2 != am.bkh(-420750033) && value2 != am.bkh(-420743909) && value2 != null) validation.ReportIncorrectEntryValue(value2);
+        if (style != am.bkh(-420750033) && style != am.bkh(-420743909) && style != null) validation.ReportIncorrectEntryValue(style);
         validation.Start(am.bkh(-420743909));
         ArrayElement<Element> valueD = EntryD;
         // The same pattern as the colour array applies: mEntryD was set by the getter, and its
