@@ -136,68 +136,68 @@ namespace WebAlvetor.ABCpdf14.Elements
 				// so a throw part way through never leaves it attached.
 				ValidationContext = validation;
 				validation.Start(Name.A);
-				string entryValue1 = EntryA;
-				switch (entryValue1)
+				string a = EntryA;
+				switch (a)
 				{
 					case Name.PO: break;
 					case Name.PV: break;
 					case Name.XA: break;
 					// A missing name reads as null and passes, since none of these entries is
 					// required; only a present name outside the listed set is reported.
-					default: if (entryValue1 != null) validation.ReportIncorrectEntryValue(entryValue1); break;
+					default: if (a != null) validation.ReportIncorrectEntryValue(a); break;
 				
 				}
 				validation.Start(Name.AIS);
-				string entryValue2 = EntryAIS;
-				switch (entryValue2)
+				string ais = EntryAIS;
+				switch (ais)
 				{
 					case Name.I: break;
 					case Name.L: break;
-					default: if (entryValue2 != null) validation.ReportIncorrectEntryValue(entryValue2); break;
+					default: if (ais != null) validation.ReportIncorrectEntryValue(ais); break;
 				
 				}
 				validation.Start(Name.D);
-				string entryValue3 = EntryD;
-				switch (entryValue3)
+				string d = EntryD;
+				switch (d)
 				{
 					case Name.PC: break;
 					case Name.PI: break;
 					case Name.XD: break;
-					default: if (entryValue3 != null) validation.ReportIncorrectEntryValue(entryValue3); break;
+					default: if (d != null) validation.ReportIncorrectEntryValue(d); break;
 				
 				}
 				validation.Start(Name.DIS);
-				string entryValue4 = EntryDIS;
-				switch (entryValue4)
+				string dis = EntryDIS;
+				switch (dis)
 				{
 					case Name.U: break;
 					case Name.I: break;
 					case Name.L: break;
-					default: if (entryValue4 != null) validation.ReportIncorrectEntryValue(entryValue4); break;
+					default: if (dis != null) validation.ReportIncorrectEntryValue(dis); break;
 				
 				}
 				validation.Start(Name.TB);
 				// TB, NP and TRANSPARENT are read only so a malformed value surfaces through the
 				// reporting path; any boolean or absence is accepted.
-				bool? entryValue5 = EntryTB;
+				bool? tb = EntryTB;
 				validation.Start(Name.NP);
-				bool? entryValue6 = EntryNP;
+				bool? np = EntryNP;
 				validation.Start(Name.STYLE);
-				string entryValue7 = EntryStyle;
-				switch (entryValue7)
+				string style = EntryStyle;
+				switch (style)
 				{
 					case Name.POPUP: break;
 					case Name.FULLSCREEN: break;
-					default: if (entryValue7 != null) validation.ReportIncorrectEntryValue(entryValue7); break;
+					default: if (style != null) validation.ReportIncorrectEntryValue(style); break;
 				
 				}
 				validation.Start(Name.WINDOW);
-				RichMediaWindowElement entryValue8 = EntryWindow;
+				RichMediaWindowElement window = EntryWindow;
 				// The window dictionary is checked recursively under the same validation object,
 				// so its reports nest within the WINDOW entry.
-				if (entryValue8 != null) entryValue8.Validate(validation);
+				if (window != null) window.Validate(validation);
 				validation.Start(Name.TRANSPARENT);
-				bool? entryValue9 = EntryTransparent;
+				bool? transparent = EntryTransparent;
 			}
 			catch (Exception e) { validation.ReportException(this, e); }
 			finally

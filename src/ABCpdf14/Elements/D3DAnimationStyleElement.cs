@@ -118,34 +118,34 @@ namespace WebAlvetor.ABCpdf14.Elements
 				base.Validate(validation);
 				ValidationContext = validation;
 				validation.Start(Name.Type);
-				string entryValue1 = EntryType;
-				switch (entryValue1)
+				string type = EntryType;
+				switch (type)
 				{
 					// Type may be absent; if present it must be the one listed name.
 					case Name.I3D: break;
-					default: if (entryValue1 != null) validation.ReportIncorrectEntryValue(entryValue1); break;
+					default: if (type != null) validation.ReportIncorrectEntryValue(type); break;
 				
 				}
 				validation.Start(Name.Subtype);
-				string entryValue2 = EntrySubtype;
+				string subtype = EntrySubtype;
 				// Subtype is optional here, unlike in the angular measurement, so a null passes
 				// without a missing-entry report.
-				switch (entryValue2)
+				switch (subtype)
 				{
 					case Name.None: break;
 					case Name.Linear: break;
 					case Name.Oscillating: break;
-					default: if (entryValue2 != null) validation.ReportIncorrectEntryValue(entryValue2); break;
+					default: if (subtype != null) validation.ReportIncorrectEntryValue(subtype); break;
 				
 				}
 				validation.Start(Name.PC);
 				// PC is read for type checking only; no range is enforced on it.
-				int? entryValue3 = EntryPC;
+				int? pc = EntryPC;
 				validation.Start(Name.TM);
-				double? entryValue4 = EntryTM;
+				double? tm = EntryTM;
 				// A lifted comparison with null is false, so an absent TM passes; a present TM of
 				// 0 or -2.5 is reported, and only strictly positive values are accepted.
-				if (entryValue4 <= 0) validation.ReportIncorrectEntryValue(entryValue4.ToString());
+				if (tm <= 0) validation.ReportIncorrectEntryValue(tm.ToString());
 			}
 			catch (Exception e) { validation.ReportException(this, e); }
 			finally
