@@ -148,186 +148,186 @@ namespace WebAlvetor.ABCpdf14.Elements
 				base.Validate(validation);
 				ValidationContext = validation;
 				validation.Start(Name.Type);
-				string entryValue1 = EntryType;
-				switch (entryValue1)
+				string type = EntryType;
+				switch (type)
 				{
 					case Name.Measure: break;
-					default: if (entryValue1 != null) validation.ReportIncorrectEntryValue(entryValue1); break;
+					default: if (type != null) validation.ReportIncorrectEntryValue(type); break;
 				
 				}
 				validation.Start(Name.Subtype);
-				string entryValue2 = EntrySubtype;
+				string subtype = EntrySubtype;
 				// A missing Subtype is reported once as a required entry; the switch then skips
 				// the null, so it is not also flagged as a wrong value.
-				if (entryValue2 == null) validation.ReportMissingRequiredEntry();
-				switch (entryValue2)
+				if (subtype == null) validation.ReportMissingRequiredEntry();
+				switch (subtype)
 				{
 					case Name.AD3: break;
-					default: if (entryValue2 != null) validation.ReportIncorrectEntryValue(entryValue2); break;
+					default: if (subtype != null) validation.ReportIncorrectEntryValue(subtype); break;
 				
 				}
 				validation.Start(Name.AP);
 				// AP is required but only its presence is checked; its length and values are not
 				// constrained beyond being numbers.
-				IList<double> entryValue3 = EntryAP;
-				if (entryValue3 == null) validation.ReportMissingRequiredEntry();
-				if (entryValue3 != null)
+				IList<double> ap = EntryAP;
+				if (ap == null) validation.ReportMissingRequiredEntry();
+				if (ap != null)
 				{
-					int entryValue3Length = entryValue3.Count;
+					int apLength = ap.Count;
 					try
 					{
 						// The cached array shares the context for the duration of the loop, so any
 						// report raised while reading items lands on this entry, and finally
 						// detaches it even on a throw.
 						mEntryAP.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue3Length; i++)
+						for (int i = 0; i < apLength; i++)
 						{
 							// The items are read only to trigger conversion of each member; no
 							// range is applied to them.
-							double item = entryValue3[i];
+							double item = ap[i];
 						}
 					}
 					finally { mEntryAP.ValidationContext = null; }
 				}
 				validation.Start(Name.A1);
-				IList<double> entryValue4 = EntryA1;
-				if (entryValue4 == null) validation.ReportMissingRequiredEntry();
-				if (entryValue4 != null)
+				IList<double> a1 = EntryA1;
+				if (a1 == null) validation.ReportMissingRequiredEntry();
+				if (a1 != null)
 				{
-					int entryValue4Length = entryValue4.Count;
+					int a1Length = a1.Count;
 					try
 					{
 						mEntryA1.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue4Length; i++)
+						for (int i = 0; i < a1Length; i++)
 						{
-							double item = entryValue4[i];
+							double item = a1[i];
 						}
 					}
 					finally { mEntryA1.ValidationContext = null; }
 				}
 				validation.Start(Name.D1);
-				IList<double> entryValue5 = EntryD1;
-				if (entryValue5 == null) validation.ReportMissingRequiredEntry();
-				if (entryValue5 != null)
+				IList<double> d1 = EntryD1;
+				if (d1 == null) validation.ReportMissingRequiredEntry();
+				if (d1 != null)
 				{
-					int entryValue5Length = entryValue5.Count;
+					int d1Length = d1.Count;
 					try
 					{
 						mEntryD1.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue5Length; i++)
+						for (int i = 0; i < d1Length; i++)
 						{
-							double item = entryValue5[i];
+							double item = d1[i];
 						}
 					}
 					finally { mEntryD1.ValidationContext = null; }
 				}
 				validation.Start(Name.N1);
 				// N1 and N2 are optional text labels with no checks beyond reading them.
-				string entryValue6 = EntryN1;
+				string n1 = EntryN1;
 				validation.Start(Name.A2);
-				IList<double> entryValue7 = EntryA2;
-				if (entryValue7 == null) validation.ReportMissingRequiredEntry();
-				if (entryValue7 != null)
+				IList<double> a2 = EntryA2;
+				if (a2 == null) validation.ReportMissingRequiredEntry();
+				if (a2 != null)
 				{
-					int entryValue7Length = entryValue7.Count;
+					int a2Length = a2.Count;
 					try
 					{
 						mEntryA2.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue7Length; i++)
+						for (int i = 0; i < a2Length; i++)
 						{
-							double item = entryValue7[i];
+							double item = a2[i];
 						}
 					}
 					finally { mEntryA2.ValidationContext = null; }
 				}
 				validation.Start(Name.D2);
-				IList<double> entryValue8 = EntryD2;
-				if (entryValue8 == null) validation.ReportMissingRequiredEntry();
-				if (entryValue8 != null)
+				IList<double> d2 = EntryD2;
+				if (d2 == null) validation.ReportMissingRequiredEntry();
+				if (d2 != null)
 				{
-					int entryValue8Length = entryValue8.Count;
+					int d2Length = d2.Count;
 					try
 					{
 						mEntryD2.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue8Length; i++)
+						for (int i = 0; i < d2Length; i++)
 						{
-							double item = entryValue8[i];
+							double item = d2[i];
 						}
 					}
 					finally { mEntryD2.ValidationContext = null; }
 				}
 				validation.Start(Name.N2);
-				string entryValue9 = EntryN2;
+				string n2 = EntryN2;
 				validation.Start(Name.TP);
-				IList<double> entryValue10 = EntryTP;
-				if (entryValue10 == null) validation.ReportMissingRequiredEntry();
-				if (entryValue10 != null)
+				IList<double> tp = EntryTP;
+				if (tp == null) validation.ReportMissingRequiredEntry();
+				if (tp != null)
 				{
-					int entryValue10Length = entryValue10.Count;
+					int tpLength = tp.Count;
 					try
 					{
 						mEntryTP.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue10Length; i++)
+						for (int i = 0; i < tpLength; i++)
 						{
-							double item = entryValue10[i];
+							double item = tp[i];
 						}
 					}
 					finally { mEntryTP.ValidationContext = null; }
 				}
 				validation.Start(Name.TX);
-				IList<double> entryValue11 = EntryTX;
-				if (entryValue11 == null) validation.ReportMissingRequiredEntry();
-				if (entryValue11 != null)
+				IList<double> tx = EntryTX;
+				if (tx == null) validation.ReportMissingRequiredEntry();
+				if (tx != null)
 				{
-					int entryValue11Length = entryValue11.Count;
+					int txLength = tx.Count;
 					try
 					{
 						mEntryTX.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue11Length; i++)
+						for (int i = 0; i < txLength; i++)
 						{
-							double item = entryValue11[i];
+							double item = tx[i];
 						}
 					}
 					finally { mEntryTX.ValidationContext = null; }
 				}
 				validation.Start(Name.TY);
-				IList<double> entryValue12 = EntryTY;
-				if (entryValue12 == null) validation.ReportMissingRequiredEntry();
-				if (entryValue12 != null)
+				IList<double> ty = EntryTY;
+				if (ty == null) validation.ReportMissingRequiredEntry();
+				if (ty != null)
 				{
-					int entryValue12Length = entryValue12.Count;
+					int tyLength = ty.Count;
 					try
 					{
 						mEntryTY.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue12Length; i++)
+						for (int i = 0; i < tyLength; i++)
 						{
-							double item = entryValue12[i];
+							double item = ty[i];
 						}
 					}
 					finally { mEntryTY.ValidationContext = null; }
 				}
 				validation.Start(Name.TS);
 				// TS is optional and unrestricted; V further down is the only required scalar.
-				double? entryValue13 = EntryTS;
+				double? ts = EntryTS;
 				validation.Start(Name.C);
-				IList<double> entryValue14 = EntryC;
-				if (entryValue14 != null)
+				IList<double> color = EntryC;
+				if (color != null)
 				{
-					int entryValue14Length = entryValue14.Count;
+					int colorLength = color.Count;
 					// The three names give only the expected count of the colour array: a C of
 					// four numbers reports expected 3, found 4.
-					var validationValue0 = new NameAtom[] {
+					var componentNames = new NameAtom[] {
 						new NameAtom(Name.R),
 						new NameAtom(Name.G),
 						new NameAtom(Name.B)
 					};
-					if (entryValue14Length != validationValue0.Length) validation.ReportIncorrectNumberOfEntries(validationValue0.Length, entryValue14Length);
+					if (colorLength != componentNames.Length) validation.ReportIncorrectNumberOfEntries(componentNames.Length, colorLength);
 					try
 					{
 						mEntryC.ValidationContext = ValidationContext;
-						for (int i = 0; i < entryValue14Length; i++)
+						for (int i = 0; i < colorLength; i++)
 						{
-							double item = entryValue14[i];
+							double item = color[i];
 							// Each colour component must lie in 0 to 1 inclusive; a value of 1.5
 							// is reported, and a value below 0 is reported by the first test
 							// alone.
@@ -338,22 +338,22 @@ namespace WebAlvetor.ABCpdf14.Elements
 					finally { mEntryC.ValidationContext = null; }
 				}
 				validation.Start(Name.V);
-				double? entryValue15 = EntryV;
-				if (entryValue15 == null) validation.ReportMissingRequiredEntry();
+				double? v = EntryV;
+				if (v == null) validation.ReportMissingRequiredEntry();
 				validation.Start(Name.P);
-				int? entryValue16 = EntryP;
+				int? p = EntryP;
 				validation.Start(Name.UT);
-				string entryValue17 = EntryUT;
+				string ut = EntryUT;
 				validation.Start(Name.DR);
-				bool? entryValue18 = EntryDR;
+				bool? dr = EntryDR;
 				validation.Start(Name.S);
-				ProjectionAnnotationElement entryValue19 = EntryS;
-				if (entryValue19 != null)
+				ProjectionAnnotationElement s = EntryS;
+				if (s != null)
 				{
 					// S must be an indirect reference; a direct dictionary is reported but still
 					// validated, so its own faults are listed too.
-					if (entryValue19.Ref == null && ValidationContext != null) ValidationContext.ReportNotIndirectObject();
-					entryValue19.Validate(validation);
+					if (s.Ref == null && ValidationContext != null) ValidationContext.ReportNotIndirectObject();
+					s.Validate(validation);
 				}
 			}
 			catch (Exception e) { validation.ReportException(this, e); }
