@@ -169,11 +169,11 @@ namespace WebAlvetor.ABCpdf14.Elements
                 validation.Start(Names.FontFamily);
                 // Reading an optional entry without checking it still runs the typed getter under
                 // that entry's Start, so a read failure is attributed to that entry.
-                var v1 = this.EntryFontFamily;
+                var fontFamily = this.EntryFontFamily;
 
                 validation.Start(Names.FontStretch);
-                var v2 = this.EntryFontStretch;
-                switch (v2)
+                var fontStretch = this.EntryFontStretch;
+                switch (fontStretch)
                 {
                     case Names.UltraCondensed:
                     case Names.ExtraCondensed:
@@ -188,26 +188,26 @@ namespace WebAlvetor.ABCpdf14.Elements
                     default:
                         // An absent FontStretch is allowed. Only a present name outside the nine
                         // stretch names is reported.
-                        if (v2 != null)
-                            validation.ReportIncorrectEntryValue(v2);
+                        if (fontStretch != null)
+                            validation.ReportIncorrectEntryValue(fontStretch);
                         break;
                 }
 
                 validation.Start(Names.FontWeight);
-                var v3 = this.EntryFontWeight;
+                var fontWeight = this.EntryFontWeight;
 
                 validation.Start(Names.Flags);
                 if (!this.EntryFlags.HasValue)
                     validation.ReportMissingRequiredEntry();
 
                 validation.Start(Names.FontBBox);
-                var v4 = this.EntryFontBBox;
+                var fontBBox = this.EntryFontBBox;
                 // The FontBBox rectangle is validated whenever it is present, even for Type 3
                 // fonts where its absence is tolerated.
-                if (v4 == null && !ValidateAsType3Font)
+                if (fontBBox == null && !ValidateAsType3Font)
                     validation.ReportMissingRequiredEntry();
-                if (v4 != null)
-                    v4.Validate(validation);
+                if (fontBBox != null)
+                    fontBBox.Validate(validation);
 
                 validation.Start(Names.ItalicAngle);
                 if (!this.EntryItalicAngle.HasValue)
@@ -222,83 +222,83 @@ namespace WebAlvetor.ABCpdf14.Elements
                     validation.ReportMissingRequiredEntry();
 
                 validation.Start(Names.Leading);
-                var v5 = this.EntryLeading;
+                var leading = this.EntryLeading;
 
                 validation.Start(Names.CapHeight);
-                var v6 = this.EntryCapHeight;
+                var capHeight = this.EntryCapHeight;
 
                 validation.Start(Names.XHeight);
-                var v7 = this.EntryXHeight;
+                var xHeight = this.EntryXHeight;
 
                 validation.Start(Names.StemV);
                 if (!this.EntryStemV.HasValue && !ValidateAsType3Font)
                     validation.ReportMissingRequiredEntry();
 
                 validation.Start(Names.StemH);
-                var v9 = this.EntryStemH;
+                var stemH = this.EntryStemH;
 
                 validation.Start(Names.AvgWidth);
-                var v10 = this.EntryAvgWidth;
+                var avgWidth = this.EntryAvgWidth;
 
                 validation.Start(Names.MaxWidth);
-                var v12 = this.EntryMaxWidth;
+                var maxWidth = this.EntryMaxWidth;
 
                 validation.Start(Names.MissingWidth);
-                var v13 = this.EntryMissingWidth;
+                var missingWidth = this.EntryMissingWidth;
 
                 validation.Start(Names.FontFile);
-                var v14 = this.EntryFontFile;
-                if (v14 != null)
+                var fontFile = this.EntryFontFile;
+                if (fontFile != null)
                 {
                     // Embedded font files must be indirect objects, so a direct stream is reported
                     // before its contents are validated.
-                    if (v14.Ref == null && ValidationContext != null)
+                    if (fontFile.Ref == null && ValidationContext != null)
                         ValidationContext.ReportNotIndirectObject();
-                    v14.Validate(validation);
+                    fontFile.Validate(validation);
                 }
 
                 validation.Start(Names.FontFile2);
-                var v15 = this.EntryFontFile2;
-                if (v15 != null)
+                var fontFile2 = this.EntryFontFile2;
+                if (fontFile2 != null)
                 {
-                    if (v15.Ref == null && ValidationContext != null)
+                    if (fontFile2.Ref == null && ValidationContext != null)
                         ValidationContext.ReportNotIndirectObject();
-                    v15.Validate(validation);
+                    fontFile2.Validate(validation);
                 }
 
                 validation.Start(Names.FontFile3);
-                var v16 = this.EntryFontFile3;
-                if (v16 != null)
+                var fontFile3 = this.EntryFontFile3;
+                if (fontFile3 != null)
                 {
-                    if (v16.Ref == null && ValidationContext != null)
+                    if (fontFile3.Ref == null && ValidationContext != null)
                         ValidationContext.ReportNotIndirectObject();
-                    v16.Validate(validation);
+                    fontFile3.Validate(validation);
                 }
 
                 validation.Start(Names.CharSet);
-                var v18 = EntryCharSet;
+                var charSet = EntryCharSet;
 
                 validation.Start(Names.Style);
-                var v19 = this.EntryStyle;
-                if (v19 != null)
-                    v19.Validate(validation);
+                var style = this.EntryStyle;
+                if (style != null)
+                    style.Validate(validation);
 
                 validation.Start(Names.Lang);
-                var v20 = this.EntryLang;
+                var lang = this.EntryLang;
 
                 validation.Start(Names.FD);
-                var v21 = this.EntryFD;
-                if (v21 != null)
-                    v21.Validate(validation);
+                var fd = this.EntryFD;
+                if (fd != null)
+                    fd.Validate(validation);
 
                 validation.Start(Names.CIDSet);
-                var v22 = this.EntryCIDSet;
-                if (v22 != null)
+                var cidSet = this.EntryCIDSet;
+                if (cidSet != null)
                 {
                     // CIDSet gets the same indirect-object check as the font file streams.
-                    if (v22.Ref == null && ValidationContext != null)
+                    if (cidSet.Ref == null && ValidationContext != null)
                         ValidationContext.ReportNotIndirectObject();
-                    v22.Validate(validation);
+                    cidSet.Validate(validation);
                 }
             }
             catch (Exception exception)

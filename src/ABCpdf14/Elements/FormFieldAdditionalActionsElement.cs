@@ -81,24 +81,24 @@ namespace WebAlvetor.ABCpdf14.Elements
                 // Every entry is optional, so absent actions are skipped silently. Only present
                 // actions are validated.
                 validation.Start(Names.K);
-                var v1 = this.EntryK;
-                if (v1 != null)
-                    v1.Validate(validation);
+                var k = this.EntryK;
+                if (k != null)
+                    k.Validate(validation);
 
                 validation.Start(Names.F);
-                var v2 = this.EntryF;
-                if (v2 != null)
-                    v2.Validate(validation);
+                var f = this.EntryF;
+                if (f != null)
+                    f.Validate(validation);
 
                 validation.Start(Names.V);
-                var v3 = this.EntryV;
-                if (v3 != null)
-                    v3.Validate(validation);
+                var v = this.EntryV;
+                if (v != null)
+                    v.Validate(validation);
 
                 validation.Start(Names.C);
-                var v4 = this.EntryC;
-                if (v4 != null)
-                    v4.Validate(validation);
+                var c = this.EntryC;
+                if (c != null)
+                    c.Validate(validation);
             }
             catch (Exception exception)
             {

@@ -114,18 +114,18 @@ namespace WebAlvetor.ABCpdf14.Elements
 				validation.Start("Subtype");
 				// Subtype and Creator are read only so a non-numeric value is caught and reported
 				// through the catch block.
-				int? n0 = EntrySubtype;
+				int? subtype = EntrySubtype;
 				
 				validation.Start("Creator");
-				int? n1 = EntryCreator;
+				int? creator = EntryCreator;
 				
 				validation.Start("ResFork");
-				StreamElement v0 = EntryResFork;
-				if(v0 != null) {
+				StreamElement resFork = EntryResFork;
+				if(resFork != null) {
 					// ResFork must be an indirect stream; a direct one is reported, yet its
 					// contents are still validated.
-					if(v0.Ref == null && ValidationContext != null) ValidationContext.ReportNotIndirectObject();
-					v0.Validate(validation);
+					if(resFork.Ref == null && ValidationContext != null) ValidationContext.ReportNotIndirectObject();
+					resFork.Validate(validation);
 				}
 				
 			} // try
