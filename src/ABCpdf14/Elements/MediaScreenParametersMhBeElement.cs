@@ -73,23 +73,23 @@ using WebAlvetor.ABCpdf14.Objects;
       base.Validate(validation);
       ValidationContext = validation;
       validation.Start(am.bkh(-420754843));
-      int? value = EntryW;
+      int? w = EntryW;
       validation.Start(am.bkh(-420754515));
-      IList<double> value2 = EntryB;
-      if (value2 != null) {
-        int count = value2.Count;
+      IList<double> b = EntryB;
+      if (b != null) {
+        int count = b.Count;
         if (count != 3) {
           validation.ReportIncorrectNumberOfEntries(3, count);
         }
         try {
           mEntryB.ValidationContext = ValidationContext;
           for (int i = 0; i < count; ++i) {
-            double value3 = value2[i];
-            if (value3 < 0) {
-              validation.ReportIncorrectEntryValue(value3.ToString());
+            double item = b[i];
+            if (item < 0) {
+              validation.ReportIncorrectEntryValue(item.ToString());
             }
-            if (value3 > 1) {
-              validation.ReportIncorrectEntryValue(value3.ToString());
+            if (item > 1) {
+              validation.ReportIncorrectEntryValue(item.ToString());
             }
           }
         } finally {
@@ -97,19 +97,19 @@ using WebAlvetor.ABCpdf14.Objects;
         }
       }
       validation.Start(am.bkh(-420747089));
-      double? value4 = EntryO;
-      if (value4 < 0 && value4.HasValue) {
-        validation.ReportIncorrectEntryValue(value4.ToString());
+      double? o = EntryO;
+      if (o < 0 && o.HasValue) {
+        validation.ReportIncorrectEntryValue(o.ToString());
       }
-      if (value4 > 1 && value4.HasValue) {
-        validation.ReportIncorrectEntryValue(value4.ToString());
+      if (o > 1 && o.HasValue) {
+        validation.ReportIncorrectEntryValue(o.ToString());
       }
       validation.Start(am.bkh(-420743540));
-      int? value5 = EntryM;
+      int? m = EntryM;
       validation.Start(am.bkh(-420757864));
-      FloatingWindowParametersElement value6 = EntryF;
-      if (value6 != null) {
-        value6.Validate(validation);
+      FloatingWindowParametersElement f = EntryF;
+      if (f != null) {
+        f.Validate(validation);
       }
     } catch (Exception exception) {
       validation.ReportException(this, exception);

@@ -79,20 +79,20 @@ using WebAlvetor.ABCpdf14.Objects;
         validation.ReportMissingRequiredEntry();
       }
       validation.Start(am.bkh(-420760090));
-      string value = EntryType;
-      if (value == null) {
+      string type = EntryType;
+      if (type == null) {
         validation.ReportMissingRequiredEntry();
       }
-      if (value != am.bkh(-420746297) && value != null) {
-        validation.ReportIncorrectEntryValue(value);
+      if (type != am.bkh(-420746297) && type != null) {
+        validation.ReportIncorrectEntryValue(type);
       }
       validation.Start(am.bkh(-420772616));
-      string value2 = EntrySubtype;
-      if (value2 == null) {
+      string subtype = EntrySubtype;
+      if (subtype == null) {
         validation.ReportMissingRequiredEntry();
       }
-      if (value2 != am.bkh(-420793372) && value2 != null) {
-        validation.ReportIncorrectEntryValue(value2);
+      if (subtype != am.bkh(-420793372) && subtype != null) {
+        validation.ReportIncorrectEntryValue(subtype);
       }
     } catch (Exception exception) {
       validation.ReportException(this, exception);

@@ -63,20 +63,20 @@ using WebAlvetor.ABCpdf14.Objects;
       base.Validate(validation);
       ValidationContext = validation;
       validation.Start(am.bkh(-420760090));
-      string value = EntryType;
-      if (value != am.bkh(-420790289) && value != null) {
-        validation.ReportIncorrectEntryValue(value);
+      string type = EntryType;
+      if (type != am.bkh(-420790289) && type != null) {
+        validation.ReportIncorrectEntryValue(type);
       }
       validation.Start(am.bkh(-420746856));
-      int? value2 = EntryV;
-      if (!value2.HasValue) {
+      int? v = EntryV;
+      if (!v.HasValue) {
         validation.ReportMissingRequiredEntry();
       }
-      if (value2 < 1 && value2.HasValue) {
-        validation.ReportIncorrectEntryValue(value2.ToString());
+      if (v < 1 && v.HasValue) {
+        validation.ReportIncorrectEntryValue(v.ToString());
       }
       validation.Start(am.bkh(-420743540));
-      int? value3 = EntryM;
+      int? m = EntryM;
     } catch (Exception exception) {
       validation.ReportException(this, exception);
     } finally {

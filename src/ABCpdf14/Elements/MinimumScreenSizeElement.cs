@@ -67,26 +67,26 @@ using WebAlvetor.ABCpdf14.Objects;
       base.Validate(validation);
       ValidationContext = validation;
       validation.Start(am.bkh(-420760090));
-      string value = EntryType;
-      if (value != am.bkh(-420793706) && value != null) {
-        validation.ReportIncorrectEntryValue(value);
+      string type = EntryType;
+      if (type != am.bkh(-420793706) && type != null) {
+        validation.ReportIncorrectEntryValue(type);
       }
       validation.Start(am.bkh(-420746856));
-      IList<int> value2 = EntryV;
-      if (value2 == null) {
+      IList<int> v = EntryV;
+      if (v == null) {
         validation.ReportMissingRequiredEntry();
       }
-      if (value2 != null) {
-        int count = value2.Count;
+      if (v != null) {
+        int count = v.Count;
         if (count != 2) {
           validation.ReportIncorrectNumberOfEntries(2, count);
         }
         try {
           mEntryV.ValidationContext = ValidationContext;
           for (int i = 0; i < count; ++i) {
-            int value3 = value2[i];
-            if (value3 < 0) {
-              validation.ReportIncorrectEntryValue(value3.ToString());
+            int item = v[i];
+            if (item < 0) {
+              validation.ReportIncorrectEntryValue(item.ToString());
             }
           }
         } finally {
@@ -94,7 +94,7 @@ using WebAlvetor.ABCpdf14.Objects;
         }
       }
       validation.Start(am.bkh(-420743540));
-      int? value4 = EntryM;
+      int? m = EntryM;
     } catch (Exception exception) {
       validation.ReportException(this, exception);
     } finally {

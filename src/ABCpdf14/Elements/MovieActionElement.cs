@@ -65,27 +65,27 @@ using WebAlvetor.ABCpdf14.Objects;
       base.Validate(validation);
       ValidationContext = validation;
       validation.Start(am.bkh(-420750033));
-      string value = EntryS;
-      if (value == null) {
+      string s = EntryS;
+      if (s == null) {
         validation.ReportMissingRequiredEntry();
       }
-      if (value != am.bkh(-420743951) && value != null) {
-        validation.ReportIncorrectEntryValue(value);
+      if (s != am.bkh(-420743951) && s != null) {
+        validation.ReportIncorrectEntryValue(s);
       }
       validation.Start(am.bkh(-420798200));
-      MovieAnnotationElement value2 = EntryAnnotation;
-      if (value2 != null) {
-        if (value2.Ref == null && ValidationContext != null) {
+      MovieAnnotationElement annotation = EntryAnnotation;
+      if (annotation != null) {
+        if (annotation.Ref == null && ValidationContext != null) {
           ValidationContext.ReportNotIndirectObject();
         }
-        value2.Validate(validation);
+        annotation.Validate(validation);
       }
       validation.Start(am.bkh(-420746848));
-      string value3 = EntryT;
+      string t = EntryT;
       validation.Start(am.bkh(-420798087));
-      string value4 = EntryOperation;
-      if (value4 != am.bkh(-420798103) && value4 != am.bkh(-420798108) && value4 != am.bkh(-420798125) && value4 != am.bkh(-420798129) && value4 != null) {
-        validation.ReportIncorrectEntryValue(value4);
+      string operation = EntryOperation;
+      if (operation != am.bkh(-420798103) && operation != am.bkh(-420798108) && operation != am.bkh(-420798125) && operation != am.bkh(-420798129) && operation != null) {
+        validation.ReportIncorrectEntryValue(operation);
       }
     } catch (Exception exception) {
       validation.ReportException(this, exception);
