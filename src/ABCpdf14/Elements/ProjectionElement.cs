@@ -103,30 +103,30 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				base.Validate( validation );
 				ValidationContext = validation;
 				validation.Start( Enums.Keys.SubType );
-				string value0 = EntrySubtype;
-				if ( value0 == null ) {
+				string subtype = EntrySubtype;
+				if ( subtype == null ) {
 					validation.ReportMissingRequiredEntry();
 				}
-				else if ( value0 != "O" && value0 != "P" ) {
-					validation.ReportIncorrectEntryValue( value0 );
+				else if ( subtype != "O" && subtype != "P" ) {
+					validation.ReportIncorrectEntryValue( subtype );
 				}
 				validation.Start( Enums.Keys.CS );
-				string value1 = EntryCS;
-				if ( value1 != null && value1 != Enums.ColorSpace.CalRGB && value1 != Enums.ColorSpace.DeviceRGB && value1 != Enums.ColorSpace.Separation ) {
-					validation.ReportIncorrectEntryValue( value1 );
+				string colorSpace = EntryCS;
+				if ( colorSpace != null && colorSpace != Enums.ColorSpace.CalRGB && colorSpace != Enums.ColorSpace.DeviceRGB && colorSpace != Enums.ColorSpace.Separation ) {
+					validation.ReportIncorrectEntryValue( colorSpace );
 				}
 				validation.Start( Enums.Keys.F );
-				double? value2 = EntryF;
+				double? f = EntryF;
 
 				validation.Start( Enums.Keys.N );
-				double? value3 = EntryN;
+				double? n = EntryN;
 				// The HasValue test keeps an absent N from being reported, since GetValueOrDefault
 				// returns 0 for null.
-				if ( value3.GetValueOrDefault() <= 0 && value3.HasValue )
-					validation.ReportIncorrectEntryValue( value3.ToString() );
+				if ( n.GetValueOrDefault() <= 0 && n.HasValue )
+					validation.ReportIncorrectEntryValue( n.ToString() );
 
 				validation.Start( Enums.Keys.FOV );
-				double? value4 = EntryFOV;
+				double? fov = EntryFOV;
 				validation.Start( Enums.Keys.PS );
 				// PS may be a number or a name, so each form is checked by its own rule; any other
 				// atom type passes unchecked.
@@ -154,15 +154,15 @@ namespace WebAlvetor.ABCpdf14.Elements {
 
 
 				validation.Start( Enums.Keys.OS );
-				double? value6 = EntryOS;
+				double? os = EntryOS;
 				// Same rule as N: an absent OS is allowed, a present value of zero or less is
 				// reported.
-				if ( value6.GetValueOrDefault() <= 0 && value6.HasValue )
-					validation.ReportIncorrectEntryValue( value6.ToString() );
+				if ( os.GetValueOrDefault() <= 0 && os.HasValue )
+					validation.ReportIncorrectEntryValue( os.ToString() );
 
 				validation.Start( Enums.Keys.OB );
-				string value7 = EntryOB;
-				switch ( value7 ) {
+				string ob = EntryOB;
+				switch ( ob ) {
 					case Enums.OB.TruncatedTent:
 					case Enums.OB.Tent:
 					case Enums.OB.Square:
@@ -171,7 +171,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 					case null:
 						break;
 					default:
-						validation.ReportIncorrectEntryValue( value7 );
+						validation.ReportIncorrectEntryValue( ob );
 						break;
 				}
 			}

@@ -105,9 +105,9 @@ namespace WebAlvetor.ABCpdf14.Elements {
 					}
 				}
 				validation.Start( Enums.Keys.EncryptMetadata );
-#pragma warning disable CS0219 // The variable 'value1' is assigned but its value is never used
-				bool? value1 = EntryEncryptMetadata;
-#pragma warning restore CS0219 // The variable 'value1' is assigned but its value is never used
+#pragma warning disable CS0219 // The variable 'encryptMetadata' is assigned but its value is never used
+				bool? encryptMetadata = EntryEncryptMetadata;
+#pragma warning restore CS0219 // The variable 'encryptMetadata' is assigned but its value is never used
 				// no checks
 			}
 			catch ( Exception ex ) {

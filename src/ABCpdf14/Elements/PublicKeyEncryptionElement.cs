@@ -98,9 +98,9 @@ namespace WebAlvetor.ABCpdf14.Elements {
 					}
 				}
 				validation.Start( Enums.Keys.P );
-				int? value0 = EntryP;
+				int? p = EntryP;
 				// P is the only entry whose absence this method reports.
-				if ( value0 == null ) {
+				if ( p == null ) {
 					validation.ReportMissingRequiredEntry();
 				}
 			}

@@ -58,17 +58,17 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				base.Validate( validation );
 				ValidationContext = validation;
 				validation.Start( Enums.Keys.Elements );
-				IList<double> value0 = Elements;
-				if ( value0 == null ) {
+				IList<double> elements = Elements;
+				if ( elements == null ) {
 					validation.ReportMissingRequiredEntry();
 				}
 				else {
 					// Any count other than four is reported, e.g. an array of 3 numbers reports
 					// expected 4, found 3.
-					if ( value0.Count != 4 )
+					if ( elements.Count != 4 )
 						validation.ReportIncorrectNumberOfEntries(
 							4,
-							value0.Count );
+							elements.Count );
 				}
 			}
 			catch ( Exception ex ) {
