@@ -213,23 +213,23 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry TU
 
 				validation.Start("TU");
-				string v2 = EntryTU;
+				string tu = EntryTU;
 
 				#endregion
 
 				#region Entry TS
 
 				validation.Start("TS");
-				StreamElement v3 = EntryTS;
-				if (v3 != null) {
+				StreamElement ts = EntryTS;
+				if (ts != null) {
 					// TS is expected to be an indirect object. A direct stream is reported, but
 					// its contents are still validated.
-					if (v3.Ref == null) {
+					if (ts.Ref == null) {
 						if (ValidationContext != null) {
 							ValidationContext.ReportNotIndirectObject();
 						}
 					}
-					v3.Validate(validation);
+					ts.Validate(validation);
 				}
 
 				#endregion

@@ -108,19 +108,19 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry Type
 
 				validation.Start("Type");
-				var v1 = EntryType;
+				var type = EntryType;
 				// A missing Type is reported once here. The switch below then skips null, so an
 				// absent entry is not also reported as an incorrect value.
-				if (v1 == null) {
+				if (type == null) {
 					validation.ReportMissingRequiredEntry();
 				}
 
-				switch (v1) {
+				switch (type) {
 				case "Slideshow":
 					break;
 				default:
-					if (v1 != null) {
-						validation.ReportIncorrectEntryValue(v1);
+					if (type != null) {
+						validation.ReportIncorrectEntryValue(type);
 					}
 					break;
 				}
@@ -130,18 +130,18 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry Subtype
 
 				validation.Start("Subtype");
-				var v2 = EntrySubtype;
-				if (v2 == null) {
+				var subtype = EntrySubtype;
+				if (subtype == null) {
 					validation.ReportMissingRequiredEntry();
 				}
 
 				// Only the name Embedded is accepted as the Subtype.
-				switch (v2) {
+				switch (subtype) {
 				case "Embedded":
 					break;
 				default:
-					if (v2 != null) {
-						validation.ReportIncorrectEntryValue(v2);
+					if (subtype != null) {
+						validation.ReportIncorrectEntryValue(subtype);
 					}
 					break;
 				}
@@ -151,14 +151,14 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry Resources
 
 				validation.Start("Resources");
-				NameTreeNodeElement<Element> v3 = EntryResources;
-				if (v3 == null) {
+				NameTreeNodeElement<Element> resources = EntryResources;
+				if (resources == null) {
 					validation.ReportMissingRequiredEntry();
 				}
 				// A missing Resources was already reported above. Only a present tree is validated
 				// further.
-				if (v3 != null) {
-					v3.Validate(validation);
+				if (resources != null) {
+					resources.Validate(validation);
 				}
 
 				#endregion
@@ -166,8 +166,8 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry StartResource
 
 				validation.Start("StartResource");
-				var v4 = EntryStartResource;
-				if (v4 == null) {
+				var startResource = EntryStartResource;
+				if (startResource == null) {
 					validation.ReportMissingRequiredEntry();
 				}
 

@@ -130,21 +130,21 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry S
 
 				validation.Start("S");
-				string v2 = EntryS;
-				if (v2 == null) {
+				string s = EntryS;
+				if (s == null) {
 					validation.ReportMissingRequiredEntry();
 				}
 
 				// S must be Alpha or Luminosity. A null value was already reported as missing, so
 				// it is excluded here.
-				switch (v2) {
+				switch (s) {
 				case "Alpha":
 					break;
 				case "Luminosity":
 					break;
 				default:
-					if (v2 != null) {
-						validation.ReportIncorrectEntryValue(v2);
+					if (s != null) {
+						validation.ReportIncorrectEntryValue(s);
 					}
 					break;
 				}
@@ -154,19 +154,19 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry G
 
 				validation.Start("G");
-				XObjectElement v3 = EntryG;
-				if (v3 == null) {
+				XObjectElement g = EntryG;
+				if (g == null) {
 					validation.ReportMissingRequiredEntry();
 				}
-				if (v3 != null) {
+				if (g != null) {
 					// G is expected to be an indirect object. A direct one is reported, but it is
 					// still validated.
-					if (v3.Ref == null) {
+					if (g.Ref == null) {
 						if (ValidationContext != null) {
 							ValidationContext.ReportNotIndirectObject();
 						}
 					}
-					v3.Validate(validation);
+					g.Validate(validation);
 				}
 
 				#endregion
@@ -195,25 +195,25 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry TR
 
 				validation.Start("TR");
-				Element v5 = EntryTR;
+				Element tr = EntryTR;
 				// Only the name form of TR is checked against Identity. A function form is left to
 				// its own Validate below.
-				if ((v5 != null) && v5.Atom is NameAtom) {
-					var v6 = ((NameAtom)v5.Atom).Text;
+				if ((tr != null) && tr.Atom is NameAtom) {
+					var trName = ((NameAtom)tr.Atom).Text;
 
-					switch (v6) {
+					switch (trName) {
 					case "Identity":
 						break;
 					default:
-						if (v6 != null) {
-							validation.ReportIncorrectEntryValue(v6);
+						if (trName != null) {
+							validation.ReportIncorrectEntryValue(trName);
 						}
 						break;
 					}
 				}
-				if (v5 != null) {
-					if (v5 != null) {
-						v5.Validate(validation);
+				if (tr != null) {
+					if (tr != null) {
+						tr.Validate(validation);
 					}
 				}
 

@@ -136,9 +136,9 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry U
 
 				validation.Start("U");
-				var v2 = EntryU;
+				var u = EntryU;
 				// U is the only required entry, so it is the only one reported when absent.
-				if (v2 == null) {
+				if (u == null) {
 					validation.ReportMissingRequiredEntry();
 				}
 
@@ -172,7 +172,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 
 				validation.Start("LI");
 				// LI is read but has no value constraint.
-				var v4 = EntryLI;
+				var li = EntryLI;
 
 				#endregion
 
@@ -202,7 +202,7 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				#region Entry HI
 
 				validation.Start("HI");
-				var v6 = EntryHI;
+				var hi = EntryHI;
 
 				#endregion
 
