@@ -125,8 +125,8 @@ namespace WebAlvetor.ABCpdf14.Elements
                 ValidationContext = validation;
                 validation.Start("Type");
 
-                var entryValue = this.EntryType;
-                switch (entryValue)
+                var type = this.EntryType;
+                switch (type)
                 {
                     case "Halftone":
                         break;
@@ -137,35 +137,35 @@ namespace WebAlvetor.ABCpdf14.Elements
                         break;
 
                     default:
-                        validation.ReportIncorrectEntryValue(entryValue);
+                        validation.ReportIncorrectEntryValue(type);
                         break;
                 }
                 validation.Start("HalftoneType");
 
-                var entryValue2 = this.EntryHalftoneType;
+                var halftoneType = this.EntryHalftoneType;
                 // A missing HalftoneType is reported once as missing; only a present value is
                 // compared against 10.
-                if (entryValue2 == null) validation.ReportMissingRequiredEntry();
-                if (entryValue2 != null)
+                if (halftoneType == null) validation.ReportMissingRequiredEntry();
+                if (halftoneType != null)
                 {
-                    if (entryValue2 != 10)
-                        validation.ReportIncorrectEntryValue(entryValue2.ToString());
+                    if (halftoneType != 10)
+                        validation.ReportIncorrectEntryValue(halftoneType.ToString());
                 }
                 validation.Start("HalftoneName");
 
                 // Read only so that the HalftoneName getter runs inside its validation scope; no
                 // value is checked.
-                var entryValue3 = this.EntryHalftoneName;
+                var halftoneName = this.EntryHalftoneName;
                 validation.Start("Xsquare");
 
-                var entryValue4 = this.EntryXsquare;
+                var xsquare = this.EntryXsquare;
                 // Only presence is checked; the numeric value of Xsquare or Ysquare is not range
                 // checked.
-                if (entryValue4 == null) validation.ReportMissingRequiredEntry();
+                if (xsquare == null) validation.ReportMissingRequiredEntry();
                 validation.Start("Ysquare");
 
-                var entryValue5 = this.EntryYsquare;
-                if (entryValue5 == null) validation.ReportMissingRequiredEntry();
+                var ysquare = this.EntryYsquare;
+                if (ysquare == null) validation.ReportMissingRequiredEntry();
                 validation.Start("TransferFunction");
 
                 var element = this.EntryTransferFunction;
@@ -173,8 +173,8 @@ namespace WebAlvetor.ABCpdf14.Elements
                 // validated by the call below.
                 if (element != null && element.Atom is NameAtom)
                 {
-                    var entryValue6 = ((NameAtom)element.Atom).Text;
-                    switch (entryValue6)
+                    var transferFunctionName = ((NameAtom)element.Atom).Text;
+                    switch (transferFunctionName)
                     {
                         case "Identity":
                             break;
@@ -183,7 +183,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                             break;
 
                         default:
-                            validation.ReportIncorrectEntryValue(entryValue6);
+                            validation.ReportIncorrectEntryValue(transferFunctionName);
                             break;
                     }
                 }

@@ -121,8 +121,8 @@ namespace WebAlvetor.ABCpdf14.Elements
                 ValidationContext = validation;
                 validation.Start("Type");
 
-                var entryValue = this.EntryType;
-                switch (entryValue)
+                var type = this.EntryType;
+                switch (type)
                 {
                     case "Halftone":
                         break;
@@ -133,40 +133,40 @@ namespace WebAlvetor.ABCpdf14.Elements
                         break;
 
                     default:
-                        validation.ReportIncorrectEntryValue(entryValue);
+                        validation.ReportIncorrectEntryValue(type);
                         break;
                 }
                 validation.Start("HalftoneType");
 
-                var entryValue2 = this.EntryHalftoneType;
+                var halftoneType = this.EntryHalftoneType;
                 // A missing HalftoneType is reported as missing; only a present value is compared
                 // against 16.
-                if (entryValue2 == null) validation.ReportMissingRequiredEntry();
-                if (entryValue2 != null)
+                if (halftoneType == null) validation.ReportMissingRequiredEntry();
+                if (halftoneType != null)
                 {
-                    if (entryValue2 != 16)
-                        validation.ReportIncorrectEntryValue(entryValue2.ToString());
+                    if (halftoneType != 16)
+                        validation.ReportIncorrectEntryValue(halftoneType.ToString());
                 }
                 validation.Start("HalftoneName");
 
                 // Read only to run the getter inside its scope; HalftoneName, Width2 and Height2
                 // values are not checked.
-                var entryValue3 = this.EntryHalftoneName;
+                var halftoneName = this.EntryHalftoneName;
                 validation.Start("Width");
 
-                var entryValue4 = this.EntryWidth;
+                var width = this.EntryWidth;
                 // Only presence of Width and Height is checked, not their range.
-                if (entryValue4 == null) validation.ReportMissingRequiredEntry();
+                if (width == null) validation.ReportMissingRequiredEntry();
                 validation.Start("Height");
 
-                var entryValue5 = this.EntryHeight;
-                if (entryValue5 == null) validation.ReportMissingRequiredEntry();
+                var height = this.EntryHeight;
+                if (height == null) validation.ReportMissingRequiredEntry();
                 validation.Start("Width2");
 
-                var entryValue6 = this.EntryWidth2;
+                var width2 = this.EntryWidth2;
                 validation.Start("Height2");
 
-                var entryValue7 = this.EntryHeight2;
+                var height2 = this.EntryHeight2;
                 validation.Start("TransferFunction");
 
                 var element = this.EntryTransferFunction;
@@ -174,8 +174,8 @@ namespace WebAlvetor.ABCpdf14.Elements
                 // validated below.
                 if (element != null && element.Atom is NameAtom)
                 {
-                    var entryValue8 = ((NameAtom)element.Atom).Text;
-                    switch (entryValue8)
+                    var transferFunctionName = ((NameAtom)element.Atom).Text;
+                    switch (transferFunctionName)
                     {
                         case "Identity":
                             break;
@@ -184,7 +184,7 @@ namespace WebAlvetor.ABCpdf14.Elements
                             break;
 
                         default:
-                            validation.ReportIncorrectEntryValue(entryValue8);
+                            validation.ReportIncorrectEntryValue(transferFunctionName);
                             break;
                     }
                 }
