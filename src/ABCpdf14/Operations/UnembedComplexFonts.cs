@@ -836,12 +836,14 @@ namespace WebAlvetor.ABCpdf14.Operations
       else
       {
         // The hex writer maps chars only, so the text is first put through the language's
-        // Unicode-to-code map.
+        // Unicode-to-code map, a surrogate pair as one code point as the language check counts it.
         IDictionary<Int32, Char> encoding = _fontLanguageEncoding[fontId];
         StringBuilder codes = new StringBuilder(text.Length);
-        foreach (Char u in text)
+        for (Int32 i = 0; i < text.Length;)
         {
-          codes.Append(encoding.TryGetValue(u, out Char c) ? c : '?');
+          Boolean isSurrogatePair = i + 1 < text.Length && Char.IsSurrogatePair(text, i);
+          codes.Append(encoding.TryGetValue(isSurrogatePair ? Char.ConvertToUtf32(text, i) : text[i], out Char c) ? c : '?');
+          i += isSurrogatePair ? 2 : 1;
         }
         ObjectUtils.EncodeIntoPdfHexString(codes.ToString(), null, sb);
       }
