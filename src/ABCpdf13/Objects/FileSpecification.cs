@@ -235,7 +235,7 @@ namespace WebAlvetor.ABCpdf13.Objects
                 {
                     file = GetEmbeddedFile(platform);
                 }
-                if ((files == null) || (files.Length == 0))
+                if (files == null)
                 {
                     files = GetEmbeddedFiles(platform);
                 }
@@ -332,8 +332,8 @@ namespace WebAlvetor.ABCpdf13.Objects
             DictAtom dictAtom = Resolve(Atom.GetItem(Atom, am.bkh(-420757978))) as DictAtom;
             if (dictAtom != null)
             {
-                files = new List<Tuple<string, EmbeddedFile>>();
                 ArrayAtom arrayAtoms = Resolve(Atom.GetItem(dictAtom, platform)) as ArrayAtom;
+                files = (arrayAtoms != null) ? new List<Tuple<string, EmbeddedFile>>() : null;
                 // Entries are read as name/stream pairs; an odd trailing item is ignored. For
                 // example, 5 items give 2 pairs.
                 int length = (arrayAtoms != null) ? (arrayAtoms.Count / 2) : 0;
@@ -350,8 +350,8 @@ namespace WebAlvetor.ABCpdf13.Objects
                     }
                 }
             }
-            // Returns null only when the container dictionary is absent. When the dictionary
-            // exists but this platform has no array, the result is an empty array.
+            // Returns null when the container dictionary is absent or has no array for this
+            // platform, so EmbeddedFiles and Rationalize go on to the next key.
             return (files != null) ? files.ToArray() : null;
         }
 
