@@ -701,12 +701,15 @@ namespace WebAlvetor.ABCpdf13.Operations
 							TextParagraph firstPara = table.GetTextParagraph();
 							TextBlock firstBlock = firstPara != null ? firstPara.Block : null;
 							int topTagID = -1;
-							blockTagParentIDs.TryGetValue(firstBlock, out topTagID);
+							if (firstBlock == null || !blockTagParentIDs.TryGetValue(firstBlock, out topTagID))
+							{
+								topTagID = -1;
+							}
 
 							int tagIDTable = doc.AddObject(am.bkh(-420775838));
 							doc.SetInfo(tagIDTable, am.bkh(-420762319), table.Rect.ToString(null));
 							int tableParentID = rootKidsTagID;
-							if (!blockParentIDs.TryGetValue(firstBlock, out tableParentID))
+							if (firstBlock == null || !blockParentIDs.TryGetValue(firstBlock, out tableParentID))
 							{
 								tableParentID = rootKidsTagID;
 							}
