@@ -89,11 +89,12 @@ public override void Validate(Validation validation) {
 		string EntryType_ = EntryType;
 		if (EntryType_ != @"RichMediaPosition" && EntryType_ != null) validation.ReportIncorrectEntryValue(EntryType_);
 
-		// HAlign = Left, optional
+		// HAlign = Far, optional
 		validation.Start(am._("Khq?APv}Al"));
 		string EntryHAlign_ = EntryHAlign;
-		// Only the three listed names are accepted; null passes because the entry is optional.
-		if (EntryHAlign_ != @"Left" && EntryHAlign_ != @"Center" && EntryHAlign_ != @"Right" && EntryHAlign_ != null) validation.ReportIncorrectEntryValue(EntryHAlign_);
+		// Only the three listed names, the same as for VAlign, are accepted; null passes because
+		// the entry is optional.
+		if (EntryHAlign_ != @"Near" && EntryHAlign_ != @"Center" && EntryHAlign_ != @"Far" && EntryHAlign_ != null) validation.ReportIncorrectEntryValue(EntryHAlign_);
 
 		// VAlign = Near, optional
 		validation.Start(am._("Khq?APv}APv}Al"));
