@@ -681,7 +681,7 @@ namespace WebAlvetor.ABCpdf10.Objects
                                 IList<Tuple<string, int>> pos = null;
                                 int ni = -1;
                                 switch (resourceType) {
-                                    case "ColorSpace": pos = OpAtom.Find(arr, KeyConstants.kOpTf); break;
+                                    case "ColorSpace": pos = OpAtom.Find(arr, KeyConstants.kOpCS, KeyConstants.kOpCs); break;
                                     case "Pattern": pos = OpAtom.Find(arr, KeyConstants.kOpScn, KeyConstants.kOpSCN); break;
                                     case "Font": pos = OpAtom.Find(arr, KeyConstants.kOpTf); ni = -2; break;
                                     case "ExtGState": pos = OpAtom.Find(arr, KeyConstants.kOpGs); break;
