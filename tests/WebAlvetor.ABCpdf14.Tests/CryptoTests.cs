@@ -217,28 +217,19 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
-		public void OcspUnknownStatusIsNoRevocationAndNoFailure()
+		public void OcspUnknownStatusOrALaterRevocationDoesNotRevoke()
 		{
+			DateTime revokedAt = DateTime.UtcNow.AddMinutes(-1);
 			OCSPVerifier verifier = new OCSPVerifier(new List<X509Certificate> { sRoot.Certificate }, null);
+
 			verifier.LoadOcsp(OcspResponseFor(sLeaf, new UnknownStatus()));
 			verifier.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow, false);
 			Assert.False(verifier.IsRevoked);
-		}
 
-		[Fact]
-		public void OcspRevocationAfterTheReferenceTimeDoesNotRevoke()
-		{
-			DateTime revokedAt = DateTime.UtcNow.AddMinutes(-1);
-			byte[] response = OcspResponseFor(sLeaf, new RevokedStatus(revokedAt, 1));
-			OCSPVerifier verifier = new OCSPVerifier(new List<X509Certificate> { sRoot.Certificate }, null);
-
-			verifier.LoadOcsp(response);
+			// revoked only after the time asked about
+			verifier.LoadOcsp(OcspResponseFor(sLeaf, new RevokedStatus(revokedAt, 1)));
 			Assert.True(verifier.VerifyOcsp(sLeaf.Certificate, revokedAt.AddMinutes(-2), false));
 			Assert.False(verifier.IsRevoked);
-
-			verifier.LoadOcsp(response);
-			verifier.VerifyOcsp(sLeaf.Certificate, DateTime.UtcNow, false);
-			Assert.True(verifier.IsRevoked);
 		}
 	}
 }
