@@ -600,9 +600,7 @@ namespace WebAlvetor.ABCpdf14.Elements
       }
       set
       {
-        if (value != null && value.Atom is NameAtom)
-          mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
-        else if (value != null)
+        if (value != null)
           mEntryTR = SetElement<Element>("TR", false, ElementFactories.AutodetectFactory, value);
         else
           mEntryTR = SetElement<Element>("TR", false, null, null);
@@ -629,9 +627,7 @@ namespace WebAlvetor.ABCpdf14.Elements
       }
       set
       {
-        if (value != null && value.Atom is NameAtom)
-          mEntryTR2 = SetElement<Element>("TR2", false, ElementFactories.AutodetectFactory, value);
-        else if (value != null)
+        if (value != null)
           mEntryTR2 = SetElement<Element>("TR2", false, ElementFactories.AutodetectFactory, value);
         else
           mEntryTR2 = SetElement<Element>("TR2", false, null, null);
