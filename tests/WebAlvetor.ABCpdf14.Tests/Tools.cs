@@ -4,6 +4,10 @@ using System.IO;
 using System.Text;
 using Xunit;
 
+// The test classes run one after another: under Mono, test classes that start at once have
+// crashed the test host in its type loader.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WebAlvetor.ABCpdf14.Tests
 {
 	/// <summary>
