@@ -216,10 +216,8 @@ namespace WebAlvetor.ABCpdf11.Elements {
 				validation.Start(RstWrapper.GetString(-420798323));
 				{
 					var v = EntryLL;
-					// For a nullable double a lifted comparison with null is false, so an absent
-					// entry is never reported. A present negative value is reported.
-					if (v < 0)
-						validation.ReportIncorrectEntryValue(v.ToString());
+					// An absent entry is not reported, and any value is accepted: a negative length
+					// only turns the leader lines the other way.
 				}
 				validation.Start(RstWrapper.GetString(-420798221));
 				{
