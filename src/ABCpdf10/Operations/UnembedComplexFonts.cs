@@ -1050,13 +1050,15 @@ namespace WebAlvetor.ABCpdf10.Operations
             else
             {
                 // The hex writer maps chars only, so the text is first put through the language's
-                // Unicode-to-code map.
+                // Unicode-to-code map, a surrogate pair as one code point as the language check counts it.
                 IDictionary<int, char> encoding = _fontUnicode[fontId];
                 StringBuilder codes = new StringBuilder(text.Length);
-                foreach (char u in text)
+                for (int i = 0; i < text.Length;)
                 {
+                    bool surrogate = i + 1 < text.Length && Char.IsSurrogatePair(text, i);
                     char c;
-                    codes.Append(encoding.TryGetValue(u, out c) ? c : '?');
+                    codes.Append(encoding.TryGetValue(surrogate ? Char.ConvertToUtf32(text, i) : text[i], out c) ? c : '?');
+                    i += surrogate ? 2 : 1;
                 }
                 ObjectUtils.EncodeIntoPdfHexString(codes.ToString(), null, sb);
             }

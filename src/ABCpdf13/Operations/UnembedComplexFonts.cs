@@ -888,12 +888,14 @@ namespace WebAlvetor.ABCpdf13.Operations
 			else
 			{
 				// The hex writer maps chars only, so the text is first put through the language's
-				// Unicode-to-code map.
+				// Unicode-to-code map, a surrogate pair as one code point as the language check counts it.
 				IDictionary<int, char> encoding = _fontEncodings[fontId];
 				StringBuilder codes = new StringBuilder(text.Length);
-				foreach (char u in text)
+				for (int cx = 0; cx < text.Length;)
 				{
-					codes.Append(encoding.TryGetValue(u, out char c) ? c : '?');
+					bool isSurrogatePair = cx + 1 < text.Length && char.IsSurrogatePair(text, cx);
+					codes.Append(encoding.TryGetValue(isSurrogatePair ? char.ConvertToUtf32(text, cx) : text[cx], out char c) ? c : '?');
+					cx += isSurrogatePair ? 2 : 1;
 				}
 				ObjectUtils.EncodeIntoPdfHexString(codes.ToString(), null, sb);
 			}

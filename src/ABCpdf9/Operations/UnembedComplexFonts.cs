@@ -782,11 +782,13 @@ namespace WebAlvetor.ABCpdf9.Operations {
             }
             else {
                 // The hex writer maps chars only, so the text is first put through the language's
-                // Unicode-to-code map.
+                // Unicode-to-code map, a surrogate pair as one code point as the language check counts it.
                 IDictionary<int, char> encoding = fontEncodings[fontId];
                 StringBuilder codes = new StringBuilder(text.Length);
-                foreach ( char u in text ) {
-                    codes.Append(encoding.TryGetValue(u, out char c) ? c : '?');
+                for ( int i = 0; i < text.Length; ) {
+                    bool pairish = (i + 1 < text.Length) && char.IsSurrogatePair(text, i);
+                    codes.Append(encoding.TryGetValue((pairish) ? char.ConvertToUtf32(text, i) : text[i], out char c) ? c : '?');
+                    i += (pairish) ? 2 : 1;
                 }
                 ObjectUtils.EncodeIntoPdfHexString(codes.ToString(), null, sb);
             }
