@@ -249,6 +249,23 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void ValidatingAMediaClipSectionValidatesItsDataClip()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int clip = doc.AddObject("<</Type /Clip /S /MCD /CT (video/mp4) /D (clip.mp4)>>");
+				int id = doc.AddObject("<</Type /MediaClip /S /MCS /D " + clip + " 0 R>>");
+				ReportList validation = new ReportList();
+
+				new MediaClipSectionElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.Contains("value Type Clip", validation.Reports);
+				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("value S") || r.StartsWith("unknown "));
+			}
+		}
+
+		[Fact]
 		public void AValidPublicKeyCryptFilterReportsNoIncorrectValue()
 		{
 			using (Doc doc = new Doc())

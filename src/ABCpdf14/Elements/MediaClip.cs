@@ -539,14 +539,15 @@ namespace WebAlvetor.ABCpdf14.Elements
 				if (s != null && s != "MCS") validation.ReportIncorrectEntryValue(s);
 				validation.Start("D");
 				// Unlike the data clip, a section's "D" is read as another
-				// MediaClipSectionElement, so sections can chain; validation recurses into it when
-				// it is a section, and validation.Start(this) decides whether an already visited
-				// element is entered again.
+				// MediaClipSectionElement, so sections can chain; validation recurses into it as a
+				// section when it is one and as a data clip otherwise, and validation.Start(this)
+				// decides whether an already visited element is entered again.
 				MediaClipSectionElement d = EntryD;
 				// "D" is required for a section, so a missing value is reported here and the
 				// nested validation is skipped.
 				if (d == null) validation.ReportMissingRequiredEntry();
 				if (d != null && d.EntryS == "MCS") d.Validate(validation);
+				else if (d != null) Element.FromAtom<MediaClipDataElement>(null, DictAtom["D"], Host, null)?.Validate(validation);
 				validation.Start("Alt");
 				IList<string> alt = EntryAlt;
 				if (alt != null)
