@@ -174,10 +174,13 @@ namespace WebAlvetor.ABCpdf14.Objects
 				FontFile.ClearData ();
 				FontFile.SetData (subsetData);
 				FontFile.CompressFlate ();
-				// A subset that differs but does not compress smaller is discarded as unchanged,
-				// and FontFile goes back to the original stream.
+				// A subset that differs but does not compress smaller is discarded as unchanged:
+				// its stream leaves the soup and FontFile goes back to the original stream.
 				changed = (FontFile.Length < Length);
-				FontFile = changed ? FontFile : previousFile;
+				if (!changed) {
+					Font.Soup.Remove (FontFile);
+					FontFile = previousFile;
+				}
 				if (changed) {
 					bool separateDescendent = Font.ID != DescendentFont.ID;
 					if (separateDescendent) {
