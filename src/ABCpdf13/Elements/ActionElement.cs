@@ -98,7 +98,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 					// matched and is always reported as incorrect.
 					switch ( val.Length ) 
 					{
-						case 3: { known = ( val == "GoE" ); break; }
+						case 3: { known = ( val == "URI" ); break; }
 						case 4:
 						{
 							switch ( val[ 0 ] ) 
@@ -112,11 +112,11 @@ namespace WebAlvetor.ABCpdf13.Elements
 						{
 							switch ( val[ 0 ] ) 
 							{
-								case 'G': { known = ( ( val == "GoToE" ) || ( val == "GoTo3" ) ); break; }
+								case 'G': { known = ( ( val == "GoToE" ) || ( val == "GoToR" ) ); break; }
 								case 'M': { known = ( val == "Movie" ); break; }
 								case 'N': { known = ( val == "Named" ); break; }
-								case 'S': { known = ( val == "SetOCG" ); break; }
-								case 'T': { known = ( val == "Thread" ); break; }
+								case 'S': { known = ( val == "Sound" ); break; }
+								case 'T': { known = ( val == "Trans" ); break; }
 							}
 							break;
 						}
@@ -126,7 +126,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 							{
 								case 'G': { known = ( val == "GoToDp" ); break; }
 								case 'L': { known = ( val == "Launch" ); break; }
-								case 'T': { known = ( val == "Trans" ); break; }
+								case 'T': { known = ( val == "Thread" ); break; }
 							}
 							break;
 						}
@@ -136,8 +136,8 @@ namespace WebAlvetor.ABCpdf13.Elements
 							// group.
 							switch ( val[ 2 ] ) 
 							{
-								case 's': { known = ( val == "GoToRemote" ); break; }
-								case 'n': { known = ( val == "ImportData" ); break; }
+								case 's': { known = ( val == "ResetForm" ); break; }
+								case 'n': { known = ( val == "Rendition" ); break; }
 							}
 							break;
 						}
@@ -145,14 +145,14 @@ namespace WebAlvetor.ABCpdf13.Elements
 						{
 							switch ( val[ 0 ] ) 
 							{
-								case 'G': { known = ( val == "GoToD/New" ); break; }
+								case 'G': { known = ( val == "GoTo3DView" ); break; }
 								case 'I': { known = ( val == "ImportData" ); break; }
 								case 'J': { known = ( val == "JavaScript" ); break; }
 								case 'S': { known = ( val == "SubmitForm" ); break; }
 							}
 							break;
 						}
-						case 11: { known = ( val == "ResetForm" ); break; }
+						case 11: { known = ( val == "SetOCGState" ); break; }
 						case 16: { known = ( val == "RichMediaExecute" ); break; }
 					}
 					if ( !known ) { validation.ReportIncorrectEntryValue( val ); }
