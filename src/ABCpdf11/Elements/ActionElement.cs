@@ -144,6 +144,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 						case "RichMedia":
 						case "SetOCGState":
 						case "GoTo3DCameraView":
+						case "RichMediaExecute":
 							break;
 						default:
 							validation.ReportIncorrectEntryValue(entryS);
