@@ -44,12 +44,10 @@ namespace WebAlvetor.ABCpdf12.Elements {
         public override object Clone() { return Element.Clone(this, Indirect); }
         #endregion
         /// <summary>
-        /// Navigator and Folders are added to the base list of entries that must exist as indirect
-        /// references.
+        /// Navigator and Folders are optional, so nothing is added to the base list.
         /// </summary>
         internal override void GetRequiredEntries(List<string> entries) {
             base.GetRequiredEntries(entries);
-            entries.AddRange(new string[] { am.bkh(-420745334), am.bkh(-420745222) }); //"Navigator" "Folders"
         }
         public const string kEntryType = "Type";
         public const string kEntrySchema = "Schema";

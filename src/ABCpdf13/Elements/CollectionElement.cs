@@ -168,9 +168,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// Navigator and Folders are added to the required list on top of any entries the base
-			// class requires.
-			entries.AddRange(new[] { am.bkh(-420745334), am.bkh(-420745222) });
+			// Navigator and Folders are optional, so nothing is added to the base list.
 		}
 		public override PDFVersion GetEntryVersion(string entry)
 		{
