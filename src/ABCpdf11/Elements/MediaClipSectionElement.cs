@@ -124,9 +124,10 @@ namespace WebAlvetor.ABCpdf11.Elements {
                 validation.Start(am.bkh(-420743909));
                 var entryD4 = EntryD;
                 // A missing D is reported, and validation of a present D recurses into another
-                // section element.
+                // section element, or into a data clip element when D is one.
                 if (entryD4 == null) validation.ReportMissingRequiredEntry();
-                if (entryD4 != null) entryD4.Validate(validation);
+                if (entryD4 != null && entryD4.EntryS == am.bkh(-420793578)) entryD4.Validate(validation);
+                else if (entryD4 != null) Element.FromAtom<MediaClipDataElement>(null, DictAtom[am.bkh(-420743909)], Host, null)?.Validate(validation);
                 validation.Start(am.bkh(-420797955));
                 var entryAlt5 = EntryAlt;
                 if (entryAlt5 != null) {

@@ -65,12 +65,12 @@ namespace WebAlvetor.ABCpdf12.Elements {
             if (subtype != null && subtype != am.bkh(-420793578)) validation.ReportIncorrectEntryValue(subtype);
             validation.Start(am.bkh(-420743909));
             MediaClipSectionElement data = EntryD;
-            // A required entry, so both a missing entry and one that does not resolve to a section
-            // are reported.
+            // A required entry, so a missing entry is reported.
             if (data == null) validation.ReportMissingRequiredEntry();
-            // Validates a nested section recursively; Start on that element decides whether it is
-            // validated again.
+            // Validates a nested section recursively, and a data clip as a data clip; Start on that
+            // element decides whether it is validated again.
             if (data != null && data.EntryS == am.bkh(-420793578)) data.Validate(validation);
+            else if (data != null) Element.FromAtom<MediaClipDataElement>(null, DictAtom[am.bkh(-420743909)], Host, null)?.Validate(validation);
             validation.Start(am.bkh(-420797955));
             IList<string> alternates = EntryAlt;
             if (alternates != null) {

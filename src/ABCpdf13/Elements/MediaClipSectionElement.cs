@@ -97,14 +97,17 @@ namespace WebAlvetor.ABCpdf13.Elements {
 
 
                 // Unlike the data form, a missing D is reported. A present D is validated
-                // recursively through the same Validation. Validation.Start returning false is the
-                // only guard against a cycle of sections.
+                // recursively through the same Validation, as a section when it is one and as a
+                // data clip otherwise. Validation.Start returning false is the only guard against a
+                // cycle of sections.
                 MediaClipSectionElement elemD = EntryD;
                 if (elemD == null) {
                     validation.ReportMissingRequiredEntry();
                 }
-                if (elemD != null) {
+                if (elemD != null && elemD.EntryS == EntryS_Section) {
                     elemD.Validate(validation);
+                } else if (elemD != null) {
+                    Element.FromAtom<MediaClipDataElement>(null, DictAtom[EntryNames.D], Host, null)?.Validate(validation);
                 }
 
 
