@@ -318,6 +318,23 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void ValidatingATextStreamReportsTheVersionOfAnEntryFromPDF15On()
+		{
+			// DL first appears in PDF 1.5; a text stream's entries are at least PDF 1.5.
+			string dl = global::am.bkh(-420788064);
+			using (Doc doc = new Doc())
+			{
+				StreamObject stream = new StreamObject(doc.ObjectSoup, new byte[] { 1, 2, 3 });
+				doc.SetInfo(stream.ID, "/" + dl, "3");
+				ReportList validation = new ReportList();
+
+				new TextStreamElement(stream).Validate(validation);
+
+				Assert.Contains("version " + dl + " " + PDFVersion.PDF15, validation.Reports);
+			}
+		}
+
+		[Fact]
 		public void AFitRDestinationIsMadeWithItsFourCoordinates()
 		{
 			using (Doc doc = new Doc())

@@ -39,9 +39,9 @@ namespace WebAlvetor.ABCpdf11.Elements
     }
 
     /// <summary>
-    /// Base versions with numeric value 32 or more map to None; every lower value, including None
+    /// Base versions with numeric value 32 or more are kept; every lower value, including None
     /// itself, is reported as PDF15.
     /// </summary>
-    public override PDFVersion GetEntryVersion(string entry) => (int) base.GetEntryVersion(entry) >= 32 ? PDFVersion.None : PDFVersion.PDF15;
+    public override PDFVersion GetEntryVersion(string entry) => (int) base.GetEntryVersion(entry) >= 32 ? base.GetEntryVersion(entry) : PDFVersion.PDF15;
   }
 }

@@ -20,9 +20,9 @@ namespace WebAlvetor.ABCpdf12.Elements {
 
 		public override PDFVersion GetEntryVersion(string entry) {
 			// Any entry whose base version is below 1.5 is raised to 1.5; any entry at 1.5 or
-			// above returns None.
+			// above keeps its base version.
 			if (base.GetEntryVersion(entry) < PDFVersion.PDF15) return PDFVersion.PDF15;
-			return PDFVersion.None;
+			return base.GetEntryVersion(entry);
 		}
 	}
 }

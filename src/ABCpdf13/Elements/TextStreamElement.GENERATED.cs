@@ -58,10 +58,10 @@ namespace WebAlvetor.ABCpdf13.Elements
 		public override PDFVersion GetEntryVersion(string entry)
 		{
 			// Any entry whose base version has an enum value below 32 is reported as PDF 1.5; all
-			// other entries get None.
+			// other entries keep their base version.
 			if ((int)base.GetEntryVersion(entry) < 32)
 				return PDFVersion.PDF15;
-			return PDFVersion.None;
+			return base.GetEntryVersion(entry);
 		}
 		#endregion
 		#region Public Properties

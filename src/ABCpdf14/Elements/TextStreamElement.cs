@@ -63,12 +63,11 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		/// <returns>The least specification version where the specified entry appears, <b>PDFVersion.None</b> indicates all versions.</returns>
 		public override PDFVersion GetEntryVersion(string entry) {
 			// Every entry is reported as at least PDF15. A lower version from the base class,
-			// including None, is raised to PDF15. Base versions above PDF15 are not passed on, and
-			// this method returns None for them.
+			// including None, is raised to PDF15; PDF15 and later versions are passed on.
 			if (base.GetEntryVersion(entry) < PDFVersion.PDF15) {
 				return PDFVersion.PDF15;
 			}
-			return PDFVersion.None;
+			return base.GetEntryVersion(entry);
 		}
 	}
 }
