@@ -82,6 +82,24 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.False(sig.IsModified);
 				Assert.False(sig.IsTrusted);
 			}
+			// Nor is a signer whose issuer the file does not carry: its chain is only partial.
+			CryptoPki root = CryptoPki.NewRoot("Form Root");
+			CryptoPki signer = root.NewChild("Form Signer", false);
+			string partial = TempPath();
+			using (Doc doc = new Doc())
+			{
+				doc.Page = doc.AddPage();
+				doc.Form.AddSignature(XRect.FromSides(20, 20, 220, 80), "Sig1").Sign(SigningPki.ToCertificate2(Tuple.Create(signer.Keys, signer.Certificate)), true);
+				doc.Save(partial);
+			}
+			using (Doc doc = new Doc())
+			{
+				doc.Read(partial);
+				Signature sig = Read(doc, "Sig1");
+				Assert.False(sig.Validate());
+				Assert.False(sig.IsModified);
+				Assert.False(sig.IsTrusted);
+			}
 			// One changed byte inside the signed range.
 			byte[] data = File.ReadAllBytes(path);
 			data[Latin1.GetString(data).IndexOf("Approved", StringComparison.Ordinal)] = (byte)'a';

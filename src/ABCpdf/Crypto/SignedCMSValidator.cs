@@ -303,15 +303,16 @@ namespace WebAlvetor.ABCpdf.Crypto
                 mProperties.IsTimeValid = true;
                 mProperties.CertificateChain = chain;
 
-                // Only NotTimeValid and UntrustedRoot are checked. Other chain status flags do not
-                // affect the result.
+                // NotTimeValid only clears IsTimeValid. Any other chain status flag, such as an
+                // untrusted root, a partial chain or a bad signature, keeps the system store's
+                // trust from counting.
                 foreach (X509ChainStatus status in chain.ChainStatus)
                 {
                     if ((status.Status & X509ChainStatusFlags.NotTimeValid) == X509ChainStatusFlags.NotTimeValid)
                     {
                         mProperties.IsTimeValid = false;
                     }
-                    if ((status.Status & X509ChainStatusFlags.UntrustedRoot) == X509ChainStatusFlags.UntrustedRoot)
+                    if ((status.Status & ~X509ChainStatusFlags.NotTimeValid) != X509ChainStatusFlags.NoError)
                     {
                         chainStatus = false;
                     }
