@@ -167,10 +167,10 @@ namespace WebAlvetor.ABCpdf10.Objects {
             default:
               throw new ArgumentException("WhitePoint can only be defined for CalGray, CalRGB or Lab color spaces.");
           }
-          if (mWhitePoint != null && value != mWhitePoint) {
-            mWhitePoint.SetOnChangeHandler(null, null);
-            mWhitePoint = null;
-          }
+        }
+        if (mWhitePoint != null && value != mWhitePoint) {
+          mWhitePoint.SetOnChangeHandler(null, null);
+          mWhitePoint = null;
         }
         // A colour without exactly three components clears the entry rather than being stored.
         if (value != null && value.Components.Count == 3) {
@@ -212,10 +212,10 @@ namespace WebAlvetor.ABCpdf10.Objects {
             default:
               throw new ArgumentException("BlackPoint can only be defined for CalGray, CalRGB or Lab color spaces.");
           }
-          if (mBlackPoint != null && value != mBlackPoint) {
-            mBlackPoint.SetOnChangeHandler(null, null);
-            mBlackPoint = null;
-          }
+        }
+        if (mBlackPoint != null && value != mBlackPoint) {
+          mBlackPoint.SetOnChangeHandler(null, null);
+          mBlackPoint = null;
         }
         if (value != null && value.Components.Count == 3) {
           SetInfo("BlackPoint", value.ToArrayAtom().ToString());

@@ -210,14 +210,14 @@ namespace WebAlvetor.ABCpdf11.Objects
 					// Only CalGray, CalRGB and Lab carry a white point; a null value skips this
 					// check.
 					if (t != ColorSpaceType.CalGray && t != ColorSpaceType.CalRGB && t != ColorSpaceType.Lab) throw new ArgumentException(@"Wrong color space type");
+				}
 
-					// The old cached wrapper is detached so later edits to it no longer write into
-					// this color space. The getter rebuilds the cache from the stored value.
-					if (mWhitePoint != null && value != mWhitePoint)
-					{
-						mWhitePoint.SetOnChangeHandler(null, null);
-						mWhitePoint = null;
-					}
+				// The old cached wrapper is detached so later edits to it no longer write into
+				// this color space. The getter rebuilds the cache from the stored value.
+				if (mWhitePoint != null && value != mWhitePoint)
+				{
+					mWhitePoint.SetOnChangeHandler(null, null);
+					mWhitePoint = null;
 				}
 
 				// Only a three-component value, X Y Z, is stored.
@@ -268,12 +268,12 @@ namespace WebAlvetor.ABCpdf11.Objects
 					ColorSpaceType t = ColorSpaceType;
 					// The same type rule as WhitePoint applies; a null value skips the check.
 					if (t != ColorSpaceType.CalGray && t != ColorSpaceType.CalRGB && t != ColorSpaceType.Lab) throw new ArgumentException(@"Wrong color space type");
+				}
 
-					if (mBlackPoint != null && value != mBlackPoint)
-					{
-						mBlackPoint.SetOnChangeHandler(null, null);
-						mBlackPoint = null;
-					}
+				if (mBlackPoint != null && value != mBlackPoint)
+				{
+					mBlackPoint.SetOnChangeHandler(null, null);
+					mBlackPoint = null;
 				}
 
 				// Any value that is not three components clears the entry by storing an empty

@@ -354,14 +354,14 @@ namespace WebAlvetor.ABCpdf12.Objects
                     {
                         throw new ArgumentException("WPWrongType");
                     }
-                    // The old cached color is detached before it is dropped. This stops edits to a
-                    // stale instance from writing into this color space. Assigning the cached
-                    // instance to itself keeps its handler.
-                    if (mWhitePoint != null && value != mWhitePoint)
-                    {
-                        mWhitePoint.SetOnChangeHandler(null, null);
-                        mWhitePoint = null;
-                    }
+                }
+                // The old cached color is detached before it is dropped. This stops edits to a
+                // stale instance from writing into this color space. Assigning the cached
+                // instance to itself keeps its handler.
+                if (mWhitePoint != null && value != mWhitePoint)
+                {
+                    mWhitePoint.SetOnChangeHandler(null, null);
+                    mWhitePoint = null;
                 }
                 // Only a three component XYZ value is stored. Null or any other component count
                 // writes the marker text, which the getter does not parse back into a color.
@@ -405,11 +405,11 @@ namespace WebAlvetor.ABCpdf12.Objects
                     {
                         throw new ArgumentException("BPWrongType");
                     }
-                    if (mBlackPoint != null && value != mBlackPoint)
-                    {
-                        mBlackPoint.SetOnChangeHandler(null, null);
-                        mBlackPoint = null;
-                    }
+                }
+                if (mBlackPoint != null && value != mBlackPoint)
+                {
+                    mBlackPoint.SetOnChangeHandler(null, null);
+                    mBlackPoint = null;
                 }
                 // A value with other than three components is stored as empty, so the getter
                 // returns null afterwards.

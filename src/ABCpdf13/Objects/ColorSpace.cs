@@ -247,13 +247,13 @@ namespace WebAlvetor.ABCpdf13.Objects
 						default:
 							throw new ArgumentException(am.bkh(-420772391));
 					}
+				}
 
-					// remove existing handler
-					if (mWhitePoint != null && value != mWhitePoint)
-					{
-						mWhitePoint.SetOnChangeHandler(null, null);
-						mWhitePoint = null;
-					}
+				// remove existing handler
+				if (mWhitePoint != null && value != mWhitePoint)
+				{
+					mWhitePoint.SetOnChangeHandler(null, null);
+					mWhitePoint = null;
 				}
 
 				// persist
@@ -308,13 +308,13 @@ namespace WebAlvetor.ABCpdf13.Objects
 						default:
 							throw new ArgumentException(am.bkh(-420772525));
 					}
+				}
 
-					// remove existing handler
-					if (mBlackPoint != null && value != mBlackPoint)
-					{
-						mBlackPoint.SetOnChangeHandler(null, null);
-						mBlackPoint = null;
-					}
+				// remove existing handler
+				if (mBlackPoint != null && value != mBlackPoint)
+				{
+					mBlackPoint.SetOnChangeHandler(null, null);
+					mBlackPoint = null;
 				}
 
 				// persist
