@@ -330,7 +330,7 @@ namespace WebAlvetor.ABCpdf12.Objects
                     // The stored info is parsed only when it looks like a serialized array atom.
                     // Any other text, such as the marker written when the point is cleared, leaves
                     // the cached point null.
-                    ArrayAtom lWhitePoint = lColorString.StartsWith("ArrAtom") ? Atom.FromString(lColorString) as ArrayAtom : null;
+                    ArrayAtom lWhitePoint = lColorString.StartsWith("[") ? Atom.FromString(lColorString) as ArrayAtom : null;
                     if (lWhitePoint != null)
                     {
                         mWhitePoint = XColor.FromArrayAtom(lWhitePoint);
@@ -384,7 +384,7 @@ namespace WebAlvetor.ABCpdf12.Objects
                 if (mBlackPoint == null)
                 {
                     string lColorString = GetInfo("BlackPoint");
-                    ArrayAtom lBlackPoint = lColorString.StartsWith("ArrAtom") ? Atom.FromString(lColorString) as ArrayAtom : null;
+                    ArrayAtom lBlackPoint = lColorString.StartsWith("[") ? Atom.FromString(lColorString) as ArrayAtom : null;
                     if (lBlackPoint != null)
                     {
                         mBlackPoint = XColor.FromArrayAtom(lBlackPoint);
