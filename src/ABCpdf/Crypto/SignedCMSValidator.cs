@@ -303,16 +303,16 @@ namespace WebAlvetor.ABCpdf.Crypto
                 mProperties.IsTimeValid = true;
                 mProperties.CertificateChain = chain;
 
-                // NotTimeValid only clears IsTimeValid. Any other chain status flag, such as an
-                // untrusted root, a partial chain or a bad signature, keeps the system store's
-                // trust from counting.
+                // NotTimeValid only clears IsTimeValid. An untrusted root, a partial chain, a bad
+                // signature, a revocation or a wrong usage keeps the system store's trust from
+                // counting.
                 foreach (X509ChainStatus status in chain.ChainStatus)
                 {
                     if ((status.Status & X509ChainStatusFlags.NotTimeValid) == X509ChainStatusFlags.NotTimeValid)
                     {
                         mProperties.IsTimeValid = false;
                     }
-                    if ((status.Status & ~X509ChainStatusFlags.NotTimeValid) != X509ChainStatusFlags.NoError)
+                    if ((status.Status & (X509ChainStatusFlags.UntrustedRoot | X509ChainStatusFlags.PartialChain | X509ChainStatusFlags.NotSignatureValid | X509ChainStatusFlags.Revoked | X509ChainStatusFlags.NotValidForUsage)) != X509ChainStatusFlags.NoError)
                     {
                         chainStatus = false;
                     }
