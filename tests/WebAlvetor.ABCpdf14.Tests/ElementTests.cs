@@ -456,6 +456,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void ValidatingASourceInformationWithoutItsSourceReportsTheMissingEntry()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int id = doc.AddObject("<</TS (D:20200101) /S 0>>");
+				ReportList validation = new ReportList();
+
+				new SourceInformationElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.Contains("missing AU", validation.Reports);
+			}
+		}
+
+		[Fact]
 		public void ValidatingACollectionOfTypeCollectionReportsNoIncorrectType()
 		{
 			using (Doc doc = new Doc())

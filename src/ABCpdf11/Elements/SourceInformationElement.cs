@@ -78,6 +78,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
 				validation.Start(am.bkh(-420785217));
 				{
 					Element AU = EntryAU;
+					if ( AU == null ) validation.ReportMissingRequiredEntry();
 					// AU may be either a string or a URL-alias dictionary. Both forms go through
 					// Element.Validate.
 					if ( AU != null && AU.Atom is StringAtom ) {

@@ -123,6 +123,8 @@ namespace WebAlvetor.ABCpdf12.Elements
 				// EntryAU may be either a bare string or a URL alias dictionary, so the string
 				// case is handled separately.
 				var SubElement = EntryAU;
+				if ( SubElement == null )
+					validation.ReportMissingRequiredEntry();
 
 				// Reading Text forces the string to be decoded, so bad string data throws here and
 				// is reported by the catch below.

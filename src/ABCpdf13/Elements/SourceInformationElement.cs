@@ -102,6 +102,8 @@ namespace WebAlvetor.ABCpdf13.Elements
         {
           validation.Start(Names.AU);
           Element entry = EntryAU;
+          if (entry == null)
+            validation.ReportMissingRequiredEntry();
           // A string AU is read here, but its text is not checked against anything.
           if (entry != null && entry.Atom is StringAtom)
           {

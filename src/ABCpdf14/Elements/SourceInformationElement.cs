@@ -106,7 +106,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 				// The string text is read only to force decoding; a bad string throws and is
 				// reported by the catch.
 				if (vAU != null && vAU.Atom is StringAtom) _ = ((StringAtom)vAU.Atom).Text; 
-				// AU is optional here, so an absent AU raises no report.
+				// AU is required, so an absent AU is reported.
+				if (vAU == null) validation.ReportMissingRequiredEntry();
 				if (vAU != null && vAU != null) vAU.Validate(validation);
 				validation.Start(EntryNames.TS); 
 				String nill_vTS = EntryTS;
