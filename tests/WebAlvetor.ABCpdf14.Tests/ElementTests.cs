@@ -266,6 +266,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void ValidatingARenditionValidatesTheMediaCriteriaOfItsMHAndBE()
+		{
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int id = doc.AddObject("<</Type /Rendition /S /MR /MH <</C <</Type /Criteria /A true>> >> /BE <</C <</Type /MediaCriteria /O 1>> >> >>");
+				ReportList validation = new ReportList();
+
+				new RenditionElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.Contains("value Type Criteria", validation.Reports);
+				Assert.DoesNotContain(validation.Reports, r => r.StartsWith("unknown "));
+			}
+		}
+
+		[Fact]
 		public void AValidPublicKeyCryptFilterReportsNoIncorrectValue()
 		{
 			using (Doc doc = new Doc())

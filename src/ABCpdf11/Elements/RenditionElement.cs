@@ -150,7 +150,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
 		public Element EntryMH {
 			get {
 				if (mEntryMH == null)
-					mEntryMH = GetElement<Element>(wtrans.am.bkh(-420798076), false, null);
+					mEntryMH = GetElement<RenditionMhBeElement>(wtrans.am.bkh(-420798076), false, null);
 				return mEntryMH;
 			}
 			set {
@@ -162,7 +162,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
 		public Element EntryBE {
 			get {
 				if (mEntryBE == null)
-					mEntryBE = GetElement<Element>(wtrans.am.bkh(-420745700), false, null);
+					mEntryBE = GetElement<RenditionMhBeElement>(wtrans.am.bkh(-420745700), false, null);
 				return mEntryBE;
 			}
 			set {

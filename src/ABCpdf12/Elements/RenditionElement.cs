@@ -213,9 +213,9 @@ public class RenditionElement : Element
 	{
 		get 
         { 
-            // MH and BE are read as plain elements without a factory, so no typed subclass is
-            // created here.
-            if (mEntryMH == null) mEntryMH = GetElement<Element>("MH", false, null); 
+            // MH and BE are read as RenditionMhBeElement, so their media criteria are
+            // validated.
+            if (mEntryMH == null) mEntryMH = GetElement<RenditionMhBeElement>("MH", false, null); 
             return mEntryMH; 
         }
 		set { mEntryMH = SetElement<Element>("MH", false, null, value); }
@@ -228,7 +228,7 @@ public class RenditionElement : Element
 	{
 		get 
         { 
-            if (mEntryBE == null) mEntryBE = GetElement<Element>("BE", false, null); 
+            if (mEntryBE == null) mEntryBE = GetElement<RenditionMhBeElement>("BE", false, null); 
             return mEntryBE; 
         }
 		set { mEntryBE = SetElement<Element>("BE", false, null, value); }

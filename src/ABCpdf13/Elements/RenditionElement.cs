@@ -180,8 +180,8 @@ namespace WebAlvetor.ABCpdf13.Elements
 		}
 
 		/// <summary>
-		/// MH and BE are untyped here and are cached until ClearCache; setting null removes the
-		/// entry.
+		/// MH and BE are read as RenditionMhBeElement and are cached until ClearCache; setting null
+		/// removes the entry.
 		/// </summary>
 		public Element EntryMH
 		{
@@ -189,7 +189,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 			{
 				if (mEntryMH == null)
 				{
-					mEntryMH = GetElement<Element>(am.bkh(-420798076));
+					mEntryMH = GetElement<RenditionMhBeElement>(am.bkh(-420798076));
 				}
 				return mEntryMH;
 			}
@@ -205,7 +205,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 			{
 				if (mEntryBE == null)
 				{
-					mEntryBE = GetElement<Element>(am.bkh(-420745700));
+					mEntryBE = GetElement<RenditionMhBeElement>(am.bkh(-420745700));
 				}
 				return mEntryBE;
 			}

@@ -133,7 +133,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 				// N is a free text name and has no value check.
 				validation.Start("N");
 				validation.Start("MH");
-    // MH and BE are read as generic elements, so only the base element checks apply here.
+    // MH and BE are read as RenditionMhBeElement, which validates their media criteria.
     if (EntryMH != null) EntryMH.Validate(validation);
 				validation.Start("BE");
     if (EntryBE != null) EntryBE.Validate(validation);
@@ -177,7 +177,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		{
 			// creation from none
 			get => 
-				mEntryMH ??= GetElement<Element>("MH", false, null);
+				mEntryMH ??= GetElement<RenditionMhBeElement>("MH", false, null);
 			// setter
 			set => 
 				mEntryMH = SetElement<Element>("MH", false, null, value);
@@ -191,7 +191,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		{
 			// creation from none
 			get => 
-				mEntryBE ??= GetElement<Element>("BE", false, null);
+				mEntryBE ??= GetElement<RenditionMhBeElement>("BE", false, null);
 			// setter
 			set => 
 				mEntryBE = SetElement<Element>("BE", false, null, value);
