@@ -63,8 +63,8 @@ namespace WebAlvetor.ABCpdf12.Elements
 		}
 
 		/// <summary>
-		/// The base requirements are kept and T and Opt are added after them. Validate reports
-		/// these two as missing when they are absent.
+		/// The base requirements are kept and T is added after them. Validate reports
+		/// it as missing when it is absent.
 		/// </summary>
 		internal override void GetRequiredEntries(List<string> entries)
 		{
@@ -73,7 +73,6 @@ namespace WebAlvetor.ABCpdf12.Elements
 			entries.AddRange(new []
 			{
 				  am.bkh(-420746848)
-				, am.bkh(-420758183)
 			});
 		}
 		
@@ -220,9 +219,8 @@ namespace WebAlvetor.ABCpdf12.Elements
 				// ENTRY Opt
 				validation.Start(am.bkh(-420758183));
 				ArrayElement<Element> Opt = EntryOpt;
-				// Opt is also listed in GetRequiredEntries, so its absence is reported here. When
-				// it is present, each non-null item is validated in turn.
-				if (Opt == null) validation.ReportMissingRequiredEntry();
+				// Opt is optional, so an absent one is not reported. When it is present, each
+				// non-null item is validated in turn.
 				if (Opt != null)
 				{
 					int lim = Opt.Count;
