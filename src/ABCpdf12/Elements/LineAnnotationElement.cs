@@ -40,8 +40,8 @@ namespace WebAlvetor.ABCpdf12.Elements {
 			}
 		internal override void GetRequiredEntries(List<string> entries) {
 			base.GetRequiredEntries(entries);
-			// The base list comes first and these three keys are appended. The same keys are
-			// checked for presence or value in Validate.
+			// The base list comes first and these three keys are appended. Validate checks the
+			// first two for presence and value and only reads the third.
 			entries.AddRange(new string[]{am.bkh(-420772616), am.bkh(-420805267), am.bkh(-420798323)});
 			}
 		#endregion Construction
@@ -267,9 +267,8 @@ namespace WebAlvetor.ABCpdf12.Elements {
 				// double? EntryLL
 				validation.Start(am.bkh(-420798323));
 				var qry5 = EntryLL;
-				// A null value never compares true, so an absent entry produces no report. Zero or
-				// any negative value is reported.
-				if (qry5 <= 0) validation.ReportIncorrectEntryValue(qry5.ToString());
+				// An absent entry is not reported, and any value is accepted: a negative length
+				// only turns the leader lines the other way.
 
 				// double? EntryLLE
 				validation.Start(am.bkh(-420798221));
@@ -310,9 +309,6 @@ namespace WebAlvetor.ABCpdf12.Elements {
 						mEntryCO.ValidationContext = ValidationContext;
 						for (int num2 = 0; num2 < num1; ++num2) {
 							var dbl2 = qry10[num2];
-							// Every element must be strictly positive, so 0 is reported as
-							// incorrect.
-							if (dbl2 <= 0) validation.ReportIncorrectEntryValue(dbl2.ToString());
 							}
 						}
 					finally { mEntryCO.ValidationContext = null; }
