@@ -280,7 +280,7 @@ namespace WebAlvetor.ABCpdf12.Elements
 		#region factory management
 		private static class Factories
 		{
-			public static Element.Factory FileSpecificationFactory;
+			public static Element.Factory FileSpecificationFactory = ElementFactories.FileSpecificationFactory;
 		}
 		#endregion factory management
 	}
