@@ -78,11 +78,10 @@ namespace WebAlvetor.ABCpdf11.Elements
 		///</summary>
 		internal override void GetRequiredEntries(List<string> entries)
 		{
-			// Base entries come first and are kept. This class only appends its own.
+			// Base entries come first and are kept.
 			base.GetRequiredEntries(entries);
-			// SplitBy takes a space-separated list, so more required names can be added to this
-			// one string.
-			entries.AddRange("BBox".SplitBy(" "));
+			// BBox is not added here: it is required only for certain structure types, which
+			// this dictionary alone does not identify.
 		}
 
 		///<summary>

@@ -104,12 +104,8 @@ namespace WebAlvetor.ABCpdf12.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// BBox is added to whatever the base class requires, so it is reported as missing
-			// alongside the base entries.
-			entries.AddRange(new string[]
-			{
-				"BBox"
-			});
+			// BBox is not added here: it is required only for certain structure types, which
+			// this dictionary alone does not identify.
 		}
 
 		/// <summary>

@@ -39,13 +39,12 @@ public class StandardLayoutAttributesElement : StandardStructureAttributesElemen
 	}
 	
 	/// <summary>
-	/// BBox is the only entry this class adds to the required list; the base class's required
-	/// entries are collected first and then extended.
+	/// This class adds no entry to the base class's required entries: BBox is required only for
+	/// certain structure types, which this dictionary alone does not identify.
 	/// </summary>
 	internal override void GetRequiredEntries(List<string> entries)
 	{
 		base.GetRequiredEntries(entries);
-		entries.AddRange(new string[] { @"BBox" });
 		
 	}
 	
@@ -307,8 +306,7 @@ public class StandardLayoutAttributesElement : StandardStructureAttributesElemen
 			validation.Start (@"BBox");
 			RectangleElement valBBox = EntryBBox;
 			
-			// A BBox rectangle is validated by its own element. A missing BBox is not reported
-			// here, even though it is listed as required.
+			// A BBox rectangle is validated by its own element. A missing BBox is not reported.
 			if (valBBox != null) {
 				valBBox.Validate (validation);
 			}
