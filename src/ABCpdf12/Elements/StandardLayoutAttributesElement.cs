@@ -507,9 +507,9 @@ namespace WebAlvetor.ABCpdf12.Elements
 							for (int num4 = 0; num4 < count8; num4++)
 							{
 								int num5 = entryTPadding[num4];
-								// Each TPadding item must be at least 1; 0 and negatives are
-								// reported.
-								if (num5 < 1)
+								// Each TPadding item must not be negative; 0 passes and negatives
+								// are reported.
+								if (num5 < 0)
 								{
 									validation.ReportIncorrectEntryValue(num5.ToString());
 								}
