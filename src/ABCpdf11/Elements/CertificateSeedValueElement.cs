@@ -100,13 +100,12 @@ namespace WebAlvetor.ABCpdf11.Elements
 		}
 
 		/// <summary>
-		/// These four entries are added to whatever the base class already requires, so a missing
-		/// one can be reported during validation.
+		/// No entry is added to what the base class already requires: every entry of a certificate
+		/// seed value dictionary, the four signature-policy entries among them, is optional.
 		/// </summary>
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			entries.AddRange(New<string>(am.bkh(-420745959), am.bkh(-420745978), am.bkh(-420745887), am.bkh(-420745916)));
 		}
 
 		public override PDFVersion GetEntryVersion(string entry)
@@ -273,9 +272,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 				validation.Start(am.bkh(-420745887));
 				string entrySignaturePolicyHashAlgorithm = EntrySignaturePolicyHashAlgorithm;
 				validation.Start(am.bkh(-420745916));
-				// Validation does not call ReportMissingRequiredEntry for any of the required
-				// policy entries itself; missing ones are only reported through the required list
-				// above.
+				// The policy entries are optional, so a missing one is not reported.
 				IList<string> entrySignaturePolicyCommitmentType = EntrySignaturePolicyCommitmentType;
 				if (entrySignaturePolicyCommitmentType != null)
 				{
@@ -450,7 +447,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 		}
 
 		/// <summary>
-		///  (Required) Identifier of the signature policy to be used when validating the signature
+		///  (Optional) Identifier of the signature policy to be used when validating the signature
 		/// </summary>
 		public string EntrySignaturePolicyOID
 		{
@@ -465,7 +462,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 		}
 
 		/// <summary>
-		///  (Required) Hash of the signature policy using the specified hash algorithm
+		///  (Optional) Hash of the signature policy using the specified hash algorithm
 		/// </summary>
 		public string EntrySignaturePolicyHashValue
 		{
@@ -480,7 +477,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 		}
 
 		/// <summary>
-		///  (Required) Hash algorithm used to generate the signature policy hash
+		///  (Optional) Hash algorithm used to generate the signature policy hash
 		/// </summary>
 		public string EntrySignaturePolicyHashAlgorithm
 		{
@@ -495,7 +492,7 @@ namespace WebAlvetor.ABCpdf11.Elements
 		}
 
 		/// <summary>
-		///  (Required) Commitment types of the signature policy
+		///  (Optional) Commitment types of the signature policy
 		/// </summary>
 		public IList<string> EntrySignaturePolicyCommitmentType
 		{

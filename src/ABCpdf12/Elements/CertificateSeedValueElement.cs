@@ -121,9 +121,8 @@ namespace WebAlvetor.ABCpdf12.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// These four signature-policy entries are added on top of whatever the base class
-			// requires.
-			entries.AddRange(new string[]{"SignaturePolicyOID","SignaturePolicyHashValue","SignaturePolicyHashAlgorithm","SignaturePolicyCommitmentType"});
+			// Nothing is added to what the base class requires: the four signature-policy entries,
+			// like the others, are optional.
 		}
 		///	<exclude />
 		public override PDFVersion GetEntryVersion(string entry)
@@ -189,8 +188,8 @@ namespace WebAlvetor.ABCpdf12.Elements
 				validation.Start("URLType");
 				var _7=EntryURLType;
 				validation.Start("SignaturePolicyOID");
-				// The required signature-policy entries are read but not reported as missing here
-				// when absent.
+				// The signature-policy entries are optional, so they are read but not reported as
+				// missing when absent.
 				var _8=EntrySignaturePolicyOID;
 				validation.Start("SignaturePolicyHashValue");
 				var _9=EntrySignaturePolicyHashValue;

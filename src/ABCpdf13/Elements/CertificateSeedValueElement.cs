@@ -105,9 +105,8 @@ namespace WebAlvetor.ABCpdf13.Elements
         internal override void GetRequiredEntries(List<string> entries)
         {
             base.GetRequiredEntries(entries);
-            // These four entries are added to the required list on top of the base class's own
-            // required entries.
-            entries.AddRange(new string[] {"SignaturePolicyOID", "SignaturePolicyHashValue", "SignaturePolicyHashAlgorithm", "SignaturePolicyCommitmentType"});
+            // Nothing is added to the base class's required entries: the four signature-policy
+            // entries, like the others, are optional.
         }
         /// <summary>
         /// Returns the PDF version for the element entry.
@@ -316,7 +315,7 @@ namespace WebAlvetor.ABCpdf13.Elements
             }
         }
         /// <summary>
-        /// Gets or sets the PDF object string of the signpolicyoid (required) entry.
+        /// Gets or sets the PDF object string of the signpolicyoid (optional) entry.
         /// </summary>
         /// <para>S.12.7.4.4 Table 234</para>
         /// <para>S.12.8.5 Table 255</para>
@@ -332,7 +331,7 @@ namespace WebAlvetor.ABCpdf13.Elements
             }
         }
         /// <summary>
-        /// Gets or sets the PDF object string of the signpolicyhashvalue (required) entry.
+        /// Gets or sets the PDF object string of the signpolicyhashvalue (optional) entry.
         /// </summary>
         /// <para>S.12.7.4.4 Table 234</para>
         /// <para>S.12.8.5 Table 255</para>
@@ -348,7 +347,7 @@ namespace WebAlvetor.ABCpdf13.Elements
             }
         }
         /// <summary>
-        /// Gets or sets the name of the signpolicyhashalgo (required) entry.
+        /// Gets or sets the name of the signpolicyhashalgo (optional) entry.
         /// Valid values are <c>null</c> (not set), signpolicyhashalgo <b>SHA1</b>, <b>SHA256</b>, <b>SHA384</b> and <b>SHA512</b>.
         /// </summary>
         /// <para>S.12.7.4.4 Table 234</para>
@@ -530,12 +529,11 @@ namespace WebAlvetor.ABCpdf13.Elements
                 string __EntryURLType = EntryURLType;//Name
 
                 validation.Start("SignaturePolicyOID");
-                // Although the entry is in the required list, a missing value is not reported
-                // here.
-                string __EntrySignaturePolicyOID = EntrySignaturePolicyOID;//req String
+                // The entry is optional, so a missing value is not reported.
+                string __EntrySignaturePolicyOID = EntrySignaturePolicyOID;//String
 
                 validation.Start("SignaturePolicyHashValue");
-                string __EntrySignaturePolicyHashValue = EntrySignaturePolicyHashValue;//req String
+                string __EntrySignaturePolicyHashValue = EntrySignaturePolicyHashValue;//String
 
                 validation.Start("SignaturePolicyHashAlgorithm");
                 // The hash algorithm name is read but not compared with the listed values.

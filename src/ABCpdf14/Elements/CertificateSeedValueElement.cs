@@ -77,17 +77,12 @@ namespace WebAlvetor.ABCpdf14.Elements {
 		}
 
 		/// <summary>
-		/// The base class's required entries come first and these four are appended after them, so
-		/// the list is cumulative along the class chain.
+		/// The base class's required entries are kept and none is added: every entry of a
+		/// certificate seed value dictionary, the four signature-policy entries among them, is
+		/// optional.
 		/// </summary>
 		internal override void GetRequiredEntries( List<string> entries ) {
 			base.GetRequiredEntries( entries );
-			entries.AddRange( new string[] {
-				"SignaturePolicyOID",
-				"SignaturePolicyHashValue",
-				"SignaturePolicyHashAlgorithm",
-				"SignaturePolicyCommitmentType",
-			} );
 		}
 
 		/// <summary>
