@@ -501,6 +501,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void ValidatingACertificateSeedValueOfTypeSVCertReportsNoIncorrectType()
+		{
+			using (Doc doc = new Doc())
+			{
+				int id = doc.AddObject("<</Type /SVCert /Ff 2 /Issuer [(issuer)]>>");
+				ReportList validation = new ReportList();
+
+				new CertificateSeedValueElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.DoesNotContain("value Type SVCert", validation.Reports);
+			}
+		}
+
+		[Fact]
 		public void ClearingTheAttributesOfADeviceNSpaceKeepsItsTintTransform()
 		{
 			using (Doc doc = new Doc())

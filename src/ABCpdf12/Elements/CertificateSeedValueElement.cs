@@ -162,9 +162,9 @@ namespace WebAlvetor.ABCpdf12.Elements
 				ValidationContext = validation;
 				validation.Start("Type");
 				var entryType = EntryType;
-				// Type may be absent; when present it must be exactly SeedValue, otherwise the
+				// Type may be absent; when present it must be exactly SVCert, otherwise the
 				// actual value is reported.
-				if (entryType != "SeedValue" && entryType != null) validation.ReportIncorrectEntryValue(entryType);
+				if (entryType != "SVCert" && entryType != null) validation.ReportIncorrectEntryValue(entryType);
 				validation.Start("Ff");
 				var _1=EntryFf;
 				validation.Start("Subject");

@@ -178,8 +178,8 @@ namespace WebAlvetor.ABCpdf14.Elements {
 				//Type
 				{
 					validation.Start( "Type" );
-					// A missing Type is accepted; only a present name other than SV is reported.
-					if ( EntryType != "SV" && EntryType != null ) {
+					// A missing Type is accepted; only a present name other than SVCert is reported.
+					if ( EntryType != "SVCert" && EntryType != null ) {
 						validation.ReportIncorrectEntryValue( EntryType );
 					}
 				}
