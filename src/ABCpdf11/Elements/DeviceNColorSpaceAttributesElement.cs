@@ -94,9 +94,7 @@ namespace WebAlvetor.ABCpdf11.Elements {
         /// <param name="entries">The entries.</param>
         internal override void GetRequiredEntries(List<string> entries) {
             base.GetRequiredEntries(entries);
-            // These two entries are listed as required, although Validate treats both as optional
-            // and only checks them when present.
-            entries.AddRange(new string[] { am.bkh(-420791596), am.bkh(-420791612) });
+            // Colorants and Process are optional, as Validate treats them, so nothing is added.
         } // method
 
         /// <summary>

@@ -84,9 +84,7 @@ namespace WebAlvetor.ABCpdf12.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// Colorants and Process are listed as required, though Validate reports neither as
-			// missing when absent.
-			entries.AddRange(new string[] { "Colorants", "Process" });
+			// Colorants and Process are optional, as Validate treats them, so nothing is added.
 		}
 				
 

@@ -62,10 +62,7 @@ namespace WebAlvetor.ABCpdf13.Elements
 
         internal override void GetRequiredEntries(List<string> entries) {
             base.GetRequiredEntries(entries);
-            entries.AddRange(new string[] {
-                am.bkh(-420791596),  
-                am.bkh(-420791612)
-            });
+            // Colorants and Process are optional, as Validate treats them, so nothing is added.
         }
 
         /// <summary>

@@ -51,9 +51,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// Colorants and Process are listed as required, although Validate reports neither when
-			// it is missing.
-			entries.AddRange(new string[]{ kEntryColorants, kEntryProcess });
+			// Colorants and Process are optional, as Validate treats them, so nothing is added.
 		}
 
 		public override PDFVersion GetEntryVersion(string entry)
