@@ -22,7 +22,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
         /// </summary>
         protected void WriteLightSourceStruct(StringBuilder sb, Indent indent)
         {
-            sb.Append(indent.String).Append("struct LightSource").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("vec4 position;").Append(indent.LineDelimiter).Append(indent.String).Append("vec4 direction;").Append(indent.LineDelimiter).Append(indent.String).Append("float spotCutoff;").Append(indent.LineDelimiter).Append(indent.String).Append("float spotExponent;").Append(indent.LineDelimiter).Append(indent.String).Append("vec4 diffuse;").Append(indent.LineDelimiter).Append(indent.CloseBlock(0, '}')).Append(';').Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+            sb.Append(indent.String).Append("struct LightSource").Append(indent.LineDelimiter).Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("vec4 position;").Append(indent.LineDelimiter).Append(indent.String).Append("vec4 direction;").Append(indent.LineDelimiter).Append(indent.String).Append("float spotCutoff;").Append(indent.LineDelimiter).Append(indent.String).Append("float spotExponent;").Append(indent.LineDelimiter).Append(indent.String).Append("vec3 attenuation;").Append(indent.LineDelimiter).Append(indent.String).Append("vec4 diffuse;").Append(indent.LineDelimiter).Append(indent.CloseBlock(0, '}')).Append(';').Append(indent.LineDelimiter).Append(indent.LineDelimiter);
         }
 
         protected void WriteMaterialStruct(StringBuilder sb, Indent indent)
