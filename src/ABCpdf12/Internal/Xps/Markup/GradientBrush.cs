@@ -4,8 +4,8 @@ using System.Xml;
 namespace WebAlvetor.ABCpdf12.Internal.Xps.Markup
 {
 /// <summary>
-/// Writes the shared gradient attributes. Pad and sRGB interpolation are the defaults and are
-/// omitted. The element is closed here, so stops are not nested by this method.
+/// Writes the shared gradient attributes into the element a subclass has already opened. Pad and
+/// sRGB interpolation are the defaults and are omitted; the stops are not written here.
 /// </summary>
 internal abstract class GradientBrush : Brush
 {
@@ -31,7 +31,6 @@ internal abstract class GradientBrush : Brush
 
     public override void Add(XpsDocumentResources resources, XmlWriter xw)
 	{
-		xw.WriteStartElement(MarkupStrings.BrushGradientStart);
 		AddKey(resources, xw);
 		if (Opacity != 1) xw.WriteAttributeString(MarkupStrings.Opacity, StringHelper.MakeString(Opacity));
 		xw.WriteAttributeString(MarkupStrings.MappingMode, MappingMode.ToString());
@@ -40,8 +39,6 @@ internal abstract class GradientBrush : Brush
 			xw.WriteAttributeString(MarkupStrings.ColorInterpretationMode, ColorInterpretationMode.ToString());
 		if (Transform != null)
 			xw.WriteAttributeString(MarkupStrings.RenderTransform, Transform.ToString());
-		xw.WriteEndElement();
-		WriteNewLine(xw);
 	}
 
 	public EMappingMode MappingMode
