@@ -38,7 +38,7 @@ internal abstract class GradientBrush : Brush
 		if (ColorInterpretationMode != EColorInterpretationMode.SRgbLinearInterpolation)
 			xw.WriteAttributeString(MarkupStrings.ColorInterpretationMode, ColorInterpretationMode.ToString());
 		if (Transform != null)
-			xw.WriteAttributeString(MarkupStrings.RenderTransform, Transform.ToString());
+			xw.WriteAttributeString(MarkupStrings.Transform, Transform.ToString());
 	}
 
 	public EMappingMode MappingMode
