@@ -596,6 +596,24 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains("=\"{StaticResource b1}\"", xml);
 		}
 
+		// Job: XPS markup for a path with a clip and an opacity mask.
+		[Fact]
+		public void XpsPathWritesItsClipBeforeItsOpacityMask()
+		{
+			XpsPath path = new XpsPath();
+			path.AbbreviatedData = "M 0,0 L 10,10";
+			path.Clip = new PathGeometry(new PathFigure[0]);
+			path.OpacityMask = new LinearGradientBrush("0,0", "10,0", Brush.EMappingMode.Absolute, new System.Collections.Generic.List<GradientStop>());
+
+			string xml = WriteXps(w => path.Add(new XpsDocumentResources(), w));
+
+			// The XPS schema orders a path's children RenderTransform, Clip, OpacityMask, Fill,
+			// Stroke, Data.
+			int clip = xml.IndexOf("<Path.Clip>", StringComparison.Ordinal);
+			Assert.True(clip >= 0);
+			Assert.True(clip < xml.IndexOf("<Path.OpacityMask>", StringComparison.Ordinal));
+		}
+
 		// Job: XPS markup for a gradient fill.
 		[Fact]
 		public void XpsGradientBrushWritesItsSettingsOnItsOwnElement()

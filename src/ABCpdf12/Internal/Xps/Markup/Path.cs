@@ -46,19 +46,19 @@ namespace WebAlvetor.ABCpdf12.Internal.Xps.Markup
             if (Fill != null && Fill.AddAsAttribute("Path.Fill", resources, xml_writer)) fill = true;
             if (Stroke != null && Stroke.AddAsAttribute("Path.Stroke", resources, xml_writer)) stroke = true;
 
-            // The child order is OpacityMask, Clip, Fill, Stroke, Data. Keep this sequence when
-            // adding new children.
-            if (OpacityMask != null && opacity_mask == false)
-            {
-                xml_writer.WriteStartElement("Path.OpacityMask");
-                OpacityMask.Add(resources, xml_writer);
-                xml_writer.WriteEndElement();
-            }
-
+            // The child order is the schema's: Clip, OpacityMask, Fill, Stroke, Data. Keep this
+            // sequence when adding new children.
             if (Clip != null)
             {
                 xml_writer.WriteStartElement("Path.Clip");
                 Clip.Add(resources, xml_writer);
+                xml_writer.WriteEndElement();
+            }
+
+            if (OpacityMask != null && opacity_mask == false)
+            {
+                xml_writer.WriteStartElement("Path.OpacityMask");
+                OpacityMask.Add(resources, xml_writer);
                 xml_writer.WriteEndElement();
             }
 

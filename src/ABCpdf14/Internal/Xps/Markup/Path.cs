@@ -111,18 +111,18 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup {
 				bAddedAttributeStroke = true;
 			}
 
-			// Child elements are written in this order: OpacityMask, Clip, Fill, Stroke, Data.
-			// Attribute brushes were all written before any child, since the writer forbids
+			// Child elements are written in the schema's order: Clip, OpacityMask, Fill, Stroke,
+			// Data. Attribute brushes were all written before any child, since the writer forbids
 			// attributes after content.
-			if(OpacityMask != null && !bAddedAttributeOpacityMask) {
-				xmlWriter.WriteStartElement("Path.OpacityMask");
-				OpacityMask.Add(resources, xmlWriter);
-				xmlWriter.WriteEndElement();
-			}
-			
 			if(Clip != null) {
 				xmlWriter.WriteStartElement("Path.Clip");
 				Clip.Add(resources, xmlWriter);
+				xmlWriter.WriteEndElement();
+			}
+
+			if(OpacityMask != null && !bAddedAttributeOpacityMask) {
+				xmlWriter.WriteStartElement("Path.OpacityMask");
+				OpacityMask.Add(resources, xmlWriter);
 				xmlWriter.WriteEndElement();
 			}
 
