@@ -593,15 +593,16 @@ namespace WebAlvetor.ABCpdf14.Tests
 			string xml = WriteXps(w => canvas.Add(new XpsDocumentResources(), w, dict));
 
 			Assert.Contains("x:Key=\"b1\"", xml);
-			Assert.Contains("=\"{StaticResource b1}\"", xml);
+			Assert.Contains(" Fill=\"{StaticResource b1}\"", xml);
 		}
 
-		// Job: XPS markup for a path with a clip and an opacity mask.
+		// Job: XPS markup for a path with a clip, an opacity mask and a link.
 		[Fact]
-		public void XpsPathWritesItsClipBeforeItsOpacityMask()
+		public void XpsPathWritesItsPartsUnderTheSchemasNamesAndInItsOrder()
 		{
 			XpsPath path = new XpsPath();
 			path.AbbreviatedData = "M 0,0 L 10,10";
+			path.NavigateUri = "http://example.com/";
 			path.Clip = new PathGeometry(new PathFigure[0]);
 			path.OpacityMask = new LinearGradientBrush("0,0", "10,0", Brush.EMappingMode.Absolute, new System.Collections.Generic.List<GradientStop>());
 
@@ -612,6 +613,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 			int clip = xml.IndexOf("<Path.Clip>", StringComparison.Ordinal);
 			Assert.True(clip >= 0);
 			Assert.True(clip < xml.IndexOf("<Path.OpacityMask>", StringComparison.Ordinal));
+			Assert.Contains(" FixedPage.NavigateUri=\"http://example.com/\"", xml);
 		}
 
 		// Job: XPS markup for a gradient fill.

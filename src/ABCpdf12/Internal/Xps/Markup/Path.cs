@@ -34,7 +34,7 @@ namespace WebAlvetor.ABCpdf12.Internal.Xps.Markup
             // initialiser and is never written.
             if (StrokeLineJoin == ELineJoin.Miter && StrokeMiterLimit != 10.0) xml_writer.WriteAttributeString("StrokeMiterLimit", StringHelper.MakeString(StrokeMiterLimit));
             if (StrokeThickness != 1.0) xml_writer.WriteAttributeString("StrokeThickness", StringHelper.MakeString(StrokeThickness));
-            if (NavigateUri != null) xml_writer.WriteAttributeString("NavigateUri", NavigateUri);
+            if (NavigateUri != null) xml_writer.WriteAttributeString("FixedPage.NavigateUri", NavigateUri);
 
             bool opacity_mask = false;
             bool fill = false;
@@ -42,9 +42,9 @@ namespace WebAlvetor.ABCpdf12.Internal.Xps.Markup
 
             // A brush that fits in an attribute is written here, while the writer can still accept
             // attributes. Any brush it reports false for is written below as a property element.
-            if (OpacityMask != null && OpacityMask.AddAsAttribute("Path.OpacityMask", resources, xml_writer)) opacity_mask = true;
-            if (Fill != null && Fill.AddAsAttribute("Path.Fill", resources, xml_writer)) fill = true;
-            if (Stroke != null && Stroke.AddAsAttribute("Path.Stroke", resources, xml_writer)) stroke = true;
+            if (OpacityMask != null && OpacityMask.AddAsAttribute("OpacityMask", resources, xml_writer)) opacity_mask = true;
+            if (Fill != null && Fill.AddAsAttribute("Fill", resources, xml_writer)) fill = true;
+            if (Stroke != null && Stroke.AddAsAttribute("Stroke", resources, xml_writer)) stroke = true;
 
             // The child order is the schema's: Clip, OpacityMask, Fill, Stroke, Data. Keep this
             // sequence when adding new children.

@@ -90,7 +90,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup {
 			}
 
 			if(NavigateUri != null) {
-				xmlWriter.WriteAttributeString("NavigateUri", NavigateUri);
+				xmlWriter.WriteAttributeString("FixedPage.NavigateUri", NavigateUri);
 			}
 
 			// Each brush first tries to write itself as an attribute. The flags record success, so
@@ -99,15 +99,15 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup {
 			bool bAddedAttributeFill = false;
 			bool bAddedAttributeStroke = false;
 
-			if(OpacityMask != null && OpacityMask.AddAsAttribute("Path.OpacityMask", resources, xmlWriter)) {
+			if(OpacityMask != null && OpacityMask.AddAsAttribute("OpacityMask", resources, xmlWriter)) {
 				bAddedAttributeOpacityMask = true;
 			}
 
-			if(Fill != null && Fill.AddAsAttribute("Path.Fill", resources, xmlWriter)) {
+			if(Fill != null && Fill.AddAsAttribute("Fill", resources, xmlWriter)) {
 				bAddedAttributeFill = true;
 			}
 
-			if(Stroke != null && Stroke.AddAsAttribute("Path.Stroke", resources, xmlWriter)) {
+			if(Stroke != null && Stroke.AddAsAttribute("Stroke", resources, xmlWriter)) {
 				bAddedAttributeStroke = true;
 			}
 
