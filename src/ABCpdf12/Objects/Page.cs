@@ -1013,9 +1013,9 @@ namespace WebAlvetor.ABCpdf12.Objects
             var contentLayer = clIndex == 0 ? null : Doc.ObjectSoup[clIndex] as StreamObject;
             if (contentLayer != null)
 			{
-                Doc.SetInfo(ID, "EXTRACT/RemoveLayer", contentLayer.ID.ToString());
+                Doc.SetInfo(ID, "EXTRACT/AddLayer", contentLayer.ID.ToString());
             }
-			Doc.SetInfo(ID, "EXTRACT/RemoveLayer", layer.ID.ToString());
+			Doc.SetInfo(ID, "EXTRACT/AddLayer", layer.ID.ToString());
 		}
 
 		/// <summary>
