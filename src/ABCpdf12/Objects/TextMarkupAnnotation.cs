@@ -13,7 +13,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		/// <summary>
 		/// Creates a TextMarkupAnnotation from a space separated list of quad points.
 		/// </summary>
-		public TextMarkupAnnotation(Doc doc, string quadPoints, TextMarkupType markupType, XColor color) : base(doc, "[/Subtype " + markupType + "]")
+		public TextMarkupAnnotation(Doc doc, string quadPoints, TextMarkupType markupType, XColor color) : base(doc, markupType.ToString())
 		{
 			// The element wraps the object created by the base constructor, so it must be built
 			// before quad points, rect or color are set.
@@ -49,7 +49,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		/// <summary>
 		/// Creates a TextMarkupAnnotation covering the rectangle of the object with the given ID.
 		/// </summary>
-		public TextMarkupAnnotation(Doc doc, int id, TextMarkupType markupType, XColor color) : base(doc, "[/Subtype " + markupType + "]")
+		public TextMarkupAnnotation(Doc doc, int id, TextMarkupType markupType, XColor color) : base(doc, markupType.ToString())
 		{
 			// The rect is read and converted to an atom before disposal, since rct cannot be used
 			// after the finally block.
@@ -77,7 +77,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		/// <summary>
 		/// Creates a TextMarkupAnnotation for the entire doc.Rect.	
 		/// </summary>
-		public TextMarkupAnnotation(Doc doc, TextMarkupType markupType, XColor color) : base(doc, "[/Subtype " + markupType + "]")
+		public TextMarkupAnnotation(Doc doc, TextMarkupType markupType, XColor color) : base(doc, markupType.ToString())
 		{
 			// doc.Rect is not disposed here, unlike the rect built from GetInfo above.
 			XRect rct = doc.Rect;

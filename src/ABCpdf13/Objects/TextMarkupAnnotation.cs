@@ -13,7 +13,7 @@ namespace WebAlvetor.ABCpdf13.Objects {
       /// The quad point string holds numbers separated by single spaces, parsed with double.Parse.
       /// A non-numeric token throws a FormatException.
       /// </summary>
-      public TextMarkupAnnotation(Doc doc, string quadPoints, TextMarkupType markupType, XColor color) : base(doc, string.Format("Text Markup Annotation", markupType)) {
+      public TextMarkupAnnotation(Doc doc, string quadPoints, TextMarkupType markupType, XColor color) : base(doc, markupType.ToString()) {
          mTextMarkupElement = new Elements.TextMarkupAnnotationElement(AnnotationElement.Object);
          double[] points = Array.ConvertAll(quadPoints.Split(' '), p => double.Parse(p));
          // Each quadrilateral takes eight numbers, four corners as x,y pairs. An empty list or a
@@ -35,7 +35,7 @@ namespace WebAlvetor.ABCpdf13.Objects {
       /// <summary>
       /// Create text markup around an existing text element
       /// </summary>
-      public TextMarkupAnnotation(Doc doc, int id, TextMarkupType markupType, XColor color, TextMarkupAdjust adjust = TextMarkupAdjust.None) : base(doc, string.Format("Text Markup Annotation", markupType)) {
+      public TextMarkupAnnotation(Doc doc, int id, TextMarkupType markupType, XColor color, TextMarkupAdjust adjust = TextMarkupAdjust.None) : base(doc, markupType.ToString()) {
           int rotation = 0;
           // With NoRotate, the page rotation is passed to ToQuadPoints. It stays 0 when the
           // annotation has no page.
@@ -65,7 +65,7 @@ namespace WebAlvetor.ABCpdf13.Objects {
          this.Color = color;
       }
 
-      public TextMarkupAnnotation(Doc doc, TextMarkupType markupType, XColor color, TextMarkupAdjust adjust = TextMarkupAdjust.None) : base(doc, string.Format("Text Markup Annotation", markupType)) {
+      public TextMarkupAnnotation(Doc doc, TextMarkupType markupType, XColor color, TextMarkupAdjust adjust = TextMarkupAdjust.None) : base(doc, markupType.ToString()) {
          int rotation = 0;
          if ((adjust & TextMarkupAdjust.NoRotate) != 0) {
             Flags |= AnnotationFlags.NoRotate;
