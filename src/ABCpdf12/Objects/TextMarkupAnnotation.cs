@@ -92,10 +92,11 @@ namespace WebAlvetor.ABCpdf12.Objects
 		}
 
 		/// <summary>
-		/// Wraps an existing object, so TextMarkupElement stays null on this path.
+		/// Wraps an existing object; TextMarkupElement wraps the loaded object's own entries.
 		/// </summary>
 		internal TextMarkupAnnotation(WebAlvetor.ABCpdf14.Internal.NIndirectObject inIndirectObject, ObjectSoup objects) : base(inIndirectObject, objects)
 		{
+			this.TextMarkupElement = new TextMarkupAnnotationElement(this);
 		}
 
 		/// <summary>The text markup element of this annotation.</summary>
