@@ -10,12 +10,12 @@ namespace WebAlvetor.ABCpdf13.Objects {
       private Elements.TextMarkupAnnotationElement mTextMarkupElement = null;
 
       /// <summary>
-      /// The quad point string holds numbers separated by single spaces, parsed with double.Parse.
-      /// A non-numeric token throws a FormatException.
+      /// The quad point string holds numbers separated by single spaces, parsed with double.Parse
+      /// in the invariant culture. A non-numeric token throws a FormatException.
       /// </summary>
       public TextMarkupAnnotation(Doc doc, string quadPoints, TextMarkupType markupType, XColor color) : base(doc, markupType.ToString()) {
          mTextMarkupElement = new Elements.TextMarkupAnnotationElement(AnnotationElement.Object);
-         double[] points = Array.ConvertAll(quadPoints.Split(' '), p => double.Parse(p));
+         double[] points = Array.ConvertAll(quadPoints.Split(' '), p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture));
          // Each quadrilateral takes eight numbers, four corners as x,y pairs. An empty list or a
          // count that is not a multiple of eight is rejected.
          if ((points.Length == 0) || ((points.Length % 8) != 0)) {
