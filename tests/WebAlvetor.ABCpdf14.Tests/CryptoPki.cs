@@ -48,8 +48,14 @@ namespace WebAlvetor.ABCpdf14.Tests
 		/// <summary>A certificate issued by this authority (a CA itself when isCA).</summary>
 		public CryptoPki NewChild(string name, bool isCA)
 		{
+			return NewChild(name, isCA, DateTime.UtcNow.AddDays(-5), DateTime.UtcNow.AddYears(1));
+		}
+
+		/// <summary>The same, valid from notBefore to notAfter.</summary>
+		public CryptoPki NewChild(string name, bool isCA, DateTime notBefore, DateTime notAfter)
+		{
 			AsymmetricCipherKeyPair keys = NewKeys();
-			return new CryptoPki(keys, Issue(this, keys, name, isCA, DateTime.UtcNow.AddDays(-5), DateTime.UtcNow.AddYears(1)));
+			return new CryptoPki(keys, Issue(this, keys, name, isCA, notBefore, notAfter));
 		}
 
 		private static X509Certificate Issue(CryptoPki issuer, AsymmetricCipherKeyPair keys, string name, bool isCA, DateTime notBefore, DateTime notAfter)

@@ -119,6 +119,18 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void OcspCheckOfAnExpiredCertificateFails()
+		{
+			CryptoPki expired = sRoot.NewChild("Expired Signer", false, DateTime.UtcNow.AddDays(-9), DateTime.UtcNow.AddDays(-1));
+			using (OcspStandIn responder = new OcspStandIn(sRoot, serial => CertificateStatus.Good))
+			{
+				OCSPVerifier verifier = new OCSPVerifier(null, null);
+				Assert.ThrowsAny<Exception>(() => verifier.Verify(expired.Certificate, sRoot.Certificate, responder.Url));
+				Assert.Contains("time check fail (reference time > expiration)", verifier.Log.ToString());
+			}
+		}
+
+		[Fact]
 		public void OcspCheckFailsWhenTheResponderFails()
 		{
 			using (OcspStandIn responder = new OcspStandIn(sRoot, serial => CertificateStatus.Good) { FailWith = HttpStatusCode.InternalServerError })

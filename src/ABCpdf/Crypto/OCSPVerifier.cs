@@ -235,7 +235,8 @@ namespace WebAlvetor.ABCpdf.Crypto
 					throw new Exception("Wrong OCSP serial number!");
 
 				// verifying OCSP data
-				VerifyOcsp(signingCert, DateTime.UtcNow, false);
+				if (!VerifyOcsp(signingCert, DateTime.UtcNow, false))
+					throw new Exception("OCSP: Time check failed!");
 
 				// all ok!
 			}
