@@ -92,13 +92,13 @@ namespace WebAlvetor.ABCpdf11.Elements
 		}
 
 		/// <summary>
-		/// Adds five entries to those the base class requires.
+		/// Adds four entries to those the base class requires.
 		/// </summary>
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
 			entries.AddRange(new string[] {
-				am.bkh(-420750981), am.bkh(-420743901), am.bkh(-420783078), am.bkh(-420743909), am.bkh(-420750951)});
+				am.bkh(-420750981), am.bkh(-420743901), am.bkh(-420743909), am.bkh(-420750951)});
 		}
 
 		/// <summary>

@@ -95,7 +95,7 @@ namespace WebAlvetor.ABCpdf12.Elements
 			base.GetRequiredEntries(entries);
 			// Y, T, S, O and CYX are optional and are not listed here; the base class's entries
 			// are kept ahead of these.
-			entries.AddRange(new string[] { "R" , "X" , "Y" , "D" , "A" });
+			entries.AddRange(new string[] { "R" , "X" , "D" , "A" });
 		}
 
 

@@ -40,9 +40,8 @@ namespace WebAlvetor.ABCpdf14.Elements {
         }
 
         /// <summary>
-        /// Only X, Y, D and A are added here beyond the base list; R is checked at validation time
-        /// but D and R are both listed as required, so a document carrying only one of them is
-        /// still reported as missing the other.
+        /// R, X, D and A are added here beyond the base list; Y, needed only where the y scale
+        /// differs from the x scale, is optional, as Validate treats it.
         /// </summary>
         internal override void GetRequiredEntries(List<string> entries) {
             base.GetRequiredEntries(entries);
@@ -50,7 +49,6 @@ namespace WebAlvetor.ABCpdf14.Elements {
             entries.AddRange(new string[] {
                 am.bkh(-420750981),
                 am.bkh(-420743901),
-                am.bkh(-420783078),
                 am.bkh(-420743909),
                 am.bkh(-420750951)
             });
