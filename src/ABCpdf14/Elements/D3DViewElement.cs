@@ -412,8 +412,8 @@ namespace WebAlvetor.ABCpdf14.Elements
 			{
 				if (mEntryC2W == null)
 				{
-					// When the entry is absent, missingAsNull false yields an empty wrapper rather
-					// than null, so validation of this entry never sees null.
+					// An absent entry gives null; missingAsNull false refuses a lone number in
+					// place of the matrix array.
 					mEntryC2W = GetAtomicArrayElement<double>(InternalAlloc.id[-420791920], missingAsNull: false, AtomicTypes.Numbers);
 				}
 				return mEntryC2W;
@@ -430,7 +430,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 			{
 				if (mEntryU3DPath == null)
 				{
-					// Unlike the matrix above, a missing path gives null here.
+					// Unlike the matrix above, a lone string is read here as a path of one name.
 					mEntryU3DPath = GetAtomicArrayElement<string>(InternalAlloc.id[-420791922], missingAsNull: true, AtomicTypes.Strings);
 				}
 				return mEntryU3DPath;
