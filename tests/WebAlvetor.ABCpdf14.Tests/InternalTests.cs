@@ -17,6 +17,7 @@ using WebAlvetor.ABCpdf14.Internal.Xps;
 using WebAlvetor.ABCpdf14.Internal.Xps.Markup;
 using Path = System.IO.Path;
 using XpsPath = WebAlvetor.ABCpdf14.Internal.Xps.Markup.Path;
+using XpsColor = WebAlvetor.ABCpdf14.Internal.Xps.Markup.Color;
 using Xunit;
 
 namespace WebAlvetor.ABCpdf14.Tests
@@ -614,6 +615,23 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.True(clip >= 0);
 			Assert.True(clip < xml.IndexOf("<Path.OpacityMask>", StringComparison.Ordinal));
 			Assert.Contains(" FixedPage.NavigateUri=\"http://example.com/\"", xml);
+		}
+
+		// Job: XPS markup for solid fills and gradient stops.
+		[Fact]
+		public void XpsColorsWriteHexAsSRgbAndFloatsAsScRgb()
+		{
+			XpsPath path = new XpsPath();
+			path.AbbreviatedData = "M 0,0 L 10,10";
+			path.Fill = new SolidColorBrush(Argb.FromArgb(255, 255, 0, 0));
+			path.Stroke = new SolidColorBrush(Argb.FromArgb(128, 0, 0, 255));
+			GradientStop stop = new GradientStop(XpsColor.New(new double[] { 0.5, 1, 0.25, 0 }, null, XpsColor.TColorType.scRGB), 0);
+
+			string xml = WriteXps(w => path.Add(new XpsDocumentResources(), w)) + WriteXps(w => stop.Add(new XpsDocumentResources(), w));
+
+			Assert.Contains(" Fill=\"#FF0000\"", xml);
+			Assert.Contains(" Stroke=\"#800000FF\"", xml);
+			Assert.Contains(" Color=\"sc#0.5,1,0.25,0\"", xml);
 		}
 
 		// Job: XPS markup for a gradient fill.

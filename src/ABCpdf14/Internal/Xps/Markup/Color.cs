@@ -57,10 +57,10 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
             switch (colorType)
             {
                 case TColorType.sRGB:
-                    s = "sc#" + ChannelString;
+                    s = "#" + ChannelString;
                     break;
                 case TColorType.scRGB:
-                    s = "#" + ChannelString;
+                    s = "sc#" + ChannelString;
                     break;
                 case TColorType.CMYK:
                     case TColorType.NChannel:
