@@ -472,16 +472,15 @@ namespace WebAlvetor.FlashEngine {
 
 		public int IndexOfKeyPrioritized(TKey key0, TKey key1) {
 			// Int32.MinValue means neither key was found. A match on key1 is stored as ~i, so a
-			// negative result other than MinValue is the complemented index of the last key1. A
+			// negative result other than MinValue is the complemented index of the first key1. A
 			// match on key0 ends the search at once and wins.
 			int key1Match = Int32.MinValue;
 			for (int i = 0; i < this.mCount; ++i) {
 				if (this.mKeyComparer.Equals(key0, this.mKeys[i])) {
 					return i;
 				}
-				// ~i is negative too, so key1Match < 0 still holds after a key1 match and each
-				// later key1 match replaces the one before.
-				if (key1Match < 0 && this.mKeyComparer.Equals(key1, this.mKeys[i])) {
+				// Only the first key1 match is kept: once set, key1Match is no longer MinValue.
+				if (key1Match == Int32.MinValue && this.mKeyComparer.Equals(key1, this.mKeys[i])) {
 					key1Match = ~i;
 				}
 			}

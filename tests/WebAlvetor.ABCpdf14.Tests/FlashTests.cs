@@ -173,6 +173,20 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Equal("new", list[2].Key);
 			Assert.Equal(1, list.KeysEx.IndexOf("b"));
 		}
+
+		[Fact]
+		public void KeyValueListPrioritizedLookupFindsTheFirstKey()
+		{
+			KeyValueList<string, int> list = new KeyValueList<string, int>();
+			list.Add("b", 1);
+			list.Add("c", 2);
+			list.Add("b", 3);
+
+			// key1 alone is found at its first place, complemented
+			Assert.Equal(~0, list.IndexOfKeyPrioritized("a", "b"));
+			Assert.Equal(1, list.IndexOfKeyPrioritized("c", "b"));
+			Assert.Equal(int.MinValue, list.IndexOfKeyPrioritized("a", "d"));
+		}
 	
 		[Fact]
 		public void GraphicsPathWritesContentAndTracksBounds()
