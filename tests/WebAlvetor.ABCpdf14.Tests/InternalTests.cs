@@ -634,6 +634,16 @@ namespace WebAlvetor.ABCpdf14.Tests
 			Assert.Contains(" Color=\"sc#0.5,1,0.25,0\"", xml);
 		}
 
+		[Fact]
+		public void XpsProfileColorsWriteAsContextColor()
+		{
+			XpsDocumentResources resources = new XpsDocumentResources();
+			resources["cmyk"] = "/Resources/cmyk.icc";
+			XpsColor color = XpsColor.New(new double[] { 1, 0, 0.5, 1, 0 }, "cmyk", XpsColor.TColorType.CMYK);
+
+			Assert.Equal("ContextColor /Resources/cmyk.icc 1,0,0.5,1,0", color.GetAttribute(resources));
+		}
+
 		// Job: XPS markup for a gradient fill.
 		[Fact]
 		public void XpsGradientBrushWritesItsSettingsOnItsOwnElement()

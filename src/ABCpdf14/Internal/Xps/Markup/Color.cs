@@ -65,7 +65,7 @@ namespace WebAlvetor.ABCpdf14.Internal.Xps.Markup
                 case TColorType.CMYK:
                     case TColorType.NChannel:
                     case TColorType.NamedColor:
-                        s = ",,," + resourceUri + ", " + ChannelString;
+                        s = "ContextColor " + resourceUri + " " + ChannelString;
                         break;
                     default:
                         throw new System.InvalidOperationException("Unsupported color type");
