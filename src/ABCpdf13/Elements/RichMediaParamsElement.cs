@@ -63,11 +63,8 @@ public override object Clone() {
 internal override void GetRequiredEntries(List<string> entries) {
 	// get required entries of all base classes
 	base.GetRequiredEntries(entries);
-	// Base class entries come first, then these are appended in this order, which validation uses
-	// when rearranging entries.
-	entries.AddRange(new string[] {am._("Khq?J{u}}BjqsyhjPS"), //BindingMaterialName
-									am._("Khq?J{u}}N}sxlwQlp~|y") //Settings
-								});
+	// No entry of this dictionary is required; BindingMaterialName and Settings are optional and
+	// Validate reports none when missing.
 }
 
 ///<summary>Returns the PDFVersion in which the entry first appeared.</summary>

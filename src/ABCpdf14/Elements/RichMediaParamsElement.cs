@@ -83,10 +83,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 		internal override void GetRequiredEntries(List<string> entries)
 		{
 			base.GetRequiredEntries(entries);
-			// BindingMaterialName and Settings are listed as required, but Validate does not
-			// itself report them as missing. Any report for these entries comes from the base
-			// validation.
-			entries.AddRange(new string[] { KnownXrefIndex.Frac(-420782196), KnownXrefIndex.Frac(-420782102) });
+			// No entry of this dictionary is required; Validate reports none when missing.
 		}
 		/// <summary>
 		/// Supports the infrastructure and is not intended to be used directly from your code.
