@@ -572,8 +572,8 @@ namespace WebAlvetor.ABCpdf13.Objects
 			switch ((color != null) ? color.ColorSpace : XColor.XColorSpace.None)
 			{
 				case XColor.XColorSpace.None:
-					// remove entry
-					SetInfo(name, ObjectInfo.MK);
+					// store an empty array, which GetFieldColor reads back as null
+					SetInfo(name, "[]");
 					break;
 
 				case XColor.XColorSpace.Gray:
