@@ -143,9 +143,9 @@ internal sealed class TaggingContentRewriter : ContentRewriter {
             WriteLine(command);
             _hitMC = true;
         } else if ((op == "q" || op == "Q" || op == "/MP" || op == "DP" || op == "BMC" || op == "BX" || op == "sh" || op == "BI" || op == "MP" || op == "BDC") && _hitMC) {
-            WriteLine(command);
             IndentLevel--;
             WriteLine("EMC");
+            WriteLine(command);
             _hitMC = false;
         } else {
             // Records streams where cm appears between BT and ET.
