@@ -159,6 +159,14 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Equal(90, widget.FieldRotation);
 			}
 		}
+
+		[Fact]
+		public void RectCanBeAssignedToAnAnnotationOutsideADocument()
+		{
+			Annotation square = (Annotation)IndirectObject.FromString("<< /Type /Annot /Subtype /Square /Rect [10 10 20 20] >>");
+			Assert.Equal("10 10 20 20", square.Rect.String);
+			square.Rect = new XRect("30 30 40 40");
+		}
 	}
 
 	/// <summary>

@@ -272,13 +272,13 @@ namespace WebAlvetor.ABCpdf10.Objects
 		{
 			get
 			{
-				// With no document there is nothing to keep in sync, so a fresh detached XRect is
-				// built from the current string each time and edits to it are not written back.
-				if (Doc == null) { return new XRect(XUtils.KeepAlive(this, mIndirectObject.get_PropString(ObjectMethod.Rect, 0))); }
 				// The XRect is created once and reused so that edits made to the returned object
 				// flow back to the document through the synchronizer; later reads refresh it from
 				// the document rather than building a new one.
 				if (mRect == null) { mRect = new XRect(new DocToXRectSynchonizer(this, am.bkh(-420773330), null)); }
+				// With no document there is nothing to keep in sync, so a fresh detached XRect is
+				// built from the current string each time and edits to it are not written back.
+				if (Doc == null) { return new XRect(XUtils.KeepAlive(this, mIndirectObject.get_PropString(ObjectMethod.Rect, 0))); }
 				return mRect.UpdateXRectFromDoc();
 			}
 			set

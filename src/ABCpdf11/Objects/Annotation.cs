@@ -296,10 +296,10 @@ namespace WebAlvetor.ABCpdf11.Objects
             // edits to it are not written back.
             get
             {
-                if (Doc == null) return new XRect(XUtils.KeepAlive<string>(this, mIndirectObject.get_PropString(ObjectMethod.Rect, 0)));
-                // With a Doc, one synchronized XRect is cached and refreshed from the document on
+                // One synchronized XRect is cached; with a Doc it is refreshed from the document on
                 // each get.
                 if (mRect == null) mRect = new XRect(new DocToXRectSynchonizer(this, am.bkh(-420773330), null));
+                if (Doc == null) return new XRect(XUtils.KeepAlive<string>(this, mIndirectObject.get_PropString(ObjectMethod.Rect, 0)));
                 return mRect.UpdateXRectFromDoc();
             }
             set

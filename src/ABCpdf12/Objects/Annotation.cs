@@ -593,13 +593,13 @@ namespace WebAlvetor.ABCpdf12.Objects
         {
             get
             { 
+                if (mRect == null) mRect = new XRect(new DocToXRectSynchonizer(this, "Rect", null));
                 if (Doc == null)
                 {
                     try { return new XRect(mIndirectObject.get_PropString(ObjectMethod.Rect, 0)); } finally { GC.KeepAlive(this); }
                 }
                 else
                 {
-                    if (mRect == null) mRect = new XRect(new DocToXRectSynchonizer(this, "Rect", null));
                     return mRect.UpdateXRectFromDoc();
                 }
             }
@@ -608,8 +608,8 @@ namespace WebAlvetor.ABCpdf12.Objects
                 // An explicit null check is needed because UpdateDocFromXRect would otherwise copy
                 // from a null rectangle.
                 if (value == null) { throw new NullReferenceException(); }
-                // Reading Rect creates mRect when a Doc is present, so this read has to come
-                // before mRect is used. Without a Doc, mRect stays null and the next line throws.
+                // Reading Rect creates mRect, so this read has to come before mRect is used.
+                // Without a Doc, nothing is written to the document.
                 XRect r = Rect;
                 mRect.UpdateDocFromXRect(value);
             }

@@ -590,16 +590,16 @@ namespace WebAlvetor.ABCpdf14.Objects {
 		[Description("The rectangle which defines the position and area of the annotation on the page.")]
 		public XRect Rect {
 			get {
+				if (mRect == null) { mRect = new XRect(new DocToXRectSynchonizer(this, "Rect", null)); }
 				// Without a Doc a detached XRect is returned each time, so changes to it are never
 				// written back.
 				if (Doc == null) { return new XRect(XUtils.KeepAlive(this, mIndirectObject.get_PropString(ObjectMethod.Rect, 0))); }
-				if (mRect == null) { mRect = new XRect(new DocToXRectSynchonizer(this, "Rect", null)); }
 				return mRect.UpdateXRectFromDoc();
 			}
 			set {
 				if (value == null) { throw new NullReferenceException(); }
 				// Reading Rect first makes sure mRect exists before it is written. With no Doc,
-				// mRect stays null and the next line throws.
+				// nothing is written to the document.
 				XRect rect = Rect; 
 				mRect.UpdateDocFromXRect(value);
 			}
