@@ -438,8 +438,8 @@ namespace WebAlvetor.ABCpdf11.Elements
 				if (EntryGlyphOrientationVertical_ != "Auto") if (EntryGlyphOrientationVertical_ != "auto") if (EntryGlyphOrientationVertical_ != "Clockwise") if (EntryGlyphOrientationVertical_ != null) { validation.ReportIncorrectEntryValue(EntryGlyphOrientationVertical_); }
 				validation.Start("TextPosition");
 				var EntryTextPosition_ = EntryTextPosition;
-				// "Normal" is the only accepted name. An absent entry passes.
-				if (EntryTextPosition_ != "Normal") if (EntryTextPosition_ != null) { validation.ReportIncorrectEntryValue(EntryTextPosition_); }
+				// "Sup", "Sub" and "Normal" are the accepted names. An absent entry passes.
+				if (EntryTextPosition_ != "Sup") if (EntryTextPosition_ != "Sub") if (EntryTextPosition_ != "Normal") if (EntryTextPosition_ != null) { validation.ReportIncorrectEntryValue(EntryTextPosition_); }
 				validation.Start("ColumnCount");
 				var EntryColumnCount_ = EntryColumnCount;
 				validation.Start("ColumnGap");

@@ -492,7 +492,7 @@ public class StandardLayoutAttributesElement : StandardStructureAttributesElemen
 			
 			if (!string.Equals(valTextPosition, @"Normal", StringComparison.Ordinal) &&
 				!string.Equals(valTextPosition, @"Sub", StringComparison.Ordinal) &&
-				!string.Equals(valTextPosition, @"Super", StringComparison.Ordinal) &&
+				!string.Equals(valTextPosition, @"Sup", StringComparison.Ordinal) &&
 				valTextPosition != null)
 				validation.ReportIncorrectEntryValue(valTextPosition);
 			
