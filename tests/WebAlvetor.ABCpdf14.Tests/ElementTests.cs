@@ -643,5 +643,21 @@ namespace WebAlvetor.ABCpdf14.Tests
 				Assert.Contains("value " + fLLE + " -1", validation.Reports);
 			}
 		}
+
+		[Fact]
+		public void ValidatingAGeospatialMeasureWithAGeographicSystemReportsNoIncorrectType()
+		{
+			string fGCS = global::am.bkh(-420795616);
+			using (Doc doc = new Doc())
+			{
+				NewPage(doc);
+				int id = doc.AddObject("<</" + fGCS + " <</Type /GEOGCS /EPSG 4326>>>>");
+				ReportList validation = new ReportList();
+
+				new GeospatialMeasureElement(doc.ObjectSoup[id]).Validate(validation);
+
+				Assert.DoesNotContain("value Type GEOGCS", validation.Reports);
+			}
+		}
 	}
 }

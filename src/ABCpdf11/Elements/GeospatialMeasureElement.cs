@@ -233,7 +233,10 @@ namespace WebAlvetor.ABCpdf11.Elements
 				ProjectedCoordinateSystemElement gCS = EntryGCS;
 				if (gCS == null)
 					validation.ReportMissingRequiredEntry();
-				if (gCS != null)
+				// GCS may also hold a geographic coordinate system, which is validated as one.
+				if (gCS != null && gCS.EntryType == "GEOGCS")
+					new GeographicCoordinateSystemElement(gCS.Atom, gCS.Host).Validate(validation);
+				else if (gCS != null)
 					gCS.Validate(validation);
 				validation.Start("DCS");
 				ProjectedCoordinateSystemElement dCS = EntryDCS;

@@ -59,7 +59,8 @@ public class GeospatialMeasureElement
 		{
 			if (mEntryGCS == null) {
 				// No factory is passed, so GCS is always read as a
-				// ProjectedCoordinateSystemElement whatever its dictionary holds.
+				// ProjectedCoordinateSystemElement whatever its dictionary holds; Validate
+				// validates a geographic one as such.
 				mEntryGCS = GetElement<ProjectedCoordinateSystemElement>(NameAtom.BuildName("GCS"), false, null);
 			}
 			return mEntryGCS;
@@ -360,7 +361,9 @@ public class GeospatialMeasureElement
 				validation.ReportMissingRequiredEntry();
 			}
 			if (entryGCSValue != null) {
-				entryGCSValue.Validate(validation);
+				// GCS may also hold a geographic coordinate system, which is validated as one.
+				if (entryGCSValue.EntryType == "GEOGCS") new GeographicCoordinateSystemElement(entryGCSValue.Atom, entryGCSValue.Host).Validate(validation);
+				else entryGCSValue.Validate(validation);
 			}
 			validation.Start(NameAtom.BuildName("DCS"));
 			var entryDCSValue = EntryDCS;

@@ -197,7 +197,9 @@ namespace WebAlvetor.ABCpdf13.Elements
 				// GCS is required and is validated recursively only when present; DCS below is
 				// optional.
 				if (entryGCS == null) validation.ReportMissingRequiredEntry();
-				if (entryGCS != null) entryGCS.Validate(validation);
+				// A geographic coordinate system in GCS is validated as one.
+				if (entryGCS != null && entryGCS.EntryType == @"GEOGCS") new GeographicCoordinateSystemElement(entryGCS.Atom, entryGCS.Host).Validate(validation);
+				else if (entryGCS != null) entryGCS.Validate(validation);
 				validation.Start(@"DCS");
 				ProjectedCoordinateSystemElement entryDCS = this.EntryDCS;
 				if (entryDCS != null) entryDCS.Validate(validation);

@@ -152,7 +152,9 @@ public class GeospatialMeasureElement : MeasureElement {
 				validation.ReportMissingRequiredEntry();
 			}
 			if(entryGCS != null) {
-				entryGCS.Validate(validation);
+				// GCS may also hold a geographic coordinate system, which is validated as one.
+				if(entryGCS.EntryType == "GEOGCS") { new GeographicCoordinateSystemElement(entryGCS.Atom, entryGCS.Host).Validate(validation); }
+				else { entryGCS.Validate(validation); }
 			}
 			#endregion
 			#region DCS
