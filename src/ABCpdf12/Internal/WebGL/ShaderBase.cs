@@ -390,7 +390,7 @@ namespace WebAlvetor.ABCpdf12.Internal.WebGL
 			}
 			if (material)
 			{
-				sb.Append( indent.String ).Append( "uniform mat4 " ).Append( JS_UNIFORM_MATERIAL_INSTANCE ).Append( ";" ).Append( indent.LineDelimiter );
+				sb.Append( indent.String ).Append( "uniform Material " ).Append( JS_UNIFORM_MATERIAL_INSTANCE ).Append( ";" ).Append( indent.LineDelimiter );
 			}
 			if (light)
 			{
