@@ -689,12 +689,12 @@ namespace WebAlvetor.ABCpdf13.Objects
 		{
 			get
 			{
+				if (mRect == null)
+					mRect = new XRect(new DocToXRectSynchonizer(this, "Rect", null));
 				// Without a document, a separate parsed copy is returned, so changes to it are not
 				// written back.
 				if (Doc == null)
 					return new XRect(__.XUtils.KeepAlive(this, mIndirectObject.get_PropString(__.ObjectMethod.Rect, 0)));
-				if (mRect == null)
-					mRect = new XRect(new DocToXRectSynchonizer(this, "Rect", null));
 				return mRect.UpdateXRectFromDoc();
 			}
 			set
