@@ -24,6 +24,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.OpenBlock(1, '{')).Append(indent.String).Append("vColor = Color;").Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append("vPosition = (Transform * vec4(Position.xyz,1)).xyz;").Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append("fDepth = Position.w;").Append(indent.LineDelimiter);
+         outstr.Append(indent.String).Append("gl_Position = Transform * vec4(Position.xyz,1);").Append(indent.LineDelimiter);
          outstr.Append(indent.CloseBlock(1, '}'));
       }
 

@@ -21,6 +21,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.OpenBlock(1, '{'));
          outstr.Append(indent.String).Append("vPosition = (Transform * vec4(Position.xyz, 1.0)).xyz;").Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append("fDepth = Position.w;").Append(indent.LineDelimiter);
+         outstr.Append(indent.String).Append("gl_Position = Transform * vec4(Position.xyz, 1.0);").Append(indent.LineDelimiter);
          outstr.Append(indent.CloseBlock(1, '}'));
       }
 

@@ -25,6 +25,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append("vTexCoord = TexCoord;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append("vPosition = (Transform * vec4(Position.xyz,1)).xyz;").Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append("fDepth = Position.w;").Append(indent.LineDelimiter);
+         outstr.Append(indent.String).Append("gl_Position = Transform * vec4(Position.xyz,1);").Append(indent.LineDelimiter);
          outstr.Append(indent.CloseBlock(1, '}'));
       }
 
