@@ -21,6 +21,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append(DefaultPrecisionMedium).Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append(DefaultPrecisionLow).Append(indent.LineDelimiter);
 
+         outstr.Append(indent.String).Append(OUT).Append(" highp vec3 vWorldPosition;").Append(indent.LineDelimiter);
          if (hasNormalMapping) {
             outstr.Append(indent.String).Append(OUT).Append(" highp mat3 vTBN;").Append(indent.LineDelimiter);
             outstr.Append(indent.String).Append(OUT).Append(" highp vec2 vTexCoord;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
@@ -69,6 +70,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append(DefaultPrecisionMedium).Append(indent.LineDelimiter);
          outstr.Append(indent.String).Append(DefaultPrecisionLow).Append(indent.LineDelimiter);
 
+         outstr.Append(indent.String).Append(OUT).Append(" highp vec3 vWorldPosition;").Append(indent.LineDelimiter);
          if (hasNormalMapping) {
             outstr.Append(indent.String).Append(OUT).Append(" highp mat3 vTBN;").Append(indent.LineDelimiter);
             outstr.Append(indent.String).Append(OUT).Append(" highp vec2 vTexCoord;").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
@@ -108,7 +110,7 @@ namespace WebAlvetor.ABCpdf14.Internal.WebGL {
          outstr.Append(indent.String).Append("if (Lights[i].Position.w == 0.0)").Append(indent.LineDelimiter);
          outstr.Append(indent.More(1)).Append("CameraD = normalize(Lights[i].Position);").Append(indent.LineDelimiter);
          outstr.Append(indent.Less(1, false)).Append("else").Append(indent.LineDelimiter);
-         outstr.Append(indent.More(1)).Append("CameraD = normalize(Lights[i].Position - Position);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
+         outstr.Append(indent.More(1)).Append("CameraD = normalize(Lights[i].Position - vec4(vWorldPosition, 1.0));").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
          outstr.Append(indent.Less(1, true));
 
          outstr.Append(indent.String).Append("BlinnLight(Lights[i], Normal, SpecularShine, CameraD, ref AmbientC, ref DiffuseC, ref SpecularC);").Append(indent.LineDelimiter).Append(indent.LineDelimiter);
