@@ -476,7 +476,7 @@ namespace WebAlvetor.ABCpdf12.Internal.SVG
 		}
 		public void ShowTextString( String text )
 		{
-			this.content.AppendFormat( "({0}) Tj\n", text );
+			this.content.AppendFormat( "({0}) Tj\n", text.Replace( "\\", "\\\\" ).Replace( "(", "\\(" ).Replace( ")", "\\)" ) );
 		}
 		/// <summary>
 		/// Reuses the page's existing name for the font. Otherwise it registers "/F" plus the id,
