@@ -8,7 +8,7 @@ using System.Text;
 using WebAlvetor.ABCpdf14;
 using WebAlvetor.ABCpdf14.Internal;
 using WebAlvetor.ABCpdf14.Internal.CMS;
-using WebAlvetor.ABCpdf14.Internal.X509;
+using static WebAlvetor.ABCpdf14.Internal.X509;
 using WebAlvetor.ABCpdf12.Atoms;
 using WebAlvetor.ABCpdf12.Operations;
 using WebAlvetor.ABCpdf12.Objects;
@@ -139,7 +139,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 		[Description("Return binary X509 certificate(s) data.")]
 		public IEnumerable<byte[]> GetCertificates(out int outCount)
 		{
-			return WebAlvetor.ABCpdf14.Internal.X509.GetCertificates(AbstractDoc.Create(Doc), this.ID, this.SubFilter, out outCount);
+			return WebAlvetor.ABCpdf14.Internal.X509.GetCertificates(AbstractDoc.Create(Doc, Doc.mCertCache), this.ID, this.SubFilter, out outCount);
 		}
 
 		/// <summary>
@@ -687,7 +687,7 @@ namespace WebAlvetor.ABCpdf12.Objects
 					// MinValue is passed in place of the M date.
 					var verificationTime = IsDocumentTimeStamp ? DateTime.MinValue : GetInfoDate("M");
 
-					var validator = new SignatureValidator(AbstractDoc.Create(doc), this.ID, this.SubFilter, verificationTime);
+					var validator = new SignatureValidator(AbstractDoc.Create(doc, doc.mCertCache), this.ID, this.SubFilter, verificationTime);
 					// Any policy other than EntireChainTrust turns off chain validation.
 					validator.ChainValidationPolicy = _validationPolicy == ValidationPolicyType.EntireChainTrust;
 					// Embedded timestamps are checked through the helper registered under their
