@@ -63,6 +63,7 @@ namespace WebAlvetor.ABCpdf14.Tests
 				runtime.StdOutCallback = lines.Add;
 				runtime.AutoInitializeRuntime(scope);
 				scope.Exec("print('hello', 6 * 7)");
+				scope.Exec("import sys; sys.stdout.flush()");
 			}
 			Assert.Equal(new[] { "hello 42\n" }, lines);
 

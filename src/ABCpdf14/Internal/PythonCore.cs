@@ -361,10 +361,11 @@ namespace WebAlvetor.ABCpdf14.Internal
                 {
                     // The generated class buffers writes and only calls back when the buffer ends
                     // with a newline, so callbacks receive whole lines. A trailing partial line
-                    // stays buffered.
+                    // stays buffered, and flush leaves it there.
                     w.Append(newLine).Append($"class ").Append(ConsoleClassName).Append($":{newLine}")
                      .Append($"    def __init__(self, callback):{newLine}")
                      .Append($"        self._callback = callback; self._line = u''{newLine}").Append(newLine)
+                     .Append($"    def flush(self): pass{newLine}").Append(newLine)
                      .Append($"    def write(self, m):{newLine}")
                      .Append($"        self._line += m{newLine}").Append(newLine)
                      .Append($"        if self._line.endswith(u'\\n'):{newLine}")
