@@ -165,9 +165,12 @@ namespace WebAlvetor.ABCpdf14.Tests
 				op.PageContents.AddPages();
 				string all = op.GetText();
 				Assert.Equal("one\r\ntwo", all);
+				XRect oneArea = op.Select(0, 3)[0].Rect;
 				IList<TextFragment> two = op.Select(5, 3);
 				XRect area = two[0].Rect;
 				Assert.Equal("two", op.GetText(area, 1));
+				area.SetRect(oneArea);
+				Assert.Equal("one", op.GetText(area, 1));
 			}
 		}
 

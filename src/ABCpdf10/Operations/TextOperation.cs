@@ -344,8 +344,8 @@ namespace WebAlvetor.ABCpdf10.Operations
                 pageTextFragments = null;
                 lowestSub = (char)0;
                 highestSub = (char)0;
-                this.lastRects = rects;
-                this.lastPageNumbers = pageNumbers;
+                this.lastRects = rects == null ? null : Array.ConvertAll(rects, r => r == null ? null : new XRect(r));
+                this.lastPageNumbers = pageNumbers == null ? null : (int[])pageNumbers.Clone();
             }
 
             return GetTextFromContents();

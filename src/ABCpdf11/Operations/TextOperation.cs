@@ -244,8 +244,8 @@ namespace WebAlvetor.ABCpdf11.Operations {
 				m_Select = null;
 				m_SubstituteMinChar = '\0';
 				m_SubstituteMaxChar = '\0';
-				m_Rects = rects;
-				m_PageNumbers = pageNumbers;
+				m_Rects = rects == null ? null : Array.ConvertAll( rects, r => r == null ? null : new XRect( r ));
+				m_PageNumbers = pageNumbers == null ? null : (int[])pageNumbers.Clone();
 			}
 
 			return GetTextFromContents();

@@ -332,8 +332,8 @@ namespace WebAlvetor.ABCpdf12.Operations
 				contentsFragments = null;
 				substituteCharLow = (char) 0;
 				substituteCharHigh = (char) 0;
-				this.rects = rects;
-				this.pageNumbers = pageNumbers;
+				this.rects = rects == null ? null : Array.ConvertAll(rects, r => r == null ? null : new XRect(r));
+				this.pageNumbers = pageNumbers == null ? null : (int[])pageNumbers.Clone();
 			}
 			return GetTextFromContents();
 		}

@@ -213,8 +213,8 @@ namespace WebAlvetor.ABCpdf13.Operations {
                 this._fragments = null;
                 this._minSubstitute = (char)0;
                 this._maxSubstitute = (char)0;
-                this._rects = rects;
-                this._pageNumbers = pageNumbers;
+                this._rects = rects == null ? null : Array.ConvertAll(rects, r => r == null ? null : new XRect(r));
+                this._pageNumbers = pageNumbers == null ? null : (int[])pageNumbers.Clone();
             }
 
             return GetTextFromContents();

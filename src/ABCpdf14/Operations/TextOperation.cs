@@ -342,8 +342,8 @@ namespace WebAlvetor.ABCpdf14.Operations
 				// SubstituteInit runs again. Concatenate always calls SubstituteInit first.
 				_substitutionMin='\0';
 				_substitutionMax='\0';
-				_rects=rects;
-				_pageNumbers=pageNumbers;
+				_rects=rects==null ? null : Array.ConvertAll(rects, r => r==null ? null : new XRect(r));
+				_pageNumbers=pageNumbers==null ? null : (int[])pageNumbers.Clone();
 			}
 			return GetTextFromContents();
 		}
