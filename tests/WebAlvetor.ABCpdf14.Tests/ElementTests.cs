@@ -219,6 +219,22 @@ namespace WebAlvetor.ABCpdf14.Tests
 		}
 
 		[Fact]
+		public void DeviceNColorantNamesAreReadAgainAfterClearCache()
+		{
+			using (Doc doc = new Doc())
+			{
+				int id = doc.AddObject("[/DeviceN [/Cyan /Orange] /DeviceCMYK 0]");
+				DeviceNColorSpaceElement space = new DeviceNColorSpaceElement(doc.ObjectSoup[id]);
+				Assert.Equal(new[] { "Cyan", "Orange" }, space.EntryNames.ToArray());
+
+				((ArrayAtom)space.Atom)[1] = Atom.FromString("[/Magenta /Green]");
+				space.ClearCache();
+
+				Assert.Equal(new[] { "Magenta", "Green" }, space.EntryNames.ToArray());
+			}
+		}
+
+		[Fact]
 		public void AFunctionGivenAsTheTransferFunctionIsStoredInTheGraphicsState()
 		{
 			using (Doc doc = new Doc())

@@ -227,6 +227,14 @@ namespace WebAlvetor.ABCpdf11.Elements {
                 }
             }
         }
+
+        /// <summary>
+        /// The cached names wrapper is dropped so the next read rebuilds it from the current array.
+        /// </summary>
+        public override void ClearCache() {
+            base.ClearCache();
+            this.mEntryNames = null;
+        }
     } // class: DeviceNColorSpaceElement
 
 } // namespace: WebAlvetor.ABCpdf11.Elements

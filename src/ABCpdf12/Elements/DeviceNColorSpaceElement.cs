@@ -209,5 +209,12 @@ namespace WebAlvetor.ABCpdf12.Elements
 				SetElement<DeviceNColorSpaceAttributesElement>(4, false, null, value);
 			}
 		}
+
+		/// <exclude />
+		public override void ClearCache()
+		{
+			base.ClearCache();
+			this.mEntryNames = null;
+		}
     }
 }

@@ -173,5 +173,10 @@ namespace WebAlvetor.ABCpdf13.Elements {
                 SetElement<DeviceNColorSpaceAttributesElement>(4, false, null, value);
             }
         }
+
+        public override void ClearCache() {
+            base.ClearCache();
+            mEntryNames = null;
+        }
     }
 }

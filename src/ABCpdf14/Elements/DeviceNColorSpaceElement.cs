@@ -110,7 +110,7 @@ namespace WebAlvetor.ABCpdf14.Elements
 				if (mEntryNames == null)
 				{
 					// The wrapper is built over element 1 as it stands, and the result is cached
-					// until it is set again.
+					// until ClearCache.
 					mEntryNames = new AtomicArrayElement<string>(ArrayAtom[1], Host);
 					if (mEntryNames != null)
 						mEntryNames.AtomicTypes = AtomicTypes.Names;
@@ -181,6 +181,12 @@ namespace WebAlvetor.ABCpdf14.Elements
 					ArrayAtom.Add(new NullAtom());
 				SetElement<DeviceNColorSpaceAttributesElement>(4, false, value);
 			}
+		}
+
+		public override void ClearCache()
+		{
+			base.ClearCache();
+			mEntryNames = null;
 		}
 	}
 }
